@@ -1,0 +1,37 @@
+using ATC.FieldBus.HART;
+using ATC.FieldBus.HART.Device;
+
+namespace BradaTia.FieldBus.HART.Device.DD {
+  /// <summary>
+  /// Registers the command 140 handler in its constructor.
+  /// </summary>
+  public class VDD_002A : ATC.FieldBus.HART.Device.HartPresureTransmitterDevice {
+    public VDD_002A(Hart hart, ATC.FieldBus.HART.Device.UniqueIdentifier uniqIdentifier)
+      : base(hart, uniqIdentifier) {
+      // Sensor Trim (140)
+      base.SensorTrimCommandParsers[(byte) 140] = new CommandParserHandler(Command140_Parser);
+    }
+
+    // (140) Sensor Trim
+    public ATC.FieldBus.HART.HartError Command140_Parser(HartFrame rcvFrame) {
+      // Every command 140 reply counts as success; its frame content is never examined.
+      return HartError.NoError;
+    }
+
+    /// <summary>
+    /// Write-only: setting sends command 140 carrying just this byte and throws HartException on
+    /// any error other than none, so a rejected restore never fails silently.
+    /// </summary>
+    public override byte TrimRestore {
+      set {
+        int cmdNo = 140;
+
+        HartError error;
+        byte[] paramtersBuffer = new byte[] { value };
+        error = SendCommand((byte) cmdNo, paramtersBuffer);
+        if (!HartError.IsNullOrNoError(error))
+          throw new ATC.FieldBus.HART.HartException(error);
+      }
+    }
+  }
+}

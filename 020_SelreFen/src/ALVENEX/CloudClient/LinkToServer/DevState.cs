@@ -1,0 +1,10 @@
+namespace ALVENEX.CloudClient.LinkToServer
+{
+    public enum DevState
+    {
+        DisConnect,
+        Connecting,
+        ConnectedNotOnline,
+        ConnectedAndOnline
+    }
+}

@@ -1,0 +1,9 @@
+namespace SelreFen.MqttR.Client
+{
+    public enum MQResultCode
+    {
+        UnKNOWN = 0,
+        SUCCESS = 1,          
+        ERROR = 2
+    }
+}

@@ -1,0 +1,4 @@
+namespace ALVENEX.Core.Module
+{
+    public delegate void AddSwitchActionHandler(SwitchStatus swStatus);
+}

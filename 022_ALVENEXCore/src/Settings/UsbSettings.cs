@@ -1,0 +1,42 @@
+namespace ALVENEX.Core.Settings
+{
+    using System.IO.Ports;
+
+    public class UsbSettings
+    {
+        /// <summary>
+        /// Defaults are 115200 baud, 8 data bits, one stop bit, no parity. The values are static,
+        /// so changes apply process-wide.
+        /// </summary>
+        private const string SECTION = "Usb";
+
+        private static int baudRate = 115200;
+        private static int dataBits = 8;
+        private static StopBits stopBit = StopBits.One;
+        private static Parity parity = Parity.None;
+
+        public static int Baudrate
+        {
+            get { return baudRate; }
+            set { baudRate = value; }
+        }
+
+        public static int DataBits
+        {
+            get { return dataBits; }
+            set { dataBits = value; }
+        }
+
+        public static StopBits StopBits
+        {
+            get { return stopBit; }
+            set { stopBit = value; }
+        }
+
+        public static Parity Parity
+        {
+            get { return parity; }
+            set { parity = value; }
+        }
+    }
+}

@@ -1,0 +1,30 @@
+using ALVENEX.Module.Electric.Enums;
+
+namespace ALVENEX.Module.Electric
+{
+    /// <summary>
+    /// 电参数通道分类枚举
+    /// </summary>
+    public enum ElectricalChannelItem : int
+    {
+        /// <summary>
+        /// Values are not contiguous; keep existing numbers unchanged.
+        /// </summary>
+        None = -1,
+        V = 0,
+        mA = 2,
+        mV = 3,
+        R400 = 4,
+        R4k = 5,
+        Switch = 6,
+        HART = 7,
+
+        RTD = 11,
+        CJC = 12,
+        Ref = 13,
+        /// <summary>
+        /// 热电偶类型
+        /// </summary>
+        TC = 20
+    }
+}
