@@ -1,0 +1,6 @@
+#!/usr/bin/env bash
+# Builds the Windows CE host stand-ins of stubs/ that are not .NET projects (the LD_PRELOAD path library).
+set -e
+cd "$(dirname "$0")"
+mkdir -p build
+if [ -f cepaths.c ]; then gcc -shared -fPIC -O2 -o build/libcepaths.so cepaths.c -ldl; fi
