@@ -1,5 +1,5 @@
-using ATC.FieldBus.HART;
-using ATC.FieldBus.HART.Device;
+using ALVENEX.FieldBus.HART;
+using ALVENEX.FieldBus.HART.Device;
 
 namespace BradaTia.FieldBus.HART.Device.DD
 {

@@ -1,5 +1,5 @@
-using ATC.FieldBus.HART;
-using ATC.FieldBus.HART.Device;
+using ALVENEX.FieldBus.HART;
+using ALVENEX.FieldBus.HART.Device;
 
 namespace BradaTia.FieldBus.HART.Device.DD
 {
@@ -8,7 +8,7 @@ namespace BradaTia.FieldBus.HART.Device.DD
   /// </summary>
   public class VDD_0037_3709_01 : VDD_0037_3709_02
   {
-    public VDD_0037_3709_01(ATC.FieldBus.HART.Hart hart, UniqueIdentifier uniqIdentifier)
+    public VDD_0037_3709_01(ALVENEX.FieldBus.HART.Hart hart, UniqueIdentifier uniqIdentifier)
       : base(hart, uniqIdentifier)
     {
     }

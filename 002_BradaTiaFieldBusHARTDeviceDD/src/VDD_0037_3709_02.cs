@@ -1,11 +1,11 @@
-using ATC.FieldBus.HART;
-using ATC.FieldBus.HART.Device;
+using ALVENEX.FieldBus.HART;
+using ALVENEX.FieldBus.HART.Device;
 
 namespace BradaTia.FieldBus.HART.Device.DD
 {
   public class VDD_0037_3709_02 : VDD_0037_3709_03
   {
-    public VDD_0037_3709_02(ATC.FieldBus.HART.Hart hart, UniqueIdentifier uniqIdentifier)
+    public VDD_0037_3709_02(ALVENEX.FieldBus.HART.Hart hart, UniqueIdentifier uniqIdentifier)
       : base(hart, uniqIdentifier)
     {
     }

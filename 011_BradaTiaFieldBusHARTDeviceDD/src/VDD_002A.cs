@@ -1,19 +1,19 @@
-using ATC.FieldBus.HART;
-using ATC.FieldBus.HART.Device;
+using ALVENEX.FieldBus.HART;
+using ALVENEX.FieldBus.HART.Device;
 
 namespace BradaTia.FieldBus.HART.Device.DD {
   /// <summary>
   /// Registers the command 140 handler in its constructor.
   /// </summary>
-  public class VDD_002A : ATC.FieldBus.HART.Device.HartPresureTransmitterDevice {
-    public VDD_002A(Hart hart, ATC.FieldBus.HART.Device.UniqueIdentifier uniqIdentifier)
+  public class VDD_002A : ALVENEX.FieldBus.HART.Device.HartPresureTransmitterDevice {
+    public VDD_002A(Hart hart, ALVENEX.FieldBus.HART.Device.UniqueIdentifier uniqIdentifier)
       : base(hart, uniqIdentifier) {
       // Sensor Trim (140)
       base.SensorTrimCommandParsers[(byte) 140] = new CommandParserHandler(Command140_Parser);
     }
 
     // (140) Sensor Trim
-    public ATC.FieldBus.HART.HartError Command140_Parser(HartFrame rcvFrame) {
+    public ALVENEX.FieldBus.HART.HartError Command140_Parser(HartFrame rcvFrame) {
       // Every command 140 reply counts as success; its frame content is never examined.
       return HartError.NoError;
     }
@@ -30,7 +30,7 @@ namespace BradaTia.FieldBus.HART.Device.DD {
         byte[] paramtersBuffer = new byte[] { value };
         error = SendCommand((byte) cmdNo, paramtersBuffer);
         if (!HartError.IsNullOrNoError(error))
-          throw new ATC.FieldBus.HART.HartException(error);
+          throw new ALVENEX.FieldBus.HART.HartException(error);
       }
     }
   }
