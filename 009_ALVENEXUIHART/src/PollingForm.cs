@@ -336,7 +336,7 @@ namespace ALVENEX.UI.HART
                 // and is the CHA_HART channel.
                 for (byte i = startAddress; i <= endAddress; i++)
                 {
-                    if (isCHAEnable && hartChannelA.ChannelCode == ElectricalChannelCode.CHA_HART)
+                    if (isCHAEnable && hartChannelA.ChannelCode == ElectricalChannelCode.HART_1)
                     {
                         // The address travels as the call parameter and is cast back to byte in
                         // the callback.

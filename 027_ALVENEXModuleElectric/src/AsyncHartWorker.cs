@@ -1,5 +1,4 @@
 using SelreFen.Application.Core;
-using ALVENEX.Module.Electric.Parameters.CommunicationItems;
 using ALVENEX.Module.Electric.Enums;
 
 namespace ALVENEX.Module.Electric

@@ -1,6 +1,4 @@
 using ALVENEX.Module.Electric.Enums;
-using ALVENEX.Module.Electric.Parameters.Settings;
-using ALVENEX.Module.Electric.Packet;
 using SelreFen.Formulae;
 
 namespace ALVENEX.Module.Electric
@@ -14,7 +12,7 @@ namespace ALVENEX.Module.Electric
 
         public override ElectricalChannelCode ChannelCode
         {
-            get { return IsInCHAGroup ? ElectricalChannelCode.CH_A_CJC : ElectricalChannelCode.CH_B_CJC; }
+            get { return IsInCHAGroup ? ElectricalChannelCode.RCold_1 : ElectricalChannelCode.RCold_2; }
         }
         public override bool SetProcessValues(params double[] processValues)
         {

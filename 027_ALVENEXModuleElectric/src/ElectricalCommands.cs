@@ -219,7 +219,7 @@ namespace ALVENEX.Module.Electric
 
                 refValue.Value = IBitConverter.ToSingle(telegram.Block, 17, false);
                 refValue.TickCounter = IBitConverter.ToUInt32(telegram.Block, 21, false);
-                refValue.RefSensorCategory = ((telegram.Block[0] & 0x01) == 0x01) ? ReferenceSensorCategory.PTR_384 : ReferenceSensorCategory.PTR_100;
+                refValue.RefSensorCategory = ((telegram.Block[0] & 0x01) == 0x01) ? ReferenceSensorCategory.Smart : ReferenceSensorCategory.Ordinary;
                 refValue.IsRefOnline = ((telegram.Block[0] & 0x02) == 0x02);
                 // The exception bytes and the 24 V value at offsets 25 to 32 are optional. When
                 // they are missing or short, the catch keeps the defaults (or any value already
@@ -291,7 +291,7 @@ namespace ALVENEX.Module.Electric
                     }
                 }
 
-                refValue.RefSensorCategory = ((telegram.Block[0] & 0x01) == 0x01) ? ReferenceSensorCategory.PTR_384 : ReferenceSensorCategory.PTR_100;
+                refValue.RefSensorCategory = ((telegram.Block[0] & 0x01) == 0x01) ? ReferenceSensorCategory.Smart : ReferenceSensorCategory.Ordinary;
                 refValue.IsRefOnline = ((telegram.Block[0] & 0x02) == 0x02);
 
                 return true;
@@ -352,7 +352,7 @@ namespace ALVENEX.Module.Electric
                     }
                 }
 
-                refValue.RefSensorCategory = ((telegram.Block[0] & 0x01) == 0x01) ? ReferenceSensorCategory.PTR_384 : ReferenceSensorCategory.PTR_100;
+                refValue.RefSensorCategory = ((telegram.Block[0] & 0x01) == 0x01) ? ReferenceSensorCategory.Smart : ReferenceSensorCategory.Ordinary;
                 refValue.IsRefOnline = ((telegram.Block[0] & 0x02) == 0x02);
 
                 return true;
@@ -418,7 +418,7 @@ namespace ALVENEX.Module.Electric
                 }
                 // In mode 3 the category is fixed to PTR_384 and bit 0 of the flag byte is
                 // ignored; only the online bit is read.
-                refValue.RefSensorCategory = ReferenceSensorCategory.PTR_384;
+                refValue.RefSensorCategory = ReferenceSensorCategory.Smart;
                 refValue.IsRefOnline = ((telegram.Block[0] & 0x02) == 0x02);
                 return true;
             }

@@ -544,8 +544,8 @@ namespace ALVENEX.Module.Electric
                 bool csw_a = false;
                 bool csw_b = false;
 
-                if (CHA.IsSwitchTesting) csw_a = (CHA as SwitchChannel).SwichStatu == SwitchStatus.Opened;
-                if (CHB.IsSwitchTesting) csw_b = (CHB as SwitchChannel).SwichStatu == SwitchStatus.Opened;
+                if (CHA.IsSwitchTesting) csw_a = (CHA as SwitchChannel).SwichStatu == SwitchStatus.Open;
+                if (CHB.IsSwitchTesting) csw_b = (CHB as SwitchChannel).SwichStatu == SwitchStatus.Open;
 
                 // Step 1. Read values: Temperature, MeasureValue and Flags
                 CHMeasureValue chaValue, chbValue;
@@ -703,7 +703,7 @@ namespace ALVENEX.Module.Electric
                             //如果开关测试CHA通道 则保存当前测试动作
                             if (CHA.IsSwitchTesting)
                             {
-                                if (csw_a ^ (CHA as SwitchChannel).SwichStatu == SwitchStatus.Opened)
+                                if (csw_a ^ (CHA as SwitchChannel).SwichStatu == SwitchStatus.Open)
                                 {
                                     SwitchStatus statu = (CHA as SwitchChannel).SwichStatu;
                                     SwitchAction action = new SwitchAction(statu, CHTU.Value.RawNumber, CHTU.Value.Decimals, CHTU.Unit);
@@ -713,7 +713,7 @@ namespace ALVENEX.Module.Electric
                             }
                             if (CHB.IsSwitchTesting)
                             {
-                                if (csw_b ^ (CHB as SwitchChannel).SwichStatu == SwitchStatus.Opened)
+                                if (csw_b ^ (CHB as SwitchChannel).SwichStatu == SwitchStatus.Open)
                                 {
                                     SwitchStatus statu = (CHB as SwitchChannel).SwichStatu;
                                     SwitchAction action = new SwitchAction(statu, CHTU.Value.RawNumber, CHTU.Value.Decimals, CHTU.Unit);
@@ -1340,7 +1340,7 @@ namespace ALVENEX.Module.Electric
             }
         }
 
-        private ReferenceSensorCategory _ExternalSensorStatus = ReferenceSensorCategory.VPR;
+        private ReferenceSensorCategory _ExternalSensorStatus = ReferenceSensorCategory.Smart;
         /// <summary>
         /// PRT Sensor的状态
         /// </summary>

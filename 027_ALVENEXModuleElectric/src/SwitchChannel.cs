@@ -178,7 +178,7 @@ namespace ALVENEX.Module.Electric
                 }
                 else
                 {
-                    status=ALVENEX.Core.Module.SwitchStatus.Close;
+                    status=ALVENEX.Core.Module.SwitchStatus.Closed;
                 }
                 return status; 
             }
@@ -216,11 +216,11 @@ namespace ALVENEX.Module.Electric
         {
             // Closed maps to the closed image. Any other status, not only Open, maps to the open
             // image.
-            return status == ALVENEX.Core.Module.SwitchStatus.Close ? ALVENEX.Resources.ImagesManager.MainScreen_SwitchClosed : ALVENEX.Resources.ImagesManager.MainScreen_SwitchOpen;
+            return status == ALVENEX.Core.Module.SwitchStatus.Closed ? ALVENEX.Resources.ImagesManager.MainScreen_SwitchClosed : ALVENEX.Resources.ImagesManager.MainScreen_SwitchOpen;
         }
         public static System.Drawing.Image GetSwitchActionStatusImage(ALVENEX.Core.Module.SwitchStatus status)
         {
-            return status == ALVENEX.Core.Module.SwitchStatus.Close ? ALVENEX.Resources.ImagesManager.MainScreen_SwitchClosedAction : ALVENEX.Resources.ImagesManager.MainScreen_SwitchOpenAction;
+            return status == ALVENEX.Core.Module.SwitchStatus.Closed ? ALVENEX.Resources.ImagesManager.MainScreen_SwitchClosedAction : ALVENEX.Resources.ImagesManager.MainScreen_SwitchOpenAction;
         }
     }
 }

@@ -1,5 +1,4 @@
 using System;
-using ALVENEX.Module.Electric.Channels;
 using ALVENEX.Module.Electric.Enums;
 using ALVENEX.Module.Electric.Parameters;
 using ALVENEX.Resources;
@@ -130,7 +129,7 @@ namespace ALVENEX.Module.Electric
 
         public override ElectricalChannelCode ChannelCode
         {
-            get { return IsInCHAGroup ? ElectricalChannelCode.TC1 : ElectricalChannelCode.TC2; }
+            get { return IsInCHAGroup ? ElectricalChannelCode.mV_1 : ElectricalChannelCode.mV_2; }
         }
 
         public override ElectricalChannelCode SecondChannelCode
@@ -145,7 +144,7 @@ namespace ALVENEX.Module.Electric
                     case CJCType.Auto:
                         // Only automatic compensation needs the group's CJC channel as a second
                         // channel; Fixed returns None.
-                        return IsInCHAGroup ? ElectricalChannelCode.TC_CJC_1 : ElectricalChannelCode.TC_CJC_2;
+                        return IsInCHAGroup ? ElectricalChannelCode.RCold_1 : ElectricalChannelCode.RCold_2;
                 }
                 return ElectricalChannelCode.None;
             }

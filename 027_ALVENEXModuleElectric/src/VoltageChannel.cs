@@ -47,9 +47,9 @@ namespace ALVENEX.Module.Electric
                 switch (VoltageParams.Type)
                 {
                     case VoltageType.Voltage12:
-                        return IsInCHAGroup ? ElectricalChannelCode.CHA_V_n12_12 : ElectricalChannelCode.CHB_V_n12_12;
+                        return IsInCHAGroup ? ElectricalChannelCode.V12_1 : ElectricalChannelCode.V12_2;
                     case VoltageType.Voltage30:
-                        return IsInCHAGroup ? ElectricalChannelCode.CHA_V_n30_30 : ElectricalChannelCode.CHB_V_n30_30;
+                        return IsInCHAGroup ? ElectricalChannelCode.V30_1 : ElectricalChannelCode.V30_2;
                     default:
                         return base.ChannelCode;
                 }

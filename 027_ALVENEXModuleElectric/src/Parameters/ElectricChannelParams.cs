@@ -41,11 +41,11 @@ namespace ALVENEX.Module.Electric.Parameters
                         switch (Wire)
                         {
                             case Wires.Two://CHA_R4000_2W 6  CHB_R4000_2W 7
-                                return IsCHAGroup == ChannelGroup.CHA ? ElectricalChannelCode.CHA_R4000_2W : ElectricalChannelCode.CHB_R4000_2W;
+                                return IsCHAGroup == ChannelGroup.CHA ? ElectricalChannelCode.R400_2W_1 : ElectricalChannelCode.R400_2W_2;
                             case Wires.Three://CHA_R4000_3W 8	CHB_R4000_3W 9
-                                return IsCHAGroup == ChannelGroup.CHA ? ElectricalChannelCode.CHA_R4000_3W : ElectricalChannelCode.CHB_R4000_3W;
+                                return IsCHAGroup == ChannelGroup.CHA ? ElectricalChannelCode.R400_3W_1 : ElectricalChannelCode.R400_3W_2;
                             case Wires.Four://CHA_R4000_4W 10	CHB_R4000_4W 11
-                                return IsCHAGroup == ChannelGroup.CHA ? ElectricalChannelCode.CHA_R4000_4W : ElectricalChannelCode.CHB_R4000_4W;
+                                return IsCHAGroup == ChannelGroup.CHA ? ElectricalChannelCode.R400_4W_1 : ElectricalChannelCode.R400_4W_2;
                         }
                         break;
 
@@ -53,11 +53,11 @@ namespace ALVENEX.Module.Electric.Parameters
                         switch (Wire)
                         {
                             case Wires.Two: //CHA_R4K_2W 12	CHB_R4K_2W 13
-                                return IsCHAGroup == ChannelGroup.CHA ? ElectricalChannelCode.CHA_R4K_2W : ElectricalChannelCode.CHB_R4K_2W;
+                                return IsCHAGroup == ChannelGroup.CHA ? ElectricalChannelCode.R4k_2W_1 : ElectricalChannelCode.R4k_2W_2;
                             case Wires.Three://CHA_R4K_3W 14	CHB_R4K_3W 15
-                                return IsCHAGroup == ChannelGroup.CHA ? ElectricalChannelCode.CHA_R4K_3W : ElectricalChannelCode.CHB_R4K_3W;
+                                return IsCHAGroup == ChannelGroup.CHA ? ElectricalChannelCode.R4k_3W_1 : ElectricalChannelCode.R4k_3W_2;
                             case Wires.Four://CHA_R4K_4W 16	CHB_R4K_4W 17
-                                return IsCHAGroup == ChannelGroup.CHA ? ElectricalChannelCode.CHA_R4K_4W : ElectricalChannelCode.CHB_R4K_4W;
+                                return IsCHAGroup == ChannelGroup.CHA ? ElectricalChannelCode.R4k_4W_1 : ElectricalChannelCode.R4k_4W_2;
                         }
                         break;
                 }

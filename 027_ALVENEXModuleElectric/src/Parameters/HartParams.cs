@@ -15,7 +15,7 @@ namespace ALVENEX.Module.Electric.Parameters
         public override ElectricalChannelCode ChannelCode
         {
             // Any group other than CHA yields the CHB channel code.
-            get { return IsCHAGroup == ChannelGroup.CHA ? ElectricalChannelCode.HartChannelCHA : ElectricalChannelCode.HartChannelCHB; }
+            get { return IsCHAGroup == ChannelGroup.CHA ? ElectricalChannelCode.HART_1 : ElectricalChannelCode.HART_2; }
         }
 
         public override ElectricChannelParams Clone()

@@ -28,16 +28,16 @@ namespace ALVENEX.Module.Electric.Parameters
                 switch (SwitchType)
                 {
                     default:
-                        return IsCHAGroup == ALVENEX.Module.Electric.Enums.ChannelGroup.CHA ? ElectricalChannelCode.CHA_SW : ElectricalChannelCode.CHB_SW;
+                        return IsCHAGroup == ALVENEX.Module.Electric.Enums.ChannelGroup.CHA ? ElectricalChannelCode.Switch_1 : ElectricalChannelCode.Switch_2;
 
                     case ALVENEX.Module.Electric.Enums.SwitchCategory.Switch_NPN:
-                        return IsCHAGroup == ALVENEX.Module.Electric.Enums.ChannelGroup.CHA ? ElectricalChannelCode.CHA_SW_NPN : ElectricalChannelCode.CHB_SW_NPN;
+                        return IsCHAGroup == ALVENEX.Module.Electric.Enums.ChannelGroup.CHA ? ElectricalChannelCode.Switch_NPN_1 : ElectricalChannelCode.Switch_NPN_2;
 
                     case ALVENEX.Module.Electric.Enums.SwitchCategory.Switch_PNP:
-                        return IsCHAGroup == ALVENEX.Module.Electric.Enums.ChannelGroup.CHA ? ElectricalChannelCode.CHA_SW_PNP : ElectricalChannelCode.CHB_SW_PNP;
+                        return IsCHAGroup == ALVENEX.Module.Electric.Enums.ChannelGroup.CHA ? ElectricalChannelCode.Switch_PNP_1 : ElectricalChannelCode.Switch_PNP_2;
 
                     case ALVENEX.Module.Electric.Enums.SwitchCategory.Switch_V:
-                        return IsCHAGroup == ALVENEX.Module.Electric.Enums.ChannelGroup.CHA ? ElectricalChannelCode.CHA_SW_V : ElectricalChannelCode.CHB_SW_V;
+                        return IsCHAGroup == ALVENEX.Module.Electric.Enums.ChannelGroup.CHA ? ElectricalChannelCode.Switch_V_1 : ElectricalChannelCode.Switch_V_2;
 
                 }
             }

@@ -80,11 +80,11 @@ namespace ALVENEX.Module.Electric.Parameters
                 // reads the mV with cold-junction code.
                 if (this.Electricity.Entity.Category == Enums.ElectricCategory.Normal)
                 {
-                    return IsCHAGroup == Enums.ChannelGroup.CHA ? ElectricalChannelCode.CHA_TC : ElectricalChannelCode.CHB_TC;
+                    return IsCHAGroup == Enums.ChannelGroup.CHA ? ElectricalChannelCode.mV_1 : ElectricalChannelCode.mV_2;
                 }
                 else
                 {
-                    return IsCHAGroup == Enums.ChannelGroup.CHA ? ElectricalChannelCode.CHA_mV_CJ : ElectricalChannelCode.CHB_mV_CJ;
+                    return IsCHAGroup == Enums.ChannelGroup.CHA ? ElectricalChannelCode.mV_1_Meterage : ElectricalChannelCode.mV_2_Meterage;
                 }
             }
         }
@@ -94,7 +94,7 @@ namespace ALVENEX.Module.Electric.Parameters
             get
             {
                 // A cold-junction second code exists only once a sensor is set.
-                if (Sensor != null) return IsCHAGroup == Enums.ChannelGroup.CHA ? ElectricalChannelCode.CHA_CJT : ElectricalChannelCode.CHB_CJT;
+                if (Sensor != null) return IsCHAGroup == Enums.ChannelGroup.CHA ? ElectricalChannelCode.RCold_1 : ElectricalChannelCode.RCold_2;
                 return ElectricalChannelCode.None;
             }
         }

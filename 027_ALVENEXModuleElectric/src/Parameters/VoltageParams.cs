@@ -32,10 +32,10 @@ namespace ALVENEX.Module.Electric.Parameters
                 switch (Type)
                 {
                     case VoltageType.Voltage12:
-                        return IsCHAGroup == Enums.ChannelGroup.CHA ? ElectricalChannelCode.CHA_V_n12_12 : ElectricalChannelCode.CHB_V_n12_12;
+                        return IsCHAGroup == Enums.ChannelGroup.CHA ? ElectricalChannelCode.V12_1 : ElectricalChannelCode.V12_2;
 
                     case VoltageType.Voltage30:
-                        return IsCHAGroup == Enums.ChannelGroup.CHA ? ElectricalChannelCode.CHA_V_n30_30 : ElectricalChannelCode.CHB_V_n30_30;
+                        return IsCHAGroup == Enums.ChannelGroup.CHA ? ElectricalChannelCode.V30_1 : ElectricalChannelCode.V30_2;
 
                     default:
                         return ElectricalChannelCode.None;

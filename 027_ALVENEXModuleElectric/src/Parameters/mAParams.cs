@@ -15,7 +15,7 @@ namespace ALVENEX.Module.Electric.Parameters
         public override ElectricalChannelCode ChannelCode
         {
             // Any group other than CHA yields the CHB channel code.
-            get { return IsCHAGroup == ChannelGroup.CHA ? ElectricalChannelCode.mAChannelCHA : ElectricalChannelCode.mAChannelCHB; }
+            get { return IsCHAGroup == ChannelGroup.CHA ? ElectricalChannelCode.mA_1 : ElectricalChannelCode.mA_2; }
         }
 
         public override ElectricChannelParams Clone()

@@ -17,11 +17,11 @@ namespace ALVENEX.Module.Electric.Parameters
                 // mV code.
                 if (Electricity.Entity.Category == ElectricCategory.Normal)
                 {
-                    return IsCHAGroup == ChannelGroup.CHA ? ElectricalChannelCode.CHA_mV : ElectricalChannelCode.CHB_mV;
+                    return IsCHAGroup == ChannelGroup.CHA ? ElectricalChannelCode.mV_1 : ElectricalChannelCode.mV_2;
                 }
                 else
                 {
-                    return IsCHAGroup == ChannelGroup.CHA ? ElectricalChannelCode.CHA_mV_5g : ElectricalChannelCode.CHB_mV_5g;
+                    return IsCHAGroup == ChannelGroup.CHA ? ElectricalChannelCode.mV_1_Meterage : ElectricalChannelCode.mV_2_Meterage;
                 }
             }
         }
