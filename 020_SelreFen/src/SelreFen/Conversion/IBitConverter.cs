@@ -1,0 +1,80 @@
+using System;
+
+namespace SelreFen.Conversion
+{
+    /// <summary>
+    /// BitConverter with the byte order chosen by the caller: isLittleEndian false means the most
+    /// significant byte comes first (network order), whatever the machine's order.
+    /// </summary>
+    public static class IBitConverter
+    {
+        public static byte[] GetBytes(short value, bool isLittleEndian)
+        {
+            return Order(BitConverter.GetBytes(value), isLittleEndian);
+        }
+
+        public static byte[] GetBytes(ushort value, bool isLittleEndian)
+        {
+            return Order(BitConverter.GetBytes(value), isLittleEndian);
+        }
+
+        public static byte[] GetBytes(int value, bool isLittleEndian)
+        {
+            return Order(BitConverter.GetBytes(value), isLittleEndian);
+        }
+
+        public static byte[] GetBytes(uint value, bool isLittleEndian)
+        {
+            return Order(BitConverter.GetBytes(value), isLittleEndian);
+        }
+
+        public static byte[] GetBytes(float value, bool isLittleEndian)
+        {
+            return Order(BitConverter.GetBytes(value), isLittleEndian);
+        }
+
+        public static byte[] GetBytes(double value, bool isLittleEndian)
+        {
+            return Order(BitConverter.GetBytes(value), isLittleEndian);
+        }
+
+        public static short ToInt16(byte[] value, int startIndex, bool isLittleEndian)
+        {
+            return BitConverter.ToInt16(Take(value, startIndex, 2, isLittleEndian), 0);
+        }
+
+        public static ushort ToUInt16(byte[] value, int startIndex, bool isLittleEndian)
+        {
+            return BitConverter.ToUInt16(Take(value, startIndex, 2, isLittleEndian), 0);
+        }
+
+        public static uint ToUInt32(byte[] value, int startIndex, bool isLittleEndian)
+        {
+            return BitConverter.ToUInt32(Take(value, startIndex, 4, isLittleEndian), 0);
+        }
+
+        public static float ToSingle(byte[] value, int startIndex, bool isLittleEndian)
+        {
+            return BitConverter.ToSingle(Take(value, startIndex, 4, isLittleEndian), 0);
+        }
+
+        public static double ToDouble(byte[] value, int startIndex, bool isLittleEndian)
+        {
+            return BitConverter.ToDouble(Take(value, startIndex, 8, isLittleEndian), 0);
+        }
+
+        private static byte[] Order(byte[] bytes, bool isLittleEndian)
+        {
+            if (BitConverter.IsLittleEndian != isLittleEndian)
+                Array.Reverse(bytes);
+            return bytes;
+        }
+
+        private static byte[] Take(byte[] value, int startIndex, int count, bool isLittleEndian)
+        {
+            byte[] bytes = new byte[count];
+            Array.Copy(value, startIndex, bytes, 0, count);
+            return Order(bytes, isLittleEndian);
+        }
+    }
+}
