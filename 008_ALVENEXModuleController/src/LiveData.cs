@@ -125,14 +125,14 @@ namespace ALVENEX.Module.Controller
         /// Fails when the block is shorter than BaseSize, or than BaseSize plus the diagnosis block
         /// for type DiagnosisEx, or when the block's type differs from the requested one.
         /// </summary>
-        public static bool TryParse(byte[] data, out LiveData live, byte liveDataType, bool isBigEndian)
+        public static bool TryParse(byte[] data, out LiveData live, byte liveDataType, bool isLittleEndian)
         {
             live = new LiveData();
             if (data == null || data.Length < BaseSize || data[4] != liveDataType)
                 return false;
             if (liveDataType == (byte)LiveDataType.DiagnosisEx && data.Length < BaseSize + DiagnosisLiveData.Size)
                 return false;
-            live.TickCounter = IBitConverter.ToUInt32(data, 0, isBigEndian);
+            live.TickCounter = IBitConverter.ToUInt32(data, 0, isLittleEndian);
             live.DataType = data[4];
             live.MeasureConfig = data[5];
             live.Status = data[6];
@@ -143,43 +143,43 @@ namespace ALVENEX.Module.Controller
             live.ExceptionData = new LiveDataException(data[8]);
             live.CompressorErrorState = data[9];
             int index = HeaderSize;
-                live.TargetTemperature = IBitConverter.ToSingle(data, index + 0, isBigEndian);
-                live.CurrentTemperatureRaw = IBitConverter.ToSingle(data, index + 4, isBigEndian);
-                live.CurrentTemperatureCalibrated = IBitConverter.ToSingle(data, index + 8, isBigEndian);
-                live.IntRefTemperature = IBitConverter.ToSingle(data, index + 12, isBigEndian);
-                live.ExtRefTemperature = IBitConverter.ToSingle(data, index + 16, isBigEndian);
-                live.TargetSlewRate = IBitConverter.ToSingle(data, index + 20, isBigEndian);
-                live.CurrentSlewRate = IBitConverter.ToSingle(data, index + 24, isBigEndian);
-                live.BoardTargetTemperature = IBitConverter.ToSingle(data, index + 28, isBigEndian);
-                live.BoardCurrentTemperatureRaw = IBitConverter.ToSingle(data, index + 32, isBigEndian);
-                live.EnvironmentTemperature = IBitConverter.ToSingle(data, index + 36, isBigEndian);
-                live.EnvironmentTemperatureForSetPoint = IBitConverter.ToSingle(data, index + 40, isBigEndian);
-                live.KcoupleTemperature = IBitConverter.ToSingle(data, index + 44, isBigEndian);
-                live.BlenderTargetSpeed = IBitConverter.ToSingle(data, index + 48, isBigEndian);
-                live.BlenderCurrentSpeed = IBitConverter.ToSingle(data, index + 52, isBigEndian);
-                live.BlenderCoolingFanSpeed = IBitConverter.ToSingle(data, index + 56, isBigEndian);
-                live.BlenderCurrent = IBitConverter.ToSingle(data, index + 60, isBigEndian);
-                live.BlenderValveValue = IBitConverter.ToSingle(data, index + 64, isBigEndian);
-                live.ExtHeatingPwm = IBitConverter.ToSingle(data, index + 68, isBigEndian);
-                live.IntHeatingPwm = IBitConverter.ToSingle(data, index + 72, isBigEndian);
-                live.HeatingPiecePwm = IBitConverter.ToSingle(data, index + 76, isBigEndian);
-                live.HeatingPieceTarget = IBitConverter.ToSingle(data, index + 80, isBigEndian);
-                live.CompressorTargetFrequency = IBitConverter.ToSingle(data, index + 84, isBigEndian);
-                live.CompressorCurrentFrequency = IBitConverter.ToSingle(data, index + 88, isBigEndian);
-                live.CompressorOutTemperature = IBitConverter.ToSingle(data, index + 92, isBigEndian);
-                live.CompressorInTemperature = IBitConverter.ToSingle(data, index + 96, isBigEndian);
-                live.CompressorBodyTemperature = IBitConverter.ToSingle(data, index + 100, isBigEndian);
-                live.CompressorCurrent = IBitConverter.ToSingle(data, index + 104, isBigEndian);
-                live.MainFanTargetSpeed = IBitConverter.ToSingle(data, index + 108, isBigEndian);
-                live.MainFanSpeed = IBitConverter.ToSingle(data, index + 112, isBigEndian);
-                live.BlowerTargetSpeedPwm = IBitConverter.ToSingle(data, index + 116, isBigEndian);
-                live.BlowerSpeed = IBitConverter.ToSingle(data, index + 120, isBigEndian);
-                live.AcVoltage = IBitConverter.ToSingle(data, index + 124, isBigEndian);
-                live.AcFrequency = IBitConverter.ToSingle(data, index + 128, isBigEndian);
-                live.AcCurrent = IBitConverter.ToSingle(data, index + 132, isBigEndian);
-                live.DcVoltage = IBitConverter.ToSingle(data, index + 136, isBigEndian);
-                live.DcCurrent = IBitConverter.ToSingle(data, index + 140, isBigEndian);
-                live.NetPower = IBitConverter.ToSingle(data, index + 144, isBigEndian);
+                live.TargetTemperature = IBitConverter.ToSingle(data, index + 0, isLittleEndian);
+                live.CurrentTemperatureRaw = IBitConverter.ToSingle(data, index + 4, isLittleEndian);
+                live.CurrentTemperatureCalibrated = IBitConverter.ToSingle(data, index + 8, isLittleEndian);
+                live.IntRefTemperature = IBitConverter.ToSingle(data, index + 12, isLittleEndian);
+                live.ExtRefTemperature = IBitConverter.ToSingle(data, index + 16, isLittleEndian);
+                live.TargetSlewRate = IBitConverter.ToSingle(data, index + 20, isLittleEndian);
+                live.CurrentSlewRate = IBitConverter.ToSingle(data, index + 24, isLittleEndian);
+                live.BoardTargetTemperature = IBitConverter.ToSingle(data, index + 28, isLittleEndian);
+                live.BoardCurrentTemperatureRaw = IBitConverter.ToSingle(data, index + 32, isLittleEndian);
+                live.EnvironmentTemperature = IBitConverter.ToSingle(data, index + 36, isLittleEndian);
+                live.EnvironmentTemperatureForSetPoint = IBitConverter.ToSingle(data, index + 40, isLittleEndian);
+                live.KcoupleTemperature = IBitConverter.ToSingle(data, index + 44, isLittleEndian);
+                live.BlenderTargetSpeed = IBitConverter.ToSingle(data, index + 48, isLittleEndian);
+                live.BlenderCurrentSpeed = IBitConverter.ToSingle(data, index + 52, isLittleEndian);
+                live.BlenderCoolingFanSpeed = IBitConverter.ToSingle(data, index + 56, isLittleEndian);
+                live.BlenderCurrent = IBitConverter.ToSingle(data, index + 60, isLittleEndian);
+                live.BlenderValveValue = IBitConverter.ToSingle(data, index + 64, isLittleEndian);
+                live.ExtHeatingPwm = IBitConverter.ToSingle(data, index + 68, isLittleEndian);
+                live.IntHeatingPwm = IBitConverter.ToSingle(data, index + 72, isLittleEndian);
+                live.HeatingPiecePwm = IBitConverter.ToSingle(data, index + 76, isLittleEndian);
+                live.HeatingPieceTarget = IBitConverter.ToSingle(data, index + 80, isLittleEndian);
+                live.CompressorTargetFrequency = IBitConverter.ToSingle(data, index + 84, isLittleEndian);
+                live.CompressorCurrentFrequency = IBitConverter.ToSingle(data, index + 88, isLittleEndian);
+                live.CompressorOutTemperature = IBitConverter.ToSingle(data, index + 92, isLittleEndian);
+                live.CompressorInTemperature = IBitConverter.ToSingle(data, index + 96, isLittleEndian);
+                live.CompressorBodyTemperature = IBitConverter.ToSingle(data, index + 100, isLittleEndian);
+                live.CompressorCurrent = IBitConverter.ToSingle(data, index + 104, isLittleEndian);
+                live.MainFanTargetSpeed = IBitConverter.ToSingle(data, index + 108, isLittleEndian);
+                live.MainFanSpeed = IBitConverter.ToSingle(data, index + 112, isLittleEndian);
+                live.BlowerTargetSpeedPwm = IBitConverter.ToSingle(data, index + 116, isLittleEndian);
+                live.BlowerSpeed = IBitConverter.ToSingle(data, index + 120, isLittleEndian);
+                live.AcVoltage = IBitConverter.ToSingle(data, index + 124, isLittleEndian);
+                live.AcFrequency = IBitConverter.ToSingle(data, index + 128, isLittleEndian);
+                live.AcCurrent = IBitConverter.ToSingle(data, index + 132, isLittleEndian);
+                live.DcVoltage = IBitConverter.ToSingle(data, index + 136, isLittleEndian);
+                live.DcCurrent = IBitConverter.ToSingle(data, index + 140, isLittleEndian);
+                live.NetPower = IBitConverter.ToSingle(data, index + 144, isLittleEndian);
             index += FloatCount * 4;
             CalibrationLiveData.Parse(live.CalibrationData, data, index);
             index += CalibrationSize;
