@@ -2,7 +2,6 @@ using System;
 using System.IO.Ports;
 using App.Updater.Ware;
 using SelreFen.Comm.Core;
-using SelreFen.Protocols.Header;
 using System.Threading;
 
 using SelreFen.Comm.Dispatcher;

@@ -9,7 +9,6 @@ using SelreFen.OS;
 using System.IO.Ports;
 using System.Threading;
 using SelreFen.Protocols.CppiV3;
-using SelreFen.Protocols.Header;
 using ALVENEX.Core;
 
 namespace App.Updater

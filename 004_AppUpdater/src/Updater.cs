@@ -12,7 +12,6 @@ using SelreFen.JSON;
 using SelreFen.Protocols;
 using SelreFen.Protocols.CppiV3;
 using App.Updater.Ware;
-using SelreFen.Protocols.Header;
 using SelreFen.Comm.Dispatcher;
 
 namespace App.Updater

@@ -4,7 +4,6 @@ using ALVENEX.Resources.Themes.Properties;
 using SelreFen.Application.Core;
 using SelreFen.Application.ExceptionV2;
 using SelreFen.Formulae;
-using SelreFen.Protocols.Dosm;
 using SelreFen.Protocols;
 using SelreFen.SensorLib;
 using ALVENEX.Diagnosis;

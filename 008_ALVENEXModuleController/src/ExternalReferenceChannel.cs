@@ -9,7 +9,6 @@ using ALVENEX.Resources;
 using SelreFen.Conversion;
 using SelreFen.Formulae;
 using SelreFen.Formulae.Temperature;
-using SelreFen.Protocols.Kts;
 using SelreFen.SensorLib;
 using SelreFen.SensorLib.DataAccess;
 using SelreFen.SensorLib.Enums;

@@ -318,7 +318,7 @@ namespace ALVENEX.BTLE
 
                     // Throws if the module has not reported this entry or it has fewer than 8
                     // characters after the first 4.
-                    string id = SelreFen.Comm.BLE.Entity.DeviceInfo["BTA="].Substring(4);
+                    string id = BLE.Entity.DeviceInfo["BTA="].Substring(4);
                     // Only reached untrimmed when no prefix matched; the name part is capped at
                     // four characters.
                     if (model.Length > 4)

@@ -6,7 +6,6 @@ using System.Text;
 
 using SelreFen.Conversion;
 using SelreFen.Comm.Core;
-using SelreFen.Comm.Protocol;
 using SelreFen.Protocols.Cppi;
 
 namespace App.Updater.Ware

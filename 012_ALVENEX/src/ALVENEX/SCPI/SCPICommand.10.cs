@@ -132,7 +132,7 @@ namespace ALVENEX.SCPI
             }
             catch
             {
-                AddMessageToErrorQueue(ExecutionError.Data_Out_Of_Range, commandInfo);
+                AddMessageToErrorQueue(ExecutionError.Data_out_of_Range, commandInfo);
                 return null;
             }
 

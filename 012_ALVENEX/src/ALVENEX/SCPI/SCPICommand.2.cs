@@ -236,14 +236,14 @@ namespace ALVENEX.SCPI
             }
             else
             {
-                AddMessageToErrorQueue(ExecutionError.IllegalParameterValue, commandInfo); 
+                AddMessageToErrorQueue(ExecutionError.InvalidParameterValue, commandInfo); 
                 return false;
             }
 
             var match = System.Text.RegularExpressions.Regex.Match(inputPath, @"^\\?(?<1>[^\\]+)\\(?<2>\S+)$");
             if (!match.Success)
             {
-                AddMessageToErrorQueue(ExecutionError.IllegalParameterValue, commandInfo); 
+                AddMessageToErrorQueue(ExecutionError.InvalidParameterValue, commandInfo); 
                 return false;
             }
 
@@ -268,7 +268,7 @@ namespace ALVENEX.SCPI
             }
             else
             {
-                AddMessageToErrorQueue(ExecutionError.IllegalParameterValue, commandInfo); 
+                AddMessageToErrorQueue(ExecutionError.InvalidParameterValue, commandInfo); 
                 return false;
             }
 
@@ -279,7 +279,7 @@ namespace ALVENEX.SCPI
             }
             else
             {
-                AddMessageToErrorQueue(ExecutionError.IllegalParameterValue, commandInfo); 
+                AddMessageToErrorQueue(ExecutionError.InvalidParameterValue, commandInfo); 
                 return false;
             }
 
@@ -298,7 +298,7 @@ namespace ALVENEX.SCPI
                     {
                         if (data[i].Length != 2)
                         {
-                            SCPICommand.AddMessageToErrorQueue(ExecutionError.IllegalParameterValue, commandInfo); 
+                            SCPICommand.AddMessageToErrorQueue(ExecutionError.InvalidParameterValue, commandInfo); 
                             return false;
                         }
 
@@ -314,7 +314,7 @@ namespace ALVENEX.SCPI
                                 vals[j] = temp - 65 + 10;
                             else
                             {
-                                SCPICommand.AddMessageToErrorQueue(ExecutionError.IllegalParameterValue, commandInfo); 
+                                SCPICommand.AddMessageToErrorQueue(ExecutionError.InvalidParameterValue, commandInfo); 
                                 return false;
                             }
                         }
@@ -331,7 +331,7 @@ namespace ALVENEX.SCPI
                     }
                     catch
                     {
-                        SCPICommand.AddMessageToErrorQueue(ExecutionError.IllegalParameterValue, commandInfo); 
+                        SCPICommand.AddMessageToErrorQueue(ExecutionError.InvalidParameterValue, commandInfo); 
                         return false;
                     }
                     break;
@@ -358,7 +358,7 @@ namespace ALVENEX.SCPI
                     }
                     catch
                     {
-                        SCPICommand.AddMessageToErrorQueue(ExecutionError.IllegalParameterValue, commandInfo); 
+                        SCPICommand.AddMessageToErrorQueue(ExecutionError.InvalidParameterValue, commandInfo); 
                         return false;
                     }
                     break;
@@ -385,7 +385,7 @@ namespace ALVENEX.SCPI
             }
             else
             {
-                AddMessageToErrorQueue(ExecutionError.IllegalParameterValue, commandInfo);
+                AddMessageToErrorQueue(ExecutionError.InvalidParameterValue, commandInfo);
                 return false;
             }
 
@@ -393,7 +393,7 @@ namespace ALVENEX.SCPI
             var match = System.Text.RegularExpressions.Regex.Match(inputPath, @"^\\?(?<1>[^\\]+)\\(?<2>\S+)$");
             if (!match.Success)
             {
-                AddMessageToErrorQueue(ExecutionError.IllegalParameterValue, commandInfo); 
+                AddMessageToErrorQueue(ExecutionError.InvalidParameterValue, commandInfo); 
                 return false;
             }
 
@@ -418,7 +418,7 @@ namespace ALVENEX.SCPI
             }
             else
             {
-                AddMessageToErrorQueue(ExecutionError.IllegalParameterValue, commandInfo); 
+                AddMessageToErrorQueue(ExecutionError.InvalidParameterValue, commandInfo); 
                 return false;
             }
 
@@ -429,7 +429,7 @@ namespace ALVENEX.SCPI
             }
             else
             {
-                AddMessageToErrorQueue(ExecutionError.IllegalParameterValue, commandInfo);
+                AddMessageToErrorQueue(ExecutionError.InvalidParameterValue, commandInfo);
                 return false;
             }
             
@@ -489,7 +489,7 @@ namespace ALVENEX.SCPI
             }
             else
             {
-                AddMessageToErrorQueue(ExecutionError.IllegalParameterValue, commandInfo);
+                AddMessageToErrorQueue(ExecutionError.InvalidParameterValue, commandInfo);
                 return false;
             }
 
@@ -497,7 +497,7 @@ namespace ALVENEX.SCPI
             var match = System.Text.RegularExpressions.Regex.Match(inputPath, @"^\\?(?<1>[^\\]+)\\(?<2>\S+)$");
             if (!match.Success)
             {
-                AddMessageToErrorQueue(ExecutionError.IllegalParameterValue, commandInfo);
+                AddMessageToErrorQueue(ExecutionError.InvalidParameterValue, commandInfo);
                 return false;
             }
 
@@ -522,7 +522,7 @@ namespace ALVENEX.SCPI
             }
             else
             {
-                AddMessageToErrorQueue(ExecutionError.IllegalParameterValue, commandInfo);
+                AddMessageToErrorQueue(ExecutionError.InvalidParameterValue, commandInfo);
                 return false;
             }
 
@@ -533,7 +533,7 @@ namespace ALVENEX.SCPI
             }
             else
             {
-                AddMessageToErrorQueue(ExecutionError.IllegalParameterValue, commandInfo);
+                AddMessageToErrorQueue(ExecutionError.InvalidParameterValue, commandInfo);
                 return false;
             }
 

@@ -20,7 +20,7 @@ namespace ALVENEX.SCPI
                 }
             }
             catch{
-                AddMessageToErrorQueue(ExecutionError.Parameter_Error, commandInfo);
+                AddMessageToErrorQueue(ExecutionError.ParameterError, commandInfo);
                 return false;
             }
         }
@@ -42,7 +42,7 @@ namespace ALVENEX.SCPI
             }
             else
             {
-                AddMessageToErrorQueue(ExecutionError.Parameter_Error, commandInfo);
+                AddMessageToErrorQueue(ExecutionError.ParameterError, commandInfo);
                 return false;
             }
             if (!Electricity.Entity.SetSupply24VState(state)) {
@@ -78,12 +78,12 @@ namespace ALVENEX.SCPI
         private static bool GetComparisonRTD(CommandInfo commandInfo) {
             if(!commandInfo.ParamInfo[0].Value.Equals(AuthorityManager.FacturerAdminPassword)&&
                !AuthorityManager.DataPassword.Equals(AuthorityManager.GetPasswordMD5(commandInfo.ParamInfo[0].Value),StringComparison.OrdinalIgnoreCase)){
-                AddMessageToErrorQueue(ExecutionError.Parameter_Error, commandInfo);
+                AddMessageToErrorQueue(ExecutionError.ParameterError, commandInfo);
                 return false;
             }
             float rtd = float .NaN ;
             if (!Controller.Entity.GetComparisonRTDData(out rtd)) {
-                AddMessageToErrorQueue(ExecutionError.Execution_Error, commandInfo);
+                AddMessageToErrorQueue(ExecutionError.Execution_error, commandInfo);
                 return false;
             }
             ScpiListener.Entity.WriteToOutBuffer(rtd.ToString()) ;
@@ -99,7 +99,7 @@ namespace ALVENEX.SCPI
             if (!commandInfo.ParamInfo[0].Value.Equals(AuthorityManager.FacturerAdminPassword) &&
                !AuthorityManager.DataPassword.Equals(AuthorityManager.GetPasswordMD5(commandInfo.ParamInfo[0].Value), StringComparison.OrdinalIgnoreCase))
             {
-                AddMessageToErrorQueue(ExecutionError.Parameter_Error, commandInfo);
+                AddMessageToErrorQueue(ExecutionError.ParameterError, commandInfo);
                 return false;
             }
             try {
@@ -107,11 +107,11 @@ namespace ALVENEX.SCPI
                 if (Controller.Entity.SetComparisonRTDData(rtd)) {
                     return true;
                 }
-                AddMessageToErrorQueue(ExecutionError.Execution_Error, commandInfo);
+                AddMessageToErrorQueue(ExecutionError.Execution_error, commandInfo);
                 return false;
             }
             catch {
-                AddMessageToErrorQueue(ExecutionError.Parameter_Error, commandInfo);
+                AddMessageToErrorQueue(ExecutionError.ParameterError, commandInfo);
                 return false;
             }
         }

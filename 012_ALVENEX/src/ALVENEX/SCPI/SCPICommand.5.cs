@@ -437,12 +437,12 @@ namespace ALVENEX.SCPI
             
             //单位表达
             ScpiListener.Entity.AddUnits(
-                new UnitInfo(UnitType.Electricity,"nv","v",0.000000001),
-                new UnitInfo(UnitType.Electricity,"uv","v",0.000001),
-                new UnitInfo(UnitType.Electricity,"mv","v",0.001),
-                new UnitInfo(UnitType.Electricity,"v","v",1),
-                new UnitInfo(UnitType.Electricity,"kv","v",1000),
-                new UnitInfo(UnitType.Electricity,"mav","v",1000000));
+                new UnitInfo(UnitType.Volt,"nv","v",0.000000001),
+                new UnitInfo(UnitType.Volt,"uv","v",0.000001),
+                new UnitInfo(UnitType.Volt,"mv","v",0.001),
+                new UnitInfo(UnitType.Volt,"v","v",1),
+                new UnitInfo(UnitType.Volt,"kv","v",1000),
+                new UnitInfo(UnitType.Volt,"mav","v",1000000));
 
             // This caps the SCPI error queue that SYSTem:ERRor[:NEXT]? (QueryErrorMessage) drains,
             // at 50 entries. A host that never reads errors will see at most this many queued.

@@ -117,7 +117,7 @@ namespace ALVENEX.SCPI
             }
             catch
             {
-                AddMessageToErrorQueue(ExecutionError.Parameter_error, commandInfo);
+                AddMessageToErrorQueue(ExecutionError.ParameterError, commandInfo);
 
                 return false;
             }
@@ -197,7 +197,7 @@ namespace ALVENEX.SCPI
             }
             catch
             {
-                AddMessageToErrorQueue(ExecutionError.Parameter_error, commandInfo);
+                AddMessageToErrorQueue(ExecutionError.ParameterError, commandInfo);
 
                 return false;
             }            
@@ -234,7 +234,7 @@ namespace ALVENEX.SCPI
                     }
                     catch
                     {
-                        AddMessageToErrorQueue(ExecutionError.Parameter_error, commandInfo);
+                        AddMessageToErrorQueue(ExecutionError.ParameterError, commandInfo);
 
                         return false;
                     }
@@ -248,7 +248,7 @@ namespace ALVENEX.SCPI
                     }
                     catch
                     {
-                        AddMessageToErrorQueue(ExecutionError.Parameter_error, commandInfo);
+                        AddMessageToErrorQueue(ExecutionError.ParameterError, commandInfo);
 
                         return false;
                     }
@@ -256,7 +256,7 @@ namespace ALVENEX.SCPI
 
                 if (startAddress > 15 || endAddress > 15)
                 {
-                    AddMessageToErrorQueue(ExecutionError.Parameter_error, commandInfo);
+                    AddMessageToErrorQueue(ExecutionError.ParameterError, commandInfo);
 
                     return false;
                 }
@@ -279,7 +279,7 @@ namespace ALVENEX.SCPI
             }
             else
             {
-                AddMessageToErrorQueue(ExecutionError.Parameter_error, commandInfo);
+                AddMessageToErrorQueue(ExecutionError.ParameterError, commandInfo);
 
                 return false;
             }                
@@ -386,14 +386,14 @@ namespace ALVENEX.SCPI
             }
             catch
             {
-                AddMessageToErrorQueue(ExecutionError.Parameter_error, commandInfo);
+                AddMessageToErrorQueue(ExecutionError.ParameterError, commandInfo);
 
                 return false;
             }
 
             if (addr > 15 || device == null)
             {
-                AddMessageToErrorQueue(ExecutionError.Parameter_error, commandInfo);
+                AddMessageToErrorQueue(ExecutionError.ParameterError, commandInfo);
 
                 return false;
             }
@@ -1029,7 +1029,7 @@ namespace ALVENEX.SCPI
                             break;
 
                     default:
-                        AddMessageToErrorQueue(ExecutionError.Parameter_error, commandInfo);                        
+                        AddMessageToErrorQueue(ExecutionError.ParameterError, commandInfo);                        
                         return false;
                 }
             }

@@ -138,7 +138,7 @@ namespace ALVENEX.SCPI
 						else
 							break;
 					default:
-						AddMessageToErrorQueue(ExecutionError.InvalidParameter, commandInfo);
+						AddMessageToErrorQueue(ExecutionError.ParameterError, commandInfo);
 						return false;
 				}
 			} catch (Exception ex) {
@@ -150,7 +150,7 @@ namespace ALVENEX.SCPI
 					AddMessageToErrorQueue(CustomError.HART_Communication_error, commandInfo, hartEx.Error.Message);
 					return false;
 				}
-				AddMessageToErrorQueue(ExecutionError.ExecutionError, commandInfo);
+				AddMessageToErrorQueue(ExecutionError.Execution_error, commandInfo);
 				return false;
 			}
 
@@ -158,7 +158,7 @@ namespace ALVENEX.SCPI
             // not sent; an execution error is queued instead.
             if (stringBuilder.Length <= 0)
             {                   
-                AddMessageToErrorQueue(ExecutionError.ExecutionError, commandInfo);
+                AddMessageToErrorQueue(ExecutionError.Execution_error, commandInfo);
                 return false;
             }
 
@@ -324,7 +324,7 @@ namespace ALVENEX.SCPI
 						else
 							break;
 					default:
-						AddMessageToErrorQueue(ExecutionError.InvalidParameter, commandInfo);
+						AddMessageToErrorQueue(ExecutionError.ParameterError, commandInfo);
 						return false;
 				}
 			} catch (Exception ex) {
@@ -333,13 +333,13 @@ namespace ALVENEX.SCPI
 					AddMessageToErrorQueue(CustomError.HART_Communication_error, commandInfo, hartEx.Error.Message);
 					return false;
 				}
-				AddMessageToErrorQueue(ExecutionError.ExecutionError, commandInfo);
+				AddMessageToErrorQueue(ExecutionError.Execution_error, commandInfo);
 				return false;
 			}
 
             if (stringBuilder.Length <= 0)
             {                   
-                AddMessageToErrorQueue(ExecutionError.ExecutionError, commandInfo);
+                AddMessageToErrorQueue(ExecutionError.Execution_error, commandInfo);
                 return false;
             }
 
@@ -479,7 +479,7 @@ namespace ALVENEX.SCPI
             int quantity = int.Parse(commandInfo.ParamInfo[1].Value);
             if (quantity <= 0 || offset < 0)
             {
-                AddMessageToErrorQueue(ExecutionError.InvalidParameter, commandInfo);
+                AddMessageToErrorQueue(ExecutionError.ParameterError, commandInfo);
                 return false;
             }
             List<DIInstrumentHeader> instrumentList = SCPIManager.LoadInstrumentHeaders(offset, quantity);
@@ -504,7 +504,7 @@ namespace ALVENEX.SCPI
             int quantity = int.Parse(commandInfo.ParamInfo[2].Value);
             if (quantity <= 0 || offset < 0)
             {
-                AddMessageToErrorQueue(ExecutionError.InvalidParameter, commandInfo);
+                AddMessageToErrorQueue(ExecutionError.ParameterError, commandInfo);
                 return false;
             }
             List<DIResult> diResults = SCPIManager.LoadInstrumentResultHeaders(instrumentID,offset, quantity);
@@ -668,7 +668,7 @@ namespace ALVENEX.SCPI
             int quantity = int.Parse(commandInfo.ParamInfo[1].Value);
             if (quantity <= 0 || offset < 0)
             {
-                AddMessageToErrorQueue(ExecutionError.InvalidParameter, commandInfo);
+                AddMessageToErrorQueue(ExecutionError.ParameterError, commandInfo);
                 return false;
             }
             List<DITask> taskList = SCPIManager.LoadTaskHeaders(offset, quantity);
@@ -691,7 +691,7 @@ namespace ALVENEX.SCPI
             int quantity = int.Parse(commandInfo.ParamInfo[2].Value);
             if (quantity <= 0 || offset < 0)
             {
-                AddMessageToErrorQueue(ExecutionError.InvalidParameter, commandInfo);
+                AddMessageToErrorQueue(ExecutionError.ParameterError, commandInfo);
                 return false;
             }
             List<DIResult> diResults = SCPIManager.LoadTaskResultHeaders(TaskID, offset, quantity);
@@ -812,7 +812,7 @@ namespace ALVENEX.SCPI
             int quantity = int.Parse(commandInfo.ParamInfo[1].Value);
             if (quantity <= 0 || offset < 0)
             {
-                AddMessageToErrorQueue(ExecutionError.InvalidParameter, commandInfo);
+                AddMessageToErrorQueue(ExecutionError.ParameterError, commandInfo);
                 return false;
             }
             List<DIResult> resultList = SCPIManager.LoadResultHeaders(offset, quantity);

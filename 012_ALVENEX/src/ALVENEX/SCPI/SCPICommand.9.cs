@@ -131,7 +131,7 @@ namespace ALVENEX.SCPI
             }
             else
             {
-                AddMessageToErrorQueue(ExecutionError.Execution_Error, commandInfo);
+                AddMessageToErrorQueue(ExecutionError.Execution_error, commandInfo);
                 return false;
             }
         }

@@ -183,7 +183,7 @@ namespace ALVENEX.SCPI
         {
             if(!ALVENEX.CloudClient.LinkToServer.LinkProfile.LinkedToServer)
             {
-                AddMessageToErrorQueue(ExecutionError.GeneralError, commandInfo);
+                AddMessageToErrorQueue(ExecutionError.Execution_error, commandInfo);
                 return false;
             }
 
@@ -294,7 +294,7 @@ namespace ALVENEX.SCPI
             }
             catch (Exception)
             {
-                AddMessageToErrorQueue(ExecutionError.DataOutOfRange, commandInfo);
+                AddMessageToErrorQueue(ExecutionError.Data_out_of_Range, commandInfo);
                 return false;
             }
             ElectricCalibrationData electricCalibrationData = new ElectricCalibrationData(unitId, engUnitstype, calPoints, actuals, time);
@@ -382,7 +382,7 @@ namespace ALVENEX.SCPI
                     return true;
                 }
             }
-            AddMessageToErrorQueue(ExecutionError.GeneralError, commandInfo);
+            AddMessageToErrorQueue(ExecutionError.Execution_error, commandInfo);
             return false;
 
         }
@@ -401,7 +401,7 @@ namespace ALVENEX.SCPI
             controllerCalibrationData.Type = calibrationRole == CalibrationRole.Factory ? (byte)ControllerCalibrationDataType.F : (byte)ControllerCalibrationDataType.U;
             if (!Controller.Commands.SetSelfCalibrationIncrement(controllerCalibrationData))
             {
-                AddMessageToErrorQueue(ExecutionError.GeneralError, commandInfo);
+                AddMessageToErrorQueue(ExecutionError.Execution_error, commandInfo);
                 return false;
             }
             else
@@ -440,7 +440,7 @@ namespace ALVENEX.SCPI
             controllerCalibrationData.Type = calibrationRole == CalibrationRole.Factory ? (byte)ControllerCalibrationDataType.F : (byte)ControllerCalibrationDataType.U;
             if (!Controller.Commands.SetSelfCalibrationAbsolute(controllerCalibrationData, calibrationRole))
             {
-                AddMessageToErrorQueue(ExecutionError.GeneralError, commandInfo);
+                AddMessageToErrorQueue(ExecutionError.Execution_error, commandInfo);
                 return false;
             }
             else
@@ -507,14 +507,14 @@ namespace ALVENEX.SCPI
             }
             catch (Exception)
             {
-                AddMessageToErrorQueue(ExecutionError.DataOutOfRange, commandInfo);
+                AddMessageToErrorQueue(ExecutionError.Data_out_of_Range, commandInfo);
                 return false;
             }
             ControllerCalibrationData controllerCalibrationData = new ControllerCalibrationData(UnitType, calPoints, actuals, time);
             controllerCalibrationData.Type = (byte)ControllerCalibrationDataType.U;
             if (!Controller.Commands.SetSelfCalibrationAbsolute(controllerCalibrationData, calibrationRole))
             {
-                AddMessageToErrorQueue(ExecutionError.GeneralError, commandInfo);
+                AddMessageToErrorQueue(ExecutionError.Execution_error, commandInfo);
                 return false;
             }
             return true;
@@ -710,7 +710,7 @@ namespace ALVENEX.SCPI
             }
             catch (Exception)
             {
-                AddMessageToErrorQueue(ExecutionError.DataOutOfRange, commandInfo);
+                AddMessageToErrorQueue(ExecutionError.Data_out_of_Range, commandInfo);
                 return null;
             }
             ControllerCalibrationData controllerCalibrationData = new ControllerCalibrationData(UnitType, actuals, increments, time);

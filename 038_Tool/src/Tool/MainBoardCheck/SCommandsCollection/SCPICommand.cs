@@ -19,7 +19,6 @@ using ALVENEX.Module.Controller.Update;
 
 using SelreFen.Comm.Core;
 using SelreFen.Protocols.SCPI;
-using SelreFen.Protocols.SCPI.CommunicationCommandSet;
 using SelreFen.IO.Log;
 using SelreFen.OS;
 using ALVENEX.Core.Utils;
@@ -116,20 +115,20 @@ namespace Tool.MainBoardCheck.SCommandsCollection
             ScpiListener.Entity.MaxCountOfErrorQueue = 50;
 
             ScpiListener.Entity.StatusByteEnable
-                = StatusByteEnableRegister.QuestionableDataEnabled
-                | StatusByteEnableRegister.OperationDataEnabled
-                | StatusByteEnableRegister.MessageAvailableEnabled
-                | StatusByteEnableRegister.EventStatusEnabled
-                | StatusByteEnableRegister.RequestServiceEnabled;
+                = StatusByteEnableRegister.QUES
+                | StatusByteEnableRegister.OPER
+                | StatusByteEnableRegister.MAV
+                | StatusByteEnableRegister.ESB
+                | StatusByteEnableRegister.MSS;
 
             ScpiListener.Entity.StandardEventStatusEnable
-                = StandardEventStatusEnableRegister.OperationComplete
-                | StandardEventStatusEnableRegister.DeviceDependentError
-                | StandardEventStatusEnableRegister.ExecutionError
-                | StandardEventStatusEnableRegister.CommandError
-                | StandardEventStatusEnableRegister.PowerOn;
+                = StandardEventStatusEnableRegister.OPC
+                | StandardEventStatusEnableRegister.DDE
+                | StandardEventStatusEnableRegister.EXE
+                | StandardEventStatusEnableRegister.CME
+                | StandardEventStatusEnableRegister.PON;
 
-            ScpiListener.Entity.StandardEventStatus |= StandardEventStatusRegister.PowerOn;
+            ScpiListener.Entity.StandardEventStatus |= StandardEventStatusRegister.PON;
 
             ScpiListener.Entity.QuestionableDataStatusEnable
                 = QuestionableDataStatusEnableRegister.OverTemperature
