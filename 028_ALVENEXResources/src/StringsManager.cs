@@ -8,10 +8,10 @@ namespace ALVENEX.Resources
 	public class StringsManager
 	{
 		/// <summary>
-		/// CodeBase is a URI string, so the directory may carry a "file:" prefix; the path is built
-		/// once at type load and every lookup goes through the "lang" folder under it.
+		/// CodeBase is a URI string, so it is turned into a local path first; the path is built
+		/// once at type load and every lookup goes through the "lang" folder beside the program.
 		/// </summary>
-		public static readonly string LangRootPath = String.Format("{0}\\lang", Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase));
+		public static readonly string LangRootPath = Path.Combine(Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath), "lang");
 		private static readonly StringResourceManager StrResMgr = new StringResourceManager(LangRootPath);
 
 		public static string GetString(string name)

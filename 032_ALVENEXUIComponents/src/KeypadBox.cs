@@ -116,7 +116,7 @@ namespace ALVENEX.UI.Components
 
             keypadTextBox.Focused = true;
             keypadTextBox.TextSelected = true;
-            keypadTextBox.BoxStyle = BoxStyle.Window;
+            keypadTextBox.BoxStyle = BoxStyle.KeypadBox;
             if (this._isMultiLine)
             {
                 keypadTextBox.MultiLine = true;

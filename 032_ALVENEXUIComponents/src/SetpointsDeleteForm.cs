@@ -165,7 +165,7 @@ namespace ALVENEX.UI.Components
                 ibtnPoint.Size = new Size(columnWidth, rowHeight);
                 ibtnPoint.IndexText = string.Format("({0})", indexPoint + 1);
                 ibtnPoint.Text = TextConverter.Format(point, decimals);
-                ibtnPoint.ButtonStyle = IndexButtonStyle.style1;
+                ibtnPoint.ButtonStyle = IndexButtonStyle.Check;
                 ibtnPoint.Parent = pnlPoints;
                 ++indexPoint;
 

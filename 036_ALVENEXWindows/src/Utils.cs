@@ -1,9 +1,6 @@
 using System;
 using System.Windows.Forms;
 using System.Security.Cryptography;
-using ALVENEX.CE;
-using ALVENEX.CE.Native;
-using ALVENEX.CE.Registry;
 
 namespace ALVENEX.Windows
 {

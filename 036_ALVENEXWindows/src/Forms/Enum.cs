@@ -51,4 +51,35 @@ namespace ALVENEX.Windows.Forms
     public enum NumericPadMode { Small, Big }
     public enum TextStyle { Double, Integer, Password, IPAddress }
     public enum VerticalAlignment { Top, Middle, Bottom }
+
+    /// <summary>
+    /// Where text or an image sits in its rectangle.
+    /// </summary>
+    public enum Alignment
+    {
+        TopLeft,
+        TopCenter,
+        TopRight,
+        MiddleLeft,
+        MiddleCenter,
+        MiddleRight,
+        BottomLeft,
+        BottomCenter,
+        BottomRight
+    }
+
+    /// <summary>
+    /// Normal draws the image as it is; DefaultKeyColor treats the colour of its top-left pixel as
+    /// transparent; SetKeyColor uses the control's KeyColor.
+    /// </summary>
+    public enum ImageDrawingMode { Normal, DefaultKeyColor, SetKeyColor }
+
+    /// <summary>
+    /// The keyboard a ucTextBox takes its input from.
+    /// </summary>
+    public enum BoxStyle { NumericBox, KeypadBox }
+
+    public enum DisplayFormat { Number, Float, Percentage }
+    public enum GVStyle { None, Radio, Check, Custom }
+    public enum MenuState { NoneActive, IsActive, Deactive }
 }

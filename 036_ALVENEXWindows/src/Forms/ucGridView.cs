@@ -1019,7 +1019,7 @@ namespace ALVENEX.Windows.Forms
                     {
                         // A flick starts an animated scroll at the gesture's velocity; horizontal
                         // flicks are ignored.
-                        VScroller.Start((iScroll_dir == GID_SCROLL_DIR.DOWN) ? SBCommand.SB_LINEDOWN : SBCommand.SB_LINEUP, velocity);
+                        VScroller.Start((iScroll_dir == GID_SCROLL_DIR.DOWN) ? SBCommand.Down : SBCommand.Up, velocity);
                     }
                     break;
 

@@ -2,20 +2,12 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using ALVENEX.Windows;
-using ALVENEX.CE;
 using ALVENEX.Windows.Forms;
 using ALVENEX.Resources;
-using ALVENEX.CE.Native;
 using System.Resources;
 
 namespace ALVENEX.Windows.Forms
 {
-    /// <summary>
-    /// Handler of the OnPadEnter event
-    /// </summary>
-    /// <param name="sender"></param>
-    /// <param name="e"></param>
-    public delegate void OnPadEnterEventHandler(object sender, EventArgs e);
     /// <summary>
     /// Represents the default style of the Numeric Pad control
     /// </summary>

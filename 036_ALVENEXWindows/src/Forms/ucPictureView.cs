@@ -291,11 +291,11 @@ namespace ALVENEX.Windows.Forms
                     {                
                         // A north flick starts a line-down animation and a south flick line-up.
                         // East and west use page steps.
-                        VScrollBar.Start(d == GID_SCROLL_DIR.NORTH ? SBCommand.LINEDOWN : SBCommand.LINEUP, nSpeed);
+                        VScrollBar.Start(d == GID_SCROLL_DIR.NORTH ? SBCommand.Down : SBCommand.Up, nSpeed);
                     }
                     if (d == GID_SCROLL_DIR.EAST || d == GID_SCROLL_DIR.WEST)  // left,right
                     {
-                        HScrollBar.Start(d == GID_SCROLL_DIR.WEST ? SBCommand.PAGEUP : SBCommand.PAGEDOWN, nSpeed);
+                        HScrollBar.Start(d == GID_SCROLL_DIR.WEST ? SBCommand.Left : SBCommand.Right, nSpeed);
                     }
                     break;
                 default:

@@ -1,6 +1,6 @@
 using System.Drawing;
 using System.Collections.Generic;
-using ALVENEX.CE;
+using System.Windows.Forms;
 
 namespace ALVENEX.Windows.Forms.Keyboard
 {
@@ -74,17 +74,17 @@ namespace ALVENEX.Windows.Forms.Keyboard
                 }
                 else
                 {
-                    KeyButtons[3].Insert(0, new ucKeyButton(ucKeyType.Function, (char)Keys.Shift, new Rectangle(81 * 4, 0 + 55 * 1, 81, 55), new Rectangle(0, 55 * 2, 81, 55)));
+                    KeyButtons[3].Insert(0, new ucKeyButton(ucKeyType.Function, (char)Keys.ShiftKey, new Rectangle(81 * 4, 0 + 55 * 1, 81, 55), new Rectangle(0, 55 * 2, 81, 55)));
                 }
                 KeyButtons[4].Insert(0, new ucKeyButton(ucKeyType.Function, (char)Keys.I, new Rectangle(81 * 5, 0 + 55 * 0, 81, 55), new Rectangle(81, 55 * 3, 81, 55)));
                 KeyButtons[4].Insert(0, new ucKeyButton(ucKeyType.Function, (char)Keys.H, new Rectangle(81 * 2, 0 + 55 * 0, 81, 55), new Rectangle(0, 55 * 3, 81, 55)));
             }
             else
             {
-                KeyButtons[3].Insert(0, new ucKeyButton(ucKeyType.Function, (char)Keys.Shift, new Rectangle(81 * 4, 0 + 55 * 1, 81, 55), new Rectangle(0, 110, 81, 55)));
+                KeyButtons[3].Insert(0, new ucKeyButton(ucKeyType.Function, (char)Keys.ShiftKey, new Rectangle(81 * 4, 0 + 55 * 1, 81, 55), new Rectangle(0, 110, 81, 55)));
                 // Without language switching, a single key of double width fills both slots at the
                 // start of row 4.
-                KeyButtons[4].Insert(0, new ucKeyButton(ucKeyType.Function, (char)Keys.Abc, new Rectangle(0, 0, 81*2, 55), new Rectangle(0, 55 * 3, 81*2, 55)));
+                KeyButtons[4].Insert(0, new ucKeyButton(ucKeyType.Function, (char)Keys.Menu, new Rectangle(0, 0, 81*2, 55), new Rectangle(0, 55 * 3, 81*2, 55)));
             }
         }
 
@@ -106,7 +106,7 @@ namespace ALVENEX.Windows.Forms.Keyboard
                 }
                 else
                 {
-                    KeyButtons[3].Insert(0, new ucKeyButton(ucKeyType.Function, (char)Keys.Shift, new Rectangle(81 * 4, 0 + 55 * 1, 81, 55), new Rectangle(0, 55 * 2, 81, 55)));
+                    KeyButtons[3].Insert(0, new ucKeyButton(ucKeyType.Function, (char)Keys.ShiftKey, new Rectangle(81 * 4, 0 + 55 * 1, 81, 55), new Rectangle(0, 55 * 2, 81, 55)));
                 }
             }
             else
@@ -114,7 +114,7 @@ namespace ALVENEX.Windows.Forms.Keyboard
                 KeyButtons[3].RemoveAt(0);
                 // Rebuilds Shift at y = 55 * 2, which equals the 110 used when the panel was first
                 // built.
-                KeyButtons[3].Insert(0, new ucKeyButton(ucKeyType.Function, (char)Keys.Shift, new Rectangle(81 * 4, 0 + 55 * 1, 81, 55), new Rectangle(0, 55 * 2, 81, 55)));
+                KeyButtons[3].Insert(0, new ucKeyButton(ucKeyType.Function, (char)Keys.ShiftKey, new Rectangle(81 * 4, 0 + 55 * 1, 81, 55), new Rectangle(0, 55 * 2, 81, 55)));
             }
         }
     }
