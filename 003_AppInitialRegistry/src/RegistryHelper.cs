@@ -266,6 +266,6 @@ namespace App.InitialRegistry
         }
         #endregion
 
-        readonly static uint IOCTL_HAL_REBOOT = IOCtrl.CTL_CODE(IODevice.DEVICE_OEM_BASE + 0x1, 15, IOMethod.BUFFERED, IOFileAccess.ANY_ACCESS);
+        readonly static uint IOCTL_HAL_REBOOT = IOCtrl.CTL_CODE(IODevice.DEVICE_OEM_BASE + 0x1, 15, IOMethod.METHOD_BUFFERED, IOFileAccess.FILE_ANY_ACCESS);
     }
 }

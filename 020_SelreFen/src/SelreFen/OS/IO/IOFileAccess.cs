@@ -1,0 +1,7 @@
+namespace SelreFen.OS.IO
+{
+    public enum IOFileAccess : uint
+    {
+        FILE_ANY_ACCESS = 0,
+    }
+}

@@ -1,0 +1,4 @@
+namespace SelreFen.OS
+{
+    public delegate void UIThreadDelegate();
+}

@@ -1,0 +1,44 @@
+using System;
+using System.Threading;
+using SelreFen.OS;
+using SelreFen.OS.IPC;
+using Xunit;
+
+namespace ALVENEX.Tests
+{
+    public class OSTests
+    {
+        [Fact]
+        public void SharedMemoryWrittenThroughOneMappingIsReadThroughAnother()
+        {
+            string name = "OSTests_" + Guid.NewGuid().ToString("N");
+            MemoryMappedFile writerFile = new MemoryMappedFile(name, 64);
+            MemoryMappedFile readerFile = new MemoryMappedFile(name, 64);
+            IntPtr written = Native.CreateEvent(IntPtr.Zero, false, false, name);
+            new MemoryMappedWriter(writerFile, 16, 4).Write(new byte[] { 1, 2, 3, 4, 5 }, written);
+
+            byte[] buffer;
+            Assert.True(new MemoryMappedReader(readerFile, 16, 4).Read(written, 1000, out buffer));
+            Assert.Equal(new byte[] { 1, 2, 3, 4 }, buffer);
+            Assert.Equal(0, new MemoryMappedReader(readerFile, 20, 1).Read()[0]);
+            Native.CloseHandle(written);
+            writerFile.Dispose();
+            readerFile.Dispose();
+        }
+
+        [Fact]
+        public void AutoResetNamedEventReleasesOneWaitThenTimesOut()
+        {
+            string name = "OSTests_" + Guid.NewGuid().ToString("N");
+            IntPtr created = Native.CreateEvent(IntPtr.Zero, false, false, name);
+            IntPtr opened = Native.OpenEvent(0x1F0003u, false, name);
+            Assert.Equal(IntPtr.Zero, Native.OpenEvent(0x1F0003u, false, name + "_none"));
+
+            new Thread(() => { Thread.Sleep(50); Native.SetEvent(created); }).Start();
+            Assert.Equal(Native.WAIT_OBJECT_0 + 1, Native.WaitForMultipleObjects(2, new IntPtr[] { Native.CreateEvent(IntPtr.Zero, false, false, null), opened }, false, 2000));
+            Assert.Equal(Native.WAIT_TIMEOUT, Native.WaitForSingleObject(opened, 50));
+            Native.CloseHandle(opened);
+            Native.CloseHandle(created);
+        }
+    }
+}
