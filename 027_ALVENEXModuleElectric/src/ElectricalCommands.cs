@@ -8,7 +8,6 @@ using SelreFen.Comm.Core;
 using SelreFen.Comm.Dispatcher;
 using SelreFen.Conversion;
 using SelreFen.IO.Log;
-using SelreFen.IO.Profile.Module;
 using SelreFen.Protocols.Cppi;
 
 namespace ALVENEX.Module.Electric

@@ -21,7 +21,6 @@ using ALVENEX.Module.Controller;
 using ALVENEX.Core.Module;
 using SelreFen.IO.Log;
 using System.Collections.Generic;
-using SelreFen.IO.File;
 using ALVENEX.UI.Base.Main;
 using ALVENEX.UI.Base.TestData;
 using ALVENEX.Core.Settings;

@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using ALVENEX.Windows.Forms;
-using SelreFen.Core;
 using ALVENEX.Module.Electric;
 using ALVENEX.Module.Electric.Enums;
 using ALVENEX.Module.Electric.Catalog;

@@ -7,7 +7,6 @@ using ALVENEX.UI.Components;
 using ALVENEX.Resources;
 using ALVENEX.Module.Electric;
 
-using SelreFen.Core;
 using SelreFen.OS;
 
 namespace ALVENEX.UI.Base.Main.ElectricSettings

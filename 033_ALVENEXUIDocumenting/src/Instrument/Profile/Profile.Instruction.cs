@@ -7,7 +7,6 @@ using SelreFen.Conversion;
 using SelreFen.Formulae;
 using SelreFen.IO.Log;
 using SelreFen.Application.Core;
-using SelreFen.IO.Profile.BinaryPacket;
 using SelreFen.IO.Profile;
 
 namespace ALVENEX.UI.Documenting.Instrument.Profile

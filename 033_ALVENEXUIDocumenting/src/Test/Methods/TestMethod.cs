@@ -5,7 +5,6 @@ using System.Linq;
 using System.IO;
 using SelreFen.Application.Core;
 using SelreFen.Conversion;
-using SelreFen.Conversion.Measurements;
 using SelreFen.OS;
 using SelreFen.IO.Log;
 using SelreFen.IO.Profile;
