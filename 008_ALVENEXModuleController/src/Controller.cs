@@ -491,7 +491,7 @@ namespace ALVENEX.Module.Controller
         private void UpdateLiveData(LiveData live)
         {
             livedata = live;
-            ControlStatus status = (ControlStatus)live.Status;
+            ControlStatus status = live.Status;
             if (status != this.status)
             {
                 this.status = status;
@@ -975,6 +975,24 @@ namespace ALVENEX.Module.Controller
                     OnReferenceChanged(this, reference);
             }
             return true;
+        }
+
+        ExtRefSource extRefSource = ExtRefSource.ExtChannel;
+        /// <summary>
+        /// 外参温度的来源
+        /// </summary>
+        public ExtRefSource ExtRefSource
+        {
+            get { return extRefSource; }
+        }
+
+        /// <summary>
+        /// 设置控制参考及外参温度的来源
+        /// </summary>
+        public bool SetControlTemperatureReference(TemperatureReference reference, ExtRefSource source)
+        {
+            extRefSource = source;
+            return SetControlTemperatureReference(reference);
         }
 
         /// <summary>

@@ -192,9 +192,9 @@ namespace ALVENEX.Module.Controller
 					IsOverHighTemperatureLimit = false;
 
 					//当外参在线状态改变为离线，则将温度控制基准切回内参
-					if (!_InternalIsOnline && Controller.Entity.TempReference != TemperatureReference.InternalReference)
+					if (!_InternalIsOnline && Controller.Entity.TempReference != TemperatureReference.Int)
 					{
-						Controller.Entity.SetControlTemperatureReference(TemperatureReference.InternalReference);
+						Controller.Entity.SetControlTemperatureReference(TemperatureReference.Int);
 						Controller.Entity.SetMeasure();
 					}
 
@@ -835,7 +835,7 @@ namespace ALVENEX.Module.Controller
 							// The furnace is switched to measure only on the change into
 							// over-temperature, and only while it is running. Leaving that state
 							// changes nothing in the furnace.
-							if (isOverHighTemperatureLimit && Controller.Entity.StatusFurnace == ControlFurnaceStatus.Running) Controller.Entity.SetMeasure();
+							if (isOverHighTemperatureLimit && Controller.Entity.StatusFurnace == ControlFurnaceStatus.Controlling) Controller.Entity.SetMeasure();
 							IsOverHighTemperatureLimit = isOverHighTemperatureLimit;
 						}
 						//控制炉温度超量程范围变化

@@ -23,7 +23,7 @@ namespace ALVENEX.Module.Controller
         public uint TickCounter { get; set; }
         public byte DataType { get; set; }
         public byte MeasureConfig { get; set; }
-        public byte Status { get; set; }
+        public ControlStatus Status { get; set; }
         public bool IsStabled { get; set; }
         public bool IsAc220V { get; set; }
         public bool IsCompressorAvailable { get; set; }
@@ -135,7 +135,7 @@ namespace ALVENEX.Module.Controller
             live.TickCounter = IBitConverter.ToUInt32(data, 0, isLittleEndian);
             live.DataType = data[4];
             live.MeasureConfig = data[5];
-            live.Status = data[6];
+            live.Status = (ControlStatus)data[6];
             live.IsStabled = (data[7] & 0x01) != 0;
             live.IsAc220V = (data[7] & 0x02) != 0;
             live.IsCompressorAvailable = (data[7] & 0x04) != 0;

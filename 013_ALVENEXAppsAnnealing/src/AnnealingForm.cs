@@ -246,15 +246,15 @@ namespace ALVENEX.Apps.Annealing
 				lblPV.Text = Controller.Entity.PVText;
 		
 				// Hidden only while the status is None, and shown for any other status.
-				if (btnStatus.Visible && Controller.Entity.StatusFurnace  ==  ControlFurnaceStatus.None)
+				if (btnStatus.Visible && Controller.Entity.StatusFurnace  ==  ControlFurnaceStatus.Unknow)
 					btnStatus.Visible = false;
-				else if (Controller.Entity.StatusFurnace != ControlFurnaceStatus.None)
+				else if (Controller.Entity.StatusFurnace != ControlFurnaceStatus.Unknow)
 					btnStatus.Visible = true;
 
 				if (btnStatus.Visible)
 				{
 					btnStatus.Status = Controller.Entity.StatusFurnace;
-					if (btnStatus.Status != ControlFurnaceStatus.None)
+					if (btnStatus.Status != ControlFurnaceStatus.Unknow)
 					{
 						// Output power and fan speed change only when a new live-data sample
 						// arrives, so repeated PV events for the same sample leave them as they
@@ -268,7 +268,7 @@ namespace ALVENEX.Apps.Annealing
 					}
 				}
 				// With a fixed reference there is no internal reference temperature to show.
-				if (Controller.Entity.TempReference == TemperatureReference.Fix)
+				if (Controller.Entity.TempReference == TemperatureReference.Int)
 					lblIntTemperature.Visible = false;
 				else
 				{

@@ -269,7 +269,7 @@ namespace ALVENEX.Apps.StepTest
         private void JudgeSetPoints(double value)
         {
             string msg = StringsManager.GetString("ATC_SetPoint_OutCalibratedRange_Msg");
-            if (Controller.Entity.CtrlFeature.ControllerType == ControllerType.Temperature && value < Math.Round(ALVENEXHost.RangeLow.ConvertFromCelsius(Controller.Entity.TemperatureUnit), 1))
+            if (Controller.Entity.CtrlFeature.ControllerType == ControllerType.LowTemperatureDryBlock && value < Math.Round(ALVENEXHost.RangeLow.ConvertFromCelsius(Controller.Entity.TemperatureUnit), 1))
             {
                 try
                 {
@@ -290,7 +290,7 @@ namespace ALVENEX.Apps.StepTest
                 }
                 IMessageBox.Show(msg, ALVENEX.Resources.StringsManager.GetString("ATC_SetPoint"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
             }
-            else if (Controller.Entity.CtrlFeature.ControllerType == ControllerType.Humidity && value < Math.Round((Controller.Entity.Livedata.EnvironmentTemperatureForSetPoint + 10).ConvertFromCelsius(Controller.Entity.TemperatureUnit), 1))
+            else if (Controller.Entity.CtrlFeature.ControllerType == ControllerType.HighTemperatureDryBlock && value < Math.Round((Controller.Entity.Livedata.EnvironmentTemperatureForSetPoint + 10).ConvertFromCelsius(Controller.Entity.TemperatureUnit), 1))
             {
                 try
                 {
@@ -346,7 +346,7 @@ namespace ALVENEX.Apps.StepTest
 
             // Only the first setpoint below the ambient+10 limit is reported. The loop breaks
             // after one message, and the run still starts.
-            if (Controller.Entity.ControllerType == ControllerType.Humidity)
+            if (Controller.Entity.ControllerType == ControllerType.HighTemperatureDryBlock)
             {
                 foreach (var setPoint in currentConfig.StepPoints)
                 {

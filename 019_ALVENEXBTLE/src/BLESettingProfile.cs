@@ -258,7 +258,7 @@ namespace ALVENEX.BTLE
             try
             {
                 int num = 5;
-                if(Controller.Entity.ControllerType == ControllerType.Pump)
+                if(Controller.Entity.ControllerType == ControllerType.HighTemperatureDryBlock)
                 {
                     if (ALVENEX.Core.Settings.ALVENEXHost.ElectricEnable)
                     {

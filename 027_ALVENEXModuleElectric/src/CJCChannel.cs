@@ -25,7 +25,7 @@ namespace ALVENEX.Module.Electric
                 double resultCelsius = 0.0;
                 // The slope depends on the controller type: LLF uses Cjc_k_l and every other type
                 // uses Cjc_k_h.
-                double k = ALVENEX.Module.Controller.Controller.Entity.ControllerType == Controller.ControllerType.LLF ? ALVENEX.Core.Settings.HostConfiguration.Cjc_k_l : ALVENEX.Core.Settings.HostConfiguration.Cjc_k_h;
+                double k = ALVENEX.Module.Controller.Controller.Entity.ControllerType == Controller.ControllerType.LowTemperatureDryBlock ? ALVENEX.Core.Settings.HostConfiguration.Cjc_k_l : ALVENEX.Core.Settings.HostConfiguration.Cjc_k_h;
                 // Inside 0 to 35 °C the reading is pulled toward 20 °C by k per degree, e.g. 30
                 // becomes 30 - 10k. Outside that band a flat 0.25 is subtracted.
                 if (PVRaw >= 0 && PVRaw <= 35)

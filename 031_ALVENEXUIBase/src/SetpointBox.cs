@@ -263,7 +263,7 @@ namespace ALVENEX.UI.Base
                 string message = StringsManager.GetString("ATC_SetPoint_OutCalibratedRange_Msg");
                 // The checks below only warn. A target under the minimum is still accepted, and
                 // the dialog closes with OK after the message.
-                if (ALVENEX.Module.Controller.Controller.Entity.CtrlFeature.ControllerType == ALVENEX.Module.Controller.ControllerType.Cal)
+                if (ALVENEX.Module.Controller.Controller.Entity.CtrlFeature.ControllerType == ALVENEX.Module.Controller.ControllerType.LowTemperatureDryBlock)
                 {
                     // The minimum is the lower of RangeLow and ambient minus 57, both in Celsius,
                     // converted to the display unit and rounded to 1 decimal. Example: RangeLow
@@ -288,7 +288,7 @@ namespace ALVENEX.UI.Base
                         IMessageBox.Show(message, StringsManager.GetString("ATC_SetPoint"), MessageBoxButtons.OK, MessageBoxIcon.Error);
                     }
                 }
-                else if (ALVENEX.Module.Controller.Controller.Entity.CtrlFeature.ControllerType == ALVENEX.Module.Controller.ControllerType.Temp)
+                else if (ALVENEX.Module.Controller.Controller.Entity.CtrlFeature.ControllerType == ALVENEX.Module.Controller.ControllerType.HighTemperatureDryBlock)
                 {
                     // The minimum is ambient plus 10 °C in the display unit, rounded to 1 decimal.
                     // Example: ambient 23 gives 33 °C.

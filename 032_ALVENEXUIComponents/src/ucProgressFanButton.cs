@@ -342,7 +342,7 @@ namespace ALVENEX.UI.Components
             ia.SetColorKey(bmp.GetPixel(0, 0), bmp.GetPixel(0, 0));
             switch (ProcessParams.Status)
             {
-                case ControlFurnaceStatus.Freezing:
+                case ControlFurnaceStatus.Controlling:
                     bottomCircle = null;
                     topCircle = null;
                     fullImage = isReadOnly ? null : ImagesManager.Controlling;

@@ -50,31 +50,31 @@ namespace ALVENEX.Module.Controller.Diagnosis
         public static void InitDiagItems()
         {
             // 块温偏高            
-            DiagnosisItem blockOverTemp1 = new DiagnosisItem(BoardType.Control, TBoardCode.Control_Vol_OverHeat, 1000, Vol_OverHeatItemCallBack);
+            DiagnosisItem blockOverTemp1 = new DiagnosisItem(BoardType.ControlBoard, TBoardCode.Control_Vol_OverHeat, 1000, Vol_OverHeatItemCallBack);
             _diagItems.Add(blockOverTemp1);
 
             // 主控AD7193通讯故障            
-            DiagnosisItem boardADC = new DiagnosisItem(BoardType.Control, TBoardCode.Control_AD7193_Communication, 1000, AD7193_CommunicationItemCallBack);
+            DiagnosisItem boardADC = new DiagnosisItem(BoardType.ControlBoard, TBoardCode.Control_AD7193_Communication, 1000, AD7193_CommunicationItemCallBack);
             _diagItems.Add(boardADC);
 
             // 副控驱动AD7190通讯故障            
-            DiagnosisItem acBoardADC = new DiagnosisItem(BoardType.Control, TBoardCode.Control_ACStatusADC_Communication, 1000, ACMeasureStatus_CommunicationItemCallBack);
+            DiagnosisItem acBoardADC = new DiagnosisItem(BoardType.ControlBoard, TBoardCode.Control_ACStatusADC_Communication, 1000, ACMeasureStatus_CommunicationItemCallBack);
             _diagItems.Add(acBoardADC);
 
             // 主控板环境温度传感器NTC异常           
-            DiagnosisItem boardNTC = new DiagnosisItem(BoardType.Control, TBoardCode.Control_Temp_BoardNTC, 10000, BoardTemperature_NTCItemCallBack);
+            DiagnosisItem boardNTC = new DiagnosisItem(BoardType.ControlBoard, TBoardCode.Control_Temp_BoardNTC, 10000, BoardTemperature_NTCItemCallBack);
             _diagItems.Add(boardNTC);
 
             // 块体温偏低            
-            DiagnosisItem blockTemp3 = new DiagnosisItem(BoardType.Control, TBoardCode.Control_K_CoupleTemp, 10000, K_CoupleCallBack);
+            DiagnosisItem blockTemp3 = new DiagnosisItem(BoardType.ControlBoard, TBoardCode.Control_K_CoupleTemp, 10000, K_CoupleCallBack);
             _diagItems.Add(blockTemp3);
 
             // 块体与板载环境差异
-            DiagnosisItem env3 = new DiagnosisItem(BoardType.Control, TBoardCode.Control_K_CompensateTempDiff, 10000, K_DiffCallBack);
+            DiagnosisItem env3 = new DiagnosisItem(BoardType.ControlBoard, TBoardCode.Control_K_CompensateTempDiff, 10000, K_DiffCallBack);
             _diagItems.Add(env3);
 
             // 面板温度传感器异常            
-            DiagnosisItem inletTemp = new DiagnosisItem(BoardType.Control, TBoardCode.Control_Temp_InletNTC, 10000, InletTemperature_NTCItemCallBack);
+            DiagnosisItem inletTemp = new DiagnosisItem(BoardType.ControlBoard, TBoardCode.Control_Temp_InletNTC, 10000, InletTemperature_NTCItemCallBack);
             _diagItems.Add(inletTemp);
 
             // The compressor driver item is created only for LowTemperatureDryBlock. Its callback
@@ -82,143 +82,143 @@ namespace ALVENEX.Module.Controller.Diagnosis
             if (Controller.Entity.ControllerType == ControllerType.LowTemperatureDryBlock)
             {
                 //压缩机驱动板故障
-                DiagnosisItem DriverBoard = new DiagnosisItem(BoardType.Control, TBoardCode.Control_Compressor_Limit_Current, 1000, Compressor_FaultItemCallBack);
+                DiagnosisItem DriverBoard = new DiagnosisItem(BoardType.ControlBoard, TBoardCode.Control_Compressor_Limit_Current, 1000, Compressor_FaultItemCallBack);
                 _diagItems.Add(DriverBoard);
             }
 
             // 主控板比值电阻开路故障            
-            DiagnosisItem rCheck = new DiagnosisItem(BoardType.Control, TBoardCode.Control_RRef, 1000, RatioResistanceMeasureItemCallBack);
+            DiagnosisItem rCheck = new DiagnosisItem(BoardType.ControlBoard, TBoardCode.Control_RRef, 1000, RatioResistanceMeasureItemCallBack);
             _diagItems.Add(rCheck);
 
             // 校温点温度传感器异常            
-            DiagnosisItem lineTemp = new DiagnosisItem(BoardType.Control, TBoardCode.Control_Temp_TankNTC, 1000, Tank_TemperatureItemCallBack);
+            DiagnosisItem lineTemp = new DiagnosisItem(BoardType.ControlBoard, TBoardCode.Control_Temp_TankNTC, 1000, Tank_TemperatureItemCallBack);
             _diagItems.Add(lineTemp);
 
             // 主控板Pt100异常           
-            DiagnosisItem boardPt100 = new DiagnosisItem(BoardType.Control, TBoardCode.Control_Temp_BoardPt100, 1000, BoardPt100_TemperatureItemCallBack);
+            DiagnosisItem boardPt100 = new DiagnosisItem(BoardType.ControlBoard, TBoardCode.Control_Temp_BoardPt100, 1000, BoardPt100_TemperatureItemCallBack);
             _diagItems.Add(boardPt100);
 
             // 桨叶电机转速异常            
-            DiagnosisItem speedBlender = new DiagnosisItem(BoardType.Control, TBoardCode.Control_Propeller_Rate, 1000, Propeller_RateItemCallBack);
+            DiagnosisItem speedBlender = new DiagnosisItem(BoardType.ControlBoard, TBoardCode.Control_Propeller_Rate, 1000, Propeller_RateItemCallBack);
             _diagItems.Add(speedBlender);
 
             // 顶盖风扇转速异常            
-            DiagnosisItem topFan = new DiagnosisItem(BoardType.Control, TBoardCode.Control_TopFan_Rate, 10000, TopFan_RateItemCallBack);
+            DiagnosisItem topFan = new DiagnosisItem(BoardType.ControlBoard, TBoardCode.Control_TopFan_Rate, 10000, TopFan_RateItemCallBack);
             _diagItems.Add(topFan);
 
             // 制冷复叠风扇转速异常           
-            DiagnosisItem cascadeFan = new DiagnosisItem(BoardType.Control, TBoardCode.Control_CascadeFan_Rate, 10000, MainFan_RateItemCallBack);
+            DiagnosisItem cascadeFan = new DiagnosisItem(BoardType.ControlBoard, TBoardCode.Control_CascadeFan_Rate, 10000, MainFan_RateItemCallBack);
             _diagItems.Add(cascadeFan);
 
             if (Controller.Entity.ControllerType == ControllerType.HighTemperatureDryBlock)
             {
                 // 块温度调节板风扇转速异常异常           
-                DiagnosisItem fan = new DiagnosisItem(BoardType.Control, TBoardCode.Control_BlockFan_Rate, 1000, BlowerFan_RateItemCallBack);
+                DiagnosisItem fan = new DiagnosisItem(BoardType.ControlBoard, TBoardCode.Control_BlockFan_Rate, 1000, BlowerFan_RateItemCallBack);
                 _diagItems.Add(fan);
             }
 
             // 搅拌电机过热默认  
-            DiagnosisItem speedBlenderOverHeat = new DiagnosisItem(BoardType.Control, TBoardCode.Control_Propeller_OverHeat, 1000, BlenderOverHeat_ItemCallBack);
+            DiagnosisItem speedBlenderOverHeat = new DiagnosisItem(BoardType.ControlBoard, TBoardCode.Control_Propeller_OverHeat, 1000, BlenderOverHeat_ItemCallBack);
             _diagItems.Add(speedBlenderOverHeat);
 
             // 直流过流
-            DiagnosisItem dcCut = new DiagnosisItem(BoardType.Control, TBoardCode.Control_DC_CurrentCut, 10000, DC_CurrentCutItemCallBack);
+            DiagnosisItem dcCut = new DiagnosisItem(BoardType.ControlBoard, TBoardCode.Control_DC_CurrentCut, 10000, DC_CurrentCutItemCallBack);
             _diagItems.Add(dcCut);
 
             // 交流过流            
-            DiagnosisItem acCut = new DiagnosisItem(BoardType.Control, TBoardCode.Control_AC_CurrentMeasure, 10000, AC_CurrentItemCallBack);
+            DiagnosisItem acCut = new DiagnosisItem(BoardType.ControlBoard, TBoardCode.Control_AC_CurrentMeasure, 10000, AC_CurrentItemCallBack);
             _diagItems.Add(acCut);
 
             // 直流短路            
-            DiagnosisItem dcShort = new DiagnosisItem(BoardType.Control, TBoardCode.Control_DC_CurrentShort, 1000, DC_CurrentShortItemCallBack);
+            DiagnosisItem dcShort = new DiagnosisItem(BoardType.ControlBoard, TBoardCode.Control_DC_CurrentShort, 1000, DC_CurrentShortItemCallBack);
             _diagItems.Add(dcShort);
 
             if (Controller.Entity.ControllerType == ControllerType.LowTemperatureDryBlock)
             {
                 // 压缩机电流过载
-                DiagnosisItem compressorCurrentLarge = new DiagnosisItem(BoardType.Control, TBoardCode.Control_Compressor_CurrentLarge, 1000, Compressor_CurrentItemCallBack);
+                DiagnosisItem compressorCurrentLarge = new DiagnosisItem(BoardType.ControlBoard, TBoardCode.Control_Compressor_CurrentLarge, 1000, Compressor_CurrentItemCallBack);
                 _diagItems.Add(compressorCurrentLarge);
             }
 
 
             // 直流过载            
-            DiagnosisItem dcOverload = new DiagnosisItem(BoardType.Control, TBoardCode.Control_DC_OverLoadAlarm, 1000, DC_ShortItemCallBack);
+            DiagnosisItem dcOverload = new DiagnosisItem(BoardType.ControlBoard, TBoardCode.Control_DC_OverLoadAlarm, 1000, DC_ShortItemCallBack);
             _diagItems.Add(dcOverload);
 
             // 搅拌电机过载
-            DiagnosisItem overLoad = new DiagnosisItem(BoardType.Control, TBoardCode.Control_Propeller_OverLoad, 1000, BlenderOverLoad_ItemCallBack);
+            DiagnosisItem overLoad = new DiagnosisItem(BoardType.ControlBoard, TBoardCode.Control_Propeller_OverLoad, 1000, BlenderOverLoad_ItemCallBack);
             _diagItems.Add(overLoad);
 
             // 交流同步故障
-            DiagnosisItem acSync = new DiagnosisItem(BoardType.Control, TBoardCode.Control_ACSync_Status, 10000, AcSync_ItemCallBack);
+            DiagnosisItem acSync = new DiagnosisItem(BoardType.ControlBoard, TBoardCode.Control_ACSync_Status, 10000, AcSync_ItemCallBack);
             _diagItems.Add(acSync);
 
             // 触发板电流值异常        
-            DiagnosisItem curTrigger = new DiagnosisItem(BoardType.Control, TBoardCode.Control_Trigger_Current_V, 1000, TriggerCurrent_ItemCallBack);
+            DiagnosisItem curTrigger = new DiagnosisItem(BoardType.ControlBoard, TBoardCode.Control_Trigger_Current_V, 1000, TriggerCurrent_ItemCallBack);
             _diagItems.Add(curTrigger);
 
             // 触发板或主板工作电压异常            
-            DiagnosisItem sysVolt = new DiagnosisItem(BoardType.Control, TBoardCode.Control_DC_System_VoltageOut, 10000, TriggerBoardVoltages_ItemCallBack);
+            DiagnosisItem sysVolt = new DiagnosisItem(BoardType.ControlBoard, TBoardCode.Control_DC_System_VoltageOut, 10000, TriggerBoardVoltages_ItemCallBack);
             _diagItems.Add(sysVolt);
 
             if (Controller.Entity.ControllerType == ControllerType.LowTemperatureDryBlock)
             {
                 // 压缩机加热件工作异常            
-                DiagnosisItem compressorHeatItem = new DiagnosisItem(BoardType.Control, TBoardCode.Control_ACHeating_HotResistanceStatus, 10000, HeatingPiece_ItemCallBack);
+                DiagnosisItem compressorHeatItem = new DiagnosisItem(BoardType.ControlBoard, TBoardCode.Control_ACHeating_HotResistanceStatus, 10000, HeatingPiece_ItemCallBack);
                 _diagItems.Add(compressorHeatItem);
                 // 压缩机体温偏高             
-                DiagnosisItem BodyTemp = new DiagnosisItem(BoardType.Control, TBoardCode.Control_NTC_CompressorBodyNTC, 10000, CompressorBodyNTC_ItemCallBack);
+                DiagnosisItem BodyTemp = new DiagnosisItem(BoardType.ControlBoard, TBoardCode.Control_NTC_CompressorBodyNTC, 10000, CompressorBodyNTC_ItemCallBack);
                 _diagItems.Add(BodyTemp);
                 // 压缩机排气温度偏高            
-                DiagnosisItem exhaustTemp = new DiagnosisItem(BoardType.Control, TBoardCode.Control_NTC_CompressorExhaustNTC, 10000, CompressorExhaustNTC_ItemCallBack);
+                DiagnosisItem exhaustTemp = new DiagnosisItem(BoardType.ControlBoard, TBoardCode.Control_NTC_CompressorExhaustNTC, 10000, CompressorExhaustNTC_ItemCallBack);
                 _diagItems.Add(exhaustTemp);
                 // 压缩机空载
-                DiagnosisItem compressorIdling = new DiagnosisItem(BoardType.Control, TBoardCode.Control_Compressor_Current_Idling, 1000, CompressorIdlingCurrent_ItemCallBack);
+                DiagnosisItem compressorIdling = new DiagnosisItem(BoardType.ControlBoard, TBoardCode.Control_Compressor_Current_Idling, 1000, CompressorIdlingCurrent_ItemCallBack);
                 _diagItems.Add(compressorIdling);
             }
 
             // 空载报警
-            DiagnosisItem dcIdling = new DiagnosisItem(BoardType.Control, TBoardCode.Control_DC_Current_Idling, 1000, DCIdlingCurrent_ItemCallBack);
+            DiagnosisItem dcIdling = new DiagnosisItem(BoardType.ControlBoard, TBoardCode.Control_DC_Current_Idling, 1000, DCIdlingCurrent_ItemCallBack);
             _diagItems.Add(dcIdling);
 
             // ==================== 应用层诊断
             // 与控制盒通讯连接状态
-            DiagnosisItem boardConnect = new DiagnosisItem(BoardType.Control, TBoardCode.Control_BoardCommunication, 10000, ControlBoardItemCallback);
+            DiagnosisItem boardConnect = new DiagnosisItem(BoardType.ControlBoard, TBoardCode.Control_BoardCommunication, 10000, ControlBoardItemCallback);
             _diagItems.Add(boardConnect);
 
             // Component summary; see ControlBoardComponentItemCallback for the codes it lists.
-            DiagnosisItem boardComponent = new DiagnosisItem(BoardType.Control, TBoardCode.Control_BoardComponent, 10000, ControlBoardComponentItemCallback);
+            DiagnosisItem boardComponent = new DiagnosisItem(BoardType.ControlBoard, TBoardCode.Control_BoardComponent, 10000, ControlBoardComponentItemCallback);
             _diagItems.Add(boardComponent);
 
             // 油面低            
-            DiagnosisItem oilLow = new DiagnosisItem(BoardType.Control, TBoardCode.Control_OilLevel, 1000, OilLevelLowCallBack);
+            DiagnosisItem oilLow = new DiagnosisItem(BoardType.ControlBoard, TBoardCode.Control_OilLevel, 1000, OilLevelLowCallBack);
             _diagItems.Add(oilLow);
 
             // 工油粘度大
-            DiagnosisItem oilTurgidityHigh = new DiagnosisItem(BoardType.Control, TBoardCode.Control_Turgidity, 1000, OilHighViscosityCallBack);
+            DiagnosisItem oilTurgidityHigh = new DiagnosisItem(BoardType.ControlBoard, TBoardCode.Control_Turgidity, 1000, OilHighViscosityCallBack);
             _diagItems.Add(oilTurgidityHigh);
 
 
             // 系统电源电压状态
-            DiagnosisItem power = new DiagnosisItem(BoardType.Control, TBoardCode.Control_Volatge_State, 10000, AcVoltageState);
+            DiagnosisItem power = new DiagnosisItem(BoardType.ControlBoard, TBoardCode.Control_Volatge_State, 10000, AcVoltageState);
             _diagItems.Add(power);
 
             // 温度超设定点
-            DiagnosisItem tempOverBlockSetpoint = new DiagnosisItem(BoardType.Control, TBoardCode.Control_Temp_OverHotSetpoint, 1000, SetpointOverHeatItemCallBack);
+            DiagnosisItem tempOverBlockSetpoint = new DiagnosisItem(BoardType.ControlBoard, TBoardCode.Control_Temp_OverHotSetpoint, 1000, SetpointOverHeatItemCallBack);
             _diagItems.Add(tempOverBlockSetpoint);
 
             // 软关机            
-            DiagnosisItem softoff = new DiagnosisItem(BoardType.Control, TBoardCode.Control_Temp_OverHotRange, 1000, RangeOverHeatItemCallBack);
+            DiagnosisItem softoff = new DiagnosisItem(BoardType.ControlBoard, TBoardCode.Control_Temp_OverHotRange, 1000, RangeOverHeatItemCallBack);
             _diagItems.Add(softoff);
 
             // 温度超量程            
-            DiagnosisItem overRange = new DiagnosisItem(BoardType.Control, TBoardCode.Control_Temp_OverRange, 1000, OverRangeItemCallBack);
+            DiagnosisItem overRange = new DiagnosisItem(BoardType.ControlBoard, TBoardCode.Control_Temp_OverRange, 1000, OverRangeItemCallBack);
             _diagItems.Add(overRange);
 
             if (Controller.Entity.ControllerType == ControllerType.LowTemperatureDryBlock)
             {
                 // 冷却环境超限
-                DiagnosisItem chilled = new DiagnosisItem(BoardType.Control, TBoardCode.Control_Temp_ChilledLimit, 1000, CoollingLimitItemCallBack);
+                DiagnosisItem chilled = new DiagnosisItem(BoardType.ControlBoard, TBoardCode.Control_Temp_ChilledLimit, 1000, CoollingLimitItemCallBack);
                 _diagItems.Add(chilled);
             }
         }

@@ -63,7 +63,7 @@ namespace ALVENEX.Module.Controller.Diagnosis
 
         private static void InitialItems()
         {
-            var onlineItem = new DiagnosisItem(BoardType.ControlCtrlBD, 203, 20000, OnlineItemCallBack);
+            var onlineItem = new DiagnosisItem(BoardType.ControlBoard, 203, 20000, OnlineItemCallBack);
             _diagItems.Add(onlineItem);
         }
 

@@ -169,7 +169,7 @@ namespace ALVENEX.UI.HART.Components
                         // The deviation is stored in Celsius, so the value entered in the display
                         // unit is converted back before it is saved.
                         controller.CtrlOptions.ControlDifferentialCelsius = SelreFen.Application.Core.TemperatureUnit.ConvertDiffToCelsius((float)dlg.DiffValue, controller.TemperatureUnit);
-                        okstatus = controller.SetAutoControlParam(ControlStatus.AutoControlJumpRate, value, dlg.DiffValue, controller.TemperatureUnit, controller.CtrlOptions.SlewRatePerSeconds);
+                        okstatus = controller.SetAutoControlParam(ControlStatus.Control, value, dlg.DiffValue, controller.TemperatureUnit, controller.CtrlOptions.SlewRatePerSeconds);
                     }
                     else{
                         okstatus = controller.SetTargetValue(value);
@@ -207,14 +207,14 @@ namespace ALVENEX.UI.HART.Components
                 this.ResumeLayout(true);
                 switch (refType)
                 {
-                    case TemperatureReference.Internal:
+                    case TemperatureReference.Int:
                         {
                             lblOptions.Image = this.Controller.RefImage;
                             lblSetPoint.Text = controller.TargetValueText;
                             this.lblRefSensorName.Text = string.Empty;
                         }
                         break;
-                    case TemperatureReference.External:
+                    case TemperatureReference.Ext:
                         {
                             lblOptions.Image = this.Controller.RefImage;
                             lblSetPoint.Text = controller.TargetValueText;
@@ -244,7 +244,7 @@ namespace ALVENEX.UI.HART.Components
                 this.btnControlStatus.Status = Controller.StatusFurnace;
                 // Power and fan speed are rewritten only once per live-data tick, and not while
                 // the fan is off. While the fan is off, the last shown percentages stay.
-                if (this.btnControlStatus.Status != ControlFurnaceStatus.FAN_OFF && tickCounter != Controller.Livedata.TickCounter)
+                if (this.btnControlStatus.Status != ControlFurnaceStatus.Measuring && tickCounter != Controller.Livedata.TickCounter)
                 {
                     //-- HeaterValue --//
                     this.btnControlStatus.Progress = Controller.OutputPowerPercent;

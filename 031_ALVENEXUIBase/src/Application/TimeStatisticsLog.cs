@@ -92,7 +92,7 @@ namespace ALVENEX.UI.Base.Application
         {
             // The controller type picks the handler once; the temperature bands differ between the
             // two.
-            if (Controller.Entity.ControllerType == ControllerType.Low)
+            if (Controller.Entity.ControllerType == ControllerType.LowTemperatureDryBlock)
             {
                 RunningTimeLogTimer = new System.Threading.Timer(RunningTimeLogTimer_TickLow, null, 0, statisticsInternel);
             }

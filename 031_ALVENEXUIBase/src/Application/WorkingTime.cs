@@ -100,7 +100,7 @@ namespace ALVENEX.UI.Base.Application
                     }
                     //获取最后一行的信息
                     string[] tempInfo;
-                    if (Controller.Entity.ControllerType == ControllerType.Low)
+                    if (Controller.Entity.ControllerType == ControllerType.LowTemperatureDryBlock)
                     {
                         // A line is parsed only if it has the "Hour" marker; fields after '#' are
                         // read by position, so 1-6 must stay Run, Control, then bands 1-4, in the

@@ -17,7 +17,7 @@ namespace ALVENEX.UI.Base.Main
     {
         Controller.Controller _controller = Controller.Controller.Entity;
 
-        TemperatureReference _config = TemperatureReference.Internal;
+        TemperatureReference _config = TemperatureReference.Int;
         /// <summary>
         /// Working copy of the control options. The controller keeps its own until OK sends this
         /// one.
@@ -78,8 +78,8 @@ namespace ALVENEX.UI.Base.Main
             this.liSensorSelect.OptionCount = Core.Settings.ALVENEXHost.TopExtEnable ? 3 : 2;
             // Index 0 is internal, 1 is external and anything else is top external. This must
             // match liSensorSelect_OnOptionsSelectedChanged and the order of the option texts.
-            this.liSensorSelect.SelectedIndex = Controller.Controller.Entity.TempReference == TemperatureReference.Internal ? 0 :
-                (Controller.Controller.Entity.TempReference == TemperatureReference.External ? 1 : 2);
+            this.liSensorSelect.SelectedIndex = Controller.Controller.Entity.TempReference == TemperatureReference.Int ? 0 :
+                (Controller.Controller.Entity.TempReference == TemperatureReference.Ext ? 1 : 2);
             // When the external channel starts offline, the offline handler runs once now to hide
             // the external rows and disable the sensor choice.
             if (!this.IsExternalEnable)
@@ -114,8 +114,8 @@ namespace ALVENEX.UI.Base.Main
             this.IsExternalEnable = Controller.ExternalReferenceChannel.Entity.IsOnline;
             this._config = Controller.Controller.Entity.TempReference;
             this.liSensorSelect.OptionCount = Core.Settings.ALVENEXHost.TopExtEnable ? 3 : 2;
-            this.liSensorSelect.SelectedIndex = Controller.Controller.Entity.TempReference == TemperatureReference.Internal ? 0 :
-                (Controller.Controller.Entity.TempReference == TemperatureReference.External ? 1 : 2);
+            this.liSensorSelect.SelectedIndex = Controller.Controller.Entity.TempReference == TemperatureReference.Int ? 0 :
+                (Controller.Controller.Entity.TempReference == TemperatureReference.Ext ? 1 : 2);
             if (!this.IsExternalEnable)
                 EX_OnlineStatusChanged(Controller.ExternalReferenceChannel.Entity, false);
 
@@ -132,7 +132,7 @@ namespace ALVENEX.UI.Base.Main
         }
         void InitializeControllerSettingItems()
         {
-            if (_controller.ControllerType == Controller.ControllerType.DRYWELL_L)
+            if (_controller.ControllerType == Controller.ControllerType.LowTemperatureDryBlock)
             {
                 this.toleranceDecimals = 3;
             }
@@ -524,15 +524,15 @@ namespace ALVENEX.UI.Base.Main
         {
             if (liSensorSelect.SelectedIndex == 0)
             {
-                this._config = TemperatureReference.Internal;
+                this._config = TemperatureReference.Int;
             }
             else if (liSensorSelect.SelectedIndex == 1)
             {
-                this._config = TemperatureReference.External;
+                this._config = TemperatureReference.Ext;
             }
             else
             {
-                this._config = TemperatureReference.TopExternal;
+                this._config = TemperatureReference.TopExt;
             }
         }
 

@@ -34,7 +34,7 @@ namespace ALVENEX.UI.Base.Main
 
 		private ucListBox lbCurrentSensors = new ucListBox();
 
-		private readonly ReferenceSensorType _refType = ReferenceSensorType.Sensor;
+		private readonly ReferenceSensorType _refType = ReferenceSensorType.RTD;
 
 		private ucPanel panel;
 	    private ucToolButton btnEdit;
@@ -172,11 +172,11 @@ namespace ALVENEX.UI.Base.Main
 		                                           };
 		    switch (_refType)
 		    {
-		        case ReferenceSensorType.Sensor:
+		        case ReferenceSensorType.RTD:
 		            sensorInfoSearch.Types.Add(SensorType.CVD);
 		            sensorInfoSearch.Types.Add(SensorType.SPRT);
 		            break;
-		        case ReferenceSensorType.STC:
+		        case ReferenceSensorType.TC:
 		            sensorInfoSearch.Types.Add(SensorType.TC);
 		            sensorInfoSearch.Types.Add(SensorType.STC25);
 		            sensorInfoSearch.Types.Add(SensorType.STC110);
@@ -233,10 +233,10 @@ namespace ALVENEX.UI.Base.Main
 		    SensorsCheck checkType = SensorsCheck.None;
 		    switch (ExternalReferenceChannel.Entity.RefSensorType)
 		    {
-		        case ReferenceSensorType.Sensor:
+		        case ReferenceSensorType.RTD:
                     checkType = SensorsCheck.SPRTs | SensorsCheck.CVDs;
 		            break;
-		        case ReferenceSensorType.STC:
+		        case ReferenceSensorType.TC:
 		            checkType = SensorsCheck.StandardTCs;
 		            break;
 		    }

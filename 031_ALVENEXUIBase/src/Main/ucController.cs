@@ -362,8 +362,8 @@ namespace ALVENEX.UI.Base.Main
             // 判断预加热是否已经shake过了
             bool isPreheatShake;
             //BLE连接时，进行预加热设置后没有下status值,以下判断为真
-            if(Controller.Entity.ControllerType == ControllerType.HighLow
-                && Controller.Entity.Livedata.Status == ControlStatus.Educating
+            if(Controller.Entity.ControllerType == ControllerType.LowTemperatureDryBlock
+                && Controller.Entity.Livedata.Status == ControlStatus.Maintenance
                 && Controller.Entity.Livedata.CompressorBodyTemperature  <= Controller.Entity.Livedata.HeatingPieceTarget-2
                 && Controller.Entity.Livedata.HeatingPiecePwm > 0.0001)
             {
@@ -402,7 +402,7 @@ namespace ALVENEX.UI.Base.Main
 
                 this.lblPV.Text = controller.IntRefTemperatureText;
                 this.btnStandby.Status = this.controller.StatusFurnace;
-                if (this.btnStandby.Status != ControlFurnaceStatus.OFF)
+                if (this.btnStandby.Status != ControlFurnaceStatus.Measuring)
                 {
                     // Progress and fan speed are written only when a new live-data frame has
                     // arrived. A repeated TickCounter means the frame has already been shown.
@@ -429,7 +429,7 @@ namespace ALVENEX.UI.Base.Main
                 // Only the label of the active reference turns to the stable colour on arrival.
                 // The other label shows highlight or error. The error colour for over-range always
                 // wins.
-                if (this.controller.TempReference == TemperatureReference.Internal)
+                if (this.controller.TempReference == TemperatureReference.Int)
                 {
                     this.lblPV.ForeColor = Controller.Entity.IsPVOverRange ? ThemesManager.Theme.ErrorTextClr : (isArrival ? ThemesManager.Theme.StabledTextClr : ThemesManager.Theme.HighlightTextClr);
                     this.lblExtPV.ForeColor = ExternalReferenceChannel.Entity.IsPVOverRange ? ThemesManager.Theme.ErrorTextClr : ThemesManager.Theme.HighlightTextClr;
@@ -580,11 +580,11 @@ namespace ALVENEX.UI.Base.Main
                     // the external or the internal reference.
                     if (ControlConfigSettings.IsAutoExtRefSource)
                     {
-                        this.controller.SetControlTemperatureReference(TemperatureReference.External);
+                        this.controller.SetControlTemperatureReference(TemperatureReference.Ext);
                     }
                     else
                     {
-                        this.controller.SetControlTemperatureReference(TemperatureReference.Internal);
+                        this.controller.SetControlTemperatureReference(TemperatureReference.Int);
                         
                     }
                 }
@@ -704,11 +704,9 @@ namespace ALVENEX.UI.Base.Main
 
                     switch (sender.RefSensorType)
                     {
-                        case ReferenceSensorType.SPRT:
+                        case ReferenceSensorType.RTD:
                             condition.Types.Add(SensorType.SMART_SPRT);
                             condition.Types.Add(SensorType.NORMAL_SPRT);
-                            break;
-                        case ReferenceSensorType.CVD:
                             condition.Types.Add(SensorType.SMART_CVD);
                             condition.Types.Add(SensorType.SMART_CVD_DUAL);
                             condition.Types.Add(SensorType.SMART_CVD_SINGLE);
@@ -1012,7 +1010,7 @@ namespace ALVENEX.UI.Base.Main
                 if (params_ != null && params_.Sensor != null)
                 {
                     // 非内部参考控温时打开设定值窗口
-                    if (this.controller.TempReference != TemperatureReference.Internal)
+                    if (this.controller.TempReference != TemperatureReference.Int)
                     {
                         lblSetPoint_Click(sender, e);
                         return;

@@ -104,7 +104,7 @@ namespace ALVENEX.UI.Base.VirtualReference
                 }
                 
                 //设置高精度一体机内温度基准
-                Controller.Entity.SetControlTemperatureReference(vref, ExtRefSource.Ext);
+                Controller.Entity.SetControlTemperatureReference(vref, ExtRefSource.OtherSource);
 
             }
             else
@@ -132,7 +132,7 @@ namespace ALVENEX.UI.Base.VirtualReference
                     extRefValueWriter.Write(invalidvalueBuffer);
 
                     //设置高精度一体机内温度基准
-                    Controller.Entity.SetControlTemperatureReference(vref, ExtRefSource.Int);
+                    Controller.Entity.SetControlTemperatureReference(vref, ExtRefSource.ExtChannel);
                 }
             }
         }
@@ -177,7 +177,7 @@ namespace ALVENEX.UI.Base.VirtualReference
 
                 // In any mode other than differential, the second slot gets 20000, which is also
                 // above the 9999 invalid threshold.
-                if (RefType == (int)TemperatureReference.Diff)
+                if (RefType == (int)TemperatureReference.DualExt)
                 {
                     buf.AddRange(SelreFen.Conversion.IBitConverter.GetBytes((float)val2, false));
                 }

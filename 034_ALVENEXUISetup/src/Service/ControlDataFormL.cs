@@ -166,7 +166,7 @@ namespace ALVENEX.UI.Setup.Service
                 {
                     // The mode toggle is locked whenever the controller is not stopped, so Manual
                     // and Auto cannot be switched during a run.
-                    if (sender.Status != ControlStatus.Stop)
+                    if (sender.Status != ControlStatus.Measure)
                     {
                         this.btn_StartStop.Image = ImagesManager.Stop;
                         this.lblManualSet.Enabled = false;
@@ -283,7 +283,7 @@ namespace ALVENEX.UI.Setup.Service
 
             // Outputs are sent only while control is running. When stopped, the values stay in
             // param and are sent by btn_StartStop_Tapped, and this returns true.
-            if (controller.Status != ControlStatus.Stop)
+            if (controller.Status != ControlStatus.Measure)
             {
                 // BlowerSpeed and HeatingPiecePwm are never edited on this form, so they keep the
                 // values given to the TankManualParam constructor in Init.
@@ -381,7 +381,7 @@ namespace ALVENEX.UI.Setup.Service
                     // it, or the cast throws.
                     SelreFen.IO.Log.LogHelper.WriteInfo(typeof(ControllerDataForm), string.Format("SetTemperature:{0}{1}", targetValue, ((ALVENEX.Core.Module.TemperatureChannel)controller).TemperatureUnit.Name));
                     this.lblSVSet.TailText = targetValue + ((ALVENEX.Core.Module.TemperatureChannel)controller).TemperatureUnit.Name;
-                    if (controller.Status != ControlStatus.Stop)
+                    if (controller.Status != ControlStatus.Measure)
                     {
                         // The slew rate is entered per minute and sent per second. For example, 6
                         // per minute is sent as 0.1.
@@ -402,7 +402,7 @@ namespace ALVENEX.UI.Setup.Service
             if (!_EntryFlag)
             {
                 _EntryFlag = true;
-                if (controller.Status != ControlStatus.Stop)
+                if (controller.Status != ControlStatus.Measure)
                 {
                     // The Start image is restored only when SetMeasure succeeds. On failure the
                     // button keeps showing Stop.
@@ -454,7 +454,7 @@ namespace ALVENEX.UI.Setup.Service
             slewRatePerMinite = ShowNumericBox(this.lblMainFanSet.HeadText, 0.00f, 10f, slewRatePerMinite);
             lblSlewRate.TailText = TextConverter.Format(slewRatePerMinite, _paramDecimals);
 
-            if (controller.Status != ControlStatus.Stop)
+            if (controller.Status != ControlStatus.Measure)
             {
                 if (!controller.SetTargetValue(targetValue, slewRatePerMinite / 60f))
                 {

@@ -591,7 +591,7 @@ namespace ALVENEX.UI.Setup.Service
 
             // High gets its own background picture. Every other ControllerType shares the Low
             // picture and the layout branch below.
-            if (ControllerType == ControllerType.High)
+            if (ControllerType == ControllerType.HighTemperatureDryBlock)
             {
                 pnlPicture.Image = ImagesManager.Setup_Services_ControllerDataHigh;                
             }
@@ -616,7 +616,7 @@ namespace ALVENEX.UI.Setup.Service
         {
             // High shows the exhaust temperature label and hides the compressor, expansion valve
             // and pressure labels. Every other type does the opposite.
-            if (ControllerType == ControllerType.High)
+            if (ControllerType == ControllerType.HighTemperatureDryBlock)
             {
                 this.lblExhaustTemp.Visible = true;
                 this.lblCompressorSpeed.Visible = this.lblExpansionOpening.Visible = 
@@ -639,7 +639,7 @@ namespace ALVENEX.UI.Setup.Service
 
             // The reading labels are children of the form, not of pnlPicture, so these positions
             // are form client coordinates inside the 540x400 area that pnlPicture covers.
-            if (ControllerType == ControllerType.High)
+            if (ControllerType == ControllerType.HighTemperatureDryBlock)
             {
                 this.lblMotorPWM.Location = new System.Drawing.Point(40, 40);
                 this.lblMotorPWM.Size = new System.Drawing.Size(100, 20);
@@ -899,7 +899,7 @@ namespace ALVENEX.UI.Setup.Service
 
                 this.lblPV.Text = controller.IntRefTemperatureText;
                 btnStandby.Status = controller.StatusFurnace;
-                if (btnStandby.Status != ControlFurnaceStatus.Standby)
+                if (btnStandby.Status != ControlFurnaceStatus.Measuring)
                 {
                     // Progress and FanSpeed change only when the controller's TickCounter has
                     // moved on, so repeated PV events for the same sample don't rewrite them. In
@@ -975,7 +975,7 @@ namespace ALVENEX.UI.Setup.Service
                 case "lblFanPWM":
                     // The fan's upper limit depends on the model: 3650 for High and 5100 for every
                     // other ControllerType.
-                    param.FanSpeed = ShowNumericBox(lblFanPWM.Text, 0f, ControllerType == ControllerType.High ? 3650 : 5100, param.FanSpeed);                    
+                    param.FanSpeed = ShowNumericBox(lblFanPWM.Text, 0f, ControllerType == ControllerType.HighTemperatureDryBlock ? 3650 : 5100, param.FanSpeed);                    
                     lblFanPWM.Text = param.FanSpeed.Format(_paramDecimals);
                     this.ExecuteControlParams();
                     break;
@@ -1017,7 +1017,7 @@ namespace ALVENEX.UI.Setup.Service
                 // while the other handler is still between setting and clearing the flag.
                 _EntryFlag = true;
 
-                bool isAutoMode = controller.Status != ControlStatus.ManualControl;
+                bool isAutoMode = controller.Status != ControlStatus.Manual;
 
                 bool commandsOk = false;
                 
@@ -1082,7 +1082,7 @@ namespace ALVENEX.UI.Setup.Service
                         // before the command is sent, so it stays stored even when
                         // SetAutoControlParam returns false.
                         controller.CtrlOptions.ControlDifferentialCelsius = TemperatureUnit.ConvertDiffToCelsius((float)sb.DiffValue, controller.TemperatureUnit);
-                        commandsOk = controller.SetAutoControlParam(ControlStatus.HighPrecisionTemperature, setpoint, sb.DiffValue, controller.TemperatureUnit, controller.CtrlOptions.SlewRateCelsiusPerSeconds);
+                        commandsOk = controller.SetAutoControlParam(ControlStatus.Control, setpoint, sb.DiffValue, controller.TemperatureUnit, controller.CtrlOptions.SlewRateCelsiusPerSeconds);
                     }
                     else
                     {
@@ -1104,7 +1104,7 @@ namespace ALVENEX.UI.Setup.Service
             {
                 _EntryFlag = true;
 
-                bool isAutoMode = controller.Status != ControlStatus.ManualControl;
+                bool isAutoMode = controller.Status != ControlStatus.Manual;
 
                 double value = double.NaN;
                 // The value to send is parsed from the text of lblSV, which

@@ -19,7 +19,7 @@ namespace ALVENEX.UI.SmartDiagnosisCenter.DiagnosisFuncs
         /// <summary>
         /// Excellence is the default until the constructor or setter replaces it.
         /// </summary>
-        private ControllerType mType = ControllerType.Excellence;
+        private ControllerType mType = ControllerType.Unknown;
 
         public ControllerTypeAttribute(ControllerType type)
         {

@@ -385,7 +385,7 @@ namespace ALVENEX.UI.SmartDiagnosisCenter.DiagnosisFuncs
         /// </summary>
         /// <param name="stateOfSystem">系统状态</param>
         /// <returns>24V是否正常</returns>
-        [ControllerType(Module.Controller.ControllerType.HT)]
+        [ControllerType(Module.Controller.ControllerType.HighTemperatureDryBlock)]
         public static ComplexType StateOfCB24V(StatesOfSystem stateOfSystem)
         {
             // Only meaningful on HT controllers, as the attribute marks. The cast below throws
@@ -415,7 +415,7 @@ namespace ALVENEX.UI.SmartDiagnosisCenter.DiagnosisFuncs
         /// </summary>
         /// <param name="stateOfSystem">系统状态</param>
         /// <returns>AC电流</returns>
-        [ControllerType(Module.Controller.ControllerType.HT)]
+        [ControllerType(Module.Controller.ControllerType.HighTemperatureDryBlock)]
         public static ComplexType StateOfCBACCurrent(StatesOfSystem stateOfSystem)
         {
             // This item always reports pass. Only the live AC current reading is recorded.
@@ -438,7 +438,7 @@ namespace ALVENEX.UI.SmartDiagnosisCenter.DiagnosisFuncs
         /// </summary>
         /// <param name="stateOfSystem">系统状态</param>
         /// <returns>AC Line频率是否正常</returns>
-        [ControllerType(Module.Controller.ControllerType.HT)]
+        [ControllerType(Module.Controller.ControllerType.HighTemperatureDryBlock)]
         public static ComplexType StateOfCBACLineFrequency(StatesOfSystem stateOfSystem)
         {
             int status = 0;
@@ -466,7 +466,7 @@ namespace ALVENEX.UI.SmartDiagnosisCenter.DiagnosisFuncs
         /// </summary>
         /// <param name="stateOfSystem">系统状态</param>
         /// <returns>30V是否正常</returns>
-        [ControllerType(Module.Controller.ControllerType.LT)]
+        [ControllerType(Module.Controller.ControllerType.LowTemperatureDryBlock)]
         public static ComplexType StateOfCB30V(StatesOfSystem stateOfSystem)
         {
             // Marked for LT controllers. The cast below requires ControllerBoard to hold the LT
@@ -494,7 +494,7 @@ namespace ALVENEX.UI.SmartDiagnosisCenter.DiagnosisFuncs
         /// </summary>
         /// <param name="stateOfSystem">系统状态</param>
         /// <returns>总电流</returns>
-        [ControllerType(Module.Controller.ControllerType.LT)]
+        [ControllerType(Module.Controller.ControllerType.LowTemperatureDryBlock)]
         public static ComplexType StateOfCBTotalDCCurrent(StatesOfSystem stateOfSystem)
         {
             // This item always reports pass, with a recorded value of zero.

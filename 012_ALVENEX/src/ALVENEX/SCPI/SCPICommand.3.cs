@@ -159,7 +159,7 @@ namespace ALVENEX.SCPI
 
             // Only kd is converted as a temperature difference from the display unit. kp and ki
             // are passed through as given.
-            return ALVENEX.Module.Controller.Controller.Entity.SetAutoControlParam(new AutoControlParams(ControlStatus.SemiAuto, kp, ki, TemperatureUnit.ConvertDiffToCelsius(kd, ALVENEX.Module.Controller.Controller.Entity.TemperatureUnit)));
+            return ALVENEX.Module.Controller.Controller.Entity.SetAutoControlParam(new AutoControlParams(ControlStatus.SemiAutoControl, kp, ki, TemperatureUnit.ConvertDiffToCelsius(kd, ALVENEX.Module.Controller.Controller.Entity.TemperatureUnit)));
         }
 
         private static bool SetTargetValue(CommandInfo commandInfo)

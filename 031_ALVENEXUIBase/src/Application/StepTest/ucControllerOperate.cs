@@ -179,7 +179,7 @@ namespace ALVENEX.UI.Base.Application.StepTest
                 // otherwise the external reference channel's text is shown.
                 lblPV.Text = controller.IsInternalReference ? controller.IntRefTemperatureText : ExternalReferenceChannel.Entity.PVText;
                 btnStandby.Status = controller.StatusFurnace;
-                if (btnStandby.Status != ControlFurnaceStatus.OFF)
+                if (btnStandby.Status != ControlFurnaceStatus.Measuring)
                 {
                     // Power and fan readings are refreshed only when the live-data tick has moved
                     // on. Further PV events within the same tick leave the button as it is.
@@ -288,7 +288,7 @@ namespace ALVENEX.UI.Base.Application.StepTest
                         // The differential is stored in Celsius before SetAutoControlParam is
                         // called. It therefore stays stored whatever the call returns.
                         controller.CtrlOptions.ControlDifferentialCelsius = TemperatureUnit.ConvertDiffToCelsius((float)box.DiffValue, controller.TemperatureUnit);
-                        isOk = controller.SetAutoControlParam(ControlStatus.AutoControl, value, box.DiffValue, controller.TemperatureUnit, controller.CtrlOptions.SlewRateCelsiusPerSeconds);
+                        isOk = controller.SetAutoControlParam(ControlStatus.Control, value, box.DiffValue, controller.TemperatureUnit, controller.CtrlOptions.SlewRateCelsiusPerSeconds);
                     }
                     else
                     {
@@ -438,7 +438,7 @@ namespace ALVENEX.UI.Base.Application.StepTest
             this.btnStandby.Location = new System.Drawing.Point(445, 140);
             this.btnStandby.Name = "btnStandby";
             this.btnStandby.Progress = 0D;
-            this.btnStandby.Status = ALVENEX.Core.Module.ControlFurnaceStatus.OFF;
+            this.btnStandby.Status = ALVENEX.Core.Module.ControlFurnaceStatus.Measuring;
             this.btnStandby.TabIndex = 10;
             this.btnStandby.Text = "ucProgressButton1";
             this.btnStandby.TransParent = true;

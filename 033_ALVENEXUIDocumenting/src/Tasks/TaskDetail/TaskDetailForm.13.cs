@@ -239,13 +239,13 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             }
 
             TransmitterInstrument inst = _firstInstrument as TransmitterInstrument;
-            var refType = TemperatureReference.Control;
+            var refType = TemperatureReference.Int;
             // 0 maps to the controller's own reference, 1 to Internal and 2 to Background. Any
             // other value stays Control.
             if (_controlRefType == 1)
-                refType = TemperatureReference.Internal;
+                refType = TemperatureReference.Ext;
             else if (_controlRefType == 2)
-                refType = TemperatureReference.Background;
+                refType = TemperatureReference.DualExt;
             if (!Module.Controller.Controller.Entity.SetControlTemperatureReference(refType))
             {
                 // The message picks the inner-reference text only for 0. Both 1 and 2 show the
@@ -256,7 +256,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             }
 
             //加载控制器小数位数
-            if (refType == TemperatureReference.Control)
+            if (refType == TemperatureReference.Int)
             {
                 // The controller resolution is one more than the instrument's decimals, capped at
                 // 3. For example, 1 gives 2, while 2 and 3 both give 3.

@@ -379,11 +379,11 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
         {
             // _controlRefType maps 0 to the device, 1 to the chamber and 2 to an external probe;
             // any other value keeps the device reference.
-            TemperatureReference controlRef = TemperatureReference.Device;
+            TemperatureReference controlRef = TemperatureReference.Int;
             if (_controlRefType == 1)
-                controlRef = TemperatureReference.Chamber;
+                controlRef = TemperatureReference.Ext;
             else if (_controlRefType == 2)
-                controlRef = TemperatureReference.ExternalProbe;
+                controlRef = TemperatureReference.DualExt;
             bool success = Controller.Entity.SetControlTemperatureReference(controlRef);
             if (!success)
             {
@@ -395,7 +395,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             }
 
             int tempDecimal;
-            if (controlRef == TemperatureReference.Device)
+            if (controlRef == TemperatureReference.Int)
             {
                 // Controller resolution is one decimal finer than the instrument, capped at three:
                 // an instrument with 1 decimal gives 2, and one with 3 decimals stays at 3.

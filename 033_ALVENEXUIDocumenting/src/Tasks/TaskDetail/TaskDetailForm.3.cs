@@ -377,11 +377,11 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
 		{
 			// Ref type 1 maps to External, 2 maps to Extremity, and any other value, including 0,
 			// falls back to Sensor.
-			ALVENEX.Core.Module.TemperatureReference reference = TemperatureReference.Sensor;
+			ALVENEX.Core.Module.TemperatureReference reference = TemperatureReference.Int;
 			if (_controlRefType == 1)
-				reference = TemperatureReference.External;
+				reference = TemperatureReference.Ext;
 			else if (_controlRefType == 2)
-				reference = TemperatureReference.Extremity;
+				reference = TemperatureReference.DualExt;
 
 			// If the controller refuses the reference, the run stops here. The task has already
 			// been saved by every caller except Continue, so it stays stored without being run.
@@ -395,7 +395,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
 			}
 
 			int resolution;
-			if (reference == TemperatureReference.Sensor)
+			if (reference == TemperatureReference.Int)
 			{
 				// Resolution is one more decimal than the instrument shows, capped at 3. For
 				// example, 1 decimal gives 2, 2 gives 3, and 3 or more also gives 3.

@@ -47,13 +47,13 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
         private bool LoadThermisterCH()
         {
             // 设置输入类型
-            TemperatureReference reference = TemperatureReference.Target;
+            TemperatureReference reference = TemperatureReference.Int;
             // Type 1 selects Surface and 2 selects External1. Any other value keeps Target, and
             // only 0 gets the inner-failure message below.
             if (_controlRefType == 1)
-                reference = TemperatureReference.Surface;
+                reference = TemperatureReference.Ext;
             else if (_controlRefType == 2)
-                reference = TemperatureReference.External1;
+                reference = TemperatureReference.DualExt;
             if (!Controller.Entity.SetControlTemperatureReference(reference))
             {
                 IMessageBox.Show(StringsManager.GetString(_controlRefType == 0 ? "ATC_Task_LoadInnerFailed" : "ATC_Task_LoadExtFailed"), StringsManager.GetString("ATC_Task_Title"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -64,7 +64,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             // Target stores its resolution as ControlResolution and uses the overload without a
             // reference. Other references store ExternalResolution and name the reference
             // explicitly.
-            if (reference == TemperatureReference.Target)
+            if (reference == TemperatureReference.Int)
             {
                 // The display resolution is one more decimal than the instrument's, capped at 3: 1
                 // decimal gives 2 and 3 decimals gives 3. The same rule is repeated below for the

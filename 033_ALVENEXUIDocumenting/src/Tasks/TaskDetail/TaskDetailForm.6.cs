@@ -190,14 +190,14 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
 
             // Reference type 1 maps to Internal and 2 to External; 0 or any other value stays
             // Local.
-            TemperatureReference temReference = TemperatureReference.Local;
+            TemperatureReference temReference = TemperatureReference.Int;
             if (_controlRefType == 1)
             {
-                temReference = TemperatureReference.Internal;
+                temReference = TemperatureReference.Int;
             }
             else if (_controlRefType == 2)
             {
-                temReference = TemperatureReference.External;
+                temReference = TemperatureReference.Ext;
             }
 
             // Leaving here stops the task before any channels are loaded or run points are built.
@@ -210,7 +210,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             }
 
             int decimals;
-            if (temReference == TemperatureReference.Local)
+            if (temReference == TemperatureReference.Int)
             {
                 // The controller shows one more decimal than the instrument, capped at 3; for
                 // example 1 decimal gives 2, and 3 decimals stay at 3.

@@ -64,13 +64,13 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             SwitchInstrument switchInstrument = _firstInstrument as SwitchInstrument;
 
             //锁具温选择
-            TemperatureReference tempRef = TemperatureReference.Controller;
+            TemperatureReference tempRef = TemperatureReference.Int;
             // _controlRefType maps 0 to the controller sensor, 1 to internal and 2 to external;
             // any other value also falls back to the controller.
             if (_controlRefType == 1)
-                tempRef = TemperatureReference.Internal;
+                tempRef = TemperatureReference.Int;
             else if (_controlRefType == 2)
-                tempRef = TemperatureReference.External;
+                tempRef = TemperatureReference.Ext;
             if (!Controller.Entity.SetControlTemperatureReference(tempRef))
             {
                 // Type 0 shows the inner-load message, while types 1 and 2 both show the external
@@ -83,7 +83,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
 
             //具温切换 + 精度
             int resolution;
-            if (tempRef == TemperatureReference.Controller)
+            if (tempRef == TemperatureReference.Int)
             {
                 // Controller resolution is one decimal finer than the instrument, capped at 3; for
                 // example 1 decimal gives 2, and 2 or more decimals give 3.

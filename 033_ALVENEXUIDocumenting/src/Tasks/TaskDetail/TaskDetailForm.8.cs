@@ -44,11 +44,11 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
         {
             // Any control reference type other than External or ExternalDuts falls back to the
             // inner reference, so an unrecognised stored value still runs on Inner.
-            TemperatureReference reference = TemperatureReference.Inner;
+            TemperatureReference reference = TemperatureReference.Int;
             if (_controlRefType == (byte)StandardType.External)
-                reference = TemperatureReference.External;
+                reference = TemperatureReference.Ext;
             else if (_controlRefType == (byte)StandardType.ExternalDuts)
-                reference = TemperatureReference.ExternalDut;
+                reference = TemperatureReference.DualExt;
 
             // The reference must be set before the decimals, because the non-inner branch below
             // passes the same reference to SetControllerDecimals.
@@ -62,7 +62,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             }            
 
             int resolution;
-            if (reference == TemperatureReference.Inner)
+            if (reference == TemperatureReference.Int)
             {
                 // One more decimal than the instrument shows, capped at 3: 0 decimals gives 1, 2
                 // gives 3, 4 gives 3. A negative _instrumentDecimal is not clamped at the low end.

@@ -426,11 +426,11 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
         {
             // Maps the stored int reference type to the controller's reference kind. External maps
             // to External and DUT maps to Temp0; any other value, including Internal, stays Inner.
-            var  tracekind = TemperatureReference.Inner;
+            var  tracekind = TemperatureReference.Int;
             if (_controlRefType == (int)ControlTemperatureReferences.External)
-                tracekind = (TemperatureReference.External);
+                tracekind = (TemperatureReference.Ext);
             else if (_controlRefType == (int)ControlTemperatureReferences.DUT)
-                tracekind = (TemperatureReference.Temp0);
+                tracekind = (TemperatureReference.DualExt);
 
             // If the controller refuses the reference, the method returns before resolution, unit
             // or channels change, and the caller stops before the test window opens.
@@ -444,7 +444,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
                 return false;
             }
             //分辨率设定
-            if (tracekind == TemperatureReference.Inner)
+            if (tracekind == TemperatureReference.Int)
             {
                 // Controller resolution is one decimal finer than the instruments, capped at 3.
                 // For example, 2 instrument decimals give 3; 1 gives 2; 3 or more still give 3.

@@ -384,16 +384,16 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
 
         private bool LoadDigitalCH()
         {
-            TemperatureReference reference = TemperatureReference.Internal;
+            TemperatureReference reference = TemperatureReference.Int;
             // Reference type 1 selects PRT and 2 selects SPRT; any other value, including 0, keeps
             // the internal reference.
             if (_controlRefType == 1)
             {
-                reference = TemperatureReference.PRT;
+                reference = TemperatureReference.Ext;
             }
             else if (_controlRefType == 2)
             {
-                reference = TemperatureReference.SPRT;
+                reference = TemperatureReference.DualExt;
             }
 
             // The controller reference is set before any channel is loaded, and a failure stops
@@ -407,7 +407,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             }
 
             int resolution;
-            if (reference == TemperatureReference.Internal)
+            if (reference == TemperatureReference.Int)
             {
                 // The controller gets one more decimal than the instrument, capped at 3: an
                 // instrument with 1 decimal gives 2, and one with 3 or more decimals gives 3.

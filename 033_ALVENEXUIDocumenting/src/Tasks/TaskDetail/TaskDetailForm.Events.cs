@@ -382,12 +382,12 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
         {
             // Reference type 0 and any value other than 1 or 2 fall back to the internal
             // reference.
-            TemperatureReference cr = TemperatureReference.Internal;
+            TemperatureReference cr = TemperatureReference.Int;
 
             if (_controlRefType == 1)
-                cr = TemperatureReference.External;
+                cr = TemperatureReference.Ext;
             else if (_controlRefType == 2)
-                cr = TemperatureReference.Thermometer;
+                cr = TemperatureReference.DualExt;
 
 
             if (!Module.Controller.Controller.Entity.SetControlTemperatureReference(cr))
@@ -404,7 +404,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
                 
                
 
-                if(cr==TemperatureReference.Internal)
+                if(cr==TemperatureReference.Int)
                 {
                     // One decimal finer than the instrument shows, capped at 3; an instrument with
                     // 1 decimal gives a controller resolution of 2, one with 3 decimals stays at

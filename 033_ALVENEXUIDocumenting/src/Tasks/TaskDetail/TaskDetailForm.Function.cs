@@ -485,11 +485,11 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
 		private bool LoadDoubleContactSwitchCH()
 		{
 			DoubleContactSwitchInstrument instrument = _firstInstrument as DoubleContactSwitchInstrument;
-			TemperatureReference tempRef = TemperatureReference.Internal;
+			TemperatureReference tempRef = TemperatureReference.Int;
 			// A reference type of 1 maps to External, 2 maps to Both, and any other value keeps
 			// Internal.
-			if (_controlRefType == 1) tempRef = TemperatureReference.External;
-			else if (_controlRefType == 2) tempRef = TemperatureReference.Both;
+			if (_controlRefType == 1) tempRef = TemperatureReference.Ext;
+			else if (_controlRefType == 2) tempRef = TemperatureReference.DualExt;
 			if (!Controller.Entity.SetControlTemperatureReference(tempRef))
 			{
 				// The internal-failure message is shown only for reference type 0. Types 1 and 2
@@ -499,7 +499,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
 				return false;
 			}
 			int resolution;
-			if (tempRef == TemperatureReference.Internal)
+			if (tempRef == TemperatureReference.Int)
 			{
 				// Resolution is the instrument's decimal count plus one, capped at 3: for example
 				// 1 decimal gives 2, and 2 or more decimals give 3. The internal and external

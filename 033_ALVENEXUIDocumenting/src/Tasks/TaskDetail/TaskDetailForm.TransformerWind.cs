@@ -416,11 +416,11 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             // Only 0, 1 and 2 are mapped. Any other value leaves the default-constructed
             // reference.
             if (_controlRefType == 0)
-                temperatureReference = TemperatureReference.Inner;
+                temperatureReference = TemperatureReference.Int;
             else if (_controlRefType == 1)
-                temperatureReference = TemperatureReference.External;
+                temperatureReference = TemperatureReference.Ext;
             else if (_controlRefType == 2)
-                temperatureReference = TemperatureReference.Comparison;
+                temperatureReference = TemperatureReference.DualExt;
             if (!Controller.Entity.SetControlTemperatureReference(temperatureReference))
             {
                 IMessageBox.Show(StringsManager.GetString(_controlRefType == 0 ? "ATC_Task_LoadInnerFailed" : "ATC_Task_LoadExtFailed"), StringsManager.GetString("ATC_Task_Title"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -429,7 +429,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             else
             {
                 int temp;
-                if (temperatureReference == TemperatureReference.Inner)
+                if (temperatureReference == TemperatureReference.Int)
                 {
                     // Controller decimals are the instrument decimals plus one, capped at 3. For
                     // example, instrument 1 gives 2, and instrument 2 or 3 gives 3.

@@ -442,13 +442,13 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
         /// </summary>
         private bool LoadTCCH()
         {
-            TemperatureReference tr = TemperatureReference.Internal;
+            TemperatureReference tr = TemperatureReference.Int;
             // Maps the stored byte onto a controller reference. StandardExt selects External,
             // WorkrefExt selects External2, and any other value keeps Internal.
             if (_controlRefType == (byte)ControllerRefrenceType.StandardExt)
-                tr = TemperatureReference.External;
+                tr = TemperatureReference.Ext;
             else if (_controlRefType == (byte)ControllerRefrenceType.WorkrefExt)
-                tr = TemperatureReference.External2;
+                tr = TemperatureReference.DualExt;
 
             if (!Controller.Entity.SetControlTemperatureReference(tr))
             {
@@ -464,7 +464,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
 
             // Internal and external references keep separate resolution settings. The external
             // call also passes the reference, so only the selected external input is changed.
-            if (tr == TemperatureReference.Internal)
+            if (tr == TemperatureReference.Int)
             {
                 // The controller resolution is one decimal finer than the instrument's, capped at
                 // 3. For example, an instrument showing 1 decimal gives 2, and one showing 3

@@ -102,11 +102,11 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
         {
             // _controlRefType 0 selects the internal thermocouple, 1 the external thermocouple and
             // 2 the RTD; any other value falls back to the internal thermocouple.
-            TemperatureReference channel = TemperatureReference.ThermocoupleMeasureModule;
+            TemperatureReference channel = TemperatureReference.Int;
             if (_controlRefType == 1)
-                channel = TemperatureReference.ExternalThermocoupleMeasureModule;
+                channel = TemperatureReference.Ext;
             else if (_controlRefType == 2)
-                channel = TemperatureReference.RTDMeasureModule;
+                channel = TemperatureReference.DualExt;
             if (!Controller.Entity.SetControlTemperatureReference(channel))
             {
                 // The message only distinguishes inner from external, so an RTD failure is
@@ -117,7 +117,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             else
             {
                 int decimals;
-                if (channel == TemperatureReference.ThermocoupleMeasureModule)
+                if (channel == TemperatureReference.Int)
                 {
                     // Control resolution is one decimal finer than the instrument, capped at 3.
                     // For example, 1 gives 2, and 3 gives 3.

@@ -123,7 +123,7 @@ namespace ALVENEX.UI.Documenting.Test.Methods
         {
             // If the controller reports Unlocked while a point is running in auto mode, the run is
             // suspended and the current point is stopped.
-            if (IsAutoRunning && (status == ControlStatus.Unlocked) && (RunningInfo.RunningPoints != null) && (RunningInfo.RunningPoints.Current != null))
+            if (IsAutoRunning && (status == ControlStatus.Unkown) && (RunningInfo.RunningPoints != null) && (RunningInfo.RunningPoints.Current != null))
             {
                 RunningInfo.State = TRunningState.Suspended;
                 StopCurrentTestPoint();

@@ -277,7 +277,7 @@ namespace ALVENEX.UI.Setup.Service.ControllerCal
             {
                 UIHelper.UIThread(this, () =>
                 {
-                    if (status == ControlStatus.None)
+                    if (status == ControlStatus.Unkown)
                     {
                         StopCalibrate();
                         IMessageBox.Show(StringsManager.GetString("ATC_Diagnosis_Controller_ControlError"),
@@ -395,7 +395,7 @@ namespace ALVENEX.UI.Setup.Service.ControllerCal
                 options.SetpointLimits.Enabled = false;
                 this.controller.SetControlParams(options);
                 //校准仅涉及校准内置温度计，与过程温度无关
-                this.controller.SetControlTemperatureReference(TemperatureReference.Internal);
+                this.controller.SetControlTemperatureReference(TemperatureReference.Int);
                 // Starting from 0, skip points already recorded, so starting again after a stop
                 // resumes at the first unrecorded setpoint. If every point is recorded, no target
                 // is sent.
@@ -1065,7 +1065,7 @@ namespace ALVENEX.UI.Setup.Service.ControllerCal
             // Every way of closing unsubscribes and restores the Internal control reference.
             // Measure mode is not set here.
             RegisterEvents(false);
-            controller.SetControlTemperatureReference(TemperatureReference.Internal);
+            controller.SetControlTemperatureReference(TemperatureReference.Int);
         }
 
     }

@@ -169,7 +169,7 @@ namespace ALVENEX.UI.Setup.Service.ControllerCal
 					this.RegisterEvents(true);
 					// The reference is selected before the target is sent. The target goes out in
 					// the system unit, not in Celsius.
-					this.controller.SetControlTemperatureReference(TemperatureReference.Right);
+					this.controller.SetControlTemperatureReference(TemperatureReference.Int);
 					this.controller.SetTargetValue(this.sysUnit.ConvertFromCelsius(this.setpoints[calIndex]));
 
 					this.SuspendLayout();

@@ -84,11 +84,11 @@ namespace ALVENEX.UI.Setup.Service.ControllerCal
             // check handler still use the full lrv to urv range.
             switch (Controller.Entity.ControllerType)
             {
-                case ControllerType.Advanced:
+                case ControllerType.HighTemperatureDryBlock:
                     this.caLrv = Math.Max(lrv, 50.0f);
                     this.caUrv = urv;
                     break;
-                case ControllerType.Normal:
+                case ControllerType.LowTemperatureDryBlock:
                 default:
                     this.caLrv = lrv;
                     this.caUrv = urv;
@@ -151,7 +151,7 @@ namespace ALVENEX.UI.Setup.Service.ControllerCal
             List<float> list = new List<float>();
             switch (Controller.Entity.ControllerType)
             {
-                case ControllerType.Advanced:
+                case ControllerType.HighTemperatureDryBlock:
                     {
                         // Normal 전 resolution 적용에 대한 고민, lrv~urv의 중간값이 resolution 이 적용되지 않는 정수라서 test setpoint 가 소수로 표시되는 문제 수정
                         float len = vurv - vlrv;
@@ -167,7 +167,7 @@ namespace ALVENEX.UI.Setup.Service.ControllerCal
                         list.Add(vurv); // urv
                     }
                     break;
-                case ControllerType.Normal:
+                case ControllerType.LowTemperatureDryBlock:
                     {
                         // A negative lower limit always gets a 0 point. When lrv lies more than
                         // 1.5 rounded steps below zero, a midpoint between lrv and 0 is added as

@@ -132,7 +132,7 @@ namespace ALVENEX.CloudClient.LinkToServer
         public static string GetProductKey()
         {
             string _ProductKey = "T05c";
-            if (ALVENEX.Module.Controller.Controller.Entity.ControllerType == ControllerType.Recorders)
+            if (ALVENEX.Module.Controller.Controller.Entity.ControllerType == ControllerType.HighTemperatureDryBlock)
             {
                 if (ALVENEXHost.ElectricEnable == true)
                 {

@@ -133,7 +133,7 @@ namespace ALVENEX.UI.Setup.Service.Update.Diagnosis
             {
                 // This reads sender.Status rather than the status argument. Any state other than
                 // Stop counts as running and locks the Manual/Auto switch.
-                if (sender.Status != ALVENEX.Module.Controller.ControlStatus.Stop)
+                if (sender.Status != ALVENEX.Module.Controller.ControlStatus.Measure)
                 {
                     btnStartStop.Image = ImagesManager.Stop;
                     lblManualSet.Enabled = false;
@@ -243,7 +243,7 @@ namespace ALVENEX.UI.Setup.Service.Update.Diagnosis
         private bool ExecuteControlParams()
         {
             LogHelper.WriteInfo(typeof(ControllerDataForm), string.Format("-------下发参数：外加热:{0},内加热：{1}，搅拌电机转速：{2}，鼓风机转速：{3}，风扇转速：{4}", param.ExtHeatingOutput, param.IntHeatingOutput, param.PropellerSpeed, param.BlowerSpeed, param.FanSpeed));
-            if (controller.Status!= ALVENEX.Module.Controller.ControlStatus.Stop)
+            if (controller.Status!= ALVENEX.Module.Controller.ControlStatus.Measure)
             {
                 // CompressorFrequency and HeatingPiecePwm are sent as well. This form never edits
                 // them, so they stay at their initial value of 0.
@@ -332,7 +332,7 @@ namespace ALVENEX.UI.Setup.Service.Update.Diagnosis
                     targetValue = tmp;
                     this.lblSVSet.TailText = targetValue + controller.TemperatureUnit.Name;
 
-                    if (controller.Status!= ALVENEX.Module.Controller.ControlStatus.Stop)
+                    if (controller.Status!= ALVENEX.Module.Controller.ControlStatus.Measure)
                     {
                         // slewRate is held in ℃/min and sent per second. For example, 6 ℃/min
                         // becomes 0.1.
@@ -358,7 +358,7 @@ namespace ALVENEX.UI.Setup.Service.Update.Diagnosis
                 _EntryFlag = true;
                 // While running, a tap stops control through SetMeasure. The button image changes
                 // only if that call succeeds.
-                if (controller.Status != ALVENEX.Module.Controller.ControlStatus.Stop)
+                if (controller.Status != ALVENEX.Module.Controller.ControlStatus.Measure)
                 {
                     if (controller.SetMeasure())
                     {

@@ -121,7 +121,7 @@ namespace ALVENEX.UI.Setup.Service.Update.Diagnosis
 
                 //非空闲状态，则显示加热器/鼓风机工作进度
                 btnStandby.Status = controller.StatusFurnace;
-                if (btnStandby.Status != ControlFurnaceStatus.Idle)
+                if (btnStandby.Status != ControlFurnaceStatus.Measuring)
                 {
                     // Progress and fan speed are refreshed only when the live data carries a new
                     // tick, not on every value event.
