@@ -77,10 +77,10 @@ namespace ALVENEX.UI.Base.Application.StepTest
 
             switch (item)
             {
-                case ElectricalChannelItem.DCV:
+                case ElectricalChannelItem.V:
                     value = ElectricalChannel.CHA_V;
                     break;
-                case ElectricalChannelItem.DCmA:
+                case ElectricalChannelItem.mA:
                     value = ElectricalChannel.CHA_mA;
                     break;
                 case ElectricalChannelItem.Switch:
@@ -111,10 +111,10 @@ namespace ALVENEX.UI.Base.Application.StepTest
             var value = ElectricalChannel.CHB_mA;
             switch (item)
             {
-                case ElectricalChannelItem.DCV:
+                case ElectricalChannelItem.V:
                     value = ElectricalChannel.CHB_V;
                     break;
-                case ElectricalChannelItem.DCmA:
+                case ElectricalChannelItem.mA:
                     value = ElectricalChannel.CHB_mA;
                     break;
                 case ElectricalChannelItem.Switch:

@@ -56,9 +56,9 @@ namespace ALVENEX.UI.Base.Main.ElectricityViews
             ElectricalChannel ch = ElectricalChannel.CHA_mA;
             switch (item)
             {
-                case ElectricalChannelItem.Voltage:
+                case ElectricalChannelItem.V:
                     ch = ElectricalChannel.CHA_V; break;
-                case ElectricalChannelItem.Current:
+                case ElectricalChannelItem.mA:
                     ch = ElectricalChannel.CHA_mA; break;
                 case ElectricalChannelItem.Switch:
                     ch = ElectricalChannel.CHA_Switch; break;
@@ -82,9 +82,9 @@ namespace ALVENEX.UI.Base.Main.ElectricityViews
             ElectricalChannel ch = ElectricalChannel.CHB_mA;
             switch (item)
             {
-                case ElectricalChannelItem.Voltage:
+                case ElectricalChannelItem.V:
                     ch = ElectricalChannel.CHB_V; break;
-                case ElectricalChannelItem.Current:
+                case ElectricalChannelItem.mA:
                     ch = ElectricalChannel.CHB_mA; break;
                 case ElectricalChannelItem.Switch:
                     ch = ElectricalChannel.CHB_Switch; break;

@@ -8,22 +8,22 @@ namespace ALVENEX.UI.Base.Main.ElectricityViews
     /// </summary>
     internal static class ElectricityViewManager
     {
-        public static ElectricityView GetView(SelreFen.Application.Enums.ElectricityViewMode viewMode, ucElectricity uElectricity)
+        public static ElectricityView GetView(ElectricityViewMode viewMode, ucElectricity uElectricity)
         {
             switch (viewMode)
             {
             // SingleA and SingleB share one layout class and pass the mode on so it can tell the
             // two channels apart.
-            case SelreFen.Application.Enums.ElectricityViewMode.SingleA:
-            case SelreFen.Application.Enums.ElectricityViewMode.SingleB:
+            case ElectricityViewMode.SingleA:
+            case ElectricityViewMode.SingleB:
                 return new SingleElectricityView(uElectricity, viewMode);
-            case SelreFen.Application.Enums.ElectricityViewMode.Dual:
+            case ElectricityViewMode.Dual:
                 return new DualElectricityView(uElectricity);
-            case SelreFen.Application.Enums.ElectricityViewMode.HART:
+            case ElectricityViewMode.HART:
                 return new HARTElectricityView(uElectricity);
-            case SelreFen.Application.Enums.ElectricityViewMode.Graph:
+            case ElectricityViewMode.Graph:
                 return new GraphElectricityView(uElectricity);
-            case SelreFen.Application.Enums.ElectricityViewMode.None:
+            case ElectricityViewMode.None:
                 return new NoneElectricityView(uElectricity);
             // Unrecognised modes get the same empty layout as None instead of throwing.
             default:

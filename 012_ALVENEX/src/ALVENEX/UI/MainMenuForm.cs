@@ -1,0 +1,96 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+
+using ALVENEX.Resources;
+using ALVENEX.UI.Base.Block;
+using ALVENEX.UI.Base.Main;
+using ALVENEX.UI.Base.Sensors;
+using ALVENEX.UI.Components;
+using ALVENEX.Windows.Forms;
+
+namespace ALVENEX.UI
+{
+    /// <summary>
+    /// The program's main menu. Its caption "ATC_Menu" is the one that Home and DISPlay:HOME leave
+    /// open. Each item opens a top-level screen that nothing else opens.
+    /// </summary>
+    public class MainMenuForm : ucForm
+    {
+        private static readonly SensorsCheck[] SensorFamilies = new SensorsCheck[] { SensorsCheck.RTDs, SensorsCheck.SPRTs, SensorsCheck.CVDs, SensorsCheck.NTCs, SensorsCheck.Smart, SensorsCheck.StandardTCs };
+
+        private ucTitleBar titleBar;
+        private ucToolBar toolBar;
+        private ucPanel pnl;
+        private int itemTop = 0;
+
+        public MainMenuForm()
+        {
+            this.InitializeComponent();
+            this.SuspendLayout();
+            this.AddItem("MainMenu_Application", "Applications", delegate { using (ApplicationsForm form = new ApplicationsForm()) form.ShowDialog(); });
+            this.AddItem(null, "Sensor library", this.OpenSensorLibrary);
+            this.AddItem("ATC_Setup_BlockMgr", "Block library", delegate { using (BlockMgrForm form = new BlockMgrForm(false)) form.ShowDialog(); });
+            this.AddItem("ATC_Electricity_Settings_Title", "Electrical settings", delegate { using (ElectricitySettingsForm form = new ElectricitySettingsForm()) form.ShowDialog(); });
+            this.ResumeLayout(false);
+        }
+
+        private void AddItem(string keyword, string text, EventHandler open)
+        {
+            ucListItem item = new ucListItem();
+            item.HeadText = text;
+            if (keyword != null) item.LocalizableHeadTextKeyword = keyword;
+            item.Location = new Point(0, this.itemTop);
+            item.Size = new Size(536, 60);
+            item.Tapped += open;
+            this.pnl.Controls.Add(item);
+            this.itemTop += item.Height;
+        }
+
+        private void OpenSensorLibrary(object sender, EventArgs e)
+        {
+            string[] options = new string[SensorFamilies.Length];
+            for (int i = 0; i < SensorFamilies.Length; i++)
+            {
+                options[i] = SensorFamilies[i].ToString();
+            }
+            using (RadioListForm select = new RadioListForm(((ucListItem)sender).HeadText, options, 0))
+            {
+                if (select.ShowDialog() != DialogResult.OK || select.SelectedIndex < 0) return;
+                using (SensorMgrForm form = new SensorMgrForm(SensorFamilies[select.SelectedIndex]))
+                {
+                    form.ShowDialog();
+                }
+            }
+        }
+
+        private void InitializeComponent()
+        {
+            this.titleBar = new ucTitleBar();
+            this.toolBar = new ucToolBar();
+            this.pnl = new ucPanel();
+            this.SuspendLayout();
+            this.titleBar.Location = new Point(0, 0);
+            this.titleBar.Name = "titleBar";
+            this.titleBar.Title = "Menu";
+            this.titleBar.HomeButtonVisible = false;
+            this.toolBar.Location = new Point(540, 0);
+            this.toolBar.Name = "toolBar";
+            this.toolBar.TitleButtons = TitleButtons.None;
+            this.pnl.AutoScroll = true;
+            this.pnl.Location = new Point(0, 55);
+            this.pnl.Name = "pnl";
+            this.pnl.Size = new Size(540, 425);
+            this.AutoScaleDimensions = new SizeF(96F, 96F);
+            this.AutoScaleMode = AutoScaleMode.Dpi;
+            this.ClientSize = new Size(640, 480);
+            this.Controls.Add(this.pnl);
+            this.Controls.Add(this.toolBar);
+            this.Controls.Add(this.titleBar);
+            this.FormBorderStyle = FormBorderStyle.None;
+            this.Name = "MainMenuForm";
+            this.Text = "ATC_Menu";
+            this.ResumeLayout(false);
+        }
+    }
+}
