@@ -421,7 +421,7 @@ namespace ALVENEX.Module.Controller
 		/// 初始化
 		/// </summary>
 		protected ExternalReferenceChannel()
-			: base(new Guid("{00000000-00C8-0002-0000-000000000001}"), "EXT.T", ChannelType.ExternalTemperatureReference, TemperatureUnit.C.Id, 0f, 0f, 0f, 0f, 6, 3, 6, 3)
+			: base(new Guid("{00000000-00C8-0002-0000-000000000001}"), "EXT.T", ChannelType.ExternalTemperature, TemperatureUnit.C.Id, 0f, 0f, 0f, 0f, 6, 3, 6, 3)
 		{
 			// These are auto-reset events with no initial signal. The names let another process
 			// signal them.
@@ -503,7 +503,7 @@ namespace ALVENEX.Module.Controller
 			Boolean result = false;
 			// Reloads only for an available smart PRT whose serial matches the current one,
 			// ignoring case. A failed library lookup clears the parameters and returns false.
-			if (exsensorInfo != null && IsAvailable && string.Equals(TemperatureParams.Sensor.Sn, exsensorInfo.SN, StringComparison.OrdinalIgnoreCase) && ReferenceCategory == ReferenceSensorCategory.SmartPRT)
+			if (exsensorInfo != null && IsAvailable && string.Equals(TemperatureParams.Sensor.Sn, exsensorInfo.SN, StringComparison.OrdinalIgnoreCase) && ReferenceCategory == ReferenceSensorCategory.Smart)
 			{
 				if (exsensorInfo != null)
 				{
@@ -567,7 +567,7 @@ namespace ALVENEX.Module.Controller
 			// Going offline here also switches control back to the internal reference and notifies
 			// listeners.
 			InternalIsOnline = false;
-			ReferenceCategory = ReferenceSensorCategory.OrdinaryPRT;
+			ReferenceCategory = ReferenceSensorCategory.Ordinary;
 			// Assigning TemperatureParams clears IsSoftReOnline. The flag must therefore be set
 			// after it, or it would be lost.
 			TemperatureParams = new ExternalRefTemperatureParams(null);
@@ -669,7 +669,7 @@ namespace ALVENEX.Module.Controller
 					// WaitForMultipleObjects returns the index of the signalled handle. 0, 1 and 2
 					// follow the order of arrHandle, so reordering the array changes the meaning
 					// of each branch.
-					ReferenceCategory = dwEvent == 0 ? ReferenceSensorCategory.SmartPRT : ReferenceSensorCategory.OrdinaryPRT;
+					ReferenceCategory = dwEvent == 0 ? ReferenceSensorCategory.Smart : ReferenceSensorCategory.Ordinary;
 					runningEvent.Set();
 				}
 				else if (dwEvent == 2)
@@ -716,7 +716,7 @@ namespace ALVENEX.Module.Controller
 					isOverHighTemperatureLimit = false; //超高温状态最新判定结果
 					isLastOverRange = false;			//上次循环参考传感器是否超量程检测
 
-					if (ReferenceCategory == ReferenceSensorCategory.OrdinaryPRT)
+					if (ReferenceCategory == ReferenceSensorCategory.Ordinary)
 					{
 						//如果是普通PRT，则调用“手动选择传感器”的回调方法更新传感器参数信息。因达到传感器最大个数时没有可选择的传感器
 						buffer = sprtInfoReader.Read();
@@ -751,7 +751,7 @@ namespace ALVENEX.Module.Controller
 							RefSensorType = (ReferenceSensorType)(buffer[0] == 2 ? 1 : 0);
 						}
 						// Parsing starts at offset 1 because byte 0 holds the sensor type.
-						if (SmartReferenceSensorInfo.TryParse(buffer, 1, ref smartsensor))
+						if (SmartReferenceSensorInfo.TryParse(buffer, 1, out smartsensor))
 						{
 							if (smartsensor != null)
 							{
@@ -1029,6 +1029,19 @@ namespace ALVENEX.Module.Controller
 			add { onlineStatusChanged += value; }
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			remove { onlineStatusChanged -= value; }
+		}
+
+		/// <summary>
+		/// 外参传感器显示（名称）改变事件
+		/// </summary>
+		public event Action<ExternalReferenceChannel> OnExtSensorDisplayChanged;
+
+		/// <summary>
+		/// 传感器显示设置改变后，通知重新显示传感器名称
+		/// </summary>
+		public void RefreshDisplay()
+		{
+			if (OnExtSensorDisplayChanged != null) OnExtSensorDisplayChanged(this);
 		}
 
 		/// <summary>
