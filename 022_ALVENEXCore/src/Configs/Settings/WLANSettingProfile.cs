@@ -2,7 +2,6 @@ using System;
 using SelreFen.Application.Core;
 using SelreFen.Comm;
 using SelreFen.IO.Profile;
-using SelreFen.OS.Profile;
 using SelreFen.OS;
 using SelreFen.IO.Log;
 
