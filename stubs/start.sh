@@ -6,9 +6,10 @@
 #   (the program, copied there), \Hard Disk (USB disk), \Storage_Card (SD card), \Temp, \Windows;
 # - the device registry: HKLM in <data>/registry (MONO_REGISTRY_PATH), HKCU in ~/.mono/registry; the keys a
 #   CE image holds are created when missing (no values: those are what the programs set);
-# - each serial port name (COM0 electrical board, COM2 BLE module, COM3 controller board, COM5, COM10 USB)
-#   is a socat pseudo-terminal pair: <data>/COMn is the program's end, <data>/.ports/COMn the device's end,
-#   held by the board stand-in under stubs/ where one exists;
+# - each serial port name (COM0 electrical board, COM1 HART transmitter, COM2 BLE module, COM3 controller
+#   board, COM5, COM10 USB) is a socat pseudo-terminal pair: <data>/COMn is the program's end,
+#   <data>/.ports/COMn the device's end, held by the board stand-ins stubs/ControllerBoard and
+#   stubs/ElectricalBoard (sharing <data>/.ports/boards.state) when they are built;
 # - runs `mono <Program>.exe` from the data folder with MONO_IOMAP=all and LD_PRELOAD=libcepaths.so,
 #   under xvfb-run when $DISPLAY is empty.
 set -euo pipefail
@@ -47,28 +48,35 @@ mkdir -p "$HOME/.mono/registry/CurrentUser/controlpanel/volume"
 
 # Serial ports and the board stand-ins that hold their device ends.
 PIDS=()
-cleanup() { for p in "${PIDS[@]}"; do kill "$p" 2>/dev/null || true; done; }
+cleanup() # the stand-ins first, then their socat links
+{
+    for ((i = ${#PIDS[@]} - 1; i >= 0; i--)); do kill "${PIDS[$i]}" 2>/dev/null || true; done
+}
 trap cleanup EXIT
-STANDINS="COM0:ElectricalBoard COM3:ControllerBoard"
-for port in COM0 COM2 COM3 COM5 COM10; do
+PORTS="COM0 COM1 COM2 COM3 COM5 COM10"
+for port in $PORTS; do
     rm -f "$DATA/$port" "$DATA/.ports/$port"
     socat "PTY,link=$DATA/$port,raw,echo=0" "PTY,link=$DATA/.ports/$port,raw,echo=0" &
     PIDS+=($!)
 done
-for port in COM0 COM2 COM3 COM5 COM10; do
+for port in $PORTS; do
     for i in $(seq 50); do [ -e "$DATA/$port" ] && [ -e "$DATA/.ports/$port" ] && break; sleep 0.1; done
 done
-for entry in $STANDINS; do
-    port="${entry%%:*}"; name="${entry#*:}"
-    standin="$(ls "$ROOT"/stubs/*/bin/Debug/"$name".exe 2>/dev/null | head -1 || true)"
-    if [ -n "$standin" ]; then
-        (cd "$DATA" && LD_PRELOAD="$ROOT/stubs/build/libcepaths.so" exec mono "$standin" "$DATA/.ports/$port") &
+standin() # <name> <args>: starts stubs/<name> when it is built
+{
+    local name="$1"; shift
+    local exe="$ROOT/stubs/$name/bin/Debug/$name.exe"
+    if [ -f "$exe" ]; then
+        (cd "$DATA" && LD_PRELOAD="$ROOT/stubs/build/libcepaths.so" exec mono "$exe" "$@") &
         PIDS+=($!)
-        echo "$port: stand-in $name" >&2
+        echo "stand-in $name $*" >&2
     else
-        echo "$port: no stand-in $name yet (nothing answers on it)" >&2
+        echo "no stand-in $name yet: nothing answers on its port" >&2
     fi
-done
+}
+# Both boards share the block temperature through the state file.
+standin ControllerBoard "$DATA/.ports/COM3" "$DATA/.ports/boards.state"
+standin ElectricalBoard "$DATA/.ports/COM0" "$DATA/.ports/COM1" "$DATA/.ports/boards.state"
 
 # Run the program from the data folder.
 cd "$DATA"

@@ -107,7 +107,7 @@ namespace App.InitialRegistry
                 krFtp.Close();
             }
             #endregion
-            RegistryKey keyTimeout = Registry.LocalMachine.OpenSubKey(@"\SYSTEM\CurrentControlSet\Control\Power\Timeouts", true);
+            RegistryKey keyTimeout = Registry.LocalMachine.OpenSubKey(@"SYSTEM\CurrentControlSet\Control\Power\Timeouts", true);
             if (keyTimeout != null)
             {
                 // On Windows CE, 0 disables the user-idle timeout on AC power.

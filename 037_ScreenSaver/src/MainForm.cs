@@ -176,6 +176,7 @@ namespace ScreenSaver
             }
 
             lblValue.Text = s;
+            lblValue.Invalidate();
         }
 
         protected override void OnLoad(EventArgs e)
