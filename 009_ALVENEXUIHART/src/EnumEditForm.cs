@@ -124,7 +124,7 @@ namespace ALVENEX.UI.HART
             grid.ItemHSpace = 5;
             grid.ItemWidth = 170;
             grid.TransParent = true;
-            grid.Style = GVStyle.Method1;
+            grid.Style = GVStyle.Radio;
             grid.Parent = this;
             grid.OnSingleSelectedChanged += grid_OnSingleSelectedChanged;
             grid.VScroller.Pos = 0;

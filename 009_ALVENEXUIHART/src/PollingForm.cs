@@ -132,7 +132,7 @@ namespace ALVENEX.UI.HART
             this.liBoxA.OnItemClicked = new ucListBox.OnItemClickedHanlder(PageListA_OnItemClicked);
             this.liBoxA.Visible = true;
             this.liBoxA.Name = "liBoxA";
-            this.liBoxA.ItemStyle = ListItemStyle.BaseLevels;
+            this.liBoxA.ItemStyle = ListItemStyle.None;
             
             this.ResumeLayout(false);
         }

@@ -42,8 +42,8 @@ namespace ALVENEX.UI.HART
 
             // Vent is the top button of the stack and Control the bottom one, so they take the
             // left and right end tab styles.
-            btnVent.TabButtonType = TabButtonType.LeftSelected;
-            btnControl.TabButtonType = TabButtonType.RightSelected;
+            btnVent.TabButtonType = TabButtonType.Left;
+            btnControl.TabButtonType = TabButtonType.Right;
             // The three buttons show only when the channel can source.
             btnControl.Visible = btnMeasure.Visible = btnVent.Visible =
                 channel.IsCanSource;

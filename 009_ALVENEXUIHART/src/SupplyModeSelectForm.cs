@@ -62,7 +62,7 @@ namespace ALVENEX.UI.HART
             // Must be a boxed byte: btnItem_Click unboxes it with (byte), and an int here would
             // throw InvalidCastException.
             rb1.Tag = (byte)0;
-            rb1.TextImageRelationStyle = TextImageRelationStyle.TextRight;
+            rb1.TextImageRelationStyle = TextImageRelationStyle.ImageBeforeText;
             // Setting Parent adds the button to this form's Controls.
             rb1.Parent = this;
         
@@ -75,7 +75,7 @@ namespace ALVENEX.UI.HART
             rb2.Text = StringsManager.GetString(
                 "ATC_HART_External_PowerAndResistor");
             rb2.Tag = (byte)1;
-            rb2.TextImageRelationStyle = TextImageRelationStyle.TextRight;
+            rb2.TextImageRelationStyle = TextImageRelationStyle.ImageBeforeText;
             rb2.Parent = this;       
             rb2.Size = new System.Drawing.Size(530, 55);
 

@@ -49,7 +49,7 @@ namespace ALVENEX.Apps.Annealing
             // of the two.
             this.liRate.HeadText = liCoolRate.HeadText;
             this.liRate.TailText = config.CoolingRate == 0 ? StringsManager.GetString("Annealing_Cooling_Fast") : StringsManager.GetString("Annealing_Cooling_Slow");
-            this.liRate.ItemStyle = ListItemStyle.Text;
+            this.liRate.ItemStyle = ListItemStyle.None;
             this.btnEdit.Image = ImagesManager.Edit;
             this.btnEdit.IsDownBorder = true;
             // None keeps the toolbar buttons from closing the form by themselves, so the tap
@@ -88,7 +88,7 @@ namespace ALVENEX.Apps.Annealing
                     this.liTime.ItemStyle
                         = this.liSensor.ItemStyle
                         = this.liHeat.ItemStyle
-                        = this.liCooling.ItemStyle = ListItemStyle.ValueBox;
+                        = this.liCooling.ItemStyle = ListItemStyle.Next;
                     this.toolBar.BottomButton.Image = ImagesManager.Ok;
                 }
                 else
@@ -102,7 +102,7 @@ namespace ALVENEX.Apps.Annealing
                     this.liTime.ItemStyle
                         = this.liSensor.ItemStyle
                         = this.liHeat.ItemStyle
-                        = this.liCooling.ItemStyle = ListItemStyle.Text;
+                        = this.liCooling.ItemStyle = ListItemStyle.None;
                     this.titleBar.Title = config.SensorName;
                     this.toolBar.BottomButton.Image = ImagesManager.NextPoint;
                 }
@@ -122,7 +122,7 @@ namespace ALVENEX.Apps.Annealing
             using (NumericBox kb = new NumericBox())
             {
                 kb.Title = StringsManager.GetString("Applications_Annealing_CoolingTemperature");
-                kb.Style = TextStyle.Number;
+                kb.Style = TextStyle.Integer;
                 kb.LowLimit = Controller.Entity.SetpointLower;
                 kb.HighLimit = Controller.Entity.SetpointUpper;
                 kb.Message = string.Format("({0} ~ {1}) {2}", TextConverter.Format(Controller.Entity.SetpointLower, Controller.Entity.Decimals),
@@ -156,7 +156,7 @@ namespace ALVENEX.Apps.Annealing
             using (NumericBox kb = new NumericBox())
             {
                 kb.Title = StringsManager.GetString("Applications_Annealing_AnnealingTemperature");
-                kb.Style = TextStyle.Number;
+                kb.Style = TextStyle.Integer;
                 kb.LowLimit = Controller.Entity.SetpointLower;
                 kb.HighLimit = Controller.Entity.SetpointUpper;
                 kb.Message = string.Format("({0} ~ {1}) {2}", 

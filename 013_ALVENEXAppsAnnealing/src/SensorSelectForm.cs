@@ -80,7 +80,7 @@ namespace ALVENEX.Apps.Annealing
             // These override the height and style set in InitializeComponent.
             this.lbx_Sensor.ItemHeight = 60;
             this.lbx_Sensor.TotalItemCount = this.Sensors.Count;
-            this.lbx_Sensor.ItemStyle = ListItemStyle.List5;
+            this.lbx_Sensor.ItemStyle = ListItemStyle.None;
 
             // Callbacks are assigned, not added, so repeated calls do not stack them.
             this.lbx_Sensor.GetData = GetData;
@@ -300,7 +300,7 @@ namespace ALVENEX.Apps.Annealing
             // 
             this.lbx_Sensor.FirstBorder = false;
             this.lbx_Sensor.ItemHeight = 55;
-            this.lbx_Sensor.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.List1;
+            this.lbx_Sensor.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.None;
             this.lbx_Sensor.Location = new System.Drawing.Point(1, 60);
             this.lbx_Sensor.Name = "lbx_Sensor";
             this.lbx_Sensor.ScrollerPos = 0;

@@ -34,7 +34,7 @@ namespace ALVENEX.Apps.Annealing
             this.lblType.Location = new System.Drawing.Point(45, 1);
             this.lblType.Font = new Font("Arial", 12, FontStyle.Regular);
             this.lblType.ForeColor = Resources.ThemesManager.Theme.LabelForeClr;
-            this.lblType.Alignment = Alignment.Right;
+            this.lblType.Alignment = Alignment.MiddleRight;
             // Labels forward taps to the tile so a tap on them raises the tile's Tapped.
             this.lblType.IsForwardingClickToParent = true;
 
@@ -57,14 +57,14 @@ namespace ALVENEX.Apps.Annealing
             this.lblCjc.Size = new System.Drawing.Size(120, 20);
             this.lblCjc.Location = new System.Drawing.Point(5, 130);
             this.lblCjc.Font = new Font("Arial", 12, FontStyle.Regular);
-            this.lblCjc.Alignment = Alignment.Right;
+            this.lblCjc.Alignment = Alignment.MiddleRight;
             this.lblCjc.IsForwardingClickToParent = true;
 
             this.lblEle = new ucLabel();
             this.lblEle.Size = new System.Drawing.Size(120, 20);
             this.lblEle.Location = new System.Drawing.Point(5, 155);
             this.lblEle.Font = new Font("Arial", 12, FontStyle.Regular);
-            this.lblEle.Alignment = Alignment.Right;
+            this.lblEle.Alignment = Alignment.MiddleRight;
             this.lblEle.IsForwardingClickToParent = true;
 
 

@@ -151,7 +151,7 @@ namespace ALVENEX.Apps.StepTest
             // 
             this.StrokeItem.Border = true;
             this.StrokeItem.HeadText = "Stroke";
-            this.StrokeItem.ItemStyle = ALVENEX.Windows.Forms.ListOptionsItemStyle.Changeable;
+            this.StrokeItem.ItemStyle = ALVENEX.Windows.Forms.ListOptionsItemStyle.TextEdit;
             this.StrokeItem.LocalizableHeadTextKeyword = "ATC_Step_Stroke";
             this.StrokeItem.LocalizeableOptionsTextKeywords = null;
             this.StrokeItem.Location = new System.Drawing.Point(5, 55);

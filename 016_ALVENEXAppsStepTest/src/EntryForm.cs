@@ -54,12 +54,12 @@ namespace ALVENEX.Apps.StepTest
             if (mode == Mode.View)
             {
                 this.toolBar.TitleButtons = TitleButtons.None;
-                this.RangeItem.ItemStyle = ListItemStyle.Readonly;
-                this.StrokeItem.ItemStyle = ListOptionsItemStyle.ChangeableReadonly;
-                this.StepTimeItem.ItemStyle = ListItemStyle.Readonly;
-                this.CycleItem.ItemStyle = ListOptionsItemStyle.Readonly;
-                this.SetPointsItem.ItemStyle = ListItemStyle.Readonly;
-                this.liCHsSetting.ItemStyle = ListItemStyle.Readonly;
+                this.RangeItem.ItemStyle = ListItemStyle.None;
+                this.StrokeItem.ItemStyle = ListOptionsItemStyle.TextView;
+                this.StepTimeItem.ItemStyle = ListItemStyle.None;
+                this.CycleItem.ItemStyle = ListOptionsItemStyle.TextView;
+                this.SetPointsItem.ItemStyle = ListItemStyle.None;
+                this.liCHsSetting.ItemStyle = ListItemStyle.None;
                 // View mode hides the file and result buttons, and toolBar shows no title buttons.
                 this.btnOpen.Visible = this.btnSave.Visible = this.btnResultView.Visible = false;
                 this.titleBar.Title = StringsManager.GetString("ToolsMenu_AutoStep");
@@ -80,14 +80,14 @@ namespace ALVENEX.Apps.StepTest
             {
                 // Read-only review of a stored config. The bottom button still starts a run with
                 // it, and the title shows its description and date.
-                this.RangeItem.ItemStyle = ListItemStyle.Readonly;
-                this.StrokeItem.ItemStyle = ListOptionsItemStyle.ChangeableReadonly;
-                this.StepTimeItem.ItemStyle = ListItemStyle.Readonly;
-                this.CycleItem.ItemStyle = ListOptionsItemStyle.Readonly;
-                this.liKeepRecord.ItemStyle = ListOptionsItemStyle.Readonly;
-                this.liCustomRepeat.ItemStyle = ListItemStyle.Readonly;
-                this.SetPointsItem.ItemStyle = ListItemStyle.Readonly;
-                this.liCHsSetting.ItemStyle = ListItemStyle.Readonly;
+                this.RangeItem.ItemStyle = ListItemStyle.None;
+                this.StrokeItem.ItemStyle = ListOptionsItemStyle.TextView;
+                this.StepTimeItem.ItemStyle = ListItemStyle.None;
+                this.CycleItem.ItemStyle = ListOptionsItemStyle.TextView;
+                this.liKeepRecord.ItemStyle = ListOptionsItemStyle.TextView;
+                this.liCustomRepeat.ItemStyle = ListItemStyle.None;
+                this.SetPointsItem.ItemStyle = ListItemStyle.None;
+                this.liCHsSetting.ItemStyle = ListItemStyle.None;
                 this.btnOpen.Visible = this.btnSave.Visible = this.btnResultView.Visible = false;
                 this.toolBar.BottomButton.DialogResult = DialogResult.None;
                 this.toolBar.BottomButton.Tapped += new EventHandler(this.BottomButton_Tapped);

@@ -54,7 +54,7 @@ namespace ALVENEX.Apps.StepTest
             this.lblMsg.Size = new System.Drawing.Size(400, 200);
             this.lblMsg.TabIndex = 2;
             this.lblMsg.Text = "Please insert USB disk.";
-            this.lblMsg.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.BeforeCenterAlign;
+            this.lblMsg.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.ImageBeforeText;
             // 
             // ExportUForm
             // 

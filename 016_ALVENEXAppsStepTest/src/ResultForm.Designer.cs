@@ -77,7 +77,7 @@ namespace ALVENEX.Apps.StepTest
             // liNote
             // 
             this.liNote.HeadText = "Notes";
-            this.liNote.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.Normal;
+            this.liNote.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.None;
             this.liNote.LocalizableHeadTextKeyword = "ATC_RecordCommonNotes";
             this.liNote.Location = new System.Drawing.Point(1, 59);
             this.liNote.Name = "liNote";
@@ -87,7 +87,7 @@ namespace ALVENEX.Apps.StepTest
             // liOperator
             // 
             this.liOperator.HeadText = "Operator";
-            this.liOperator.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.Normal;
+            this.liOperator.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.None;
             this.liOperator.LocalizableHeadTextKeyword = "ATC_RecordCommonOperator";
             this.liOperator.Location = new System.Drawing.Point(1, 4);
             this.liOperator.Name = "liOperator";
@@ -97,7 +97,7 @@ namespace ALVENEX.Apps.StepTest
             // liREFName
             // 
             this.liREFName.HeadText = "REF Name";
-            this.liREFName.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.Normal;
+            this.liREFName.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.None;
             this.liREFName.LocalizableHeadTextKeyword = "ATC_Apps_StepTest_RefName";
             this.liREFName.Location = new System.Drawing.Point(1, 114);
             this.liREFName.Name = "liREFName";

@@ -659,7 +659,7 @@ namespace ALVENEX.Apps.SwitchTest
             this.liChart.AxisX.OffsetValeUpper = double.MaxValue;
             this.liChart.AxisX.IsScroll = true;
             this.liChart.AxisX.Initialize(0f, 600f, 5);
-            this.liChart.AxisX.CoorFormat = CoordinateFormat.MMSS;
+            this.liChart.AxisX.CoorFormat = CoordinateFormat.TimeSpan;
             //Y-Axis
             this.liChart.AxisY.Title = configration.UnitName;
             this.liChart.AxisY.OffsetValueLower = 0f;
@@ -723,7 +723,7 @@ namespace ALVENEX.Apps.SwitchTest
             {
                 double pv = Controller.Entity.PV;
                 SwitchActionData value = new SwitchActionData((float)Controller.Entity.PV, ((IChannel)sender).PV == 1 ? SwitchStatus.Close : SwitchStatus.Open);
-                this.liChart.AddMarker(this.ticks, pv, MarkerStyle.Column, ch2Color);
+                this.liChart.AddMarker(this.ticks, pv, MarkerStyle.Round, ch2Color);
 
                 this.briefTable.SetCellText(value.Status == SwitchStatus.Open ? this.lblCH2SwitchAction1 : this.lblCH2SwitchAction2, TextConverter.Format((double)value.SwitchValue, Controller.Entity.Decimals), ch2Color);
                 if (this.isCh2TitleInitialized == false && this.ch2Title != null)
@@ -1060,21 +1060,21 @@ namespace ALVENEX.Apps.SwitchTest
             // 
             // lblControllerPV
             // 
-            this.lblControllerPV.Alignment = ((ALVENEX.Windows.Forms.Alignment)((ALVENEX.Windows.Forms.Alignment.Right | ALVENEX.Windows.Forms.Alignment.VCenter)));
+            this.lblControllerPV.Alignment = ALVENEX.Windows.Forms.Alignment.MiddleRight;
             this.lblControllerPV.Location = new System.Drawing.Point(5, 20);
             this.lblControllerPV.Name = "lblControllerPV";
             this.lblControllerPV.Size = new Size(200, 50);
             this.lblControllerPV.TabIndex = 12;
-            this.lblControllerPV.TextImageRelationStyle = ((ALVENEX.Windows.Forms.TextImageRelationStyle)((ALVENEX.Windows.Forms.TextImageRelationStyle.Default)));
+            this.lblControllerPV.TextImageRelationStyle = ((ALVENEX.Windows.Forms.TextImageRelationStyle)((ALVENEX.Windows.Forms.TextImageRelationStyle.Overlay)));
             // 
             // lblUnit
             // 
-            this.lblUnit.Alignment = ((ALVENEX.Windows.Forms.Alignment)((ALVENEX.Windows.Forms.Alignment.Left | ALVENEX.Windows.Forms.Alignment.VCenter)));
+            this.lblUnit.Alignment = ALVENEX.Windows.Forms.Alignment.MiddleLeft;
             this.lblUnit.Location = new System.Drawing.Point(205, 20);
             this.lblUnit.Name = "lblUnit";
             this.lblUnit.Size = new Size(38, 30);
             this.lblUnit.TabIndex = 13;
-            this.lblUnit.TextImageRelationStyle = ((ALVENEX.Windows.Forms.TextImageRelationStyle)((ALVENEX.Windows.Forms.TextImageRelationStyle.Default)));
+            this.lblUnit.TextImageRelationStyle = ((ALVENEX.Windows.Forms.TextImageRelationStyle)((ALVENEX.Windows.Forms.TextImageRelationStyle.Overlay)));
             // 
             // toolBar
             // 
@@ -1099,7 +1099,7 @@ namespace ALVENEX.Apps.SwitchTest
             this.lblCH1Head.Name = "lblCH1Head";
             this.lblCH1Head.Size = new Size(36, 20);
             this.lblCH1Head.TabIndex = 15;
-            this.lblCH1Head.TextImageRelationStyle = ((ALVENEX.Windows.Forms.TextImageRelationStyle)((ALVENEX.Windows.Forms.TextImageRelationStyle.Default)));
+            this.lblCH1Head.TextImageRelationStyle = ((ALVENEX.Windows.Forms.TextImageRelationStyle)((ALVENEX.Windows.Forms.TextImageRelationStyle.Overlay)));
             // 
             // lblCH2Head
             // 
@@ -1107,7 +1107,7 @@ namespace ALVENEX.Apps.SwitchTest
             this.lblCH2Head.Name = "lblCH2Head";
             this.lblCH2Head.Size = new Size(36, 20);
             this.lblCH2Head.TabIndex = 15;
-            this.lblCH2Head.TextImageRelationStyle = ((ALVENEX.Windows.Forms.TextImageRelationStyle)((ALVENEX.Windows.Forms.TextImageRelationStyle.Default)));
+            this.lblCH2Head.TextImageRelationStyle = ((ALVENEX.Windows.Forms.TextImageRelationStyle)((ALVENEX.Windows.Forms.TextImageRelationStyle.Overlay)));
             // 
             // lblCH1Status
             // 

@@ -180,7 +180,7 @@ namespace ALVENEX.UI.Base
             InitializeComponent();
             this.SuspendLayout();
 
-            this.Style = TextStyle.Decimal;
+            this.Style = TextStyle.Double;
             // The difference field starts hidden, overriding the designer layout until a caller
             // shows it.
             this.IsDeviVisible = false;

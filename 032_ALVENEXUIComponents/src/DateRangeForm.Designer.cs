@@ -39,7 +39,7 @@ namespace ALVENEX.UI.Components
 			// 
 			// liStartTime
 			// 
-			this.liStartTime.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.CheckBox;
+			this.liStartTime.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.Check;
 			this.liStartTime.LocalizableHeadTextKeyword = "ATC_DateRange_Start";
 			this.liStartTime.Location = new System.Drawing.Point(5, 76);
 			this.liStartTime.Name = "liStartTime";
@@ -49,7 +49,7 @@ namespace ALVENEX.UI.Components
 			// 
 			// liEndTime
 			// 
-			this.liEndTime.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.CheckBox;
+			this.liEndTime.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.Check;
 			this.liEndTime.LocalizableHeadTextKeyword = "ATC_DateRange_End";
 			this.liEndTime.Location = new System.Drawing.Point(5, 141);
 			this.liEndTime.Name = "liEndTime";

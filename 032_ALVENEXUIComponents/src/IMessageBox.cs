@@ -383,7 +383,7 @@ namespace ALVENEX.UI.Components
             // Set background color
             this.BackColor = Theme.MsgBoxBackClr;
             this.ForeColor = Theme.MsgBoxForeClr;
-            this.picMsgIcon.ImageDrawingMode = ImageDrawingMode.Stretch;
+            this.picMsgIcon.ImageDrawingMode = ImageDrawingMode.Normal;
             this._title = title;
             this._message = text;
             // The message font starts at 14 points and may shrink to fit the screen.

@@ -18,7 +18,7 @@ namespace ALVENEX.UI.Components
         public IPEditBoxForm()
         {
             InitializeComponent();
-            this.numericKeyPad.Style = TextStyle.FloatingPoint;
+            this.numericKeyPad.Style = TextStyle.Double;
 
             this.numericKeyPad.OnPadEnter += numericKeyPad_OnPadEnter;
             this.numericKeyPad.OnPadKeyPressed += numericKeyPad_OnPadKeyPressed;

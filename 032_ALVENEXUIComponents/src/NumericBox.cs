@@ -89,7 +89,7 @@ namespace ALVENEX.UI.Components
 
             // Setting Style pushes it to both the keypad and the text box. The password
             // constructors switch it again after this constructor returns.
-            this.Style = TextStyle.Decimal;
+            this.Style = TextStyle.Double;
 
             this.ResumeLayout(false);
         }
@@ -113,7 +113,7 @@ namespace ALVENEX.UI.Components
             this.toolBar.BottomButton.Tapped += new EventHandler(this.numericKeyPad_OnPadEnter);
 
 
-            this.Style = TextStyle.Decimal;
+            this.Style = TextStyle.Double;
 
             // Only used at Load, and only for non-password styles, where it takes precedence over
             // ValueText.
@@ -142,7 +142,7 @@ namespace ALVENEX.UI.Components
         public NumericBox(PasswordCompareHandle passwordHandle, string passwordInMD5, string[] passwords)
             : this()
         {
-            this.Style = TextStyle.PasswordDecimal;
+            this.Style = TextStyle.Password;
             this.passwordHandle = passwordHandle;
             this.passwordInMD5 = passwordInMD5;
             this.passwords = passwords;
@@ -155,7 +155,7 @@ namespace ALVENEX.UI.Components
         public NumericBox(params string[] passwords)
             : this()
         {
-            this.Style = TextStyle.PasswordDecimal;
+            this.Style = TextStyle.Password;
             this.passwords = passwords;
         }
 
@@ -269,7 +269,7 @@ namespace ALVENEX.UI.Components
             {
                 this.Value = v;
 
-                if (this.Style == TextStyle.PasswordDecimal)
+                if (this.Style == TextStyle.Password)
                 {
                     if (textBox.Text != string.Empty)
                     {
@@ -349,7 +349,7 @@ namespace ALVENEX.UI.Components
         private void NumericBox_Load(object sender, EventArgs e)
         {
             // Password style never pre-fills the box.
-            if (!(Style == TextStyle.PasswordDecimal))
+            if (!(Style == TextStyle.Password))
             {
                 if (string.IsNullOrEmpty(display))
                     textBox.Text = this.ValueText;

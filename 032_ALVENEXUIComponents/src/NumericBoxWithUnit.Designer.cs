@@ -49,7 +49,7 @@ namespace ALVENEX.UI.Components
             this.lblMessage.Name = "lblMessage";
             this.lblMessage.Size = new System.Drawing.Size(530, 40);
             this.lblMessage.TabIndex = 8;
-            this.lblMessage.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.Default;
+            this.lblMessage.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.Overlay;
             // 
             // numericKeyPad
             // 

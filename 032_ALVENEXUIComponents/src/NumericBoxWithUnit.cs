@@ -65,7 +65,7 @@ namespace ALVENEX.UI.Components
 
             this.textBox.Focused = true;
             this.textBox.TextSelected = false;
-            this.Style = TextStyle.Normal;
+            this.Style = TextStyle.Double;
 
             this.btnUnit.Font = new System.Drawing.Font("Lucida Sans Unicode", 16F, System.Drawing.FontStyle.Bold);
             this.btnUnit.Text = this.unit.Name;

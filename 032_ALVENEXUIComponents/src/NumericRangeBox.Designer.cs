@@ -38,14 +38,14 @@ namespace ALVENEX.UI.Components
             // 
             // lblLower
             // 
-            this.lblLower.Alignment = ALVENEX.Windows.Forms.Alignment.CenterRight;
+            this.lblLower.Alignment = ALVENEX.Windows.Forms.Alignment.MiddleRight;
 			this.lblLower.Font = new System.Drawing.Font("Lucida Sans Unicode", 12F, System.Drawing.FontStyle.Regular);
             this.lblLower.Location = new System.Drawing.Point(15, 89);
             this.lblLower.Name = "lblLower";
             this.lblLower.Size = new System.Drawing.Size(74, 50);
             this.lblLower.TabIndex = 10;
             this.lblLower.Text = "0%";
-            this.lblLower.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.Default;
+            this.lblLower.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.Overlay;
             this.lblLower.Transparent = true;
             // 
             // numericKeyPad
@@ -79,14 +79,14 @@ namespace ALVENEX.UI.Components
 			// 
 			// lblUpper
 			// 
-            this.lblUpper.Alignment = ALVENEX.Windows.Forms.Alignment.CenterRight;
+            this.lblUpper.Alignment = ALVENEX.Windows.Forms.Alignment.MiddleRight;
 			this.lblUpper.Font = new System.Drawing.Font("Lucida Sans Unicode", 12F, System.Drawing.FontStyle.Regular);
             this.lblUpper.Location = new System.Drawing.Point(15, 145);
 			this.lblUpper.Name = "lblUpper";
 			this.lblUpper.Size = new System.Drawing.Size(74, 50);
             this.lblUpper.TabIndex = 11;
 			this.lblUpper.Text = "100%";
-            this.lblUpper.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.Default;
+            this.lblUpper.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.Overlay;
             this.lblUpper.Transparent = true;
             // 
             // toolBar
@@ -107,13 +107,13 @@ namespace ALVENEX.UI.Components
             // 
             // lblMessage
             // 
-            this.lblMessage.Alignment = ALVENEX.Windows.Forms.Alignment.CenterLeft;
+            this.lblMessage.Alignment = ALVENEX.Windows.Forms.Alignment.MiddleLeft;
 			this.lblMessage.Font = new System.Drawing.Font("Lucida Sans Unicode", 14F, System.Drawing.FontStyle.Bold);
             this.lblMessage.Location = new System.Drawing.Point(90, 60);
             this.lblMessage.Name = "lblMessage";
             this.lblMessage.Size = new System.Drawing.Size(420, 25);
             this.lblMessage.TabIndex = 13;
-            this.lblMessage.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.Default;
+            this.lblMessage.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.Overlay;
             this.lblMessage.Transparent = true;
             // 
             // titleBar

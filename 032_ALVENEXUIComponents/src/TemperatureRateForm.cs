@@ -85,7 +85,7 @@ namespace ALVENEX.UI.Components
             this.lblValue.Name = "lblValue";
             this.lblValue.Size = new System.Drawing.Size(300, 70);
             this.lblValue.TabIndex = 4;
-            this.lblValue.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.Text_Image;
+            this.lblValue.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.TextBeforeImage;
             this.lblValue.Tapped += new System.EventHandler(this.lblValue_Click);
             //
             //TemperatureRateForm

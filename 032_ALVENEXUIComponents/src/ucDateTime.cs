@@ -60,19 +60,19 @@ namespace ALVENEX.UI.Components
 			this.lblTitle1.Name = "lblTitle1";
 			this.lblTitle1.Size = new System.Drawing.Size(115, 31);
 			this.lblTitle1.TabIndex = 1;
-			this.lblTitle1.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.TextBesideImage;
+			this.lblTitle1.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.ImageBeforeText;
 			// lblTitle2
 			this.lblTitle2.Location = new System.Drawing.Point(125, 50);
 			this.lblTitle2.Name = "lblTitle2";
 			this.lblTitle2.Size = new System.Drawing.Size(115, 31);
 			this.lblTitle2.TabIndex = 2;
-			this.lblTitle2.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.TextBesideImage;
+			this.lblTitle2.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.ImageBeforeText;
 			// lblTitle3
 			this.lblTitle3.Location = new System.Drawing.Point(245, 50);
 			this.lblTitle3.Name = "lblTitle3";
 			this.lblTitle3.Size = new System.Drawing.Size(115, 31);
 			this.lblTitle3.TabIndex = 3;
-			this.lblTitle3.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.TextBesideImage;
+			this.lblTitle3.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.ImageBeforeText;
 			// btnUp1
 			this.btnUp1.Location = new System.Drawing.Point(5, 88);
 			this.btnUp1.Name = "btnUp1";
@@ -145,7 +145,7 @@ namespace ALVENEX.UI.Components
 			this.lblTitle.Name = "lblTitle";
 			this.lblTitle.Size = new System.Drawing.Size(365, 50);
 			this.lblTitle.TabIndex = 0;
-			this.lblTitle.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.TextBesideImage;
+			this.lblTitle.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.ImageBeforeText;
 			this.AutoScaleDimensions = new System.Drawing.SizeF(96F, 96F);
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Dpi;
 			this.Controls.Add(this.btnDown3);
@@ -590,7 +590,7 @@ namespace ALVENEX.UI.Components
 			int value = int.Parse(btn.Tag.ToString());
 			using (NumericBox num = new NumericBox())
 			{
-				num.Style = TextStyle.Long;
+				num.Style = TextStyle.Integer;
 				num.Decimals = 0;//不允许小数
 				switch (this.DateType)
 				{

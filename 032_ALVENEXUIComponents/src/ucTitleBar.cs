@@ -50,7 +50,7 @@ namespace ALVENEX.UI.Components
         }
 
 
-        private Alignment alignment = Alignment.MiddleMiddle;
+        private Alignment alignment = Alignment.MiddleCenter;
 
         [Category("Windows Forms"), Browsable(true)]
         public Alignment Alignment
@@ -78,7 +78,7 @@ namespace ALVENEX.UI.Components
         private bool ShouldSerializeAlignment()
         {
             // The designer writes Alignment only when it differs from MiddleMiddle.
-            return this.Alignment != Alignment.MiddleMiddle;
+            return this.Alignment != Alignment.MiddleCenter;
         }
 
         private bool autoAdjustmentFont = false;

@@ -144,9 +144,9 @@ namespace ALVENEX.UI.Setup
 
             this.toolBar.TopButton.DialogResult = DialogResult.None;
 
-            this.liCloudServiceState.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.Item2State;
+            this.liCloudServiceState.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.Check;
             this.toolBar.TopButton.Tapped += new EventHandler(TopButton_Tapped);
-            this.liTelveriaLinkgStatus.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.Default;
+            this.liTelveriaLinkgStatus.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.None;
 
             enable = LinkProfile.LinkedToServer;
             // Index 0 is On and 1 is Off, matching the order of the option keywords.

@@ -83,7 +83,7 @@ namespace ALVENEX.UI.Setup {
             this.lbUserRelation.AutoScroll = true;
             this.lbUserRelation.FirstBorder = false;
             this.lbUserRelation.ItemHeight = 55;
-            this.lbUserRelation.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.Global;
+            this.lbUserRelation.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.None;
             this.lbUserRelation.Location = new System.Drawing.Point(20, 11 * 10);
             this.lbUserRelation.Name = "lbUserRelation";
             this.lbUserRelation.ScrollerPos = 0;
@@ -93,7 +93,7 @@ namespace ALVENEX.UI.Setup {
             // 
             // liOrganization
             // 
-            this.liOrganization.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.Global;
+            this.liOrganization.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.None;
             this.liOrganization.LocalizableHeadTextKeyword = "ATC_CloudServices_CompanyAccount";
             this.liOrganization.Location = new System.Drawing.Point(4, 55);
             this.liOrganization.Name = "liOrganization";

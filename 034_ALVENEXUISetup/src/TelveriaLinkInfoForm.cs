@@ -83,12 +83,12 @@ namespace ALVENEX.UI.Setup {
         private void StateChanged(DevState state) {
             UIHelper.UIThread(this, new UIThreadDelegate(() => {
                 if (state == DevState.Connected) {
-                    liUpdateInterval.ItemStyle = ListItemStyle.Local;
+                    liUpdateInterval.ItemStyle = ListItemStyle.None;
                     // The chained assignment gives all four properties the same value.
                     lbUserRelation.Visible = btn_Reflesh.Enabled = btn_Reflesh.Visible = btn_QRcode.Visible = true;
                     this.DrawRelation();
                 } else {
-                    liUpdateInterval.ItemStyle = ListItemStyle.Global;
+                    liUpdateInterval.ItemStyle = ListItemStyle.None;
                     lbUserRelation.Visible = btn_Reflesh.Enabled = btn_Reflesh.Visible = btn_QRcode.Visible = false;
                 }
             }), new UIThreadDelegate(() => {

@@ -104,7 +104,7 @@ namespace ALVENEX.UI.SmartDiagnosisCenter
             lstBox.GetData = OnGetData;
             lstBox.Size = new Size(530, 420);
             lstBox.Location = new Point(5, 60);
-            lstBox.ItemStyle = ListItemStyle.TwoText;
+            lstBox.ItemStyle = ListItemStyle.None;
             lstBox.Parent = this;
             lstBox.OnItemClicked += OnItemTapped;
             // Filled once here so the list has rows as soon as the form opens, before the first

@@ -32,7 +32,7 @@ namespace ALVENEX.UI.SmartDiagnosisCenter
             lstBox.GetData = OnGetData;
             lstBox.Size = new Size(530, 420);
             lstBox.Location = new Point(5, 60);
-            lstBox.ItemStyle = ListItemStyle.DoubleHeadline;
+            lstBox.ItemStyle = ListItemStyle.None;
             lstBox.Parent = this;
             lstBox.OnItemClicked += OnItemTapped;
             RefreshShowLogs();

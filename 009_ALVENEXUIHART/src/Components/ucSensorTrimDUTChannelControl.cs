@@ -588,7 +588,7 @@ namespace ALVENEX.UI.HART.Components
             this.lblChOptions.Name = "lblChOptions";
             this.lblChOptions.Size = new System.Drawing.Size(336, 30);
             this.lblChOptions.TabIndex = 2;
-            this.lblChOptions.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.NoTextImage;
+            this.lblChOptions.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.Overlay;
 
             // 
             // lblValue
@@ -600,7 +600,7 @@ namespace ALVENEX.UI.HART.Components
             this.lblValue.Size = new System.Drawing.Size(220, 60);
             this.lblValue.TabIndex = 6;
             this.lblValue.Text = "0.0000";
-            this.lblValue.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.NoImage;
+            this.lblValue.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.Overlay;
             // 
             // lblUnit
             // 
@@ -612,7 +612,7 @@ namespace ALVENEX.UI.HART.Components
             this.lblUnit.Size = new System.Drawing.Size(60, 30);
             this.lblUnit.TabIndex = 5;
             this.lblUnit.Text = "Unit";
-            this.lblUnit.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.NoTextImage;
+            this.lblUnit.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.Overlay;
 
             // 
             // ucTrimInfo
@@ -624,7 +624,7 @@ namespace ALVENEX.UI.HART.Components
             this.ucTrimInfo.Name = "ucTrimInfo";
             this.ucTrimInfo.Size = new System.Drawing.Size(535, 57);
             this.ucTrimInfo.TabIndex = 10;
-            this.ucTrimInfo.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.NoTextImage;
+            this.ucTrimInfo.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.Overlay;
             // 
             // ucSensorTrimDUTChannelControl
             // 

@@ -383,45 +383,45 @@ namespace ALVENEX.UI.HART.Components
             // 
             // lblValue
             // 
-            this.lblValue.Alignment = ALVENEX.Windows.Forms.Alignment.Top | ALVENEX.Windows.Forms.Alignment.Right;
+            this.lblValue.Alignment = ALVENEX.Windows.Forms.Alignment.TopRight;
             this.lblValue.Font = new System.Drawing.Font("Arial", 46F, System.Drawing.FontStyle.Bold);
             this.lblValue.Location = new System.Drawing.Point(109, 66);
             this.lblValue.Name = "lblValue";
             this.lblValue.Size = new System.Drawing.Size(220, 60);
             this.lblValue.TabIndex = 16;
             this.lblValue.Text = "------";
-            this.lblValue.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.NoUsed;
+            this.lblValue.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.Overlay;
             this.lblValue.Tapped += new System.EventHandler(this.lblSetPoint_Click);
             // 
             // lblUnit
             // 
-            this.lblUnit.Alignment = ALVENEX.Windows.Forms.Alignment.Top | ALVENEX.Windows.Forms.Alignment.Left;
+            this.lblUnit.Alignment = ALVENEX.Windows.Forms.Alignment.TopLeft;
             this.lblUnit.Font = new System.Drawing.Font("Lucida Sans Unicode", 14F, System.Drawing.FontStyle.Bold);
             this.lblUnit.Location = new System.Drawing.Point(334, 65);
             this.lblUnit.Name = "lblUnit";
             this.lblUnit.Size = new System.Drawing.Size(60, 40);
             this.lblUnit.TabIndex = 15;
             this.lblUnit.Text = "Unit";
-            this.lblUnit.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.NoUsed;
+            this.lblUnit.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.Overlay;
             // 
             // lblOptions
             // 
-            this.lblOptions.Alignment = ALVENEX.Windows.Forms.Alignment.Top | ALVENEX.Windows.Forms.Alignment.Left;
+            this.lblOptions.Alignment = ALVENEX.Windows.Forms.Alignment.TopLeft;
             this.lblOptions.Font = new System.Drawing.Font("SimSun", 9F, System.Drawing.FontStyle.Regular);
             this.lblOptions.Location = new System.Drawing.Point(2, 1);
             this.lblOptions.Name = "lblOptions";
             this.lblOptions.Size = new System.Drawing.Size(50, 30);
             this.lblOptions.TabIndex = 18;
-            this.lblOptions.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.ImageAndTextNoOverlapping;
+            this.lblOptions.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.ImageBeforeText;
             // 
             // lblSetPoint
             // 
-            this.lblSetPoint.Alignment = ALVENEX.Windows.Forms.Alignment.Top | ALVENEX.Windows.Forms.Alignment.Left;
+            this.lblSetPoint.Alignment = ALVENEX.Windows.Forms.Alignment.TopLeft;
             this.lblSetPoint.Location = new System.Drawing.Point(53, 1);
             this.lblSetPoint.Name = "lblSetPoint";
             this.lblSetPoint.Size = new System.Drawing.Size(150, 30);
             this.lblSetPoint.TabIndex = 17;
-            this.lblSetPoint.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.ImageAndTextNoOverlapping;
+            this.lblSetPoint.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.ImageBeforeText;
             this.lblSetPoint.Tapped += new System.EventHandler(this.lblSetPoint_Click);
             // 
             // btnControlStatus
@@ -439,22 +439,22 @@ namespace ALVENEX.UI.HART.Components
             // 
             // lblRefSensorName
             // 
-            this.lblRefSensorName.Alignment = ALVENEX.Windows.Forms.Alignment.Top | ALVENEX.Windows.Forms.Alignment.Right;
+            this.lblRefSensorName.Alignment = ALVENEX.Windows.Forms.Alignment.TopRight;
             this.lblRefSensorName.IsEllipsis = true;
             this.lblRefSensorName.Location = new System.Drawing.Point(355, 1);
             this.lblRefSensorName.Name = "lblRefSensorName";
             this.lblRefSensorName.Size = new System.Drawing.Size(180, 30);
             this.lblRefSensorName.TabIndex = 20;
-            this.lblRefSensorName.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.ImageAndTextNoOverlapping;
+            this.lblRefSensorName.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.ImageBeforeText;
             // 
             // lblTime
             // 
-            this.lblTime.Alignment = ALVENEX.Windows.Forms.Alignment.Top | ALVENEX.Windows.Forms.Alignment.Left;
+            this.lblTime.Alignment = ALVENEX.Windows.Forms.Alignment.TopLeft;
             this.lblTime.Location = new System.Drawing.Point(334, 106);
             this.lblTime.Name = "lblTime";
             this.lblTime.Size = new System.Drawing.Size(90, 20);
             this.lblTime.TabIndex = 21;
-            this.lblTime.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.NoUsed;
+            this.lblTime.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.Overlay;
             // 
             // ucSensorTrimRefChannelControl
             // 

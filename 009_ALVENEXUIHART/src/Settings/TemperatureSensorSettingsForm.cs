@@ -283,7 +283,7 @@ namespace  ALVENEX.UI.HART.Settings
             pageList.Location = new System.Drawing.Point(5, 61);                  
             pageList.Size = new System.Drawing.Size(530, 419);                     
             pageList.ItemHeight = 50;
-            pageList.ItemStyle = ListItemStyle.Vertical;
+            pageList.ItemStyle = ListItemStyle.None;
             // The count comes from the filtered view, not from list.
             pageList.TotalItemCount = ilist.Count;
             pageList.GetData += new ucListBox.GetDataHandler(PageList_GetPageData);

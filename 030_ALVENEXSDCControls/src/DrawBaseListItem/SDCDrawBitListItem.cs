@@ -25,7 +25,7 @@ namespace ALVENEX.SDCControls.DrawBaseListItem
 
                 if (baseData.IsDiagnosticClass())
                 {
-                    this.ItemStyle = ListItemStyle.FlatWithBorder;
+                    this.ItemStyle = ListItemStyle.None;
                 }
 
                 this.Update(UpdateType.UPDATE_DATABASE, -1);
@@ -40,7 +40,7 @@ namespace ALVENEX.SDCControls.DrawBaseListItem
         private void InitializeComponent()
         {
             this.SuspendLayout();
-            this.ItemStyle = ListItemStyle.Flat;
+            this.ItemStyle = ListItemStyle.None;
             this.ResumeLayout(false);
         }
 

@@ -23,11 +23,11 @@ namespace ALVENEX.SDCControls.DrawBaseListItem
                 base.HeadText = ddDrawData.GetLabel();
                 if (baseData.GetType() == itemType.ITEM_VARIABLE_SCOPE)
                 {
-                    base.ItemStyle = ListItemStyle.NoArrow;
+                    base.ItemStyle = ListItemStyle.None;
                 }
                 else
                 {
-                    base.ItemStyle = ListItemStyle.Normal;
+                    base.ItemStyle = ListItemStyle.None;
                 }
             }
         }

@@ -109,7 +109,7 @@ namespace ALVENEX.SDCControls.Forms
                 {
                     originalBitColor = bitItem.BackColor;
                 }
-                bitItem.ItemStyle = ListItemStyle.CheckBox;
+                bitItem.ItemStyle = ListItemStyle.Check;
                 bitItem.Size = new Size(this.Size.Width, 55);
                 bitItem.HeadText = bitData.DescriptionString;
                 bitItem.Checked = bitValue;
@@ -134,7 +134,7 @@ namespace ALVENEX.SDCControls.Forms
                 {
                     originalBitColor = bitItem.BackColor;
                 }
-                bitItem.ItemStyle = ListItemStyle.CheckBox;
+                bitItem.ItemStyle = ListItemStyle.Check;
                 bitItem.Size = new Size(this.Size.Width, 55);
                 bitItem.HeadText = bitData.GetLabel();
                 bitItem.Checked = bitData.ReadValue();
@@ -208,7 +208,7 @@ namespace ALVENEX.SDCControls.Forms
                 if (control is SDCListItem)
                 {
                     item = control as SDCListItem;
-                    if (item.ItemStyle == ListItemStyle.CheckBox)
+                    if (item.ItemStyle == ListItemStyle.Check)
                     {
                         result = result | (uint)(item.Checked ? CheckItemList[i].EnumValue : 0);
                         i++;
@@ -231,7 +231,7 @@ namespace ALVENEX.SDCControls.Forms
                 if (control is SDCListItem)
                 {
                     item = control as SDCListItem;
-                    if (item.ItemStyle == ListItemStyle.CheckBox)
+                    if (item.ItemStyle == ListItemStyle.Check)
                     {
                         result |= item.Checked;
                         break;

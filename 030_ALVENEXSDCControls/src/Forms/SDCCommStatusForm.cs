@@ -94,7 +94,7 @@ namespace ALVENEX.SDCControls.Forms
                 for (int i = 0; i < 8; i++)
                 {
                     standardStatusItem = new SDCListItem();
-                    standardStatusItem.ItemStyle = ListItemStyle.StandardComm;
+                    standardStatusItem.ItemStyle = ListItemStyle.None;
                     standardStatusItem.Size = new System.Drawing.Size(540,  55);
                     // Rows are stacked 55 pixels apart, so row i sits at y = i * 55.
                     standardStatusItem.Location = new System.Drawing.Point(0, i * standardStatusItem.Size.Height);

@@ -99,7 +99,7 @@ namespace ALVENEX.SDCControls.Forms
             this.sdcDisplayBox.Name = "sdcDisplayBox";            
             this.sdcDisplayBox.Size = new System.Drawing.Size(540, 350);
             this.sdcDisplayBox.TabIndex = 2;
-            this.sdcDisplayBox.TextImageRelationStyle = TextImageRelationStyle.Horizontal_Text_Image;
+            this.sdcDisplayBox.TextImageRelationStyle = TextImageRelationStyle.TextBeforeImage;
 
             // 
             // SDCDrawBaseDisplayForm

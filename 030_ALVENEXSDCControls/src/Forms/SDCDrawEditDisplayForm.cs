@@ -164,7 +164,7 @@ namespace ALVENEX.SDCControls.Forms
                 listItem.Size = new System.Drawing.Size(530, 55);
                 listItem.HeadText = itemData.Label;
                 listItem.TailText = itemData.GetDisplayValue();
-                listItem.ItemStyle = ListItemStyle.Normal;
+                listItem.ItemStyle = ListItemStyle.None;
                 listItem.Tag = itemData;
                 // Disabled so display items never react to taps. displayBox itself is also
                 // disabled.

@@ -290,12 +290,12 @@ namespace ALVENEX.SDCControls.Forms
             methodItem = new SDCMethodListItem(methodTitleBar.Title, currentHelp, type, CurrentMethodData);
             if (isReadOnly)
             {
-                methodItem.ItemStyle = ListItemStyle.Stamp;
+                methodItem.ItemStyle = ListItemStyle.None;
                 methodItem.Enabled = false;
             }
             else
             {
-                methodItem.ItemStyle = ListItemStyle.Editable;
+                methodItem.ItemStyle = ListItemStyle.Next;
                 methodItem.Enabled = true;
             }
             if (isPassword)

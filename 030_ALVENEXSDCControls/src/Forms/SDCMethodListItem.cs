@@ -118,7 +118,7 @@ namespace ALVENEX.SDCControls.Forms
                         break;
                     case UI_DATA_TYPE.DATA_SPECIAL_BUILTIN:
                         base.HeadText = "Some variable values have changed during the execution of this method .\r\nCommit or Cancel these changes after leaving the method execution dialog.";
-                        base.ItemStyle = ListItemStyle.Normal;
+                        base.ItemStyle = ListItemStyle.None;
                         this.Enabled = false;
                         break;
                     default:

@@ -72,7 +72,7 @@ namespace ALVENEX.SDCControls.Forms
             this.editBox.Size = new System.Drawing.Size(540, 55);
             this.editBox.TabIndex = 0;
             this.editBox.TabStop = true;
-            this.editBox.BoxStyle = BoxStyle.Default;          
+            this.editBox.BoxStyle = BoxStyle.NumericBox;          
             // 
             // SDCNumericEditBox
             // 

@@ -57,7 +57,7 @@ namespace ALVENEX.SDCControls.Forms
             editBox.Size = new System.Drawing.Size(540, 55);
             editBox.TabIndex = 0;
             editBox.TabStop = true;
-            editBox.BoxStyle = BoxStyle.PINYIN;
+            editBox.BoxStyle = BoxStyle.KeypadBox;
             // 
             // SDCTextEditBox
             // 

@@ -93,7 +93,7 @@ namespace ALVENEX.UI.Base.Main
             // liR0
             // 
             this.liR0.HeadText = "R0";
-            this.liR0.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.TopText;
+            this.liR0.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.None;
             this.liR0.LocalizableHeadTextKeyword = "";
             this.liR0.Location = new System.Drawing.Point(5, 55);
             this.liR0.Name = "liR0";
@@ -104,7 +104,7 @@ namespace ALVENEX.UI.Base.Main
             // liA
             // 
             this.liA.HeadText = "a";
-            this.liA.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.TopText;
+            this.liA.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.None;
             this.liA.LocalizableHeadTextKeyword = "";
             this.liA.Location = new System.Drawing.Point(5, 110);
             this.liA.Name = "liA";
@@ -115,7 +115,7 @@ namespace ALVENEX.UI.Base.Main
             // liB
             // 
             this.liB.HeadText = "b";
-            this.liB.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.TopText;
+            this.liB.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.None;
             this.liB.LocalizableHeadTextKeyword = "";
             this.liB.Location = new System.Drawing.Point(5, 165);
             this.liB.Name = "liB";
@@ -126,7 +126,7 @@ namespace ALVENEX.UI.Base.Main
             // liC
             // 
             this.liC.HeadText = "c";
-            this.liC.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.TopText;
+            this.liC.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.None;
             this.liC.LocalizableHeadTextKeyword = "";
             this.liC.Location = new System.Drawing.Point(5, 220);
             this.liC.Name = "liC";
@@ -137,7 +137,7 @@ namespace ALVENEX.UI.Base.Main
             // liDate
             // 
             this.liDate.HeadText = "Date";
-            this.liDate.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.TopText;
+            this.liDate.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.None;
             this.liDate.LocalizableHeadTextKeyword = "ATC_Setup_DateTime_Date";
             this.liDate.Location = new System.Drawing.Point(5, 275);
             this.liDate.Name = "liDate";

@@ -182,7 +182,7 @@ namespace ALVENEX.UI.Base.Main
             // 
             this.liDiffTem.HeadText = "Diff";
             this.liDiffTem.IsSpecial = false;
-            this.liDiffTem.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.Normal;
+            this.liDiffTem.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.None;
             this.liDiffTem.LocalizableHeadTextKeyword = "ATC_Calibration_TempField_DiffTemp";
             this.liDiffTem.Location = new System.Drawing.Point(1, 255);
             this.liDiffTem.Name = "liDiffTem";
@@ -242,7 +242,7 @@ namespace ALVENEX.UI.Base.Main
             // liSensorSignal_EX
             // 
             this.liSensorSignal_EX.HeadText = "Sensor Signal";
-            this.liSensorSignal_EX.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.Normal;
+            this.liSensorSignal_EX.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.None;
             this.liSensorSignal_EX.LocalizableHeadTextKeyword = "ATC_SensorSignal";
             this.liSensorSignal_EX.Location = new System.Drawing.Point(1, 450);
             this.liSensorSignal_EX.Name = "liSensorSignal_EX";
@@ -253,7 +253,7 @@ namespace ALVENEX.UI.Base.Main
             // liSensorSignal
             // 
             this.liSensorSignal.HeadText = "Sensor Signal";
-            this.liSensorSignal.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.Normal;
+            this.liSensorSignal.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.None;
             this.liSensorSignal.LocalizableHeadTextKeyword = "ATC_SensorSignal";
             this.liSensorSignal.Location = new System.Drawing.Point(1, 200);
             this.liSensorSignal.Name = "liSensorSignal";

@@ -91,7 +91,7 @@ namespace ALVENEX.UI.Base.Main
             // 
             this.liChannelAttachableOptions.Border = true;
             this.liChannelAttachableOptions.HeadText = "CH1&CH2 Attachable";
-            this.liChannelAttachableOptions.ItemStyle = ALVENEX.Windows.Forms.ListOptionsItemStyle.Image;
+            this.liChannelAttachableOptions.ItemStyle = ALVENEX.Windows.Forms.ListOptionsItemStyle.ImageEdit;
             this.liChannelAttachableOptions.LocalizableHeadTextKeyword = "ATC_Electricity_Settings_ChannelAttachable";
             this.liChannelAttachableOptions.LocalizeableOptionsTextKeywords = new string[0];
             this.liChannelAttachableOptions.Location = new System.Drawing.Point(5, 0);
@@ -105,7 +105,7 @@ namespace ALVENEX.UI.Base.Main
             // 
             // lblElectricSignalTitle
             // 
-            this.lblElectricSignalTitle.Alignment = ALVENEX.Windows.Forms.Alignment.Left;
+            this.lblElectricSignalTitle.Alignment = ALVENEX.Windows.Forms.Alignment.MiddleLeft;
             this.lblElectricSignalTitle.Font = new System.Drawing.Font("Arial", 10F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point);
             this.lblElectricSignalTitle.LocalizableTextKeyword = "ATC_Electricity_Settings_ElectricSignal";
             this.lblElectricSignalTitle.Location = new System.Drawing.Point(6, 375);
@@ -113,11 +113,11 @@ namespace ALVENEX.UI.Base.Main
             this.lblElectricSignalTitle.Size = new System.Drawing.Size(529, 35);
             this.lblElectricSignalTitle.TabIndex = 1;
             this.lblElectricSignalTitle.Text = "Electric Signal";
-            this.lblElectricSignalTitle.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.Default;
+            this.lblElectricSignalTitle.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.Overlay;
             // 
             // lblSensorTitle
             // 
-            this.lblSensorTitle.Alignment = ALVENEX.Windows.Forms.Alignment.Left;
+            this.lblSensorTitle.Alignment = ALVENEX.Windows.Forms.Alignment.MiddleLeft;
             this.lblSensorTitle.Font = new System.Drawing.Font("Arial", 10F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point);
             this.lblSensorTitle.LocalizableTextKeyword = "ATC_Electricity_Settings_SensorUnderTest";
             this.lblSensorTitle.Location = new System.Drawing.Point(5, 170);
@@ -125,7 +125,7 @@ namespace ALVENEX.UI.Base.Main
             this.lblSensorTitle.Size = new System.Drawing.Size(529, 35);
             this.lblSensorTitle.TabIndex = 1;
             this.lblSensorTitle.Text = "Sensor Under Test";
-            this.lblSensorTitle.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.Default;
+            this.lblSensorTitle.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.Overlay;
             // 
             // liStabilityTime
             // 

@@ -218,7 +218,7 @@ namespace ALVENEX.UI.Base.Main
                 Font parametersFont = new Font(listItem.TextFont.Name, 13f, FontStyle.Bold);
                 GraphicsHelper.DrawString(g, s, parametersFont, listItem.TailTextColor,
                     new Rectangle(0, imageHeight + 2, listItem.Width, listItem.Height - (imageHeight + 2)),
-                    Alignment.HoriRight, true);
+                    Alignment.MiddleRight, true);
                 parametersFont.Dispose();
             }
         }

@@ -273,8 +273,8 @@ namespace ALVENEX.UI.Base.Main
             this.lblCHBSV = NewLabel("lblCHBSV", new Point(440, 106), new Size(140, 30), Alignment.MiddleRight);
             this.lblCHACJC = NewLabel("lblCHACJC", new Point(310, 2), new Size(130, 30), Alignment.MiddleLeft);
             this.lblCHBCJC = NewLabel("lblCHBCJC", new Point(310, 106), new Size(130, 30), Alignment.MiddleLeft);
-            this.lblCHAStabled = NewLabel("lblCHAStabled", new Point(458, 85), new Size(22, 18), Alignment.Middle);
-            this.lblCHBStabled = NewLabel("lblCHBStabled", new Point(458, 165), new Size(22, 18), Alignment.Middle);
+            this.lblCHAStabled = NewLabel("lblCHAStabled", new Point(458, 85), new Size(22, 18), Alignment.MiddleCenter);
+            this.lblCHBStabled = NewLabel("lblCHBStabled", new Point(458, 165), new Size(22, 18), Alignment.MiddleCenter);
             this.lblCHAMin = NewLabel("lblCHAMin", new Point(105, 60), new Size(65, 18), Alignment.MiddleLeft);
             this.lblCHAMax = NewLabel("lblCHAMax", new Point(105, 78), new Size(65, 18), Alignment.MiddleLeft);
             this.lblCHAAvg = NewLabel("lblCHAAvg", new Point(105, 96), new Size(65, 18), Alignment.MiddleLeft);

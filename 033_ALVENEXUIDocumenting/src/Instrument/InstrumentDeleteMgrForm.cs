@@ -38,7 +38,7 @@ namespace ALVENEX.UI.Documenting.Instrument
             searchCondition = _searchCondition;
 
             _listBox = new ucListBox(true);
-            _listBox.ItemStyle = ListItemStyle.TextAndTailImage_One;
+            _listBox.ItemStyle = ListItemStyle.Custom;
             _listBox.GetData = new ucListBox.GetDataHandler(this.GetData);
             _listBox.DrawItem = new ucListBox.DrawItemHandler(this.DrawItem);
             _listBox.OnItemClicked = new ucListBox.OnItemClickedHanlder(this.OnItemClicked);

@@ -721,7 +721,7 @@ namespace ALVENEX.UI.Documenting.Print
           {
             Rectangle rectScale = new Rectangle(xNext, y, this.LineStrings[i].ColumnWidth, rowHeight);
             Size size = Native.MeasureString(g, this.LineStrings[i].Txt, rectScale, font);
-            GraphicsHelper.DrawString(g, this.LineStrings[i].Txt, font, this.LineStrings[i].TxtClr, rectScale, Alignment.HorCenterVerCenter, true);
+            GraphicsHelper.DrawString(g, this.LineStrings[i].Txt, font, this.LineStrings[i].TxtClr, rectScale, Alignment.MiddleCenter, true);
           }
           xNext += this.LineStrings[i].ColumnWidth;
           // A divider is drawn after each cell except one ending at or past the right border,

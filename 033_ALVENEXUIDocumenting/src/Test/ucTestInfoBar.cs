@@ -133,7 +133,7 @@ namespace ALVENEX.UI.Documenting.Test
                 if (CurrentPoint.ProcessDirection == ProcessDirection.Up) img = ImagesManager.UpArrow; else img = ImagesManager.DownArrow;
                 // Columns sit at fixed x positions: arrow at 10, then 30, 120, 210 and 350, sized
                 // for the 540-pixel-wide bar.
-                GraphicsHelper.DrawImageWithDefaultColorKey(g, img, new Rectangle(10, 0, img.Width, img.Height), Alignment.CenterMiddle);
+                GraphicsHelper.DrawImageWithDefaultColorKey(g, img, new Rectangle(10, 0, img.Width, img.Height), Alignment.MiddleCenter);
 
                 String temp = String.Format("{0}:", StringsManager.GetString("ATC_SetPoint"));
                 g.DrawString(temp, this.Font, new SolidBrush(this.ForeColor), new Rectangle(30, 0, 90, this.Height), sf);

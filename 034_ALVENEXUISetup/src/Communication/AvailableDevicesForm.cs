@@ -45,7 +45,7 @@ namespace ALVENEX.UI.Setup.Communication
             listBox.Size = new Size(540, 420);            
             listBox.Visible = true;
             listBox.TotalItemCount = devicesMac.Count;
-            listBox.ItemStyle = ListItemStyle.Normal;
+            listBox.ItemStyle = ListItemStyle.None;
             listBox.Parent = this;
 
             this.ResumeLayout(false);

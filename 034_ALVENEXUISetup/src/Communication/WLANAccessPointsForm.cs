@@ -55,7 +55,7 @@ namespace ALVENEX.UI.Setup.Communication
             btnAdd.Image = ImagesManager.File_Add;
 
             lstBoxWlans.FirstBorder = false;
-            lstBoxWlans.ItemStyle = ListItemStyle.Small;
+            lstBoxWlans.ItemStyle = ListItemStyle.None;
             lstBoxWlans.Location = new Point(0, 55);
             lstBoxWlans.Size = new Size(540, 420);
             lstBoxWlans.DrawItem = new ucListBox.DrawItemHandler(listBox_OnDrawItem);

@@ -68,7 +68,7 @@ namespace ALVENEX.UI.Setup.Communication {
             // liPort
             // 
             this.liPort.HeadText = "Network Port";
-            this.liPort.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.normal;
+            this.liPort.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.None;
             this.liPort.LocalizableHeadTextKeyword = "ATC_WLAN_NetwrokPort";
             this.liPort.Location = new System.Drawing.Point(5, 165);
             this.liPort.Name = "liPort";
@@ -79,7 +79,7 @@ namespace ALVENEX.UI.Setup.Communication {
             // liMAC
             // 
             this.liMAC.HeadText = "MAC";
-            this.liMAC.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.normal;
+            this.liMAC.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.None;
             this.liMAC.LocalizableHeadTextKeyword = "";
             this.liMAC.Location = new System.Drawing.Point(5, 220);
             this.liMAC.Name = "liMAC";

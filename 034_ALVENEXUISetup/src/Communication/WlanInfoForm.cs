@@ -16,9 +16,9 @@ namespace ALVENEX.UI.Setup.Communication {
             base.SuspendLayout();
             liWLANOnOff.SelectedIndex = WLANOnOffSelectedIndex;
             if (WLANOnOffSelectedIndex == 1) {
-                this.liSSID.ItemStyle = Windows.Forms.ListItemStyle.normal;
+                this.liSSID.ItemStyle = Windows.Forms.ListItemStyle.None;
             } else {
-                this.liSSID.ItemStyle = Windows.Forms.ListItemStyle.clickable;
+                this.liSSID.ItemStyle = Windows.Forms.ListItemStyle.Next;
             }
             this.liSSID.TailAdditionalText = WLAN.Entity.SSID;
             this.liSSID.Update();
@@ -67,39 +67,39 @@ namespace ALVENEX.UI.Setup.Communication {
                         this.liWLANOnOff.Enabled = true;
                         this.liSSID.TailText = StringsManager.GetString("ATC_WLAN_Msg_ClosedWLAN");
                         this.liSSID.TailAdditionalText = string.Empty;
-                        this.liSSID.ItemStyle = Windows.Forms.ListItemStyle.normal;
+                        this.liSSID.ItemStyle = Windows.Forms.ListItemStyle.None;
                         this.liWLANOnOff.SelectedIndex = 1;
                         break;
                     case WLANConnectionStatus.Opened:
                         this.liWLANOnOff.Enabled = true;
                         this.liSSID.TailText = StringsManager.GetString("ATC_WLAN_Msg_OpenedWLAN");
                         this.liSSID.TailAdditionalText = string.Empty;
-                        this.liSSID.ItemStyle = Windows.Forms.ListItemStyle.clickable;
+                        this.liSSID.ItemStyle = Windows.Forms.ListItemStyle.Next;
                         this.liWLANOnOff.SelectedIndex = 0;
                         break;
                     case WLANConnectionStatus.Opening:
                         this.liWLANOnOff.Enabled = false;
                         this.liSSID.TailText = StringsManager.GetString("ATC_WLAN_Msg_OpeningWLAN");
                         this.liSSID.TailAdditionalText = string.Empty;
-                        this.liSSID.ItemStyle = Windows.Forms.ListItemStyle.normal;
+                        this.liSSID.ItemStyle = Windows.Forms.ListItemStyle.None;
                         break;
                     case WLANConnectionStatus.Closing:
                         this.liWLANOnOff.Enabled = false;
                         this.liSSID.TailText = StringsManager.GetString("ATC_WLAN_Msg_ClosingWLAN");
                         this.liSSID.TailAdditionalText = string.Empty;
-                        this.liSSID.ItemStyle = Windows.Forms.ListItemStyle.normal;
+                        this.liSSID.ItemStyle = Windows.Forms.ListItemStyle.None;
                         break;
                     case WLANConnectionStatus.Connecting:
                         this.liWLANOnOff.Enabled = false;
                         this.liSSID.TailText = StringsManager.GetString("ATC_WLAN_Msg_Connecting");
                         this.liSSID.TailAdditionalText = string.Empty;
-                        this.liSSID.ItemStyle = Windows.Forms.ListItemStyle.clickable;
+                        this.liSSID.ItemStyle = Windows.Forms.ListItemStyle.Next;
                         break;
                     case WLANConnectionStatus.Associated:
                         this.liWLANOnOff.Enabled = true;
                         this.liSSID.TailText = StringsManager.GetString("ATC_WLAN_Associated");
                         this.liSSID.TailAdditionalText = WLAN.Entity.SSID;
-                        this.liSSID.ItemStyle = Windows.Forms.ListItemStyle.clickable;
+                        this.liSSID.ItemStyle = Windows.Forms.ListItemStyle.Next;
                         break;
                     case WLANConnectionStatus.Connected:
                         // Connected shows the IP address in place of a status message, with the
@@ -108,13 +108,13 @@ namespace ALVENEX.UI.Setup.Communication {
                         this.liSSID.TailText = this.adapter.DhcpEnabled ? ip.IpAddressList.IpAddress.Address : this.adapter.IpAddress;
                         this.liWLANOnOff.Enabled = true;
                         this.liSSID.TailAdditionalText = WLAN.Entity.SSID;
-                        this.liSSID.ItemStyle = Windows.Forms.ListItemStyle.clickable;
+                        this.liSSID.ItemStyle = Windows.Forms.ListItemStyle.Next;
                         break;
                     case WLANConnectionStatus.Failed:
                         this.liWLANOnOff.Enabled = true;
                         this.liSSID.TailText = StringsManager.GetString("ATC_WLAN_Msg_ConnectionFailed");
                         this.liSSID.TailAdditionalText = string.Empty;
-                        this.liSSID.ItemStyle = Windows.Forms.ListItemStyle.clickable;
+                        this.liSSID.ItemStyle = Windows.Forms.ListItemStyle.Next;
                         break;
                     // Unknown states clear both texts and take the row style from whether WLAN is
                     // open.
@@ -123,9 +123,9 @@ namespace ALVENEX.UI.Setup.Communication {
                         liSSID.TailText = String.Empty;
                         liSSID.TailAdditionalText = String.Empty;
                         if (WLANOnOffSelectedIndex == 1) {
-                            this.liSSID.ItemStyle = Windows.Forms.ListItemStyle.normal;
+                            this.liSSID.ItemStyle = Windows.Forms.ListItemStyle.None;
                         } else {
-                            this.liSSID.ItemStyle = Windows.Forms.ListItemStyle.clickable;
+                            this.liSSID.ItemStyle = Windows.Forms.ListItemStyle.Next;
                         }
                         break;
                 }

@@ -29,7 +29,7 @@ namespace ALVENEX.UI.Setup.Communication
                 liIPAddress.TailText = adapter.IpAddress;
                 liSubnetMask.TailText = adapter.SubnetMask;
                 liGateWay.TailText = adapter.Gateway;
-                liIPAddress.ItemStyle = liSubnetMask.ItemStyle = liGateWay.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.Single;
+                liIPAddress.ItemStyle = liSubnetMask.ItemStyle = liGateWay.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.None;
             }
         }
 

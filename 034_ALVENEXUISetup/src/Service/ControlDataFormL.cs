@@ -553,7 +553,7 @@ namespace ALVENEX.UI.Setup.Service
             this.lblHeatBoardTempRaw.ForeColor = System.Drawing.SystemColors.ControlLightLight;
             this.lblHeatBoardTempRaw.HeadSecondRowText = "1℃";
             this.lblHeatBoardTempRaw.HeadText = "均温板原始温度";
-            this.lblHeatBoardTempRaw.ItemStyle = ListItemStyle.Normal;
+            this.lblHeatBoardTempRaw.ItemStyle = ListItemStyle.None;
             this.lblHeatBoardTempRaw.LocalizableHeadTextKeyword = "";
             this.lblHeatBoardTempRaw.Location = new System.Drawing.Point(25, 63);
             this.lblHeatBoardTempRaw.Name = "lblHeatBoardTempRaw";
@@ -568,7 +568,7 @@ namespace ALVENEX.UI.Setup.Service
             this.lblHeatBoardPower.ForeColor = System.Drawing.SystemColors.ControlLightLight;
             this.lblHeatBoardPower.HeadSecondRowText = "0.5";
             this.lblHeatBoardPower.HeadText = "加热功率";
-            this.lblHeatBoardPower.ItemStyle = ListItemStyle.Normal;
+            this.lblHeatBoardPower.ItemStyle = ListItemStyle.None;
             this.lblHeatBoardPower.LocalizableHeadTextKeyword = "";
             this.lblHeatBoardPower.Location = new System.Drawing.Point(23, 133);
             this.lblHeatBoardPower.Name = "lblHeatBoardPower";
@@ -582,7 +582,7 @@ namespace ALVENEX.UI.Setup.Service
             this.lblHeatBoardSet.Font = new System.Drawing.Font("Arial", 16F, System.Drawing.FontStyle.Regular);
             this.lblHeatBoardSet.ForeColor = System.Drawing.SystemColors.ControlLightLight;
             this.lblHeatBoardSet.HeadText = "1.00";
-            this.lblHeatBoardSet.ItemStyle = ListItemStyle.Normal;
+            this.lblHeatBoardSet.ItemStyle = ListItemStyle.None;
             this.lblHeatBoardSet.LocalizableHeadTextKeyword = "";
             this.lblHeatBoardSet.Location = new System.Drawing.Point(56, 207);
             this.lblHeatBoardSet.Name = "lblHeatBoardSet";
@@ -598,7 +598,7 @@ namespace ALVENEX.UI.Setup.Service
             this.lblMixMotorRateSet.Font = new System.Drawing.Font("Arial", 16F, System.Drawing.FontStyle.Regular);
             this.lblMixMotorRateSet.ForeColor = System.Drawing.SystemColors.ControlLightLight;
             this.lblMixMotorRateSet.HeadText = "1.00";
-            this.lblMixMotorRateSet.ItemStyle = ListItemStyle.Normal;
+            this.lblMixMotorRateSet.ItemStyle = ListItemStyle.None;
             this.lblMixMotorRateSet.LocalizableHeadTextKeyword = "";
             this.lblMixMotorRateSet.Location = new System.Drawing.Point(294, 208);
             this.lblMixMotorRateSet.Name = "lblMixMotorRateSet";
@@ -614,7 +614,7 @@ namespace ALVENEX.UI.Setup.Service
             this.lblHeatStickSet.Font = new System.Drawing.Font("Arial", 16F, System.Drawing.FontStyle.Regular);
             this.lblHeatStickSet.ForeColor = System.Drawing.SystemColors.ControlLightLight;
             this.lblHeatStickSet.HeadText = "1.00";
-            this.lblHeatStickSet.ItemStyle = ListItemStyle.Normal;
+            this.lblHeatStickSet.ItemStyle = ListItemStyle.None;
             this.lblHeatStickSet.LocalizableHeadTextKeyword = "";
             this.lblHeatStickSet.Location = new System.Drawing.Point(425, 208);
             this.lblHeatStickSet.Name = "lblHeatStickSet";
@@ -631,7 +631,7 @@ namespace ALVENEX.UI.Setup.Service
             this.lblPropellerFanRate.ForeColor = System.Drawing.SystemColors.ControlLightLight;
             this.lblPropellerFanRate.HeadSecondRowText = "2000rps";
             this.lblPropellerFanRate.HeadText = "散热风扇转速";
-            this.lblPropellerFanRate.ItemStyle = ListItemStyle.Normal;
+            this.lblPropellerFanRate.ItemStyle = ListItemStyle.None;
             this.lblPropellerFanRate.LocalizableHeadTextKeyword = "";
             this.lblPropellerFanRate.Location = new System.Drawing.Point(209, 182);
             this.lblPropellerFanRate.Name = "lblPropellerFanRate";
@@ -646,7 +646,7 @@ namespace ALVENEX.UI.Setup.Service
             this.lblPropellerRate.ForeColor = System.Drawing.SystemColors.ControlLightLight;
             this.lblPropellerRate.HeadSecondRowText = "2000rps";
             this.lblPropellerRate.HeadText = "电机转速";
-            this.lblPropellerRate.ItemStyle = ListItemStyle.Normal;
+            this.lblPropellerRate.ItemStyle = ListItemStyle.None;
             this.lblPropellerRate.LocalizableHeadTextKeyword = "";
             this.lblPropellerRate.Location = new System.Drawing.Point(340, 171);
             this.lblPropellerRate.Name = "lblPropellerRate";
@@ -661,7 +661,7 @@ namespace ALVENEX.UI.Setup.Service
             this.lblHeatStickPower.ForeColor = System.Drawing.SystemColors.ControlLightLight;
             this.lblHeatStickPower.HeadSecondRowText = "0.5";
             this.lblHeatStickPower.HeadText = "加热功率";
-            this.lblHeatStickPower.ItemStyle = ListItemStyle.Normal;
+            this.lblHeatStickPower.ItemStyle = ListItemStyle.None;
             this.lblHeatStickPower.LocalizableHeadTextKeyword = "";
             this.lblHeatStickPower.Location = new System.Drawing.Point(447, 166);
             this.lblHeatStickPower.Name = "lblHeatStickPower";
@@ -676,7 +676,7 @@ namespace ALVENEX.UI.Setup.Service
             this.lblTankTemp.ForeColor = System.Drawing.SystemColors.ControlLightLight;
             this.lblTankTemp.HeadSecondRowText = "20℃";
             this.lblTankTemp.HeadText = "槽内温度";
-            this.lblTankTemp.ItemStyle = ListItemStyle.Normal;
+            this.lblTankTemp.ItemStyle = ListItemStyle.None;
             this.lblTankTemp.LocalizableHeadTextKeyword = "";
             this.lblTankTemp.Location = new System.Drawing.Point(446, 107);
             this.lblTankTemp.Name = "lblTankTemp";
@@ -691,7 +691,7 @@ namespace ALVENEX.UI.Setup.Service
             this.lblKcoupleTemp.ForeColor = System.Drawing.SystemColors.ControlLightLight;
             this.lblKcoupleTemp.HeadSecondRowText = "℃";
             this.lblKcoupleTemp.HeadText = "超温K偶";
-            this.lblKcoupleTemp.ItemStyle = ListItemStyle.Normal;
+            this.lblKcoupleTemp.ItemStyle = ListItemStyle.None;
             this.lblKcoupleTemp.LocalizableHeadTextKeyword = "";
             this.lblKcoupleTemp.Location = new System.Drawing.Point(450, 53);
             this.lblKcoupleTemp.Name = "lblKcoupleTemp";
@@ -706,7 +706,7 @@ namespace ALVENEX.UI.Setup.Service
             this.lblACDC.ForeColor = System.Drawing.SystemColors.ControlLightLight;
             this.lblACDC.HeadSecondRowText = "dc54464646464444444";
             this.lblACDC.HeadText = "ac220 50  1.02";
-            this.lblACDC.ItemStyle = ListItemStyle.Normal;
+            this.lblACDC.ItemStyle = ListItemStyle.None;
             this.lblACDC.LocalizableHeadTextKeyword = "";
             this.lblACDC.Location = new System.Drawing.Point(18, 284);
             this.lblACDC.Name = "lblACDC";
@@ -721,7 +721,7 @@ namespace ALVENEX.UI.Setup.Service
             this.lblTA.ForeColor = System.Drawing.SystemColors.ControlLightLight;
             this.lblTA.HeadSecondRowText = " ";
             this.lblTA.HeadText = "ac220 50  1.02";
-            this.lblTA.ItemStyle = ListItemStyle.Normal;
+            this.lblTA.ItemStyle = ListItemStyle.None;
             this.lblTA.LocalizableHeadTextKeyword = "";
             this.lblTA.Location = new System.Drawing.Point(18, 324);
             this.lblTA.Name = "lblTA";
@@ -735,7 +735,7 @@ namespace ALVENEX.UI.Setup.Service
             this.lblPV.Font = new System.Drawing.Font("SimSun", 9F, System.Drawing.FontStyle.Regular);
             this.lblPV.ForeColor = System.Drawing.SystemColors.ControlLightLight;
             this.lblPV.HeadText = "PV:";
-            this.lblPV.ItemStyle = ListItemStyle.Normal;
+            this.lblPV.ItemStyle = ListItemStyle.None;
             this.lblPV.LocalizableHeadTextKeyword = "";
             this.lblPV.Location = new System.Drawing.Point(20, 344);
             this.lblPV.Name = "lblPV";
@@ -750,7 +750,7 @@ namespace ALVENEX.UI.Setup.Service
             this.ucFlexibleLable4.Font = new System.Drawing.Font("SimSun", 9F, System.Drawing.FontStyle.Regular);
             this.ucFlexibleLable4.ForeColor = System.Drawing.SystemColors.ControlLightLight;
             this.ucFlexibleLable4.HeadText = "ac220 50  1.02";
-            this.ucFlexibleLable4.ItemStyle = ListItemStyle.Normal;
+            this.ucFlexibleLable4.ItemStyle = ListItemStyle.None;
             this.ucFlexibleLable4.LocalizableHeadTextKeyword = "";
             this.ucFlexibleLable4.Location = new System.Drawing.Point(249, 242);
             this.ucFlexibleLable4.Name = "ucFlexibleLable4";
@@ -764,7 +764,7 @@ namespace ALVENEX.UI.Setup.Service
             this.lblSVSet.Font = new System.Drawing.Font("SimSun", 9F, System.Drawing.FontStyle.Regular);
             this.lblSVSet.ForeColor = System.Drawing.Color.FromArgb(255, 255, 255);
             this.lblSVSet.HeadText = "SV:";
-            this.lblSVSet.ItemStyle = ListItemStyle.Normal;
+            this.lblSVSet.ItemStyle = ListItemStyle.None;
             this.lblSVSet.LocalizableHeadTextKeyword = "";
             this.lblSVSet.Location = new System.Drawing.Point(20, 387);
             this.lblSVSet.Name = "lblSVSet";
@@ -782,7 +782,7 @@ namespace ALVENEX.UI.Setup.Service
             this.lblPreHeating.ForeColor = System.Drawing.SystemColors.ControlLightLight;
             this.lblPreHeating.HeadSecondRowText = "pwm:0";
             this.lblPreHeating.HeadText = "预热";
-            this.lblPreHeating.ItemStyle = ListItemStyle.Normal;
+            this.lblPreHeating.ItemStyle = ListItemStyle.None;
             this.lblPreHeating.LocalizableHeadTextKeyword = "";
             this.lblPreHeating.Location = new System.Drawing.Point(207, 289);
             this.lblPreHeating.Name = "lblPreHeating";
@@ -808,7 +808,7 @@ namespace ALVENEX.UI.Setup.Service
             this.lblCompressorTemp.Font = new System.Drawing.Font("SimSun", 9F, System.Drawing.FontStyle.Regular);
             this.lblCompressorTemp.ForeColor = System.Drawing.SystemColors.ControlLightLight;
             this.lblCompressorTemp.HeadText = "100";
-            this.lblCompressorTemp.ItemStyle = ListItemStyle.Normal;
+            this.lblCompressorTemp.ItemStyle = ListItemStyle.None;
             this.lblCompressorTemp.LocalizableHeadTextKeyword = "";
             this.lblCompressorTemp.Location = new System.Drawing.Point(331, 262);
             this.lblCompressorTemp.Name = "lblCompressorTemp";
@@ -822,7 +822,7 @@ namespace ALVENEX.UI.Setup.Service
             this.lblMainFanRate.Font = new System.Drawing.Font("SimSun", 9F, System.Drawing.FontStyle.Regular);
             this.lblMainFanRate.ForeColor = System.Drawing.SystemColors.ControlLightLight;
             this.lblMainFanRate.HeadText = "4000 rpm";
-            this.lblMainFanRate.ItemStyle = ListItemStyle.Normal;
+            this.lblMainFanRate.ItemStyle = ListItemStyle.None;
             this.lblMainFanRate.LocalizableHeadTextKeyword = "";
             this.lblMainFanRate.Location = new System.Drawing.Point(445, 364);
             this.lblMainFanRate.Name = "lblMainFanRate";
@@ -836,7 +836,7 @@ namespace ALVENEX.UI.Setup.Service
             this.lblCompressorSet.Font = new System.Drawing.Font("Arial", 16F, System.Drawing.FontStyle.Regular);
             this.lblCompressorSet.ForeColor = System.Drawing.SystemColors.ControlLightLight;
             this.lblCompressorSet.HeadText = "1.00";
-            this.lblCompressorSet.ItemStyle = ListItemStyle.Normal;
+            this.lblCompressorSet.ItemStyle = ListItemStyle.None;
             this.lblCompressorSet.LocalizableHeadTextKeyword = "";
             this.lblCompressorSet.Location = new System.Drawing.Point(320, 391);
             this.lblCompressorSet.Name = "lblCompressorSet";
@@ -852,7 +852,7 @@ namespace ALVENEX.UI.Setup.Service
             this.lblMainFanSet.Font = new System.Drawing.Font("Arial", 16F, System.Drawing.FontStyle.Regular);
             this.lblMainFanSet.ForeColor = System.Drawing.SystemColors.ControlLightLight;
             this.lblMainFanSet.HeadText = "1.00";
-            this.lblMainFanSet.ItemStyle = ListItemStyle.Normal;
+            this.lblMainFanSet.ItemStyle = ListItemStyle.None;
             this.lblMainFanSet.LocalizableHeadTextKeyword = "";
             this.lblMainFanSet.Location = new System.Drawing.Point(435, 391);
             this.lblMainFanSet.Name = "lblMainFanSet";
@@ -868,7 +868,7 @@ namespace ALVENEX.UI.Setup.Service
             this.lblManualSet.Font = new System.Drawing.Font("SimSun", 9F, System.Drawing.FontStyle.Regular);
             this.lblManualSet.ForeColor = System.Drawing.Color.FromArgb(255, 255, 255);
             this.lblManualSet.HeadText = "Manual";
-            this.lblManualSet.ItemStyle = ListItemStyle.Normal;
+            this.lblManualSet.ItemStyle = ListItemStyle.None;
             this.lblManualSet.LocalizableHeadTextKeyword = "";
             this.lblManualSet.Location = new System.Drawing.Point(371, 435);
             this.lblManualSet.Name = "lblManualSet";
@@ -884,7 +884,7 @@ namespace ALVENEX.UI.Setup.Service
             this.lblCompresorRate.Font = new System.Drawing.Font("SimSun", 9F, System.Drawing.FontStyle.Regular);
             this.lblCompresorRate.ForeColor = System.Drawing.SystemColors.ControlLightLight;
             this.lblCompresorRate.HeadText = "4000 rpm";
-            this.lblCompresorRate.ItemStyle = ListItemStyle.Normal;
+            this.lblCompresorRate.ItemStyle = ListItemStyle.None;
             this.lblCompresorRate.LocalizableHeadTextKeyword = "";
             this.lblCompresorRate.Location = new System.Drawing.Point(332, 363);
             this.lblCompresorRate.Name = "lblCompresorRate";
@@ -963,7 +963,7 @@ namespace ALVENEX.UI.Setup.Service
             this.lblSlewRate.Font = new System.Drawing.Font("SimSun", 9F, System.Drawing.FontStyle.Regular);
             this.lblSlewRate.ForeColor = System.Drawing.Color.FromArgb(255, 255, 255);
             this.lblSlewRate.HeadText = "Slewrate:";
-            this.lblSlewRate.ItemStyle = ListItemStyle.Normal;
+            this.lblSlewRate.ItemStyle = ListItemStyle.None;
             this.lblSlewRate.LocalizableHeadTextKeyword = "";
             this.lblSlewRate.Location = new System.Drawing.Point(20, 435);
             this.lblSlewRate.Name = "lblSlewRate";
@@ -980,7 +980,7 @@ namespace ALVENEX.UI.Setup.Service
             this.lblSlewRateC.Font = new System.Drawing.Font("SimSun", 9F, System.Drawing.FontStyle.Regular);
             this.lblSlewRateC.ForeColor = System.Drawing.SystemColors.ControlLightLight;
             this.lblSlewRateC.HeadText = "控温速率:10℃/min";
-            this.lblSlewRateC.ItemStyle = ListItemStyle.Normal;
+            this.lblSlewRateC.ItemStyle = ListItemStyle.None;
             this.lblSlewRateC.LocalizableHeadTextKeyword = "";
             this.lblSlewRateC.Location = new System.Drawing.Point(383, 12);
             this.lblSlewRateC.Name = "lblSlewRateC";

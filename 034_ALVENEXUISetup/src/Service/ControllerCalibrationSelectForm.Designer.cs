@@ -90,7 +90,7 @@ namespace ALVENEX.UI.Setup.Service {
             // liControlResistance
             // 
             this.liControlResistance.HeadText = "R(Ω)";
-            this.liControlResistance.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.normal;
+            this.liControlResistance.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.None;
             this.liControlResistance.LocalizableHeadTextKeyword = "";
             this.liControlResistance.Location = new System.Drawing.Point(5, 225);
             this.liControlResistance.Name = "liControlResistance";
@@ -101,7 +101,7 @@ namespace ALVENEX.UI.Setup.Service {
             // liControlmV
             // 
             this.liControlmV.HeadText = "mV";
-            this.liControlmV.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.normal;
+            this.liControlmV.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.None;
             this.liControlmV.LocalizableHeadTextKeyword = "";
             this.liControlmV.Location = new System.Drawing.Point(5, 280);
             this.liControlmV.Name = "liControlmV";
@@ -112,7 +112,7 @@ namespace ALVENEX.UI.Setup.Service {
             // licorrRes
             // 
             this.licorrRes.HeadText = "RS(Ω)";
-            this.licorrRes.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.normal;
+            this.licorrRes.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.None;
             this.licorrRes.LocalizableHeadTextKeyword = "";
             this.licorrRes.Location = new System.Drawing.Point(5, 335);
             this.licorrRes.Name = "licorrRes";

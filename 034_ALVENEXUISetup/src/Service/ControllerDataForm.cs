@@ -217,205 +217,205 @@ namespace ALVENEX.UI.Setup.Service
             //
             // lblMotorPWM
             //
-            this.lblMotorPWM.Alignment = ALVENEX.Windows.Forms.Alignment.MidLeft;
+            this.lblMotorPWM.Alignment = ALVENEX.Windows.Forms.Alignment.MiddleLeft;
             this.lblMotorPWM.Name = "lblMotorPWM";
             this.lblMotorPWM.TabIndex = 0;
             this.lblMotorPWM.Text = "PWM";
-            this.lblMotorPWM.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.AutoControl;
+            this.lblMotorPWM.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.Overlay;
             //
             // lblMotorSpeed
             //
-            this.lblMotorSpeed.Alignment = ALVENEX.Windows.Forms.Alignment.MidLeft;
+            this.lblMotorSpeed.Alignment = ALVENEX.Windows.Forms.Alignment.MiddleLeft;
             this.lblMotorSpeed.Name = "lblMotorSpeed";
             this.lblMotorSpeed.TabIndex = 1;
             this.lblMotorSpeed.Text = "Speed";
-            this.lblMotorSpeed.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.AutoControl;
+            this.lblMotorSpeed.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.Overlay;
             //
             // lblHearRatio
             //
-            this.lblHearRatio.Alignment = ALVENEX.Windows.Forms.Alignment.MidLeft;
+            this.lblHearRatio.Alignment = ALVENEX.Windows.Forms.Alignment.MiddleLeft;
             this.lblHearRatio.Name = "lblHearRatio";
             this.lblHearRatio.TabIndex = 2;
             this.lblHearRatio.Text = "Ratio";
-            this.lblHearRatio.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.AutoControl;
+            this.lblHearRatio.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.Overlay;
             //
             // lblHearPower
             //
-            this.lblHearPower.Alignment = ALVENEX.Windows.Forms.Alignment.MidLeft;
+            this.lblHearPower.Alignment = ALVENEX.Windows.Forms.Alignment.MiddleLeft;
             this.lblHearPower.Name = "lblHearPower";
             this.lblHearPower.TabIndex = 3;
             this.lblHearPower.Text = "Power";
-            this.lblHearPower.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.AutoControl;
+            this.lblHearPower.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.Overlay;
             //
             // lblVoltage
             //
-            this.lblVoltage.Alignment = ALVENEX.Windows.Forms.Alignment.MidLeft;
+            this.lblVoltage.Alignment = ALVENEX.Windows.Forms.Alignment.MiddleLeft;
             this.lblVoltage.Name = "lblVoltage";
             this.lblVoltage.TabIndex = 4;
             this.lblVoltage.Text = "Volt";
-            this.lblVoltage.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.AutoControl;
+            this.lblVoltage.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.Overlay;
             //
             // lblFrequency
             //
-            this.lblFrequency.Alignment = ALVENEX.Windows.Forms.Alignment.MidLeft;
+            this.lblFrequency.Alignment = ALVENEX.Windows.Forms.Alignment.MiddleLeft;
             this.lblFrequency.Name = "lblFrequency";
             this.lblFrequency.TabIndex = 5;
             this.lblFrequency.Text = "Frequen";
-            this.lblFrequency.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.AutoControl;
+            this.lblFrequency.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.Overlay;
             //
             // lblCurrent
             //
-            this.lblCurrent.Alignment = ALVENEX.Windows.Forms.Alignment.MidLeft;
+            this.lblCurrent.Alignment = ALVENEX.Windows.Forms.Alignment.MiddleLeft;
             this.lblCurrent.Name = "lblCurrent";
             this.lblCurrent.TabIndex = 6;
             this.lblCurrent.Text = "Current";
-            this.lblCurrent.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.AutoControl;
+            this.lblCurrent.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.Overlay;
             //
             // lblTair
             //
-            this.lblTair.Alignment = ALVENEX.Windows.Forms.Alignment.MidLeft;
+            this.lblTair.Alignment = ALVENEX.Windows.Forms.Alignment.MiddleLeft;
             this.lblTair.Name = "lblTair";
             this.lblTair.TabIndex = 7;
             this.lblTair.Text = "Tair";
-            this.lblTair.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.AutoControl;
+            this.lblTair.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.Overlay;
             //
             // lblPWFanPWM
             //
-            this.lblPWFanPWM.Alignment = ALVENEX.Windows.Forms.Alignment.MidLeft;
+            this.lblPWFanPWM.Alignment = ALVENEX.Windows.Forms.Alignment.MiddleLeft;
             this.lblPWFanPWM.Name = "lblPWFanPWM";
             this.lblPWFanPWM.TabIndex = 8;
             this.lblPWFanPWM.Text = "PWM";
-            this.lblPWFanPWM.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.AutoControl;
+            this.lblPWFanPWM.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.Overlay;
             //
             // lblPWFanSpeed
             //
-            this.lblPWFanSpeed.Alignment = ALVENEX.Windows.Forms.Alignment.MidLeft;
+            this.lblPWFanSpeed.Alignment = ALVENEX.Windows.Forms.Alignment.MiddleLeft;
             this.lblPWFanSpeed.Name = "lblPWFanSpeed";
             this.lblPWFanSpeed.TabIndex = 9;
             this.lblPWFanSpeed.Text = "Speed";
-            this.lblPWFanSpeed.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.AutoControl;
+            this.lblPWFanSpeed.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.Overlay;
             //
             // lblExhaustTemp
             //
-            this.lblExhaustTemp.Alignment = ALVENEX.Windows.Forms.Alignment.MidLeft;
+            this.lblExhaustTemp.Alignment = ALVENEX.Windows.Forms.Alignment.MiddleLeft;
             this.lblExhaustTemp.Name = "lblExhaustTemp";
             this.lblExhaustTemp.TabIndex = 10;
             this.lblExhaustTemp.Text = "Exha";
-            this.lblExhaustTemp.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.AutoControl;
+            this.lblExhaustTemp.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.Overlay;
             //
             // lblHighTemp
             //
-            this.lblHighTemp.Alignment = ALVENEX.Windows.Forms.Alignment.MidLeft;
+            this.lblHighTemp.Alignment = ALVENEX.Windows.Forms.Alignment.MiddleLeft;
             this.lblHighTemp.Name = "lblHighTemp";
             this.lblHighTemp.TabIndex = 10;
             this.lblHighTemp.Text = "HTemp";
-            this.lblHighTemp.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.AutoControl;
+            this.lblHighTemp.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.Overlay;
             //
             // lblLowerTemp
             //
-            this.lblLowerTemp.Alignment = ALVENEX.Windows.Forms.Alignment.MidLeft;
+            this.lblLowerTemp.Alignment = ALVENEX.Windows.Forms.Alignment.MiddleLeft;
             this.lblLowerTemp.Name = "lblLowerTemp";
             this.lblLowerTemp.TabIndex = 11;
             this.lblLowerTemp.Text = "LTemp";
-            this.lblLowerTemp.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.AutoControl;
+            this.lblLowerTemp.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.Overlay;
             //
             // lblFanPWM
             //
-            this.lblFanPWM.Alignment = ALVENEX.Windows.Forms.Alignment.MidLeft;
+            this.lblFanPWM.Alignment = ALVENEX.Windows.Forms.Alignment.MiddleLeft;
             this.lblFanPWM.Name = "lblFanPWM";
             this.lblFanPWM.TabIndex = 12;
             this.lblFanPWM.Text = "PWM";
-            this.lblFanPWM.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.AutoControl;
+            this.lblFanPWM.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.Overlay;
             //
             // lblFanSpeed
             //
-            this.lblFanSpeed.Alignment = ALVENEX.Windows.Forms.Alignment.MidLeft;
+            this.lblFanSpeed.Alignment = ALVENEX.Windows.Forms.Alignment.MiddleLeft;
             this.lblFanSpeed.Name = "lblFanSpeed";
             this.lblFanSpeed.TabIndex = 13;
             this.lblFanSpeed.Text = "Speed";
-            this.lblFanSpeed.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.AutoControl;
+            this.lblFanSpeed.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.Overlay;
             //
             // lblPumpPWM
             //
-            this.lblPumpPWM.Alignment = ALVENEX.Windows.Forms.Alignment.MidLeft;
+            this.lblPumpPWM.Alignment = ALVENEX.Windows.Forms.Alignment.MiddleLeft;
             this.lblPumpPWM.Name = "lblPumpPWM";
             this.lblPumpPWM.TabIndex = 14;
             this.lblPumpPWM.Text = "PWM";
             this.lblPumpPWM.AutoAdjustmentFont = true;
-            this.lblPumpPWM.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.AutoControl;
+            this.lblPumpPWM.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.Overlay;
             //
             // lblPumpSpeed
             //
-            this.lblPumpSpeed.Alignment = ALVENEX.Windows.Forms.Alignment.MidLeft;
+            this.lblPumpSpeed.Alignment = ALVENEX.Windows.Forms.Alignment.MiddleLeft;
             this.lblPumpSpeed.Name = "lblPumpSpeed";
             this.lblPumpSpeed.TabIndex = 15;
             this.lblPumpSpeed.Text = "Speed";
-            this.lblPumpSpeed.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.AutoControl;
+            this.lblPumpSpeed.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.Overlay;
             //
             // lblTH
             //
-            this.lblTH.Alignment = ALVENEX.Windows.Forms.Alignment.MidLeft;
+            this.lblTH.Alignment = ALVENEX.Windows.Forms.Alignment.MiddleLeft;
             this.lblTH.Name = "lblTH";
             this.lblTH.TabIndex = 16;
             this.lblTH.Text = "T0H";
-            this.lblTH.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.AutoControl;
+            this.lblTH.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.Overlay;
             //
             // lblTL
             //
-            this.lblTL.Alignment = ALVENEX.Windows.Forms.Alignment.MidLeft;
+            this.lblTL.Alignment = ALVENEX.Windows.Forms.Alignment.MiddleLeft;
             this.lblTL.Name = "lblTL";
             this.lblTL.TabIndex = 17;
             this.lblTL.Text = "T0L";
-            this.lblTL.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.AutoControl;
+            this.lblTL.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.Overlay;
             //
             // lblTankLever
             //
-            this.lblTankLever.Alignment = ALVENEX.Windows.Forms.Alignment.MidLeft;
+            this.lblTankLever.Alignment = ALVENEX.Windows.Forms.Alignment.MiddleLeft;
             this.lblTankLever.Name = "lblTankLever";
             this.lblTankLever.TabIndex = 18;
             this.lblTankLever.Text = "Lever";
-            this.lblTankLever.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.AutoControl;
+            this.lblTankLever.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.Overlay;
             this.lblTankLever.AutoAdjustmentFont = true;
             //
             // lblTankTemp
             //
-            this.lblTankTemp.Alignment = ALVENEX.Windows.Forms.Alignment.MidLeft;
+            this.lblTankTemp.Alignment = ALVENEX.Windows.Forms.Alignment.MiddleLeft;
             this.lblTankTemp.Name = "lblTankTemp";
             this.lblTankTemp.TabIndex = 19;
             this.lblTankTemp.Text = "TankTemp";
-            this.lblTankTemp.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.AutoControl;
+            this.lblTankTemp.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.Overlay;
             //
             // lblExpansionOpening
             //
-            this.lblExpansionOpening.Alignment = ALVENEX.Windows.Forms.Alignment.MidLeft;
+            this.lblExpansionOpening.Alignment = ALVENEX.Windows.Forms.Alignment.MiddleLeft;
             this.lblExpansionOpening.Name = "lblExpansionOpening";
             this.lblExpansionOpening.TabIndex = 20;
             this.lblExpansionOpening.Text = "Open";
-            this.lblExpansionOpening.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.AutoControl;
+            this.lblExpansionOpening.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.Overlay;
             //
             // lblSuctionPressure
             //
-            this.lblSuctionPressure.Alignment = ALVENEX.Windows.Forms.Alignment.MidLeft;
+            this.lblSuctionPressure.Alignment = ALVENEX.Windows.Forms.Alignment.MiddleLeft;
             this.lblSuctionPressure.Name = "lblSuctionPressure";
             this.lblSuctionPressure.TabIndex = 21;
             this.lblSuctionPressure.Text = "SuctionP";
-            this.lblSuctionPressure.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.AutoControl;
+            this.lblSuctionPressure.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.Overlay;
             //
             // lblExhaustPressure
             //
-            this.lblExhaustPressure.Alignment = ALVENEX.Windows.Forms.Alignment.MidLeft;
+            this.lblExhaustPressure.Alignment = ALVENEX.Windows.Forms.Alignment.MiddleLeft;
             this.lblExhaustPressure.Name = "lblExhaustPressure";
             this.lblExhaustPressure.TabIndex = 22;
             this.lblExhaustPressure.Text = "ExhaustP";
-            this.lblExhaustPressure.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.AutoControl;
+            this.lblExhaustPressure.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.Overlay;
             //
             // lblCompressorSpeed
             //
-            this.lblCompressorSpeed.Alignment = ALVENEX.Windows.Forms.Alignment.MidLeft;
+            this.lblCompressorSpeed.Alignment = ALVENEX.Windows.Forms.Alignment.MiddleLeft;
             this.lblCompressorSpeed.Name = "lblCompressorSpeed";
             this.lblCompressorSpeed.TabIndex = 23;
             this.lblCompressorSpeed.Text = "Compressor";
-            this.lblCompressorSpeed.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.AutoControl;
+            this.lblCompressorSpeed.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.Overlay;
 
             //
             // pnlBottom
@@ -457,24 +457,24 @@ namespace ALVENEX.UI.Setup.Service
             //
             // lblPV
             //
-            this.lblPV.Alignment = ALVENEX.Windows.Forms.Alignment.MidRight;
+            this.lblPV.Alignment = ALVENEX.Windows.Forms.Alignment.MiddleRight;
             this.lblPV.Location = new System.Drawing.Point(80, 10);
             this.lblPV.Name = "lblPV";
             this.lblPV.Size = new System.Drawing.Size(200, 58);
             this.lblPV.TabIndex = 11;
             this.lblPV.Text = "0.0000";
-            this.lblPV.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.AutoControl;
+            this.lblPV.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.Overlay;
             this.lblPV.Tapped += new EventHandler(this.lblSetPoint_Click);
             //
             // lblSV
             //
-            this.lblSV.Alignment = Alignment.MidRight;
+            this.lblSV.Alignment = Alignment.MiddleRight;
             this.lblSV.Location = new System.Drawing.Point(5, 0);
             this.lblSV.Name = "lblPV";
             this.lblSV.Size = new System.Drawing.Size(60, 58);
             this.lblSV.TabIndex = 11;
             this.lblSV.Text = "0";
-            this.lblSV.TextImageRelationStyle = TextImageRelationStyle.AutoControl;
+            this.lblSV.TextImageRelationStyle = TextImageRelationStyle.Overlay;
             //
             // lblTime
             //
@@ -483,17 +483,17 @@ namespace ALVENEX.UI.Setup.Service
             this.lblTime.Name = "lblTime";
             this.lblTime.Size = new System.Drawing.Size(90, 20);
             this.lblTime.TabIndex = 15;
-            this.lblTime.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.AutoControl;
+            this.lblTime.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.Overlay;
             //
             // lblUnit
             //
-            this.lblUnit.Alignment = ALVENEX.Windows.Forms.Alignment.MidLeft;
+            this.lblUnit.Alignment = ALVENEX.Windows.Forms.Alignment.MiddleLeft;
             this.lblUnit.Location = new System.Drawing.Point(285, 0);
             this.lblUnit.Name = "lblUnit";
             this.lblUnit.Size = new System.Drawing.Size(55, 30);
             this.lblUnit.TabIndex = 14;
             this.lblUnit.Text = "°C";
-            this.lblUnit.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.AutoControl;
+            this.lblUnit.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.Overlay;
             //
             // ControllerDataForm
             //
@@ -989,7 +989,7 @@ namespace ALVENEX.UI.Setup.Service
                 case "lblExpansionOpening":
                     // This uses the Percentage overload. The label shows the value itself followed
                     // by "%", without Format, so 42.5 shows as "42.5%".
-                    double onScale = ShowNumericBox(lblExpansionOpening.Text, 0, 100, param.ExpansionValveOpening, ALVENEX.Windows.Forms.TextStyle.Percentage);
+                    double onScale = ShowNumericBox(lblExpansionOpening.Text, 0, 100, param.ExpansionValveOpening, ALVENEX.Windows.Forms.TextStyle.Double);
                     lblExpansionOpening.Text = string.Format("{0}%", onScale);
                     param.ExpansionValveOpening = onScale;
                     this.ExecuteControlParams();

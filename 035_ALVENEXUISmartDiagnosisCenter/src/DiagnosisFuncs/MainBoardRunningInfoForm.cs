@@ -64,7 +64,7 @@ namespace ALVENEX.UI.SmartDiagnosisCenter.DiagnosisFuncs
             // 
             // li5V
             // 
-            this.li5V.ItemStyle = ListItemStyle.Normal;
+            this.li5V.ItemStyle = ListItemStyle.None;
             this.li5V.HeadText = "5V";
             this.li5V.Location = new Point(5, 220);
             this.li5V.Name = "li5V";
@@ -73,7 +73,7 @@ namespace ALVENEX.UI.SmartDiagnosisCenter.DiagnosisFuncs
             // 
             // liLEDPowerAdapterVolt
             // 
-            this.liLEDPowerAdapterVolt.ItemStyle = ListItemStyle.Normal;
+            this.liLEDPowerAdapterVolt.ItemStyle = ListItemStyle.None;
             this.liLEDPowerAdapterVolt.HeadText = "LED Power";
             this.liLEDPowerAdapterVolt.LocalizableHeadTextKeyword = "ATC_Diagnosis_Info_LEDPowerVolt";
             this.liLEDPowerAdapterVolt.Location = new Point(5, 330);
@@ -84,7 +84,7 @@ namespace ALVENEX.UI.SmartDiagnosisCenter.DiagnosisFuncs
             // 
             // liSystemPowerVolt
             // 
-            this.liSystemPowerVolt.ItemStyle = ListItemStyle.Normal;
+            this.liSystemPowerVolt.ItemStyle = ListItemStyle.None;
             this.liSystemPowerVolt.HeadText = "System Power";
             this.liSystemPowerVolt.LocalizableHeadTextKeyword = "ATC_Diagnosis_Info_SystemPowerVolt";
             this.liSystemPowerVolt.Location = new Point(5, 275);
@@ -95,7 +95,7 @@ namespace ALVENEX.UI.SmartDiagnosisCenter.DiagnosisFuncs
             // 
             // li12V
             // 
-            this.li12V.ItemStyle = ListItemStyle.Normal;
+            this.li12V.ItemStyle = ListItemStyle.None;
             this.li12V.HeadText = "12V";
             this.li12V.Location = new Point(5, 165);
             this.li12V.Name = "li12V";
@@ -104,7 +104,7 @@ namespace ALVENEX.UI.SmartDiagnosisCenter.DiagnosisFuncs
             // 
             // li24V
             // 
-            this.li24V.ItemStyle = ListItemStyle.Normal;
+            this.li24V.ItemStyle = ListItemStyle.None;
             this.li24V.HeadText = "24V";
             this.li24V.Location = new Point(5, 110);
             this.li24V.Name = "li24V";
@@ -113,7 +113,7 @@ namespace ALVENEX.UI.SmartDiagnosisCenter.DiagnosisFuncs
             // 
             // li3_3V
             // 
-            this.li3_3V.ItemStyle = ListItemStyle.Normal;
+            this.li3_3V.ItemStyle = ListItemStyle.None;
             this.li3_3V.HeadText = "3.3V";
             this.li3_3V.Location = new Point(5, 55);
             this.li3_3V.Name = "li3_3V";

@@ -58,7 +58,7 @@ namespace ALVENEX.UI.SmartDiagnosisCenter.DiagnosisFuncs
             // liALVENEXTemperature
             // 
             this.liALVENEXTemperature.HeadText = "ALVENEXTemperature";
-            this.liALVENEXTemperature.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.Normal;
+            this.liALVENEXTemperature.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.None;
             this.liALVENEXTemperature.LocalizableHeadTextKeyword = "";
             this.liALVENEXTemperature.Location = new System.Drawing.Point(0, 0);
             this.liALVENEXTemperature.Name = "liALVENEXTemperature";
@@ -68,7 +68,7 @@ namespace ALVENEX.UI.SmartDiagnosisCenter.DiagnosisFuncs
             // liVoltageFor5V
             // 
             this.liVoltageFor5V.HeadText = "VoltageFor5V";
-            this.liVoltageFor5V.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.Normal;
+            this.liVoltageFor5V.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.None;
             this.liVoltageFor5V.LocalizableHeadTextKeyword = "";
             this.liVoltageFor5V.Location = new System.Drawing.Point(0, 120);
             this.liVoltageFor5V.Name = "liVoltageFor5V";
@@ -78,7 +78,7 @@ namespace ALVENEX.UI.SmartDiagnosisCenter.DiagnosisFuncs
             // liVoltageForD3_3V
             // 
             this.liVoltageForD3_3V.HeadText = "VoltageForD3_3V";
-            this.liVoltageForD3_3V.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.Normal;
+            this.liVoltageForD3_3V.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.None;
             this.liVoltageForD3_3V.LocalizableHeadTextKeyword = "";
             this.liVoltageForD3_3V.Location = new System.Drawing.Point(0, 80);
             this.liVoltageForD3_3V.Name = "liVoltageFor5_85V";
@@ -88,7 +88,7 @@ namespace ALVENEX.UI.SmartDiagnosisCenter.DiagnosisFuncs
             // liVoltageFor12V
             // 
             this.liVoltageFor12V.HeadText = "VoltageFor12V";
-            this.liVoltageFor12V.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.Normal;
+            this.liVoltageFor12V.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.None;
             this.liVoltageFor12V.LocalizableHeadTextKeyword = "";
             this.liVoltageFor12V.Location = new System.Drawing.Point(0, 40);
             this.liVoltageFor12V.Name = "liVoltageFor12V";
@@ -98,7 +98,7 @@ namespace ALVENEX.UI.SmartDiagnosisCenter.DiagnosisFuncs
             // liVoltageFor24V
             // 
             this.liVoltageFor24V.HeadText = "VoltageFor24V";
-            this.liVoltageFor24V.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.Normal;
+            this.liVoltageFor24V.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.None;
             this.liVoltageFor24V.LocalizableHeadTextKeyword = "";
             this.liVoltageFor24V.Location = new System.Drawing.Point(0, 160);
             this.liVoltageFor24V.Name = "liVoltageFor24V";
@@ -108,7 +108,7 @@ namespace ALVENEX.UI.SmartDiagnosisCenter.DiagnosisFuncs
             // liACFrequency
             // 
             this.liACFrequency.HeadText = "ACFrequency";
-            this.liACFrequency.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.Normal;
+            this.liACFrequency.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.None;
             this.liACFrequency.LocalizableHeadTextKeyword = "";
             this.liACFrequency.Location = new System.Drawing.Point(0, 200);
             this.liACFrequency.Name = "liACFrequency";

@@ -24,7 +24,7 @@ namespace ALVENEX.UI
             this.lblMessage = new ucLabel();
             this.btnPassword = new ucButton();
             this.SuspendLayout();
-            this.lblMessage.Alignment = Alignment.Middle;
+            this.lblMessage.Alignment = Alignment.MiddleCenter;
             this.lblMessage.Location = new Point(0, 120);
             this.lblMessage.Size = new Size(640, 60);
             this.lblMessage.Text = "Boot-up password";

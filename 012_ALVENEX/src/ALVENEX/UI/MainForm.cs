@@ -110,7 +110,7 @@ namespace ALVENEX.UI
             this.btnMenu.Text = "Menu";
             this.btnMenu.TransParent = true;
             this.btnMenu.Tapped += new EventHandler(this.btnMenu_Click);
-            this.lblTitle.Alignment = Alignment.Middle;
+            this.lblTitle.Alignment = Alignment.MiddleCenter;
             this.lblTitle.Location = new Point(100, 0);
             this.lblTitle.Name = "lblTitle";
             this.lblTitle.Size = new Size(440, BarHeight);

@@ -36,7 +36,7 @@ namespace ALVENEX.UI
             this.lblMessage = new ucLabel();
             this.animation = new ucAnimation();
             this.SuspendLayout();
-            this.lblMessage.Alignment = Alignment.Middle;
+            this.lblMessage.Alignment = Alignment.MiddleCenter;
             this.lblMessage.Location = new Point(0, 150);
             this.lblMessage.Size = new Size(640, 60);
             this.lblMessage.Text = "ALVENEX";

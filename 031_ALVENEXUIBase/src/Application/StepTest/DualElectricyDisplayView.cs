@@ -172,7 +172,7 @@ namespace ALVENEX.UI.Base.Application.StepTest
             this.ElectricControl.lblCH1Unit.ForeColor = ALVENEX.Resources.ThemesManager.Theme.HighlightTextClr;
             this.ElectricControl.lblCH1Unit.Font = ALVENEX.Resources.ThemesManager.Theme.PVUnitMediumFont;
             this.ElectricControl.lblCH1PV.Font = ALVENEX.Resources.ThemesManager.Theme.PVVerySmallFont;
-            this.ElectricControl.lblCH1PV.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.Text_HCenter__Image_VCenter; // 内容水平居中，图片在内容左边
+            this.ElectricControl.lblCH1PV.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.Overlay; // 内容水平居中，图片在内容左边
             // The options label shows the current name of channel A.
             this.ElectricControl.lblCH1Options.Text = ALVENEX.Module.Electric.Electricity.Entity.CHA.Name; // 通道选项,可以切换电流，毫伏等等
 
@@ -228,7 +228,7 @@ namespace ALVENEX.UI.Base.Application.StepTest
             this.ElectricControl.lblCH2Unit.ForeColor = ALVENEX.Resources.ThemesManager.Theme.HighlightTextClr;
             this.ElectricControl.lblCH2Unit.Font = ALVENEX.Resources.ThemesManager.Theme.PVUnitMediumFont;
             this.ElectricControl.lblCH2PV.Font = ALVENEX.Resources.ThemesManager.Theme.PVVerySmallFont;
-            this.ElectricControl.lblCH2PV.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.Text_HCenter__Image_VCenter; // 内容水平居中，图片在内容左边
+            this.ElectricControl.lblCH2PV.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.Overlay; // 内容水平居中，图片在内容左边
             // The options label shows the current name of channel B.
             this.ElectricControl.lblCH2Options.Text = ALVENEX.Module.Electric.Electricity.Entity.CHB.Name; // 通道选项,可以切换电流，毫伏等等
 
@@ -257,7 +257,7 @@ namespace ALVENEX.UI.Base.Application.StepTest
             this.ElectricControl.lblRefUnit.Font = ALVENEX.Resources.ThemesManager.Theme.PVUnitMediumFont;
             // The reference value uses PVSmallFont, while channel values use PVVerySmallFont.
             this.ElectricControl.lblRefPV.Font = ALVENEX.Resources.ThemesManager.Theme.PVSmallFont;
-            this.ElectricControl.lblRefPV.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.Text_HCenter__Image_VCenter; // 内容水平居中，图片在内容左边
+            this.ElectricControl.lblRefPV.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.Overlay; // 内容水平居中，图片在内容左边
 
             // 位置
             this.ElectricControl.lblRef.Location = new System.Drawing.Point(275, 1);
@@ -289,7 +289,7 @@ namespace ALVENEX.UI.Base.Application.StepTest
             this.ElectricControl.lblCH1Unit.ForeColor = ALVENEX.Resources.ThemesManager.Theme.HighlightTextClr;
             this.ElectricControl.lblCH1Unit.Font = ALVENEX.Resources.ThemesManager.Theme.PVUnitMediumFont;
             this.ElectricControl.lblCH1PV.Font = ALVENEX.Resources.ThemesManager.Theme.PVVerySmallFont;
-            this.ElectricControl.lblCH1PV.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.Text_HCenter__Image_VCenter; // 内容水平居中，图片在内容左边
+            this.ElectricControl.lblCH1PV.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.Overlay; // 内容水平居中，图片在内容左边
 
             // 位置
             this.ElectricControl.lblCH1.Location = new System.Drawing.Point(5, 15);
@@ -339,7 +339,7 @@ namespace ALVENEX.UI.Base.Application.StepTest
             this.ElectricControl.lblCH2Unit.ForeColor = ALVENEX.Resources.ThemesManager.Theme.HighlightTextClr;
             this.ElectricControl.lblCH2Unit.Font = ALVENEX.Resources.ThemesManager.Theme.PVUnitMediumFont;
             this.ElectricControl.lblCH2PV.Font = ALVENEX.Resources.ThemesManager.Theme.PVVerySmallFont;
-            this.ElectricControl.lblCH2PV.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.Text_HCenter__Image_VCenter; // 内容水平居中，图片在内容左边
+            this.ElectricControl.lblCH2PV.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.Overlay; // 内容水平居中，图片在内容左边
 
             // 位置
             this.ElectricControl.lblCH2.Location = new System.Drawing.Point(5, yCH2);
@@ -365,7 +365,7 @@ namespace ALVENEX.UI.Base.Application.StepTest
             this.ElectricControl.lblRefUnit.ForeColor = ALVENEX.Resources.ThemesManager.Theme.HighlightTextClr;
             this.ElectricControl.lblRefUnit.Font = ALVENEX.Resources.ThemesManager.Theme.PVUnitMediumFont;
             this.ElectricControl.lblRefPV.Font = ALVENEX.Resources.ThemesManager.Theme.PVSmallFont;
-            this.ElectricControl.lblRefPV.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.Text_HCenter__Image_VCenter; // 内容水平居中，图片在内容左边
+            this.ElectricControl.lblRefPV.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.Overlay; // 内容水平居中，图片在内容左边
 
             // 位置
             this.ElectricControl.lblRef.Location = new System.Drawing.Point(5, 75);

@@ -100,7 +100,7 @@ namespace ALVENEX.UI.Base.Application.StepTest
             this.ElectricControl.lblCH1Unit.ForeColor = ThemesManager.Theme.HighlightTextClr;
             this.ElectricControl.lblCH1Unit.Font = ThemesManager.Theme.PVUnitMediumFont;
             this.ElectricControl.lblCH1PV.Font = ThemesManager.Theme.PVSmallFont;
-            this.ElectricControl.lblCH1PV.TextImageRelationStyle = global::ALVENEX.Windows.Forms.TextImageRelationStyle.LeftPreferersOriginal;
+            this.ElectricControl.lblCH1PV.TextImageRelationStyle = global::ALVENEX.Windows.Forms.TextImageRelationStyle.ImageBeforeText;
             this.ElectricControl.lblCH1Options.Text = Entity.CHA.Name;
 
             this.ElectricControl.lblCH1.Location = new Point(5, 1);
@@ -125,7 +125,7 @@ namespace ALVENEX.UI.Base.Application.StepTest
             this.ElectricControl.lblCH1Unit.ForeColor = ThemesManager.Theme.HighlightTextClr;
             this.ElectricControl.lblCH1Unit.Font = ThemesManager.Theme.PVUnitMediumFont;
             this.ElectricControl.lblCH1PV.Font = ThemesManager.Theme.PVSmallFont;
-            this.ElectricControl.lblCH1PV.TextImageRelationStyle = global::ALVENEX.Windows.Forms.TextImageRelationStyle.LeftPreferersOriginal;
+            this.ElectricControl.lblCH1PV.TextImageRelationStyle = global::ALVENEX.Windows.Forms.TextImageRelationStyle.ImageBeforeText;
             this.ElectricControl.lblCH1.Location = new Point(5, 1);
             this.ElectricControl.lblCH1Unit.Location = new Point(185, 41);
             this.ElectricControl.lblCH1Stabled.Location = new Point(195, 71);
@@ -147,7 +147,7 @@ namespace ALVENEX.UI.Base.Application.StepTest
             this.ElectricControl.lblCH2Unit.ForeColor = ThemesManager.Theme.HighlightTextClr;
             this.ElectricControl.lblCH2Unit.Font = ThemesManager.Theme.PVUnitMediumFont;
             this.ElectricControl.lblCH2PV.Font = ThemesManager.Theme.PVSmallFont;
-            this.ElectricControl.lblCH2PV.TextImageRelationStyle = TextImageRelationStyle.LeftPreferersOriginal;
+            this.ElectricControl.lblCH2PV.TextImageRelationStyle = TextImageRelationStyle.ImageBeforeText;
             this.ElectricControl.lblCH2Options.Text = Entity.CHB.Name;
 
             this.ElectricControl.lblCH2.Location = new Point(5, 1);
@@ -171,7 +171,7 @@ namespace ALVENEX.UI.Base.Application.StepTest
             this.ElectricControl.lblCH2Unit.ForeColor = ThemesManager.Theme.HighlightTextClr;
             this.ElectricControl.lblCH2Unit.Font = ThemesManager.Theme.PVUnitMediumFont;
             this.ElectricControl.lblCH2PV.Font = ThemesManager.Theme.PVSmallFont;
-            this.ElectricControl.lblCH2PV.TextImageRelationStyle = TextImageRelationStyle.LeftPreferersOriginal;
+            this.ElectricControl.lblCH2PV.TextImageRelationStyle = TextImageRelationStyle.ImageBeforeText;
 
             this.ElectricControl.lblCH2.Location = new Point(5, 1);
             this.ElectricControl.lblCH2Unit.Location = new Point(185, 41);
@@ -190,7 +190,7 @@ namespace ALVENEX.UI.Base.Application.StepTest
             this.ElectricControl.lblRefUnit.ForeColor = ThemesManager.Theme.HighlightTextClr;
             this.ElectricControl.lblRefUnit.Font = ThemesManager.Theme.PVUnitMediumFont;
             this.ElectricControl.lblRefPV.Font = ThemesManager.Theme.PVSmallFont;
-            this.ElectricControl.lblRefPV.TextImageRelationStyle = TextImageRelationStyle.LeftPreferersOriginal;
+            this.ElectricControl.lblRefPV.TextImageRelationStyle = TextImageRelationStyle.ImageBeforeText;
 
             this.ElectricControl.lblRef.Location = new Point(5, 1);
             this.ElectricControl.lblRefPV.Location = new Point(195, 70);
@@ -208,7 +208,7 @@ namespace ALVENEX.UI.Base.Application.StepTest
             this.ElectricControl.lblRefUnit.ForeColor = ThemesManager.Theme.HighlightTextClr;
             this.ElectricControl.lblRefUnit.Font = ThemesManager.Theme.PVUnitMediumFont;
             this.ElectricControl.lblRefPV.Font = ThemesManager.Theme.PVVerySmallFont;
-            this.ElectricControl.lblRefPV.TextImageRelationStyle = TextImageRelationStyle.LeftPreferersOriginal;
+            this.ElectricControl.lblRefPV.TextImageRelationStyle = TextImageRelationStyle.ImageBeforeText;
 
             this.ElectricControl.lblRef.Location = new Point(5, 1);
             this.ElectricControl.lblRefPV.Location = new Point(55, 41);

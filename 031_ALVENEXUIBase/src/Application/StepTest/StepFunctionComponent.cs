@@ -124,7 +124,7 @@ namespace ALVENEX.UI.Base.Application.StepTest
             lblCurStepPoint.Name = "lblCurStepPoint";
             lblCurStepPoint.Size = new System.Drawing.Size(75, 55);
             lblCurStepPoint.TabIndex = 12;
-            lblCurStepPoint.Alignment = ALVENEX.Windows.Forms.Alignment.GVA_CENTER;
+            lblCurStepPoint.Alignment = ALVENEX.Windows.Forms.Alignment.MiddleCenter;
 
             panel.Controls.Add(lblStepImage);
             panel.Controls.Add(lblCurStepPoint);

@@ -46,8 +46,8 @@ namespace ALVENEX.UI.Base.Application.StepTest
                 // Vertical lines sit at one third and two thirds of the width, using integer
                 // division. For example, a width of 540 gives x = 180 and x = 360. The height is
                 // fixed at 148 rather than following the control height.
-                GraphicsHelper.DrawImage(g, img, new Rectangle(ElectricControl.Width / 3, 1, img.Width, 148), new Rectangle(0, 0, img.Width, img.Height), Alignment.Top);
-                GraphicsHelper.DrawImage(g, img, new Rectangle(ElectricControl.Width * 2 / 3, 1, img.Width, 148), new Rectangle(0, 0, img.Width, img.Height), Alignment.Top);
+                GraphicsHelper.DrawImage(g, img, new Rectangle(ElectricControl.Width / 3, 1, img.Width, 148), new Rectangle(0, 0, img.Width, img.Height), Alignment.TopCenter);
+                GraphicsHelper.DrawImage(g, img, new Rectangle(ElectricControl.Width * 2 / 3, 1, img.Width, 148), new Rectangle(0, 0, img.Width, img.Height), Alignment.TopCenter);
             }
             Image img2 = ImagesManager.DashLine;
             if (img2 != null && ElectricControl.Width == WIDTH_SIMPLE)
@@ -55,8 +55,8 @@ namespace ALVENEX.UI.Base.Application.StepTest
                 // In the compact layout, dashed lines split the height into three rows at Height/3
                 // and Height*2/3. Only the left 260 pixels of the image are copied, starting at x
                 // = 5.
-                GraphicsHelper.DrawImage(g, img2, new Rectangle(5, ElectricControl.Height / 3, 260, img2.Height), new Rectangle(0, 0, 260, img2.Height), Alignment.Top);
-                GraphicsHelper.DrawImage(g, img2, new Rectangle(5, ElectricControl.Height * 2 / 3, 260, img2.Height), new Rectangle(0, 0, 260, img2.Height), Alignment.Top);
+                GraphicsHelper.DrawImage(g, img2, new Rectangle(5, ElectricControl.Height / 3, 260, img2.Height), new Rectangle(0, 0, 260, img2.Height), Alignment.TopCenter);
+                GraphicsHelper.DrawImage(g, img2, new Rectangle(5, ElectricControl.Height * 2 / 3, 260, img2.Height), new Rectangle(0, 0, 260, img2.Height), Alignment.TopCenter);
             }
         }
 
@@ -104,7 +104,7 @@ namespace ALVENEX.UI.Base.Application.StepTest
             ElectricControl.lblCH1Unit.Font = ThemesManager.Theme.PVUnitMediumFont;
             // The very small value font lets the value fit in a 40-pixel row.
             ElectricControl.lblCH1PV.Font = ThemesManager.Theme.PVVerySmallFont;
-            ElectricControl.lblCH1PV.TextImageRelationStyle = TextImageRelationStyle.NoRelation;
+            ElectricControl.lblCH1PV.TextImageRelationStyle = TextImageRelationStyle.Overlay;
 
             // Rows are 40 pixels apart (y = 5, 45, 85). The value label sits 4 pixels higher than
             // its name label so their text lines up.
@@ -112,7 +112,7 @@ namespace ALVENEX.UI.Base.Application.StepTest
             ElectricControl.lblCH1Unit.Location = new Point(185, 5);
             ElectricControl.lblCH1Stabled.Location = new Point(230, 10);
             ElectricControl.lblCH1PV.Location = new Point(55, 1);
-            ElectricControl.lblCH1Unit.Alignment = Alignment.Top;
+            ElectricControl.lblCH1Unit.Alignment = Alignment.TopCenter;
             #endregion
 
             #region B通道
@@ -129,13 +129,13 @@ namespace ALVENEX.UI.Base.Application.StepTest
             ElectricControl.lblCH2Unit.ForeColor = ThemesManager.Theme.HighlightTextClr;
             ElectricControl.lblCH2Unit.Font = ThemesManager.Theme.PVUnitMediumFont;
             ElectricControl.lblCH2PV.Font = ThemesManager.Theme.PVVerySmallFont;
-            ElectricControl.lblCH2PV.TextImageRelationStyle = TextImageRelationStyle.NoRelation;
+            ElectricControl.lblCH2PV.TextImageRelationStyle = TextImageRelationStyle.Overlay;
 
             ElectricControl.lblCH2.Location = new Point(5, 45);
             ElectricControl.lblCH2Unit.Location = new Point(185, 45);
             ElectricControl.lblCH2Stabled.Location = new Point(230, 50);
             ElectricControl.lblCH2PV.Location = new Point(55, 41);
-            ElectricControl.lblCH2Unit.Alignment = Alignment.Top;
+            ElectricControl.lblCH2Unit.Alignment = Alignment.TopCenter;
             #endregion
 
             #region 铂电阻
@@ -150,12 +150,12 @@ namespace ALVENEX.UI.Base.Application.StepTest
             ElectricControl.lblRefUnit.ForeColor = ThemesManager.Theme.HighlightTextClr;
             ElectricControl.lblRefUnit.Font = ThemesManager.Theme.PVUnitMediumFont;
             ElectricControl.lblRefPV.Font = ThemesManager.Theme.PVVerySmallFont;
-            ElectricControl.lblRefPV.TextImageRelationStyle = TextImageRelationStyle.NoRelation;
+            ElectricControl.lblRefPV.TextImageRelationStyle = TextImageRelationStyle.Overlay;
 
             ElectricControl.lblRef.Location = new Point(5, 85);
             ElectricControl.lblRefPV.Location = new Point(55, 81);
             ElectricControl.lblRefUnit.Location = new Point(185, 85);
-            ElectricControl.lblRefUnit.Alignment = Alignment.Top;
+            ElectricControl.lblRefUnit.Alignment = Alignment.TopCenter;
 
             #endregion
         }
@@ -182,7 +182,7 @@ namespace ALVENEX.UI.Base.Application.StepTest
             ElectricControl.lblCH1Unit.ForeColor = ThemesManager.Theme.HighlightTextClr;
             ElectricControl.lblCH1Unit.Font = ThemesManager.Theme.PVUnitMediumFont;
             ElectricControl.lblCH1PV.Font = ThemesManager.Theme.PVSmallFont;
-            ElectricControl.lblCH1PV.TextImageRelationStyle = TextImageRelationStyle.NoRelation;
+            ElectricControl.lblCH1PV.TextImageRelationStyle = TextImageRelationStyle.Overlay;
 
             // The channel name is re-read on every standard layout, so a renamed channel shows
             // after the next RelayOut.
@@ -213,7 +213,7 @@ namespace ALVENEX.UI.Base.Application.StepTest
             ElectricControl.lblCH2Unit.ForeColor = ThemesManager.Theme.HighlightTextClr;
             ElectricControl.lblCH2Unit.Font = ThemesManager.Theme.PVUnitMediumFont;
             ElectricControl.lblCH2PV.Font = ThemesManager.Theme.PVSmallFont;
-            ElectricControl.lblCH2PV.TextImageRelationStyle = TextImageRelationStyle.NoRelation;
+            ElectricControl.lblCH2PV.TextImageRelationStyle = TextImageRelationStyle.Overlay;
 
             ElectricControl.lblCH2Options.Text = ALVENEX.Module.Electric.Electricity.Entity.CHB.Name;
 
@@ -235,7 +235,7 @@ namespace ALVENEX.UI.Base.Application.StepTest
             ElectricControl.lblRefUnit.ForeColor = ThemesManager.Theme.HighlightTextClr;
             ElectricControl.lblRefUnit.Font = ThemesManager.Theme.PVUnitMediumFont;
             ElectricControl.lblRefPV.Font = ThemesManager.Theme.PVSmallFont;
-            ElectricControl.lblRefPV.TextImageRelationStyle = TextImageRelationStyle.NoRelation;
+            ElectricControl.lblRefPV.TextImageRelationStyle = TextImageRelationStyle.Overlay;
 
             // The reference column has only a name, value and unit. Its value and unit use the
             // same offsets as the channel columns.

@@ -417,7 +417,7 @@ namespace ALVENEX.UI.Base.Application.StepTest
             this.lblUnit.Size = new System.Drawing.Size(55, 30);
             this.lblUnit.TabIndex = 5;
             this.lblUnit.Text = "°C";
-            this.lblUnit.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.NoRelation;
+            this.lblUnit.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.Overlay;
             // 
             // lblSetPoint
             // 
@@ -451,7 +451,7 @@ namespace ALVENEX.UI.Base.Application.StepTest
             this.lblPV.Size = new System.Drawing.Size(260, 58);
             this.lblPV.TabIndex = 3;
             this.lblPV.Text = "0.0000";
-            this.lblPV.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.NoRelation;
+            this.lblPV.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.Overlay;
             this.lblPV.Tapped += new System.EventHandler(this.lblSetPoint_Click);
             // 
             // lblTime
@@ -460,7 +460,7 @@ namespace ALVENEX.UI.Base.Application.StepTest
             this.lblTime.Name = "lblTime";
             this.lblTime.Size = new System.Drawing.Size(90, 20);
             this.lblTime.TabIndex = 11;
-            this.lblTime.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.NoRelation;
+            this.lblTime.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.Overlay;
             // 
             // lblOptions
             // 
@@ -468,7 +468,7 @@ namespace ALVENEX.UI.Base.Application.StepTest
             this.lblOptions.Name = "lblOptions";
             this.lblOptions.Size = new System.Drawing.Size(50, 30);
             this.lblOptions.TabIndex = 12;
-            this.lblOptions.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.NoRelation;
+            this.lblOptions.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.Overlay;
             // 
             // ucControllerOperate
             // 

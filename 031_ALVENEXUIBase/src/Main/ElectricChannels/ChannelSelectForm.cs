@@ -179,92 +179,92 @@ namespace ALVENEX.UI.Base.Main.ElectricChannels
             // btnRTD
             // 
             this.btnRTD.Image = null;
-            this.btnRTD.ImageAlignment = ALVENEX.Windows.Forms.Alignment.Left;
+            this.btnRTD.ImageAlignment = ALVENEX.Windows.Forms.Alignment.MiddleLeft;
             this.btnRTD.LocalizableTextKeyword = "ATC_Electricity_Item_RTD";
             this.btnRTD.Location = new System.Drawing.Point(5, 55);
             this.btnRTD.Name = "btnRTD";
             this.btnRTD.Size = new System.Drawing.Size(530, 55);
             this.btnRTD.TabIndex = 10;
-            this.btnRTD.TextAlignment = ALVENEX.Windows.Forms.Alignment.Left;
-            this.btnRTD.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.ImageLeftTextMiddle;
+            this.btnRTD.TextAlignment = ALVENEX.Windows.Forms.Alignment.MiddleLeft;
+            this.btnRTD.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.ImageBeforeText;
             this.btnRTD.Tapped += new System.EventHandler(this.btn_Tapped);
             // 
             // btnTC
             // 
             this.btnTC.Image = null;
-            this.btnTC.ImageAlignment = ALVENEX.Windows.Forms.Alignment.Left;
+            this.btnTC.ImageAlignment = ALVENEX.Windows.Forms.Alignment.MiddleLeft;
             this.btnTC.LocalizableTextKeyword = "ATC_Electricity_Item_TC";
             this.btnTC.Location = new System.Drawing.Point(5, 110);
             this.btnTC.Name = "btnTC";
             this.btnTC.Size = new System.Drawing.Size(530, 55);
             this.btnTC.TabIndex = 10;
-            this.btnTC.TextAlignment = ALVENEX.Windows.Forms.Alignment.Left;
-            this.btnTC.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.ImageLeftTextMiddle;
+            this.btnTC.TextAlignment = ALVENEX.Windows.Forms.Alignment.MiddleLeft;
+            this.btnTC.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.ImageBeforeText;
             this.btnTC.Tapped += new System.EventHandler(this.btn_Tapped);
             // 
             // btnmA
             // 
             this.btnmA.Image = null;
-            this.btnmA.ImageAlignment = ALVENEX.Windows.Forms.Alignment.Left;
+            this.btnmA.ImageAlignment = ALVENEX.Windows.Forms.Alignment.MiddleLeft;
             this.btnmA.LocalizableTextKeyword = "ATC_Electricity_Item_mA";
             this.btnmA.Location = new System.Drawing.Point(5, 165);
             this.btnmA.Name = "btnmA";
             this.btnmA.Size = new System.Drawing.Size(530, 55);
             this.btnmA.TabIndex = 10;
-            this.btnmA.TextAlignment = ALVENEX.Windows.Forms.Alignment.Left;
-            this.btnmA.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.ImageLeftTextMiddle;
+            this.btnmA.TextAlignment = ALVENEX.Windows.Forms.Alignment.MiddleLeft;
+            this.btnmA.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.ImageBeforeText;
             this.btnmA.Tapped += new System.EventHandler(this.btn_Tapped);
             // 
             // btnV
             // 
             this.btnV.Image = null;
-            this.btnV.ImageAlignment = ALVENEX.Windows.Forms.Alignment.Left;
+            this.btnV.ImageAlignment = ALVENEX.Windows.Forms.Alignment.MiddleLeft;
             this.btnV.LocalizableTextKeyword = "ATC_Electricity_Item_V";
             this.btnV.Location = new System.Drawing.Point(5, 220);
             this.btnV.Name = "btnV";
             this.btnV.Size = new System.Drawing.Size(530, 55);
             this.btnV.TabIndex = 10;
-            this.btnV.TextAlignment = ALVENEX.Windows.Forms.Alignment.Left;
-            this.btnV.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.ImageLeftTextMiddle;
+            this.btnV.TextAlignment = ALVENEX.Windows.Forms.Alignment.MiddleLeft;
+            this.btnV.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.ImageBeforeText;
             this.btnV.Tapped += new System.EventHandler(this.btn_Tapped);
             // 
             // btnSwitch
             // 
             this.btnSwitch.Image = null;
-            this.btnSwitch.ImageAlignment = ALVENEX.Windows.Forms.Alignment.Left;
+            this.btnSwitch.ImageAlignment = ALVENEX.Windows.Forms.Alignment.MiddleLeft;
             this.btnSwitch.LocalizableTextKeyword = "ATC_Electricity_Item_Switch";
             this.btnSwitch.Location = new System.Drawing.Point(5, 275);
             this.btnSwitch.Name = "btnSwitch";
             this.btnSwitch.Size = new System.Drawing.Size(530, 55);
             this.btnSwitch.TabIndex = 10;
-            this.btnSwitch.TextAlignment = ALVENEX.Windows.Forms.Alignment.Left;
-            this.btnSwitch.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.ImageLeftTextMiddle;
+            this.btnSwitch.TextAlignment = ALVENEX.Windows.Forms.Alignment.MiddleLeft;
+            this.btnSwitch.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.ImageBeforeText;
             this.btnSwitch.Tapped += new System.EventHandler(this.btn_Tapped);
             // 
             // btnHART
             // 
             this.btnHART.Image = null;
-            this.btnHART.ImageAlignment = ALVENEX.Windows.Forms.Alignment.Left;
+            this.btnHART.ImageAlignment = ALVENEX.Windows.Forms.Alignment.MiddleLeft;
             this.btnHART.LocalizableTextKeyword = "ATC_Electricity_Item_HART";
             this.btnHART.Location = new System.Drawing.Point(5, 330);
             this.btnHART.Name = "btnHART";
             this.btnHART.Size = new System.Drawing.Size(530, 55);
             this.btnHART.TabIndex = 10;
-            this.btnHART.TextAlignment = ALVENEX.Windows.Forms.Alignment.Left;
-            this.btnHART.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.ImageLeftTextMiddle;
+            this.btnHART.TextAlignment = ALVENEX.Windows.Forms.Alignment.MiddleLeft;
+            this.btnHART.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.ImageBeforeText;
             this.btnHART.Tapped += new System.EventHandler(this.btn_Tapped);
             // 
             // btnNone
             // 
             this.btnNone.Image = null;
-            this.btnNone.ImageAlignment = ALVENEX.Windows.Forms.Alignment.Left;
+            this.btnNone.ImageAlignment = ALVENEX.Windows.Forms.Alignment.MiddleLeft;
             this.btnNone.LocalizableTextKeyword = "ATC_Electricity_Item_None";
             this.btnNone.Location = new System.Drawing.Point(5, 385);
             this.btnNone.Name = "btnNone";
             this.btnNone.Size = new System.Drawing.Size(530, 55);
             this.btnNone.TabIndex = 10;
-            this.btnNone.TextAlignment = ALVENEX.Windows.Forms.Alignment.Left;
-            this.btnNone.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.ImageLeftTextMiddle;
+            this.btnNone.TextAlignment = ALVENEX.Windows.Forms.Alignment.MiddleLeft;
+            this.btnNone.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.ImageBeforeText;
             this.btnNone.Tapped += new System.EventHandler(this.btn_Tapped);
             // 
             // ChannelSelectForm

@@ -70,7 +70,7 @@ namespace ALVENEX.UI.Base.Main.ElectricChannels
             grid.Parent = this;
             grid.Size = new System.Drawing.Size(540, 420);
             grid.OnSingleSelectedChanged += new OnSingleSelectedChangedHandler(grid_OnSingleSelectedChanged);
-            grid.Style = GVStyle.MULTILINE;
+            grid.Style = GVStyle.Radio;
             grid.MarginLeft = 5;
             grid.MarginTop = 5;
             grid.MarginBottom = 5;

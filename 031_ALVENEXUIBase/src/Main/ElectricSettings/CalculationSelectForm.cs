@@ -191,7 +191,7 @@ namespace ALVENEX.UI.Base.Main.ElectricSettings
                         radioBtn.Image = ImagesManager.Add;
                         if (isEdit)
                         {
-                            radioBtn.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.Default;
+                            radioBtn.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.Overlay;
                         }
                     }
                 }
@@ -224,7 +224,7 @@ namespace ALVENEX.UI.Base.Main.ElectricSettings
                             this.radioButtons[i].Enabled = true;
                             continue;
                         }
-                        this.radioButtons[i].TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.Default;
+                        this.radioButtons[i].TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.Overlay;
                         if (!string.IsNullOrEmpty(this.radioButtons[i].Text))
                         {
                             this.radioButtons[i].Tapped -= new EventHandler(this.ItemEdit_Click);

@@ -55,7 +55,7 @@ namespace ALVENEX.UI.Base.Main.ElectricSettings
             {
                 nb.Value = SampleCount;
                 nb.Decimals = 0;
-                nb.Style = TextStyle.Numeric;
+                nb.Style = TextStyle.Double;
                 nb.HighLimit = 100;
                 nb.LowLimit = 1;
 

@@ -50,7 +50,7 @@ namespace ALVENEX.UI.Base.Main.ElectricityViews
             {
                 // The divider is drawn at half the control height, 430 px wide from x = 0x6c. When
                 // channels are attached, the right 100 px of the image are left out of the source.
-                GraphicsHelper.DrawImage(g, dashLine, new Rectangle(0x6c, this.ElectricControl.Height/2, 430, dashLine.Height), new Rectangle(0, 0, ElectricitySettings.ElectricChannelsAttached ? (dashLine.Width - 100) : dashLine.Width, dashLine.Height), Alignment.Middle, null);
+                GraphicsHelper.DrawImage(g, dashLine, new Rectangle(0x6c, this.ElectricControl.Height/2, 430, dashLine.Height), new Rectangle(0, 0, ElectricitySettings.ElectricChannelsAttached ? (dashLine.Width - 100) : dashLine.Width, dashLine.Height), Alignment.MiddleCenter, null);
             }
         }
 

@@ -135,14 +135,14 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
         /// </summary>
         private void ContinueControlStyle()
         {
-            if (liBasicInfo != null) liBasicInfo.ItemStyle = ListItemStyle.Continue;
-            if (liControlSetting != null) liControlSetting.ItemStyle = ListItemStyle.Continue;
-            if (liDevice1 != null) liDevice1.ItemStyle = ListItemStyle.Continue;
-            if (liDevice2 != null) liDevice2.ItemStyle = ListItemStyle.Continue;
-            if (liDeviceSetting != null) liDeviceSetting.ItemStyle = ListItemStyle.Continue;
-            if (liDevice1CH != null) liDevice1CH.ItemStyle = ListOptionsItemStyle.Continue;
-            if (liDevice2CH != null) liDevice2CH.ItemStyle = ListOptionsItemStyle.Continue;
-            if (liSetpoints != null) liSetpoints.ItemStyle = ListItemStyle.Continue;
+            if (liBasicInfo != null) liBasicInfo.ItemStyle = ListItemStyle.Next;
+            if (liControlSetting != null) liControlSetting.ItemStyle = ListItemStyle.Next;
+            if (liDevice1 != null) liDevice1.ItemStyle = ListItemStyle.Next;
+            if (liDevice2 != null) liDevice2.ItemStyle = ListItemStyle.Next;
+            if (liDeviceSetting != null) liDeviceSetting.ItemStyle = ListItemStyle.Next;
+            if (liDevice1CH != null) liDevice1CH.ItemStyle = ListOptionsItemStyle.TextEdit;
+            if (liDevice2CH != null) liDevice2CH.ItemStyle = ListOptionsItemStyle.TextEdit;
+            if (liSetpoints != null) liSetpoints.ItemStyle = ListItemStyle.Next;
         }
         /// <summary>
         /// Differences such as tolerances and offsets convert by scale only, while absolute

@@ -49,7 +49,7 @@ namespace ALVENEX.UI.Documenting.Test.StateViews
                     this._lbCH1 = new ucListItem();
                     this._lbCH1.Location = new Point(4, _iLastBottom);
                     this._lbCH1.Size = new Size(532, 55);
-                    this._lbCH1.ItemStyle = ListItemStyle.A1;
+                    this._lbCH1.ItemStyle = ListItemStyle.None;
                     // Rows are created hidden and only become visible in Show, so building the
                     // view draws nothing.
                     this._lbCH1.Visible = false;
@@ -67,7 +67,7 @@ namespace ALVENEX.UI.Documenting.Test.StateViews
                     this._lbCH2 = new ucListItem();
                     this._lbCH2.Location = new Point(4, _iLastBottom);
                     this._lbCH2.Size = new Size(532, 55);
-                    this._lbCH2.ItemStyle = ListItemStyle.A1;
+                    this._lbCH2.ItemStyle = ListItemStyle.None;
                     this._lbCH2.Visible = false;
                     this._lbCH2.HeadImage = contactChannels[1].IsInCHAGroup ? Electricity.CH1Image : Electricity.CH2Image;
                     this._lbCH2.HeadImageVisible = true;
@@ -89,7 +89,7 @@ namespace ALVENEX.UI.Documenting.Test.StateViews
                         this._lbCH1 = new ucListItem();
                         this._lbCH1.Location = new Point(4, _iLastBottom);
                         this._lbCH1.Size = new Size(532, 55);
-                        this._lbCH1.ItemStyle = ListItemStyle.A1;
+                        this._lbCH1.ItemStyle = ListItemStyle.None;
                         this._lbCH1.Visible = false;
                         this._lbCH1.HeadImage = ImagesManager.Ch_CH1_Item;
                         this._lbCH1.HeadImageVisible = true;
@@ -103,7 +103,7 @@ namespace ALVENEX.UI.Documenting.Test.StateViews
                         this._lbCH2 = new ucListItem();
                         this._lbCH2.Location = new Point(4, _iLastBottom);
                         this._lbCH2.Size = new Size(532, 55);
-                        this._lbCH2.ItemStyle = ListItemStyle.A1;
+                        this._lbCH2.ItemStyle = ListItemStyle.None;
                         this._lbCH2.Visible = false;
                         this._lbCH2.HeadImage = ImagesManager.Ch_CH2_Item;
                         this._lbCH2.HeadImageVisible = true;
@@ -123,7 +123,7 @@ namespace ALVENEX.UI.Documenting.Test.StateViews
             this._lbController.Size = new Size(532, 55);
             this._lbController.HeadImage = refController.RefImage;
             this._lbController.HeadImageVisible = true;
-            this._lbController.ItemStyle = ListItemStyle.A1;
+            this._lbController.ItemStyle = ListItemStyle.None;
             this._lbController.Visible = false;
             this._lbController.Parent = this.TestForm;
             this._lbController.BindingObject = refController;

@@ -158,7 +158,7 @@ namespace ALVENEX.UI.Documenting.Test.TestingViews
             this.lblUnit.TabIndex = 2;
             this.lblUnit.Text = "Unit";
             this.lblUnit.Alignment = ALVENEX.Windows.Forms.Alignment.MiddleCenter;
-            this.lblUnit.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.Horizontal;
+            this.lblUnit.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.ImageBeforeText;
             // 
             // lblValue
             // 
@@ -169,7 +169,7 @@ namespace ALVENEX.UI.Documenting.Test.TestingViews
             this.lblValue.Size = new System.Drawing.Size(220, 30);
             this.lblValue.TabIndex = 7;
             this.lblValue.Text = "------";
-            this.lblValue.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.Horizontal;
+            this.lblValue.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.ImageBeforeText;
             // 
             // lblOptions
             // 
@@ -178,7 +178,7 @@ namespace ALVENEX.UI.Documenting.Test.TestingViews
             this.lblOptions.Name = "lblOptions";
             this.lblOptions.Size = new System.Drawing.Size(50, 30);
             this.lblOptions.TabIndex = 11;
-            this.lblOptions.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.Image;
+            this.lblOptions.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.ImageBeforeText;
             // 
             // pnl
             // 
@@ -265,7 +265,7 @@ namespace ALVENEX.UI.Documenting.Test.TestingViews
             Graph.AxisX.OffsetValeUpper = Double.MaxValue;
             Graph.AxisX.IsScroll = true;
             Graph.AxisX.Initialize(0, 600, 4);
-            Graph.AxisX.CoorFormat = CoordinateFormat.MinSec;
+            Graph.AxisX.CoorFormat = CoordinateFormat.TimeSpan;
 
             Graph.AxisY.Title = lblUnit.Text;
             Graph.AxisY.OffsetValueLower = 0;

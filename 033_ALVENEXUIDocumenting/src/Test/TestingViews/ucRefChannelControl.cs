@@ -36,7 +36,7 @@ namespace ALVENEX.UI.Documenting.Test.TestingViews
             // 
             // lblUnit
             // 
-            this.lblUnit.Alignment = Alignment.LeftMiddle;
+            this.lblUnit.Alignment = Alignment.MiddleLeft;
             this.lblUnit.Font = new System.Drawing.Font("Lucida Sans Unicode", 14F, System.Drawing.FontStyle.Bold);
             this.lblUnit.Location = new System.Drawing.Point(335, 94);
             this.lblUnit.Name = "lblUnit";
@@ -47,7 +47,7 @@ namespace ALVENEX.UI.Documenting.Test.TestingViews
             // 
             // lblValue
             // 
-            this.lblValue.Alignment = Alignment.RightMiddle;
+            this.lblValue.Alignment = Alignment.MiddleRight;
             this.lblValue.Font = new System.Drawing.Font("Arial", 46F, System.Drawing.FontStyle.Bold);
             this.lblValue.Location = new System.Drawing.Point(110, 95);
             this.lblValue.Name = "lblValue";
@@ -58,7 +58,7 @@ namespace ALVENEX.UI.Documenting.Test.TestingViews
             // 
             // lblOptions
             // 
-            this.lblOptions.Alignment = Alignment.LeftMiddle;
+            this.lblOptions.Alignment = Alignment.MiddleLeft;
             this.lblOptions.Location = new System.Drawing.Point(2, 1);
             this.lblOptions.Name = "lblOptions";
             this.lblOptions.Size = new System.Drawing.Size(50, 30);
@@ -67,7 +67,7 @@ namespace ALVENEX.UI.Documenting.Test.TestingViews
             // 
             // lblSetPoint
             // 
-            this.lblSetPoint.Alignment = Alignment.LeftMiddle;
+            this.lblSetPoint.Alignment = Alignment.MiddleLeft;
             this.lblSetPoint.Location = new System.Drawing.Point(53, 1);
             this.lblSetPoint.Name = "lblSetPoint";
             this.lblSetPoint.Size = new System.Drawing.Size(150, 30);
@@ -87,7 +87,7 @@ namespace ALVENEX.UI.Documenting.Test.TestingViews
             // 
             // lblRefSensorName
             // 
-            this.lblRefSensorName.Alignment = Alignment.RightMiddle;
+            this.lblRefSensorName.Alignment = Alignment.MiddleRight;
             this.lblRefSensorName.IsEllipsis = true;
             this.lblRefSensorName.Location = new System.Drawing.Point(355, 1);
             this.lblRefSensorName.Name = "lblRefSensorName";
@@ -97,7 +97,7 @@ namespace ALVENEX.UI.Documenting.Test.TestingViews
             // 
             // lblTime
             // 
-            this.lblTime.Alignment = Alignment.LeftMiddle;
+            this.lblTime.Alignment = Alignment.MiddleLeft;
             this.lblTime.Location = new System.Drawing.Point(335, 135);
             this.lblTime.Name = "lblTime";
             this.lblTime.Size = new System.Drawing.Size(90, 20);

@@ -117,7 +117,7 @@ namespace ALVENEX.UI.Setup.Service.ControllerCal
             this.lblPeriodTitle.Size = new System.Drawing.Size(530, 30);
             this.lblPeriodTitle.TabIndex = 5;
             this.lblPeriodTitle.Text = "Period calibration data";
-            this.lblPeriodTitle.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.Default;
+            this.lblPeriodTitle.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.Overlay;
             // 
             // CalibrationDataSelectForm
             // 

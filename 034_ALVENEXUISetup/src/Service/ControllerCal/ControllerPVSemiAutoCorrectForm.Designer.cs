@@ -65,7 +65,7 @@ namespace ALVENEX.UI.Setup.Service.ControllerCal
 			// 
 			// lblExtUnit
 			// 
-			this.lblExtUnit.Alignment = ALVENEX.Windows.Forms.Alignment.Center;
+			this.lblExtUnit.Alignment = ALVENEX.Windows.Forms.Alignment.MiddleCenter;
 			this.lblExtUnit.Font = new System.Drawing.Font("SimSun", 9F, System.Drawing.FontStyle.Regular);
 			this.lblExtUnit.Location = new System.Drawing.Point(337, 5);
 			this.lblExtUnit.Name = "lblExtUnit";
@@ -76,7 +76,7 @@ namespace ALVENEX.UI.Setup.Service.ControllerCal
 			// 
 			// lblName
 			// 
-			this.lblName.Alignment = ALVENEX.Windows.Forms.Alignment.CenterLeft;
+			this.lblName.Alignment = ALVENEX.Windows.Forms.Alignment.MiddleLeft;
 			this.lblName.Font = new System.Drawing.Font("SimSun", 9F, System.Drawing.FontStyle.Regular);
 			this.lblName.LocalizableTextKeyword = "ATC_Calibration_TempField_ExtRef";
 			this.lblName.Location = new System.Drawing.Point(65, 5);
@@ -88,7 +88,7 @@ namespace ALVENEX.UI.Setup.Service.ControllerCal
 			// 
 			// lblExtPV
 			// 
-			this.lblExtPV.Alignment = ALVENEX.Windows.Forms.Alignment.CenterLeft;
+			this.lblExtPV.Alignment = ALVENEX.Windows.Forms.Alignment.MiddleLeft;
 			this.lblExtPV.Font = new System.Drawing.Font("SimSun", 9F, System.Drawing.FontStyle.Regular);
 			this.lblExtPV.Location = new System.Drawing.Point(191, 5);
 			this.lblExtPV.Name = "lblExtPV";

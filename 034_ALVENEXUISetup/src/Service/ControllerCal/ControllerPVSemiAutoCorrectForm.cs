@@ -577,7 +577,7 @@ namespace ALVENEX.UI.Setup.Service.ControllerCal
 			this.lblCalDate.Location = new Point(345, 20 + (this.correctPointsCount + 1) * 50);
 			// Top overrides the Y given by Location and places the label 2 px below the table.
 			this.lblCalDate.Top = this.table.Bottom + 2;
-			this.lblCalDate.Alignment = Alignment.CenterLeft;
+			this.lblCalDate.Alignment = Alignment.MiddleLeft;
 			this.lblCalDate.Transparent = true;
 			this.panel.Controls.Add(this.lblCalDate);
 			this.lblCalDate.Text = ControllerPVCorrectForm.FormatCalDate(calData);

@@ -90,7 +90,7 @@ namespace ALVENEX.UI.Setup.Service.ControllerCal
             this.lblMessage.Name = "lblMessage";
             this.lblMessage.Size = new System.Drawing.Size(530, 110);
             this.lblMessage.TabIndex = 2;
-            this.lblMessage.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.None;
+            this.lblMessage.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.Overlay;
             // 
             // pbImage
             // 

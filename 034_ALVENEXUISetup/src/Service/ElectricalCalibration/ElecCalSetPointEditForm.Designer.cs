@@ -250,7 +250,7 @@ namespace ALVENEX.UI.Setup.Service.ElectricalCalibration
             this.lblCalPointsTitle.Size = new System.Drawing.Size(150, 50);
             this.lblCalPointsTitle.TabIndex = 4;
             this.lblCalPointsTitle.Text = "校准点";
-            this.lblCalPointsTitle.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.Imageleft;
+            this.lblCalPointsTitle.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.ImageBeforeText;
             // 
             // lblChannelName
             // 
@@ -259,7 +259,7 @@ namespace ALVENEX.UI.Setup.Service.ElectricalCalibration
             this.lblChannelName.Name = "lblChannelName";
             this.lblChannelName.Size = new System.Drawing.Size(80, 52);
             this.lblChannelName.TabIndex = 13;
-            this.lblChannelName.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.Imageleft;
+            this.lblChannelName.TextImageRelationStyle = ALVENEX.Windows.Forms.TextImageRelationStyle.ImageBeforeText;
             this.lblChannelName.Transparent = true;
             // 
             // ElecCalSetPointEditForm

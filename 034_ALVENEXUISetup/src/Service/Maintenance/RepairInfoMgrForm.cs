@@ -238,7 +238,7 @@ namespace ALVENEX.UI.Setup.Service.Maintenance
                     _selectedInfos.Clear();
                     if (_listBox != null)
                     {
-                        _listBox.ItemStyle = ListItemStyle.Checked;
+                        _listBox.ItemStyle = ListItemStyle.Check;
                         _listBox.Update();
                     }
                 }
@@ -249,7 +249,7 @@ namespace ALVENEX.UI.Setup.Service.Maintenance
                     _selectedInfos.Clear();
                     if (_listBox != null)
                     {
-                        _listBox.ItemStyle = ListItemStyle.Normal;
+                        _listBox.ItemStyle = ListItemStyle.None;
                         _listBox.Update();
                     }
                 }

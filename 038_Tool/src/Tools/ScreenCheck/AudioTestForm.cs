@@ -154,7 +154,7 @@ namespace Tools.ScreenCheck
       // 
       // progressBar
       // 
-      this.progressBar.DisplayFormat = ALVENEX.Windows.Forms.DisplayFormat.Interger;
+      this.progressBar.DisplayFormat = ALVENEX.Windows.Forms.DisplayFormat.Number;
       this.progressBar.Location = new System.Drawing.Point(140, 200);
       this.progressBar.Name = "progressBar";
       this.progressBar.Size = new System.Drawing.Size(360, 30);

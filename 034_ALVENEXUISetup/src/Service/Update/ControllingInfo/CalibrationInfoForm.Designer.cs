@@ -75,7 +75,7 @@ namespace ALVENEX.UI.Setup.Service.Update.ControllingInfo
             // liResistance
             // 
             this.liResistance.HeadText = "Resistance(Ω)";
-            this.liResistance.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.DefaultLight;
+            this.liResistance.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.None;
             this.liResistance.LocalizableHeadTextKeyword = "";
             this.liResistance.Location = new System.Drawing.Point(0, 0);
             this.liResistance.Name = "liResistance";
@@ -86,7 +86,7 @@ namespace ALVENEX.UI.Setup.Service.Update.ControllingInfo
             // liRTDOffset
             // 
             this.liRTDOffset.HeadText = "RTDOffset";
-            this.liRTDOffset.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.DefaultLight;
+            this.liRTDOffset.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.None;
             this.liRTDOffset.LocalizableHeadTextKeyword = "";
             this.liRTDOffset.Location = new System.Drawing.Point(0, 280);
             this.liRTDOffset.Name = "liRTDOffset";
@@ -97,7 +97,7 @@ namespace ALVENEX.UI.Setup.Service.Update.ControllingInfo
             // liCurrent
             // 
             this.liCurrent.HeadText = "Current";
-            this.liCurrent.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.DefaultLight;
+            this.liCurrent.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.None;
             this.liCurrent.LocalizableHeadTextKeyword = "";
             this.liCurrent.Location = new System.Drawing.Point(0, 240);
             this.liCurrent.Name = "liCurrent";
@@ -108,7 +108,7 @@ namespace ALVENEX.UI.Setup.Service.Update.ControllingInfo
             // liADId
             // 
             this.liADId.HeadText = "ADId";
-            this.liADId.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.DefaultLight;
+            this.liADId.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.None;
             this.liADId.LocalizableHeadTextKeyword = "";
             this.liADId.Location = new System.Drawing.Point(0, 200);
             this.liADId.Name = "liADId";
@@ -119,7 +119,7 @@ namespace ALVENEX.UI.Setup.Service.Update.ControllingInfo
             // liACVoltRaw
             // 
             this.liACVoltRaw.HeadText = "ACVoltRaw(V)";
-            this.liACVoltRaw.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.DefaultLight;
+            this.liACVoltRaw.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.None;
             this.liACVoltRaw.LocalizableHeadTextKeyword = "";
             this.liACVoltRaw.Location = new System.Drawing.Point(0, 160);
             this.liACVoltRaw.Name = "liACVoltRaw";
@@ -130,7 +130,7 @@ namespace ALVENEX.UI.Setup.Service.Update.ControllingInfo
             // liMilliVoltageRaw
             // 
             this.liMilliVoltageRaw.HeadText = "MilliVoltageRaw(mV)";
-            this.liMilliVoltageRaw.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.DefaultLight;
+            this.liMilliVoltageRaw.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.None;
             this.liMilliVoltageRaw.LocalizableHeadTextKeyword = "";
             this.liMilliVoltageRaw.Location = new System.Drawing.Point(0, 120);
             this.liMilliVoltageRaw.Name = "liMilliVoltageRaw";
@@ -141,7 +141,7 @@ namespace ALVENEX.UI.Setup.Service.Update.ControllingInfo
             // liResistanceRaw
             // 
             this.liResistanceRaw.HeadText = "ResistanceRaw(Ω)";
-            this.liResistanceRaw.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.DefaultLight;
+            this.liResistanceRaw.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.None;
             this.liResistanceRaw.LocalizableHeadTextKeyword = "";
             this.liResistanceRaw.Location = new System.Drawing.Point(0, 80);
             this.liResistanceRaw.Name = "liResistanceRaw";
@@ -152,7 +152,7 @@ namespace ALVENEX.UI.Setup.Service.Update.ControllingInfo
             // liMilliVoltage
             // 
             this.liMilliVoltage.HeadText = "MilliVoltage(mV)";
-            this.liMilliVoltage.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.DefaultLight;
+            this.liMilliVoltage.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.None;
             this.liMilliVoltage.LocalizableHeadTextKeyword = "";
             this.liMilliVoltage.Location = new System.Drawing.Point(0, 40);
             this.liMilliVoltage.Name = "liMilliVoltage";

@@ -107,7 +107,7 @@ namespace ALVENEX.UI.Setup.Service.Update.ControllingInfo
             // liAcHeatErrorFlag
             // 
             this.liAcHeatErrorFlag.HeadText = @"Ac Heat Fault Flag ";
-            this.liAcHeatErrorFlag.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.ReadOnly;
+            this.liAcHeatErrorFlag.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.None;
             this.liAcHeatErrorFlag.LocalizableHeadTextKeyword = "";
             this.liAcHeatErrorFlag.Location = new System.Drawing.Point(0, 520);
             this.liAcHeatErrorFlag.Name = "liAcHeatFaultFlag";
@@ -117,7 +117,7 @@ namespace ALVENEX.UI.Setup.Service.Update.ControllingInfo
             // liHeatBoardTemperature
             // 
             this.liHeatBoardTemperature.HeadText = @"HeatBoardTemperature ";
-            this.liHeatBoardTemperature.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.ReadOnly;
+            this.liHeatBoardTemperature.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.None;
             this.liHeatBoardTemperature.LocalizableHeadTextKeyword = "";
             this.liHeatBoardTemperature.Location = new System.Drawing.Point(0, 560);
             this.liHeatBoardTemperature.Name = "liHeatboardTemperature";
@@ -127,7 +127,7 @@ namespace ALVENEX.UI.Setup.Service.Update.ControllingInfo
             // liMainFanSpeed
             // 
             this.liMainFanSpeed.HeadText = "MainFanSpeed";
-            this.liMainFanSpeed.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.ReadOnly;
+            this.liMainFanSpeed.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.None;
             this.liMainFanSpeed.LocalizableHeadTextKeyword = "";
             this.liMainFanSpeed.Location = new System.Drawing.Point(0, 600);
             this.liMainFanSpeed.Name = "liMainFanSpeed";
@@ -137,7 +137,7 @@ namespace ALVENEX.UI.Setup.Service.Update.ControllingInfo
             // liIntHeatPwm
             // 
             this.liIntHeatPwm.HeadText = "IntHeatPwm";
-            this.liIntHeatPwm.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.ReadOnly;
+            this.liIntHeatPwm.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.None;
             this.liIntHeatPwm.LocalizableHeadTextKeyword = "";
             this.liIntHeatPwm.Location = new System.Drawing.Point(0, 440);
             this.liIntHeatPwm.Name = "liIntHeatPwm";
@@ -147,7 +147,7 @@ namespace ALVENEX.UI.Setup.Service.Update.ControllingInfo
             // liBlenderCurrent
             // 
             this.liBlenderCurrent.HeadText = "BlenderCurrent";
-            this.liBlenderCurrent.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.ReadOnly;
+            this.liBlenderCurrent.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.None;
             this.liBlenderCurrent.LocalizableHeadTextKeyword = "";
             this.liBlenderCurrent.Location = new System.Drawing.Point(0, 320);
             this.liBlenderCurrent.Name = "liBlenderCurrent";
@@ -157,7 +157,7 @@ namespace ALVENEX.UI.Setup.Service.Update.ControllingInfo
             // liCompressorFrequency
             // 
             this.liCompressorFrequency.HeadText = "CompressorFrequecy";
-            this.liCompressorFrequency.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.ReadOnly;
+            this.liCompressorFrequency.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.None;
             this.liCompressorFrequency.LocalizableHeadTextKeyword = "";
             this.liCompressorFrequency.Location = new System.Drawing.Point(0, 480);
             this.liCompressorFrequency.Name = "liCompressorFrequecy";
@@ -167,7 +167,7 @@ namespace ALVENEX.UI.Setup.Service.Update.ControllingInfo
             // liMixingSpeed
             // 
             this.liMixingSpeed.HeadText = @"MixingSpeed (0 ~ 12000)";
-            this.liMixingSpeed.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.ReadOnly;
+            this.liMixingSpeed.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.None;
             this.liMixingSpeed.LocalizableHeadTextKeyword = "";
             this.liMixingSpeed.Location = new System.Drawing.Point(0, 360);
             this.liMixingSpeed.Name = "liMixingSpeed";
@@ -177,7 +177,7 @@ namespace ALVENEX.UI.Setup.Service.Update.ControllingInfo
             // liExtHeatPwm
             // 
             this.liExtHeatPwm.HeadText = "ExtHeatPwm";
-            this.liExtHeatPwm.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.ReadOnly;
+            this.liExtHeatPwm.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.None;
             this.liExtHeatPwm.LocalizableHeadTextKeyword = "";
             this.liExtHeatPwm.Location = new System.Drawing.Point(0, 400);
             this.liExtHeatPwm.Name = "liExtHeatPwm";
@@ -187,7 +187,7 @@ namespace ALVENEX.UI.Setup.Service.Update.ControllingInfo
             // liRoomTemp
             // 
             this.liRoomTemp.HeadText = "RoomTemperature";
-            this.liRoomTemp.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.ReadOnly;
+            this.liRoomTemp.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.None;
             this.liRoomTemp.LocalizableHeadTextKeyword = "";
             this.liRoomTemp.Location = new System.Drawing.Point(0, 280);
             this.liRoomTemp.Name = "liRoomTemp";
@@ -197,7 +197,7 @@ namespace ALVENEX.UI.Setup.Service.Update.ControllingInfo
             // liNetPower
             // 
             this.liNetPower.HeadText = "NetPower(-1~1)";
-            this.liNetPower.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.ReadOnly;
+            this.liNetPower.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.None;
             this.liNetPower.LocalizableHeadTextKeyword = "";
             this.liNetPower.Location = new System.Drawing.Point(0, 200);
             this.liNetPower.Name = "liNetPower";
@@ -207,7 +207,7 @@ namespace ALVENEX.UI.Setup.Service.Update.ControllingInfo
             // liExtRef
             // 
             this.liExtRef.HeadText = "ExtRef (°C)";
-            this.liExtRef.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.ReadOnly;
+            this.liExtRef.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.None;
             this.liExtRef.LocalizableHeadTextKeyword = "";
             this.liExtRef.Location = new System.Drawing.Point(0, 240);
             this.liExtRef.Name = "liExtRef";
@@ -217,7 +217,7 @@ namespace ALVENEX.UI.Setup.Service.Update.ControllingInfo
             // liKCoupleTemp
             // 
             this.liKCoupleTemp.HeadText = "KCouple (°C)";
-            this.liKCoupleTemp.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.ReadOnly;
+            this.liKCoupleTemp.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.None;
             this.liKCoupleTemp.LocalizableHeadTextKeyword = "";
             this.liKCoupleTemp.Location = new System.Drawing.Point(0, 160);
             this.liKCoupleTemp.Name = "liKCoupleTemp";
@@ -227,7 +227,7 @@ namespace ALVENEX.UI.Setup.Service.Update.ControllingInfo
             // liIntTemp
             // 
             this.liIntTemp.HeadText = "IntRef(°C)";
-            this.liIntTemp.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.ReadOnly;
+            this.liIntTemp.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.None;
             this.liIntTemp.LocalizableHeadTextKeyword = "";
             this.liIntTemp.Location = new System.Drawing.Point(0, 120);
             this.liIntTemp.Name = "liIntRefTemp";
@@ -238,7 +238,7 @@ namespace ALVENEX.UI.Setup.Service.Update.ControllingInfo
             // liTargetTemperature
             // 
             this.liTargetTemperature.HeadText = "TargetTemperature";
-            this.liTargetTemperature.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.ReadOnly;
+            this.liTargetTemperature.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.None;
             this.liTargetTemperature.LocalizableHeadTextKeyword = "";
             this.liTargetTemperature.Location = new System.Drawing.Point(0, 80);
             this.liTargetTemperature.Name = "liTargetTemperature";
@@ -249,7 +249,7 @@ namespace ALVENEX.UI.Setup.Service.Update.ControllingInfo
             // liConfiguration
             // 
             this.liConfiguration.HeadText = "Configuration";
-            this.liConfiguration.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.ReadOnly;
+            this.liConfiguration.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.None;
             this.liConfiguration.LocalizableHeadTextKeyword = "";
             this.liConfiguration.Location = new System.Drawing.Point(0, 40);
             this.liConfiguration.Name = "liConfiguration";
@@ -260,7 +260,7 @@ namespace ALVENEX.UI.Setup.Service.Update.ControllingInfo
             // liControlStatus
             // 
             this.liControlStatus.HeadText = "Control Status";
-            this.liControlStatus.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.ReadOnly;
+            this.liControlStatus.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.None;
             this.liControlStatus.LocalizableHeadTextKeyword = "";
             this.liControlStatus.Location = new System.Drawing.Point(0, 0);
             this.liControlStatus.Name = "liControlStatus";

@@ -78,7 +78,7 @@ namespace ALVENEX.UI.Setup.Service.Update.ControllingInfo
             // 
             this.liCompressorHeatingPwm.HeadText = "CompressorHeatingPwm";
             this.liCompressorHeatingPwm.IsSpecial = false;
-            this.liCompressorHeatingPwm.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.Normal;
+            this.liCompressorHeatingPwm.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.None;
             this.liCompressorHeatingPwm.LocalizableHeadTextKeyword = "";
             this.liCompressorHeatingPwm.Location = new System.Drawing.Point(0, 320);
             this.liCompressorHeatingPwm.Name = "liCompressorHeatingPwm";
@@ -89,7 +89,7 @@ namespace ALVENEX.UI.Setup.Service.Update.ControllingInfo
             // 
             this.liCompressorHeatingTarget.HeadText = "CompressorHeatingTarget";
             this.liCompressorHeatingTarget.IsSpecial = false;
-            this.liCompressorHeatingTarget.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.Normal;
+            this.liCompressorHeatingTarget.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.None;
             this.liCompressorHeatingTarget.LocalizableHeadTextKeyword = "";
             this.liCompressorHeatingTarget.Location = new System.Drawing.Point(0, 280);
             this.liCompressorHeatingTarget.Name = "liCompressorHeatingTarget";
@@ -100,7 +100,7 @@ namespace ALVENEX.UI.Setup.Service.Update.ControllingInfo
             // 
             this.liCompressorHeatingNormal.HeadText = "IsCompressorHeatingNormal";
             this.liCompressorHeatingNormal.IsSpecial = false;
-            this.liCompressorHeatingNormal.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.Normal;
+            this.liCompressorHeatingNormal.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.None;
             this.liCompressorHeatingNormal.LocalizableHeadTextKeyword = "";
             this.liCompressorHeatingNormal.Location = new System.Drawing.Point(0, 240);
             this.liCompressorHeatingNormal.Name = "liCompressorHeatingNormal";
@@ -111,7 +111,7 @@ namespace ALVENEX.UI.Setup.Service.Update.ControllingInfo
             // 
             this.liACFrequency.HeadText = "ACFrequency";
             this.liACFrequency.IsSpecial = false;
-            this.liACFrequency.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.Normal;
+            this.liACFrequency.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.None;
             this.liACFrequency.LocalizableHeadTextKeyword = "";
             this.liACFrequency.Location = new System.Drawing.Point(0, 200);
             this.liACFrequency.Name = "liACFrequency";
@@ -122,7 +122,7 @@ namespace ALVENEX.UI.Setup.Service.Update.ControllingInfo
             // 
             this.liVoltageFor24V.HeadText = "VoltageFor24V";
             this.liVoltageFor24V.IsSpecial = false;
-            this.liVoltageFor24V.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.Normal;
+            this.liVoltageFor24V.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.None;
             this.liVoltageFor24V.LocalizableHeadTextKeyword = "";
             this.liVoltageFor24V.Location = new System.Drawing.Point(0, 160);
             this.liVoltageFor24V.Name = "liVoltageFor24V";
@@ -133,7 +133,7 @@ namespace ALVENEX.UI.Setup.Service.Update.ControllingInfo
             // 
             this.liVoltageFor12V.HeadText = "VoltageFor12V";
             this.liVoltageFor12V.IsSpecial = false;
-            this.liVoltageFor12V.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.Normal;
+            this.liVoltageFor12V.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.None;
             this.liVoltageFor12V.LocalizableHeadTextKeyword = "";
             this.liVoltageFor12V.Location = new System.Drawing.Point(0, 40);
             this.liVoltageFor12V.Name = "liVoltageFor12V";
@@ -144,7 +144,7 @@ namespace ALVENEX.UI.Setup.Service.Update.ControllingInfo
             // 
             this.liVoltageForD3_3V.HeadText = "VoltageForD3_3V";
             this.liVoltageForD3_3V.IsSpecial = false;
-            this.liVoltageForD3_3V.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.Normal;
+            this.liVoltageForD3_3V.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.None;
             this.liVoltageForD3_3V.LocalizableHeadTextKeyword = "";
             this.liVoltageForD3_3V.Location = new System.Drawing.Point(0, 80);
             this.liVoltageForD3_3V.Name = "liVoltageForD3_3V";
@@ -155,7 +155,7 @@ namespace ALVENEX.UI.Setup.Service.Update.ControllingInfo
             // 
             this.liVoltageFor5V.HeadText = "VoltageFor5V";
             this.liVoltageFor5V.IsSpecial = false;
-            this.liVoltageFor5V.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.Normal;
+            this.liVoltageFor5V.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.None;
             this.liVoltageFor5V.LocalizableHeadTextKeyword = "";
             this.liVoltageFor5V.Location = new System.Drawing.Point(0, 120);
             this.liVoltageFor5V.Name = "liVoltageFor5V";
@@ -166,7 +166,7 @@ namespace ALVENEX.UI.Setup.Service.Update.ControllingInfo
             // 
             this.liALVENEXTemperature.HeadText = "ALVENEXTemperature";
             this.liALVENEXTemperature.IsSpecial = false;
-            this.liALVENEXTemperature.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.Normal;
+            this.liALVENEXTemperature.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.None;
             this.liALVENEXTemperature.LocalizableHeadTextKeyword = "";
             this.liALVENEXTemperature.Location = new System.Drawing.Point(0, 0);
             this.liALVENEXTemperature.Name = "liALVENEXTemperature";

@@ -101,7 +101,7 @@ namespace ALVENEX.UI.Setup.Service.Update.Diagnosis
             this.lblHeatBoardTemp.ForeColor = System.Drawing.SystemColors.ControlLightLight;
             this.lblHeatBoardTemp.HeadSecondRowText = "20℃";
             this.lblHeatBoardTemp.HeadText = "均温板原始温度";
-            this.lblHeatBoardTemp.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.Normal;
+            this.lblHeatBoardTemp.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.None;
             this.lblHeatBoardTemp.LocalizableHeadTextKeyword = "";
             this.lblHeatBoardTemp.Location = new System.Drawing.Point(22, 59);
             this.lblHeatBoardTemp.Name = "lblHeatBoardTemp";
@@ -116,7 +116,7 @@ namespace ALVENEX.UI.Setup.Service.Update.Diagnosis
             this.lblHeatBoardPower.ForeColor = System.Drawing.SystemColors.ControlLightLight;
             this.lblHeatBoardPower.HeadSecondRowText = "500W";
             this.lblHeatBoardPower.HeadText = "加热功率: ";
-            this.lblHeatBoardPower.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.Normal;
+            this.lblHeatBoardPower.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.None;
             this.lblHeatBoardPower.LocalizableHeadTextKeyword = "";
             this.lblHeatBoardPower.Location = new System.Drawing.Point(19, 118);
             this.lblHeatBoardPower.Name = "lblHeatBoardPower";
@@ -130,7 +130,7 @@ namespace ALVENEX.UI.Setup.Service.Update.Diagnosis
             this.lblHeatBoardSet.Font = new System.Drawing.Font("Arial", 24F, System.Drawing.FontStyle.Bold);
             this.lblHeatBoardSet.ForeColor = System.Drawing.SystemColors.ControlLightLight;
             this.lblHeatBoardSet.HeadText = "1.00";
-            this.lblHeatBoardSet.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.Normal;
+            this.lblHeatBoardSet.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.None;
             this.lblHeatBoardSet.LocalizableHeadTextKeyword = "";
             this.lblHeatBoardSet.Location = new System.Drawing.Point(72, 207);
             this.lblHeatBoardSet.Name = "lblHeatBoardSet";
@@ -146,7 +146,7 @@ namespace ALVENEX.UI.Setup.Service.Update.Diagnosis
             this.lblMotorRateSet.Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Italic);
             this.lblMotorRateSet.ForeColor = System.Drawing.SystemColors.ControlLightLight;
             this.lblMotorRateSet.HeadText = "1.00";
-            this.lblMotorRateSet.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.Normal;
+            this.lblMotorRateSet.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.None;
             this.lblMotorRateSet.LocalizableHeadTextKeyword = "";
             this.lblMotorRateSet.Location = new System.Drawing.Point(283, 207);
             this.lblMotorRateSet.Name = "lblMotorRateSet";
@@ -162,7 +162,7 @@ namespace ALVENEX.UI.Setup.Service.Update.Diagnosis
             this.lblHeatStickSet.Font = new System.Drawing.Font("Arial", 16F, System.Drawing.FontStyle.Regular);
             this.lblHeatStickSet.ForeColor = System.Drawing.SystemColors.ControlLightLight;
             this.lblHeatStickSet.HeadText = "1.00";
-            this.lblHeatStickSet.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.Normal;
+            this.lblHeatStickSet.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.None;
             this.lblHeatStickSet.LocalizableHeadTextKeyword = "";
             this.lblHeatStickSet.Location = new System.Drawing.Point(426, 207);
             this.lblHeatStickSet.Name = "lblHeatStickSet";
@@ -179,7 +179,7 @@ namespace ALVENEX.UI.Setup.Service.Update.Diagnosis
             this.lblFanRate.ForeColor = System.Drawing.SystemColors.ControlLightLight;
             this.lblFanRate.HeadSecondRowText = "2000rps";
             this.lblFanRate.HeadText = "散热风扇转速：";
-            this.lblFanRate.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.Normal;
+            this.lblFanRate.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.None;
             this.lblFanRate.LocalizableHeadTextKeyword = "";
             this.lblFanRate.Location = new System.Drawing.Point(210, 178);
             this.lblFanRate.Name = "lblFanRate";
@@ -194,7 +194,7 @@ namespace ALVENEX.UI.Setup.Service.Update.Diagnosis
             this.lblMotorRate.ForeColor = System.Drawing.SystemColors.ControlLightLight;
             this.lblMotorRate.HeadSecondRowText = "2000rps";
             this.lblMotorRate.HeadText = "电机转速：";
-            this.lblMotorRate.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.Normal;
+            this.lblMotorRate.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.None;
             this.lblMotorRate.LocalizableHeadTextKeyword = "";
             this.lblMotorRate.Location = new System.Drawing.Point(338, 172);
             this.lblMotorRate.Name = "lblMotorRate";
@@ -209,7 +209,7 @@ namespace ALVENEX.UI.Setup.Service.Update.Diagnosis
             this.lblHeatStickPower.ForeColor = System.Drawing.SystemColors.ControlLightLight;
             this.lblHeatStickPower.HeadSecondRowText = "100W";
             this.lblHeatStickPower.HeadText = "加热功率";
-            this.lblHeatStickPower.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.Normal;
+            this.lblHeatStickPower.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.None;
             this.lblHeatStickPower.LocalizableHeadTextKeyword = "";
             this.lblHeatStickPower.Location = new System.Drawing.Point(453, 158);
             this.lblHeatStickPower.Name = "lblHeatStickPower";
@@ -224,7 +224,7 @@ namespace ALVENEX.UI.Setup.Service.Update.Diagnosis
             this.lblTankTemp.ForeColor = System.Drawing.SystemColors.ControlLightLight;
             this.lblTankTemp.HeadSecondRowText = "20℃";
             this.lblTankTemp.HeadText = "槽内温度";
-            this.lblTankTemp.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.Normal;
+            this.lblTankTemp.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.None;
             this.lblTankTemp.LocalizableHeadTextKeyword = "";
             this.lblTankTemp.Location = new System.Drawing.Point(452, 107);
             this.lblTankTemp.Name = "lblTankTemp";
@@ -239,7 +239,7 @@ namespace ALVENEX.UI.Setup.Service.Update.Diagnosis
             this.lblKcoupleTemp.ForeColor = System.Drawing.SystemColors.ControlLightLight;
             this.lblKcoupleTemp.HeadSecondRowText = "20℃";
             this.lblKcoupleTemp.HeadText = "超温K偶";
-            this.lblKcoupleTemp.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.Normal;
+            this.lblKcoupleTemp.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.None;
             this.lblKcoupleTemp.LocalizableHeadTextKeyword = "";
             this.lblKcoupleTemp.Location = new System.Drawing.Point(453, 48);
             this.lblKcoupleTemp.Name = "lblKcoupleTemp";
@@ -254,7 +254,7 @@ namespace ALVENEX.UI.Setup.Service.Update.Diagnosis
             this.lblACDC.ForeColor = System.Drawing.SystemColors.ControlLightLight;
             this.lblACDC.HeadSecondRowText = "dc54464646464444444";
             this.lblACDC.HeadText = "ac220V/50hz/1.02A";
-            this.lblACDC.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.Normal;
+            this.lblACDC.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.None;
             this.lblACDC.LocalizableHeadTextKeyword = "";
             this.lblACDC.Location = new System.Drawing.Point(14, 278);
             this.lblACDC.Name = "lblACDC";
@@ -267,7 +267,7 @@ namespace ALVENEX.UI.Setup.Service.Update.Diagnosis
             this.ucFlexibleLable4.Font = new System.Drawing.Font("SimSun", 9F, System.Drawing.FontStyle.Regular);
             this.ucFlexibleLable4.ForeColor = System.Drawing.SystemColors.ControlLightLight;
             this.ucFlexibleLable4.HeadText = "ac220 50  1.02";
-            this.ucFlexibleLable4.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.Normal;
+            this.ucFlexibleLable4.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.None;
             this.ucFlexibleLable4.LocalizableHeadTextKeyword = "";
             this.ucFlexibleLable4.Location = new System.Drawing.Point(255, 236);
             this.ucFlexibleLable4.Name = "ucFlexibleLable4";
@@ -281,7 +281,7 @@ namespace ALVENEX.UI.Setup.Service.Update.Diagnosis
             this.lblSVSet.Font = new System.Drawing.Font("SimSun", 9F, System.Drawing.FontStyle.Regular);
             this.lblSVSet.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(255)))), ((int)(((byte)(255)))), ((int)(((byte)(255)))));
             this.lblSVSet.HeadText = "SV:";
-            this.lblSVSet.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.Normal;
+            this.lblSVSet.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.None;
             this.lblSVSet.LocalizableHeadTextKeyword = "";
             this.lblSVSet.Location = new System.Drawing.Point(14, 383);
             this.lblSVSet.Name = "lblSVSet";
@@ -298,7 +298,7 @@ namespace ALVENEX.UI.Setup.Service.Update.Diagnosis
             this.lblMainFanRate.Font = new System.Drawing.Font("SimSun", 9F, System.Drawing.FontStyle.Regular);
             this.lblMainFanRate.ForeColor = System.Drawing.SystemColors.ControlLightLight;
             this.lblMainFanRate.HeadText = "4000 rpm";
-            this.lblMainFanRate.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.Normal;
+            this.lblMainFanRate.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.None;
             this.lblMainFanRate.LocalizableHeadTextKeyword = "";
             this.lblMainFanRate.Location = new System.Drawing.Point(441, 356);
             this.lblMainFanRate.Name = "lblMainFanRate";
@@ -312,7 +312,7 @@ namespace ALVENEX.UI.Setup.Service.Update.Diagnosis
             this.lblBlowerSet.Font = new System.Drawing.Font("Arial", 16F, System.Drawing.FontStyle.Regular);
             this.lblBlowerSet.ForeColor = System.Drawing.SystemColors.ControlLightLight;
             this.lblBlowerSet.HeadText = "1.00";
-            this.lblBlowerSet.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.Normal;
+            this.lblBlowerSet.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.None;
             this.lblBlowerSet.LocalizableHeadTextKeyword = "";
             this.lblBlowerSet.Location = new System.Drawing.Point(267, 383);
             this.lblBlowerSet.Name = "lblBlowerSet";
@@ -328,7 +328,7 @@ namespace ALVENEX.UI.Setup.Service.Update.Diagnosis
             this.lblMainFanSet.Font = new System.Drawing.Font("Arial", 16F, System.Drawing.FontStyle.Regular);
             this.lblMainFanSet.ForeColor = System.Drawing.SystemColors.ControlLightLight;
             this.lblMainFanSet.HeadText = "0.80";
-            this.lblMainFanSet.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.Normal;
+            this.lblMainFanSet.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.None;
             this.lblMainFanSet.LocalizableHeadTextKeyword = "";
             this.lblMainFanSet.Location = new System.Drawing.Point(437, 384);
             this.lblMainFanSet.Name = "lblMainFanSet";
@@ -344,7 +344,7 @@ namespace ALVENEX.UI.Setup.Service.Update.Diagnosis
             this.lblManualSet.Font = new System.Drawing.Font("SimSun", 9F, System.Drawing.FontStyle.Regular);
             this.lblManualSet.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(255)))), ((int)(((byte)(255)))), ((int)(((byte)(255)))));
             this.lblManualSet.HeadText = "Manual";
-            this.lblManualSet.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.Normal;
+            this.lblManualSet.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.None;
             this.lblManualSet.LocalizableHeadTextKeyword = "";
             this.lblManualSet.Location = new System.Drawing.Point(351, 430);
             this.lblManualSet.Name = "lblManualSet";
@@ -360,7 +360,7 @@ namespace ALVENEX.UI.Setup.Service.Update.Diagnosis
             this.lblBlowerRate.Font = new System.Drawing.Font("SimSun", 9F, System.Drawing.FontStyle.Regular);
             this.lblBlowerRate.ForeColor = System.Drawing.SystemColors.ControlLightLight;
             this.lblBlowerRate.HeadText = "4000 rpm";
-            this.lblBlowerRate.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.Normal;
+            this.lblBlowerRate.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.None;
             this.lblBlowerRate.LocalizableHeadTextKeyword = "";
             this.lblBlowerRate.Location = new System.Drawing.Point(272, 355);
             this.lblBlowerRate.Name = "lblBlowerRate";
@@ -439,7 +439,7 @@ namespace ALVENEX.UI.Setup.Service.Update.Diagnosis
             this.lblPV.Font = new System.Drawing.Font("SimSun", 9F, System.Drawing.FontStyle.Regular);
             this.lblPV.ForeColor = System.Drawing.SystemColors.ControlLightLight;
             this.lblPV.HeadText = "PV:";
-            this.lblPV.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.Normal;
+            this.lblPV.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.None;
             this.lblPV.LocalizableHeadTextKeyword = "";
             this.lblPV.Location = new System.Drawing.Point(14, 346);
             this.lblPV.Name = "lblPV";
@@ -470,7 +470,7 @@ namespace ALVENEX.UI.Setup.Service.Update.Diagnosis
             this.lblSlewRate.Font = new System.Drawing.Font("SimSun", 9F, System.Drawing.FontStyle.Regular);
             this.lblSlewRate.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(255)))), ((int)(((byte)(255)))), ((int)(((byte)(255)))));
             this.lblSlewRate.HeadText = "SlewRate";
-            this.lblSlewRate.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.Normal;
+            this.lblSlewRate.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.None;
             this.lblSlewRate.LocalizableHeadTextKeyword = "";
             this.lblSlewRate.Location = new System.Drawing.Point(15, 430);
             this.lblSlewRate.Name = "lblSlewRate";
@@ -487,7 +487,7 @@ namespace ALVENEX.UI.Setup.Service.Update.Diagnosis
             this.lblSlewRateC.Font = new System.Drawing.Font("SimSun", 9F, System.Drawing.FontStyle.Regular);
             this.lblSlewRateC.ForeColor = System.Drawing.SystemColors.ControlLightLight;
             this.lblSlewRateC.HeadText = "控温速率：1℃/S";
-            this.lblSlewRateC.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.Normal;
+            this.lblSlewRateC.ItemStyle = ALVENEX.Windows.Forms.ListItemStyle.None;
             this.lblSlewRateC.LocalizableHeadTextKeyword = "";
             this.lblSlewRateC.Location = new System.Drawing.Point(355, 20);
             this.lblSlewRateC.Name = "lblSlewRateC";
