@@ -375,7 +375,7 @@ namespace ALVENEX.Module.Controller
         /// <summary>
         /// 打开端口并读取控制板的标识、版本、量程，下发控制参考与控制参数
         /// </summary>
-        public bool Initialize()
+        public override bool Initialize()
         {
             try
             {
@@ -567,6 +567,16 @@ namespace ALVENEX.Module.Controller
             get { return IsInternalReference ? Image : ExternalReferenceChannel.Entity.Image; }
         }
 
+        /// <summary>
+        /// 单位改变时目标值随之换算
+        /// </summary>
+        protected override void SetRangeUnit(Unit newUnit)
+        {
+            double celsius = TargetValueCelsius;
+            base.SetRangeUnit(newUnit);
+            TargetValue = TemperatureUnit.ConvertFromCelsius(celsius, TemperatureUnit);
+        }
+
         #endregion
 
         #region 控制属性
@@ -692,14 +702,20 @@ namespace ALVENEX.Module.Controller
             get { return TemperatureUnit.ConvertToCelsius(TargetValue, TemperatureUnit); }
         }
 
-        public int OutputPowerPercent
+        /// <summary>
+        /// 输出功率比例（-1~1，负值为制冷）
+        /// </summary>
+        public double OutputPowerPercent
         {
-            get { return (int)Math.Round(Math.Min(100, Math.Max(-100, CtrlFeature.OutputPower * 100))); }
+            get { return Math.Min(1, Math.Max(-1, CtrlFeature.OutputPower)); }
         }
 
-        public int FanSpeedPercent
+        /// <summary>
+        /// 风扇转速比例（0~1）
+        /// </summary>
+        public double FanSpeedPercent
         {
-            get { return (int)Math.Round(Math.Min(100, Math.Max(0, livedata.MainFanTargetSpeed * 100))); }
+            get { return Math.Min(1, Math.Max(0, livedata.MainFanTargetSpeed)); }
         }
 
         /// <summary>
