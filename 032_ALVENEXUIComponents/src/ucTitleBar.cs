@@ -488,7 +488,7 @@ namespace ALVENEX.UI.Components
 
                 while (true)
                 {
-                    hMainWindow = Native.GetWindow(hMainWindow, GW.GW_HWNDPREV);
+                    hMainWindow = Native.GetWindow(hMainWindow, GW.HWNDPREV);
 
                     if (hMainWindow.ToInt64() == 0) break;
 

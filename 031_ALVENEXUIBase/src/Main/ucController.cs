@@ -152,7 +152,7 @@ namespace ALVENEX.UI.Base.Main
             // Tells the parent how many sub-windows the current view uses. The count comes from
             // View, so it changes with ViewMode.
             if (this.Parent != null)
-                Native.SendMessage(this.Parent.Handle, WM.USER_WPARAM_PARENTCHANGED, this.Handle, (IntPtr)this.SubWndCount);
+                Native.SendMessage(this.Parent.Handle, WM.RELAYOUT_MDICLIENT_NOTIFY, this.Handle, (IntPtr)this.SubWndCount);
 
             base.OnParentChanged(e);
         }
@@ -641,8 +641,8 @@ namespace ALVENEX.UI.Base.Main
             {
                 if (winHandleList[handle].Equals("ATC_Setup_ExternalSensorSelectForm", StringComparison.OrdinalIgnoreCase) || winHandleList[handle].Equals("ATC_Setup_ExternalSmartSensorCheckForm"))
                 {
-                    Native.SendMessage(handle, WM.WM_CLOSE, IntPtr.Zero, null);
-                    Native.SendMessage(handle, WM.WM_DESTROY, IntPtr.Zero, null);
+                    Native.SendMessage(handle, WM.CLOSE, IntPtr.Zero, null);
+                    Native.SendMessage(handle, WM.DESTROY, IntPtr.Zero, null);
                 }
             }
         }
@@ -1057,7 +1057,7 @@ namespace ALVENEX.UI.Base.Main
                 {
                     this.viewMode = value;
                     this.View = null;
-                    if (this.Parent != null) Native.SendMessage(this.Parent.Handle, WM.USER_WPARAM_PARENTCHANGED, this.Handle, (IntPtr)this.SubWndCount);
+                    if (this.Parent != null) Native.SendMessage(this.Parent.Handle, WM.RELAYOUT_MDICLIENT_NOTIFY, this.Handle, (IntPtr)this.SubWndCount);
                 }
             }
         }

@@ -479,7 +479,7 @@ namespace ALVENEX.UI.Base.Sensors
                 IntPtr hwndTop = SelreFen.OS.Native.FindWindow(null, "ALVENEX");
                 while (true)
                 {
-                    hwndTop = SelreFen.OS.Native.GetWindow(hwndTop, SelreFen.OS.GW.GW_HWNDPREV);
+                    hwndTop = SelreFen.OS.Native.GetWindow(hwndTop, SelreFen.OS.GW.HWNDPREV);
                     if (hwndTop.ToInt64() == 0) break;
                     SelreFen.OS.Native.GetClassName(hwndTop, windowClass, windowClass.Capacity);
                     if ( windowClass.ToString().Equals("#NETCF_AGL_BASE_", StringComparison.OrdinalIgnoreCase) )
@@ -504,7 +504,7 @@ namespace ALVENEX.UI.Base.Sensors
                     if (Regex.IsMatch(title[hwnd], @"ATC_Menu.*", RegexOptions.IgnoreCase))
                         break;
                     else
-                        SelreFen.OS.Native.PostMessage(hwnd, SelreFen.OS.Native.Constants.WM_CLOSE, IntPtr.Zero, IntPtr.Zero);
+                        SelreFen.OS.Native.PostMessage(hwnd, (uint)SelreFen.OS.WM.CLOSE, IntPtr.Zero, IntPtr.Zero);
             }
             catch { }
             #endregion

@@ -287,15 +287,15 @@ namespace ALVENEX.Windows.Forms
                 case 8:  // Scroll
                     GID_SCROLL_DIR d = Native.GetGIDScrollDirection(gi.ullArguments);
                     Int32 nSpeed = Native.GetGIDScrollVelocity(gi.ullArguments);
-                    if (d == GID_SCROLL_DIR.NORTH || d == GID_SCROLL_DIR.SOUTH)  // up,down
+                    if (d == GID_SCROLL_DIR.UP || d == GID_SCROLL_DIR.DOWN)  // up,down
                     {                
                         // A north flick starts a line-down animation and a south flick line-up.
                         // East and west use page steps.
-                        VScrollBar.Start(d == GID_SCROLL_DIR.NORTH ? SBCommand.LINEDOWN : SBCommand.LINEUP, nSpeed);
+                        VScrollBar.Start(d == GID_SCROLL_DIR.UP ? SBCommand.LINEDOWN : SBCommand.LINEUP, nSpeed);
                     }
-                    if (d == GID_SCROLL_DIR.EAST || d == GID_SCROLL_DIR.WEST)  // left,right
+                    if (d == GID_SCROLL_DIR.RIGHT || d == GID_SCROLL_DIR.LEFT)  // left,right
                     {
-                        HScrollBar.Start(d == GID_SCROLL_DIR.WEST ? SBCommand.PAGEUP : SBCommand.PAGEDOWN, nSpeed);
+                        HScrollBar.Start(d == GID_SCROLL_DIR.LEFT ? SBCommand.PAGEUP : SBCommand.PAGEDOWN, nSpeed);
                     }
                     break;
                 default:

@@ -123,7 +123,7 @@ namespace ALVENEX.UI.Base.Application.StepTest
         {
             // On reparenting, the new parent gets this window's handle and its current sub-window
             // count.
-            if (Parent != null) Native.SendMessage(Parent.Handle, WM.WXM_CHILD_WINDOW_NOTICE, Handle, new IntPtr(SubWndCount));
+            if (Parent != null) Native.SendMessage(Parent.Handle, WM.RELAYOUT_MDICLIENT_NOTIFY, Handle, new IntPtr(SubWndCount));
             base.OnParentChanged(e);
         }
 
@@ -501,7 +501,7 @@ namespace ALVENEX.UI.Base.Application.StepTest
                     View = null;
 
                     if (Parent != null)
-                        Native.SendMessage(Parent.Handle, WM.WXM_CHILD_WINDOW_NOTICE, Handle, new IntPtr(SubWndCount));
+                        Native.SendMessage(Parent.Handle, WM.RELAYOUT_MDICLIENT_NOTIFY, Handle, new IntPtr(SubWndCount));
                 }
             }
         }

@@ -1,0 +1,7 @@
+namespace SelreFen.OS
+{
+    public enum GW : uint
+    {
+        HWNDPREV = 3,
+    }
+}

@@ -1,0 +1,7 @@
+namespace SelreFen.OS
+{
+    public enum GWL : int
+    {
+        WNDPROC = -4,
+    }
+}

@@ -1,0 +1,7 @@
+namespace SelreFen.OS
+{
+    public struct IP_ADDRESS_STRING
+    {
+        public string Address;
+    }
+}

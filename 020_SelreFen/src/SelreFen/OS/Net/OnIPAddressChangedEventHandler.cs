@@ -1,0 +1,4 @@
+namespace SelreFen.OS.Net
+{
+    public delegate void OnIPAddressChangedEventHandler();
+}

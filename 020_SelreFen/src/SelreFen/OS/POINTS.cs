@@ -1,0 +1,11 @@
+using System.Runtime.InteropServices;
+
+namespace SelreFen.OS
+{
+    [StructLayout(LayoutKind.Sequential)]
+    public struct POINTS
+    {
+        public short X;
+        public short Y;
+    }
+}

@@ -1,0 +1,30 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace SelreFen.OS
+{
+    [StructLayout(LayoutKind.Sequential)]
+    public struct SYSTEMTIME
+    {
+        public ushort wYear;
+        public ushort wMonth;
+        public ushort wDayOfWeek;
+        public ushort wDay;
+        public ushort wHour;
+        public ushort wMinute;
+        public ushort wSecond;
+        public ushort wMilliseconds;
+
+        public SYSTEMTIME(DateTime time)
+        {
+            wYear = (ushort)time.Year;
+            wMonth = (ushort)time.Month;
+            wDayOfWeek = (ushort)time.DayOfWeek;
+            wDay = (ushort)time.Day;
+            wHour = (ushort)time.Hour;
+            wMinute = (ushort)time.Minute;
+            wSecond = (ushort)time.Second;
+            wMilliseconds = (ushort)time.Millisecond;
+        }
+    }
+}

@@ -1,0 +1,88 @@
+// Stands in for the Windows CE device manager and its stream drivers (ActivateDeviceEx/DeactivateDevice,
+// CreateFile/DeviceIoControl/ReadFile/WriteFile on "XXXn:" devices such as BKL1:, ADC1:, RAW1:, SBT0:,
+// DSK1:) and for the USB function controller. A device is a block of bytes and a table of I/O control
+// results that the calls set; nothing is invented.
+using System;
+using System.Collections.Generic;
+
+namespace WindowsCE
+{
+    public class CEDevice
+    {
+        public readonly string Name;
+        public readonly Dictionary<uint, byte[]> IoControlData = new Dictionary<uint, byte[]>();
+        public byte[] Memory = new byte[0];
+        public long Position;
+
+        public CEDevice(string name)
+        {
+            Name = name;
+        }
+    }
+
+    public static class CEDevices
+    {
+        private static readonly Dictionary<string, CEDevice> devices = new Dictionary<string, CEDevice>(StringComparer.OrdinalIgnoreCase);
+        private static readonly HashSet<string> activeKeys = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+        public static ushort UsbFunctionVid;
+        public static ushort UsbFunctionPid;
+        public static int UsbFunctionEnumerations;
+
+        /// <summary>
+        /// A stream device name ends with a colon ("BKL1:"); each name is one device.
+        /// </summary>
+        public static bool IsDeviceName(string fileName)
+        {
+            return fileName != null && fileName.Length >= 4 && fileName.Length <= 6 && fileName.EndsWith(":") && fileName.IndexOfAny(new char[] { '\\', '/' }) < 0;
+        }
+
+        public static CEDevice Open(string name)
+        {
+            lock (devices)
+            {
+                CEDevice device;
+                if (!devices.TryGetValue(name, out device))
+                {
+                    device = new CEDevice(name);
+                    devices[name] = device;
+                }
+                return device;
+            }
+        }
+
+        /// <summary>
+        /// Stored output of an I/O control code; an input buffer given to a code is kept as its later
+        /// output, as a driver keeps a value it was set to.
+        /// </summary>
+        public static bool IoControl(CEDevice device, uint code, byte[] input, byte[] output)
+        {
+            lock (device)
+            {
+                byte[] data;
+                if (input != null && input.Length > 0) device.IoControlData[code] = (byte[])input.Clone();
+                if (output != null && device.IoControlData.TryGetValue(code, out data))
+                {
+                    Array.Copy(data, output, Math.Min(data.Length, output.Length));
+                }
+                return true;
+            }
+        }
+
+        public static bool Activate(string registryKey)
+        {
+            lock (activeKeys) return activeKeys.Add(registryKey);
+        }
+
+        public static bool Deactivate(string registryKey)
+        {
+            lock (activeKeys) return activeKeys.Remove(registryKey);
+        }
+
+        public static void ReenumerateUsbFunction(ushort vid, ushort pid)
+        {
+            UsbFunctionVid = vid;
+            UsbFunctionPid = pid;
+            UsbFunctionEnumerations++;
+        }
+    }
+}
