@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using ALVENEX.Resources;
-using ALVENEX.Resources.Strings;
 using ALVENEX.Windows.Forms;
 using SelreFen.OS;
 

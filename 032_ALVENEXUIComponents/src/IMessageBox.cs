@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using SelreFen.Application.Core;
 using SelreFen.OS;
 using System.Drawing;
-using ALVENEX.Resources.ThemesManager;
 using ALVENEX.Windows.Forms;
 
 namespace ALVENEX.UI.Components

@@ -17,12 +17,6 @@ namespace ALVENEX.UI.Components
     /// </summary>
     public delegate void NumericRangeBoxUnitHandler(Form owner, ucButton btn, Unit unit);
 
-    /// <summary>
-    /// When set, this replaces every built-in range, equality and order check on enter; returning
-    /// true closes the dialog with OK, false flags the lower box.
-    /// </summary>
-    public delegate bool ValidatingHandle();
-
 	/// <summary>
 	/// Dialog for entering a numeric range with a numeric keypad
 	/// </summary>
@@ -31,6 +25,10 @@ namespace ALVENEX.UI.Components
         public NumericRangeBoxUnitHandler UnitClickHandle = null;
         private bool unitVisible = false;
 
+        /// <summary>
+        /// When set, this replaces every built-in range, equality and order check on enter; returning
+        /// true closes the dialog with OK, false flags the lower box.
+        /// </summary>
         public ValidatingHandle Validating = null;
 
         /// <summary>

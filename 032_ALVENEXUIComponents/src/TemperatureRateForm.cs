@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using ALVENEX.Windows.Forms;
 using ALVENEX.Resources;
-using ALVENEX.Resources.Strings;
 using ALVENEX.Core.Settings;
 
 namespace ALVENEX.UI.Components

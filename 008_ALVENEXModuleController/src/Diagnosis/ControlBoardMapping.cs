@@ -4,7 +4,6 @@ using SelreFen.Application.ExceptionV2;
 using ALVENEX.Diagnosis;
 using SelreFen.Circulator.LiveData.Parameter;
 using ALVENEX.Resources;
-using ALVENEX.Resources.Strings;
 
 namespace ALVENEX.Module.Controller.Diagnosis
 {

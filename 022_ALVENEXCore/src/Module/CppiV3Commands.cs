@@ -6,7 +6,6 @@ using System.Text;
 using System;
 using System.Threading;
 using SelreFen.Formulae.Numerical;
-using ALVENEX.Resources.Strings;
 
 namespace ALVENEX.Core.Module
 {

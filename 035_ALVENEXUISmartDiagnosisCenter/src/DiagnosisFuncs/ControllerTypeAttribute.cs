@@ -1,7 +1,6 @@
 using System;
 using ALVENEX.Module.Controller;
 using ALVENEX.UI.Components;
-using ALVENEX.Resources.Strings;
 using ALVENEX.Resources.Themes;
 
 namespace ALVENEX.UI.SmartDiagnosisCenter.DiagnosisFuncs

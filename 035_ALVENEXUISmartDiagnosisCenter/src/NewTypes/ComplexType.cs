@@ -1,6 +1,5 @@
 using System;
 using Newtonsoft.Json;
-using ALVENEX.Resources.Strings;
 using SelreFen.Application.Core;
 
 namespace ALVENEX.UI.SmartDiagnosisCenter.NewTypes

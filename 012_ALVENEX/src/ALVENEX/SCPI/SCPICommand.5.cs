@@ -8,7 +8,6 @@ using ALVENEX.Module.Electric.Elec;
 using ALVENEX.Module.Electric.version;
 using ALVENEX.Modules;
 using ALVENEX.Resources;
-using ALVENEX.Resources.Strings;
 using ALVENEX.SDC;
 using ALVENEX.UI;
 using ALVENEX.UI.Base.Dialog;

@@ -32,7 +32,6 @@ using SelreFen.Formulae.Temperature.RTDS;
 using SelreFen.SensorLib.Enums;
 using SelreFen.SensorLib.Sensors;
 using SelreFen.SensorLib.DataAccess;
-using ALVENEX.Resources.Strings;
 using ALVENEX.UI.Documenting;
 using SelreFen.SensorLib;
 

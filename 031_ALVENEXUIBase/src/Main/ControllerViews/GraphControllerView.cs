@@ -1,7 +1,6 @@
 using System.Drawing;
 using System.Windows.Forms;
 using ALVENEX.Module.Controller;
-using ALVENEX.Resources.ThemesManager;
 using ALVENEX.UI.Base;
 using ALVENEX.UI.Components;
 using ALVENEX.Windows.Forms;

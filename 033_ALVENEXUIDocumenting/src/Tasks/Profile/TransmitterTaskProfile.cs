@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 
 using ALVENEX.Documenting.Types;
-using ALVENEX.Resources.Strings;
 
 namespace ALVENEX.UI.Documenting.Tasks.Profile
 {

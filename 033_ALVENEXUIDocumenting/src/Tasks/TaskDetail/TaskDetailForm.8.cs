@@ -13,7 +13,6 @@ using ALVENEX.Core.Module;
 using ALVENEX.Core.Settings;
 using ALVENEX.Resources;
 using ALVENEX.Resources.Themes;
-using ALVENEX.Resources.Strings;
 using ALVENEX.Windows.Forms;
 using ALVENEX.UI.Components;
 using ALVENEX.Documenting;

@@ -18,7 +18,6 @@ using SelreFen.OS;
 using SelreFen.Conversion;
 using ALVENEX.UI.Base;
 using SelreFen.IO.Profile;
-using ALVENEX.Resources.Strings;
 using ALVENEX.Resources.Themes;
 using ALVENEX.UI.Windows;
 using SelreFen.Application.Core;

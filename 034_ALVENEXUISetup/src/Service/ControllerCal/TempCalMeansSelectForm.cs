@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using ALVENEX.Windows.Forms;
 using ALVENEX.Resources;
 using ALVENEX.Module.Controller;
-using ALVENEX.Resources.Strings;
 using SelreFen.Formulae.Temperature;
 using ALVENEX.Module.Electric;
 using SelreFen.Conversion;

@@ -1,5 +1,4 @@
 using ALVENEX.Module.Controller;
-using ALVENEX.Resources.Strings;
 using ALVENEX.UI.Components;
 using System;
 using System.Windows.Forms;

@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 using ALVENEX.UI.Components;
 using ALVENEX.Windows.Forms;
-using ALVENEX.Resources.Strings;
 using SelreFen.OS;
 using SelreFen.IO.Profile;
 using ALVENEX.Module.Controller;
