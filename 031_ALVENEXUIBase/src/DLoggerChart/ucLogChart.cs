@@ -1,5 +1,4 @@
 using ALVENEX.Resources;
-using ALVENEX.Resources.ThemesManager;
 using ALVENEX.Windows.Forms;
 using System;
 using System.Collections.Generic;

@@ -30,10 +30,6 @@ using ALVENEX.Module.Controller;
 using ALVENEX.UI.Components;
 using ALVENEX.Windows.Forms;
 using ALVENEX.UI.Base.Main.ControllerViews;
-using ALVENEX.UI.Base.Programs;
-using ALVENEX.UI.Base.Temperature;
-using ALVENEX.UI.Base.Setting;
-using ALVENEX.UI.Base.Settings;
 
 namespace ALVENEX.UI.Base.Main
 {

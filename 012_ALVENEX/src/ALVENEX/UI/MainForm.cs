@@ -77,6 +77,9 @@ namespace ALVENEX.UI
         {
             this.RelayoutPanes();
             StartingUpForm.Entity.CloseStartingUp();
+            // The controller has finished its initialisation before the main window is created,
+            // so the working-time statistics start with its type known.
+            ALVENEX.UI.Base.Application.TimeStatisticsLog.Entity.Start();
         }
 
         private void btnMenu_Click(object sender, EventArgs e)

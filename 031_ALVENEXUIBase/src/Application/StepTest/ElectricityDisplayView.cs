@@ -2,9 +2,7 @@ using System.Drawing;
 using ALVENEX.Resources;
 using ALVENEX.Module.Electric;
 
-using ALVENEX.Module.Electric.Electricity;
 using ALVENEX.Windows.Forms;
-using ALVENEX.UI.Base.Modules;
 
 namespace ALVENEX.UI.Base.Application.StepTest
 {

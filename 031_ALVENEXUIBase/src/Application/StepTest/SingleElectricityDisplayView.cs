@@ -2,9 +2,6 @@ using System.Drawing;
 using ALVENEX.Windows.Forms;
 using ALVENEX.Resources;
 using ALVENEX.Module.Electric;
-using ALVENEX.UI.Base.Configuration;
-using ALVENEX.UI.Base.Modules;
-using ALVENEX.Module.Electric.Electricity;
 
 namespace ALVENEX.UI.Base.Application.StepTest
 {

@@ -1,6 +1,5 @@
 using System.Drawing;
 using ALVENEX.Resources;
-using ALVENEX.Module.Controller.Enums;
 
 namespace ALVENEX.UI.Base.Application.StepTest
 {

@@ -3,12 +3,9 @@ using ALVENEX.Core;
 using ALVENEX.Module.Electric;
 using ALVENEX.Resources;
 using ALVENEX.UI.Components;
-using ALVENEX.Controls;
 using ALVENEX.Windows.Forms;
 using SelreFen.OS;
-using SelreFen.OS.Device;
 using SelreFen.Formulae;
-using ALVENEX.Controls.FrameList;
 
 namespace ALVENEX.UI.Base.Main.ElectricityViews
 {
