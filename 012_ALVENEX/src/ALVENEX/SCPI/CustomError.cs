@@ -91,5 +91,10 @@ namespace ALVENEX.SCPI
 
         Directory_not_exist = 378,//工程目录不存在
 
+        // The SCPI standard codes the handlers report under this enum
+        Parameter_type_mismatch = -104,
+        Setting_parameter_error = -220,
+        Settings_conflict = -221,
+
     }
 }
