@@ -685,7 +685,7 @@ namespace ALVENEX.Core.Settings
         {
             try
             {
-                if (Roles.Factory == role)
+                if (Roles.Manufactory == role)
                 {
                     Profile.DeleteSections(DataSecuritySection, PowerGridSection, ManufacturerSection);
                 }

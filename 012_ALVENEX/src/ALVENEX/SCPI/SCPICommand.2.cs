@@ -102,7 +102,7 @@ namespace ALVENEX.SCPI
                 Roles role = Roles.Operator;
                 if (commandInfo.ParamInfo[0].Value.Equals("Manufactor", StringComparison.OrdinalIgnoreCase))
                 {
-                    role = Roles.Manufacturer;
+                    role = Roles.Manufactory;
                     if (!commandInfo.ParamInfo[1].Value.Equals(AuthorityManager.FacturerAdminPassword, StringComparison.OrdinalIgnoreCase))
                     {
                         SCPICommand.AddMessageToErrorQueue(ALVENEX.SCPI.CustomError.PasswordError, commandInfo);
