@@ -18,12 +18,19 @@ namespace ALVENEX.Tests
                 new SCommand("[SOURce:]TEMPerature:STATus:CONTrol <Numeric>,<Numeric>[,0|1,<Numeric>]", Record),
                 new SCommand("SENSe:ELECtricity:RTDChannel#(1,2) <QuoteStr>,<UnquoStr>,2|3|4", Record),
                 new SCommand("SYSTem:KLOCk 0|1|ON|OFF", Record),
-                new SCommand("DISPlay:BRIGhtness Percentage|Value,<Numeric>", Record) });
+                new SCommand("DISPlay:BRIGhtness Percentage|Value,<Numeric>", Record),
+                new SCommand("SYSTem:ERRor[:NEXT]?", NextError) });
         }
 
         private static bool Measure(CommandInfo commandInfo)
         {
             ScpiListener.Entity.WriteToOutBuffer("PV" + commandInfo.NumericSuffix[0]);
+            return true;
+        }
+
+        private static bool NextError(CommandInfo commandInfo)
+        {
+            ScpiListener.Entity.WriteToOutBuffer(ScpiListener.Entity.GetNextErrorItem());
             return true;
         }
 

@@ -125,6 +125,7 @@ namespace ALVENEX.SCPI
                 new SCommand("CALibration:CONTroller:PERiod:COUNt?",GetPeriodCount),
                 new SCommand("CALibration:CONTroller:PERiod:HEADer?",GetPeriodHeaders),
                 new SCommand("CALibration:CONTroller:PERiod:INFo? <UnquoStr>",GetPeriodCalInfo),
+                new SCommand("SYSTem:ERRor[:NEXT]?",QueryErrorMessage),
                 new SCommand("SYSTem:VERSion? [\"APPLication\"|\"OS:FIRMware\"|\"OS:HARDware\"|\"CONTroller:FIRMware\"|\"CONTroller:HARDware\"|\"ElECtricity:FIRMware\"|\"ElECtricity:HARDware\"|\"DDLib-P\"|\"DDLib-T\"|\"XmlDDLib\"]",GetVersion),
                 new SCommand("SYSTem:DATE <Numeric>,<Numeric>,<Numeric>",SetSystemDate),
                 new SCommand("SYSTem:DATE?",GetSystemDate),
@@ -443,7 +444,7 @@ namespace ALVENEX.SCPI
                 new UnitInfo(UnitType.Volt,"kv","v",1000),
                 new UnitInfo(UnitType.Volt,"mav","v",1000000));
 
-            // This caps the SCPI error queue that the listener's SYSTem:ERRor[:NEXT]? drains,
+            // This caps the SCPI error queue that SYSTem:ERRor[:NEXT]? (QueryErrorMessage) drains,
             // at 50 entries. A host that never reads errors will see at most this many queued.
             ScpiListener.Entity.MaxCountOfErrorQueue = 50;
 

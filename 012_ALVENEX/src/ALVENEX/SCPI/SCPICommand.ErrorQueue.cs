@@ -10,6 +10,12 @@ namespace ALVENEX.SCPI
     /// </summary>
     public partial class SCPICommand
     {
+        private static bool QueryErrorMessage(CommandInfo commandInfo)
+        {
+            ScpiListener.Entity.WriteToOutBuffer(ScpiListener.Entity.GetNextErrorItem());
+            return true;
+        }
+
         private static void BeepError()
         {
             ALVENEX.Core.Sound.Error();

@@ -10,7 +10,7 @@ namespace SelreFen.Protocols.SCPI
     /// The SCPI command interpreter every remote channel (serial, TCP, UDP, Bluetooth, cloud)
     /// hands its received lines to. A line holds one or more commands separated by ';'. Each
     /// command is matched against the registered <see cref="SCommand"/>s (then the built-in
-    /// status and error queries) and its handler is called; what handlers write to the output
+    /// status queries) and its handler is called; what handlers write to the output
     /// buffer goes back, as one reply, to the client that sent the line. Unknown headers and
     /// parameters that fit no pattern queue the standard SCPI errors.
     /// </summary>
@@ -29,7 +29,6 @@ namespace SelreFen.Protocols.SCPI
         private ScpiListener()
         {
             MaxCountOfErrorQueue = 20;
-            builtIn.Add(new SCommand("SYSTem:ERRor[:NEXT]?", QueryNextError));
             builtIn.Add(new SCommand("*ESR?", QueryStandardEventStatus));
             builtIn.Add(new SCommand("*ESE <Numeric>", SetStandardEventStatusEnable));
             builtIn.Add(new SCommand("*ESE?", QueryStandardEventStatusEnable));
@@ -160,6 +159,15 @@ namespace SelreFen.Protocols.SCPI
                         break;
                 }
             }
+        }
+
+        /// <summary>
+        /// Takes the oldest entry off the error queue; 0,"No error" when it is empty.
+        /// </summary>
+        public string GetNextErrorItem()
+        {
+            lock (sync)
+                return errorQueue.Count > 0 ? errorQueue.Dequeue() : "0,\"No error\"";
         }
 
         public void ClearErrorQueue()
@@ -310,12 +318,6 @@ namespace SelreFen.Protocols.SCPI
         #endregion
 
         #region built-in commands
-
-        private bool QueryNextError(CommandInfo commandInfo)
-        {
-            WriteToOutBuffer(errorQueue.Count > 0 ? errorQueue.Dequeue() : "0,\"No error\"");
-            return true;
-        }
 
         private bool QueryStandardEventStatus(CommandInfo commandInfo)
         {
