@@ -30,10 +30,6 @@ using ALVENEX.Module.Controller;
 using ALVENEX.UI.Components;
 using ALVENEX.Windows.Forms;
 using ALVENEX.UI.Base.Main.ControllerViews;
-using ALVENEX.UI.Base.Programs;
-using ALVENEX.UI.Base.Temperature;
-using ALVENEX.UI.Base.Setting;
-using ALVENEX.UI.Base.Settings;
 
 namespace ALVENEX.UI.Base.Main
 {
@@ -152,7 +148,7 @@ namespace ALVENEX.UI.Base.Main
             // Tells the parent how many sub-windows the current view uses. The count comes from
             // View, so it changes with ViewMode.
             if (this.Parent != null)
-                Native.SendMessage(this.Parent.Handle, WM.USER_WPARAM_PARENTCHANGED, this.Handle, (IntPtr)this.SubWndCount);
+                Native.SendMessage(this.Parent.Handle, WM.RELAYOUT_MDICLIENT_NOTIFY, this.Handle, (IntPtr)this.SubWndCount);
 
             base.OnParentChanged(e);
         }
@@ -641,8 +637,8 @@ namespace ALVENEX.UI.Base.Main
             {
                 if (winHandleList[handle].Equals("ATC_Setup_ExternalSensorSelectForm", StringComparison.OrdinalIgnoreCase) || winHandleList[handle].Equals("ATC_Setup_ExternalSmartSensorCheckForm"))
                 {
-                    Native.SendMessage(handle, WM.WM_CLOSE, IntPtr.Zero, null);
-                    Native.SendMessage(handle, WM.WM_DESTROY, IntPtr.Zero, null);
+                    Native.SendMessage(handle, WM.CLOSE, IntPtr.Zero, null);
+                    Native.SendMessage(handle, WM.DESTROY, IntPtr.Zero, null);
                 }
             }
         }
@@ -1055,7 +1051,7 @@ namespace ALVENEX.UI.Base.Main
                 {
                     this.viewMode = value;
                     this.View = null;
-                    if (this.Parent != null) Native.SendMessage(this.Parent.Handle, WM.USER_WPARAM_PARENTCHANGED, this.Handle, (IntPtr)this.SubWndCount);
+                    if (this.Parent != null) Native.SendMessage(this.Parent.Handle, WM.RELAYOUT_MDICLIENT_NOTIFY, this.Handle, (IntPtr)this.SubWndCount);
                 }
             }
         }
