@@ -195,7 +195,7 @@ namespace ALVENEX.Core.Stability
             }
         }
 
-        public TypicalStatistics(SampledData data, int head, int tail)
+        public TypicalStatistics(SampledData data, int tail, int head)
         {
             Data = data;
             Head = head;
