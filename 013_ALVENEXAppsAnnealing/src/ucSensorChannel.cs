@@ -85,7 +85,7 @@ namespace ALVENEX.Apps.Annealing
         public void InitChannel(ElectricalChannel ch)
         {
             this.channel = ch;
-            if (channel.InChannelGroup == ChannelGroup.EXTGroup)
+            if (channel.InChannelGroup == ChannelGroup.CHRef)
             {
                 // EXT tiles drop the tap handler added in the constructor, so tapping them never
                 // opens the channel settings dialog.

@@ -163,8 +163,8 @@ namespace ALVENEX.Apps.StepTest
                 this.liCHsSetting.Visible = false;
                 this.lblControllerSetting.Top = this.SetPointsItem.Bottom;
                 this.liControlSetting.Top = this.lblControllerSetting.Bottom;
-                currentConfig.Ch1Info.Item = ElectricalChannelItem.Undefined;
-                currentConfig.Ch2Info.Item = ElectricalChannelItem.Undefined;
+                currentConfig.Ch1Info.Item = ElectricalChannelItem.None;
+                currentConfig.Ch2Info.Item = ElectricalChannelItem.None;
             }
         }
 
@@ -389,7 +389,7 @@ namespace ALVENEX.Apps.StepTest
         {
             switch (chInfo.Item)
             {
-                case ElectricalChannelItem.Voltage:
+                case ElectricalChannelItem.V:
                     chParams = new ALVENEX.Module.Electric.Parameters.VoltageParams(isGroupA, chInfo.VolType);
                     break;
                 case ElectricalChannelItem.Switch:
@@ -433,10 +433,10 @@ namespace ALVENEX.Apps.StepTest
             chInfo.Item = item;
             switch (item)
             {
-                case ElectricalChannelItem.Undefined:
+                case ElectricalChannelItem.None:
                     chInfo.Wire = (isGroupA ? ALVENEX.Module.Electric.ElectricalChannel.CHA_None : ALVENEX.Module.Electric.ElectricalChannel.CHB_None).ChannelParams.Wire;
                     break;
-                case ElectricalChannelItem.Voltage:
+                case ElectricalChannelItem.V:
                     ALVENEX.Module.Electric.Parameters.VoltageParams volParams = ((isGroupA ? ALVENEX.Module.Electric.ElectricalChannel.CHA_V : ALVENEX.Module.Electric.ElectricalChannel.CHB_V) as ALVENEX.Module.Electric.VoltageChannel).VoltageParams;
                     chInfo.VolType = volParams.Type;
                     break;
@@ -446,10 +446,10 @@ namespace ALVENEX.Apps.StepTest
                 case ElectricalChannelItem.mV:
                     chInfo.Wire = (isGroupA ? ALVENEX.Module.Electric.ElectricalChannel.CHA_mV : ALVENEX.Module.Electric.ElectricalChannel.CHB_mV).ChannelParams.Wire;
                     break;
-                case ElectricalChannelItem.Ohm400:
+                case ElectricalChannelItem.R400:
                     chInfo.Wire = (isGroupA ? ALVENEX.Module.Electric.ElectricalChannel.CHA_R400 : ALVENEX.Module.Electric.ElectricalChannel.CHB_R400).ChannelParams.Wire;
                     break;
-                case ElectricalChannelItem.Ohm4k:
+                case ElectricalChannelItem.R4k:
                     chInfo.Wire = (isGroupA ? ALVENEX.Module.Electric.ElectricalChannel.CHA_R4k : ALVENEX.Module.Electric.ElectricalChannel.CHB_R4k).ChannelParams.Wire;
                     break;
                 case ElectricalChannelItem.Switch:
@@ -596,7 +596,7 @@ namespace ALVENEX.Apps.StepTest
             if (Electricity.Enabled)
             {
                 ElectricChannelInfo ch1Info = config.Ch1Info;
-                ElectricalChannel CH1 = ElectricalChannel.GetChannel(ch1Info.Item, ALVENEX.Module.Electric.Enums.ChannelGroup.ChA);
+                ElectricalChannel CH1 = ElectricalChannel.GetChannel(ch1Info.Item, ALVENEX.Module.Electric.Enums.ChannelGroup.CHA);
 
                 ElectricChannelInfo ch2Info = config.Ch2Info;
                 // When the channels are attached, CH2 is built from CH1's settings but in group B.
@@ -604,12 +604,12 @@ namespace ALVENEX.Apps.StepTest
                 {
                     ch2Info = config.Ch1Info;
                 }
-                ElectricalChannel CH2 = ElectricalChannel.GetChannel(ch2Info.Item, ALVENEX.Module.Electric.Enums.ChannelGroup.ChB);
+                ElectricalChannel CH2 = ElectricalChannel.GetChannel(ch2Info.Item, ALVENEX.Module.Electric.Enums.ChannelGroup.CHB);
 
-                ALVENEX.Module.Electric.Parameters.ElectricChannelParams paramsA = new ALVENEX.Module.Electric.Parameters.ElectricChannelParams(ALVENEX.Module.Electric.Enums.ChannelGroup.ChA);
-                GetChParams(ch1Info, ref paramsA, ALVENEX.Module.Electric.Enums.ChannelGroup.ChA);
-                ALVENEX.Module.Electric.Parameters.ElectricChannelParams paramsB = new ALVENEX.Module.Electric.Parameters.ElectricChannelParams(ALVENEX.Module.Electric.Enums.ChannelGroup.ChB);
-                GetChParams(ch2Info, ref paramsB, ALVENEX.Module.Electric.Enums.ChannelGroup.ChB);
+                ALVENEX.Module.Electric.Parameters.ElectricChannelParams paramsA = new ALVENEX.Module.Electric.Parameters.ElectricChannelParams(ALVENEX.Module.Electric.Enums.ChannelGroup.CHA);
+                GetChParams(ch1Info, ref paramsA, ALVENEX.Module.Electric.Enums.ChannelGroup.CHA);
+                ALVENEX.Module.Electric.Parameters.ElectricChannelParams paramsB = new ALVENEX.Module.Electric.Parameters.ElectricChannelParams(ALVENEX.Module.Electric.Enums.ChannelGroup.CHB);
+                GetChParams(ch2Info, ref paramsB, ALVENEX.Module.Electric.Enums.ChannelGroup.CHB);
                 // The global attached flag is set before LoadChannels applies both channels.
                 ElectricitySettings.ElectricChannelsAttached = currentConfig.ElectricChannelsAttached;
                 Electricity.Entity.LoadChannels(CH1, paramsA, CH2, paramsB);
@@ -617,8 +617,8 @@ namespace ALVENEX.Apps.StepTest
             else
             {
                 // Without the electrical module, a config is never left with active channel items.
-                config.Ch1Info.Item = ElectricalChannelItem.Undefined;
-                config.Ch2Info.Item = ElectricalChannelItem.Undefined;
+                config.Ch1Info.Item = ElectricalChannelItem.None;
+                config.Ch2Info.Item = ElectricalChannelItem.None;
             }
         }
 

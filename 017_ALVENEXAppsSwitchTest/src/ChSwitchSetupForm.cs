@@ -41,10 +41,10 @@ namespace ALVENEX.Apps.SwitchTest
             toolBar.BottomButton.Tapped += new EventHandler(OnOkClick);
             SetSwitchParams(param, enable);
 
-            types.Add(SwitchCategory.NTC);
-            types.Add(SwitchCategory.PT100);
-            types.Add(SwitchCategory.PT1000);
-            types.Add(SwitchCategory.Others);
+            types.Add(SwitchCategory.Switch);
+            types.Add(SwitchCategory.Switch_NPN);
+            types.Add(SwitchCategory.Switch_PNP);
+            types.Add(SwitchCategory.Switch_V);
 
             ResumeLayout(false);
         }

@@ -543,11 +543,11 @@ namespace ALVENEX.Apps.SwitchTest
                 float value = 0;
                 for (int i = 0; i < ChaSwitchData.Count; ++i)
                 {
-                    if (Type == SwitchNormalType.NO && ChaSwitchData[i].Status == ALVENEX.Core.Module.SwitchStatus.On)
+                    if (Type == SwitchNormalType.NO && ChaSwitchData[i].Status == ALVENEX.Core.Module.SwitchStatus.Closed)
                     {
                         value += ChaSwitchData[i].SwitchValue - setpoint;
                     }
-                    else if (Type == SwitchNormalType.NC && ChaSwitchData[i].Status == ALVENEX.Core.Module.SwitchStatus.Off)
+                    else if (Type == SwitchNormalType.NC && ChaSwitchData[i].Status == ALVENEX.Core.Module.SwitchStatus.Open)
                     {
                         value += ChaSwitchData[i].SwitchValue - setpoint;
                     }
@@ -580,7 +580,7 @@ namespace ALVENEX.Apps.SwitchTest
             {
                 if (Type == SwitchNormalType.NO)
                 {
-                    if (ChaSwitchData[i].Status == ALVENEX.Core.Module.SwitchStatus.On)
+                    if (ChaSwitchData[i].Status == ALVENEX.Core.Module.SwitchStatus.Closed)
                     {
                         onValue += ChaSwitchData[i].SwitchValue;
                     }
@@ -591,7 +591,7 @@ namespace ALVENEX.Apps.SwitchTest
                 }
                 else
                 {
-                    if (ChaSwitchData[i].Status == ALVENEX.Core.Module.SwitchStatus.Off)
+                    if (ChaSwitchData[i].Status == ALVENEX.Core.Module.SwitchStatus.Open)
                     {
                         onValue += ChaSwitchData[i].SwitchValue;
                     }
@@ -627,11 +627,11 @@ namespace ALVENEX.Apps.SwitchTest
                 float value = 0;
                 for (int i = 0; i < ChbSwitchData.Count; ++i)
                 {
-                    if (CH2Type == SwitchNormalType.NO && ChbSwitchData[i].Status == ALVENEX.Core.Module.SwitchStatus.On)
+                    if (CH2Type == SwitchNormalType.NO && ChbSwitchData[i].Status == ALVENEX.Core.Module.SwitchStatus.Closed)
                     {
                         value += ChbSwitchData[i].SwitchValue - setpoint;
                     }
-                    else if (CH2Type == SwitchNormalType.NC && ChbSwitchData[i].Status == ALVENEX.Core.Module.SwitchStatus.Off)
+                    else if (CH2Type == SwitchNormalType.NC && ChbSwitchData[i].Status == ALVENEX.Core.Module.SwitchStatus.Open)
                     {
                         value += ChbSwitchData[i].SwitchValue - setpoint;
                     }
@@ -658,7 +658,7 @@ namespace ALVENEX.Apps.SwitchTest
             {
                 if (Type == SwitchNormalType.NO)
                 {
-                    if (data.Status == ALVENEX.Core.Module.SwitchStatus.On)
+                    if (data.Status == ALVENEX.Core.Module.SwitchStatus.Closed)
                     {
                         onValue += data.SwitchValue;
                     }
@@ -669,7 +669,7 @@ namespace ALVENEX.Apps.SwitchTest
                 }
                 else
                 {
-                    if (data.Status == ALVENEX.Core.Module.SwitchStatus.Off)
+                    if (data.Status == ALVENEX.Core.Module.SwitchStatus.Open)
                     {
                         onValue += data.SwitchValue;
                     }

@@ -618,7 +618,7 @@ namespace ALVENEX.Apps.SwitchTest
                 this.briefTable.Rows[0][0].Font = new Font("Lucida Sans Unicode", 18f);
                 this.briefTable.SetCellText(this.briefTable.Rows[0][0], "CH1", ch1Color);
                 this.briefTable.Rows[0][1].Image = SwitchChannel.GetSwitchActionStatusImage(SwitchStatus.Open);
-                this.briefTable.Rows[1][1].Image = SwitchChannel.GetSwitchActionStatusImage(SwitchStatus.Close);
+                this.briefTable.Rows[1][1].Image = SwitchChannel.GetSwitchActionStatusImage(SwitchStatus.Closed);
                 this.briefTable.Rows[0][0].ForeColor = this.lblCH1SwitchAction2.ForeColor = this.lblCH1SwitchAction1.ForeColor = ch1Color;
                 this.lblCH1SwitchAction2.Font = this.lblCH1SwitchAction1.Font = new Font("Lucida Sans Unicode", 16f);
             }
@@ -632,7 +632,7 @@ namespace ALVENEX.Apps.SwitchTest
                     this.briefTable.Rows[0][3].Font = new Font("Lucida Sans Unicode", 18f);
                     this.briefTable.SetCellText(this.briefTable.Rows[0][3], "CH2", ch2Color);
                     this.briefTable.Rows[0][4].Image = SwitchChannel.GetSwitchActionStatusImage(SwitchStatus.Open);
-                    this.briefTable.Rows[1][4].Image = SwitchChannel.GetSwitchActionStatusImage(SwitchStatus.Close);
+                    this.briefTable.Rows[1][4].Image = SwitchChannel.GetSwitchActionStatusImage(SwitchStatus.Closed);
                     this.briefTable.Rows[0][3].ForeColor = ch2Color;
                 }
                 else
@@ -643,7 +643,7 @@ namespace ALVENEX.Apps.SwitchTest
                     this.briefTable.Rows[0][0].Font = new Font("Lucida Sans Unicode", 18f);
                     this.briefTable.SetCellText(this.briefTable.Rows[0][0], "CH2", ch2Color);
                     this.briefTable.Rows[0][1].Image = SwitchChannel.GetSwitchActionStatusImage(SwitchStatus.Open);
-                    this.briefTable.Rows[1][1].Image = SwitchChannel.GetSwitchActionStatusImage(SwitchStatus.Close);
+                    this.briefTable.Rows[1][1].Image = SwitchChannel.GetSwitchActionStatusImage(SwitchStatus.Closed);
                     this.briefTable.Rows[0][0].ForeColor = ch2Color;
                 }
                 this.lblCH2SwitchAction2.ForeColor = this.lblCH2SwitchAction1.ForeColor = ch2Color;
@@ -722,15 +722,15 @@ namespace ALVENEX.Apps.SwitchTest
             UIHelper.UIThread(this, delegate
             {
                 double pv = Controller.Entity.PV;
-                SwitchActionData value = new SwitchActionData((float)Controller.Entity.PV, ((IChannel)sender).PV == 1 ? SwitchStatus.Close : SwitchStatus.Open);
+                SwitchActionData value = new SwitchActionData((float)Controller.Entity.PV, ((IChannel)sender).PV == 1 ? SwitchStatus.Closed : SwitchStatus.Open);
                 this.liChart.AddMarker(this.ticks, pv, MarkerStyle.Column, ch2Color);
 
                 this.briefTable.SetCellText(value.Status == SwitchStatus.Open ? this.lblCH2SwitchAction1 : this.lblCH2SwitchAction2, TextConverter.Format((double)value.SwitchValue, Controller.Entity.Decimals), ch2Color);
                 if (this.isCh2TitleInitialized == false && this.ch2Title != null)
                 {
-                    string strCurStatus = value.Status == SwitchStatus.Close ? StringsManager.GetString("ATC_Applications_SwitchTest_CloseValue") : StringsManager.GetString("ATC_Applications_SwitchTest_OpenValue");
+                    string strCurStatus = value.Status == SwitchStatus.Closed ? StringsManager.GetString("ATC_Applications_SwitchTest_CloseValue") : StringsManager.GetString("ATC_Applications_SwitchTest_OpenValue");
                     this.detailTable.SetCellText(this.ch2Title, strCurStatus, ThemesManager.Theme.InfoTextClr);
-                    this.chbNorStatus = value.Status == SwitchStatus.Close ? SwitchStatus.Open : SwitchStatus.Close;
+                    this.chbNorStatus = value.Status == SwitchStatus.Closed ? SwitchStatus.Open : SwitchStatus.Closed;
                     this.isCh2TitleInitialized = true;
                 }
 
@@ -856,7 +856,7 @@ namespace ALVENEX.Apps.SwitchTest
                 double pv = Controller.Entity.PV;
                 // Channel PV 1 is taken as Close and anything else as Open. The marker uses the
                 // tick of the last PV sample, not the moment of the switch.
-                SwitchActionData value = new SwitchActionData((float)pv, ((IChannel)sender).PV == 1 ? SwitchStatus.Close : SwitchStatus.Open);
+                SwitchActionData value = new SwitchActionData((float)pv, ((IChannel)sender).PV == 1 ? SwitchStatus.Closed : SwitchStatus.Open);
                 this.liChart.AddMarker(this.ticks, pv, MarkerStyle.Square, ch1Color);
 
                 this.briefTable.SetCellText(value.Status == SwitchStatus.Open ? this.lblCH1SwitchAction1 : this.lblCH1SwitchAction2, TextConverter.Format((double)value.SwitchValue, Controller.Entity.Decimals), ch1Color);
@@ -866,9 +866,9 @@ namespace ALVENEX.Apps.SwitchTest
                 // the open column.
                 if (this.isCh1TilteInitialized == false && this.ch1Title != null)
                 {
-                    string strCurStatus = value.Status == SwitchStatus.Close ? StringsManager.GetString("ATC_Applications_SwitchTest_CloseValue") : StringsManager.GetString("ATC_Applications_SwitchTest_OpenValue");
+                    string strCurStatus = value.Status == SwitchStatus.Closed ? StringsManager.GetString("ATC_Applications_SwitchTest_CloseValue") : StringsManager.GetString("ATC_Applications_SwitchTest_OpenValue");
                     this.detailTable.SetCellText(this.ch1Title, strCurStatus, ThemesManager.Theme.InfoTextClr);
-                    this.chaNorStatus = value.Status == SwitchStatus.Close ? SwitchStatus.Open : SwitchStatus.Close;
+                    this.chaNorStatus = value.Status == SwitchStatus.Closed ? SwitchStatus.Open : SwitchStatus.Closed;
                     this.isCh1TilteInitialized = true;
                 }
 

@@ -11,7 +11,7 @@ namespace ALVENEX.Module.Electric
         /// Defaults are offline and HART category, with all values NaN.
         /// </summary>
         private bool _isRefOnline = false;                                                  //ref is online
-        private ReferenceSensorCategory _refStatus = ReferenceSensorCategory.HART;    //ref status,not online or internal or hart sensor
+        private ReferenceSensorCategory _refStatus = ReferenceSensorCategory.Smart;    //ref status,not online or internal or hart sensor
         private uint _tickCounter;                                                          //the counter of sdc client 
         private float _value = float.NaN;                                                   //温度值或MT值           
         private float _valueRaw = float.NaN;                                                //原生值               

@@ -126,12 +126,12 @@ namespace ALVENEX.UI.HART.Components
             {
                 components.Dispose();
             }
-            // Only the CHN7_2_WireAct channel ever queues a call on list A (see InitialMainParam),
+            // Only the HART_1 channel ever queues a call on list A (see InitialMainParam),
             // so only that channel clears the list on dispose. This stops polling into a disposed
             // label.
             if (this.HartChannel != null)
             {
-                if (this.HartChannel.ChannelCode == ElectricalChannelCode.CHN7_2_WireAct)
+                if (this.HartChannel.ChannelCode == ElectricalChannelCode.HART_1)
                 {
                     AsyncHartWorker.Entity.ClearListA();
                 }
@@ -183,7 +183,7 @@ namespace ALVENEX.UI.HART.Components
 
             // Clears list A before the add below, so repeated initialization leaves only this
             // control's latest call queued.
-            if (this.HartChannel.ChannelCode == ElectricalChannelCode.CHN7_2_WireAct)
+            if (this.HartChannel.ChannelCode == ElectricalChannelCode.HART_1)
             {
                 AsyncHartWorker.Entity.ClearListA();
             }
@@ -194,7 +194,7 @@ namespace ALVENEX.UI.HART.Components
                 // lblValue is passed as user data. GetProcessValueText casts it back to the label
                 // it writes.
                 XAsyncCall call = new XAsyncCall(paramProcessValue, new XAsyncCallBack(GetProcessValueText), -1, this.lblValue);
-                if (this.hartChannel.ChannelCode == ALVENEX.Module.Electric.ElectricalChannelCode.CHN7_2_WireAct)
+                if (this.hartChannel.ChannelCode == ALVENEX.Module.Electric.ElectricalChannelCode.HART_1)
                 {
                     AsyncHartWorker.Entity.AddA(call);
                 }

@@ -602,7 +602,7 @@ namespace ALVENEX.UI.Base.Main
 
                 if (sensorInfo != null)
                 {
-                    using (var form = new SensorsSmartInfoForm(sensorInfo, false, true, Controller.ExternalReferenceChannel.Entity.ReferenceCategory == ReferenceSensorCategory.SPRT))
+                    using (var form = new SensorsSmartInfoForm(sensorInfo, false, true, Controller.ExternalReferenceChannel.Entity.ReferenceCategory == ReferenceSensorCategory.Smart))
                     {
                         form.Title = Resources.StringsManager.GetString("ATC_Sensor_CheckExternal");
                         form.ShowDialog();

@@ -387,7 +387,7 @@ namespace ALVENEX.UI.Base.Main
                 this._CH2 = this._CH1.AttachedChannel;
                 if (this._CH1.Item != ElectricalChannelItem.RTD)
                 {
-                    this._CH2Params = this._CH1Params.Copy(ChannelGroup.CH12);
+                    this._CH2Params = this._CH1Params.Copy(ChannelGroup.CHB);
                 }
                 else
                 {

@@ -1026,7 +1026,7 @@ namespace ALVENEX.UI.Base.Main
                     using (Sensors.SensorsSmartInfoForm frm = new ALVENEX.UI.Base.Sensors.SensorsSmartInfoForm(info,
                                                                                                            false,
                                                                                                            true,
-                                                                                                           ALVENEX.Module.Controller.ExternalReferenceChannel.Entity.ReferenceCategory == ReferenceSensorCategory.GeneratorSensor))
+                                                                                                           ALVENEX.Module.Controller.ExternalReferenceChannel.Entity.ReferenceCategory == ReferenceSensorCategory.Smart))
                     {
                         frm.Title = StringsManager.GetString("ATC_Sensor_CheckExternal");
                         frm.ShowDialog();

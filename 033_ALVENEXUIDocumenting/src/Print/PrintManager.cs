@@ -499,13 +499,13 @@ namespace ALVENEX.UI.Documenting.Print
           {
             // Column 2 holds the first list's OFF action and column 3 its ON action, matching the
             // Open then Close headers.
-            resultPoint1Index1 = result.ResultData.ContactResultPointLists[0][repeatIndex, SwitchStatus.OFF];
-            resultPoint1Index0 = result.ResultData.ContactResultPointLists[0][repeatIndex, SwitchStatus.ON];
+            resultPoint1Index1 = result.ResultData.ContactResultPointLists[0][repeatIndex, SwitchStatus.Open];
+            resultPoint1Index0 = result.ResultData.ContactResultPointLists[0][repeatIndex, SwitchStatus.Closed];
           }
           if(result.ResultData.ContactResultPointLists.Count > 1)
           {
-            resultPoint2Index0 = result.ResultData.ContactResultPointLists[1][repeatIndex, SwitchStatus.OFF];
-            resultPoint2Index1 = result.ResultData.ContactResultPointLists[1][repeatIndex, SwitchStatus.ON];
+            resultPoint2Index0 = result.ResultData.ContactResultPointLists[1][repeatIndex, SwitchStatus.Open];
+            resultPoint2Index1 = result.ResultData.ContactResultPointLists[1][repeatIndex, SwitchStatus.Closed];
           }
           // A missing point leaves its cell blank instead of failing the row.
           lines.Add(new LineInfo(new TxtInfo((repeatIndex + 1).ToString(), txtClr, column1Width),
@@ -637,8 +637,8 @@ namespace ALVENEX.UI.Documenting.Print
           {
             // The ON point fills the cell under the Open header, and the OFF point fills the Close
             // cell. This order is reversed from GetContactResultDataLineInfo.
-            TContactResultPoint indicationClose1 = item.Values.ToList().Find(x => x.ProcessIndex == 0 && x.SWState == SwitchStatus.ON);
-            TContactResultPoint indicationOpen1 = item.Values.ToList().Find(x => x.ProcessIndex == 0 && x.SWState == SwitchStatus.OFF);
+            TContactResultPoint indicationClose1 = item.Values.ToList().Find(x => x.ProcessIndex == 0 && x.SWState == SwitchStatus.Closed);
+            TContactResultPoint indicationOpen1 = item.Values.ToList().Find(x => x.ProcessIndex == 0 && x.SWState == SwitchStatus.Open);
             lines.Add(new LineInfo(new TxtInfo((repeatIndex + 1).ToString(), txtClr, column1Width),
                                  new TxtInfo(indicationClose1 != null ? indicationClose1.ActionValue.ToString() : string.Empty, txtClr, column2Width),
                                  new TxtInfo(indicationOpen1 != null ? indicationOpen1.ActionValue.ToString() : string.Empty, txtClr, column5Width)));
@@ -673,10 +673,10 @@ namespace ALVENEX.UI.Documenting.Print
           {
             // ProcessIndex 0 fills columns 2 and 3, and ProcessIndex 1 fills columns 4 and 5. In
             // this layout each list's rows carry both processes.
-            TContactResultPoint indicationClose1 = item.Values.ToList().Find(x => x.ProcessIndex == 0 && x.SWState == SwitchStatus.ON);
-            TContactResultPoint indicationOpen1 = item.Values.ToList().Find(x => x.ProcessIndex == 0 && x.SWState == SwitchStatus.OFF);
-            TContactResultPoint indicationClose2 = item.Values.ToList().Find(x => x.ProcessIndex == 1 && x.SWState == SwitchStatus.ON);
-            TContactResultPoint indicationOpen2 = item.Values.ToList().Find(x => x.ProcessIndex == 1 && x.SWState == SwitchStatus.OFF);
+            TContactResultPoint indicationClose1 = item.Values.ToList().Find(x => x.ProcessIndex == 0 && x.SWState == SwitchStatus.Closed);
+            TContactResultPoint indicationOpen1 = item.Values.ToList().Find(x => x.ProcessIndex == 0 && x.SWState == SwitchStatus.Open);
+            TContactResultPoint indicationClose2 = item.Values.ToList().Find(x => x.ProcessIndex == 1 && x.SWState == SwitchStatus.Closed);
+            TContactResultPoint indicationOpen2 = item.Values.ToList().Find(x => x.ProcessIndex == 1 && x.SWState == SwitchStatus.Open);
             lines.Add(new LineInfo(new TxtInfo((repeatIndex + 1).ToString(), txtClr, column1Width),
                                  new TxtInfo(indicationClose1 != null ? indicationClose1.ActionValue.ToString() : string.Empty, txtClr, column2Width),
                                  new TxtInfo(indicationOpen1 != null ? indicationOpen1.ActionValue.ToString() : string.Empty, txtClr, column3Width),

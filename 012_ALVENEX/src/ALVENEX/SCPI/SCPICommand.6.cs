@@ -279,7 +279,7 @@ namespace ALVENEX.SCPI
             if (ExternalReferenceChannel.Entity.IsOnline)
             {
                 TemperatureSensorInfo sensorInfo = null;
-                if (Electricity.Entity.RefSensorCategory == ReferenceSensorCategory.SMART)
+                if (Electricity.Entity.RefSensorCategory == ReferenceSensorCategory.Smart)
                 {
                     SmartReferenceSensorInfo tempSensorInfo = null;
                     ALVENEX.Module.Electric.Electricity.Commands.GetPRTInfo(out tempSensorInfo);
@@ -289,7 +289,7 @@ namespace ALVENEX.SCPI
                     else
                         sensorInfo = SensorInfosMgr.GetSensorInfo(tempSensorInfo);
                 }
-                else if (Electricity.Entity.RefSensorCategory == ReferenceSensorCategory.AdaptiveAutomatic)
+                else if (Electricity.Entity.RefSensorCategory == ReferenceSensorCategory.Ordinary)
                 {
                     SelreFen.Formulae.Temperature.TemperatureSensor sensor = ExternalReferenceChannel.Entity.TemperatureParams.Sensor;
                     if (sensor != null)
@@ -358,7 +358,7 @@ namespace ALVENEX.SCPI
             try
             {
                 if (!ExternalReferenceChannel.Entity.IsOnline
-                    || ExternalReferenceChannel.Entity.ReferenceCategory != ReferenceSensorCategory.SMART)
+                    || ExternalReferenceChannel.Entity.ReferenceCategory != ReferenceSensorCategory.Smart)
                 {
                     AddMessageToErrorQueue((ExecutionError)ScpiErrorNotApplicable, commandInfo);
                     return false;
@@ -403,7 +403,7 @@ namespace ALVENEX.SCPI
             try
             {
                 if (!ExternalReferenceChannel.Entity.IsOnline
-                    || ExternalReferenceChannel.Entity.ReferenceCategory != ReferenceSensorCategory.AdaptiveAutomatic)
+                    || ExternalReferenceChannel.Entity.ReferenceCategory != ReferenceSensorCategory.Ordinary)
                 {
                     AddMessageToErrorQueue((ExecutionError)ScpiErrorNotApplicable, commandInfo);
                     return false;
@@ -439,7 +439,7 @@ namespace ALVENEX.SCPI
         private static bool GetExtRefInfoByteArray(CommandInfo commandInfo)
         {
             if (!ExternalReferenceChannel.Entity.IsOnline
-                || ExternalReferenceChannel.Entity.ReferenceCategory != ReferenceSensorCategory.SMART)
+                || ExternalReferenceChannel.Entity.ReferenceCategory != ReferenceSensorCategory.Smart)
             {
                 AddMessageToErrorQueue((ExecutionError)ScpiErrorNotApplicable, commandInfo);
                 return false;
@@ -464,7 +464,7 @@ namespace ALVENEX.SCPI
         private static bool SetExtRefInfoByteArray(CommandInfo commandInfo)
         {
             if (!ExternalReferenceChannel.Entity.IsOnline
-                || ExternalReferenceChannel.Entity.ReferenceCategory != ReferenceSensorCategory.SMART)
+                || ExternalReferenceChannel.Entity.ReferenceCategory != ReferenceSensorCategory.Smart)
             {
                 AddMessageToErrorQueue((ExecutionError)ScpiErrorNotApplicable, commandInfo);
                 return false;

@@ -15,9 +15,9 @@ namespace ALVENEX.UI.Base.Application.StepTest
     {
         #region Params
 
-        private ElectricalChannelItem item = ElectricalChannelItem.UNSET;
-        private VoltageType volType = VoltageType.Sensor;
-        private SwitchCategory switchType = SwitchCategory.CHTest;
+        private ElectricalChannelItem item = ElectricalChannelItem.None;
+        private VoltageType volType = VoltageType.Voltage12;
+        private SwitchCategory switchType = SwitchCategory.Switch;
         private bool  isUseExternalStandard = false;
 
         private Wires wire = Wires.Four;

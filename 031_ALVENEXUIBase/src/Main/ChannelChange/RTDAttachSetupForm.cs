@@ -59,7 +59,7 @@ namespace ALVENEX.UI.Base.Main.ChannelChange
         /// <summary>
         /// One wiring choice, shared by both channels.
         /// </summary>
-        Wires wire = Wires._2W;
+        Wires wire = Wires.Two;
 
         /// <summary>
         /// Init constructor

@@ -84,7 +84,7 @@ namespace ALVENEX.UI.Base.Main.ChannelChange
         #region 成员变量
         private RTDParams _rConfiguragion = null;
         private TemperatureSensor sensor = null;
-        private Wires wire = Wires.W2;
+        private Wires wire = Wires.Two;
         private bool _isNotFindElectricalSensorType = false;
         #endregion
         #region 界面相应代码

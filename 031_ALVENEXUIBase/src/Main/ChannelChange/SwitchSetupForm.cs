@@ -53,10 +53,10 @@ namespace ALVENEX.UI.Base.Main.ChannelChange
 
             // This order is the list order. Names and RadioListForm indexes map back to these
             // entries by position.
-            types.Add(SwitchCategory.GenericSwitch);
-            types.Add(SwitchCategory.ReedSwitch);
-            types.Add(SwitchCategory.FlowSwitch);
-            types.Add(SwitchCategory.ContactoConductivitySwitch);
+            types.Add(SwitchCategory.Switch);
+            types.Add(SwitchCategory.Switch_NPN);
+            types.Add(SwitchCategory.Switch_PNP);
+            types.Add(SwitchCategory.Switch_V);
 
             this.ResumeLayout(false);
         }

@@ -43,8 +43,8 @@ namespace ALVENEX.UI.Base.Main.ChannelChange
             this.CurrentVoltConfig = voltC;
             // voltC must be an ElectricChannelParams, otherwise the cast yields null and this line
             // throws. Group A uses the CHA presets and every other group uses CHB.
-            VoltageParams params12v = (voltC as ElectricChannelParams).IsCHAGroup == ALVENEX.Module.Electric.Enums.ChannelGroup.A ? VoltageParams.CHA_12VoltageParams : VoltageParams.CHB_12VoltageParams;
-            VoltageParams params30v = (voltC as ElectricChannelParams).IsCHAGroup == ALVENEX.Module.Electric.Enums.ChannelGroup.A ? VoltageParams.CHA_30VoltageParams : VoltageParams.CHB_30VoltageParams;
+            VoltageParams params12v = (voltC as ElectricChannelParams).IsCHAGroup == ALVENEX.Module.Electric.Enums.ChannelGroup.CHA ? VoltageParams.CHA_12VoltageParams : VoltageParams.CHB_12VoltageParams;
+            VoltageParams params30v = (voltC as ElectricChannelParams).IsCHAGroup == ALVENEX.Module.Electric.Enums.ChannelGroup.CHA ? VoltageParams.CHA_30VoltageParams : VoltageParams.CHB_30VoltageParams;
 
             this.rbVolt12.Text = params12v.Name;
             // Tag carries the preset so the click handler can return it directly.
@@ -56,9 +56,9 @@ namespace ALVENEX.UI.Base.Main.ChannelChange
             // Any other voltage type leaves both buttons unchecked.
             switch(voltC.Type)
             {
-                case VoltageType.Local_12V:
+                case VoltageType.Voltage12:
                     this.rbVolt12.Checked = true; break;
-                case VoltageType.Local_30V:
+                case VoltageType.Voltage30:
                     this.rbVolt30.Checked = true; break;
             }
 

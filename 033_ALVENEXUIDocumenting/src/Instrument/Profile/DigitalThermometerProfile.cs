@@ -48,7 +48,7 @@ namespace ALVENEX.UI.Documenting.Instrument.Profile
 
             AnalogAccuracy = "1.0";
             IsOutEnable = false;
-            VoltageType = VoltageType.DC24;
+            VoltageType = VoltageType.Voltage12;
             // A ContactCount of 0 still keeps the contact values below as stored defaults.
             ContactCount = 0;
             // Each contact default sits midway in its band: 50 within 40–60, and 80 within 70–90.

@@ -75,7 +75,7 @@ namespace ALVENEX.UI.Documenting.Instrument.Profile
             DeadBandMax = 1;
             SetpointLower = 45;
             SetpointUpper = 60;
-            SwitchCatgory = SwitchCategory.SWITCH;
+            SwitchCatgory = SwitchCategory.Switch;
             Resolution = 0.1;
 
             //第二接点
@@ -88,7 +88,7 @@ namespace ALVENEX.UI.Documenting.Instrument.Profile
             SecondDeadBandMax = 2;
             SecondSetpointLower = 60;
             SecondSetpointUpper = 75;
-            SecondSwitchCatgory = SwitchCategory.SWITCH;
+            SecondSwitchCatgory = SwitchCategory.Switch;
             SecondInputLRV = 10;
             SecondInputURV = 200;
             SecondInputDigits = 6;

@@ -49,7 +49,7 @@ namespace ALVENEX.UI.Documenting.Instrument.Profile
             // changing SetPoint does not move them.
             this.SetpointLower = 45;
             this.SetpointUpper = 55;
-            this.SwitchCatgory = SwitchCategory.NO;
+            this.SwitchCatgory = SwitchCategory.Switch;
             this.Resolution = 0.1;
         }
 

@@ -91,7 +91,7 @@ namespace ALVENEX.UI.Documenting.Tasks.Profile
 
             IsFirstCH1Group = true;
             // A new digital profile measures DC unless changed.
-            VoltageType = VoltageType.DC;
+            VoltageType = VoltageType.Voltage12;
         }
 
         public VoltageType VoltageType

@@ -65,7 +65,7 @@ namespace ALVENEX.UI.Documenting.Tasks.Profile
             this.DeviceStability = 0.5;
 
             // 变送器特有性能
-            this.VoltageType = VoltageType._2;
+            this.VoltageType = VoltageType.Voltage12;
             this.IsFirstCH1Group = true;
         }
 

@@ -463,7 +463,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail {
         /// </summary>
         private void liVoltageType_OnOptionsSelectedChanged(object sender, EventArgs e) {
             // Index 0 selects 24 V, and any other index selects 220 V.
-            this._voltageType = liVoltageType.SelectedIndex == 0 ? VoltageType.V24 : VoltageType.V220;
+            this._voltageType = liVoltageType.SelectedIndex == 0 ? VoltageType.Voltage12 : VoltageType.Voltage30;
         }
 
         private void liOutputEnable_OnDrawItem(ucListItem listItem, Graphics g) {

@@ -492,7 +492,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
                 _hartMenu.menuProcess.Image = ImagesManager.Menu_Process;
 
                 // Loads the HART channel on CH1, two-wire.
-                Electricity.Entity.LoadChannels(ElectricalChannel.CHA_HART, new HartParams(ChannelGroup.CH1, Wires.tow_wires), null, null, true);
+                Electricity.Entity.LoadChannels(ElectricalChannel.CHA_HART, new HartParams(ChannelGroup.CHA, Wires.Two), null, null, true);
             }
 
 

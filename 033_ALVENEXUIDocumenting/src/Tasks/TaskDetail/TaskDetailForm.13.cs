@@ -282,7 +282,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
                 if (_firstInstrument.OutputInfo.Unit.Id == ElectricUnit.mA.Id)
                 {
                     outputCHs = new BaseChannel[] { _isFirstCH1 ? ElectricalChannel.CHA_mA : ElectricalChannel.CHB_mA };
-                    elecParam = new mAParams(_isFirstCH1 ? ChannelGroup.CHA : ChannelGroup.CHB, Wires.TwoWire);
+                    elecParam = new mAParams(_isFirstCH1 ? ChannelGroup.CHA : ChannelGroup.CHB, Wires.Two);
                 }
                 else
                 {
@@ -298,7 +298,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             else
             {
                 outputCHs = new BaseChannel[] { _isFirstCH1 ? ElectricalChannel.CHA_HART : ElectricalChannel.CHB_HART };
-                elecParam = new HartParams(_isFirstCH1 ? ChannelGroup.CHA : ChannelGroup.CHB, Wires.TwoWire);
+                elecParam = new HartParams(_isFirstCH1 ? ChannelGroup.CHA : ChannelGroup.CHB, Wires.Two);
             }
             if (!Electricity.Entity.LoadChannels(outputCHs[0] as ElectricalChannel, elecParam, null, null, true))
             {

@@ -429,7 +429,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
                     sensor = new CVDEquation(string.Empty, ins.SN, ins.SN, ins.SensorInfo.R0, ins.SensorInfo.A, ins.SensorInfo.B, ins.SensorInfo.C);
                 else
                     sensor = new RTD(RTDDialGaugeInstrument.RtdBaseSensor[ins.SensorInfo.SensorType], ins.SensorInfo.R0, ins.SN, string.Empty, ins.SN, true);
-                ElectricChannelParams channelParams = new RTDParams(_isFirstCH1 ? ChannelGroup.CHGroup1 : ChannelGroup.CHGroup2,
+                ElectricChannelParams channelParams = new RTDParams(_isFirstCH1 ? ChannelGroup.CHA : ChannelGroup.CHB,
                     ins.RTDWiredType, sensor, ins.SN);
                 if (!Electricity.Entity.LoadChannels(outputCHs[0] as ElectricalChannel, channelParams, null, null, true))
                 {
@@ -459,11 +459,11 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
                     sensor2 = new CVDEquation(string.Empty, ins2.SN, ins2.SN, ins2.SensorInfo.R0, ins2.SensorInfo.A, ins2.SensorInfo.B, ins2.SensorInfo.C);
                 else
                     sensor2 = new RTD(RTDDialGaugeInstrument.RtdBaseSensor[ins2.SensorInfo.SensorType], ins2.SensorInfo.R0, ins2.SN, string.Empty, ins2.SN, true);
-                ElectricChannelParams param1 = new RTDParams(_isFirstCH1 ? ChannelGroup.CHGroup1 : ChannelGroup.CHGroup2,
+                ElectricChannelParams param1 = new RTDParams(_isFirstCH1 ? ChannelGroup.CHA : ChannelGroup.CHB,
                     ins1.RTDWiredType, sensor1, ins1.SN);
                 // Channel groups mirror the channel order above: the second instrument gets the
                 // group the first did not, keeping each group paired with its own channel.
-                ElectricChannelParams param2 = new RTDParams(_isFirstCH1 ? ChannelGroup.CHGroup2 : ChannelGroup.CHGroup1,
+                ElectricChannelParams param2 = new RTDParams(_isFirstCH1 ? ChannelGroup.CHB : ChannelGroup.CHA,
                     ins2.RTDWiredType, sensor2, ins2.SN);
                 if (!Electricity.Entity.LoadChannels(outputCHs[0] as ElectricalChannel, param1, outputCHs[1] as ElectricalChannel, param2, true))
                 {

@@ -258,7 +258,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
                     // With a single contact, the chosen group decides whether the switch is read
                     // on channel A or channel B.
                     contactCHs = new BaseChannel[1] { _isFirstCH1 ? ElectricalChannel.CHA_Switch : ElectricalChannel.CHB_Switch };
-                    SwitchParams paras = new SwitchParams(_isFirstCH1 ? ChannelGroup.A : ChannelGroup.B, Wires.TwoWire, SwitchCategory.SPST);
+                    SwitchParams paras = new SwitchParams(_isFirstCH1 ? ChannelGroup.CHA : ChannelGroup.CHB, Wires.Two, SwitchCategory.Switch);
                     if (!Electricity.Entity.LoadChannels(contactCHs[0] as ElectricalChannel, paras, null, null, true))
                     {
                         IMessageBox.Show(StringsManager.GetString("ATC_Task_LoadCHFailed"), StringsManager.GetString("ATC_Task_Title"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -270,8 +270,8 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
                     // With two contacts, the first is always wired to group A and the second to
                     // group B, whatever the CH1 option says.
                     contactCHs = new BaseChannel[2] { ElectricalChannel.CHA_Switch, ElectricalChannel.CHB_Switch };
-                    SwitchParams paras1 = new SwitchParams(ChannelGroup.A, Wires.TwoWire, SwitchCategory.SPST);
-                    SwitchParams paras2 = new SwitchParams(ChannelGroup.B, Wires.TwoWire, SwitchCategory.SPST);
+                    SwitchParams paras1 = new SwitchParams(ChannelGroup.CHA, Wires.Two, SwitchCategory.Switch);
+                    SwitchParams paras2 = new SwitchParams(ChannelGroup.CHB, Wires.Two, SwitchCategory.Switch);
                     if (!Electricity.Entity.LoadChannels(contactCHs[0] as ElectricalChannel, paras1, contactCHs[1] as ElectricalChannel, paras2, true))
                     {
                         IMessageBox.Show(StringsManager.GetString("ATC_Task_LoadCHFailed"), StringsManager.GetString("ATC_Task_Title"), MessageBoxButtons.OK, MessageBoxIcon.Warning);

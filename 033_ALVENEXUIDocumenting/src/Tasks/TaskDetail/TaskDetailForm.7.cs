@@ -110,7 +110,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             // otherwise CH B switch; outputCHs[0] is the channel passed to LoadChannels below and
             // to the running info.
             outputCHs = new BaseChannel[]{_isFirstCH1 ? ElectricalChannel.CHA_Switch : ElectricalChannel.CHB_Switch};
-            ElectricChannelParams param = new SwitchParams(_isFirstCH1 ? ChannelGroup.A : ChannelGroup.B, Wires.Four, switchInstrument.SwitchCatgory);
+            ElectricChannelParams param = new SwitchParams(_isFirstCH1 ? ChannelGroup.CHA : ChannelGroup.CHB, Wires.Four, switchInstrument.SwitchCatgory);
             if (!Electricity.Entity.LoadChannels(outputCHs[0] as ElectricalChannel,
                     param, null, null, true))
             {

@@ -102,7 +102,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
                 // The channel group follows the chosen input: GroupA for CH1, GroupB for CH2. It
                 // must match outputCHs[0], or the parameters describe the wrong input.
                 ElectricChannelParams rtdChannPara = new RTDParams
-                    (_isFirstCH1 ? ChannelGroup.GroupA : ChannelGroup.GroupB,
+                    (_isFirstCH1 ? ChannelGroup.CHA : ChannelGroup.CHB,
                     rtdDialGauge.RTDWiredType,
                     sensor,
                     rtdDialGauge.SN);
@@ -146,14 +146,14 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
                     sensorTwo = new SelreFen.Formulae.Temperature.RTDS.RTD(RTDDialGaugeInstrument.RtdBaseSensor[rtdDialGaugeTwo.SensorInfo.SensorType], rtdDialGaugeTwo.SensorInfo.R0, rtdDialGaugeTwo.SN, string.Empty, rtdDialGaugeTwo.SN);
 
                 ElectricChannelParams rtdChannParaOne = new RTDParams
-                    (_isFirstCH1 ? ChannelGroup.GroupA : ChannelGroup.GroupB,
+                    (_isFirstCH1 ? ChannelGroup.CHA : ChannelGroup.CHB,
                     rtdDialGaugeOne.RTDWiredType,
                     sensorOne,
                     rtdDialGaugeOne.SN);
                 // The second gauge always takes the group opposite to the first, matching
                 // outputCHs[1].
                 ElectricChannelParams rtdChannParaTwo = new RTDParams
-                    (_isFirstCH1 ? ChannelGroup.GroupB : ChannelGroup.GroupA,
+                    (_isFirstCH1 ? ChannelGroup.CHB : ChannelGroup.CHA,
                     rtdDialGaugeTwo.RTDWiredType,
                     sensorTwo,
                     rtdDialGaugeTwo.SN);

@@ -139,7 +139,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             liVoltageType.OptionCount = 2;
             liVoltageType.Border = true;
             liVoltageType.OptionsTexts = new string[] { "12V", "30V" };
-            liVoltageType.SelectedIndex = _voltageType == VoltageType.VT_12V ? 0 : 1;
+            liVoltageType.SelectedIndex = _voltageType == VoltageType.Voltage12 ? 0 : 1;
             liVoltageType.OnOptionsSelectedChanged += new OnOptionsSelectedChangedHandler(liVoltageType_OnOptionsSelectedChanged);
             liVoltageType.Parent = pnl;
 
@@ -458,12 +458,12 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
                 {
                     // The flag that puts the device on CH1 selects module A, otherwise module B.
                     electricCHs = new BaseChannel[] { _isFirstCH1 ? ElectricalChannel.CHA_mA : ElectricalChannel.CHB_mA };
-                    firstParams = new mAParams(_isFirstCH1 ? ChannelGroup.MainModuleA : ChannelGroup.MainModuleB, Wires.Two);
+                    firstParams = new mAParams(_isFirstCH1 ? ChannelGroup.CHA : ChannelGroup.CHB, Wires.Two);
                 }
                 else
                 {
                     electricCHs = new BaseChannel[] { _isFirstCH1 ? ElectricalChannel.CHA_V : ElectricalChannel.CHB_V };
-                    firstParams = new VoltageParams(_isFirstCH1 ? ChannelGroup.MainModuleA : ChannelGroup.MainModuleB, _voltageType);
+                    firstParams = new VoltageParams(_isFirstCH1 ? ChannelGroup.CHA : ChannelGroup.CHB, _voltageType);
                 }
 
                 // The manual reading stays at index 0 and the electrical channel goes to index 1.
@@ -498,7 +498,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
                     else if (_contactCount == 1)
                     {
                         electricCHs = new BaseChannel[] { _isFirstCH1 ? ElectricalChannel.CHA_Switch : ElectricalChannel.CHB_Switch };
-                        firstParams = new SwitchParams(_isFirstCH1 ? ChannelGroup.MainModuleA : ChannelGroup.MainModuleB, Wires.Two, SwitchCategory.Contact);
+                        firstParams = new SwitchParams(_isFirstCH1 ? ChannelGroup.CHA : ChannelGroup.CHB, Wires.Two, SwitchCategory.Switch);
                         if (!Electricity.Entity.LoadChannels(electricCHs[0] as ElectricalChannel, firstParams, null, null, true))
                         {
                             IMessageBox.Show(StringsManager.GetString("ATC_Task_LoadCHFailed"), StringsManager.GetString("ATC_Task_Title"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -510,8 +510,8 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
                         // With two contacts both modules are used, A for the first contact and B
                         // for the second, whatever the CH1 setting is.
                         electricCHs = new BaseChannel[] { ElectricalChannel.CHA_Switch, ElectricalChannel.CHB_Switch };
-                        firstParams = new SwitchParams(ChannelGroup.MainModuleA, Wires.Two, SwitchCategory.Contact);
-                        secondParams = new SwitchParams(ChannelGroup.MainModuleB, Wires.Two, SwitchCategory.Contact);
+                        firstParams = new SwitchParams(ChannelGroup.CHA, Wires.Two, SwitchCategory.Switch);
+                        secondParams = new SwitchParams(ChannelGroup.CHB, Wires.Two, SwitchCategory.Switch);
                         if (!Electricity.Entity.LoadChannels(electricCHs[0] as ElectricalChannel, firstParams, electricCHs[1] as ElectricalChannel, secondParams, true))
                         {
                             IMessageBox.Show(StringsManager.GetString("ATC_Task_LoadCHFailed"), StringsManager.GetString("ATC_Task_Title"), MessageBoxButtons.OK, MessageBoxIcon.Warning);

@@ -459,7 +459,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
                         // or B reads the switch.
                         this.contactCHs = new BaseChannel[] { _isFirstCH1 ? ElectricalChannel.CHA_Switch : ElectricalChannel.CHB_Switch };
 
-                        SwitchParams pA = new SwitchParams(_isFirstCH1 ? ChannelGroup.A : ChannelGroup.B, Wires.Two, SwitchCategory.Dry);
+                        SwitchParams pA = new SwitchParams(_isFirstCH1 ? ChannelGroup.CHA : ChannelGroup.CHB, Wires.Two, SwitchCategory.Switch);
                         if (!Electricity.Entity.LoadChannels(this.contactCHs[0] as ElectricalChannel, pA, null, null, true))
                         {
                             IMessageBox.Show(StringsManager.GetString("ATC_Task_LoadCHFailed"), StringsManager.GetString("ATC_Task_Title"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -471,8 +471,8 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
 
                         this.contactCHs = new BaseChannel[] { ElectricalChannel.CHA_Switch, ElectricalChannel.CHB_Switch };
 
-                        SwitchParams pA = new SwitchParams(ChannelGroup.A, Wires.Two, SwitchCategory.Dry);
-                        SwitchParams pB = new SwitchParams(ChannelGroup.B, Wires.Two, SwitchCategory.Dry);
+                        SwitchParams pA = new SwitchParams(ChannelGroup.CHA, Wires.Two, SwitchCategory.Switch);
+                        SwitchParams pB = new SwitchParams(ChannelGroup.CHB, Wires.Two, SwitchCategory.Switch);
 
                         // Both groups are loaded in one call; a failure of either stops the run
                         // with the same message.

@@ -524,8 +524,8 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
 				SystemSettings.SystemTemperatureUnit = _instrumentUnit;
 			}
 			outputCHs = new BaseChannel[2] { ElectricalChannel.CHA_Switch, ElectricalChannel.CHB_Switch };
-			ElectricChannelParams chParamsA = new SwitchParams(ChannelGroup.A, Wires.Four, instrument.SwitchCatgory);
-			ElectricChannelParams chParamsB = new SwitchParams(ChannelGroup.B, Wires.Four, instrument.SecondSwitchCatgory);
+			ElectricChannelParams chParamsA = new SwitchParams(ChannelGroup.CHA, Wires.Four, instrument.SwitchCatgory);
+			ElectricChannelParams chParamsB = new SwitchParams(ChannelGroup.CHB, Wires.Four, instrument.SecondSwitchCatgory);
 			// Both switch groups are loaded as four-wire channels in one call. If loading fails,
 			// the run stops before any point list is built.
 			if (!Electricity.Entity.LoadChannels(outputCHs[0] as ElectricalChannel, chParamsA, outputCHs[1] as ElectricalChannel,

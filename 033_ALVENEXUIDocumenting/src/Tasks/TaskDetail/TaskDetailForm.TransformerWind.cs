@@ -467,7 +467,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
                         // A single contact is wired to channel A or B, chosen by _isFirstCH1. Two
                         // contacts always use A for the first and B for the second.
                         contactCHs = new BaseChannel[] { _isFirstCH1 ? ElectricalChannel.CHA_Switch : ElectricalChannel.CHB_Switch };
-                        ElectricChannelParams param = new SwitchParams(_isFirstCH1 ? ChannelGroup.ChA : ChannelGroup.ChB, Wires.TwoWires, SwitchCategory.Dry);
+                        ElectricChannelParams param = new SwitchParams(_isFirstCH1 ? ChannelGroup.CHA : ChannelGroup.CHB, Wires.Two, SwitchCategory.Switch);
                         // When loading the channels fails, the run is abandoned before any test
                         // form opens.
                         if (!Electricity.Entity.LoadChannels(contactCHs[0] as ElectricalChannel, param, null, null, true))
@@ -479,8 +479,8 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
                     else if (_contactCount == 2)
                     {
                         contactCHs = new BaseChannel[] { ElectricalChannel.CHA_Switch, ElectricalChannel.CHB_Switch };
-                        ElectricChannelParams paramA = new SwitchParams(ChannelGroup.ChA, Wires.TwoWires, SwitchCategory.Dry);
-                        ElectricChannelParams paramB = new SwitchParams(ChannelGroup.ChB, Wires.TwoWires, SwitchCategory.Dry);
+                        ElectricChannelParams paramA = new SwitchParams(ChannelGroup.CHA, Wires.Two, SwitchCategory.Switch);
+                        ElectricChannelParams paramB = new SwitchParams(ChannelGroup.CHB, Wires.Two, SwitchCategory.Switch);
                         if (!Electricity.Entity.LoadChannels(contactCHs[0] as ElectricalChannel, paramA, contactCHs[1] as ElectricalChannel, paramB, true))
                         {
                             IMessageBox.Show(StringsManager.GetString("ATC_Task_LoadCHFailed"), StringsManager.GetString("ATC_Task_Title"), MessageBoxButtons.OK, MessageBoxIcon.Warning);

@@ -491,7 +491,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
                 // channel group 1; otherwise CHB_TC and group 2.
                 outputCHs = new BaseChannel[] { _isFirstCH1 ? ElectricalChannel.CHA_TC : ElectricalChannel.CHB_TC };
                 TCInstrument firstInstrument = _firstInstrument as TCInstrument;
-                ElectricChannelParams Params = new TCParams(_isFirstCH1 ? Module.Electric.Enums.ChannelGroup.Group1 : Module.Electric.Enums.ChannelGroup.Group2,
+                ElectricChannelParams Params = new TCParams(_isFirstCH1 ? Module.Electric.Enums.ChannelGroup.CHA : Module.Electric.Enums.ChannelGroup.CHB,
                                              firstInstrument.CJCType,
                                              Unit.Convert(firstInstrument.FixedCJC, firstInstrument.InputInfo.Unit, TemperatureUnit.C),
                                              TCS.TC.GetTCByName(firstInstrument.TCType.GetEnumDescription()));
@@ -516,11 +516,11 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
                 // _isFirstCH1 and the second takes the other one. Channel groups are assigned in
                 // the same mirrored way, so the two entries never share a channel.
                 outputCHs = new BaseChannel[] { _isFirstCH1 ? ElectricalChannel.CHA_TC : ElectricalChannel.CHB_TC, _isFirstCH1 ? ElectricalChannel.CHB_TC : ElectricalChannel.CHA_TC };
-                ElectricChannelParams firstElectricParams = new TCParams(_isFirstCH1 ? Module.Electric.Enums.ChannelGroup.Group1 : Module.Electric.Enums.ChannelGroup.Group2,
+                ElectricChannelParams firstElectricParams = new TCParams(_isFirstCH1 ? Module.Electric.Enums.ChannelGroup.CHA : Module.Electric.Enums.ChannelGroup.CHB,
                                              firstInstrument.CJCType,
                                              Unit.Convert(firstInstrument.FixedCJC, firstInstrument.InputInfo.Unit, TemperatureUnit.C),
                                              TCS.TC.GetTCByName(firstInstrument.TCType.GetEnumDescription()));
-                ElectricChannelParams secondElectricParams = new TCParams(_isFirstCH1 ? Module.Electric.Enums.ChannelGroup.Group2 : Module.Electric.Enums.ChannelGroup.Group1,
+                ElectricChannelParams secondElectricParams = new TCParams(_isFirstCH1 ? Module.Electric.Enums.ChannelGroup.CHB : Module.Electric.Enums.ChannelGroup.CHA,
                            secondInstrument.CJCType,
                            Unit.Convert(secondInstrument.FixedCJC, secondInstrument.InputInfo.Unit, TemperatureUnit.C),
                            TCS.TC.GetTCByName(secondInstrument.TCType.GetEnumDescription()));

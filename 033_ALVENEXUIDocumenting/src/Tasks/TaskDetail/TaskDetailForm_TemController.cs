@@ -156,7 +156,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
                         this.contactCHs = new BaseChannel[] { _isFirstCH1 ? ElectricalChannel.CHA_Switch : ElectricalChannel.CHB_Switch };
                         // A single contact is wired as a two-wire dry switch on group A or B,
                         // depending on _isFirstCH1.
-                        SwitchParams channelParams = new SwitchParams(_isFirstCH1 ? ALVENEX.Module.Electric.Enums.ChannelGroup.A : ALVENEX.Module.Electric.Enums.ChannelGroup.B, ALVENEX.Module.Electric.Wires.Two, ALVENEX.Module.Electric.Enums.SwitchCategory.Dry);
+                        SwitchParams channelParams = new SwitchParams(_isFirstCH1 ? ALVENEX.Module.Electric.Enums.ChannelGroup.CHA : ALVENEX.Module.Electric.Enums.ChannelGroup.CHB, ALVENEX.Module.Electric.Enums.Wires.Two, ALVENEX.Module.Electric.Enums.SwitchCategory.Switch);
                         if (!Electricity.Entity.LoadChannels(contactCHs[0] as ElectricalChannel, channelParams, null, null, true))
                         {
                             IMessageBox.Show(StringsManager.GetString("ATC_Task_LoadCHFailed"), StringsManager.GetString("ATC_Task_Title"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -166,8 +166,8 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
                     else if (_contactCount == 2)
                     {
                         this.contactCHs = new BaseChannel[] { ElectricalChannel.CHA_Switch, ElectricalChannel.CHB_Switch };
-                        SwitchParams channelParamsA = new SwitchParams(ALVENEX.Module.Electric.Enums.ChannelGroup.A, ALVENEX.Module.Electric.Wires.Two, ALVENEX.Module.Electric.Enums.SwitchCategory.Dry);
-                        SwitchParams channelParamsB = new SwitchParams(ALVENEX.Module.Electric.Enums.ChannelGroup.B, ALVENEX.Module.Electric.Wires.Two, ALVENEX.Module.Electric.Enums.SwitchCategory.Dry);
+                        SwitchParams channelParamsA = new SwitchParams(ALVENEX.Module.Electric.Enums.ChannelGroup.CHA, ALVENEX.Module.Electric.Enums.Wires.Two, ALVENEX.Module.Electric.Enums.SwitchCategory.Switch);
+                        SwitchParams channelParamsB = new SwitchParams(ALVENEX.Module.Electric.Enums.ChannelGroup.CHB, ALVENEX.Module.Electric.Enums.Wires.Two, ALVENEX.Module.Electric.Enums.SwitchCategory.Switch);
                         // Two contacts always use A for the first contact and B for the second,
                         // whatever _isFirstCH1 says.
                         if (!Electricity.Entity.LoadChannels(contactCHs[0] as ElectricalChannel, channelParamsA, contactCHs[1] as ElectricalChannel, channelParamsB, true))

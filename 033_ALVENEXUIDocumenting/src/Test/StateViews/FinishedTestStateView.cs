@@ -682,11 +682,11 @@ namespace ALVENEX.UI.Documenting.Test.StateViews
             {
                 for (int i = 0; i < maxPointCount; i++)
                 {
-                    TContactResultPoint point = l[i, ALVENEX.Core.Module.SwitchStatus.Off];
+                    TContactResultPoint point = l[i, ALVENEX.Core.Module.SwitchStatus.Open];
                     // A missing point leaves its cell blank.
                     if (point != null) table.SetCellText(firsthead + i, j, point.ActionValue.ToString());
 
-                    point = l[i, SwitchStatus.On];
+                    point = l[i, SwitchStatus.Closed];
                     if (point != null) table.SetCellText(firsthead + i, j + 1, point.ActionValue.ToString());                     
                 }
 

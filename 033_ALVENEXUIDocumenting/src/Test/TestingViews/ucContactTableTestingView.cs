@@ -233,12 +233,12 @@ namespace ALVENEX.UI.Documenting.Test.TestingViews
                     {
                         actStatusColumn = swPoint.ProcessIndex * 2 + 1;
 
-                        runningResultPoint = runningResultPointList[i, ALVENEX.Core.Module.SwitchStatus.Off];
+                        runningResultPoint = runningResultPointList[i, ALVENEX.Core.Module.SwitchStatus.Open];
                         if (runningResultPoint!=null)
                         {
                             Table.SetCellText(Table[startRow + i, actStatusColumn], runningResultPoint.ContactResultPoint.ActionValue.ToString(), TableCell.DefaultForeColor, false);
                         }
-                        runningResultPoint = runningResultPointList[i, ALVENEX.Core.Module.SwitchStatus.On];
+                        runningResultPoint = runningResultPointList[i, ALVENEX.Core.Module.SwitchStatus.Closed];
                         if (runningResultPoint!=null)
                         {
                             Table.SetCellText(Table[startRow + i, actStatusColumn + 1], runningResultPoint.ContactResultPoint.ActionValue.ToString(), TableCell.DefaultForeColor, false);
@@ -287,7 +287,7 @@ namespace ALVENEX.UI.Documenting.Test.TestingViews
                     {
                         TContactRunningPoint actPoint = runningResultPoint.RunningPoint as TContactRunningPoint;
                         TContactResultPoint resultPoint = runningResultPoint.ContactResultPoint;
-                        statusColumn = actPoint.ProcessIndex * 2 + (resultPoint.SWState == SwitchStatus.Off ? 1 : 2);
+                        statusColumn = actPoint.ProcessIndex * 2 + (resultPoint.SWState == SwitchStatus.Open ? 1 : 2);
                         Table.SetCellText(startRow + repeatIndex, statusColumn, resultPoint.ActionValue.ToString());
 
                         SwitchErrorResults switchErrResults = actPoint.ErrorInfo.CalculateContactErrors(runningResultPointList.ConvertToList());

@@ -223,7 +223,7 @@ namespace ALVENEX.UI.Setup.Service.ElectricalCalibration
                     {
                         // The sensor is reloaded into the TC group that matches this CJC channel,
                         // TCA for CHA and TCB otherwise.
-                        TCParams parms = new TCParams((this.ChCJC == CjcChType.CHA) ? ChannelGroup.TCA : ChannelGroup.TCB, tcSelectUI.Sensor);
+                        TCParams parms = new TCParams((this.ChCJC == CjcChType.CHA) ? ChannelGroup.CHA : ChannelGroup.CHB, tcSelectUI.Sensor);
                         this.tcChannel.Load(parms);
                         this.liSensor.TailText = tcSelectUI.Sensor.Name;
                     }

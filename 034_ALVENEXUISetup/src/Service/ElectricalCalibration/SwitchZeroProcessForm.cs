@@ -34,7 +34,7 @@ namespace ALVENEX.UI.Setup.Service.ElectricalCalibration
             lblValue.Text = switchChannel.PVText;
             lblUnit.Text = string.Format("k{0}", ElectricUnit.ohm.Name);
             // Any group other than GroupA is labelled CH-B.
-            lblChannelName.Text = switchChannel.ChannelParams.IsCHAGroup == ALVENEX.Module.Electric.Enums.ChannelGroup.GroupA ? "CH-A" : "CH-B";
+            lblChannelName.Text = switchChannel.ChannelParams.IsCHAGroup == ALVENEX.Module.Electric.Enums.ChannelGroup.CHA ? "CH-A" : "CH-B";
 
             btnZero.Image = ImagesManager.Zero;
             btnCancelZero.Image = ImagesManager.CancelZero;
