@@ -27,9 +27,13 @@ esac
 BIN="$ROOT/$PROJ/bin/Debug"
 EXE="$BIN/$PROGRAM.exe"
 
-# Build if needed.
-if [ ! -f "$EXE" ] || [ -n "$(find "$ROOT" -path "$ROOT/run" -prune -o \( -name '*.cs' -o -name '*.csproj' -o -name '*.props' \) -newer "$EXE" -print -quit)" ]; then
+# Build if needed: when the program is missing or a source is newer than the last build.
+STAMP="$ROOT/stubs/build/solution.stamp"
+if [ ! -f "$EXE" ] || [ ! -f "$STAMP" ] || [ -n "$(find "$ROOT" \( -path "$ROOT/run" -o -name bin -o -name obj -o -name .git \) -prune -o \( -name '*.cs' -o -name '*.csproj' -o -name '*.props' -o -name '*.sln' \) -newer "$STAMP" -print -quit)" ]; then
+    mkdir -p "$ROOT/stubs/build"
+    touch "$STAMP.new"
     (cd "$ROOT" && dotnet build ALVENEX.sln -nologo -v:q -clp:NoSummary)
+    mv "$STAMP.new" "$STAMP"
 fi
 [ -f "$EXE" ] || { echo "$PROGRAM.exe is not built (its Program.cs does not compile yet)" >&2; exit 1; }
 bash "$ROOT/stubs/build.sh"
