@@ -4,7 +4,6 @@ using System.IO;
 
 using Microsoft.Win32;
 using SelreFen.OS;
-using SelreFen.OS.Compact;
 
 namespace ALVENEX.Core.Utils
 {

@@ -2,8 +2,6 @@ using System;
 using SelreFen.Comm;
 using SelreFen.IO.Log;
 using SelreFen.OS;
-using SelreFen.OS.Devices;
-using SelreFen.OS.Shell.Profile;
 using SelreFen.OS.IO;
 using System.Threading;
 
