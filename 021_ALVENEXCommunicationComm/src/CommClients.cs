@@ -500,7 +500,7 @@ namespace ALVENEX.Communication.Comm
         #region Constructors
 
 
-        iSerialClient(string portName, int baudRate, Parity parity, int dataBits, StopBits stopBits)
+        protected iSerialClient(string portName, int baudRate, Parity parity, int dataBits, StopBits stopBits)
             : base(portName, baudRate, parity, dataBits, stopBits)
         {
             this.DataReceived += new SerialDataReceivedEventHandler(iSerialClient_DataReceived);
