@@ -1,0 +1,28 @@
+// Stand-in for the Laird Bluetooth stack of the Windows CE image (btd.dll/bthutil): the radio
+// mode and the local stack versions. It keeps the mode the calls set; no peer is ever found.
+namespace Laird.BT.SDK
+{
+    public static class Bth
+    {
+        private static int mode = 0;
+
+        /// <summary>
+        /// Radio off (0), connectable (1), discoverable (2) or device-under-test (3); returns 0
+        /// on success as BthSetMode does.
+        /// </summary>
+        public static int SetMode(int radioMode)
+        {
+            mode = radioMode;
+            return 0;
+        }
+
+        public static int Mode
+        {
+            get { return mode; }
+        }
+
+        public const string StackVersion = "Laird BT 1.2.0";
+
+        public const string LmpVersion = "4.0";
+    }
+}
