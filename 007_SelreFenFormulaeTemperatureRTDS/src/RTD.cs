@@ -507,6 +507,8 @@ namespace SelreFen.Formulae.Temperature.RTDS
             NI500_RtoT,
             NI500_TtoR);
 
+        public static readonly RTD Ni1000_617 = new RTD(string.Empty, string.Empty, "Ni1000(617)", "Ni1000(617)", 1000d, 689.863, 2240.565, -60, 180, NI617_RtoT, NI617_TtoR);
+
         public static readonly RTD Pt50П_391 = new RTDIndustry(
             "50П(391)",
             "50П(391)",
@@ -520,6 +522,8 @@ namespace SelreFen.Formulae.Temperature.RTDS
             850,
             Pt3910_RtoT,
             Pt3910_TtoR);
+
+        public static readonly RTD Pt500_391 = new RTDIndustry("Pt500(391)", "Pt500(391)", 500, PT3910_A, PT3910_B, PT3910_C, 84.0245, 1977.3065, -200, 850, Pt3910_RtoT, Pt3910_TtoR);
 
         public static readonly RTD Cu50M_428 = new RTD(
             string.Empty,

@@ -552,7 +552,7 @@ namespace ALVENEX.Module.Controller
             // correct type, and any other role maps to the adjust type.
             CppiV3Telegram responseTelegram = Dispatcher.Execute(ProduceTelegram(
                 (ushort)(MODULA_CONTROLLER_CMDSET.E_CONTROLLER_GET_CONTROL_CAL),
-                new byte[] { (byte)(role == CalibrationRole.Correct ? MODULA_CONTROLLER_CMDSET.CONTROL_CAL_INFO_TYPE_CORRECT : MODULA_CONTROLLER_CMDSET.CONTROL_CAL_INFO_TYPE_ADJUST) })) as CppiV3Telegram;
+                new byte[] { (byte)(role == CalibrationRole.User ? MODULA_CONTROLLER_CMDSET.CONTROL_CAL_INFO_TYPE_CORRECT : MODULA_CONTROLLER_CMDSET.CONTROL_CAL_INFO_TYPE_ADJUST) })) as CppiV3Telegram;
             if (responseTelegram.IsOK())
             {
                 corrInfo = ControllerCalibrationData.Parse(responseTelegram.ResponseData);
@@ -592,7 +592,7 @@ namespace ALVENEX.Module.Controller
         {
             // The role overwrites corrInfo.Type on the caller's object before the datagram is
             // built, so Type must be set before Datagram is read.
-            corrInfo.Type = (byte)(role == CalibrationRole.Correct ? MODULA_CONTROLLER_CMDSET.CONTROL_CAL_INFO_TYPE_CORRECT : MODULA_CONTROLLER_CMDSET.CONTROL_CAL_INFO_TYPE_ADJUST);
+            corrInfo.Type = (byte)(role == CalibrationRole.User ? MODULA_CONTROLLER_CMDSET.CONTROL_CAL_INFO_TYPE_CORRECT : MODULA_CONTROLLER_CMDSET.CONTROL_CAL_INFO_TYPE_ADJUST);
             CppiV3Telegram responseTelegram = Dispatcher.Execute(ProduceTelegram(
                 (ushort)(MODULA_CONTROLLER_CMDSET.E_CONTROLLER_SET_CORRECT_CAL),
                 corrInfo.Datagram)) as CppiV3Telegram;
@@ -615,7 +615,7 @@ namespace ALVENEX.Module.Controller
             acVoltCalInfo = new ControllerCalibrationData();
             CppiV3Telegram responseTelegram =
                 Dispatcher.Execute(ProduceTelegram((ushort)(MODULA_CONTROLLER_CMDSET.E_CONTROLLER_GET_AD24ACVOLT_CAL),
-                new byte[] { (byte)(role == CalibrationRole.Correct ? MODULA_CONTROLLER_CMDSET.CONTROL_CAL_INFO_TYPE_CORRECT : MODULA_CONTROLLER_CMDSET.CONTROL_CAL_INFO_TYPE_ADJUST) })) as CppiV3Telegram;
+                new byte[] { (byte)(role == CalibrationRole.User ? MODULA_CONTROLLER_CMDSET.CONTROL_CAL_INFO_TYPE_CORRECT : MODULA_CONTROLLER_CMDSET.CONTROL_CAL_INFO_TYPE_ADJUST) })) as CppiV3Telegram;
             if (responseTelegram.IsOK())
             {
                 acVoltCalInfo = ControllerCalibrationData.Parse(responseTelegram.ResponseData);
@@ -637,7 +637,7 @@ namespace ALVENEX.Module.Controller
         {
             // The Type is set from the role before Datagram is read, so the datagram carries the
             // chosen type. The caller's object keeps this change.
-            acVoltCalInfo.Type = (byte)(role == CalibrationRole.Correct ? MODULA_CONTROLLER_CMDSET.CONTROL_CAL_INFO_TYPE_CORRECT : MODULA_CONTROLLER_CMDSET.CONTROL_CAL_INFO_TYPE_ADJUST);
+            acVoltCalInfo.Type = (byte)(role == CalibrationRole.User ? MODULA_CONTROLLER_CMDSET.CONTROL_CAL_INFO_TYPE_CORRECT : MODULA_CONTROLLER_CMDSET.CONTROL_CAL_INFO_TYPE_ADJUST);
                 CppiV3Telegram responseTelegram = Dispatcher.Execute(ProduceTelegram((ushort)MODULA_CONTROLLER_CMDSET.E_CONTROLLER_SET_AD24ACVOLT_CAL,acVoltCalInfo.Datagram)) as CppiV3Telegram;
                 if (responseTelegram.IsOK())
                     return true;

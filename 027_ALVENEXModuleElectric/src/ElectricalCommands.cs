@@ -767,7 +767,7 @@ namespace ALVENEX.Module.Electric
                 commandID = 712;
                 calData.Type = (byte)'U';
             }
-            else if (role == CalibrationRole.Customer)
+            else if (role == CalibrationRole.User)
             {
                 calData.Type = (byte)'F';
             }
@@ -787,7 +787,7 @@ namespace ALVENEX.Module.Electric
             isCalibrated = false;
             calData = new ElectricCalibrationData();
             // 0x32b is 811 and 0x32c is 812; Customer reads 811 and every other role reads 812.
-            var statement = role == CalibrationRole.Customer ? 0x32b : 0x32c;
+            var statement = role == CalibrationRole.User ? 0x32b : 0x32c;
             var telegram = Dispatcher.Execute(new iCppiTelegram(Address, (ushort)statement, new byte[] { (byte)(calItemID >> 8), (byte)(calItemID) }), new iCppiPolicy(350)) as iCppiTelegram;
 
             if (iCppiTelegram.IsStatusOk(telegram))

@@ -247,7 +247,7 @@ namespace ALVENEX
                                     // ShowDialog blocks this loop until the form closes. The timer
                                     // then restarts, so a button still held reopens the screen
                                     // after another 5 s.
-                                    using (RunInfoForm form = new RunInfoForm(CalibrationRole.Service))
+                                    using (RunInfoForm form = new RunInfoForm(CalibrationRole.Factory))
                                     {
                                         form.ShowDialog();
                                     }

@@ -9,7 +9,7 @@ namespace ALVENEX.UI.Setup.Service
 {
     public partial class CalDueDate : ALVENEX.Windows.Forms.ucForm
     {
-        CalibrationRole Role = CalibrationRole.Operator;
+        CalibrationRole Role = CalibrationRole.User;
         public CalDueDate(CalibrationRole role)
         {
             InitializeComponent();

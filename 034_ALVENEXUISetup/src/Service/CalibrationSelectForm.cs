@@ -59,13 +59,11 @@ namespace ALVENEX.UI.Setup.Service
             bool intervalV = false;
             bool DueDateV = false;
 
-            // Technician and Service share one branch that gives the history item the factory
-            // heading. Touch calibration is hidden for every role. A role not listed keeps the
+            // The factory branch gives the history item the factory heading. Touch calibration is hidden for every role. A role not listed keeps the
             // defaults, so it does not stack history.
             switch (_role)
             {
-                case CalibrationRole.Technician:
-                case CalibrationRole.Service:
+                case CalibrationRole.Factory:
                     liTouchCal.Visible = touchV = false;
                     liTempCalHistory.Visible = historyV = true;
                     liTempCalHistory.LocalizableHeadTextKeyword = "ATC_Calibration_Temp_Factory";
@@ -290,12 +288,11 @@ namespace ALVENEX.UI.Setup.Service
         /// <param name="e"></param>
         private void liTempCalHistory_Click(object sender, EventArgs e)
         {
-            // Service and Technician see the latest self-calibration data, always fetched with the
-            // Technician role. Any other role picks a record from the calibration data list.
-            if (_role == CalibrationRole.Service || _role == CalibrationRole.Technician)
+            // The factory sees the latest self-calibration data, fetched with the Factory role. Any other role picks a record from the calibration data list.
+            if (_role == CalibrationRole.Factory)
             {
                 ControllerCalibrationData data = null;
-                Controller.Commands.GetSelfCalibrationFinally(out data, CalibrationRole.Technician);
+                Controller.Commands.GetSelfCalibrationFinally(out data, CalibrationRole.Factory);
                 using (FactoryCalibrationDataViewForm frm = new FactoryCalibrationDataViewForm(data))
                 {
                     if (frm.ShowDialog() == DialogResult.OK) { }

@@ -100,7 +100,7 @@ namespace ALVENEX.UI.Setup.Service
                     }
                     else
                     {
-                        role = CalibrationRole.Manufacturer;
+                        role = CalibrationRole.Factory;
                     }
                     CalibrationSelectForm dlg = new CalibrationSelectForm(role);
                     using (dlg)
@@ -143,7 +143,7 @@ namespace ALVENEX.UI.Setup.Service
                         // Any accepted entry that is neither the user nor the expire password
                         // opens run information. The manufacturer password gets the Manufacturer
                         // role and anything else gets Engineer.
-                        using (RunInfoForm dlg = new RunInfoForm(numeric.ValueText.Equals(manufacturerPassword) ? CalibrationRole.Manufacturer : CalibrationRole.Engineer))
+                        using (RunInfoForm dlg = new RunInfoForm(numeric.ValueText.Equals(manufacturerPassword) ? CalibrationRole.Factory : CalibrationRole.Engineer))
                         {
                             dlg.ShowDialog();
                         }

@@ -68,7 +68,7 @@ namespace ALVENEX.SCPI
             {                
                 if (commandInfo.ParamInfo[0].Value.Equals("Manufactor", StringComparison.OrdinalIgnoreCase))
                 {
-                    calibrationRole = CalibrationRole.Manufactor;
+                    calibrationRole = CalibrationRole.Factory;
 
                     if (commandInfo.ParamInfo[1].Value.Equals(AuthorityManager.FacturerAdminPassword, StringComparison.OrdinalIgnoreCase))
                     {
@@ -82,7 +82,7 @@ namespace ALVENEX.SCPI
                 }
                 else//user mode
                 {
-                    calibrationRole = CalibrationRole.Client;
+                    calibrationRole = CalibrationRole.User;
 
                     if (AuthorityManager.DataPassword.Equals(AuthorityManager.GetPasswordMD5(commandInfo.ParamInfo[1].Value),
                         StringComparison.OrdinalIgnoreCase))
@@ -101,8 +101,8 @@ namespace ALVENEX.SCPI
 
                 if (Electricity.Commands.SetCJCRTDR0(GetCJCChannelCode(commandInfo.NumericSuffix[0], calibrationRole), R0))
                 {
-                    if(calibrationRole!=CalibrationRole.Client)
-                        Electricity.Commands.SetCJCRTDR0(GetCJCChannelCode(commandInfo.NumericSuffix[0], CalibrationRole.Client), R0);
+                    if(calibrationRole!=CalibrationRole.User)
+                        Electricity.Commands.SetCJCRTDR0(GetCJCChannelCode(commandInfo.NumericSuffix[0], CalibrationRole.User), R0);
 
                     Electricity.Entity.InitializeCJCChannels();
 
@@ -129,13 +129,13 @@ namespace ALVENEX.SCPI
             switch (ch)
             {
                 case 0:
-                    channelCode = (byte)(role == CalibrationRole.Client ? 5 : 4);
+                    channelCode = (byte)(role == CalibrationRole.User ? 5 : 4);
                     break;
                 case 1:
-                    channelCode = (byte)(role == CalibrationRole.Client ? 2 : 0);
+                    channelCode = (byte)(role == CalibrationRole.User ? 2 : 0);
                     break;
                 case 2:
-                    channelCode = (byte)(role == CalibrationRole.Client ? 3 : 1);
+                    channelCode = (byte)(role == CalibrationRole.User ? 3 : 1);
                     break;
             }
 

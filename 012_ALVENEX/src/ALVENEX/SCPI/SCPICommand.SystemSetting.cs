@@ -335,7 +335,7 @@ namespace ALVENEX.SCPI
                 AddMessageToErrorQueue(ExecutionError.DataCorruptOrStale, commandInfo);
                 return false;
             }
-            if (calibrationRole == CalibrationRole.Operator && userCalData.IsFactoryType)
+            if (calibrationRole == CalibrationRole.User && userCalData.IsFactoryType)
                 return true;
 
             StringBuilder calpoints = new StringBuilder();
@@ -406,7 +406,7 @@ namespace ALVENEX.SCPI
             }
             else
             {
-                if (calibrationRole == CalibrationRole.Operator)
+                if (calibrationRole == CalibrationRole.User)
                     return true;
 
                 try
@@ -445,7 +445,7 @@ namespace ALVENEX.SCPI
             }
             else
             {
-                if (calibrationRole == CalibrationRole.Operator)
+                if (calibrationRole == CalibrationRole.User)
                     return true;
 
                 try
@@ -463,7 +463,7 @@ namespace ALVENEX.SCPI
 
         private static bool SetControllerIndicationSecondOrderCalDataAbsolute(CommandInfo commandInfo)/*二阶校准*/
         {
-            CalibrationRole calibrationRole = CalibrationRole.Operator;
+            CalibrationRole calibrationRole = CalibrationRole.User;
             if (commandInfo.ParamInfo[0].Value.Equals(AuthorityManager.FacturerAdminPassword, StringComparison.OrdinalIgnoreCase))
             {
 
@@ -636,7 +636,7 @@ namespace ALVENEX.SCPI
 
         private static bool CheckRole(CommandInfo commandInfo, out CalibrationRole role)
         {
-            role = CalibrationRole.Operator;
+            role = CalibrationRole.User;
             if (commandInfo.ParamInfo[0].Value.Equals("Manufactor", StringComparison.OrdinalIgnoreCase))
             {
                 role = CalibrationRole.Factory;
@@ -651,7 +651,7 @@ namespace ALVENEX.SCPI
             }
             else
             {
-                role = CalibrationRole.Operator;
+                role = CalibrationRole.User;
                 if (AuthorityManager.DataPassword.Equals(AuthorityManager.GetPasswordMD5(commandInfo.ParamInfo[1].Value), StringComparison.OrdinalIgnoreCase))
                 {
                 }

@@ -90,7 +90,7 @@ namespace ALVENEX.UI.Setup.Service.ControllerCal
         /// <summary>
         ///    校准角色
         /// </summary>
-        CalibrationRole role = CalibrationRole.Customer;
+        CalibrationRole role = CalibrationRole.User;
 
         /// <summary>
         ///    当前显示的校准数据
@@ -909,7 +909,7 @@ namespace ALVENEX.UI.Setup.Service.ControllerCal
                 date = DateTimeEx.Now.Date;
             }
 
-            if (this.role == CalibrationRole.Customer)
+            if (this.role == CalibrationRole.User)
             {
                 if (_isSaveLocal)
                 {
@@ -959,8 +959,8 @@ namespace ALVENEX.UI.Setup.Service.ControllerCal
                     {
                         ControllerCalibrationData data = null;
                       // The datagram saved locally is the one read back from the device under the
-                      // Customer role, not the one built here.
-                      Controller.Commands.GetSelfCalibrationFinally(out data, CalibrationRole.Customer);
+                      // User role, not the one built here.
+                      Controller.Commands.GetSelfCalibrationFinally(out data, CalibrationRole.User);
                         calData.IndicationData = data.Datagram;
                         TempCalibrationDataMgr.AddCalDataInfo(calData);
                         //由于以前代码设计原因，导致索引号逻辑混乱，在再次修改中设计了一个简单办法解决上面问题

@@ -48,7 +48,7 @@ namespace ALVENEX.UI.Setup.Service.ControllerCal
 		}
 
 		private Controller controller = Controller.Entity;
-		private CalibrationRole role = CalibrationRole.Workshop;
+		private CalibrationRole role = CalibrationRole.User;
 		private ControllerCalibrationData currentCalShowData = null;
 
 		private ucTable table = new ucTable();
@@ -481,7 +481,7 @@ namespace ALVENEX.UI.Setup.Service.ControllerCal
 
 			// Any other role, or a form opened with isSave false, returns false, and the caller
 			// reports a failed save.
-			if (this.role == CalibrationRole.Workshop)
+			if (this.role == CalibrationRole.User)
 			{
 				
 				if (this.isSave)
@@ -511,7 +511,7 @@ namespace ALVENEX.UI.Setup.Service.ControllerCal
 						ControllerCalibrationData indicationCalData = null;
                         // The calibration is read back from the device and that datagram is
                         // stored, not the values sent.
-                        Controller.Commands.GetSelfCalibrationFinally(out indicationCalData, CalibrationRole.Workshop);
+                        Controller.Commands.GetSelfCalibrationFinally(out indicationCalData, CalibrationRole.User);
 
 						saveInfo.IndicationData = indicationCalData.Datagram;
 						if (ExternalReferenceChannel.Entity.TemperatureParams != null && ExternalReferenceChannel.Entity.TemperatureParams.Sensor != null)

@@ -421,8 +421,8 @@ namespace ALVENEX.UI.Setup.Service.ControllerCal
                     // user-calibrated flag are cleared.
                     ControllerCalibrationSetting.UsedCalibrationRowid = 0;
                     ControllerCalibrationSetting.UserCalibrated = false;
-                    // Only the Factroy role also deletes all stored temperature calibration data.
-                    if (_role == SelreFen.Application.Core.CalibrationRole.Factroy)
+                    // Only the Factory role also deletes all stored temperature calibration data.
+                    if (_role == SelreFen.Application.Core.CalibrationRole.Factory)
                     {
                         TempCalibrationDataMgr.DeleteAll();
                     }

@@ -59,7 +59,7 @@ namespace ALVENEX.UI.Setup.Service.Maintenance
             // it.
             DeleteMode = false;
             this.btnAdd.Visible = true;
-            this.btnDelete.Visible = (role == CalibrationRole.ElectricalEngineer || role == CalibrationRole.ServiceEngineer);
+            this.btnDelete.Visible = (role == CalibrationRole.Engineer);
             this.ResumeLayout(false);
         }
         /// <summary>
