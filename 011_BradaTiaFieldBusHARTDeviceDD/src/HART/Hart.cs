@@ -4,6 +4,7 @@ using System.IO.Ports;
 using System.Reflection;
 using System.Threading;
 using ALVENEX.FieldBus.HART.Device;
+using ALVENEX.FieldBus.HARTDD;
 
 namespace ALVENEX.FieldBus.HART
 {
@@ -33,6 +34,9 @@ namespace ALVENEX.FieldBus.HART
         {
             get { return devices; }
         }
+
+        /// <summary>The device the master is connected to, spoken to through its description; null when none.</summary>
+        public HartDDDevice OnlineHartDDDevice { get; set; }
 
         public void ClearAllConnectedDevices()
         {
@@ -107,7 +111,7 @@ namespace ALVENEX.FieldBus.HART
         /// <summary>
         /// Sends command 0 to the polling address. A device that answers is added to Devices as the
         /// device class for its device type and revision (BradaTia.FieldBus.HART.Device.DD.VDD_tttt
-        /// or VDD_tttt_..._rr), or as a universal device when there is none.
+        /// or VDD_tttt_..._rr), or with the universal description alone when there is none.
         /// </summary>
         public HartUniversalDevice Poll(byte pollingAddress)
         {
@@ -143,7 +147,7 @@ namespace ALVENEX.FieldBus.HART
             }
             if (match != null)
                 return (HartUniversalDevice)Activator.CreateInstance(match, this, identifier);
-            return new HartUniversalDevice(this, identifier);
+            return new HartDDDevice(this, identifier);
         }
     }
 }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using ALVENEX.FieldBus.HARTDD;
 
 namespace ALVENEX.FieldBus.HART.Device
 {
@@ -7,7 +8,7 @@ namespace ALVENEX.FieldBus.HART.Device
     /// practice commands 82 (write trim point) and 83 (reset trim). Device classes register the
     /// parsers of their own trim commands in SensorTrimCommandParsers.
     /// </summary>
-    public class HartPresureTransmitterDevice : HartUniversalDevice
+    public class HartPresureTransmitterDevice : HartDDDevice
     {
         protected readonly Dictionary<byte, CommandParserHandler> SensorTrimCommandParsers = new Dictionary<byte, CommandParserHandler>();
 

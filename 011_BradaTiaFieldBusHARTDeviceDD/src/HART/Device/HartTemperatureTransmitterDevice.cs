@@ -1,10 +1,12 @@
+using ALVENEX.FieldBus.HARTDD;
+
 namespace ALVENEX.FieldBus.HART.Device
 {
     /// <summary>
     /// A temperature transmitter. The trim mode and a fixed cold junction value are device
     /// specific; the device classes that have them override these members.
     /// </summary>
-    public class HartTemperatureTransmitterDevice : HartUniversalDevice
+    public class HartTemperatureTransmitterDevice : HartDDDevice
     {
         /// <summary>Response code 64: command not implemented.</summary>
         protected static readonly HartError CommandNotImplemented = HartError.FromResponseCode(64);

@@ -20,6 +20,11 @@ namespace ALVENEX.FieldBus.HART.Device
         /// <summary>The reply to the last command sent, null when none came.</summary>
         public HartFrame LastReply { get; private set; }
 
+        public byte PollingAddress
+        {
+            get { return IdentifierInfo.Polling_Address; }
+        }
+
         public string DeviceType
         {
             get { return string.Format("{0:X4}", IdentifierInfo.ExpandedDeviceType); }

@@ -482,7 +482,7 @@ namespace ALVENEX.SCPI
                 value = commandInfo.ParamInfo[1].Value;
             }
 
-            if (newParam.SetValue(value) == 0)
+            if (newParam.SetValue(value) == -1)
             {
                 AddMessageToErrorQueue(ExecutionError.Execution_error, commandInfo);
                 return false;
