@@ -1,20 +1,29 @@
 using System;
 using ALVENEX.FieldBus.HART;
 using ALVENEX.FieldBus.HART.Device;
+using ALVENEX.FieldBus.HARTDD;
+using ALVENEX.FieldBus.HARTDD.Parser.Common;
 using ALVENEX.Module.Electric.Enums;
+using SelreFen.Application.Core;
 using SelreFen.OS.Async;
 
 namespace ALVENEX.Module.Electric
 {
     /// <summary>
-    /// Channel A in HART mode: the board reads the loop current (mA) as the channel's PV, and the
-    /// HART master on the board's modem line polls the transmitter on the loop and reads its tag,
-    /// range and dynamic variables through AsyncHartWorker.
+    /// Channel A in HART mode: the board measures the loop current, and the HART master on the board's
+    /// modem line (COM1) polls the transmitter on the loop, connects to it and reads the chosen device
+    /// variable through AsyncHartWorker. The channel's PV is that variable while a device is connected,
+    /// else the loop current.
     /// </summary>
     public class ElectricalHartChannel : ElectricalChannel
     {
         const string HartPortName = "COM1";
         const byte LastPollingAddress = 15;
+
+        private HartProcessItem proccessItem = HartProcessItem.PV;
+        private double devicePV = double.NaN;
+        private Unit deviceUnit = null;
+        private byte supplyMode = 0;
 
         internal ElectricalHartChannel(ElectricalChannelItem item, ChannelGroup isCHAGroup, string name, short unitId, double lrv, double urv, double lowerLimit, double upperLimit, int digits, int minDigits, int maxDigits, int deciamls)
             : base(item, isCHAGroup, name, unitId, lrv, urv, lowerLimit, upperLimit, digits, minDigits, maxDigits, deciamls)
@@ -34,22 +43,126 @@ namespace ALVENEX.Module.Electric
             get { return ConnectedDevice != null; }
         }
 
-        public string DeviceTag { get; private set; }
-        public byte RangeUnitCode { get; private set; }
-        public float DeviceLRV { get; private set; }
-        public float DeviceURV { get; private set; }
-        public float LoopCurrent { get; private set; }
-        public byte DevicePVUnitCode { get; private set; }
-        public float DevicePV { get; private set; }
+        /// <summary>Set once the range, units and transfer function of the connected device have been read.</summary>
+        public bool IsHartProcessInfoInitialled { get; private set; }
 
-        public delegate void OnHartDeviceConnectedHandler(ElectricalHartChannel sender, HartUniversalDevice device, bool isConnected);
-        public event OnHartDeviceConnectedHandler OnHartDeviceConnected;
-
-        public void DeviceConnectedPublished(HartUniversalDevice device, bool isConnected)
+        public HartProcessItem ProccessItem
         {
-            ConnectedDevice = isConnected ? device : null;
-            if (OnHartDeviceConnected != null)
-                OnHartDeviceConnected(this, device, isConnected);
+            get { return proccessItem; }
+        }
+
+        /// <summary>The loop current the board measures (mA).</summary>
+        public double LoopCurrent { get; private set; }
+
+        public int PvDecimal
+        {
+            get { return Decimals; }
+        }
+
+        /// <summary>The unit of the device's PV; null until it has been read.</summary>
+        public Unit PVUnit
+        {
+            get { return ToUnit(ParamValue("PVUnit")); }
+        }
+
+        /// <summary>The transfer function of the device's output (0 linear, 1 square root).</summary>
+        public byte TransferFunction
+        {
+            get { return (byte)Math.Max(0, ParamValue("TransferFunction")); }
+        }
+
+        /// <summary>0: the calibrator supplies the loop (24 V with its resistor); 1: an external supply.</summary>
+        public byte SupplyMode
+        {
+            get { return supplyMode; }
+            set
+            {
+                if (Electricity.Entity.SetSupply24VState(value == 0))
+                    supplyMode = value;
+            }
+        }
+
+        /// <summary>The device's range, e.g. "(0 ~ 100)℃"; the channel's own range text until it has been read.</summary>
+        public string BaseRangeText
+        {
+            get
+            {
+                double lower, upper;
+                Unit unit;
+                if (!GetHartRange(out lower, out upper, out unit)) return RangeTextWithoutUnit;
+                return string.Format("({0} ~ {1}){2}", lower, upper, unit == null ? string.Empty : unit.Name);
+            }
+        }
+
+        public override Unit Unit
+        {
+            get { return IsShowingDeviceValue && deviceUnit != null ? deviceUnit : base.Unit; }
+        }
+
+        bool IsShowingDeviceValue
+        {
+            get { return IsHartConnected && proccessItem != HartProcessItem.LoopCurrent && !double.IsNaN(devicePV); }
+        }
+
+        /// <summary>The board's reading is the loop current; the PV is the device variable while one is read.</summary>
+        public override bool SetProcessValues(params double[] processValues)
+        {
+            LoopCurrent = processValues.Length > 0 ? processValues[0] : double.NaN;
+            if (IsShowingDeviceValue)
+                return base.SetProcessValues(devicePV, devicePV, devicePV, devicePV);
+            return base.SetProcessValues(processValues);
+        }
+
+        public bool SetProccessItem(string item)
+        {
+            HartProcessItem value;
+            try
+            {
+                value = (HartProcessItem)Enum.Parse(typeof(HartProcessItem), item, true);
+            }
+            catch (ArgumentException)
+            {
+                return false;
+            }
+            return SetProccessItem(value);
+        }
+
+        /// <summary>Chooses the value the channel shows; a device variable needs a connected device.</summary>
+        public bool SetProccessItem(HartProcessItem item)
+        {
+            if (item != HartProcessItem.LoopCurrent && !IsHartConnected) return false;
+            proccessItem = item;
+            devicePV = double.NaN;
+            deviceUnit = null;
+            if (IsHartConnected) StartToReadHart(true);
+            return true;
+        }
+
+        /// <summary>The device's lower and upper range values and their unit; false until they have been read.</summary>
+        public bool GetHartRange(out double lower, out double upper, out Unit unit)
+        {
+            double pv, extra;
+            return GetHartRange(out lower, out upper, out pv, out extra, out unit);
+        }
+
+        /// <summary>Also gives the last PV read and the percent of range.</summary>
+        public bool GetHartRange(out double lower, out double upper, out double pv, out double extraValue, out Unit unit)
+        {
+            lower = upper = pv = extraValue = double.NaN;
+            unit = null;
+            HartDDDevice device = HART.OnlineHartDDDevice;
+            if (device == null) return false;
+            Param lrv = device.FindParam("LRV");
+            Param urv = device.FindParam("URV");
+            if (!lrv.IsGood || !urv.IsGood) return false;
+            lower = (float)((PropertyParam)lrv).Value;
+            upper = (float)((PropertyParam)urv).Value;
+            unit = ToUnit(ParamValue("RangeUnit"));
+            Param pvParam = device.FindParam("PV");
+            if (pvParam.IsGood) pv = (float)((PropertyParam)pvParam).Value;
+            Param percent = device.FindParam("PercentOfRange");
+            if (percent.IsGood) extraValue = (float)((PropertyParam)percent).Value;
+            return true;
         }
 
         /// <summary>Polls one address with command 0; null when no device answers there.</summary>
@@ -59,15 +172,30 @@ namespace ALVENEX.Module.Electric
         }
 
         /// <summary>
-        /// Queues the polling of addresses 0 to 15 on the HART worker. The first device that answers
-        /// is connected and then read.
+        /// Queues the polling of addresses 0 to 15 on the HART worker, round and round, until a device
+        /// answers; that device is connected and then read.
         /// </summary>
         public void StartToPollDevice()
         {
             if (PollingDisaEnable) return;
             AsyncHartWorker.Entity.ClearListA();
-            AsyncHartWorker.Entity.AddA(new XAsyncCall((byte)0, new XAsyncCallBack(PollCallBack), 3, null));
+            AsyncHartWorker.Entity.AddA(new XAsyncCall((byte)0, new XAsyncCallBack(PollCallBack), 1, null));
             AsyncHartWorker.Entity.Start();
+        }
+
+        /// <summary>Queues one poll of each address from start to end; the devices found are listed in HART.Devices.</summary>
+        public void StartToPollDevice(byte start, byte end)
+        {
+            AsyncHartWorker.Entity.ClearListA();
+            for (int address = start; address <= end; address++)
+                AsyncHartWorker.Entity.AddA(new XAsyncCall((byte)address, new XAsyncCallBack(PollOnceCallBack), 1, null));
+            AsyncHartWorker.Entity.Start();
+        }
+
+        void PollOnceCallBack(XAsyncCall call, out XAsyncCallResult callResult)
+        {
+            HART.Poll((byte)call.Param);
+            callResult = XAsyncCallResult.Succeed;
         }
 
         void PollCallBack(XAsyncCall call, out XAsyncCallResult callResult)
@@ -75,36 +203,63 @@ namespace ALVENEX.Module.Electric
             callResult = XAsyncCallResult.Succeed;
             byte address = (byte)call.Param;
             HartUniversalDevice device = HART.Poll(address);
-            call.RequiredToCall = false;
-            if (device != null)
-            {
-                if (ConnectToHartDevice(device, true))
-                    return;
-            }
-            // The next address is polled after this one, round and round until a device answers.
-            AsyncHartWorker.Entity.AddA(new XAsyncCall((byte)(address >= LastPollingAddress ? 0 : address + 1), new XAsyncCallBack(PollCallBack), 3, null));
+            if (device != null && ConnectToHartDevice(device, true))
+                return;
+            AsyncHartWorker.Entity.AddA(new XAsyncCall((byte)(address >= LastPollingAddress ? 0 : address + 1), new XAsyncCallBack(PollCallBack), 1, null));
         }
 
-        /// <summary>Reads the tag (13) and the range (15) of the device and makes it the connected one.</summary>
+        /// <summary>
+        /// Makes the device the connected one: reads its tag (13), then its range, units and transfer
+        /// function; false when it does not answer.
+        /// </summary>
         public bool ConnectToHartDevice(HartUniversalDevice device, bool isStartToRead)
         {
             if (device == null) return false;
+            HartDDDevice ddDevice = device as HartDDDevice ?? new HartDDDevice(HART, device.IdentifierInfo);
             try
             {
-                DeviceTag = device.Tag;
-                byte unit;
-                float lrv, urv;
-                if (!device.ReadRange(out unit, out lrv, out urv).IsNoError) return false;
-                RangeUnitCode = unit;
-                DeviceLRV = lrv;
-                DeviceURV = urv;
+                Param tag = ddDevice.FindParam("Tag");
+                if (!ddDevice.SendCommand(tag.ReadCommand).IsNoError) return false;
             }
             catch (HartException)
             {
                 return false;
             }
-            DeviceConnectedPublished(device, true);
+            HART.OnlineHartDDDevice = ddDevice;
+            DeviceConnectedPublished(ddDevice, true);
+            IsHartProcessInfoInitialled = false;
+            ReadHartProcessInfo();
             if (isStartToRead) StartToReadHart(false);
+            return true;
+        }
+
+        /// <summary>Queues the reading of the connected device's range, units and transfer function.</summary>
+        public void StartToReadHartProcessInfo()
+        {
+            if (!IsHartConnected) return;
+            AsyncHartWorker.Entity.AddA(new XAsyncCall(ConnectedDevice, new XAsyncCallBack(ProcessInfoCallBack), 1, null));
+            AsyncHartWorker.Entity.Start();
+        }
+
+        void ProcessInfoCallBack(XAsyncCall call, out XAsyncCallResult callResult)
+        {
+            callResult = call.Param == ConnectedDevice && ReadHartProcessInfo() ? XAsyncCallResult.Succeed : XAsyncCallResult.Cancel;
+        }
+
+        bool ReadHartProcessInfo()
+        {
+            HartDDDevice device = HART.OnlineHartDDDevice;
+            if (device == null) return false;
+            try
+            {
+                if (!device.SendCommand(device.FindParam("URV").ReadCommand).IsNoError) return false;
+                if (!device.SendCommand(device.FindParam("PV").ReadCommand).IsNoError) return false;
+            }
+            catch (HartException)
+            {
+                return false;
+            }
+            IsHartProcessInfoInitialled = true;
             return true;
         }
 
@@ -113,28 +268,25 @@ namespace ALVENEX.Module.Electric
             StartToReadHart(true);
         }
 
-        /// <summary>Queues the cyclic read of the connected device's dynamic variables (command 3).</summary>
+        /// <summary>Queues the cyclic read of the chosen device variable of the connected device.</summary>
         public void StartToReadHart(bool isClearList)
         {
             if (ConnectedDevice == null) return;
             if (isClearList) AsyncHartWorker.Entity.ClearListA();
-            AsyncHartWorker.Entity.AddA(new XAsyncCall(ConnectedDevice, new XAsyncCallBack(ReadCallBack), 3, null));
+            AsyncHartWorker.Entity.AddA(new XAsyncCall(ConnectedDevice, new XAsyncCallBack(ReadCallBack), -1, null));
             AsyncHartWorker.Entity.Start();
         }
 
         void ReadCallBack(XAsyncCall call, out XAsyncCallResult callResult)
         {
-            HartUniversalDevice device = call.Param as HartUniversalDevice;
-            float loopCurrent, pv;
-            byte unit;
-            if (device != ConnectedDevice || !device.ReadDynamicVariables(out loopCurrent, out unit, out pv).IsNoError)
-            {
-                callResult = XAsyncCallResult.Cancel;
-                return;
-            }
-            LoopCurrent = loopCurrent;
-            DevicePVUnitCode = unit;
-            DevicePV = pv;
+            callResult = XAsyncCallResult.Cancel;
+            HartDDDevice device = call.Param as HartDDDevice;
+            if (device == null || device != ConnectedDevice || proccessItem == HartProcessItem.LoopCurrent) return;
+            Param value = device.FindParam(proccessItem.ToString());
+            if (!device.SendCommand(value.ReadCommand).IsNoError || !value.IsGood) return;
+            devicePV = (float)((PropertyParam)value).Value;
+            string unitName = proccessItem == HartProcessItem.PVAO ? "mA" : proccessItem == HartProcessItem.PercentOfRange ? "%" : null;
+            deviceUnit = unitName != null ? Units.GetUnitByName(unitName) : ToUnit(ParamValue(proccessItem + "Unit"));
             callResult = XAsyncCallResult.Succeed;
         }
 
@@ -147,6 +299,42 @@ namespace ALVENEX.Module.Electric
         public void ClearHartProcessItemEvents()
         {
             AsyncHartWorker.Entity.ClearListA();
+        }
+
+        /// <summary>Makes the device the connected one, or with false forgets the connected device.</summary>
+        public void DeviceConnectedPublished(HartUniversalDevice device, bool isConnected)
+        {
+            ConnectedDevice = isConnected ? device : null;
+            if (!isConnected)
+            {
+                HART.OnlineHartDDDevice = null;
+                IsHartProcessInfoInitialled = false;
+                devicePV = double.NaN;
+                deviceUnit = null;
+            }
+        }
+
+        /// <summary>The numeric value of a variable of the connected device; -1 when it has not been read.</summary>
+        int ParamValue(string name)
+        {
+            HartDDDevice device = HART.OnlineHartDDDevice;
+            PropertyParam p = device == null ? null : device.FindParam(name) as PropertyParam;
+            return p == null || !p.IsGood ? -1 : Convert.ToInt32(p.Value);
+        }
+
+        /// <summary>The unit of a HART unit code (common table); null for a code without one here.</summary>
+        static Unit ToUnit(int hartUnitCode)
+        {
+            switch (hartUnitCode)
+            {
+                case 32: return TemperatureUnit.C;
+                case 33: return TemperatureUnit.F;
+                case 35: return TemperatureUnit.K;
+                case 36: return ElectricUnit.mV;
+                case 39: return ElectricUnit.mA;
+                case 58: return ElectricUnit.V;
+            }
+            return null;
         }
     }
 }
