@@ -4,8 +4,9 @@ namespace ALVENEX.Communication.Comm
 
     /// <summary>
     /// Serial command channel over USB: Entity is the instrument's USB function port to a PC
-    /// (COM9), Entity_COM10 a USB-to-serial adapter plugged into the instrument, opened with
-    /// USBToSerialSettings. Commands are cut out of the byte stream as by iSerialClient.
+    /// (COM5 at 9600 8N1, as iSerialClient.Entity that it stands in for), Entity_COM10 a
+    /// USB-to-serial adapter plugged into the instrument, opened with USBToSerialSettings.
+    /// Commands are cut out of the byte stream as by iSerialClient.
     /// </summary>
     public class iUsbClient : iSerialClient
     {
@@ -31,7 +32,7 @@ namespace ALVENEX.Communication.Comm
                 {
                     if (_entity == null)
                     {
-                        _entity = new iUsbClient("COM9", 115200, Parity.None, 8, StopBits.One);
+                        _entity = new iUsbClient("COM5", 9600, Parity.None, 8, StopBits.One);
                         _entity.WriteTimeout = 5000;
                     }
                 }

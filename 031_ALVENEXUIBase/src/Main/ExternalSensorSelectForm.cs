@@ -124,11 +124,11 @@ namespace ALVENEX.UI.Base.Main
 				switch (info.Type)
 				{
 					case SensorType.SPRT:
-						if (SystemSettings.SPRTDisplay == SensorDisplay.ByUUID)
+						if (SystemSettings.SPRTDisplay == SensorDisplay.SN)
 							id = info.SN;
 						break;
 					case SensorType.CVD:
-						if (SystemSettings.CVDDisplay == SensorDisplay.ByUUID)
+						if (SystemSettings.CVDDisplay == SensorDisplay.SN)
 							id = info.SN;
 						break;
 				}
@@ -151,8 +151,8 @@ namespace ALVENEX.UI.Base.Main
 		static private string GetShowName(TemperatureSensorInfo info)
 		{
 			if (info.Type == SensorType.CVD)
-			    return SystemSettings.CVDDisplay == SensorDisplay.ByName ? info.Name : info.SN;
-		    return info.Type == SensorType.SPRT ? (SystemSettings.SPRTDisplay == SensorDisplay.ByName ? info.Name : info.SN) : string.Empty;
+			    return SystemSettings.CVDDisplay == SensorDisplay.Name ? info.Name : info.SN;
+		    return info.Type == SensorType.SPRT ? (SystemSettings.SPRTDisplay == SensorDisplay.Name ? info.Name : info.SN) : string.Empty;
 		}
 
 		private void ExternalSensorSelectForm_Click(object sender, EventArgs e)

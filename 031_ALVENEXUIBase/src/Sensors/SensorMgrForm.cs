@@ -563,7 +563,7 @@ namespace ALVENEX.UI.Base.Sensors
                 // are shown, otherwise the serial number. isName becomes false only for a serial
                 // clash. Comparisons ignore case, so "Pt100" and "PT100" collide. The method
                 // returns true when no clash is found.
-                if ( displayMode == SensorDisplay.ShowName )
+                if ( displayMode == SensorDisplay.Name )
                 {
                     if ( ti.Name.Equals( name, StringComparison.OrdinalIgnoreCase ) )
                         return false;

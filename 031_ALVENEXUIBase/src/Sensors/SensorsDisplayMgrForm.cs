@@ -24,11 +24,11 @@ namespace ALVENEX.UI.Base.Sensors
             this.liDecimalStyle.SelectedIndex = (int)Core.Module.DoubleNumConverter.DoubleStyle;
 
             // Every sensor list has exactly two options. Position i stands for the SensorDisplay
-            // value i in both directions, so the texts must stay in enum value order: Ohm, then
-            // Result.
+            // value i in both directions, so the texts must stay in enum value order: Name, then
+            // SN.
             liRTDDisplay.OptionCount = liSPRTDisplay.OptionCount = liCVDDisplay.OptionCount = liThermistorDisplay.OptionCount = liSmartDisplay.OptionCount = 2;
             liRTDDisplay.OptionsTexts = liSPRTDisplay.OptionsTexts = liCVDDisplay.OptionsTexts = liThermistorDisplay.OptionsTexts = liSmartDisplay.OptionsTexts
-                = new string[] { StringsManager.GetString(SelreFen.Application.Core.EnumDescription.GetEnumDescription(SensorDisplay.Ohm)),StringsManager.GetString(SelreFen.Application.Core.EnumDescription.GetEnumDescription(SensorDisplay.Result)) };
+                = new string[] { StringsManager.GetString(SelreFen.Application.Core.EnumDescription.GetEnumDescription(SensorDisplay.Name)),StringsManager.GetString(SelreFen.Application.Core.EnumDescription.GetEnumDescription(SensorDisplay.SN)) };
 
             this.liRTDDisplay.SelectedIndex = (int)SystemSettings.RTDDisplay;
             this.liSPRTDisplay.SelectedIndex = (int)SystemSettings.SPRTDisplay;

@@ -6,6 +6,8 @@ using ALVENEX.Core.Settings;
 using ALVENEX.Resources;
 using ALVENEX.Core;
 using ALVENEX.Communication;
+using Comm = ALVENEX.Communication.Comm;
+using Configs = ALVENEX.Core.Settings.Configs;
 using System.IO.Ports;
 using ALVENEX.UI.Components;
 

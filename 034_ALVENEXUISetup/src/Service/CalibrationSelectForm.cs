@@ -257,7 +257,7 @@ namespace ALVENEX.UI.Setup.Service
         private void liTemperatureCal_Click(object sender, EventArgs e)
         {
             using (TempCalMeansSelectForm frm = new TempCalMeansSelectForm(
-                ControllerCalibration.DataType.Temperature,
+                ControllerCalibration.DataType.SelfCalibration,
                 this._role, true))
             {
                 frm.Title = liTempCal.HeadText;
@@ -273,7 +273,7 @@ namespace ALVENEX.UI.Setup.Service
         private void liAxialUniformityCal_Click(object sender, EventArgs e)
         {
             using (TempCalMeansSelectForm frm = new TempCalMeansSelectForm(
-                ControllerCalibration.DataType.Axial,
+                ControllerCalibration.DataType.AxialHomogeneity,
                 this._role, true))
             {
                 frm.Title = liAxialUniformityCal.HeadText;
@@ -313,7 +313,7 @@ namespace ALVENEX.UI.Setup.Service
         {
             // Self calibration opens the same temperature means selection as temperature
             // calibration, titled with the self-calibration heading.
-            using (TempCalMeansSelectForm frm = new TempCalMeansSelectForm(ControllerCalibration.DataType.Temperature,
+            using (TempCalMeansSelectForm frm = new TempCalMeansSelectForm(ControllerCalibration.DataType.SelfCalibration,
                 this._role, true))
             {
                 frm.Title = liSelfCal.HeadText;
@@ -357,7 +357,7 @@ namespace ALVENEX.UI.Setup.Service
             {
                 case 0:
                     using (TempCalSetpointsCheckForm frm = new TempCalSetpointsCheckForm(_role,
-                        ControllerCalibration.DataType.Temperature))
+                        ControllerCalibration.DataType.SelfCalibration))
                     {
                         var titile = liEntry.HeadText;
                         frm.Title = titile;

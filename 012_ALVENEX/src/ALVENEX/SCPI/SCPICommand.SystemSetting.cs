@@ -414,7 +414,7 @@ namespace ALVENEX.SCPI
                     ControllerCalibrationSetting.UsedCalibrationRowid = 0;
                     ControllerCalibrationSetting.UserCalibrated = false;
 
-                    CalibrationDataInfo factoryCalInfo = new CalibrationDataInfo(CalibrationDataInfo.FactoryGuid, DataType.Temperature, string.Empty, string.Empty, string.Empty, new byte[] { }, DateTimeEx.Now.Date);
+                    CalibrationDataInfo factoryCalInfo = new CalibrationDataInfo(CalibrationDataInfo.FactoryGuid, DataType.SelfCalibration, string.Empty, string.Empty, string.Empty, new byte[] { }, DateTimeEx.Now.Date);
                     ControllerCalibrationData fcd = null;
                     Controller.Commands.GetSelfCalibrationFinally(out fcd, CalibrationRole.Factory);
                     factoryCalInfo.IndicationData = fcd.Datagram;
@@ -453,7 +453,7 @@ namespace ALVENEX.SCPI
                     ControllerCalibrationSetting.UsedCalibrationRowid = 0;
                     ControllerCalibrationSetting.UserCalibrated = false;
 
-                    TempCalibrationDataMgr.UpdateOtherCalDataInfo(new CalibrationDataInfo(CalibrationDataInfo.FactoryGuid, DataType.Temperature, string.Empty, string.Empty, string.Empty, new byte[] { }, DateTimeEx.Now.Date) { IndicationData = controllerCalibrationData.Datagram }, CalibrationDataInfo.FactoryGuid);
+                    TempCalibrationDataMgr.UpdateOtherCalDataInfo(new CalibrationDataInfo(CalibrationDataInfo.FactoryGuid, DataType.SelfCalibration, string.Empty, string.Empty, string.Empty, new byte[] { }, DateTimeEx.Now.Date) { IndicationData = controllerCalibrationData.Datagram }, CalibrationDataInfo.FactoryGuid);
                 }
                 catch { }
 

@@ -602,7 +602,7 @@ namespace ALVENEX.SCPI
             }
             // CommClients.BtTypes selects which stack handles the command: Classic Bluetooth (BT)
             // or the BLE module. Every Bluetooth handler except search branches on it.
-            if (CommClients.BtTypes == BluetoothTypes.BT)
+            if (CommClients.BtTypes == BluetoothTypes.LairdBT)
             {
                 if (BT.Entity.IsOpen)
                 {
@@ -634,7 +634,7 @@ namespace ALVENEX.SCPI
                 AddMessageToErrorQueue(CustomError.Function_Not_Support, commandInfo);
                 return false;
             }
-            if (CommClients.BtTypes == BluetoothTypes.BT)
+            if (CommClients.BtTypes == BluetoothTypes.LairdBT)
             {
                 // Values other than 1/ON and 0/OFF are rejected with Parameter_type_mismatch on
                 // both stacks.
@@ -696,7 +696,7 @@ namespace ALVENEX.SCPI
                 AddMessageToErrorQueue(CustomError.Function_Not_Support, commandInfo);
                 return false;
             }
-            if (CommClients.BtTypes == BluetoothTypes.BT)
+            if (CommClients.BtTypes == BluetoothTypes.LairdBT)
             {
                 // CreateSubKey opens the key, or creates it if it does not exist, so the read does
                 // not fail on a device without this key.
@@ -728,7 +728,7 @@ namespace ALVENEX.SCPI
                 AddMessageToErrorQueue(CustomError.Function_Not_Support, commandInfo);
                 return false;
             }
-            if (CommClients.BtTypes == BluetoothTypes.BT)
+            if (CommClients.BtTypes == BluetoothTypes.LairdBT)
             {
                 RegistryKey regKey = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Microsoft\Bluetooth\sys");
                 regKey.SetValue("DeviceName", commandInfo.ParamInfo[0].Value);

@@ -230,7 +230,7 @@ namespace ALVENEX.UI.Setup.Service.ControllerCal
             g.DrawLine(pen, startX, endX, rectRight, endX);
             int rectWidth1 = rectRight - startX;
             font = new Font(listItem.Font.Name, listItem.Font.Size, listItem.Font.Style);
-            string title = StringsManager.GetString(ALVENEX.Core.ControllerCalibration.DataType.AutoCalibrationUserData.GetEnumDescription());
+            string title = StringsManager.GetString(ALVENEX.Core.ControllerCalibration.DataType.DrywellFieldCalibration.GetEnumDescription());
             string value = string.Empty;
             if (userData == null)
             {

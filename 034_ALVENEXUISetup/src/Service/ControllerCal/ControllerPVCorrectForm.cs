@@ -914,7 +914,7 @@ namespace ALVENEX.UI.Setup.Service.ControllerCal
                 if (_isSaveLocal)
                 {
                     CalibrationDataInfo calData = new CalibrationDataInfo(Guid.NewGuid(),
-                                                                          DataType.ControllerTemperature_PV,
+                                                                          DataType.SelfCalibration,
                                                                            string.Empty, string.Empty, string.Empty, new byte[0],
                                                                            DateTimeEx.Now.Date);
 

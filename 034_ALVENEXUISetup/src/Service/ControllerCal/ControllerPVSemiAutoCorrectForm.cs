@@ -487,7 +487,7 @@ namespace ALVENEX.UI.Setup.Service.ControllerCal
 				if (this.isSave)
 				{
 					// The new Guid is the key used below to find the stored header again.
-					CalibrationDataInfo saveInfo = new CalibrationDataInfo(Guid.NewGuid(), DataType.Direct, string.Empty, string.Empty, string.Empty, new byte[] { }, DateTimeEx.Now.Date);
+					CalibrationDataInfo saveInfo = new CalibrationDataInfo(Guid.NewGuid(), DataType.SelfCalibration, string.Empty, string.Empty, string.Empty, new byte[] { }, DateTimeEx.Now.Date);
 					using (CalibrationDataSaveForm saveForm = new CalibrationDataSaveForm())
 					{
 						if (saveForm.ShowDialog() == System.Windows.Forms.DialogResult.OK)

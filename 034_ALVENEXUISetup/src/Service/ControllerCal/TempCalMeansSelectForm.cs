@@ -29,7 +29,7 @@ namespace ALVENEX.UI.Setup.Service.ControllerCal
             Manual
         }
 
-        private ALVENEX.Core.ControllerCalibration.DataType calItem = ALVENEX.Core.ControllerCalibration.DataType.Temperature;
+        private ALVENEX.Core.ControllerCalibration.DataType calItem = ALVENEX.Core.ControllerCalibration.DataType.SelfCalibration;
 
         /// <summary>
         /// Decides which list items are shown, which restore type is sent, and whether stored
@@ -83,7 +83,7 @@ namespace ALVENEX.UI.Setup.Service.ControllerCal
             int height = 60;
             switch (dataType)
             {
-                case ALVENEX.Core.ControllerCalibration.DataType.Pressure:
+                case ALVENEX.Core.ControllerCalibration.DataType.DrywellFieldCalibration:
                     if (role != SelreFen.Application.Core.CalibrationRole.User)
                     {
                         liAutoCal.Visible = true;
@@ -93,7 +93,7 @@ namespace ALVENEX.UI.Setup.Service.ControllerCal
 
                     }
                     break;
-                case ALVENEX.Core.ControllerCalibration.DataType.Temperature:
+                case ALVENEX.Core.ControllerCalibration.DataType.SelfCalibration:
                     if (role != SelreFen.Application.Core.CalibrationRole.User)
                     {
                         liAutoCal.Visible = true;
@@ -154,7 +154,7 @@ namespace ALVENEX.UI.Setup.Service.ControllerCal
         /// </summary>
         private void GotoPVCalibration(CalMeansType meanType)
         {
-            using (TempCalSetpointsCheckForm setpointsForm = new TempCalSetpointsCheckForm(_role, ALVENEX.Core.ControllerCalibration.DataType.Pressure))
+            using (TempCalSetpointsCheckForm setpointsForm = new TempCalSetpointsCheckForm(_role, ALVENEX.Core.ControllerCalibration.DataType.DrywellFieldCalibration))
             {
                 string title = this.Title;
                 setpointsForm.Title = title;
