@@ -10,10 +10,8 @@ using SelreFen.Formulae.Temperature;
 
 using ALVENEX.Core;
 using ALVENEX.Core.Module;
-using ALVENEX.Core.Application;
 using ST = ALVENEX.Resources.StringsManager;
 using IMG = ALVENEX.Resources.ImagesManager;
-using ALVENEX.Core.Sensor;
 using ALVENEX.Module.Electric.Parameters;
 using ALVENEX.Module.Electric.Enums;
 using ALVENEX.Resources;

@@ -12,7 +12,6 @@ using System;
 using SelreFen.Application.Core;
 using SelreFen.Formulae.Temperature;
 using SelreFen.OS;
-using SelreFen.Properties;
 using XmdParameter = ALVENEX.SDC.Device.Parameter;
 
 namespace ALVENEX.Module.Electric

@@ -7,7 +7,6 @@ using ALVENEX.Core.Module;
 using ALVENEX.Module.Electric.Parameters;
 using ALVENEX.Module.Electric.Enums;
 using SelreFen.Formulae.Temperature;
-using ALVENEX.Conversion;
 using SelreFen.Application.Core;
 using System.Drawing;
 

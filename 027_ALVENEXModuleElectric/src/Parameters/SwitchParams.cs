@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using SelreFen.IO.Profile;
+using ALVENEX.Module.Electric.Enums;
 using ALVENEX.Resources;
 using SelreFen.SensorLib;
 using ALVENEX.Core;

@@ -1,6 +1,7 @@
 using System;
 using System.Reflection;
 using SelreFen.IO.Profile;
+using ALVENEX.Module.Electric.Enums;
 using SelreFen.Application.Core;
 
 
