@@ -8,7 +8,6 @@ using ALVENEX.Resources;
 using ALVENEX.Core.Settings;
 using ALVENEX.Core.Module;
 using ALVENEX.Module.Controller;
-using ALVENEX.UI.Minions;
 using ALVENEX.UI.Base.Sensors;
 using SelreFen.SensorLib.Enums;
 using SelreFen.SensorLib;

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 
-using ALVENEX.Conversion.OtherUnits;
 using ALVENEX.UI.Components;
 using ALVENEX.Module.Electric;
 using ALVENEX.Module.Electric.Parameters;
