@@ -7,6 +7,7 @@ using System.Threading;
 using SelreFen.Comm.Dispatcher;
 using SelreFen.Protocols.CppiV3;
 using ALVENEX.Core.Module;
+using SelreFen.Application.Core;
 
 namespace App.Updater
 {

@@ -10,6 +10,7 @@ using System.IO;
 using System.Runtime.CompilerServices;
 using SelreFen.CRC;
 using SelreFen.Protocols.Cppi;
+using SelreFen.Application.Core;
 
 namespace App.Updater
 {

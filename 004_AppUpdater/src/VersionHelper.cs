@@ -4,6 +4,7 @@ using SelreFen.IO.Profile;
 using SelreFen.OS;
 using System.IO;
 using System.Windows.Forms;
+using SelreFen.Application.Core;
 
 namespace App.Updater
 {

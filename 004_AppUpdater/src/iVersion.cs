@@ -3,7 +3,7 @@ using System;
 using SelreFen.Conversion;
 using System.Text.RegularExpressions;
 
-namespace App.Updater
+namespace SelreFen.Application.Core
 {
     /// <summary>
     /// Version parsed from text such as "ABC V1.2.3_4": a category word, then two to four numbers.
