@@ -35,7 +35,7 @@ namespace ALVENEX.Windows.Forms
         /// <summary>
         /// A locked control ignores touches while the screen locker is on.
         /// </summary>
-        public bool Locked
+        public virtual bool Locked
         {
             get { return locked; }
             set { locked = value; }

@@ -11,8 +11,6 @@ namespace ALVENEX.Windows.Forms
     /// </summary>
     public class ucButton : ucBaseButton
     {
-        public event EventHandler Tapped;
-
         private Image image;
         private Image activeImage;
         private bool transParent;
@@ -22,7 +20,6 @@ namespace ALVENEX.Windows.Forms
         private Alignment textAlignment = Alignment.MiddleCenter;
         private Alignment imageAlignment = Alignment.MiddleCenter;
         private TextImageRelationStyle textImageRelationStyle = TextImageRelationStyle.Overlay;
-        private string localizableTextKeyword;
 
         public ucButton()
         {
@@ -88,19 +85,6 @@ namespace ALVENEX.Windows.Forms
 
         public DialogResult DialogResult { get; set; }
 
-        public string LocalizableTextKeyword
-        {
-            get { return localizableTextKeyword; }
-            set
-            {
-                localizableTextKeyword = value;
-                if (!string.IsNullOrEmpty(value))
-                {
-                    Text = StringsManager.GetString(value);
-                }
-            }
-        }
-
         /// <summary>
         /// True while the button is held.
         /// </summary>
@@ -149,10 +133,6 @@ namespace ALVENEX.Windows.Forms
             }
             Utils.TouchingSound();
             base.OnClick(e);
-            if (Tapped != null)
-            {
-                Tapped(this, e);
-            }
             if (DialogResult != DialogResult.None)
             {
                 Form form = FindForm();

@@ -1,3 +1,4 @@
+using System.Drawing;
 using System.Windows.Forms;
 using SelreFen.OS;
 
@@ -5,12 +6,15 @@ namespace ALVENEX.Windows.Forms
 {
     /// <summary>
     /// Base of the composite controls; a locked one ignores touches while the screen locker is on.
+    /// With Border a line in BorderColor is drawn around it, unless a derived control paints itself.
     /// </summary>
     public class ucUserControl : UserControl
     {
         public static readonly bool IsDesignMode = Utility.IsDesignTime;
 
         private bool locked;
+        private bool border;
+        private Color borderColor = ALVENEX.Resources.ThemesManager.Theme.UserControlBorderClr;
 
         public ucUserControl()
         {
@@ -21,6 +25,30 @@ namespace ALVENEX.Windows.Forms
         {
             get { return locked; }
             set { locked = value; }
+        }
+
+        public bool Border
+        {
+            get { return border; }
+            set { border = value; Invalidate(); }
+        }
+
+        public Color BorderColor
+        {
+            get { return borderColor; }
+            set { borderColor = value; Invalidate(); }
+        }
+
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            base.OnPaint(e);
+            if (Border)
+            {
+                using (Pen pen = new Pen(BorderColor))
+                {
+                    e.Graphics.DrawRectangle(pen, 0, 0, Width - 1, Height - 1);
+                }
+            }
         }
     }
 }
