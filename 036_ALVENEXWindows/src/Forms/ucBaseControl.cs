@@ -6,7 +6,8 @@ namespace ALVENEX.Windows.Forms
 {
     /// <summary>
     /// Base of the owner-drawn controls: keeps its own text, can be locked by the screen locker,
-    /// and turns touches into taps.
+    /// and turns touches into taps. Window messages pass through DefWndProc first, so a control
+    /// can take over a message by returning from it without calling the base.
     /// </summary>
     public class ucBaseControl : Control
     {
@@ -23,6 +24,7 @@ namespace ALVENEX.Windows.Forms
 
         protected string text = string.Empty;
         private bool locked;
+        private bool defaultProcessing;
         private bool pressed;
         private int pressX;
         private int pressY;
@@ -74,6 +76,15 @@ namespace ALVENEX.Windows.Forms
         {
         }
 
+        /// <summary>
+        /// Handles a window message; the base hands it to the default processing of the control.
+        /// </summary>
+        protected virtual IntPtr DefWndProc(IntPtr hWnd, WM msg, IntPtr wParam, IntPtr lParam)
+        {
+            defaultProcessing = true;
+            return IntPtr.Zero;
+        }
+
         protected override void WndProc(ref Message m)
         {
             int x = (short)((long)m.LParam & 0xffff);
@@ -94,7 +105,16 @@ namespace ALVENEX.Windows.Forms
                     break;
             }
 
-            base.WndProc(ref m);
+            defaultProcessing = false;
+            IntPtr result = DefWndProc(m.HWnd, (WM)m.Msg, m.WParam, m.LParam);
+            if (defaultProcessing)
+            {
+                base.WndProc(ref m);
+            }
+            else
+            {
+                m.Result = result;
+            }
 
             if (m.Msg == WM_LBUTTONUP && pressed)
             {

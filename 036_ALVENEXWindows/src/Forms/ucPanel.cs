@@ -2,12 +2,14 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using ALVENEX.Resources;
+using SelreFen.OS;
 
 namespace ALVENEX.Windows.Forms
 {
     /// <summary>
-    /// Container panel. With AutoScroll its content is scrolled by dragging it up and down; a thin
-    /// bar at the right edge shows where the page lies.
+    /// Container panel. With AutoScroll its content is scrolled by dragging it up and down; the
+    /// scroll state (position, page, range) can be read and set as a SCROLLINFO, and a thin bar at
+    /// the right edge shows where the page lies.
     /// </summary>
     public class ucPanel : Panel
     {
@@ -82,6 +84,17 @@ namespace ALVENEX.Windows.Forms
             }
             scrollMax = bottom;
             ScrollTo(scrollPos);
+        }
+
+        public SCROLLINFO GetScrollInfo()
+        {
+            return new SCROLLINFO(scrollPos, Height, 0, scrollMax);
+        }
+
+        public void SetScrollInfo(SCROLLINFO si)
+        {
+            scrollMax = si.nMax;
+            ScrollTo(si.nPos);
         }
 
         private void ScrollTo(int pos)
