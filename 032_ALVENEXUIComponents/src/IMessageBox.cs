@@ -4,6 +4,7 @@ using SelreFen.Application.Core;
 using SelreFen.OS;
 using System.Drawing;
 using ALVENEX.Windows.Forms;
+using static ALVENEX.Resources.ThemesManager;
 
 namespace ALVENEX.UI.Components
 {

@@ -24,7 +24,7 @@ namespace ALVENEX.UI.Components
             // 
             this.numericKeyPad.IsScientificNum = false;
             this.numericKeyPad.Location = new System.Drawing.Point(1, 85);
-            this.numericKeyPad.Mode = ALVENEX.Windows.Forms.NumericPadMode.Normal;
+            this.numericKeyPad.Mode = ALVENEX.Windows.Forms.NumericPadMode.Small;
             this.numericKeyPad.Name = "numericKeyPad";
             this.numericKeyPad.Size = new System.Drawing.Size(360, 220);
             this.numericKeyPad.TabIndex = 0;

@@ -524,7 +524,7 @@ namespace ALVENEX.UI.Components
                     {
                         // PostMessage does not wait, so the windows close after this method has
                         // returned.
-                        Native.PostMessage(h, (int)WindowMessages.WM_CLOSE, IntPtr.Zero, IntPtr.Zero);
+                        Native.PostMessage(h, (int)WM.CLOSE, IntPtr.Zero, IntPtr.Zero);
                     }
                 }
 

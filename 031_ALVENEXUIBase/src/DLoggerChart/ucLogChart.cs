@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using SelreFen.Application.Core;
+using static ALVENEX.Resources.ThemesManager;
 
 namespace ALVENEX.UI.Base.DLoggerChart
 {

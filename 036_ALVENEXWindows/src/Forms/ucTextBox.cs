@@ -40,7 +40,19 @@ namespace ALVENEX.Windows.Forms
 			Font = new System.Drawing.Font("Bitstream Vera Sans Mono", 27, FontStyle.Regular);
 			// An empty delegate makes ReDrawCaret build the caret once without changing any state.
 			ReDrawCaret(delegate { });
+			Click += delegate(object sender, EventArgs e)
+			{
+				if (Tapped != null)
+				{
+					Tapped(this, e);
+				}
+			};
 		}
+
+		/// <summary>
+		/// Raised after each click the box lets through.
+		/// </summary>
+		public event EventHandler Tapped;
 
 		private EventHandler bh;
 		/// <summary>

@@ -14,6 +14,7 @@ namespace ALVENEX.Windows.Forms
 
         private bool locked;
         private bool border;
+        private int borderWidth = 1;
         private Color borderColor = ALVENEX.Resources.ThemesManager.Theme.UserControlBorderClr;
 
         public ucUserControl()
@@ -39,14 +40,20 @@ namespace ALVENEX.Windows.Forms
             set { borderColor = value; Invalidate(); }
         }
 
+        public int BorderWidth
+        {
+            get { return borderWidth; }
+            set { borderWidth = value; Invalidate(); }
+        }
+
         protected override void OnPaint(PaintEventArgs e)
         {
             base.OnPaint(e);
             if (Border)
             {
-                using (Pen pen = new Pen(BorderColor))
+                using (Pen pen = new Pen(BorderColor, BorderWidth))
                 {
-                    e.Graphics.DrawRectangle(pen, 0, 0, Width - 1, Height - 1);
+                    e.Graphics.DrawRectangle(pen, BorderWidth / 2, BorderWidth / 2, Width - BorderWidth, Height - BorderWidth);
                 }
             }
         }

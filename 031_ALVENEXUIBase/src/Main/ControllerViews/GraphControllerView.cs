@@ -4,6 +4,7 @@ using ALVENEX.Module.Controller;
 using ALVENEX.UI.Base;
 using ALVENEX.UI.Components;
 using ALVENEX.Windows.Forms;
+using static ALVENEX.Resources.ThemesManager;
 
 namespace ALVENEX.UI.Base.Main.ControllerViews
 {
