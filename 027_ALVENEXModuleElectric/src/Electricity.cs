@@ -169,9 +169,9 @@ namespace ALVENEX.Module.Electric
             // The level is written before the pin becomes an output, so it starts driving at the
             // requested level. && means the mode is not changed if the level write fails.
             return SelreFen.OS.Platform.GPIO.SetLevel(Gpios.GPIO_Electricity_Power,
-                SelreFen.OS.Platform.GPIOLevel.LevelLow) &&
+                SelreFen.OS.Platform.GPIOLevel.LOW) &&
                 SelreFen.OS.Platform.GPIO.SetIOMode(Gpios.GPIO_Electricity_Power,
-                SelreFen.OS.Platform.GPIOMode.OutputMode);
+                SelreFen.OS.Platform.GPIOMode.OUTPUT);
         }
 
         /// <summary>
@@ -180,9 +180,9 @@ namespace ALVENEX.Module.Electric
         public static bool PowerOn()
         {
             return SelreFen.OS.Platform.GPIO.SetLevel(Gpios.GPIO_Electricity_Power,
-                SelreFen.OS.Platform.GPIOLevel.LevelHIGH) &&
+                SelreFen.OS.Platform.GPIOLevel.HIGH) &&
                 SelreFen.OS.Platform.GPIO.SetIOMode(Gpios.GPIO_Electricity_Power,
-                SelreFen.OS.Platform.GPIOMode.OutputMode);
+                SelreFen.OS.Platform.GPIOMode.OUTPUT);
         }
 
         /// <summary>

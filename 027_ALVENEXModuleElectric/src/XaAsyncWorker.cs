@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using SelreFen.OS.Async;
-using SelreFen.OS.SysEvent;
-using SelreFen.Formulae;
 
 #pragma warning disable 1591
 #pragma warning disable 1572

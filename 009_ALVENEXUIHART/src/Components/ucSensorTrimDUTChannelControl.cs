@@ -516,7 +516,7 @@ namespace ALVENEX.UI.HART.Components
                         }
                         // Success is reported even when "-----" is shown, because the read itself
                         // worked.
-                        callResult = XAsyncCallResult.Success;
+                        callResult = XAsyncCallResult.Succeed;
 
                         // Decimal is 4 after InitializeControl. A negative Decimal falls back to
                         // fixed four decimals, so 23.5 is shown as "23.5000".

@@ -310,7 +310,7 @@ namespace  ALVENEX.UI.HART.Settings
                 param = hartChannel.HART.OnlineHartDDDevice.FindParam(paramName);
                 if (param.IsGood && param.Storeage != StoreType.Info)
                 {
-                    callResult = XAsyncCallResult.Successful;
+                    callResult = XAsyncCallResult.Succeed;
                 }
                 else if (param.ReadCommand != null)
                 {
@@ -325,7 +325,7 @@ namespace  ALVENEX.UI.HART.Settings
                         {
                             sensorClass02 = hTempDevice.SensorClassType02;
                         }
-                        callResult = XAsyncCallResult.Successful;
+                        callResult = XAsyncCallResult.Succeed;
                     }
                 }
             }

@@ -87,10 +87,10 @@ namespace ALVENEX.Core.Platform
         /// <returns></returns>
         public bool SetLevel(int pinNumber, GPIOLevel level)
         {
-            // Any level other than High clears the pin, including Unknow.
+            // Any level other than HIGH clears the pin, including Unknow.
             if (GpioHandle.IsInvalidHandle()) return false;
 
-            if (level == GPIOLevel.High)
+            if (level == GPIOLevel.HIGH)
                 GPIONative.GPIOSetBit(GpioHandle, pinNumber);
             else
                 GPIONative.GPIOClrBit(GpioHandle, pinNumber);

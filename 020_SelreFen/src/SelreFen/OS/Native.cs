@@ -46,6 +46,14 @@ namespace SelreFen.OS
             }
         }
 
+        /// <summary>
+        /// Zero or INVALID_HANDLE_VALUE: no open handle.
+        /// </summary>
+        public static bool IsInvalidHandle(this IntPtr handle)
+        {
+            return handle == IntPtr.Zero || handle == INVALID_HANDLE_VALUE;
+        }
+
         public static bool CloseHandle(IntPtr handle)
         {
             object target;

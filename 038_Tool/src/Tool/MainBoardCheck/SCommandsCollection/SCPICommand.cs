@@ -523,14 +523,14 @@ namespace Tool.MainBoardCheck.SCommandsCollection
             bool result = false;
             if (MemRawUtil.EnableGPIO3_17(false))
             {
-                result = GPIO.GetLevel(Gpios.GPIO_B_Diagnosis) == GPIOLevel.Low;
+                result = GPIO.GetLevel(Gpios.GPIO_B_Diagnosis) == GPIOLevel.LOW;
             }
             
 
             // The high step is tried only after the low check passed.
             if (result && MemRawUtil.EnableGPIO3_17(true))
             {
-                result = GPIO.GetLevel(Gpios.GPIO_B_Diagnosis) == GPIOLevel.High;
+                result = GPIO.GetLevel(Gpios.GPIO_B_Diagnosis) == GPIOLevel.HIGH;
             }
 
             return result ? "OK" : "NO";
