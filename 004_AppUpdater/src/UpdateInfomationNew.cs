@@ -92,7 +92,7 @@ namespace App.Updater
             this.SuspendLayout();
 
             // The result view has no title buttons. Its top button shows a right arrow.
-            toolBar.TitleButtons = TitleButtons.None;
+            toolBar.TitleButtons = TitleButtons.LeftCustomRightCustom;
             toolBar.TopButton.Image = ALVENEX.Resources.ImagesManager.RightArrow;
 
             table = new ucTable();

@@ -49,7 +49,7 @@ namespace ALVENEX.UI.HART
             this.toolBar.Location = new System.Drawing.Point(540, 0);
             this.toolBar.Name = "toolBar";
             this.toolBar.Size = new System.Drawing.Size(100, 480);
-            this.toolBar.TitleButtons = ALVENEX.UI.Components.TitleButtons.None;
+            this.toolBar.TitleButtons = ALVENEX.UI.Components.TitleButtons.LeftCustomRightCustom;
             // titleBar
             this.titleBar.Image = null;
             this.titleBar.LocalizableTitleKeyword = "";

@@ -180,7 +180,7 @@ namespace ALVENEX.UI.HART
             this.toolBar.LocalizableTitleKeyword = "ATC_HART_Sensor_Trim";
             this.toolBar.Location = new System.Drawing.Point(540, 0);
             this.toolBar.Name = "toolBar";
-            this.toolBar.TitleButtons = ALVENEX.UI.Components.TitleButtons.None;
+            this.toolBar.TitleButtons = ALVENEX.UI.Components.TitleButtons.LeftCustomRightCustom;
             // 
             // btnFetch
             // 

@@ -133,7 +133,7 @@ namespace ALVENEX.UI.HART
             this.toolBar.Name = "toolBar";
             this.toolBar.Size = new System.Drawing.Size(100, 480);
             this.toolBar.TabIndex = 1;
-            this.toolBar.TitleButtons = TitleButtons.None;
+            this.toolBar.TitleButtons = TitleButtons.LeftCustomRightCustom;
             // 
             // titleBar
             // 

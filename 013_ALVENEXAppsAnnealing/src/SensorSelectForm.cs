@@ -175,7 +175,7 @@ namespace ALVENEX.Apps.Annealing
             this.isDeleteModel = true;
             this.btnAdd.Visible = false;
             this.btnDelete.Visible = false;
-            this.toolBar.TitleButtons = TitleButtons.OnlySelect;//选择和删除
+            this.toolBar.TitleButtons = TitleButtons.LeftCustomRightCustom;//选择和删除
 
             // With both results None, neither toolbar button closes the form while in delete mode.
             this.toolBar.BottomButton.DialogResult = DialogResult.None;
@@ -195,7 +195,7 @@ namespace ALVENEX.Apps.Annealing
             this.isDeleteModel = false;
             this.btnAdd.Visible = true;
             this.btnDelete.Visible = true;
-            this.toolBar.TitleButtons = TitleButtons.NoEvent;
+            this.toolBar.TitleButtons = TitleButtons.LeftCustomRightCustom;
             this.toolBar.TopButton.DialogResult = DialogResult.None;//由模式删除来触发
             this.InitLbx();
         }
@@ -208,7 +208,7 @@ namespace ALVENEX.Apps.Annealing
                 this.isDeleteModel = false;
                 this.btnAdd.Visible = true;
                 this.btnDelete.Visible = true;
-                this.toolBar.TitleButtons = TitleButtons.NoEvent;
+                this.toolBar.TitleButtons = TitleButtons.LeftCustomRightCustom;
 
                 this.toolBar.TopButton.DialogResult = DialogResult.None;//由模式删除来触发
                 this.lbx_Sensor.Update();
@@ -294,7 +294,7 @@ namespace ALVENEX.Apps.Annealing
             this.toolBar.Location = new System.Drawing.Point(540, 0);
             this.toolBar.Name = "toolBar";
             this.toolBar.TabIndex = 1;
-            this.toolBar.TitleButtons = ALVENEX.UI.Components.TitleButtons.NoEvent;
+            this.toolBar.TitleButtons = ALVENEX.UI.Components.TitleButtons.LeftCustomRightCustom;
             // 
             // lbx_Sensor
             // 

@@ -31,7 +31,7 @@ namespace ALVENEX.Apps.Snapshot
             // 
             this.ucToolBar1.Location = new System.Drawing.Point(540, 0);
             this.ucToolBar1.Name = "ucToolBar1";
-            this.ucToolBar1.TitleButtons = TitleButtons.None;
+            this.ucToolBar1.TitleButtons = TitleButtons.LeftCustomRightCustom;
             // 
             // titleBar
             // 

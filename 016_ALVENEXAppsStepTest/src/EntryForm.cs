@@ -53,7 +53,7 @@ namespace ALVENEX.Apps.StepTest
             this.SetFieldAndItem();
             if (mode == Mode.View)
             {
-                this.toolBar.TitleButtons = TitleButtons.None;
+                this.toolBar.TitleButtons = TitleButtons.LeftCustomRightCustom;
                 this.RangeItem.ItemStyle = ListItemStyle.None;
                 this.StrokeItem.ItemStyle = ListOptionsItemStyle.TextView;
                 this.StepTimeItem.ItemStyle = ListItemStyle.None;

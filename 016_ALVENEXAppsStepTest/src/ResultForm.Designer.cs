@@ -49,7 +49,7 @@ namespace ALVENEX.Apps.StepTest
             this.toolBar.Controls.Add(this.btnExport);
             this.toolBar.Location = new System.Drawing.Point(540, 0);
             this.toolBar.Name = "toolBar";
-            this.toolBar.TitleButtons = ALVENEX.UI.Components.TitleButtons.None;
+            this.toolBar.TitleButtons = ALVENEX.UI.Components.TitleButtons.LeftCustomRightCustom;
             // 
             // tabControl
             // 

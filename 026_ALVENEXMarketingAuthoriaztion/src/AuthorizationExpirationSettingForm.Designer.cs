@@ -70,7 +70,7 @@ namespace ALVENEX.Marketing.Authoriaztion
             this.toolBar.AutoScroll = true;
             this.toolBar.Location = new System.Drawing.Point(540, 0);
             this.toolBar.Name = "toolBar";
-            this.toolBar.TitleButtons = ALVENEX.UI.Components.TitleButtons.OK;
+            this.toolBar.TitleButtons = ALVENEX.UI.Components.TitleButtons.BackOk;
             // 
             // btnEnable
             // 

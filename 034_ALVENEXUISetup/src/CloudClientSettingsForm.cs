@@ -69,7 +69,7 @@ namespace ALVENEX.UI.Setup
             this.toolBar.AutoScroll = true;
             this.toolBar.Location = new System.Drawing.Point(540, 0);
             this.toolBar.Name = "toolBar";
-            this.toolBar.TitleButtons = ALVENEX.UI.Components.TitleButtons.TopButton;
+            this.toolBar.TitleButtons = ALVENEX.UI.Components.TitleButtons.LeftCustomRightCustom;
             // 
             // liEnable
             // 

@@ -46,7 +46,7 @@ namespace ALVENEX.UI.Setup {
             this.toolBar.Controls.Add(this.btn_QRcode);
             this.toolBar.Location = new System.Drawing.Point(540, 0);
             this.toolBar.Name = "toolBar";
-            this.toolBar.TitleButtons = ALVENEX.UI.Components.TitleButtons.None;
+            this.toolBar.TitleButtons = ALVENEX.UI.Components.TitleButtons.LeftCustomRightCustom;
             // 
             // btn_UnbindOrg
             // 

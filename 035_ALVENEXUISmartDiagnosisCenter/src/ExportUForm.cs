@@ -184,7 +184,7 @@ namespace ALVENEX.UI.SmartDiagnosisCenter
             // 
             this.toolBar.Location = new Point(540, 0);
             this.toolBar.Name = "toolBar";
-            this.toolBar.TitleButtons = TitleButtons.None;
+            this.toolBar.TitleButtons = TitleButtons.LeftCustomRightCustom;
             // 
             // lblMsg
             // 

@@ -28,7 +28,7 @@ namespace ALVENEX.UI.SmartDiagnosisCenter
             this.toolBar.Location = new System.Drawing.Point(540, 0);
             this.toolBar.Name = "toolBar";
             this.toolBar.TabIndex = 1;
-            this.toolBar.TitleButtons = ALVENEX.UI.Components.TitleButtons.None;
+            this.toolBar.TitleButtons = ALVENEX.UI.Components.TitleButtons.LeftCustomRightCustom;
             // 
             // titleBar
             // 

@@ -286,7 +286,7 @@ namespace ALVENEX.SDCControls.Forms
         {
             InitialHelpButton();
             // The back button is enabled only in UpDown toolbar mode.
-            if (this.sdcToolBar.TitleButtons == TitleButtons.UpDown)
+            if (this.sdcToolBar.TitleButtons == TitleButtons.LeftCustomRightCustom)
             {
                 InitialBackButton();
             }

@@ -77,7 +77,7 @@ namespace ALVENEX.SDCControls.Forms
             this.sdcToolBar.Location = new System.Drawing.Point(540, 0);
             this.sdcToolBar.Name = "sdcToolBar";
             this.sdcToolBar.Size = new System.Drawing.Size(100, 480);
-            this.sdcToolBar.TitleButtons = TitleButtons.Help | TitleButtons.Navigation;
+            this.sdcToolBar.TitleButtons = TitleButtons.LeftCustomRightCustom;
             this.sdcToolBar.ButtonHelp.Tapped += new System.EventHandler(this.HelpButton_Click);
             this.sdcToolBar.BottomButton.Tapped += new System.EventHandler(this.NextButton_Click);
             this.sdcToolBar.BottomButton.Visible = true;

@@ -74,7 +74,7 @@ namespace ALVENEX.UI.Base.Main
             this.toolBar.AutoScroll = true;            
             this.toolBar.Location = new System.Drawing.Point( 540, 0 );
             this.toolBar.Name = "toolBar";
-            this.toolBar.TitleButtons = ALVENEX.UI.Components.TitleButtons.None;            
+            this.toolBar.TitleButtons = ALVENEX.UI.Components.TitleButtons.LeftCustomRightCustom;            
             // 
             // liFastest
             // 

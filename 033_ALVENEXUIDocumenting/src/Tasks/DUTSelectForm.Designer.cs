@@ -45,7 +45,7 @@ namespace ALVENEX.UI.Documenting.Tasks
             // 
             this.toolBar.Location = new System.Drawing.Point(540, 0);
             this.toolBar.Name = "toolBar";
-            this.toolBar.TitleButtons = ALVENEX.UI.Components.TitleButtons.OK;
+            this.toolBar.TitleButtons = ALVENEX.UI.Components.TitleButtons.BackOk;
             // 
             // DUTSelectForm
             // 

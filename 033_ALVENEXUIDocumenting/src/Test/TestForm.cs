@@ -249,7 +249,7 @@ namespace ALVENEX.UI.Documenting.Test
             this.toolBar.Controls.Add(this.btnF3);
             this.toolBar.Location = new System.Drawing.Point(540, 0);
             this.toolBar.Name = "toolBar";
-            this.toolBar.TitleButtons = ALVENEX.UI.Components.TitleButtons.c6;
+            this.toolBar.TitleButtons = ALVENEX.UI.Components.TitleButtons.LeftCustomRightCustom;
             // 
             // TestForm
             // 

@@ -30,7 +30,7 @@ namespace ALVENEX.UI.Setup.Communication {
             this.liPort.TailText = "8000";
             this.liMAC.TailText = this.adapter.PhysicalAddress;
             this.liWLANAdvanced.TailText = this.adapter.DhcpEnabled ? "DHCP" : "Static";
-            this.toolBar.TitleButtons = ALVENEX.UI.Components.TitleButtons.none;
+            this.toolBar.TitleButtons = ALVENEX.UI.Components.TitleButtons.LeftCustomRightCustom;
             // An address change updates the SSID row only while Associated or Connected. In other
             // states the row keeps its status message.
             EthernetClass.OnIPAddressChanged += new OnIPAddressChangedEventHandler(WIFI_OnIPAddressChanged);

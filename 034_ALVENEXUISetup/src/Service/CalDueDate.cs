@@ -14,7 +14,7 @@ namespace ALVENEX.UI.Setup.Service
         {
             InitializeComponent();
             Role = role;
-            this.toolBar.TitleButtons = TitleButtons.Empty;
+            this.toolBar.TitleButtons = TitleButtons.LeftCustomRightCustom;
             // The invariant culture keeps the date as yyyy-MM-dd whatever the device culture.
             this.liCalDueDate.TailText = ALVENEX.Core.Settings.ATCCalibration.CalDueDate.ToString("yyyy-MM-dd", DateTimeFormatInfo.InvariantInfo);
             this.liCalDueDate.HeadText = StringsManager.GetString("ATC_CalDueDate");

@@ -522,7 +522,7 @@ namespace ALVENEX.UI.Setup.Service
             this.toolBar.Dock = System.Windows.Forms.DockStyle.Right;
             this.toolBar.Location = new System.Drawing.Point(540, 0);
             this.toolBar.Name = "toolBar";
-            this.toolBar.TitleButtons = TitleButtons.None;
+            this.toolBar.TitleButtons = TitleButtons.LeftCustomRightCustom;
             // 
             // btn_StartStop
             // 

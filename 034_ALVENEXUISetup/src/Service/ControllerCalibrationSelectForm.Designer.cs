@@ -39,7 +39,7 @@ namespace ALVENEX.UI.Setup.Service {
             this.toolBar.Dock = System.Windows.Forms.DockStyle.Right;
             this.toolBar.Location = new System.Drawing.Point(540, 0);
             this.toolBar.Name = "toolBar";
-            this.toolBar.TitleButtons = ALVENEX.UI.Components.TitleButtons.none;
+            this.toolBar.TitleButtons = ALVENEX.UI.Components.TitleButtons.LeftCustomRightCustom;
             // 
             // titleBar
             // 

@@ -142,7 +142,7 @@ namespace ALVENEX.UI.Setup.Service
             this.toolBar.Dock = System.Windows.Forms.DockStyle.Right;
             this.toolBar.Location = new System.Drawing.Point(540, 0);
             this.toolBar.Name = "toolBar";
-            this.toolBar.TitleButtons = ALVENEX.UI.Components.TitleButtons.None;
+            this.toolBar.TitleButtons = ALVENEX.UI.Components.TitleButtons.LeftCustomRightCustom;
             this.toolBar.Controls.Add(this.btn_OilDrain);
             this.toolBar.Controls.Add(this.btn_Rehydration);
             //            

@@ -36,7 +36,7 @@ namespace ALVENEX.UI.Setup.Service
         {
             this.InitializeComponent();
             this.SuspendLayout();
-            this.toolBar.TitleButtons = TitleButtons.None;
+            this.toolBar.TitleButtons = TitleButtons.LeftCustomRightCustom;
             this.liCalibration.HeadImage = ImagesManager.Setup_Calibrate; ;
             this.liFactoryReset.HeadImage = ImagesManager.Setup_FactoryReset;
             this.liMaintenance.HeadImage = ImagesManager.Setup_Maintenance;

@@ -134,7 +134,7 @@ namespace ALVENEX.UI.SmartDiagnosisCenter.DiagnosisFuncs
             this.ucToolBar1.Dock = DockStyle.Right;
             this.ucToolBar1.Location = new Point(540, 0);
             this.ucToolBar1.Name = "ucToolBar1";
-            this.ucToolBar1.TitleButtons = TitleButtons.None;
+            this.ucToolBar1.TitleButtons = TitleButtons.LeftCustomRightCustom;
             // 
             // MainBoardRunningInfoForm
             // 

@@ -46,6 +46,14 @@ namespace ALVENEX.Windows.Forms
             set { borderWidth = value; Invalidate(); }
         }
 
+        /// <summary>
+        /// Virtual, so a composite control can lay out its parts each time layout resumes.
+        /// </summary>
+        public new virtual void ResumeLayout(bool performLayout)
+        {
+            base.ResumeLayout(performLayout);
+        }
+
         protected override void OnPaint(PaintEventArgs e)
         {
             base.OnPaint(e);

@@ -32,7 +32,7 @@ namespace ALVENEX.UI
             // 
             this.toolBar.Location = new System.Drawing.Point(540, 0);
             this.toolBar.Name = "toolBar";
-            this.toolBar.TitleButtons = ALVENEX.UI.Components.TitleButtons.None;
+            this.toolBar.TitleButtons = ALVENEX.UI.Components.TitleButtons.LeftCustomRightCustom;
             // 
             // ApplicationsForm
             // 

@@ -76,7 +76,7 @@ namespace ALVENEX.UI
             this.titleBar.HomeButtonVisible = false;
             this.toolBar.Location = new Point(540, 0);
             this.toolBar.Name = "toolBar";
-            this.toolBar.TitleButtons = TitleButtons.None;
+            this.toolBar.TitleButtons = TitleButtons.LeftCustomRightCustom;
             this.pnl.AutoScroll = true;
             this.pnl.Location = new Point(0, 55);
             this.pnl.Name = "pnl";

@@ -33,7 +33,7 @@ namespace ALVENEX.UI.Base.Main.ChannelChange {
             // end.
             this.SuspendLayout();
 
-            toolBar.TitleButtons = TitleButtons.None;
+            toolBar.TitleButtons = TitleButtons.LeftCustomRightCustom;
             this.btnEdit.Image = ImagesManager.Edit;
             this.IsTemperatureConvertible = isOnlyTemperatureConvertible;
             // Sensors must be loaded before any TotalItemCount is set, because the counts are
@@ -110,7 +110,7 @@ namespace ALVENEX.UI.Base.Main.ChannelChange {
 
             this.SuspendLayout();
 
-            toolBar.TitleButtons = TitleButtons.None;
+            toolBar.TitleButtons = TitleButtons.LeftCustomRightCustom;
             this.btnEdit.Image = ImagesManager.Edit;
             // The edit button is hidden when the caller does not allow sensor editing.
             this.btnEdit.Visible = sensorEditable;

@@ -162,7 +162,7 @@ namespace ALVENEX.UI.Base.Main.ElectricChannels
             this.toolBar.Location = new System.Drawing.Point(540, 0);
             this.toolBar.Name = "toolBar";
             this.toolBar.Size = new System.Drawing.Size(100, 480);
-            this.toolBar.TitleButtons = ALVENEX.UI.Components.TitleButtons.OK;
+            this.toolBar.TitleButtons = ALVENEX.UI.Components.TitleButtons.BackOk;
             // 
             // titleBar
             // 

@@ -27,7 +27,7 @@ namespace ALVENEX.UI.Base.Main.ElectricChannels
             this.toolBar.Name = "toolBar";
             this.toolBar.Size = new System.Drawing.Size(100, 480);
             this.toolBar.TabIndex = 0;
-            this.toolBar.TitleButtons = ALVENEX.UI.Components.TitleButtons.None;
+            this.toolBar.TitleButtons = ALVENEX.UI.Components.TitleButtons.LeftCustomRightCustom;
             // titleBar
             this.titleBar.Image = null;
             this.titleBar.LocalizableTitleKeyword = "";

@@ -392,7 +392,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             this.toolBar.Controls.Add(this.btnNewExecute);
             this.toolBar.Location = new System.Drawing.Point(540, 0);
             this.toolBar.Name = "toolBar";
-            this.toolBar.TitleButtons = ALVENEX.UI.Components.TitleButtons.Top2Bottom2;
+            this.toolBar.TitleButtons = ALVENEX.UI.Components.TitleButtons.LeftCustomRightCustom;
 
             // 
             // btnCopy

@@ -58,7 +58,7 @@ namespace ALVENEX.UI.Setup.Service.ControllerCal
             this.toolBar.Controls.Add(this.btnExport);
             this.toolBar.Location = new System.Drawing.Point(540, 0);
             this.toolBar.Name = "toolBar";
-            this.toolBar.TitleButtons = ALVENEX.UI.Components.TitleButtons.None;
+            this.toolBar.TitleButtons = ALVENEX.UI.Components.TitleButtons.LeftCustomRightCustom;
             // 
             // btnInput
             // 

@@ -56,7 +56,7 @@ namespace ALVENEX.UI.Setup.Service.ControllerCal
             this.toolBar.Controls.Add(this.btnStop);
             this.toolBar.Location = new System.Drawing.Point(540, 0);
             this.toolBar.Name = "toolBar";
-            this.toolBar.TitleButtons = ALVENEX.UI.Components.TitleButtons.OkAndCancel;
+            this.toolBar.TitleButtons = ALVENEX.UI.Components.TitleButtons.CancelOk;
             // 
             // btnStop
             // 

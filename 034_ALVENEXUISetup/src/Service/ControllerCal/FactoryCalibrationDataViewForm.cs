@@ -122,7 +122,7 @@ namespace ALVENEX.UI.Setup.Service.ControllerCal
             this.toolBar.AutoScroll = true;
             this.toolBar.Location = new System.Drawing.Point(540, 0);
             this.toolBar.Name = "toolBar";
-            this.toolBar.TitleButtons = ALVENEX.UI.Components.TitleButtons.Close;
+            this.toolBar.TitleButtons = ALVENEX.UI.Components.TitleButtons.Cancel;
             // 
             // tpBase
             // 

@@ -47,7 +47,7 @@ namespace ALVENEX.UI.Setup.Service.ElectricalCalibration
             DrawButtons();
             this.lblCalPointsTitle.Text = lblCalPointsTitle;
             ShowCaliData(_calPoints);
-            toolBar.TitleButtons = TitleButtons.OkOnly;
+            toolBar.TitleButtons = TitleButtons.BackOk;
             toolBar.BottomButton.DialogResult = DialogResult.None;
             toolBar.BottomButton.Tapped += new EventHandler(Ok_Click);
         }

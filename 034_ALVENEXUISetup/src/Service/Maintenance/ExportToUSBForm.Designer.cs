@@ -24,7 +24,7 @@ namespace ALVENEX.UI.Setup.Service.Maintenance
             // 
             this.ucToolBar1.Location = new System.Drawing.Point(540, 0);
             this.ucToolBar1.Name = "ucToolBar1";
-            this.ucToolBar1.TitleButtons = ALVENEX.UI.Components.TitleButtons.None;
+            this.ucToolBar1.TitleButtons = ALVENEX.UI.Components.TitleButtons.LeftCustomRightCustom;
             // 
             // titleBar
             // 

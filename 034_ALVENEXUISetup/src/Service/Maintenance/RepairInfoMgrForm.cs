@@ -291,7 +291,7 @@ namespace ALVENEX.UI.Setup.Service.Maintenance
             this.toolBar.Location = new System.Drawing.Point(540, 0);
             this.toolBar.Name = "toolBar";
             this.toolBar.Size = new System.Drawing.Size(100, 480);
-            this.toolBar.TitleButtons = ALVENEX.UI.Components.TitleButtons.OkCancel;
+            this.toolBar.TitleButtons = ALVENEX.UI.Components.TitleButtons.CancelOk;
             // 
             // btnAdd
             // 

@@ -60,7 +60,7 @@ namespace ALVENEX.UI.Setup.Service.Update
             this.titleBar.Title = "Running info";
             this.toolBar.Location = new Point(540, 0);
             this.toolBar.Name = "toolBar";
-            this.toolBar.TitleButtons = TitleButtons.None;
+            this.toolBar.TitleButtons = TitleButtons.LeftCustomRightCustom;
             this.pnl.AutoScroll = true;
             this.pnl.Location = new Point(0, 55);
             this.pnl.Name = "pnl";

@@ -74,7 +74,7 @@ namespace ALVENEX.UI.Setup.Service.Update
             this.toolBar.Name = "toolBar";
             this.toolBar.Size = new System.Drawing.Size(100, 480);
             this.toolBar.TabIndex = 1;
-            this.toolBar.TitleButtons = ALVENEX.UI.Components.TitleButtons.None;
+            this.toolBar.TitleButtons = ALVENEX.UI.Components.TitleButtons.LeftCustomRightCustom;
             // 
             // UpdateForm
             // 

@@ -340,7 +340,7 @@ namespace ALVENEX.UI.Setup.Service.Update.Diagnosis
             this.toolBar.AutoScroll = true;
             this.toolBar.Location = new Point(540, 0);
             this.toolBar.Name = "toolBar";
-            this.toolBar.TitleButtons = TitleButtons.None;
+            this.toolBar.TitleButtons = TitleButtons.LeftCustomRightCustom;
             // 
             // pnlList
             // 
