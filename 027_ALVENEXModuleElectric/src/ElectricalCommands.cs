@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using ALVENEX.Core.Module;
 using ALVENEX.Module.Electric.Enums;
 using SelreFen.Application.Core;
-using SelreFen.Application.ExceptionV2;
 using SelreFen.Comm.Core;
 using SelreFen.Comm.Dispatcher;
 using SelreFen.Conversion;

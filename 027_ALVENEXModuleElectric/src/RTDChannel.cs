@@ -5,14 +5,10 @@ using ALVENEX.Module.Controller;
 using ALVENEX.Module.Electric.Enums;
 using ALVENEX.Module.Electric.Parameters;
 using ALVENEX.Resources;
-using ALVENEX.SDC.Device;
-using ALVENEX.SDC.Device.Commands;
-using ALVENEX.SDC.Device.Lookup;
 using System;
 using SelreFen.Application.Core;
 using SelreFen.Formulae.Temperature;
 using SelreFen.OS;
-using XmdParameter = ALVENEX.SDC.Device.Parameter;
 
 namespace ALVENEX.Module.Electric
 {
