@@ -9,7 +9,6 @@ using System.Drawing.Imaging;
 
 using ALVENEX.Core;
 using ALVENEX.Resources;
-using ALVENEX.Resources.Extensions;
 using ALVENEX.Resources.Themes;
 using ALVENEX.Manager;
 using ALVENEX.UI.Components;

@@ -2,7 +2,6 @@ using System.Net.NetworkInformation;
 using System.Windows.Forms;
 using ALVENEX.Manager;
 using SelreFen.Comm;
-using ALVENEX.Resources.Extensions;
 using ALVENEX.Resources;
 using SelreFen.OS;
 using ALVENEX.UI.Components;

@@ -8,7 +8,6 @@ using ALVENEX.Core.Settings;
 using ALVENEX.SDC.Serialization;
 using ALVENEX.Documenting;
 using ALVENEX.Documenting.Serialization.DIResults;
-using ALVENEX.Resources.Strings.Language;
 using System.Threading;
 using System.Reflection;
 using ALVENEX.UI.Components;

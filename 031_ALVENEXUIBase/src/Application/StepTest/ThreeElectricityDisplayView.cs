@@ -1,7 +1,6 @@
 using ALVENEX.Core.Module;
 using ALVENEX.Module.Electric.HART;
 using ALVENEX.Resources;
-using ALVENEX.Resources.Extensions;
 using ALVENEX.UI.SmartDiagnosisCenter;
 using ALVENEX.Windows.Forms;
 using System.Drawing;

@@ -13,7 +13,6 @@ using ALVENEX.UI.Base.Sensors;
 using ALVENEX.UI.Components;
 using ALVENEX.Core.Module;
 using ALVENEX.Windows.Forms;
-using ALVENEX.Windows.Forms.Managers;
 using ALVENEX.Resources;
 
 namespace ALVENEX.UI.Base.Main.ChannelChange {

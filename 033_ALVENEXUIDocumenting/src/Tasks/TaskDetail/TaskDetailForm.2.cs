@@ -16,9 +16,6 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
     using ALVENEX.UI.Base.CommonDialog;
     using ALVENEX.UI.Base.Keypad;
     using ALVENEX.UI.Components;
-    using ALVENEX.UI.Components.Behaviors;
-    using ALVENEX.UI.Components.Events;
-    using ALVENEX.UI.Components.Keypad;
     using ALVENEX.UI.Documenting.Common;
     using ALVENEX.UI.Documenting.Tasks.KeyPad;
     using ALVENEX.UI.Documenting.Tasks.Profile;

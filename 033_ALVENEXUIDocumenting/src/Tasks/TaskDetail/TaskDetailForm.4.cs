@@ -21,8 +21,6 @@ using ALVENEX.Documenting.Results;
 using ALVENEX.Documenting.DataAccess;
 using ALVENEX.UI.Base.Forms;
 using ALVENEX.UI.Base.Tools;
-using ALVENEX.UI.Components.Base;
-using ALVENEX.UI.Components.Controls;
 using ALVENEX.UI.HART;
 using ALVENEX.UI.Documenting.Common;
 using ALVENEX.UI.Documenting.Tasks.Profile;

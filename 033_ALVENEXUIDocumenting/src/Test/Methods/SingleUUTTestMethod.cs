@@ -1,9 +1,6 @@
 using System.Collections.Generic;
 using ALVENEX.Documenting.Models;
 using ALVENEX.Documenting.Runtime;
-using ALVENEX.UI.Components.Docking;
-using ALVENEX.UI.Components.Forms;
-using ALVENEX.UI.Components.WaitingBoxes;
 using ALVENEX.UI.Documenting.Test.Channels;
 using ALVENEX.UI.Documenting.Test.Facilities;
 using ALVENEX.Windows;

@@ -3,7 +3,6 @@ using ALVENEX.Documenting;
 using ALVENEX.Documenting.Runtime;
 using ALVENEX.Documenting.Types;
 using ALVENEX.Resources;
-using ALVENEX.Resources.Enums;
 using ALVENEX.UI.Components;
 using ALVENEX.UI.Documenting.Test.Channels;
 using ALVENEX.UI.Documenting.Test.StateViews;
