@@ -8,6 +8,7 @@ using System.Threading;
 using ALVENEX.Core;
 using ALVENEX.Core.Module;
 using ALVENEX.Core.Settings;
+using ALVENEX.Module.Controller.Diagnosis;
 using ALVENEX.Module.Controller.Features;
 using SelreFen.Application.Core;
 using SelreFen.Comm;
@@ -362,6 +363,8 @@ namespace ALVENEX.Module.Controller
 
             if (isInit)
             {
+                // The diagnosis items depend on the controller type read by Initialize.
+                ControlBoardMapping.InitDiagItems();
                 Entity.Start();
                 ExternalReferenceChannel.Entity.Start();
             }
@@ -370,6 +373,7 @@ namespace ALVENEX.Module.Controller
             if (OnControllerInitialized != null)
                 OnControllerInitialized(isInit);
             ControllerInitializeFinishedEvent.Set();
+            ControlBoardPowerOnDiagnosis.PowerOnDiagnosis();
         }
 
         /// <summary>
