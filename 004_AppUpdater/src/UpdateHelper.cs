@@ -12,7 +12,6 @@ using ALVENEX.Core;
 using ALVENEX.Core.Platform;
 
 using ALVENEX.UI.Components;
-using SelreFen.Diagnostics;
 using SelreFen.IO.Profile;
 using SelreFen.OS;
 using SelreFen.OS.Platform;

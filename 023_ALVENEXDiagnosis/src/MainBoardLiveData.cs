@@ -1,7 +1,6 @@
 using System;
 using SelreFen.Conversion;
 using SelreFen.Application.Core;
-using SelreFen.Application.Core.Devices;
 using ALVENEX.Core;
 using SelreFen.Application.ExceptionV2;
 using SelreFen.IO.Profile;

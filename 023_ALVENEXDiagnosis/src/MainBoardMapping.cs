@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using SelreFen.Application.ExceptionV2;
-using SelreFen.Application.ExceptionV2.Device.ALVENEX;
-using SelreFen.Application.Core.Devices;
 using SelreFen.Application.Core;
 using SelreFen.IO;
 using SelreFen.IO.Profile;

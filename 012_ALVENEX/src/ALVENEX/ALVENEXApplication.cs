@@ -21,7 +21,6 @@ using ALVENEX.UI.HART;
 using ALVENEX.UI.Setup.Service.Update;
 using ALVENEX.Windows;
 
-using SelreFen.Diagnostics;
 using SelreFen.Application.Core;
 using SelreFen.OS;
 using SelreFen.OS.Platform;

@@ -42,63 +42,63 @@ namespace ALVENEX.Module.Electric.Diagnosis
             var item = _diagItems.Find(item1 => (item1 as DiagnosisItem).FuncID == 304) as DiagnosisItem;
             if (item == null)
             {
-                item = new DiagnosisItem(BoardType.MajorBoards, 304, 10000, Vol_24VItemCallback);
+                item = new DiagnosisItem(BoardType.ElectricBoard, 304, 10000, Vol_24VItemCallback);
                 _diagItems.Add(item);
             }
             //+5V_2
             var item1_1 = _diagItems.Find(item1 => (item1 as DiagnosisItem).FuncID == 305) as DiagnosisItem;
             if (item1_1 == null)
             {
-                item1_1 = new DiagnosisItem(BoardType.MajorBoards, 305, 10000, Vol_5VItemCallback);
+                item1_1 = new DiagnosisItem(BoardType.ElectricBoard, 305, 10000, Vol_5VItemCallback);
                 _diagItems.Add(item1_1);
             }
             //-5V_2
             var item1_2 = _diagItems.Find(item1 => (item1 as DiagnosisItem).FuncID == 306) as DiagnosisItem;
             if (item1_2 == null)
             {
-                item1_2 = new DiagnosisItem(BoardType.MajorBoards, 306, 10000, Vol_Neg_5VItemCallback);
+                item1_2 = new DiagnosisItem(BoardType.ElectricBoard, 306, 10000, Vol_Neg_5VItemCallback);
                 _diagItems.Add(item1_2);
             }
             //+2.5V
             var item1_3 = _diagItems.Find(item1 => (item1 as DiagnosisItem).FuncID == 307) as DiagnosisItem;
             if (item1_3 == null)
             {
-                item1_3 = new DiagnosisItem(BoardType.MajorBoards, 307, 10000, Vol_2_5VItemCallback);
+                item1_3 = new DiagnosisItem(BoardType.ElectricBoard, 307, 10000, Vol_2_5VItemCallback);
                 _diagItems.Add(item1_3);
             }
             //-2.5V
             var item1_4 = _diagItems.Find(item1 => (item1 as DiagnosisItem).FuncID == 308) as DiagnosisItem;
             if (item1_4 == null)
             {
-                item1_4 = new DiagnosisItem(BoardType.MajorBoards, 308, 10000, Vol_Neg_2_5VItemCallback);
+                item1_4 = new DiagnosisItem(BoardType.ElectricBoard, 308, 10000, Vol_Neg_2_5VItemCallback);
                 _diagItems.Add(item1_4);
             }
             //CH1+24V
             var item2 = _diagItems.Find(item1 => (item1 as DiagnosisItem).FuncID == 309) as DiagnosisItem;
             if (item2 == null)
             {
-                item2 = new DiagnosisItem(BoardType.MajorBoards, 309, 10000, Vol_CHA_24VItemCallback);
+                item2 = new DiagnosisItem(BoardType.ElectricBoard, 309, 10000, Vol_CHA_24VItemCallback);
                 _diagItems.Add(item2);
             }
             //CH2+24V
             var item3 = _diagItems.Find(item1 => (item1 as DiagnosisItem).FuncID == 310) as DiagnosisItem;
             if (item3 == null)
             {
-                item3 = new DiagnosisItem(BoardType.MajorBoards, 310, 10000, Vol_CHB_24VItemCallback);
+                item3 = new DiagnosisItem(BoardType.ElectricBoard, 310, 10000, Vol_CHB_24VItemCallback);
                 _diagItems.Add(item3);
             }
 			//CHA--5.8V
 			var item4 = _diagItems.Find(item1 => (item1 as DiagnosisItem).FuncID == 311) as DiagnosisItem;
 			if (item4 == null)
 			{
-				item4 = new DiagnosisItem(BoardType.MajorBoards, 311, 10000, Vol_5_8VItemCallback);
+				item4 = new DiagnosisItem(BoardType.ElectricBoard, 311, 10000, Vol_5_8VItemCallback);
 				_diagItems.Add(item4);
 			}
 			//CHA--AD7190温度
 			var item5 = _diagItems.Find(item1 => (item1 as DiagnosisItem).FuncID == 312) as DiagnosisItem;
 			if (item5 == null)
 			{
-				item5 = new DiagnosisItem(BoardType.MajorBoards, 312, 10000, AD7190ItemCallback);
+				item5 = new DiagnosisItem(BoardType.ElectricBoard, 312, 10000, AD7190ItemCallback);
 				_diagItems.Add(item5);
 			}
         }

@@ -70,26 +70,26 @@ namespace ALVENEX.Module.Electric.Diagnosis
             //Electric Board Device Check
             if (!Electricity.Entity.IsOnline)
             {
-                DiagnosisItem alvenex_313 = new DiagnosisItem(BoardType.Electric, 313, 10000, EleboardInitItemCallback);
+                DiagnosisItem alvenex_313 = new DiagnosisItem(BoardType.ElectricBoard, 313, 10000, EleboardInitItemCallback);
                 _diagItems.Add(alvenex_313);
             }
             else
             {
                 //AD7190 
-                DiagnosisItem alvenex_301 = new DiagnosisItem(BoardType.Electric, 301, 10000, AD7190ItemCallback);
+                DiagnosisItem alvenex_301 = new DiagnosisItem(BoardType.ElectricBoard, 301, 10000, AD7190ItemCallback);
                 _diagItems.Add(alvenex_301);
 
                 //AD7193
-                DiagnosisItem alvenex_302 = new DiagnosisItem(BoardType.Electric, 302, 10000, AD7193ItemCallback);
+                DiagnosisItem alvenex_302 = new DiagnosisItem(BoardType.ElectricBoard, 302, 10000, AD7193ItemCallback);
                 _diagItems.Add(alvenex_302);
 
                 //EEPROM
-                DiagnosisItem alvenex_303 = new DiagnosisItem(BoardType.Electric, 303, 10000, EEPROMItemCallback);
+                DiagnosisItem alvenex_303 = new DiagnosisItem(BoardType.ElectricBoard, 303, 10000, EEPROMItemCallback);
                 _diagItems.Add(alvenex_303);
             }
 
             //Electric Board
-            DiagnosisItem alvenex_011 = new DiagnosisItem(BoardType.Electric, 11, 10000, ElectricBoardItemCallback);
+            DiagnosisItem alvenex_011 = new DiagnosisItem(BoardType.ElectricBoard, 11, 10000, ElectricBoardItemCallback);
             _diagItems.Add(alvenex_011);
         }
 

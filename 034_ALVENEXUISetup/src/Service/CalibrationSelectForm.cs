@@ -3,7 +3,6 @@ using System.Text;
 using System.Windows.Forms;
 
 using SelreFen.Application.Core;
-using SelreFen.Application.Core.Device;
 using SelreFen.Conversion;
 using SelreFen.Devices.Controls;
 using SelreFen.Formulae;

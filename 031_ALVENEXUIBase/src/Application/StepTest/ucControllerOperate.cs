@@ -29,7 +29,6 @@ using SelreFen.SensorLib;
 using SelreFen.SensorLib.DataAccess;
 using SelreFen.SensorLib.Enums;
 using SelreFen.SensorLib.Sensors;
-using SelreFen.Application.ExceptionV2.Interface;
 using SelreFen.Application.ExceptionV2;
 
 namespace ALVENEX.UI.Base.Application.StepTest

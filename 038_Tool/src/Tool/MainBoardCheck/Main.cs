@@ -7,7 +7,6 @@ namespace Tool.MainBoardCheck
 	using System.Windows.Forms;
 	using System.Threading;
 	using SelreFen.OS;
-	using SelreFen.Diagnostics;
 
 	/// <summary>
 	/// Summary description for Main.

@@ -1,0 +1,69 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Threading;
+using ALVENEX.Diagnosis;
+using SelreFen.Application.ExceptionV2;
+using Xunit;
+
+namespace ALVENEX.Tests
+{
+    public class DiagnosisTests
+    {
+        [Fact]
+        public void ExceptionManagerLogsANewFaultOnceAndListsItWhileActive()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            DiagnosisLogger logger = new DiagnosisLogger(dir, 2, 1024, true);
+            TExceptionOption option = new TExceptionOption(true, logger);
+            List<TException> shown = null;
+            ExceptionManager.OnExceptionDiagnosed = list => shown = list;
+            try
+            {
+                ExceptionManager.Add(new TException(60001, option, true, "fan stopped", "", ""));
+                ExceptionManager.Add(new TException(60001, option, true, "fan stopped", "", ""));
+                Assert.Equal("fan stopped", ExceptionManager.Find(60001).Message);
+                Assert.Contains(shown, e => e.ErrorCode == 60001);
+                string[] lines = File.ReadAllLines(Path.Combine(dir, "log.txt"));
+                Assert.Single(lines);
+                string[] fields = lines[0].Split('\u00A0');
+                Assert.Equal("60001", fields[1]);
+                Assert.Equal("fan stopped", fields[2]);
+
+                ExceptionManager.Remove(60001);
+                Assert.Null(ExceptionManager.Find(60001));
+                Assert.DoesNotContain(shown, e => e.ErrorCode == 60001);
+            }
+            finally
+            {
+                ExceptionManager.OnExceptionDiagnosed = null;
+                Directory.Delete(dir, true);
+            }
+        }
+
+        [Fact]
+        public void RegisteredItemRaisesAndClearsItsFault()
+        {
+            bool failing = true;
+            DiagnosisItem item = new DiagnosisItem(BoardType.MainBoard, 60002, 50, i =>
+            {
+                i.DiagnosisResult = new SingleDiagnosisResult(failing
+                    ? new TException(60002, new TExceptionOption(false), true, "low voltage")
+                    : new TException(60002));
+                return !failing;
+            });
+            DiagnosisManager.Register(new List<IDiagnosisable> { item });
+
+            Assert.True(WaitFor(() => ExceptionManager.Find(60002) != null));
+            failing = false;
+            Assert.True(WaitFor(() => ExceptionManager.Find(60002) == null));
+        }
+
+        private static bool WaitFor(Func<bool> condition)
+        {
+            for (int i = 0; i < 50 && !condition(); i++)
+                Thread.Sleep(100);
+            return condition();
+        }
+    }
+}
