@@ -91,14 +91,14 @@ namespace ALVENEX.UI.Base.Application.StepTest
         {
             ElectricControl.lblCH1.Visible = ElectricControl.lblCH1Unit.Visible = ElectricControl.lblCH1Options.Visible = ElectricControl.lblCH1PV.Visible = ElectricControl.lblCH1Stabled.Visible = true;
             //CH1的CJC显示
-            this.ElectricControl.lblCH1CJC.Visible = Entity.CHA.CJCVisible;
+            this.ElectricControl.lblCH1CJC.Visible = Electricity.Entity.CHA.CJCVisible;
             //CH1的SV显示
-            this.ElectricControl.lblCH1SV.Visible = Entity.CHA.SVVisible;
+            this.ElectricControl.lblCH1SV.Visible = Electricity.Entity.CHA.SVVisible;
             this.ElectricControl.lblCH1Unit.ForeColor = ThemesManager.Theme.HighlightTextClr;
             this.ElectricControl.lblCH1Unit.Font = ThemesManager.Theme.PVUnitMediumFont;
             this.ElectricControl.lblCH1PV.Font = ThemesManager.Theme.PVSmallFont;
             this.ElectricControl.lblCH1PV.TextImageRelationStyle = global::ALVENEX.Windows.Forms.TextImageRelationStyle.ImageBeforeText;
-            this.ElectricControl.lblCH1Options.Text = Entity.CHA.Name;
+            this.ElectricControl.lblCH1Options.Text = Electricity.Entity.CHA.Name;
 
             this.ElectricControl.lblCH1.Location = new Point(5, 1);
             this.ElectricControl.lblCH1CJC.Location = new Point(175, 1);
@@ -138,14 +138,14 @@ namespace ALVENEX.UI.Base.Application.StepTest
             ElectricControl.lblCH2.Visible = this.ElectricControl.lblCH2Unit.Visible = ElectricControl.lblCH2Options.Visible = ElectricControl.lblCH2PV.Visible
                 = ElectricControl.lblCH2Stabled.Visible = true;
             //CH2的CJC显示
-            this.ElectricControl.lblCH2CJC.Visible = Entity.CHB.CJCVisible;
+            this.ElectricControl.lblCH2CJC.Visible = Electricity.Entity.CHB.CJCVisible;
             //CH2的SV显示
-            this.ElectricControl.lblCH2SV.Visible = Entity.CHB.SVVisible;
+            this.ElectricControl.lblCH2SV.Visible = Electricity.Entity.CHB.SVVisible;
             this.ElectricControl.lblCH2Unit.ForeColor = ThemesManager.Theme.HighlightTextClr;
             this.ElectricControl.lblCH2Unit.Font = ThemesManager.Theme.PVUnitMediumFont;
             this.ElectricControl.lblCH2PV.Font = ThemesManager.Theme.PVSmallFont;
             this.ElectricControl.lblCH2PV.TextImageRelationStyle = TextImageRelationStyle.ImageBeforeText;
-            this.ElectricControl.lblCH2Options.Text = Entity.CHB.Name;
+            this.ElectricControl.lblCH2Options.Text = Electricity.Entity.CHB.Name;
 
             this.ElectricControl.lblCH2.Location = new Point(5, 1);
             this.ElectricControl.lblCH2CJC.Location = new Point(175, 1);
