@@ -9,11 +9,9 @@ using ALVENEX.Resources;
 using ALVENEX.Windows.Forms;
 using ALVENEX.Core.Module;
 using ALVENEX.Module.Electric;
-using ALVENEX.FieldBus.IO.Common;
 using ALVENEX.FieldBus.HART;
 using ALVENEX.FieldBus.HART.Device;
 using ALVENEX.FieldBus.HARTDD;
-using ALVENEX.FieldBus.HARTDD.Parser.DDL;
 using ALVENEX.UI.Components;
 
 namespace ALVENEX.UI.HART

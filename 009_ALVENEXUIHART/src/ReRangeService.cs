@@ -16,7 +16,7 @@ namespace ALVENEX.UI.HART
     {
         private ucToolBar toolBar;
         private ucHartPV tmPV;
-        private ucTestModule tmCurrent;
+        private ucTestModules tmCurrent;
         private ucNumericUpDownLabel ucNumericUpDownLabel1;
         private ucTabButton btnControl;
         private ucTabButton btnMeasure;
@@ -64,7 +64,7 @@ namespace ALVENEX.UI.HART
         {
             this.toolBar = new ucToolBar();
             this.tmPV = new ucHartPV();
-            this.tmCurrent = new ucTestModule();
+            this.tmCurrent = new ucTestModules();
             this.ucNumericUpDownLabel1 = new ucNumericUpDownLabel();
             this.btnControl = new ucTabButton();
             this.btnMeasure = new ucTabButton();

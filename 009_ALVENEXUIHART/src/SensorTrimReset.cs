@@ -6,7 +6,6 @@ using SelreFen.Application.Core;
 using SelreFen.OS;
 using ALVENEX.Module.Controller;
 using ALVENEX.Module.Electric;
-using ALVENEX.FieldBus.HART.Inst.Forms;
 
 namespace ALVENEX.UI.HART
 {

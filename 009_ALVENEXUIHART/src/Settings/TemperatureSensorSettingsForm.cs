@@ -7,7 +7,7 @@ using ALVENEX.FieldBus.HART.Device;
 using ALVENEX.FieldBus.HARTDD.Device;
 using ALVENEX.FieldBus.HARTDD.Parser.Common;
 using ALVENEX.Module.Electric;
-using ALVENEX.Module.Electric.AsyncHartWorker;
+using static ALVENEX.Module.Electric.AsyncHartWorker;
 using ALVENEX.Module.Electric.Enums;
 using ALVENEX.Resources;
 using ALVENEX.UI.Base;
