@@ -432,7 +432,7 @@ namespace ALVENEX.Module.Electric
         #region Constructor related
 
         internal ElectricalChannel(ElectricalChannelItem item, ChannelGroup isCHAGroup, string name, Int16 unitId, double lrv, double urv, double lowerLimit, double upperLimit, int digits, int minDigits, int maxDigits, int deciamls, string accuracy, Image img, Image smallImg)
-            : base(new Guid(0x0, 0x1, 0x0, 0x0, 0x0, 0x0, 0x0, 0x0, 0x0, 0x0, (byte)item), name, ChannelType.Electrical, unitId, lrv, urv, lowerLimit, upperLimit, digits, minDigits, maxDigits, deciamls)
+            : base(new Guid(0x0, 0x1, 0x0, 0x0, 0x0, 0x0, 0x0, 0x0, 0x0, 0x0, (byte)item), name, ChannelType.Electricity, unitId, lrv, urv, lowerLimit, upperLimit, digits, minDigits, maxDigits, deciamls)
         {
             Item = item;
             InChannelGroup = isCHAGroup;

@@ -1134,7 +1134,7 @@ namespace ALVENEX.Module.Electric
             }
         }
 
-        ModuleStatus moduleStatus = ModuleStatus.Undefined;
+        ModuleStatus moduleStatus = ModuleStatus.None;
         public ModuleStatus ModuleStatus
         {
             get

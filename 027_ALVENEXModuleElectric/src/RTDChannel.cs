@@ -54,7 +54,7 @@ namespace ALVENEX.Module.Electric
                 {
                     Unit = ElectricUnit.ohm;
                     //The 400Ω mode shows 4 decimal places by default.
-                    base.Decimals = Sensor == RTDS.RTD.RTD_R400 ? 4 : 3;
+                    base.Decimals = Sensor == SelreFen.Formulae.Temperature.RTDS.RTD.RTD_R400 ? 4 : 3;
                 }
                 else
                 {
@@ -114,7 +114,7 @@ namespace ALVENEX.Module.Electric
                 if (Sensor != null && !Sensor.IsTemperatureConvertible)
                 {
                     // The 4k resistance sensor shows one decimal fewer than the others.
-                    return Sensor == RTDS.RTD.RTD_R4k ? 2 : 3;
+                    return Sensor == SelreFen.Formulae.Temperature.RTDS.RTD.RTD_R4k ? 2 : 3;
                 }
                 else
                 {
@@ -142,7 +142,7 @@ namespace ALVENEX.Module.Electric
             {
                 if (Sensor != null && !Sensor.IsTemperatureConvertible)
                 {
-                    return Sensor == RTDS.RTD.RTD_R4k ? 2 : 3;
+                    return Sensor == SelreFen.Formulae.Temperature.RTDS.RTD.RTD_R4k ? 2 : 3;
                 }
                 else
                 {
@@ -218,7 +218,7 @@ namespace ALVENEX.Module.Electric
             int maxDigits,
             int deciamls,
             string accuracy)
-            : base(ElectricalChannelItem.RTD, isCHAGroup, name, ElectricityCommandID.RTDMeasurementData, lrv, urv, lowerLimit, upperLimit, digits, minDigits, maxDigits, deciamls, accuracy, ImagesManager.Ch_RTDIn, ImagesManager.Ch_RTDIn_Small)
+            : base(ElectricalChannelItem.RTD, isCHAGroup, name, 1001, lrv, urv, lowerLimit, upperLimit, digits, minDigits, maxDigits, deciamls, accuracy, ImagesManager.Ch_RTDIn, ImagesManager.Ch_RTDIn_Small)
         {
             TVUnit = SVUnit = ElectricUnit.ohm;
             PVRawUnit = TemperatureUnit.C;

@@ -226,7 +226,7 @@ namespace ALVENEX.Module.Electric
                     return new string('-', Digits);
                 else
                 {
-                    string check = ALVENEXTextConverter.Format(PV, Digits, Decimals);
+                    string check = TextConverter.FormatEx(PV, Digits, Decimals, '-');
                     // Formatted text longer than 9 characters is replaced by dashes as well.
                     if (check.Length > 9)
                         return new string('-', Digits);

@@ -7,6 +7,7 @@ using SelreFen.Formulae.Temperature;
 using SelreFen.Formulae.Temperature.TCS;
 using ALVENEX.Resources;
 using SelreFen.Conversion;
+using ALVENEX.Module.Electric.Enums;
 
 namespace ALVENEX.Module.Electric.Parameters
 {
@@ -78,7 +79,7 @@ namespace ALVENEX.Module.Electric.Parameters
             {
                 // A Normal electricity category reads the thermocouple code. Any other category
                 // reads the mV with cold-junction code.
-                if (this.Electricity.Entity.Category == Enums.ElectricCategory.Normal)
+                if (Electricity.Entity.Category == Enums.ElectricCategory.Normal)
                 {
                     return IsCHAGroup == Enums.ChannelGroup.CHA ? ElectricalChannelCode.mV_1 : ElectricalChannelCode.mV_2;
                 }
