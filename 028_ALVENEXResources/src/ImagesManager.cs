@@ -67,6 +67,15 @@ namespace ALVENEX.Resources
         public static Image Ch_UnAttached { get { return Get("Ch_UnAttached", 48, 48); } }
         public static Image Ch_VIn { get { return Get("Ch_VIn", 48, 48); } }
         public static Image Ch_VIn_Small { get { return Get("Ch_VIn_Small", 24, 24); } }
+        public static Image Ch_None { get { return Get("Ch_None", 48, 48); } }
+        public static Image Ch_None_Small { get { return Get("Ch_None_Small", 24, 24); } }
+        public static Image Ch_OhmIn_Small { get { return Get("Ch_OhmIn_Small", 24, 24); } }
+        public static Image Ch_Switch { get { return Get("Ch_Switch", 48, 48); } }
+        public static Image Ch_Switch_Small { get { return Get("Ch_Switch_Small", 24, 24); } }
+        public static Image Ch_mAIn { get { return Get("Ch_mAIn", 48, 48); } }
+        public static Image Ch_mAIn_Small { get { return Get("Ch_mAIn_Small", 24, 24); } }
+        public static Image Ch_mVIn { get { return Get("Ch_mVIn", 48, 48); } }
+        public static Image Ch_mVIn_Small { get { return Get("Ch_mVIn_Small", 24, 24); } }
         public static Image CheckBox_Checked { get { return Get("CheckBox_Checked", 26, 26); } }
         public static Image CheckBox_UnChecked { get { return Get("CheckBox_UnChecked", 26, 26); } }
         public static Image CircleBottom { get { return Get("CircleBottom", 32, 32); } }
