@@ -50,7 +50,10 @@ namespace ALVENEX.Tests
                 processes.Add(Start("mono", string.Format("{0}/stubs/ElectricalBoard/bin/Debug/ElectricalBoard.exe COM0.board COM1.board boards.state", Root), dir, null));
 
                 string bin = AppDomain.CurrentDomain.BaseDirectory;
-                Process probe = Start("csharp", string.Format("-r:{0}ALVENEX.Tests.dll -e \"ALVENEX.Tests.ElectricityProbe.Run();\"", bin), dir,
+                // The HART worker pumps window messages, so the probe needs a display: Xvfb where there is none.
+                string probeArgs = string.Format("-r:{0}ALVENEX.Tests.dll -e \"ALVENEX.Tests.ElectricityProbe.Run();\"", bin);
+                bool hasDisplay = !string.IsNullOrEmpty(Environment.GetEnvironmentVariable("DISPLAY"));
+                Process probe = Start(hasDisplay ? "csharp" : "xvfb-run", hasDisplay ? probeArgs : "-a csharp " + probeArgs, dir,
                     new Dictionary<string, string> { { "MONO_PATH", bin }, { "LD_PRELOAD", Root + "/stubs/build/libcepaths.so" }, { "CEPATHS_ROOT", dir } });
                 string output = probe.StandardOutput.ReadToEnd();
                 probe.WaitForExit(60000);
@@ -126,7 +129,9 @@ namespace ALVENEX.Tests
             Electricity.GetTemperatureValuesForSwitch = () => new[] { new TUnitValue(new TValue(30, 2), TemperatureUnit.C) };
             electricity.LoadChannels(ElectricalChannel.CHA_Switch, new SwitchParams(ChannelGroup.CHA, Wires.Two, SwitchCategory.Switch), ElectricalChannel.CHB_None, ElectricalChannel.CHB_None.ChannelParams);
             ElectricalChannel.CHA_Switch.OnSwitchStatusChanged += (object sender, ref SwitchAction action) => switched = action.Status;
-            Thread.Sleep(2000);
+            // At 50 °C the switch set at 40 °C reads closed; the change to watch is its opening.
+            WaitFor(() => switched == SwitchStatus.Closed, 10);
+            switched = null;
             File.WriteAllText("boards.state", "block=30\nmA=12\nswitch=40\n");
             WaitFor(() => switched != null, 10);
             Print("switch", switched);
