@@ -51,11 +51,12 @@ namespace ALVENEX.Tests
 
                 string bin = AppDomain.CurrentDomain.BaseDirectory;
                 // The HART worker pumps window messages, so the probe needs a display: Xvfb where there is none.
-                string probeArgs = string.Format("-r:{0}ALVENEX.Tests.dll -e \"ALVENEX.Tests.ElectricityProbe.Run();\"", bin);
+                string probeArgs = string.Format("-r:{0} -e \"ALVENEX.Tests.ElectricityProbe.Run();\"", Path.Combine(bin, "ALVENEX.Tests.dll"));
                 bool hasDisplay = !string.IsNullOrEmpty(Environment.GetEnvironmentVariable("DISPLAY"));
                 Process probe = Start(hasDisplay ? "csharp" : "xvfb-run", hasDisplay ? probeArgs : "-a csharp " + probeArgs, dir,
                     new Dictionary<string, string> { { "MONO_PATH", bin }, { "LD_PRELOAD", Root + "/stubs/build/libcepaths.so" }, { "CEPATHS_ROOT", dir } });
                 string output = probe.StandardOutput.ReadToEnd();
+                output += probe.StandardError.ReadToEnd();
                 probe.WaitForExit(60000);
 
                 Dictionary<string, string> values = new Dictionary<string, string>();
