@@ -37,8 +37,6 @@ using ALVENEX.LiveDataLog;
 using System.Net.Sockets;
 using SelreFen.SensorLib;
 using System.IO.Ports;
-using ALVENEX.HART;
-using ALVENEX.UI.HART.ContactODevice;
 using System.Windows.Forms;
 
 namespace ALVENEX.SCPI

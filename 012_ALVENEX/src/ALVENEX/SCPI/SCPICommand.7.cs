@@ -9,9 +9,7 @@ using ALVENEX.Core;
 using ALVENEX.Module.Electric;
 using ALVENEX.FieldBus.HART.Device;
 using ALVENEX.FieldBus.HART;
-using ALVENEX.FieldBus.HART.Communication;
 using ALVENEX.FieldBus.HARTDD.Parser.Common;
-using ALVENEX.UI.HART.Pages;
 using ALVENEX.UI.Base;
 
 using ALVENEX.Apps.AppBase.Configuration;

@@ -11,8 +11,6 @@ using ALVENEX.Documenting.Serialization.DIResults;
 using System.Threading;
 using System.Reflection;
 using ALVENEX.UI.Components;
-using ALVENEX.Core.FieldBus.HART;
-using ALVENEX.Modules.FieldBus.HART;
 using ALVENEX.Module.Controller;
 using ALVENEX.Module.Electric;
 using ALVENEX.Core;

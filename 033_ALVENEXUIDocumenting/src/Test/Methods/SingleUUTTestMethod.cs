@@ -6,7 +6,6 @@ using ALVENEX.UI.Documenting.Test.Facilities;
 using ALVENEX.Windows;
 using SelreFen.Application.Core;
 using System.Windows.Forms;
-using ALVENEX.FieldBus.HART.Command;
 
 namespace ALVENEX.UI.Documenting.Test.Methods
 {

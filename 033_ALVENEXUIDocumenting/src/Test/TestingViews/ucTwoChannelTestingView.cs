@@ -9,7 +9,6 @@ using ALVENEX.Module.Transform.ModuleParts;
 using ALVENEX.UI.Base.Events;
 using ALVENEX.UI.Documenting.Test.Channels;
 using ALVENEX.UI.Documenting.Test.Model.Collection;
-using ALVENEX.UI.FieldBus.HART;
 using SelreFen.Devices;
 using ALVENEX.UI.Components;
 using ALVENEX.UI.Documenting.Test.Resources;
