@@ -706,7 +706,7 @@ namespace ALVENEX.Module.Electric
                                 if (csw_a ^ (CHA as SwitchChannel).SwichStatu == SwitchStatus.Open)
                                 {
                                     SwitchStatus statu = (CHA as SwitchChannel).SwichStatu;
-                                    SwitchAction action = new SwitchAction(statu, CHTU.Value.RawNumber, CHTU.Value.Decimals, CHTU.Unit);
+                                    SwitchAction action = new SwitchAction(statu, CHTU.Value.Value, CHTU.Value.Decimals, CHTU.Unit);
                                     (CHA as SwitchChannel).AddSwitchAction(action);//存储测试值
                                     CHA.TriggerSwitchStatusChangedEvent(ref action);
                                 }
@@ -716,7 +716,7 @@ namespace ALVENEX.Module.Electric
                                 if (csw_b ^ (CHB as SwitchChannel).SwichStatu == SwitchStatus.Open)
                                 {
                                     SwitchStatus statu = (CHB as SwitchChannel).SwichStatu;
-                                    SwitchAction action = new SwitchAction(statu, CHTU.Value.RawNumber, CHTU.Value.Decimals, CHTU.Unit);
+                                    SwitchAction action = new SwitchAction(statu, CHTU.Value.Value, CHTU.Value.Decimals, CHTU.Unit);
                                     (CHB as SwitchChannel).AddSwitchAction(action);
                                     CHB.TriggerSwitchStatusChangedEvent(ref action);
                                 }

@@ -1,5 +1,7 @@
 using System;
+using System.IO;
 using SelreFen.Application.Core;
+using SelreFen.IO.Profile;
 using Xunit;
 
 namespace ALVENEX.Tests
@@ -38,6 +40,30 @@ namespace ALVENEX.Tests
             DateTimeEx.DateSeparator = '.';
             Assert.Equal("2024.02.29 14:05:09", ex.ToDateTimeString(" "));
             DateTimeEx.DateSeparator = '-';
+        }
+
+        [Fact]
+        public void ClockShowsLocalTimeInTheSavedTimeZone()
+        {
+            string file = Path.GetTempFileName();
+            iTimeZoneInfo original = TimeZoneEx.SystemTimeZone;
+            iTimeZoneInfo shanghai = iTimeZoneInfo.TimeZoneInfoList.Find(z => z.Id == "Asia/Shanghai");
+            try
+            {
+                TimeZoneEx.Initialize(new iProfile(file), false);
+                TimeZoneEx.SystemTimeZone = shanghai;
+                TimeZoneEx.SaveProfile();
+                TimeZoneEx.SystemTimeZone = original;
+                TimeZoneEx.Initialize(new iProfile(file), true);
+
+                Assert.Same(shanghai, TimeZoneEx.SystemTimeZone);
+                Assert.Equal(8d, (DateTimeEx.Now.DateTime - DateTime.UtcNow).TotalHours, 1);
+            }
+            finally
+            {
+                TimeZoneEx.SystemTimeZone = original;
+                File.Delete(file);
+            }
         }
     }
 }

@@ -7,7 +7,6 @@ using ALVENEX.Documenting.Errors;
 using ALVENEX.Documenting.Results;
 using ALVENEX.Resources;
 using ALVENEX.Windows.Forms;
-using Application = SelreFen.Application.Core.Application;
 using ALVENEX.Core.Module;
 using ALVENEX.Documenting.Instruments;
 using Microsoft.Win32;

@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using SelreFen.IO.Profile;
 
 namespace SelreFen.Application.Core
 {
@@ -17,6 +18,9 @@ namespace SelreFen.Application.Core
         private static string dateFormat = "yyyy/MM/dd";
         private static char dateSeparator = '-';
         private static bool is24HourFormat = true;
+        private static iProfile profile = null;
+
+        private const string Section = "DateTime";
 
         private DateTime _DateTime;
 
@@ -55,13 +59,21 @@ namespace SelreFen.Application.Core
         public static string DateFormat
         {
             get { return dateFormat; }
-            set { dateFormat = value; }
+            set
+            {
+                dateFormat = value;
+                Save("DateFormat", value);
+            }
         }
 
         public static char DateSeparator
         {
             get { return dateSeparator; }
-            set { dateSeparator = value; }
+            set
+            {
+                dateSeparator = value;
+                Save("DateSeparator", value);
+            }
         }
 
         /// <summary>
@@ -75,7 +87,39 @@ namespace SelreFen.Application.Core
         public static bool Is24HourFormat
         {
             get { return is24HourFormat; }
-            set { is24HourFormat = value; }
+            set
+            {
+                is24HourFormat = value;
+                Save("Is24HourFormat", value);
+            }
+        }
+
+        /// <summary>
+        /// The profile the formats are kept in (section DateTime): setting it reads them from there,
+        /// and every later change is written back.
+        /// </summary>
+        public static iProfile Profile
+        {
+            get { return profile; }
+            set
+            {
+                profile = value;
+                if (profile == null)
+                    return;
+                dateFormat = profile.GetValue(Section, "DateFormat", dateFormat);
+                string separator = profile.GetValue(Section, "DateSeparator", dateSeparator.ToString());
+                if (separator.Length == 1 && Array.IndexOf(DateSeparators, separator[0]) >= 0)
+                    dateSeparator = separator[0];
+                bool is24Hour;
+                if (bool.TryParse(profile.GetValue(Section, "Is24HourFormat", string.Empty), out is24Hour))
+                    is24HourFormat = is24Hour;
+            }
+        }
+
+        private static void Save(string key, object value)
+        {
+            if (profile != null)
+                profile.SetValue(Section, key, value);
         }
 
         public DateTime DateTime

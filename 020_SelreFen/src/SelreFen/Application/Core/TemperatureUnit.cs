@@ -168,5 +168,10 @@ namespace SelreFen.Application.Core
         {
             return unit.ConvertFromCelsius(celsius);
         }
+
+        public static float ConvertFromCelsius(this float celsius, TemperatureUnit unit)
+        {
+            return unit.ConvertFromCelsius(celsius);
+        }
     }
 }

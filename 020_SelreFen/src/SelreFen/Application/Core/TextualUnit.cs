@@ -11,5 +11,10 @@ namespace SelreFen.Application.Core
             : base(2000, name)
         {
         }
+
+        public override bool IsCustomized
+        {
+            get { return true; }
+        }
     }
 }

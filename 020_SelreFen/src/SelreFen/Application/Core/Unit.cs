@@ -14,6 +14,7 @@ namespace SelreFen.Application.Core
 
         private readonly int _Id;
         private readonly string _Name;
+        private bool _Enabled = true;
 
         public Unit(int id, string name)
         {
@@ -30,6 +31,23 @@ namespace SelreFen.Application.Core
         public string Name
         {
             get { return _Name; }
+        }
+
+        /// <summary>
+        /// Whether the unit can be picked where units are offered (ucUnit).
+        /// </summary>
+        public bool Enabled
+        {
+            get { return _Enabled; }
+            set { _Enabled = value; }
+        }
+
+        /// <summary>
+        /// A unit the user made (a TextualUnit) rather than one of the built-in units.
+        /// </summary>
+        public virtual bool IsCustomized
+        {
+            get { return false; }
         }
 
         /// <summary>
