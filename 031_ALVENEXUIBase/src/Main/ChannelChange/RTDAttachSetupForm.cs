@@ -8,6 +8,7 @@ using System;
 using System.Windows.Forms;
 using SelreFen.Formulae.Temperature;
 using ALVENEX.Core.Module;
+using ALVENEX.Module.Electric.Enums;
 
 namespace ALVENEX.UI.Base.Main.ChannelChange
 {

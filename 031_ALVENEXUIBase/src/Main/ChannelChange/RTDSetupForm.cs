@@ -8,6 +8,7 @@ using SelreFen.Formulae.Temperature;
 using ALVENEX.Core;
 using ALVENEX.Module.Electric.Parameters ;
 using ALVENEX.Module.Electric ;
+using ALVENEX.Module.Electric.Enums;
 
 namespace ALVENEX.UI.Base.Main.ChannelChange
 {

@@ -2,6 +2,7 @@ using Newtonsoft.Json;
 using ALVENEX.Core;
 using ALVENEX.Documenting.Types;
 using System.IO;
+using ALVENEX.Module.Electric.Enums;
 
 namespace ALVENEX.UI.Documenting.Instrument.Profile
 {

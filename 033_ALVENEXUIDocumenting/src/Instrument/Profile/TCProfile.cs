@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using ALVENEX.Documenting.Types;
 using ALVENEX.Core;
+using ALVENEX.Module.Electric;
 
 namespace ALVENEX.UI.Documenting.Instrument.Profile
 {

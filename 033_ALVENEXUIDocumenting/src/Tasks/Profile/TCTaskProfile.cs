@@ -3,6 +3,7 @@ namespace ALVENEX.UI.Documenting.Tasks.Profile
     using ALVENEX.Core;
     using ALVENEX.Documenting.Types;
     using System.IO;
+    using ALVENEX.Module.Electric.Enums;
 
     /// <summary>
     /// 热电偶测量任务的校准规则对象。

@@ -1,6 +1,7 @@
 using System.Windows.Forms;
 
 using ALVENEX.Documenting.Types;
+using ALVENEX.Module.Electric.Enums;
 
 namespace ALVENEX.UI.Documenting.Tasks.Profile
 {

@@ -28,6 +28,7 @@ using SelreFen.Application.Core;
 using SelreFen.Formulae.Temperature;
 using SelreFen.IO.Log;
 using SelreFen.OS;
+using ALVENEX.Module.Electric.Enums;
 
 namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
 {
