@@ -1,4 +1,4 @@
-using SelreFen.SensorLib;
+using SelreFen.Formulae.Temperature;
 
 namespace ALVENEX.Module.Controller
 {
