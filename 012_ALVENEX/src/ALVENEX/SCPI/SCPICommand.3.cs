@@ -18,7 +18,6 @@ namespace ALVENEX.SCPI
     using ALVENEX.FieldBus.HART;
     using ALVENEX.Module.Controller;
     using ALVENEX.Module.Electric;
-    using ALVENEX.Module.Electric.Communication;
     using ALVENEX.Wlan;
     using StopWatch;
     using System;

@@ -1,5 +1,4 @@
 using ALVENEX.Core.Module;
-using ALVENEX.Module.Electric.HART;
 using ALVENEX.Resources;
 using ALVENEX.UI.SmartDiagnosisCenter;
 using ALVENEX.Windows.Forms;

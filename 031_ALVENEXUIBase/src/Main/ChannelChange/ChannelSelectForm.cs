@@ -5,13 +5,10 @@ using System.Windows.Forms;
 using ALVENEX.Windows.Forms;
 using ALVENEX.Module.Electric;
 using ALVENEX.Module.Electric.Enums;
-using ALVENEX.Module.Electric.Catalog;
-using ALVENEX.Module.Electric.Spec;
 using ALVENEX.Module.Electric.Parameters;
 using ALVENEX.Resources;
 using ALVENEX.Core;
 using ALVENEX.Core.Settings;
-using ALVENEX.Module.Electric.Interface;
 using ALVENEX.FieldBus.HART;
 
 namespace ALVENEX.UI.Base.Main.ChannelChange

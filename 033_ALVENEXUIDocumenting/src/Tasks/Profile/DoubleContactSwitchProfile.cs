@@ -4,7 +4,6 @@ using ALVENEX.Documenting.Types;
 using ALVENEX.Documenting.Tasks.Profile;
 using ALVENEX.Module.Controller.Services;
 using ALVENEX.Module.Electric;
-using ALVENEX.Module.Electric.Services;
 using System.IO;
 using System.Windows.Forms;
 using Newtonsoft.Json;
