@@ -16,7 +16,6 @@ using ALVENEX.UI.Setup;
 using ALVENEX.Wlan;
 using SelreFen.Application;
 using SelreFen.Application.Core;
-using SelreFen.Application.Forms;
 using SelreFen.IO.Log;
 using SelreFen.IO.Profile;
 using SelreFen.Protocols.SCPI;

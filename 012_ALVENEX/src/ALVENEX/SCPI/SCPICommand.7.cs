@@ -17,7 +17,6 @@ using ALVENEX.Communication;
 using ALVENEX.Core.Settings;
 using ALVENEX.Core.Language;
 using SelreFen.Application.Core;
-using SelreFen.Application.Core.Conversion;
 
 namespace ALVENEX.SCPI
 {
