@@ -8,6 +8,7 @@ using SelreFen.Comm.Dispatcher;
 using SelreFen.Protocols.CppiV3;
 using ALVENEX.Core.Module;
 using SelreFen.Application.Core;
+using iVersion = SelreFen.Application.Core.iVersion;
 
 namespace App.Updater
 {
