@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Globalization;
 using System.IO;
 using System.Threading;
@@ -14,106 +13,38 @@ using Xunit;
 
 namespace ALVENEX.Tests
 {
-    /// <summary>
-    /// Electricity on the electrical board stand-in (stubs/ElectricalBoard) over socat pseudo-terminals linked
-    /// as COM0 and COM1 in a fresh data folder. ElectricityProbe runs in a child Mono process that has the
-    /// stubs' LD_PRELOAD library, as the program has: Mono's SerialPort sets modem lines a pseudo-terminal refuses.
-    /// </summary>
+    /// <summary>Electricity on the electrical board stand-in (BoardRig).</summary>
     public class ElectricalBoardTests
     {
-        static string Root
-        {
-            get { return Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../..")); }
-        }
-
-        static Process Start(string file, string args, string dir, Dictionary<string, string> env)
-        {
-            ProcessStartInfo info = new ProcessStartInfo(file, args) { WorkingDirectory = dir, UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
-            if (env != null)
-                foreach (KeyValuePair<string, string> pair in env) info.EnvironmentVariables[pair.Key] = pair.Value;
-            return Process.Start(info);
-        }
-
         [Fact]
         public void ElectricityReadsChannelsSwitchAndHartFromTheBoardStandIn()
         {
-            string dir = Path.Combine(Path.GetTempPath(), "electric-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            File.WriteAllText(Path.Combine(dir, "boards.state"), "block=50\nmA=12\nswitch=40\n");
-            List<Process> processes = new List<Process>();
-            try
-            {
-                foreach (string port in new[] { "COM0", "COM1" })
-                    processes.Add(Start("socat", string.Format("pty,link={0}/{1},raw,echo=0 pty,link={0}/{1}.board,raw,echo=0", dir, port), dir, null));
-                for (int i = 0; i < 50 && !(File.Exists(Path.Combine(dir, "COM0.board")) && File.Exists(Path.Combine(dir, "COM1.board"))); i++)
-                    Thread.Sleep(100);
-                processes.Add(Start("mono", string.Format("{0}/stubs/ElectricalBoard/bin/Debug/ElectricalBoard.exe COM0.board COM1.board boards.state", Root), dir, null));
-
-                string bin = AppDomain.CurrentDomain.BaseDirectory;
-                // The HART worker pumps window messages, so the probe needs a display: Xvfb where there is none.
-                string probeArgs = string.Format("-r:{0} -e \"ALVENEX.Tests.ElectricityProbe.Run();\"", Path.Combine(bin, "ALVENEX.Tests.dll"));
-                bool hasDisplay = !string.IsNullOrEmpty(Environment.GetEnvironmentVariable("DISPLAY"));
-                Process probe = Start(hasDisplay ? "csharp" : "xvfb-run", hasDisplay ? probeArgs : "-a csharp " + probeArgs, dir,
-                    new Dictionary<string, string> { { "MONO_PATH", bin }, { "LD_PRELOAD", Root + "/stubs/build/libcepaths.so" }, { "CEPATHS_ROOT", dir } });
-                string output = probe.StandardOutput.ReadToEnd();
-                output += probe.StandardError.ReadToEnd();
-                probe.WaitForExit(60000);
-
-                Dictionary<string, string> values = new Dictionary<string, string>();
-                foreach (string line in output.Split('\n'))
-                {
-                    string[] kv = line.Trim().Split(new[] { '=' }, 2);
-                    if (kv.Length == 2) values[kv[0]] = kv[1];
-                }
-                Assert.True(values.ContainsKey("init") && values["init"] == "True", output);
-                // CH1: a Pt100 in the block at 50 °C, read as 4-wire resistance and shown in °C; CH2: 12 mA.
-                Assert.InRange(double.Parse(values["ch1"], CultureInfo.InvariantCulture), 49.95, 50.05);
-                Assert.Equal("℃", values["ch1unit"]);
-                Assert.InRange(double.Parse(values["ch2"], CultureInfo.InvariantCulture), 11.999, 12.001);
-                // The switch set at 40 °C opens when the block falls to 30 °C.
-                Assert.Equal("Open", values["switch"]);
-                // HART: the transmitter on the loop is found, its tag and range read, and its PV follows the block.
-                Assert.Equal("TT-101", values["tag"]);
-                Assert.Equal("0~100", values["range"]);
-                Assert.InRange(double.Parse(values["pv"], CultureInfo.InvariantCulture), 29.9, 30.1);
-            }
-            finally
-            {
-                for (int i = processes.Count - 1; i >= 0; i--)
-                {
-                    try { processes[i].Kill(); } catch (InvalidOperationException) { }
-                }
-                Directory.Delete(dir, true);
-            }
+            Dictionary<string, string> values = BoardRig.Run("ALVENEX.Tests.ElectricityProbe.Run();", "block=50\nmA=12\nswitch=40\n");
+            Assert.True(values.ContainsKey("init") && values["init"] == "True", values["output"]);
+            // CH1: a Pt100 in the block at 50 °C, read as 4-wire resistance and shown in °C; CH2: 12 mA.
+            Assert.InRange(double.Parse(values["ch1"], CultureInfo.InvariantCulture), 49.95, 50.05);
+            Assert.Equal("℃", values["ch1unit"]);
+            Assert.InRange(double.Parse(values["ch2"], CultureInfo.InvariantCulture), 11.999, 12.001);
+            // The switch set at 40 °C opens when the block falls to 30 °C.
+            Assert.Equal("Open", values["switch"]);
+            // HART: the transmitter on the loop is found, its tag and range read, and its PV follows the block.
+            Assert.Equal("TT-101", values["tag"]);
+            Assert.Equal("0~100", values["range"]);
+            Assert.InRange(double.Parse(values["pv"], CultureInfo.InvariantCulture), 29.9, 30.1);
         }
     }
 
     /// <summary>Drives Electricity in the child process and prints what it read as key=value lines.</summary>
     public static class ElectricityProbe
     {
-        static bool WaitFor(Func<bool> condition, int seconds)
-        {
-            for (int i = 0; i < seconds * 10; i++)
-            {
-                if (condition()) return true;
-                Thread.Sleep(100);
-            }
-            return false;
-        }
-
-        static void Print(string key, object value)
-        {
-            Console.WriteLine(key + "=" + Convert.ToString(value, CultureInfo.InvariantCulture));
-        }
-
         public static void Run()
         {
             bool? initialized = null;
             Electricity.OnElectricityInitialized = ok => initialized = ok;
             Electricity.PowerOn();
             Electricity.StartInitializer(true);
-            WaitFor(() => initialized != null, 30);
-            Print("init", initialized);
+            BoardRig.WaitFor(() => initialized != null, 30);
+            BoardRig.Print("init", initialized);
             if (initialized != true) return;
             Electricity electricity = Electricity.Entity;
 
@@ -121,33 +52,33 @@ namespace ALVENEX.Tests
             electricity.LoadChannels(ElectricalChannel.CHA_RTD, rtd, ElectricalChannel.CHB_mA, new mAParams(ChannelGroup.CHB, Wires.Two));
             double ch1 = double.NaN, ch2 = double.NaN;
             electricity.OnMeasuringValueChanged += (sender, a, b, cjcA, cjcB) => { ch1 = a; ch2 = b; };
-            WaitFor(() => Math.Abs(ch1 - 50) < 0.5 && Math.Abs(ch2 - 12) < 0.1, 10);
-            Print("ch1", ch1);
-            Print("ch1unit", electricity.CHA.Unit.Name);
-            Print("ch2", ch2);
+            BoardRig.WaitFor(() => Math.Abs(ch1 - 50) < 0.5 && Math.Abs(ch2 - 12) < 0.1, 10);
+            BoardRig.Print("ch1", ch1);
+            BoardRig.Print("ch1unit", electricity.CHA.Unit.Name);
+            BoardRig.Print("ch2", ch2);
 
             SwitchStatus? switched = null;
             Electricity.GetTemperatureValuesForSwitch = () => new[] { new TUnitValue(new TValue(30, 2), TemperatureUnit.C) };
             electricity.LoadChannels(ElectricalChannel.CHA_Switch, new SwitchParams(ChannelGroup.CHA, Wires.Two, SwitchCategory.Switch), ElectricalChannel.CHB_None, ElectricalChannel.CHB_None.ChannelParams);
             ElectricalChannel.CHA_Switch.OnSwitchStatusChanged += (object sender, ref SwitchAction action) => switched = action.Status;
             // At 50 °C the switch set at 40 °C reads closed; the change to watch is its opening.
-            WaitFor(() => switched == SwitchStatus.Closed, 10);
+            BoardRig.WaitFor(() => switched == SwitchStatus.Closed, 10);
             switched = null;
             File.WriteAllText("boards.state", "block=30\nmA=12\nswitch=40\n");
-            WaitFor(() => switched != null, 10);
-            Print("switch", switched);
+            BoardRig.WaitFor(() => switched != null, 10);
+            BoardRig.Print("switch", switched);
 
             ElectricalHartChannel hart = ElectricalChannel.CHA_HART;
             electricity.LoadChannels(hart, new HartParams(ChannelGroup.CHA, Wires.Two));
             hart.StartToPollDevice();
-            WaitFor(() => hart.IsHartConnected && hart.IsHartProcessInfoInitialled, 20);
+            BoardRig.WaitFor(() => hart.IsHartConnected && hart.IsHartProcessInfoInitialled, 20);
             double lower, upper;
             Unit unit;
             hart.GetHartRange(out lower, out upper, out unit);
-            Print("tag", hart.ConnectedDevice == null ? null : hart.ConnectedDevice.Tag);
-            Print("range", lower + "~" + upper);
-            WaitFor(() => Math.Abs(hart.PV - 30) < 0.5, 10);
-            Print("pv", hart.PV);
+            BoardRig.Print("tag", hart.ConnectedDevice == null ? null : hart.ConnectedDevice.Tag);
+            BoardRig.Print("range", lower + "~" + upper);
+            BoardRig.WaitFor(() => Math.Abs(hart.PV - 30) < 0.5, 10);
+            BoardRig.Print("pv", hart.PV);
         }
     }
 }

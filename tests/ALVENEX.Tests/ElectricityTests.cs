@@ -1,5 +1,13 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Globalization;
+using System.IO;
+using System.Threading;
 using ALVENEX.FieldBus.HART;
 using ALVENEX.FieldBus.HART.Device;
+using ALVENEX.FieldBus.HARTDD;
+using ALVENEX.FieldBus.HARTDD.Parser.Common;
 using Xunit;
 
 namespace ALVENEX.Tests
@@ -24,6 +32,113 @@ namespace ALVENEX.Tests
 
             replyBytes[12] ^= 0x04;
             Assert.Equal(-1, HartFrame.TryParse(replyBytes, replyBytes.Length, out parsed));
+        }
+
+        [Fact]
+        public void HartMasterPollsTheStandInTransmitterAndReadsItThroughItsDescription()
+        {
+            Dictionary<string, string> values = BoardRig.Run("ALVENEX.Tests.HartProbe.Run();", "block=50\n");
+            // Device type 0x0037 revision 3 is made the device class of 011.
+            Assert.Equal("VDD_0037_3709_03", values["class"]);
+            Assert.Equal("TT-101", values["tag"]);
+            Assert.Equal("0~100 degC", values["range"]);
+            Assert.Equal("degC", values["pvunit"]);
+        }
+    }
+
+    /// <summary>
+    /// The electrical board stand-in (stubs/ElectricalBoard) behind socat pseudo-terminals linked as COM0 and
+    /// COM1 in a fresh data folder, and a probe run there in a child Mono process that has the stubs'
+    /// LD_PRELOAD library, as the program has (Mono's SerialPort sets modem lines a pseudo-terminal refuses).
+    /// The probe prints key=value lines.
+    /// </summary>
+    public static class BoardRig
+    {
+        static string Root
+        {
+            get { return Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../..")); }
+        }
+
+        static Process Start(string file, string args, string dir, Dictionary<string, string> env)
+        {
+            ProcessStartInfo info = new ProcessStartInfo(file, args) { WorkingDirectory = dir, UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
+            if (env != null)
+                foreach (KeyValuePair<string, string> pair in env) info.EnvironmentVariables[pair.Key] = pair.Value;
+            return Process.Start(info);
+        }
+
+        public static Dictionary<string, string> Run(string probeCall, string state)
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "electric-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(Path.Combine(dir, "boards.state"), state);
+            List<Process> processes = new List<Process>();
+            try
+            {
+                foreach (string port in new[] { "COM0", "COM1" })
+                    processes.Add(Start("socat", string.Format("pty,link={0}/{1},raw,echo=0 pty,link={0}/{1}.board,raw,echo=0", dir, port), dir, null));
+                for (int i = 0; i < 50 && !(File.Exists(Path.Combine(dir, "COM0.board")) && File.Exists(Path.Combine(dir, "COM1.board"))); i++)
+                    Thread.Sleep(100);
+                processes.Add(Start("mono", string.Format("{0}/stubs/ElectricalBoard/bin/Debug/ElectricalBoard.exe COM0.board COM1.board boards.state", Root), dir, null));
+
+                string bin = AppDomain.CurrentDomain.BaseDirectory;
+                // The HART worker pumps window messages, so the probe needs a display: Xvfb where there is none.
+                string probeArgs = string.Format("-r:{0} -e \"{1}\"", Path.Combine(bin, "ALVENEX.Tests.dll"), probeCall);
+                bool hasDisplay = !string.IsNullOrEmpty(Environment.GetEnvironmentVariable("DISPLAY"));
+                Process probe = Start(hasDisplay ? "csharp" : "xvfb-run", hasDisplay ? probeArgs : "-a csharp " + probeArgs, dir,
+                    new Dictionary<string, string> { { "MONO_PATH", bin }, { "LD_PRELOAD", Root + "/stubs/build/libcepaths.so" }, { "CEPATHS_ROOT", dir } });
+                string output = probe.StandardOutput.ReadToEnd() + probe.StandardError.ReadToEnd();
+                probe.WaitForExit(60000);
+
+                Dictionary<string, string> values = new Dictionary<string, string>();
+                foreach (string line in output.Split('\n'))
+                {
+                    string[] kv = line.Trim().Split(new[] { '=' }, 2);
+                    if (kv.Length == 2) values[kv[0]] = kv[1];
+                }
+                values["output"] = output;
+                return values;
+            }
+            finally
+            {
+                for (int i = processes.Count - 1; i >= 0; i--)
+                {
+                    try { processes[i].Kill(); } catch (InvalidOperationException) { }
+                }
+                Directory.Delete(dir, true);
+            }
+        }
+
+        public static bool WaitFor(Func<bool> condition, int seconds)
+        {
+            for (int i = 0; i < seconds * 10; i++)
+            {
+                if (condition()) return true;
+                Thread.Sleep(100);
+            }
+            return false;
+        }
+
+        public static void Print(string key, object value)
+        {
+            Console.WriteLine(key + "=" + Convert.ToString(value, CultureInfo.InvariantCulture));
+        }
+    }
+
+    /// <summary>The HART master on COM1 polls address 0 and reads tag, range and PV unit through the device's description.</summary>
+    public static class HartProbe
+    {
+        public static void Run()
+        {
+            Hart hart = new Hart("COM1");
+            HartDDDevice device = hart.Poll(0) as HartDDDevice;
+            BoardRig.Print("class", device == null ? null : device.GetType().Name);
+            if (device == null) return;
+            foreach (string name in new[] { "Tag", "URV", "PV" })
+                device.SendCommand(device.FindParam(name).ReadCommand);
+            BoardRig.Print("tag", device.FindParam("Tag"));
+            BoardRig.Print("range", device.FindParam("LRV") + "~" + device.FindParam("URV") + " " + device.FindParam("RangeUnit"));
+            BoardRig.Print("pvunit", device.FindParam("PVUnit"));
         }
     }
 }
