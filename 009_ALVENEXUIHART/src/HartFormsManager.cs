@@ -1,4 +1,3 @@
-using ALVENEX.FieldBus.HART.Inst.Device;
 using ALVENEX.FieldBus.HART.Inst.Forms;
 using ALVENEX.FieldBus.HARTDD.Parser.Common;
 using ALVENEX.Module.Electric;
