@@ -10,7 +10,6 @@ using System.Drawing;
 using ALVENEX.UI.Components;
 using ALVENEX.Module.Electric;
 using ALVENEX.Module.Electric.Parameters;
-using ALVENEX.Common;
 
 namespace ALVENEX.UI.Base.Main.ElectricChannels
 {

@@ -8,7 +8,6 @@ using SelreFen.Formulae.Temperature.TCS;
 using ALVENEX.Module.Electric.Parameters;
 using ALVENEX.Module.Electric;
 using SelreFen.Formulae.Temperature;
-using ALVENEX.Common;
 using SelreFen.SensorLib;
 using SelreFen.SensorLib.Enums;
 
