@@ -4,7 +4,6 @@ using System.Data;
 using System.Windows.Forms;
 using ALVENEX.Windows.Forms;
 using ALVENEX.Resources;
-using SelreFen.Security;
 using ALVENEX.Core.Settings;
 using ALVENEX.Core;
 using ALVENEX.UI.Components;

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using SDCModule;
 using SDCModule.SDCDrawClass;
-using SelreFen.OSDevelopmentBase;
 using ALVENEX.Windows.Forms;
 using ALVENEX.SDCControls.BaseComponent;
 using ALVENEX.SDCControls.Forms;

@@ -4,7 +4,6 @@ using System.Drawing.Text;
 using SDCModule;
 using SDCModule.SDCDrawClass;
 using System.Windows.Forms;
-using SelreFen.OSDevelopmentBase;
 using ALVENEX.SDCControls.BaseComponent;
 
 namespace ALVENEX.SDCControls.Forms

@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 using SDCModule;
 using SDCModule.SDCDrawClass;
-using SelreFen.OSDevelopmentBase;
 
 namespace ALVENEX.SDCControls.Forms
 {

@@ -7,11 +7,8 @@ using System.Linq;
 using System.Text;
 
 using SelreFen.OS;
-using SelreFen.OS.ComponentModel;
-using SelreFen.OS.Dialogs;
 using SelreFen.Conversion;
 using SelreFen.Formulae;
-using SelreFen.Drawing;
 using SelreFen.IO.Profile;
 using SelreFen.IO.Log;
 using SelreFen.Application.Core;

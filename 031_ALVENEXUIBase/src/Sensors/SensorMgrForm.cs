@@ -11,7 +11,6 @@ using ALVENEX.Core.Module;
 using ALVENEX.Resources;
 using ALVENEX.UI.Components;
 using ALVENEX.Windows.Forms;
-using SelreFen.Drawing;
 using ALVENEX.Module.Electric;
 using ALVENEX.Module.Controller;
 using SelreFen.SensorLib;

@@ -6,7 +6,6 @@ using ALVENEX.UI.Components;
 using ALVENEX.Documenting.Types;
 using ALVENEX.Resources;
 using ALVENEX.Documenting.Instruments;
-using SelreFen.OS.IO.DataBase;
 using System.Drawing;
 using ALVENEX.Documenting.Serialization.DIInstruments;
 using SelreFen.Application.Core;

@@ -10,7 +10,6 @@ using ALVENEX.Core.Settings;
 using ALVENEX.UI.Documenting.Common;
 using ALVENEX.UI.Components;
 using SelreFen.Conversion;
-using SelreFen.OS.Desktop;
 using ALVENEX.UI.Documenting.Test;
 using ALVENEX.Documenting.Tasks;
 using ALVENEX.Documenting.Results;

@@ -23,7 +23,6 @@ using SelreFen.IO.Log;
 using SelreFen.OS;
 using ALVENEX.Core.Utils;
 using SelreFen.OS.Platform;
-using SelreFen.Media;
 using SelreFen.Application.Core;
 using Tools.ScreenCheck;
 using i2csdk;
