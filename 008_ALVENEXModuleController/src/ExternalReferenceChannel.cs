@@ -12,14 +12,11 @@ using SelreFen.Formulae.Temperature;
 using SelreFen.SensorLib;
 using SelreFen.SensorLib.DataAccess;
 using SelreFen.SensorLib.Enums;
-using SelreFen.SensorLib.RTDSensor.CVD;
-using SelreFen.SensorLib.RTDSensor.SPRT;
 using SelreFen.SensorLib.Sensors;
 using SelreFen.OS;
 using SelreFen.OS.IPC;
 using SelreFen.Comm;
 using SelreFen.Application.Core;
-using SelreFen.Formulae.Temperature.CotPRTReferenceFunc;
 
 namespace ALVENEX.Module.Controller
 {
@@ -927,7 +924,7 @@ namespace ALVENEX.Module.Controller
 						try
 						{
 							sensorlib = new SPRTSensor(Guid.NewGuid(), sensor.Name, 0x0501, 0x03E9, sensor.TMin, sensor.TMax,
-								sensor.Date, sensor.IndateDays, sensor.SN, sensor.Note, sensor.R0_Rtp, sensor.W660_323, sensor.A, sensor.B, sensor.C, sensor.D, sensor.A4, sensor.B4, true,(CotPRTSensorLR)sensor.LRType,(CotPRTSensorHR)sensor.HRType);
+								sensor.Date, sensor.IndateDays, sensor.SN, sensor.Note, sensor.R0_Rtp, sensor.W660_323, sensor.A, sensor.B, sensor.C, sensor.D, sensor.A4, sensor.B4, true, sensor.LRType, sensor.HRType);
 							TableUUTSensor.AddSensor(sensorlib);
 							retValue = true;
 						}

@@ -1,4 +1,6 @@
+using SelreFen.Formulae.Temperature.CotPRTReferenceFunc;
 using SelreFen.Formulae.Temperature.RTDS;
+using SelreFen.Formulae.Temperature.SPRTS;
 using SelreFen.Formulae.Temperature.TCS;
 using Xunit;
 
@@ -23,6 +25,29 @@ namespace ALVENEX.Tests
             Assert.Equal(41.276, TC.K.ConvertToElectrical(1000), 0.0006);
             Assert.Equal(-3.554, TC.K.ConvertToElectrical(-100), 0.0006);
             Assert.Equal(1000, TC.GetTCByName("k").ConvertToTemperature(41.276), 0.02);
+        }
+
+        [Fact]
+        public void TypeSAndBMatchNistTable()
+        {
+            Assert.Equal(9.587, TC.S.ConvertToElectrical(1000), 0.0006);
+            Assert.Equal(17.947, TC.S.ConvertToElectrical(1700), 0.0006);
+            Assert.Equal(4.834, TC.GetTCByName("B").ConvertToElectrical(1000), 0.0006);
+            Assert.Equal(1200, TC.S.ConvertToTemperature(11.951), 0.05);
+        }
+
+        [Fact]
+        public void Its90ReferenceFunctionMatchesFixedPoints()
+        {
+            Assert.Equal(1.0, ReferenceFunction.Wr(0.01), 7);
+            Assert.Equal(1.89279768, ReferenceFunction.Wr(231.928), 7);
+            Assert.Equal(2.56891730, ReferenceFunction.Wr(419.527), 7);
+            Assert.Equal(0.21585975, ReferenceFunction.Wr(-189.3442), 7);
+            Assert.Equal(-38.8344, ReferenceFunction.Temperature(0.84414211), 4);
+            SPRT sprt = new SPRT(string.Empty, "SN1", "SN1", -189, 660, 25.5, 3.376, -2e-4, 1e-5, 0, 0, -1e-4, 2e-5,
+                CotPRTSensorLR.Range4, CotPRTSensorHR.Range7);
+            Assert.Equal(419.527, sprt.ConvertToTemperature(sprt.ConvertToElectrical(419.527)), 5);
+            Assert.Equal(-100, sprt.ConvertToTemperature(sprt.ConvertToElectrical(-100)), 5);
         }
     }
 }

@@ -5,7 +5,6 @@ using SelreFen.Protocols.CppiV3;
 using System.Text;
 using System;
 using System.Threading;
-using SelreFen.Formulae.Numerical;
 
 namespace ALVENEX.Core.Module
 {

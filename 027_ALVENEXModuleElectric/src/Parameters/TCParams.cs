@@ -166,7 +166,7 @@ namespace ALVENEX.Module.Electric.Parameters
                     SearchAll = false,
                     Types = new System.Collections.Generic.List<SelreFen.SensorLib.Enums.SensorType>()
                                 {
-                                  SelreFen.SensorLib.Enums.SensorType.Custom_TC,
+                                  SelreFen.SensorLib.Enums.SensorType.CustomTCSensor,
                                   SelreFen.SensorLib.Enums.SensorType.Custom_RTD
                                 },
                     SensorString = SensorNameInProfile

@@ -594,11 +594,11 @@ namespace ALVENEX.UI.Base.Main
                 var signal = Controller.ExternalReferenceChannel.Entity.TemperatureParams.Sensor.Sn;
                 var exTail = string.Empty;
 
-                // The sensor is looked up by its id first, then by name and serial as an RPT
+                // The sensor is looked up by its id first, then by name and serial as a CVD
                 // sensor. If neither finds it, no form opens and the row text is cleared.
                 var sensorInfo = SelreFen.SensorLib.DataAccess.TableUUTSensor.GetSensor(new Guid(exParams.Sensor.Id));
                 if (sensorInfo == null)
-                    sensorInfo = SelreFen.SensorLib.DataAccess.TableUUTSensor.GetSensor(exParams.Sensor.Name, signal, SelreFen.SensorLib.Enums.SensorType.RPT, false);
+                    sensorInfo = SelreFen.SensorLib.DataAccess.TableUUTSensor.GetSensor(exParams.Sensor.Name, signal, SelreFen.SensorLib.Enums.SensorType.RTDCVDSensor, false);
 
                 if (sensorInfo != null)
                 {
@@ -647,21 +647,21 @@ namespace ALVENEX.UI.Base.Main
                     if (exParams.Sensor != null)
                     {
                         string TailText = string.Empty;
-                        // CVD sensors are looked up as RPT and SPRT sensors as STD_SPRT, first
+                        // CVD sensors are looked up as RTDCVDSensor and SPRT sensors as SPRTSensor, first
                         // with the flag true, then false. An unmatched record falls back to the
                         // sensor name, and any other sensor type leaves the text empty.
                         if (exParams.Sensor is Formulae.RTDS.CVDEquation)
                         {
-                            var sensorInfo = SelreFen.SensorLib.DataAccess.TableUUTSensor.GetSensor(exParams.Sensor.Name, exParams.Sensor.Sn, SelreFen.SensorLib.Enums.SensorType.RPT, true);
-                            if (sensorInfo == null) sensorInfo = SelreFen.SensorLib.DataAccess.TableUUTSensor.GetSensor(exParams.Sensor.Name, exParams.Sensor.Sn, SelreFen.SensorLib.Enums.SensorType.RPT, false);
+                            var sensorInfo = SelreFen.SensorLib.DataAccess.TableUUTSensor.GetSensor(exParams.Sensor.Name, exParams.Sensor.Sn, SelreFen.SensorLib.Enums.SensorType.RTDCVDSensor, true);
+                            if (sensorInfo == null) sensorInfo = SelreFen.SensorLib.DataAccess.TableUUTSensor.GetSensor(exParams.Sensor.Name, exParams.Sensor.Sn, SelreFen.SensorLib.Enums.SensorType.RTDCVDSensor, false);
 
                             if (sensorInfo != null) TailText = sensorInfo.SN;
                             else TailText = exParams.Sensor.Name;
                         }
                         else if (exParams.Sensor is Formulae.SPRTS.SPRT)
                         {
-                            var sensorInfo = SelreFen.SensorLib.DataAccess.TableUUTSensor.GetSensor(exParams.Sensor.Name, exParams.Sensor.Sn, SelreFen.SensorLib.Enums.SensorType.STD_SPRT, true);
-                            if (sensorInfo == null) sensorInfo = SelreFen.SensorLib.DataAccess.TableUUTSensor.GetSensor(exParams.Sensor.Name, exParams.Sensor.Sn, SelreFen.SensorLib.Enums.SensorType.STD_SPRT, false);
+                            var sensorInfo = SelreFen.SensorLib.DataAccess.TableUUTSensor.GetSensor(exParams.Sensor.Name, exParams.Sensor.Sn, SelreFen.SensorLib.Enums.SensorType.SPRTSensor, true);
+                            if (sensorInfo == null) sensorInfo = SelreFen.SensorLib.DataAccess.TableUUTSensor.GetSensor(exParams.Sensor.Name, exParams.Sensor.Sn, SelreFen.SensorLib.Enums.SensorType.SPRTSensor, false);
                             if (sensorInfo != null) TailText = sensorInfo.SN;
                             else TailText = exParams.Sensor.Name;
                         }

@@ -122,11 +122,11 @@ namespace ALVENEX.UI.Base.Main
 				string id = info.Name;
 				switch (info.Type)
 				{
-					case SensorType.SPRT:
+					case SensorType.SPRTSensor:
 						if (SystemSettings.SPRTDisplay == SensorDisplay.ByUUID)
 							id = info.SN;
 						break;
-					case SensorType.CVD:
+					case SensorType.RTDCVDSensor:
 						if (SystemSettings.CVDDisplay == SensorDisplay.ByUUID)
 							id = info.SN;
 						break;
@@ -149,9 +149,9 @@ namespace ALVENEX.UI.Base.Main
 
 		static private string GetShowName(TemperatureSensorInfo info)
 		{
-			if (info.Type == SensorType.CVD)
+			if (info.Type == SensorType.RTDCVDSensor)
 			    return SystemSettings.CVDDisplay == SensorDisplay.ByName ? info.Name : info.SN;
-		    return info.Type == SensorType.SPRT ? (SystemSettings.SPRTDisplay == SensorDisplay.ByName ? info.Name : info.SN) : string.Empty;
+		    return info.Type == SensorType.SPRTSensor ? (SystemSettings.SPRTDisplay == SensorDisplay.ByName ? info.Name : info.SN) : string.Empty;
 		}
 
 		private void ExternalSensorSelectForm_Click(object sender, EventArgs e)
@@ -172,13 +172,13 @@ namespace ALVENEX.UI.Base.Main
 		    switch (_refType)
 		    {
 		        case ReferenceSensorType.RTD:
-		            sensorInfoSearch.Types.Add(SensorType.CVD);
-		            sensorInfoSearch.Types.Add(SensorType.SPRT);
+		            sensorInfoSearch.Types.Add(SensorType.RTDCVDSensor);
+		            sensorInfoSearch.Types.Add(SensorType.SPRTSensor);
 		            break;
 		        case ReferenceSensorType.TC:
 		            sensorInfoSearch.Types.Add(SensorType.TC);
-		            sensorInfoSearch.Types.Add(SensorType.STC25);
-		            sensorInfoSearch.Types.Add(SensorType.STC110);
+		            sensorInfoSearch.Types.Add(SensorType.StandardTCSensor);
+		            sensorInfoSearch.Types.Add(SensorType.TCStandardSensor);
 		            break;
 		    }
 		    // Only the types named in the switch below enter the list. Any other type returned
@@ -188,12 +188,12 @@ namespace ALVENEX.UI.Base.Main
 			{
 				switch (s.Type)
 				{
-					case SensorType.SPRT:
+					case SensorType.SPRTSensor:
 						sensors.Add(s);
 						// Dictionary.Add throws if a key equal to one already added comes twice.
 						sensorsType.Add(s, SensorInfosMgr.SPRTHead);
 						break;
-					case SensorType.CVD:
+					case SensorType.RTDCVDSensor:
 						sensors.Add(s);
 						sensorsType.Add(s, SensorInfosMgr.CVDHead);
 						break;
@@ -201,8 +201,8 @@ namespace ALVENEX.UI.Base.Main
 						sensors.Add(s);
 						sensorsType.Add(s, SensorInfosMgr.TCHead);
 						break;
-                    case SensorType.STC25:
-                    case SensorType.STC110:
+                    case SensorType.StandardTCSensor:
+                    case SensorType.TCStandardSensor:
                         sensors.Add(s);
                         sensorsType.Add(s, SensorInfosMgr.STCHead);
                         break;

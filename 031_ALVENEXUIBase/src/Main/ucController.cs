@@ -701,11 +701,8 @@ namespace ALVENEX.UI.Base.Main
                     switch (sender.RefSensorType)
                     {
                         case ReferenceSensorType.RTD:
-                            condition.Types.Add(SensorType.SMART_SPRT);
-                            condition.Types.Add(SensorType.NORMAL_SPRT);
-                            condition.Types.Add(SensorType.SMART_CVD);
-                            condition.Types.Add(SensorType.SMART_CVD_DUAL);
-                            condition.Types.Add(SensorType.SMART_CVD_SINGLE);
+                            condition.Types.Add(SensorType.SPRTSensor);
+                            condition.Types.Add(SensorType.RTDCVDSensor);
                             break;
                     }
                     condition.SensorString = string.Format("{0},{1}", exSensor.Name, exSensor.SN);
@@ -736,13 +733,13 @@ namespace ALVENEX.UI.Base.Main
                         }
                         else
                         {
-                            // With several records for the same SN, the user picks one. SMART_SPRT
+                            // With several records for the same SN, the user picks one. SPRT
                             // entries are labelled with the SPRT header and all others with the
                             // CVD header.
                             Dictionary<object, string> keys = new Dictionary<object, string>();
                             foreach (TemperatureSensorInfo test_info in test_infos_sns)
                             {
-                                keys.Add(test_info, test_info.Type == SensorType.SMART_SPRT ? SensorInfosMgr.SmartSPRTHead : SensorInfosMgr.SmartCVDHead);
+                                keys.Add(test_info, test_info.Type == SensorType.SPRTSensor ? SensorInfosMgr.SmartSPRTHead : SensorInfosMgr.SmartCVDHead);
                             }
 
                             using (Sensors.SensorsSelectForm frm = new ALVENEX.UI.Base.Sensors.SensorsSelectForm(test_infos_sns, keys))
@@ -1016,7 +1013,7 @@ namespace ALVENEX.UI.Base.Main
                     // Falls back to a database lookup by name and SN as a normal SPRT when the
                     // sensor has no bound record.
                     if (info == null)
-                        info = TableUUTSensor.GetSensor(params_.Sensor.Name, params_.Sensor.Sn, SensorType.NORMAL_SPRT, false);
+                        info = TableUUTSensor.GetSensor(params_.Sensor.Name, params_.Sensor.Sn, SensorType.SPRTSensor, false);
 
                     // 参考不需要显示不确定度信息
                     using (Sensors.SensorsSmartInfoForm frm = new ALVENEX.UI.Base.Sensors.SensorsSmartInfoForm(info,

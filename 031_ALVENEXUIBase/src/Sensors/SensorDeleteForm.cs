@@ -97,14 +97,14 @@ namespace ALVENEX.UI.Base.Sensors {
 			// number. Read-only SPRT and CVD sensors follow the Smart setting instead.
 			string content = tsInfo.Name;
 			switch(tsInfo.Type) {
-				case SensorType.RTD: {
+				case SensorType.RTDSensor: {
 					if(SystemSettings.RTDDisplay==SensorDisplay.SN) {
 						content = tsInfo.SN;
 					}
 					head = SensorInfosMgr.RTDHead;
 					break;
 				}
-				case SensorType.SPRT: {
+				case SensorType.SPRTSensor: {
 					if(tsInfo.IsReadOnly) {
 						if(SystemSettings.SmartDisplay==SensorDisplay.SN) content = tsInfo.SN;
 					} else {
@@ -113,7 +113,7 @@ namespace ALVENEX.UI.Base.Sensors {
 					head = tsInfo.IsReadOnly ? SensorInfosMgr.SmartSPRTHead : SensorInfosMgr.SPRTHead;
 					break;
 				}
-				case SensorType.CVD: {
+				case SensorType.RTDCVDSensor: {
 					if(tsInfo.IsReadOnly) {
 						if(SystemSettings.SmartDisplay==SensorDisplay.SN) content = tsInfo.SN;
 					} else {
@@ -122,16 +122,16 @@ namespace ALVENEX.UI.Base.Sensors {
 					head = tsInfo.IsReadOnly ? SensorInfosMgr.SmartCVDHead : SensorInfosMgr.CVDHead;
 					break;
 				}
-				case SensorType.NTC:
+				case SensorType.NTCSensor:
 				// NTC and thermocouple sensors share one display setting and one head.
-				case SensorType.Thermoscouple: {
+				case SensorType.TC: {
 					if(SystemSettings.ThermistroDisplay==SensorDisplay.SN) {
 						content = tsInfo.SN;
 					}
 					head = SensorInfosMgr.NTCHead;
 					break;
 				}
-				case SensorType.None: {
+				case SensorType.Unkown: {
 					break;
 				}
 			}

@@ -145,13 +145,13 @@ namespace ALVENEX.UI.Base.Sensors
             Dictionary<object, string> sensorsType = new Dictionary<object, string>();
             SearchCondition sc = new SearchCondition();
             sc.SearchAll = false;
-            sc.Types.Add( SensorType.SPRT );
+            sc.Types.Add( SensorType.SPRTSensor );
             sc.IsReadOnlyEnable = true;
             sc.IsReadOnly = true;
             List<TemperatureSensorInfo> sis = TableUUTSensor.GetSensorInfo( sc );
             foreach ( TemperatureSensorInfo ti in sis )
             {
-                if ( ti.Type == SensorType.SPRT )
+                if ( ti.Type == SensorType.SPRTSensor )
                 {
                     // Inserting at the front reverses the returned order. Entries the table lists
                     // later are shown higher in the list box.
@@ -165,7 +165,7 @@ namespace ALVENEX.UI.Base.Sensors
             sis = TableUUTSensor.GetSensorInfo();
             foreach ( TemperatureSensorInfo ti in sis )
             {
-                if ( ti.Type == SensorType.CVD )
+                if ( ti.Type == SensorType.RTDCVDSensor )
                 {
                     if ( ti.IsReadOnly )
                     {
@@ -185,7 +185,7 @@ namespace ALVENEX.UI.Base.Sensors
             List<TemperatureSensorInfo> sis = TableUUTSensor.GetSensorInfo();
             foreach ( TemperatureSensorInfo ti in sis )
             {
-                if ( ti.Type == SensorType.NTC || ti.Type == SensorType.SN_500B )
+                if ( ti.Type == SensorType.NTCSensor || ti.Type == SensorType.NTC_SH2Sensor )
                 {
                     sensors.Insert( 0, ti );
                     sensorsType.Add( ti, SensorInfosMgr.NTCHead );
@@ -201,7 +201,7 @@ namespace ALVENEX.UI.Base.Sensors
             List<TemperatureSensorInfo> sis = TableUUTSensor.GetSensorInfo();
             foreach ( TemperatureSensorInfo ti in sis )
             {
-                if ( ti.Type == SensorType.CVD )
+                if ( ti.Type == SensorType.RTDCVDSensor )
                 {
                     if ( !ti.IsReadOnly )
                     {
@@ -220,7 +220,7 @@ namespace ALVENEX.UI.Base.Sensors
             List<TemperatureSensorInfo> sis = TableUUTSensor.GetSensorInfo();
             foreach ( TemperatureSensorInfo ti in sis )
             {
-                if ( ti.Type == SensorType.RTD )
+                if ( ti.Type == SensorType.RTDSensor )
                 {
                     if ( !ti.IsReadOnly )
                     {
@@ -243,13 +243,13 @@ namespace ALVENEX.UI.Base.Sensors
             Dictionary<object, string> sensorsType = new Dictionary<object, string>();
             SearchCondition sc = new SearchCondition();
             sc.SearchAll = false;
-            sc.Types.Add( SensorType.SPRT );
+            sc.Types.Add( SensorType.SPRTSensor );
             sc.IsReadOnlyEnable = true;
             sc.IsReadOnly = false;
             List<TemperatureSensorInfo> sis = TableUUTSensor.GetSensorInfo( sc );
             foreach ( TemperatureSensorInfo ti in sis )
             {
-                if ( ti.Type == SensorType.SPRT )
+                if ( ti.Type == SensorType.SPRTSensor )
                 {
                     sensors.Insert( 0, ti );
                     sensorsType.Add( ti, SensorInfosMgr.SPRTHead );
@@ -264,14 +264,14 @@ namespace ALVENEX.UI.Base.Sensors
             Dictionary<object, string> sensorsType = new Dictionary<object, string>();
             SearchCondition sc = new SearchCondition();
             sc.SearchAll = false;
-            sc.Types.Add( SensorType.TC_Standard );
-            sc.Types.Add( SensorType.TC_Standard_IEC );
+            sc.Types.Add( SensorType.StandardTCSensor );
+            sc.Types.Add( SensorType.TCStandardSensor );
             sc.IsReadOnlyEnable = true;
             sc.IsReadOnly = false;
             List<TemperatureSensorInfo> sis = TableUUTSensor.GetSensorInfo( sc );
             foreach ( TemperatureSensorInfo ti in sis )
             {
-                if ( ti.Type == SensorType.TC_Standard || ti.Type == SensorType.TC_Standard_IEC )
+                if ( ti.Type == SensorType.StandardTCSensor || ti.Type == SensorType.TCStandardSensor )
                 {
                     sensors.Insert( 0, ti );
                     sensorsType.Add( ti, SensorInfosMgr.STCHead );
@@ -535,25 +535,25 @@ namespace ALVENEX.UI.Base.Sensors
             switch ( type )
             {
                 case SensorsCheck.RTDs:
-                    sc.Types.Add( SensorType.RTD );
+                    sc.Types.Add( SensorType.RTDSensor );
                     break;
                 case SensorsCheck.NTCs:
-                    sc.Types.Add( SensorType.NTC );
-                    sc.Types.Add( SensorType.SN_500B );
+                    sc.Types.Add( SensorType.NTCSensor );
+                    sc.Types.Add( SensorType.NTC_SH2Sensor );
                     break;
                 case SensorsCheck.CVDs:
-                    sc.Types.Add( SensorType.CVD );
+                    sc.Types.Add( SensorType.RTDCVDSensor );
                     break;
                 case SensorsCheck.SPRTs:
-                    sc.Types.Add( SensorType.SPRT );
+                    sc.Types.Add( SensorType.SPRTSensor );
                     break;
                 case SensorsCheck.Smart:
-                    sc.Types.Add( SensorType.SPRT );
-                    sc.Types.Add( SensorType.CVD );
+                    sc.Types.Add( SensorType.SPRTSensor );
+                    sc.Types.Add( SensorType.RTDCVDSensor );
                     break;
                 case SensorsCheck.StandardTCs:
-                    sc.Types.Add( SensorType.TC_Standard );
-                    sc.Types.Add( SensorType.TC_Standard_IEC );
+                    sc.Types.Add( SensorType.StandardTCSensor );
+                    sc.Types.Add( SensorType.TCStandardSensor );
                     break;
             }
             List<TemperatureSensorInfo> sis = TableUUTSensor.GetSensorInfo( sc );
@@ -793,7 +793,7 @@ namespace ALVENEX.UI.Base.Sensors
                     Dictionary<object, string> sis = SmartRefresh( ref tis );
                     List<TemperatureSensorInfo> tis1 = new List<TemperatureSensorInfo>();
                     foreach ( TemperatureSensorInfo t in tis )
-                        if ( t.Type == SensorType.SPRT )
+                        if ( t.Type == SensorType.SPRTSensor )
                             tis1.Add( t );
                     currentSensor = null;
                     using ( SensorsSelectForm select = new SensorsSelectForm( tis1, sis ) )
@@ -818,7 +818,7 @@ namespace ALVENEX.UI.Base.Sensors
                     Dictionary<object, string> si1 = SmartRefresh( ref ti1 );
                     List<TemperatureSensorInfo> ti2 = new List<TemperatureSensorInfo>();
                     foreach ( TemperatureSensorInfo t in ti1 )
-                        if ( t.Type == SensorType.CVD )
+                        if ( t.Type == SensorType.RTDCVDSensor )
                             ti2.Add( t );
                     currentSensor = null;
                     using ( SensorsSelectForm select = new SensorsSelectForm( ti2, si1 ) )

@@ -305,7 +305,7 @@ namespace SelreFen.SensorLib.DataAccess
                 // Both date bounds are exclusive: a row dated exactly on the start or end value is
                 // not returned.
                 sb.Append("calibrateDate > '");
-                sb.Append(searchCondition.CalibrateDateStart.ToString("yyyy-MM-dd HH;mm:ss"));
+                sb.Append(searchCondition.CalibrateDateStart.ToString("yyyy-MM-dd HH:mm:ss"));
                 sb.Append("'");
             }
 
@@ -319,7 +319,7 @@ namespace SelreFen.SensorLib.DataAccess
 				else
 					sb.Append(" and ");
                 sb.Append("calibrateDate < '");
-                sb.Append(searchCondition.CalibrateDateEnd.ToString("yyyy-MM-dd HH;mm:ss"));
+                sb.Append(searchCondition.CalibrateDateEnd.ToString("yyyy-MM-dd HH:mm:ss"));
                 sb.Append("'");
             }
             if (searchCondition.NextCalDateStartEnable)
@@ -332,7 +332,7 @@ namespace SelreFen.SensorLib.DataAccess
                 else
                     sb.Append(" and ");
                 sb.Append("nextCalDate > '");
-                sb.Append(searchCondition.NextCalDateStart.ToString("yyyy-MM-dd HH;mm:ss"));
+                sb.Append(searchCondition.NextCalDateStart.ToString("yyyy-MM-dd HH:mm:ss"));
                 sb.Append("'");
             }
 
@@ -346,7 +346,7 @@ namespace SelreFen.SensorLib.DataAccess
                 else
                     sb.Append(" and ");
                 sb.Append("nextCalDate < '");
-                sb.Append(searchCondition.NextCalDateEnd.ToString("yyyy-MM-dd HH;mm:ss"));
+                sb.Append(searchCondition.NextCalDateEnd.ToString("yyyy-MM-dd HH:mm:ss"));
                 sb.Append("'");
             }
             if (searchCondition.IsReadOnlyEnable)

@@ -6,11 +6,6 @@ using System.Text;
 using ProtoBuf;
 //
 using SelreFen.Application.Core;
-using SelreFen.Application.Core.Data;
-using SelreFen.Application.Core.Extensions;
-using SelreFen.Application.Core.Diagnostics;
-using SelreFen.Application.Core.Collections;
-using SelreFen.Application.Core.Extensions.Winforms;
 
 namespace SelreFen.SensorLib.Sensors
 {

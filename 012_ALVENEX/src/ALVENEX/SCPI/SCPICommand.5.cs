@@ -24,7 +24,6 @@ using System.IO.Compression;
 using SelreFen.Application.Core;
 using SelreFen.Application.ExceptionV2;
 using SelreFen.CRC;
-using SelreFen.Formulae.Evaluate;
 using SelreFen.IO.Log;
 using SelreFen.IO.Zip;
 using SelreFen.Protocols.SCPI;

@@ -62,24 +62,24 @@ namespace ALVENEX.SCPI
                 switch (commandInfo.ParamInfo[0].Value)
                 {
                     case "RTD":
-                        result = TableUUTSensor.GetTotalCount(SensorType.RTD, false);
+                        result = TableUUTSensor.GetTotalCount(SensorType.RTDSensor, false);
                         break;
                     case "SPRT":
-                        result = TableUUTSensor.GetTotalCount(SensorType.SPRT, false);
+                        result = TableUUTSensor.GetTotalCount(SensorType.SPRTSensor, false);
                         break;
                     case "CVD":
-                        result = TableUUTSensor.GetTotalCount(SensorType.CVD, false);
+                        result = TableUUTSensor.GetTotalCount(SensorType.RTDCVDSensor, false);
                         break;
                     case "NTC":
-                        result = TableUUTSensor.GetTotalCount(SensorType.NTC, false);
+                        result = TableUUTSensor.GetTotalCount(SensorType.NTCSensor, false);
                         break;
                     case "NTC_SH2":
-                        result = TableUUTSensor.GetTotalCount(SensorType.NTC_SH2, false);
+                        result = TableUUTSensor.GetTotalCount(SensorType.NTC_SH2Sensor, false);
                         break;
                     case "SMART":
                         List<SensorType> types = new List<SensorType>();
-                        types.Add(SensorType.SPRT);
-                        types.Add(SensorType.CVD);
+                        types.Add(SensorType.SPRTSensor);
+                        types.Add(SensorType.RTDCVDSensor);
                         result = TableUUTSensor.GetTotalCount(types, true);
                         break;
                     case "UUT":
@@ -111,24 +111,24 @@ namespace ALVENEX.SCPI
                         sensorHeaders = TableUUTSensor.LoadSensorHeaders(start, count);
                         break;
                     case "SPRT":
-                        sensorHeaders = TableUUTSensor.LoadSensorHeaders(SensorType.SPRT, false, start, count);
+                        sensorHeaders = TableUUTSensor.LoadSensorHeaders(SensorType.SPRTSensor, false, start, count);
                         break;
                     case "RTD":
-                        sensorHeaders = TableUUTSensor.LoadSensorHeaders(SensorType.RTD, false, start, count);
+                        sensorHeaders = TableUUTSensor.LoadSensorHeaders(SensorType.RTDSensor, false, start, count);
                         break;
                     case "CVD":
-                        sensorHeaders = TableUUTSensor.LoadSensorHeaders(SensorType.CVD, false, start, count);
+                        sensorHeaders = TableUUTSensor.LoadSensorHeaders(SensorType.RTDCVDSensor, false, start, count);
                         break;
                     case "NTC":
-                        sensorHeaders = TableUUTSensor.LoadSensorHeaders(SensorType.NTC, false, start, count);
+                        sensorHeaders = TableUUTSensor.LoadSensorHeaders(SensorType.NTCSensor, false, start, count);
                         break;
                     case "NTC_SH2":
-                        sensorHeaders = TableUUTSensor.LoadSensorHeaders(SensorType.NTC_SH2, false, start, count);
+                        sensorHeaders = TableUUTSensor.LoadSensorHeaders(SensorType.NTC_SH2Sensor, false, start, count);
                         break;
                     case "SMART":
                         List<SensorType> types = new List<SensorType>();
-                        types.Add(SensorType.CVD);
-                        types.Add(SensorType.SPRT);
+                        types.Add(SensorType.RTDCVDSensor);
+                        types.Add(SensorType.SPRTSensor);
                         sensorHeaders = TableUUTSensor.LoadSensorHeaders(types, true, start, count);
                         break;
                 }
@@ -215,19 +215,19 @@ namespace ALVENEX.SCPI
                 switch (sensorName)
                 {
                     case "RTD":
-                        type = SensorType.RTD;
+                        type = SensorType.RTDSensor;
                         break;
                     case "CVD":
-                        type = SensorType.CVD;
+                        type = SensorType.RTDCVDSensor;
                         break;
                     case "SPRT":
-                        type = SensorType.SPRT;
+                        type = SensorType.SPRTSensor;
                         break;
                     case "NTC":
-                        type = SensorType.NTC;
+                        type = SensorType.NTCSensor;
                         break;
                     case "NTC_SH2":
-                        type = SensorType.NTC_SH2;
+                        type = SensorType.NTC_SH2Sensor;
                         break;
                 }
             }
@@ -282,7 +282,7 @@ namespace ALVENEX.SCPI
                 {
                     SmartReferenceSensorInfo tempSensorInfo = null;
                     ALVENEX.Module.Electric.Electricity.Commands.GetPRTInfo(out tempSensorInfo);
-                    TemperatureSensorInfo localSensor = TableUUTSensor.GetSensor(tempSensorInfo.Name, tempSensorInfo.SN, tempSensorInfo.SensorType == (byte)SmartSensorType.CVD ? SensorType.CVD : SensorType.SPRT, true);
+                    TemperatureSensorInfo localSensor = TableUUTSensor.GetSensor(tempSensorInfo.Name, tempSensorInfo.SN, tempSensorInfo.SensorType == (byte)SmartSensorType.CVD ? SensorType.RTDCVDSensor : SensorType.SPRTSensor, true);
                     if (localSensor != null)
                         sensorInfo = localSensor;
                     else

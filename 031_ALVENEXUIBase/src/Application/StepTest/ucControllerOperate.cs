@@ -355,9 +355,9 @@ namespace ALVENEX.UI.Base.Application.StepTest
                         // The lookup runs first with the flag true and then with it false.
                         // sensInfo can still be null, or become null through the as cast, when the
                         // form receives it.
-                        SelreFen.SensorLib.TemperatureSensorInfo sensInfo = TableUUTSensor.GetSensor(refTemperature.Sensor.Name, sensorSN, SensorType.RTD_CVD, true);
+                        SelreFen.SensorLib.TemperatureSensorInfo sensInfo = TableUUTSensor.GetSensor(refTemperature.Sensor.Name, sensorSN, SensorType.RTDCVDSensor, true);
                         if (sensInfo == null)
-                            sensInfo = TableUUTSensor.GetSensor(refTemperature.Sensor.Name, sensorSN, SensorType.RTD_CVD, false);
+                            sensInfo = TableUUTSensor.GetSensor(refTemperature.Sensor.Name, sensorSN, SensorType.RTDCVDSensor, false);
                         using (SensorsCVDInfoForm form = new SensorsCVDInfoForm(sensInfo as RTDCVDSensor))
                         {
                             form.Title = StringsManager.GetString("ATC_Sensor_CheckExternal");
@@ -366,9 +366,9 @@ namespace ALVENEX.UI.Base.Application.StepTest
                     }
                     else if (refTemperature.Sensor is SPRT)
                     {
-                        SelreFen.SensorLib.TemperatureSensorInfo sensInfo = TableUUTSensor.GetSensor(refTemperature.Sensor.Name, sensorSN, SensorType.SPRT, true);
+                        SelreFen.SensorLib.TemperatureSensorInfo sensInfo = TableUUTSensor.GetSensor(refTemperature.Sensor.Name, sensorSN, SensorType.SPRTSensor, true);
                         if (sensInfo == null)
-                            sensInfo = TableUUTSensor.GetSensor(refTemperature.Sensor.Name, sensorSN, SensorType.SPRT, false);
+                            sensInfo = TableUUTSensor.GetSensor(refTemperature.Sensor.Name, sensorSN, SensorType.SPRTSensor, false);
                         using (SensorsSPRTInfoForm form = new SensorsSPRTInfoForm(sensInfo as SPRTSensor, true))
                         {
                             form.Title = StringsManager.GetString("ATC_Sensor_CheckExternal");

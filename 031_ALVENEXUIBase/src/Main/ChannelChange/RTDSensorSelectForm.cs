@@ -7,7 +7,6 @@ using SelreFen.Formulae.Temperature.RTDS;
 using SelreFen.SensorLib;
 using SelreFen.SensorLib.DataAccess;
 using SelreFen.SensorLib.Enums;
-using SelreFen.SensorLib.Schemas;
 using SelreFen.SensorLib.Sensors;
 using ALVENEX.UI.Base.Sensors;
 using ALVENEX.UI.Components;
@@ -118,7 +117,7 @@ namespace ALVENEX.UI.Base.Main.ChannelChange {
             this.RefreshSensors(isOnlyTemperatureConvertible);
             // A tab whose sensor kind is not in stypes is removed from the tab control, so tab
             // positions shift while Tag keeps the kind. stypes must not be null.
-            if (stypes.Contains(SensorType.RTD))
+            if (stypes.Contains(SensorType.RTDSensor))
             {
                 this.lbRTD.Location = new System.Drawing.Point(5, 0);
                 this.lbRTD.Size = new System.Drawing.Size(530, 425);
@@ -138,7 +137,7 @@ namespace ALVENEX.UI.Base.Main.ChannelChange {
                 this.tabControl.Controls.Remove(this.tpRTDs);
             }
 
-            if (stypes.Contains(SensorType.SPRT))
+            if (stypes.Contains(SensorType.SPRTSensor))
             {
                 this.lbSPRT.Location = new System.Drawing.Point(5, 0);
                 this.lbSPRT.Size = new System.Drawing.Size(530, 425);
@@ -158,7 +157,7 @@ namespace ALVENEX.UI.Base.Main.ChannelChange {
                 this.tabControl.Controls.Remove(this.tpSPRTs);
             }
 
-            if (stypes.Contains(SensorType.CVD))
+            if (stypes.Contains(SensorType.RTDCVDSensor))
             {
                 this.lbCVD.Location = new System.Drawing.Point(5, 0);
                 this.lbCVD.Size = new System.Drawing.Size(530, 425);
@@ -179,10 +178,10 @@ namespace ALVENEX.UI.Base.Main.ChannelChange {
             }
 
             //NTC列表
-            if (stypes.Contains(SensorType.NTC) ||
-                stypes.Contains(SensorType.NTC_SH) ||
-                stypes.Contains(SensorType.NTC_SH2) ||
-                stypes.Contains(SensorType.ThermoCouple))
+            if (stypes.Contains(SensorType.NTCSensor) ||
+                stypes.Contains(SensorType.NTC_SH1Sensor) ||
+                stypes.Contains(SensorType.NTC_SH2Sensor) ||
+                stypes.Contains(SensorType.TC))
             {
                 this.lbThermistor.Location = new System.Drawing.Point(5, 0);
                 this.lbThermistor.Size = new System.Drawing.Size(530, 425);
@@ -232,33 +231,33 @@ namespace ALVENEX.UI.Base.Main.ChannelChange {
             for (int i = listSensorInfo.Count - 1; i >= 0; i--)
             {
                 TemperatureSensorInfo info1 = listSensorInfo[i];
-                if (info1.Type == SensorType.CVD) {
+                if (info1.Type == SensorType.RTDCVDSensor) {
                     RTDCVDSensor sensor1 = TableUUTSensor.GetSensor(info1.Id) as RTDCVDSensor;
                     this.sensorCVDs.Insert(0, sensor1);
                     sensorsType.Add(sensor1, info1.IsReadOnly ? SensorInfosMgr.SmartCVDHead : SensorInfosMgr.CVDHead);
 
-                }else if(info1.Type == SensorType.RTD)
+                }else if(info1.Type == SensorType.RTDSensor)
                 {
                     RTDSensor sensor3 = TableUUTSensor.GetSensor(info1.Id) as RTDSensor;
                     this.sensorRTDs.Insert(0, sensor3);
                     sensorsType.Add(sensor3, SensorInfosMgr.RTDHead);
                 }
-                else if (info1.Type == SensorType.NTC || info1.Type == SensorType.NTC_SH || info1.Type == SensorType.NTC_SH2 || info1.Type == SensorType.ThermoCouple)
+                else if (info1.Type == SensorType.NTCSensor || info1.Type == SensorType.NTC_SH1Sensor || info1.Type == SensorType.NTC_SH2Sensor || info1.Type == SensorType.TC)
                 {
                     TemperatureSensorInfo info = TableUUTSensor.GetSensor(info1.Id);
-                    if(info.Type == SensorType.NTC)
+                    if(info.Type == SensorType.NTCSensor)
                     {
                         NTCSensor sensor = info as NTCSensor;
                         this.sensorThermistors.Insert(0, info);
                         sensorsType.Add(info, SensorInfosMgr.NTCHead);
-                    }else if(info1.Type == SensorType.NTC_SH2)
+                    }else if(info1.Type == SensorType.NTC_SH2Sensor)
                     {
                         NTC_SH2Sensor sensor = info as NTC_SH2Sensor;
                         this.sensorThermistors.Insert(0, info);
                         sensorsType.Add(info, SensorInfosMgr.NTCHead);
                     }
                 }
-                else if (info1.Type == SensorType.SPRT)
+                else if (info1.Type == SensorType.SPRTSensor)
                 {
                     SPRTSensor sensor2 = TableUUTSensor.GetSensor(info1.Id) as SPRTSensor;
                     this.sensorSPRTs.Insert(0, sensor2);

@@ -44,8 +44,8 @@ namespace ALVENEX.UI.Base.Main.ElectricChannels
             SearchCondition condition = new SearchCondition() { SearchAll = false };
             condition.Types = new List<SensorType>()
             {
-                SensorType.TC_TO_INPUT,
-                SensorType.TC_INPUT_TEMPERATURE
+                SensorType.CustomTCSensor,
+                SensorType.Custom_RTD
             };
 
             List<TemperatureSensorInfo> sensorInfos = SelreFen.SensorLib.DataAccess.TableUUTSensor.GetSensorInfo(condition);

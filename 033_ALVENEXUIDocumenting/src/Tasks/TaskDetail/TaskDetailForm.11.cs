@@ -16,7 +16,6 @@ using SelreFen.OS;
 using ALVENEX.UI.Components;
 using SelreFen.Application.Core;
 using ALVENEX.UI.Components.ChartControls;
-using SelreFen.SensorLib.RTD;
 using ALVENEX.UI.Documenting.Tasks.TaskViewer;
 using ALVENEX.Resources;
 

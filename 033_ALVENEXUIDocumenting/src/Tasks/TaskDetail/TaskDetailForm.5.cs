@@ -34,7 +34,6 @@ using ALVENEX.UI.Documenting.Tasks.Profile;
 using ALVENEX.UI.Documenting.Test;
 using SelreFen.Formulae.Temperature;
 using SelreFen.Formulae.Temperature.NTCS;
-using SelreFen.Formulae.Temperature.PLAT;
 namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
 {
     public partial class TaskDetailForm : ucForm

@@ -71,6 +71,12 @@ namespace SelreFen.Formulae.Temperature
         /// </summary>
         public Dictionary<double, double> CaliData { get; set; }
 
+        /// <summary>
+        /// The sensor library record (SelreFen.SensorLib.TemperatureSensorInfo) this sensor was built
+        /// from, or null.
+        /// </summary>
+        public object BindingSensorInfo { get; set; }
+
         public abstract double ConvertToTemperature(double electrical);
 
         public abstract double ConvertToElectrical(double celsius);

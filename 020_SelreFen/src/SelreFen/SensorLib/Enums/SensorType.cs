@@ -3,7 +3,9 @@ using System;
 namespace SelreFen.SensorLib.Enums
 {
     /// <summary>
-    /// The kind of a stored sensor, one per sensor class; stored in Sensors.db as its number.
+    /// The kind of a stored sensor, stored in Sensors.db as its number. A member names the sensor
+    /// class that holds it, so Type.ToString() is the class name DeserializeTemperatureSensorInfo
+    /// takes (the SCPI sensor commands rely on this).
     /// </summary>
     public enum SensorType
     {
@@ -13,6 +15,14 @@ namespace SelreFen.SensorLib.Enums
         NTC_SH2Sensor = 3,
         RTDCVDSensor = 5,
         SPRTSensor = 6,
+        RTDSensor = 8,
+        /// <summary>A standard thermocouple as stored before database version 1.</summary>
+        StandardTCSensor = 9,
+        /// <summary>The standard thermocouples of types B, S and R (TCB/TCS/TCRStandardSensor).</summary>
+        TCStandardSensor = 10,
         TCPolynomStandardSensor = 12,
+        CustomTCSensor = 13,
+        Custom_RTD = 14,
+        TC = 15,
     }
 }

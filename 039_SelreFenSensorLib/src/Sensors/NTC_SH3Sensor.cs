@@ -1,0 +1,17 @@
+using System;
+using ProtoBufEx = ProtoBuf;
+
+namespace SelreFen.SensorLib.Sensors
+{
+    /// <summary>
+    /// A stored sensor kind bound to its ProtoInclude tag in TemperatureSensorInfo; it carries only
+    /// the common sensor data.
+    /// </summary>
+    [ProtoBufEx::ProtoContract]
+    public class NTC_SH3Sensor : TemperatureSensorInfo
+    {
+        public NTC_SH3Sensor()
+        {
+        }
+    }
+}

@@ -1,0 +1,41 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using SelreFen.SensorLib;
+using SelreFen.SensorLib.DataAccess;
+using SelreFen.SensorLib.Enums;
+using SelreFen.SensorLib.Sensors;
+using Xunit;
+
+namespace ALVENEX.Tests
+{
+    public class SensorLibTests
+    {
+        [Fact]
+        public void TableUUTSensorAddsFindsAndDeletesInSensorsDb()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "sensorlib-" + Guid.NewGuid().ToString("N"));
+            SensorSQLiteHelper.InitializeSensorSQLiteHelper(Path.Combine(folder, "Sensors.db"));
+            SPRTSensor sprt = new SPRTSensor(Guid.NewGuid(), "Ref1", 0x0501, 1001, -189, 660, new DateTime(2026, 1, 2), 365, "S-01", "it's",
+                25.5, 3.376, -2e-4, 1e-5, 0, 0, -1e-4, 2e-5, 4, 7);
+            TableUUTSensor.AddSensor(sprt);
+
+            SPRTSensor found = TableUUTSensor.GetSensor("Ref1", "S-01", SensorType.SPRTSensor, false) as SPRTSensor;
+            Assert.Equal(25.5, found.Rtp);
+            Assert.Equal(sprt.Id, found.Id);
+            SearchCondition condition = new SearchCondition();
+            condition.Types.Add(SensorType.SPRTSensor);
+            condition.SensorString = "it's";
+            condition.TmaxEnable = true;
+            condition.Tmax = 600;
+            condition.TmaxAs = MathCompare.Greater;
+            List<TemperatureSensorInfo> infos = TableUUTSensor.GetSensorInfo(condition);
+            Assert.Equal(new DateTime(2027, 1, 2), infos[0].NextCalDate);
+            Assert.Equal(1, TableUUTSensor.GetTotalCount(SensorType.SPRTSensor, false));
+
+            Assert.Equal(1, TableUUTSensor.DeleteSensors(new string[] { sprt.Id.ToString() }));
+            Assert.Null(TableUUTSensor.GetSensor(sprt.Id));
+            SensorSQLiteHelper.Connection.Close();
+        }
+    }
+}
