@@ -12,7 +12,6 @@ using ALVENEX.UI.Base.Sensors;
 using ALVENEX.UI.Components;
 using ALVENEX.Core.Module;
 using ALVENEX.Windows.Forms;
-using ALVENEX.Windows.Forms.Managers;
 using ALVENEX.Resources;
 
 namespace ALVENEX.UI.Base.Main.ChannelChange {
@@ -32,7 +31,7 @@ namespace ALVENEX.UI.Base.Main.ChannelChange {
             // end.
             this.SuspendLayout();
 
-            toolBar.TitleButtons = TitleButtons.None;
+            toolBar.TitleButtons = TitleButtons.LeftCustomRightCustom;
             this.btnEdit.Image = ImagesManager.Edit;
             this.IsTemperatureConvertible = isOnlyTemperatureConvertible;
             // Sensors must be loaded before any TotalItemCount is set, because the counts are
@@ -109,7 +108,7 @@ namespace ALVENEX.UI.Base.Main.ChannelChange {
 
             this.SuspendLayout();
 
-            toolBar.TitleButtons = TitleButtons.None;
+            toolBar.TitleButtons = TitleButtons.LeftCustomRightCustom;
             this.btnEdit.Image = ImagesManager.Edit;
             // The edit button is hidden when the caller does not allow sensor editing.
             this.btnEdit.Visible = sensorEditable;
