@@ -43,6 +43,7 @@ namespace ALVENEX.Tests
             Assert.Equal("TT-101", values["tag"]);
             Assert.Equal("0~100 degC", values["range"]);
             Assert.Equal("degC", values["pvunit"]);
+            Assert.Equal("0~150 degC", values["rerange"]);
         }
     }
 
@@ -125,7 +126,7 @@ namespace ALVENEX.Tests
         }
     }
 
-    /// <summary>The HART master on COM1 polls address 0 and reads tag, range and PV unit through the device's description.</summary>
+    /// <summary>The HART master on COM1 polls address 0, reads tag, range and PV unit through the device's description and writes a new range.</summary>
     public static class HartProbe
     {
         public static void Run()
@@ -139,6 +140,12 @@ namespace ALVENEX.Tests
             BoardRig.Print("tag", device.FindParam("Tag"));
             BoardRig.Print("range", device.FindParam("LRV") + "~" + device.FindParam("URV") + " " + device.FindParam("RangeUnit"));
             BoardRig.Print("pvunit", device.FindParam("PVUnit"));
+            // A new upper range value goes out with command 35 together with the unit and LRV it keeps.
+            Param urv = device.FindParam("URV").Clone();
+            urv.SetValue(150f);
+            device.SendCommand(urv.WriteCommand, urv.WriteCommand.GetRequestData());
+            device.SendCommand(device.FindParam("URV").ReadCommand);
+            BoardRig.Print("rerange", device.FindParam("LRV") + "~" + device.FindParam("URV") + " " + device.FindParam("RangeUnit"));
         }
     }
 }
