@@ -1,7 +1,7 @@
 // Stands in for the Windows CE device manager and its stream drivers (ActivateDeviceEx/DeactivateDevice,
 // CreateFile/DeviceIoControl/ReadFile/WriteFile on "XXXn:" devices such as BKL1:, ADC1:, RAW1:, SBT0:,
-// DSK1:) and for the USB function controller. A device is a block of bytes and a table of I/O control
-// results that the calls set; nothing is invented.
+// DSK1:), for devices plugged in and out (RequestDeviceNotifications) and for the USB function controller.
+// A device is a block of bytes and a table of I/O control results that the calls set; nothing is invented.
 using System;
 using System.Collections.Generic;
 
@@ -23,6 +23,7 @@ namespace WindowsCE
     public static class CEDevices
     {
         private static readonly Dictionary<string, CEDevice> devices = new Dictionary<string, CEDevice>(StringComparer.OrdinalIgnoreCase);
+        private static readonly Dictionary<string, Guid> attached = new Dictionary<string, Guid>(StringComparer.OrdinalIgnoreCase);
         private static readonly HashSet<string> activeKeys = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
         public static ushort UsbFunctionVid;
         public static ushort UsbFunctionPid;
@@ -76,6 +77,36 @@ namespace WindowsCE
         public static bool Deactivate(string registryKey)
         {
             lock (activeKeys) return activeKeys.Remove(registryKey);
+        }
+
+        /// <summary>
+        /// Devices plugged in (name and device class); each change is told to the DeviceNotification handlers,
+        /// as the device manager tells the queues that asked for notifications.
+        /// </summary>
+        public static event Action<string, Guid, bool> DeviceNotification;
+
+        public static void Attach(string name, Guid deviceClass)
+        {
+            lock (attached) attached[name] = deviceClass;
+            Action<string, Guid, bool> handler = DeviceNotification;
+            if (handler != null) handler(name, deviceClass, true);
+        }
+
+        public static void Detach(string name)
+        {
+            Guid deviceClass;
+            lock (attached)
+            {
+                if (!attached.TryGetValue(name, out deviceClass)) return;
+                attached.Remove(name);
+            }
+            Action<string, Guid, bool> handler = DeviceNotification;
+            if (handler != null) handler(name, deviceClass, false);
+        }
+
+        public static KeyValuePair<string, Guid>[] AttachedDevices()
+        {
+            lock (attached) return new List<KeyValuePair<string, Guid>>(attached).ToArray();
         }
 
         public static void ReenumerateUsbFunction(ushort vid, ushort pid)

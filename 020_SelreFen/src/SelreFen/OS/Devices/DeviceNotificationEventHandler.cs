@@ -1,0 +1,4 @@
+namespace SelreFen.OS.Devices
+{
+    public delegate void DeviceNotificationEventHandler(object sender, CEDeviceNotificationEventArgs e);
+}
