@@ -7,6 +7,8 @@ namespace ALVENEX.Apps.ThermalCalculator
     using ALVENEX.Core;
     using ALVENEX.Core.Module;
     using SelreFen.Formulae.Temperature;
+    using TCS = SelreFen.Formulae.Temperature.TCS;
+    using RTDS = SelreFen.Formulae.Temperature.RTDS;
 
     public class ThermalSettings
     {

@@ -26,6 +26,7 @@ using System.IO;
 using System.Windows.Forms;
 using SelreFen.Application.Core;
 using SelreFen.Formulae.Temperature;
+using TCS = SelreFen.Formulae.Temperature.TCS;
 using SelreFen.IO.Log;
 using SelreFen.OS;
 using ALVENEX.Module.Electric.Enums;
