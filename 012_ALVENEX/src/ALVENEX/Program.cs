@@ -1,4 +1,5 @@
 using System;
+using System.Net.NetworkInformation;
 using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
@@ -13,9 +14,6 @@ using ALVENEX.UI;
 using ALVENEX.UI.Components;
 using ALVENEX.Windows.Forms;
 using SelreFen.OS;
-using ALVENEX.Core.Update;
-using ALVENEX.Core.Update.UpdateInfo;
-using ALVENEX.Core.Update.Helpers;
 using ALVENEX.UI.Setup;
 using SelreFen.OS.Net;
 using SelreFen.IO;
@@ -59,7 +57,7 @@ namespace ALVENEX
                 // The cast assumes the Ethernet adapter entity is an EthernetClass; any other type
                 // throws and ends startup before the theme or splash is applied.
                 PhysicalAddress mac = ((EthernetClass)ALVENEX.Communication.Comm.EthernetAdapter.Entity).PhysicalAddress;
-                ALVENEX.Core.Backup.MAC = mac;
+                ALVENEX.Core.Backup.MAC = mac.ToString();
                 ALVENEX.Core.Backup.DataBackup();
             }
 
