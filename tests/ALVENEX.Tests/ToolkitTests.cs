@@ -85,5 +85,74 @@ namespace ALVENEX.Tests
                 Assert.Equal("-1.52", box.Text);
             }
         }
+
+        private class TypedNumericBox : ALVENEX.UI.Components.NumericBox
+        {
+            public void Type(string keys)
+            {
+                textBox.Text = string.Empty;
+                foreach (char c in keys)
+                {
+                    numericKeyPad_OnPadKeyPressed(c.ToString(), System.Windows.Forms.Keys.None);
+                }
+            }
+
+            public System.Windows.Forms.DialogResult Enter()
+            {
+                DialogResult = System.Windows.Forms.DialogResult.None;
+                typeof(ALVENEX.UI.Components.NumericBox).GetMethod("numericKeyPad_OnPadEnter", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(this, new object[] { this, EventArgs.Empty });
+                return DialogResult;
+            }
+        }
+
+        [Fact]
+        public void NumericBoxAcceptsValuesWithinItsLimitsOnly()
+        {
+            EnsureDisplay();
+            using (TypedNumericBox box = new TypedNumericBox())
+            {
+                box.LowLimit = -10;
+                box.HighLimit = 100;
+                box.Type("100");
+                Assert.Equal(System.Windows.Forms.DialogResult.OK, box.Enter());
+                Assert.Equal(100.0, box.Value);
+                box.Type("100.5");
+                Assert.Equal(System.Windows.Forms.DialogResult.None, box.Enter());
+                Assert.True(box.TextSelected);
+            }
+        }
+
+        [Fact]
+        public void RadioListFormReportsTheTappedOption()
+        {
+            EnsureDisplay();
+            using (ALVENEX.UI.Components.RadioListForm form = new ALVENEX.UI.Components.RadioListForm("Unit", new string[] { "°C", "°F", "K" }, 0))
+            {
+                ucRadioButton second = null;
+                foreach (System.Windows.Forms.Control c in AllControls(form))
+                {
+                    if (c is ucRadioButton && c.Text == "°F")
+                    {
+                        second = (ucRadioButton)c;
+                    }
+                }
+                typeof(System.Windows.Forms.Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(second, new object[] { EventArgs.Empty });
+                Assert.Equal(1, form.SelectedIndex);
+                Assert.Equal(System.Windows.Forms.DialogResult.OK, form.DialogResult);
+                Assert.True(second.Checked);
+            }
+        }
+
+        private static System.Collections.Generic.IEnumerable<System.Windows.Forms.Control> AllControls(System.Windows.Forms.Control parent)
+        {
+            foreach (System.Windows.Forms.Control c in parent.Controls)
+            {
+                yield return c;
+                foreach (System.Windows.Forms.Control d in AllControls(c))
+                {
+                    yield return d;
+                }
+            }
+        }
     }
 }
