@@ -3,7 +3,6 @@ namespace ALVENEX.SCPI
     using System;
     using ALVENEX.BTLE;
     using ALVENEX.Core;
-    using ALVENEX.Core.Control;
     using ALVENEX.Core.Module;
     using ALVENEX.Core.Platform;
     using ALVENEX.Module.Controller;

@@ -1,25 +1,14 @@
 namespace ALVENEX.SCPI
 {
     using ALVENEX.Apps.AppBase;
-    using ALVENEX.App.CalibratorMeasuringApp;
-    using ALVENEX.App.CommonSettingsApp;
     using ALVENEX.Communication;
     using ALVENEX.Core;
-    using ALVENEX.Core.Calibration;
-    using ALVENEX.Core.DDB;
-    using ALVENEX.Core.Listenner;
-    using ALVENEX.Core.Manager;
     using ALVENEX.Core.Module;
-    using ALVENEX.Core.Record;
-    using ALVENEX.Core.Resource;
     using ALVENEX.Core.Settings;
-    using ALVENEX.Core.Verify;
-    using ALVENEX.UI.Base.Controls;
     using ALVENEX.FieldBus.HART;
     using ALVENEX.Module.Controller;
     using ALVENEX.Module.Electric;
     using ALVENEX.Wlan;
-    using StopWatch;
     using System;
     using System.Media;
     using System.Windows.Forms;

@@ -12,10 +12,8 @@ using ALVENEX.FieldBus.HART;
 using ALVENEX.FieldBus.HARTDD.Parser.Common;
 using ALVENEX.UI.Base;
 
-using ALVENEX.Apps.AppBase.Configuration;
 using ALVENEX.Communication;
 using ALVENEX.Core.Settings;
-using ALVENEX.Core.Language;
 using SelreFen.Application.Core;
 
 namespace ALVENEX.SCPI

@@ -16,9 +16,6 @@ using System.Collections.Generic;
 using ALVENEX.Documenting.Serialization.DIInstruments;
 using ALVENEX.Documenting.Serialization.DITasks;
 using ALVENEX.Documenting.Serialization.DIResults;
-using ALVENEX.Marketing.Authorization.Core;
-using ALVENEX.Marketing.Authorization.Provider;
-using ALVENEX.Core.Common;
 using System.Linq;
 
 namespace ALVENEX.SCPI

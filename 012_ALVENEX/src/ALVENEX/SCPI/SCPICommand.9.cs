@@ -17,7 +17,6 @@ using ALVENEX.Core;
 using SelreFen.MqttR.Client;
 using SelreFen.MqttR.Client.Serialization;
 using ALVENEX.CloudClient.LinkToServer;
-using ALVENEX.RemoteUpdater.UpdateService;
 using ALVENEX.LiveDataLog;
 using System.Security.Cryptography.X509Certificates;
 namespace ALVENEX.SCPI
