@@ -2,6 +2,9 @@ using System;
 using System.Threading;
 using SelreFen.OS;
 using SelreFen.OS.IPC;
+using SelreFen.OS.Platform;
+using ALVENEX.Core;
+using ALVENEX.Core.Platform;
 using Xunit;
 
 namespace ALVENEX.Tests
@@ -39,6 +42,28 @@ namespace ALVENEX.Tests
             Assert.Equal(Native.WAIT_TIMEOUT, Native.WaitForSingleObject(opened, 50));
             Native.CloseHandle(opened);
             Native.CloseHandle(created);
+        }
+
+        [Fact]
+        public void BoardPowerPinKeepsTheLevelSetThroughTheBoardGpio()
+        {
+            Assert.True(GPIO.Initialize(new AM335xGPIO()));
+            Assert.True(GPIO.SetLevel(Gpios.GPIO_Controller_Power, GPIOLevel.HIGH) && GPIO.SetIOMode(Gpios.GPIO_Controller_Power, GPIOMode.OUTPUT));
+            Assert.Equal(GPIOLevel.HIGH, GPIO.GetLevel(Gpios.GPIO_Controller_Power));
+            Assert.True(GPIO.SetLevel(Gpios.GPIO_Controller_Power, GPIOLevel.LOW));
+            Assert.Equal(GPIOLevel.LOW, GPIO.GetLevel(Gpios.GPIO_Controller_Power));
+        }
+
+        [Fact]
+        public void ClockChipReadsBackTheTimeSetAndRuns()
+        {
+            Assert.True(I2RTC.SetSysTime(new SYSTEMTIME(new DateTime(1999, 12, 31, 23, 59, 58))));
+            SYSTEMTIME time;
+            Thread.Sleep(1100);
+            Assert.True(I2RTC.GetSysTime(out time));
+            DateTime read = new DateTime(time.wYear, time.wMonth, time.wDay, time.wHour, time.wMinute, time.wSecond);
+            Assert.InRange(read, new DateTime(1999, 12, 31, 23, 59, 59), new DateTime(2000, 1, 1, 0, 0, 0));
+            Assert.True(I2RTC.SetSysTime(new SYSTEMTIME(DateTime.UtcNow)));
         }
     }
 }

@@ -23,11 +23,6 @@ namespace SelreFen.OS.Platform
             return gpio != null && gpio.SetIOMode(pinNumber, mode);
         }
 
-        public static GPIOMode GetIOMode(int pinNumber)
-        {
-            return gpio == null ? GPIOMode.Unknow : gpio.GetIOMode(pinNumber);
-        }
-
         public static bool SetLevel(int pinNumber, GPIOLevel level)
         {
             return gpio != null && gpio.SetLevel(pinNumber, level);
