@@ -101,6 +101,16 @@ namespace ALVENEX.Windows.Forms
             Refresh();
         }
 
+        /// <summary>
+        /// The pad gets its window only inside a shown form, so the layout skipped while it had no
+        /// top-level form is built here.
+        /// </summary>
+        protected override void OnHandleCreated(EventArgs e)
+        {
+            base.OnHandleCreated(e);
+            InitializeComponents();
+        }
+
         private void InitializeComponents()
         {
             // Skips layout until the control sits in a top-level form, except at design time.
