@@ -37,5 +37,24 @@ namespace ALVENEX.Tests
             Assert.Null(TableUUTSensor.GetSensor(sprt.Id));
             SensorSQLiteHelper.Connection.Close();
         }
+
+        [Fact]
+        public void OpeningAVersion0SensorsDbTurnsStandardTCsIntoTheirTypeClass()
+        {
+            string path = Path.Combine(Path.GetTempPath(), "sensorlib-" + Guid.NewGuid().ToString("N"), "Sensors.db");
+            SensorSQLiteHelper.InitializeSensorSQLiteHelper(path);
+            StandardTCSensor old = new StandardTCSensor { Id = Guid.NewGuid(), Name = "STC1", Type = SensorType.StandardTCSensor, BaseTCName = "S" };
+            old.SensorParameter.Add(1000, 0.3);
+            TableUUTSensor.AddSensor(old);
+            SensorSQLiteHelper.SetDBUserVersion(0);
+            SensorSQLiteHelper.Connection.Close();
+
+            SensorSQLiteHelper.InitializeSensorSQLiteHelper(path);
+            TCSStandardSensor updated = TableUUTSensor.GetSensor(old.Id) as TCSStandardSensor;
+            Assert.Equal(0.3, updated.SensorParameter[1000]);
+            Assert.Equal(SensorType.TCStandardSensor, updated.Type);
+            Assert.Equal(1, SensorSQLiteHelper.GetDBUserVersion());
+            SensorSQLiteHelper.Connection.Close();
+        }
     }
 }
