@@ -246,7 +246,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
         #region Hart
         private void HartMenuTapped(object sender, EventArgs e)
         {
-            MenuPopupDirection direction = MenuPopupDirection.DownToLeft;
+            MenuPopupDirection direction = MenuPopupDirection.Bottom;
             // Places the popup to the left of the button: start below its centre, then move left
             // by half the icon, half the button and the full menu width.
             Point location = btnHart.PointToScreen(new Point(btnHart.Width / 2, btnHart.Height + 2));
