@@ -72,6 +72,7 @@ namespace ALVENEX.Resources.Themes
         public abstract Color ListBackClr { get; }
         public abstract Color ListDarkBackClr { get; }
         public virtual Color ActiveButtonColor { get { return ButtonActivedBackClr; } }
+        public virtual Color PVGrapghTextClr { get { return ForeColor; } }
         public virtual Color SwitchChartBackClr { get { return BackColor; } }
         public virtual Color SwitchChartForeClr { get { return ForeColor; } }
         public virtual Color SwitchChartGridClr { get { return LightLineClr; } }
