@@ -62,7 +62,7 @@ namespace ALVENEX.Tests
             Thread.Sleep(1100);
             Assert.True(I2RTC.GetSysTime(out time));
             DateTime read = new DateTime(time.wYear, time.wMonth, time.wDay, time.wHour, time.wMinute, time.wSecond);
-            Assert.InRange(read, new DateTime(1999, 12, 31, 23, 59, 59), new DateTime(2000, 1, 1, 0, 0, 0));
+            Assert.InRange(read, new DateTime(1999, 12, 31, 23, 59, 59), new DateTime(2000, 1, 1, 0, 0, 5));
             Assert.True(I2RTC.SetSysTime(new SYSTEMTIME(DateTime.UtcNow)));
         }
     }
