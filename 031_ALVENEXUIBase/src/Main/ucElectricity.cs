@@ -65,7 +65,7 @@ namespace ALVENEX.UI.Base.Main
                 {
                     this.viewMode = value;
                     this.View = ElectricityViewManager.GetView(value, this);
-                    if (this.Parent != null) Native.SendMessage(this.Parent.Handle, WM.USER_WPARAM_PARENTCHANGED, this.Handle, (IntPtr)this.SubWndCount);
+                    if (this.Parent != null) Native.SendMessage(this.Parent.Handle, WM.RELAYOUT_MDICLIENT_NOTIFY, this.Handle, (IntPtr)this.SubWndCount);
                 }
             }
         }
@@ -119,7 +119,7 @@ namespace ALVENEX.UI.Base.Main
         protected override void OnParentChanged(EventArgs e)
         {
             if (this.Parent != null)
-                Native.SendMessage(this.Parent.Handle, WM.USER_WPARAM_PARENTCHANGED, this.Handle, (IntPtr)this.SubWndCount);
+                Native.SendMessage(this.Parent.Handle, WM.RELAYOUT_MDICLIENT_NOTIFY, this.Handle, (IntPtr)this.SubWndCount);
             base.OnParentChanged(e);
         }
 

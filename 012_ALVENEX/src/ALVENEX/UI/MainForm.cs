@@ -36,7 +36,7 @@ namespace ALVENEX.UI
 
         protected override IntPtr DefWndProc(IntPtr hWnd, WM msg, IntPtr wParam, IntPtr lParam)
         {
-            if (msg == WM.USER_WPARAM_PARENTCHANGED)
+            if (msg == WM.RELAYOUT_MDICLIENT_NOTIFY)
             {
                 this.RelayoutPanes();
                 return IntPtr.Zero;
