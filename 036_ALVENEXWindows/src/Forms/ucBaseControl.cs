@@ -25,6 +25,7 @@ namespace ALVENEX.Windows.Forms
         protected string text = string.Empty;
         private bool locked;
         private bool defaultProcessing;
+        private bool visibleReal = true;
         private bool pressed;
         private int pressX;
         private int pressY;
@@ -41,6 +42,21 @@ namespace ALVENEX.Windows.Forms
         {
             get { return locked; }
             set { locked = value; }
+        }
+
+        /// <summary>
+        /// The control's own Visible setting, true even while a parent is hidden (a form not yet
+        /// shown), where Visible reads false.
+        /// </summary>
+        public bool VisibleReal
+        {
+            get { return visibleReal; }
+        }
+
+        protected override void SetVisibleCore(bool value)
+        {
+            visibleReal = value;
+            base.SetVisibleCore(value);
         }
 
         public override string Text

@@ -42,6 +42,12 @@ namespace ALVENEX.Windows.Forms
             AutoScroll = true;
         }
 
+        public ucListBox(bool autoScroll)
+            : this()
+        {
+            AutoScroll = autoScroll;
+        }
+
         public int TotalItemCount { get; set; }
 
         public int ItemHeight
