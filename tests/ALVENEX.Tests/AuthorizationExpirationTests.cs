@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using ALVENEX.Core;
 using ALVENEX.Marketing.Authoriaztion;
 using Xunit;
 
@@ -35,6 +36,12 @@ namespace ALVENEX.Tests
             AuthorizationExpirationManager restarted = new AuthorizationExpirationManager(new AuthorizationExpirationSettingConfig(file));
             Assert.True(restarted.IsNeedPassword);
             Assert.Equal(DateTime.Today.AddDays(-1), restarted.MinUnauthorized);
+
+            // The prompt's keypad takes what AuthorizationExpirationForm offers it: a made-up code is refused.
+            string id = restarted.GetIDCode(true, "SN0001", "ALVENEX");
+            string[] passwords = { restarted.GetAuthorizationCode(id), AuthorityManager.BootUpPassword + id };
+            Assert.False(AuthorityManager.ComparePassword("12345678", null, passwords));
+            Assert.False(AuthorityManager.ComparePassword(id, null, passwords));
 
             config.Enable = false;
             Assert.False(manager.isNeedPrompt);
