@@ -123,11 +123,11 @@ namespace ALVENEX.UI.Base.Main
 				switch (info.Type)
 				{
 					case SensorType.SPRTSensor:
-						if (SystemSettings.SPRTDisplay == SensorDisplay.ByUUID)
+						if (SystemSettings.SPRTDisplay == SensorDisplay.SN)
 							id = info.SN;
 						break;
 					case SensorType.RTDCVDSensor:
-						if (SystemSettings.CVDDisplay == SensorDisplay.ByUUID)
+						if (SystemSettings.CVDDisplay == SensorDisplay.SN)
 							id = info.SN;
 						break;
 				}
@@ -150,8 +150,8 @@ namespace ALVENEX.UI.Base.Main
 		static private string GetShowName(TemperatureSensorInfo info)
 		{
 			if (info.Type == SensorType.RTDCVDSensor)
-			    return SystemSettings.CVDDisplay == SensorDisplay.ByName ? info.Name : info.SN;
-		    return info.Type == SensorType.SPRTSensor ? (SystemSettings.SPRTDisplay == SensorDisplay.ByName ? info.Name : info.SN) : string.Empty;
+			    return SystemSettings.CVDDisplay == SensorDisplay.Name ? info.Name : info.SN;
+		    return info.Type == SensorType.SPRTSensor ? (SystemSettings.SPRTDisplay == SensorDisplay.Name ? info.Name : info.SN) : string.Empty;
 		}
 
 		private void ExternalSensorSelectForm_Click(object sender, EventArgs e)
