@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using ALVENEX.Core.Module;
+using SelreFen.Formulae.Temperature;
 using SelreFen.SensorLib;
 using SelreFen.SensorLib.DataAccess;
 using SelreFen.SensorLib.Enums;
@@ -54,6 +56,21 @@ namespace ALVENEX.Tests
             Assert.Equal(0.3, updated.SensorParameter[1000]);
             Assert.Equal(SensorType.TCStandardSensor, updated.Type);
             Assert.Equal(1, SensorSQLiteHelper.GetDBUserVersion());
+            SensorSQLiteHelper.Connection.Close();
+        }
+
+        [Fact]
+        public void SensorInfosMgrTurnsAStoredCVDRecordIntoItsCallendarVanDusenSensor()
+        {
+            SensorSQLiteHelper.InitializeSensorSQLiteHelper(Path.Combine(Path.GetTempPath(), "sensorlib-" + Guid.NewGuid().ToString("N"), "Sensors.db"));
+            RTDCVDSensor cvd = new RTDCVDSensor(Guid.NewGuid(), "CVD1", 0x0501, 1001, -50, 400, new DateTime(2026, 1, 2), 365, "C-01", "",
+                100.02, 0, 400, 3.9e-3, -5.8e-7, -4.2e-12, false);
+            TableUUTSensor.AddSensor(cvd);
+
+            TemperatureSensor sensor = SensorInfosMgr.GetSensor(TableUUTSensor.GetSensor(cvd.Id));
+            Assert.Equal(100.02 * (1 + 3.9e-3 * 150 - 5.8e-7 * 150 * 150), sensor.ConvertToElectrical(150), 6);
+            Assert.Equal(150, sensor.ConvertToTemperature(sensor.ConvertToElectrical(150)), 4);
+            Assert.Equal(cvd.Id, (sensor.BindingSensorInfo as TemperatureSensorInfo).Id);
             SensorSQLiteHelper.Connection.Close();
         }
     }
