@@ -33,6 +33,14 @@ namespace ALVENEX.Windows.Forms
 
         public bool AutoScroll { get; set; }
 
+        /// <summary>
+        /// The page of SelectedIndex, or null when none is selected.
+        /// </summary>
+        public ucTabPage SelectedTab
+        {
+            get { return selectedIndex >= 0 && selectedIndex < tabPages.Count ? tabPages[selectedIndex] : null; }
+        }
+
         public HorizontalAlignment HeadAlignment
         {
             get { return headAlignment; }
