@@ -1,7 +1,7 @@
 // Stands in for the Windows CE device manager and its stream drivers (ActivateDeviceEx/DeactivateDevice,
 // CreateFile/DeviceIoControl/ReadFile/WriteFile on "XXXn:" devices such as BKL1:, ADC1:, RAW1:, SBT0:,
 // DSK1:), for devices plugged in and out (RequestDeviceNotifications) and for the USB function controller.
-// A device is a block of bytes and a table of I/O control results that the calls set; nothing is invented.
+// A device is the bytes written to it and a table of I/O control results that the calls set; nothing is invented.
 using System;
 using System.Collections.Generic;
 
@@ -11,7 +11,11 @@ namespace WindowsCE
     {
         public readonly string Name;
         public readonly Dictionary<uint, byte[]> IoControlData = new Dictionary<uint, byte[]>();
-        public byte[] Memory = new byte[0];
+        /// <summary>
+        /// The bytes written, by offset: a RAW1: device is addressed by physical register addresses.
+        /// </summary>
+        public readonly Dictionary<long, byte> Memory = new Dictionary<long, byte>();
+        public long Length;
         public long Position;
 
         public CEDevice(string name)

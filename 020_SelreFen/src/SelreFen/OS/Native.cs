@@ -314,7 +314,7 @@ namespace SelreFen.OS
             if (device == null) return -1;
             lock (device)
             {
-                device.Position = (dwMoveMethod == SeekOrigin.Begin ? 0 : dwMoveMethod == SeekOrigin.Current ? device.Position : device.Memory.Length) + lDistanceToMove;
+                device.Position = (dwMoveMethod == SeekOrigin.Begin ? 0 : dwMoveMethod == SeekOrigin.Current ? device.Position : device.Length) + lDistanceToMove;
                 return (int)device.Position;
             }
         }
@@ -333,8 +333,8 @@ namespace SelreFen.OS
             {
                 for (int i = 0; i < nNumberOfBytesToRead; i++)
                 {
-                    long at = device.Position + i;
-                    lpBuffer[i] = at < device.Memory.Length ? device.Memory[at] : (byte)0;
+                    byte value;
+                    lpBuffer[i] = device.Memory.TryGetValue(device.Position + i, out value) ? value : (byte)0;
                 }
                 device.Position += nNumberOfBytesToRead;
                 lpNumberOfBytesRead = nNumberOfBytesToRead;
@@ -355,9 +355,8 @@ namespace SelreFen.OS
             if (device == null) return false;
             lock (device)
             {
-                if (device.Position + nNumberOfBytesToWrite > device.Memory.Length)
-                    Array.Resize(ref device.Memory, (int)(device.Position + nNumberOfBytesToWrite));
-                Array.Copy(lpBuffer, 0, device.Memory, device.Position, nNumberOfBytesToWrite);
+                for (int i = 0; i < nNumberOfBytesToWrite; i++) device.Memory[device.Position + i] = lpBuffer[i];
+                device.Length = Math.Max(device.Length, device.Position + nNumberOfBytesToWrite);
                 device.Position += nNumberOfBytesToWrite;
                 lpNumberOfBytesWritten = nNumberOfBytesToWrite;
                 return true;
