@@ -30,6 +30,8 @@ namespace ALVENEX.Tests
             ProcessStartInfo info = new ProcessStartInfo("dotnet", string.Format("test \"{0}\" --no-build --filter FullyQualifiedName~{1}",
                 Path.Combine(root, "tests/ALVENEX.Tests/ALVENEX.Tests.csproj"), testName)) { UseShellExecute = false, RedirectStandardOutput = true };
             info.EnvironmentVariables["LD_PRELOAD"] = Path.Combine(root, "stubs/build/libcepaths.so");
+            // The CE folders the controller writes (profiles) land in a data folder outside the tree.
+            info.EnvironmentVariables["CEPATHS_ROOT"] = Path.Combine(Path.GetTempPath(), "alvenex-controller-test");
             Process child = Process.Start(info);
             string output = child.StandardOutput.ReadToEnd();
             child.WaitForExit();
