@@ -18,6 +18,7 @@ namespace ALVENEX.Windows.Forms
         public ucAnimation()
         {
             Size = new Size(48, 48);
+            ForeColor = ALVENEX.Resources.ThemesManager.Theme.ForeColor;
             timer.Interval = 100;
             timer.Tick += new EventHandler(timer_Tick);
         }
