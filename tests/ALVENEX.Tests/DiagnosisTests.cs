@@ -59,6 +59,33 @@ namespace ALVENEX.Tests
             Assert.True(WaitFor(() => ExceptionManager.Find(60002) == null));
         }
 
+        [Fact]
+        public void PowerOnDiagnosisClearsPassingChecksAndLogsTheBoardFaultOfAMissingCard()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "poweron-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            string cwd = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = dir;
+            try
+            {
+                // Without a card its size check gives no result, so a card fault held from before
+                // stays and makes the board fault, which is logged; the card test passes and clears.
+                ExceptionManager.Add(new TException(101, SelfTestManager.LogOption, true, "card", "", ""));
+                ExceptionManager.Add(new TException(102, SelfTestManager.LogOption, true, "card", "", ""));
+                MainBoardPowerOnDiagnosis.PowerOnDiagnosis();
+                Assert.Null(ExceptionManager.Find(102));
+                Assert.NotNull(ExceptionManager.Find(12));
+                Assert.Contains("\u00A012\u00A0", File.ReadAllText(Path.Combine(SelfTestManager.LogDirectoryPath, "log.txt")));
+            }
+            finally
+            {
+                ExceptionManager.Remove(101);
+                ExceptionManager.Remove(12);
+                Environment.CurrentDirectory = cwd;
+                Directory.Delete(dir, true);
+            }
+        }
+
         private static bool WaitFor(Func<bool> condition)
         {
             for (int i = 0; i < 50 && !condition(); i++)

@@ -4,6 +4,7 @@ using SelreFen.IO.Log;
 using SelreFen.OS;
 using SelreFen.OS.IO;
 using System.Threading;
+using System.IO;
 
 namespace ALVENEX.Core.Utils
 {

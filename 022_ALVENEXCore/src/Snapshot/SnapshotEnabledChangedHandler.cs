@@ -1,0 +1,4 @@
+namespace ALVENEX.Core.Snapshot
+{
+    public delegate void SnapshotEnabledChangedHandler();
+}
