@@ -112,6 +112,10 @@ namespace ALVENEX.Windows.Forms
 			ClientSize			= new Size( 640, 480 );
 			ControlBox			= false;
 			FormBorderStyle		= FormBorderStyle.None;
+			// Like the Windows CE shell, a form opens at the top-left corner of the screen unless it
+			// is placed itself.
+			StartPosition		= FormStartPosition.Manual;
+			Location			= new Point( 0, 0 );
 			Name				= "ucForm";
 			ResumeLayout( false );
 		}
