@@ -3,7 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using ALVENEX.Windows.Forms;
 using System.ComponentModel;
-using ALVENEX.Core.Sound;
+using static ALVENEX.Core.Sound;
 using lib = ALVENEX.Core.Platform;
 
 namespace Tools.ScreenCheck
