@@ -28,7 +28,7 @@ namespace ALVENEX.Tests
                 return false;
             string root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../.."));
             ProcessStartInfo info = new ProcessStartInfo("dotnet", string.Format("test \"{0}\" --no-build --filter FullyQualifiedName~{1}",
-                Path.Combine(root, "tests/ALVENEX.Tests/ALVENEX.Tests.csproj"), testName)) { UseShellExecute = false, RedirectStandardOutput = true };
+                Path.Combine(root, "tests/ALVENEX.Tests/ALVENEX.Tests.csproj"), testName)) { UseShellExecute = false, RedirectStandardOutput = true, WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory };
             info.EnvironmentVariables["LD_PRELOAD"] = Path.Combine(root, "stubs/build/libcepaths.so");
             // The CE folders the controller writes (profiles) land in a data folder outside the tree.
             info.EnvironmentVariables["CEPATHS_ROOT"] = Path.Combine(Path.GetTempPath(), "alvenex-controller-test");
