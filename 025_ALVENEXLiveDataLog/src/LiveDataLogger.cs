@@ -198,7 +198,7 @@ namespace ALVENEX.LiveDataLog
                     temperature.AppendFormat("{0:f2},", LiveData.DiagnosisData.AD7193CommunacationErrorStatus.ToString("x2"));
                     temperature.AppendFormat("{0:f2},", LiveData.DiagnosisData.FOCCommunacationErrorStatus.ToString("x2"));
                     temperature.AppendFormat("{0:f2},", LiveData.DiagnosisData.StorageCommunacationErrorStatus.ToString("x2"));
-                    temperature.AppendFormat("{0:f2},", System.BitConverter.ToString(LiveData.DiagnosisData.DriverSeriousError));
+                    temperature.AppendFormat("{0:f2},", System.BitConverter.ToString(new byte[] { LiveData.DiagnosisData.DriverSeriousError }));
                     temperature.AppendFormat("{0:f3},", LiveData.DiagnosisData.ConstantCurrent);
                     temperature.AppendFormat("{0},", ld.IsCompressorAvailable);
                     temperature.AppendFormat("{0:f3},", Controller.Entity.CtrlOptions.StabilityToleranceCelsius);
