@@ -27,12 +27,17 @@ namespace ALVENEX.Tests
                     return;
                 }
                 int n = 90 + Process.GetCurrentProcess().Id % 100;
+                while (File.Exists("/tmp/.X" + n + "-lock"))
+                {
+                    n++;
+                }
                 string script = string.Format("Xvfb :{0} -screen 0 640x480x24 -nolisten tcp & x=$!; while kill -0 {1} 2>/dev/null; do sleep 1; done; kill $x", n, Process.GetCurrentProcess().Id);
                 Process.Start(new ProcessStartInfo("sh", "-c \"" + script + "\"") { UseShellExecute = false });
                 for (int i = 0; i < 100 && !File.Exists("/tmp/.X11-unix/X" + n); i++)
                 {
                     Thread.Sleep(50);
                 }
+                Thread.Sleep(300);
                 Environment.SetEnvironmentVariable("DISPLAY", ":" + n);
             }
         }
