@@ -4,7 +4,7 @@ namespace SelreFen.OS.Async
     /// A call queued on an asynchronous worker (ALVENEX.Module.Electric.XaAsyncWorker): its callback, the
     /// parameter and user data the callback reads, and how often it runs. With times N > 0 the call is done
     /// after a successful run or after N failed runs (a failed run is tried again at once); with times -1 it
-    /// is a standing call that runs again every round.
+    /// is a standing call that runs again every round, after a failed run too.
     /// </summary>
     public class XAsyncCall
     {
@@ -53,11 +53,11 @@ namespace SelreFen.OS.Async
         }
 
         /// <summary>
-        /// Whether a failed run is run again.
+        /// Whether a failed run is run again at once, before the other calls.
         /// </summary>
         public bool RequiredToRetry
         {
-            get { return requiredToCall && times != 0; }
+            get { return requiredToCall && times > 0; }
         }
 
         /// <summary>
