@@ -95,9 +95,7 @@ namespace Tool.MainBoardCheck.SCommandsCollection
         public static void Initialize()
         {
             // 清除命令
-            ScpiListener.Entity.AddCommands(
-                new SCommand("*CLS", ClearStatus),
-                new SCommand("*RST", Reset));
+            ALVENEX.Communication.SCPI.SCPICommand.InitialSystemCommands();
 
             ScpiListener.Entity.AddUnits(
                 /**
@@ -238,23 +236,6 @@ namespace Tool.MainBoardCheck.SCommandsCollection
                 return true;
             }
             return false;
-        }
-
-        private static bool ClearStatus(CommandInfo commandInfo)
-        {
-            ScpiListener.Entity.StatusByte = 0;
-            ScpiListener.Entity.StandardEventStatus = 0;
-            ScpiListener.Entity.QuestionableDataStatus = 0;
-            ScpiListener.Entity.OperationStatus = 0;
-            ScpiListener.Entity.ClearErrorQueue();
-            return true;
-        }
-
-        private static bool Reset(CommandInfo commandInfo)
-        {
-            // *RST reboots the whole device instead of only resetting the SCPI state.
-            Native.Reboot();
-            return true;
         }
 
         /// <summary>
