@@ -198,7 +198,7 @@ namespace ALVENEX.UI.HART.Components
             }
         }
 
-        void controller_OnReferenceChanged(Controller sender, TemperatureReference refType)
+        void controller_OnReferenceChanged(Controller sender, ALVENEX.Core.Module.TemperatureReference refType)
         {
             // Controller events may arrive off the UI thread, so updates are marshalled through
             // UIHelper.UIThread. The second delegate detaches all handlers.
@@ -207,14 +207,14 @@ namespace ALVENEX.UI.HART.Components
                 this.ResumeLayout(true);
                 switch (refType)
                 {
-                    case TemperatureReference.Int:
+                    case ALVENEX.Core.Module.TemperatureReference.Int:
                         {
                             lblOptions.Image = this.Controller.RefImage;
                             lblSetPoint.Text = controller.TargetValueText;
                             this.lblRefSensorName.Text = string.Empty;
                         }
                         break;
-                    case TemperatureReference.Ext:
+                    case ALVENEX.Core.Module.TemperatureReference.Ext:
                         {
                             lblOptions.Image = this.Controller.RefImage;
                             lblSetPoint.Text = controller.TargetValueText;
