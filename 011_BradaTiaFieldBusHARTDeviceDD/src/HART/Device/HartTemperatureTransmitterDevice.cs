@@ -1,4 +1,6 @@
 using ALVENEX.FieldBus.HARTDD;
+using ALVENEX.FieldBus.HARTDD.Parser.FDI.Device;
+using SelreFen.Application.Core;
 
 namespace ALVENEX.FieldBus.HART.Device
 {
@@ -20,6 +22,24 @@ namespace ALVENEX.FieldBus.HART.Device
         public virtual bool IsCJCFixedValueEnable01
         {
             get { return false; }
+        }
+
+        /// <summary>What the device tells of its trim range; a plain transmitter tells nothing.</summary>
+        public virtual TrimInfoMode DeviceTrimInfoMode
+        {
+            get { return TrimInfoMode.No; }
+        }
+
+        /// <summary>The unit the device gives its sensor values in.</summary>
+        public virtual Unit TargetTrimSensorSystemUnit
+        {
+            get { return TemperatureUnit.C; }
+        }
+
+        /// <summary>The unit the trim points are written in.</summary>
+        public virtual Unit ConformTrimUnit
+        {
+            get { return TemperatureUnit.C; }
         }
 
         protected virtual HartError WriteSensorTrimMode(byte mode)
