@@ -80,6 +80,7 @@ namespace ALVENEX.BTLE
                 // Each successful call adds another handler, so calling StartListen twice without
                 // StopListen raises the event twice per arrival.
                 Client.DataReceived += Client_DataReceived;
+                ALVENEX.Communication.Comm.SerialDataReceivedPump.Start(Client);
                 startListenEnable = true;
             }
             catch (Exception ex)

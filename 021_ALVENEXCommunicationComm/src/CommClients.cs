@@ -544,6 +544,7 @@ namespace ALVENEX.Communication.Comm
         public void Open()
         {
             base.Open();
+            SerialDataReceivedPump.Start(this);
         }
 
 
