@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using System.Windows.Forms;
 using SelreFen.OS;
@@ -5,11 +6,13 @@ using SelreFen.OS;
 namespace ALVENEX.Windows.Forms
 {
     /// <summary>
-    /// Base of the composite controls; a locked one ignores touches while the screen locker is on.
+    /// Base of the composite controls; a tap raises Tapped, and a locked one ignores touches while the screen locker is on.
     /// With Border a line in BorderColor is drawn around it, unless a derived control paints itself.
     /// </summary>
     public class ucUserControl : UserControl
     {
+        public event EventHandler Tapped;
+
         public static readonly bool IsDesignMode = Utility.IsDesignTime;
 
         private bool locked;
@@ -52,6 +55,20 @@ namespace ALVENEX.Windows.Forms
         public new virtual void ResumeLayout(bool performLayout)
         {
             base.ResumeLayout(performLayout);
+        }
+
+        protected override void OnClick(EventArgs e)
+        {
+            if (Locked)
+            {
+                return;
+            }
+            base.OnClick(e);
+            if (Tapped != null)
+            {
+                Utils.TouchingSound();
+                Tapped(this, e);
+            }
         }
 
         protected override void OnPaint(PaintEventArgs e)
