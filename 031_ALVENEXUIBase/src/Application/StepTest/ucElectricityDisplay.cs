@@ -24,23 +24,23 @@ namespace ALVENEX.UI.Base.Application.StepTest
 
         public ucElectricityDisplay()
         {
-            this.lblCH1 = NewLabel("lblCH1", "CH1", new Size(45, 30));
-            this.lblCH1Options = NewLabel("lblCH1Options", string.Empty, new Size(190, 30));
-            this.lblCH1PV = NewLabel("lblCH1PV", "------", new Size(120, 40));
-            this.lblCH1Unit = NewLabel("lblCH1Unit", string.Empty, new Size(80, 30));
-            this.lblCH1Stabled = NewLabel("lblCH1Stabled", string.Empty, new Size(22, 18));
-            this.lblCH1CJC = NewLabel("lblCH1CJC", string.Empty, new Size(130, 30));
-            this.lblCH1SV = NewLabel("lblCH1SV", string.Empty, new Size(140, 30));
-            this.lblCH2 = NewLabel("lblCH2", "CH2", new Size(45, 30));
-            this.lblCH2Options = NewLabel("lblCH2Options", string.Empty, new Size(190, 30));
-            this.lblCH2PV = NewLabel("lblCH2PV", "------", new Size(120, 40));
-            this.lblCH2Unit = NewLabel("lblCH2Unit", string.Empty, new Size(80, 30));
-            this.lblCH2Stabled = NewLabel("lblCH2Stabled", string.Empty, new Size(22, 18));
-            this.lblCH2CJC = NewLabel("lblCH2CJC", string.Empty, new Size(130, 30));
-            this.lblCH2SV = NewLabel("lblCH2SV", string.Empty, new Size(140, 30));
-            this.lblRef = NewLabel("lblRef", "REF", new Size(45, 30));
-            this.lblRefPV = NewLabel("lblRefPV", "------", new Size(120, 40));
-            this.lblRefUnit = NewLabel("lblRefUnit", string.Empty, new Size(80, 30));
+            this.lblCH1 = NewLabel(new ucLabel(), "lblCH1", "CH1", new Size(45, 30));
+            this.lblCH1Options = NewLabel(new ucLabel(), "lblCH1Options", string.Empty, new Size(190, 30));
+            this.lblCH1PV = NewLabel(new ucNumericLabel(), "lblCH1PV", "------", new Size(120, 40));
+            this.lblCH1Unit = NewLabel(new ucLabel(), "lblCH1Unit", string.Empty, new Size(80, 30));
+            this.lblCH1Stabled = NewLabel(new ucLabel(), "lblCH1Stabled", string.Empty, new Size(22, 18));
+            this.lblCH1CJC = NewLabel(new ucLabel(), "lblCH1CJC", string.Empty, new Size(130, 30));
+            this.lblCH1SV = NewLabel(new ucLabel(), "lblCH1SV", string.Empty, new Size(140, 30));
+            this.lblCH2 = NewLabel(new ucLabel(), "lblCH2", "CH2", new Size(45, 30));
+            this.lblCH2Options = NewLabel(new ucLabel(), "lblCH2Options", string.Empty, new Size(190, 30));
+            this.lblCH2PV = NewLabel(new ucNumericLabel(), "lblCH2PV", "------", new Size(120, 40));
+            this.lblCH2Unit = NewLabel(new ucLabel(), "lblCH2Unit", string.Empty, new Size(80, 30));
+            this.lblCH2Stabled = NewLabel(new ucLabel(), "lblCH2Stabled", string.Empty, new Size(22, 18));
+            this.lblCH2CJC = NewLabel(new ucLabel(), "lblCH2CJC", string.Empty, new Size(130, 30));
+            this.lblCH2SV = NewLabel(new ucLabel(), "lblCH2SV", string.Empty, new Size(140, 30));
+            this.lblRef = NewLabel(new ucLabel(), "lblRef", "REF", new Size(45, 30));
+            this.lblRefPV = NewLabel(new ucNumericLabel(), "lblRefPV", "------", new Size(120, 40));
+            this.lblRefUnit = NewLabel(new ucLabel(), "lblRefUnit", string.Empty, new Size(80, 30));
             this.SuspendLayout();
             foreach (Control c in new Control[] { this.lblCH1, this.lblCH1Options, this.lblCH1PV, this.lblCH1Unit, this.lblCH1Stabled, this.lblCH1CJC,
                 this.lblCH1SV, this.lblCH2, this.lblCH2Options, this.lblCH2PV, this.lblCH2Unit, this.lblCH2Stabled, this.lblCH2CJC, this.lblCH2SV,
@@ -132,9 +132,8 @@ namespace ALVENEX.UI.Base.Application.StepTest
             lblCJC.Text = tc != null && ch.CJCVisible ? tc.CJCInfoText : string.Empty;
         }
 
-        private static ucLabel NewLabel(string name, string text, Size size)
+        private static T NewLabel<T>(T label, string name, string text, Size size) where T : ucLabel
         {
-            ucLabel label = new ucLabel();
             label.Name = name;
             label.Text = text;
             label.Size = size;
@@ -144,20 +143,20 @@ namespace ALVENEX.UI.Base.Application.StepTest
 
         internal ucLabel lblCH1;
         internal ucLabel lblCH1Options;
-        internal ucLabel lblCH1PV;
+        internal ucNumericLabel lblCH1PV;
         internal ucLabel lblCH1Unit;
         internal ucLabel lblCH1Stabled;
         internal ucLabel lblCH1CJC;
         internal ucLabel lblCH1SV;
         internal ucLabel lblCH2;
         internal ucLabel lblCH2Options;
-        internal ucLabel lblCH2PV;
+        internal ucNumericLabel lblCH2PV;
         internal ucLabel lblCH2Unit;
         internal ucLabel lblCH2Stabled;
         internal ucLabel lblCH2CJC;
         internal ucLabel lblCH2SV;
         internal ucLabel lblRef;
-        internal ucLabel lblRefPV;
+        internal ucNumericLabel lblRefPV;
         internal ucLabel lblRefUnit;
     }
 }
