@@ -110,7 +110,7 @@ namespace ALVENEX.UI.Base.Main.ElectricChannels
             bool ret = true;
             if (this.shouldLoad)
             {
-                ret = Entity.LoadChannels(CH, CHParams);
+                ret = Electricity.Entity.LoadChannels(CH, CHParams);
             }
             else
             {
@@ -120,9 +120,9 @@ namespace ALVENEX.UI.Base.Main.ElectricChannels
             // The 24 V supply is switched on for a Supply24V channel whether or not parameters
             // were loaded.
             if (CH.Item == ElectricalChannelItem.Supply24V &&
-                !Entity.Supply24VEnabled)
+                !Electricity.Entity.Supply24VEnabled)
             {
-                Entity.SetSupply24VState(true);
+                Electricity.Entity.SetSupply24VState(true);
             }
             DialogResult = DialogResult.OK;
 
