@@ -24,12 +24,18 @@ namespace ALVENEX.FieldBus.HART
             get { return Code == 0; }
         }
 
+        /// <summary>A slave's warning (response codes 8 to 15 and 24 to 31): the command was carried out.</summary>
+        public bool IsWarning
+        {
+            get { return (Code >= 8 && Code <= 15) || (Code >= 24 && Code <= 31); }
+        }
+
         public static bool IsNullOrNoError(HartError error)
         {
             return error == null || error.IsNoError;
         }
 
-        /// <summary>A response code of a slave; codes 1 to 7 and 16 on are errors, 8 to 15 warnings.</summary>
+        /// <summary>A response code of a slave; codes 8 to 15 and 24 to 31 are warnings, the others errors.</summary>
         public static HartError FromResponseCode(byte responseCode)
         {
             if (responseCode == 0) return NoError;

@@ -53,6 +53,15 @@ namespace ALVENEX.FieldBus.HARTDD.Parser.Common
             get { return unitRelatedParams; }
         }
 
+        /// <summary>Marks the variables that change with this one as not read, so they are read again.</summary>
+        public void ResetRelatedParamsStatus()
+        {
+            foreach (Param p in refreshRelatedParams)
+                p.IsGood = false;
+            foreach (Param p in unitRelatedParams)
+                p.IsGood = false;
+        }
+
         /// <summary>Takes the value from a reply's data at the offset.</summary>
         public void Decode(byte[] data, int offset)
         {
