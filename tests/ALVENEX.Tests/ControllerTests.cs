@@ -22,7 +22,7 @@ namespace ALVENEX.Tests
         /// Mono's SerialPort needs the modem-line ioctls that stubs/build/libcepaths.so answers on a
         /// pseudo-terminal; without it in this process the test runs itself again under it.
         /// </summary>
-        static bool RunUnderPreload(string testName)
+        internal static bool RunUnderPreload(string testName)
         {
             if (File.ReadAllText("/proc/self/maps").Contains("libcepaths"))
                 return false;

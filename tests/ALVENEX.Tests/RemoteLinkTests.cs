@@ -1,6 +1,10 @@
+using System;
+using System.Diagnostics;
+using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using ALVENEX.BTLE;
 using ALVENEX.Communication.Comm;
 using SelreFen.Protocols.SCPI;
 using Xunit;
@@ -53,6 +57,52 @@ namespace ALVENEX.Tests
             {
                 tcpServer.Stop();
                 udpServer.Stop();
+            }
+        }
+
+        /// <summary>
+        /// The BLE module stand-in on a socat pair (COM2 in the working folder is the program's end)
+        /// and a peer on its 127.0.0.1 port: the module is set up by AT commands, then a line from the
+        /// peer reaches ScpiListener and the answer goes back to the peer.
+        /// </summary>
+        [Fact]
+        public void BleModuleIsSetUpAndCarriesScpiBetweenPeerAndListener()
+        {
+            if (ControllerTests.RunUnderPreload("BleModuleIsSetUp"))
+                return;
+            string dir = Environment.CurrentDirectory;
+            string moduleEnd = Path.Combine(dir, "COM2.module");
+            string standIn = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/BLEModule/bin/Debug/BLEModule.exe"));
+            Process socat = Process.Start(new ProcessStartInfo("socat", string.Format("pty,raw,echo=0,link={0} pty,raw,echo=0,link={1}", Path.Combine(dir, "COM2"), moduleEnd)) { UseShellExecute = false });
+            Process module = null;
+            try
+            {
+                for (int i = 0; i < 50 && !(File.Exists(Path.Combine(dir, "COM2")) && File.Exists(moduleEnd)); i++)
+                    System.Threading.Thread.Sleep(100);
+                module = Process.Start(new ProcessStartInfo("mono", string.Format("\"{0}\" \"{1}\" 18009", standIn, moduleEnd)) { UseShellExecute = false });
+                ScpiListener.Entity.AddCommands(new SCommand("SYSTem:BLE:TEST?", info => { ScpiListener.Entity.WriteToOutBuffer("BLE,TEST"); return true; }));
+                BLESettingProfile.Enabled = true;
+                CommClients.InitializeBLESlave(true);
+                BLE.InitializeBLEModule(true);
+                Assert.True(BLE.Entity.IsModuleOpened);
+                Assert.StartsWith("BTA=", BLE.Entity.DeviceInfo["BTA="]);
+
+                using (TcpClient peer = new TcpClient("127.0.0.1", 18009))
+                {
+                    peer.ReceiveTimeout = 5000;
+                    System.Threading.Thread.Sleep(300);
+                    byte[] request = Encoding.ASCII.GetBytes("SYSTem:BLE:TEST?\r\n");
+                    peer.GetStream().Write(request, 0, request.Length);
+                    byte[] answer = new byte[64];
+                    int n = peer.GetStream().Read(answer, 0, answer.Length);
+                    Assert.Equal("BLE,TEST", Encoding.ASCII.GetString(answer, 0, n).Trim());
+                }
+            }
+            finally
+            {
+                CommClients.InitializeBLESlave(false);
+                if (module != null && !module.HasExited) module.Kill();
+                if (!socat.HasExited) socat.Kill();
             }
         }
     }
