@@ -18,6 +18,7 @@ namespace ALVENEX.Windows.Forms
 
         private string[] optionsTexts = new string[0];
         private string[] localizeableOptionsTextKeywords;
+        private Image[] optionImages = new Image[0];
         private int optionCount;
         private int selectedIndex;
         private ListOptionsItemStyle itemStyle = ListOptionsItemStyle.TextEdit;
@@ -32,6 +33,15 @@ namespace ALVENEX.Windows.Forms
         {
             get { return optionsTexts; }
             set { optionsTexts = value ?? new string[0]; Invalidate(); }
+        }
+
+        /// <summary>
+        /// Images shown on the options, image i on option i, with or in place of their texts.
+        /// </summary>
+        public Image[] OptionImages
+        {
+            get { return optionImages; }
+            set { optionImages = value ?? new Image[0]; Invalidate(); }
         }
 
         /// <summary>
@@ -102,6 +112,11 @@ namespace ALVENEX.Windows.Forms
             }
         }
 
+        private Image OptionImage(int index)
+        {
+            return index >= 0 && index < optionImages.Length ? optionImages[index] : null;
+        }
+
         private string OptionText(int index)
         {
             return index >= 0 && index < optionsTexts.Length ? optionsTexts[index] : string.Empty;
@@ -125,6 +140,11 @@ namespace ALVENEX.Windows.Forms
                     Color disabled = ThemesManager.Theme.DisabledTextClr;
                     if (!IsEditable)
                     {
+                        Image selectedImage = OptionImage(selectedIndex);
+                        if (selectedImage != null)
+                        {
+                            GraphicsHelper.DrawImageWithDefaultColorKey(g, selectedImage, new Rectangle(Width - 10 - OptionWidth, 0, OptionWidth, Height), Alignment.MiddleCenter);
+                        }
                         GraphicsHelper.DrawString(g, OptionText(selectedIndex), TextFont, Enabled ? ThemesManager.Theme.ListOptItemForeClr : disabled, new Rectangle(Width / 2, 0, Width / 2 - 10, Height), Alignment.MiddleRight);
                     }
                     else
@@ -147,6 +167,10 @@ namespace ALVENEX.Windows.Forms
                                         g.FillRectangle(brush, rect);
                                     }
                                     g.DrawRectangle(pen, rect.X, rect.Y, rect.Width - 1, rect.Height - 1);
+                                }
+                                if (OptionImage(i) != null)
+                                {
+                                    GraphicsHelper.DrawImageWithDefaultColorKey(g, OptionImage(i), rect, Alignment.MiddleCenter);
                                 }
                                 Color fore = !Enabled ? disabled : (selected ? ThemesManager.Theme.ListOptItemSelectedForeClr : ThemesManager.Theme.ListOptItemForeClr);
                                 GraphicsHelper.DrawString(g, OptionText(i), TextFont, fore, rect, Alignment.MiddleCenter);
