@@ -16,7 +16,7 @@ namespace ALVENEX.Windows.Forms
         public delegate void OnDrawItemHandler(ucListItem listItem, Graphics g);
 
         public event EventHandler Tapped;
-        public event OnDrawItemHandler OnDrawItem;
+        public OnDrawItemHandler OnDrawItem;
 
         protected Image _tailImage;
         protected SolidBrush textBrush;
