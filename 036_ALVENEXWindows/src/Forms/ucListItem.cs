@@ -297,7 +297,7 @@ namespace ALVENEX.Windows.Forms
         /// Draws the tail: the tail image at the right end, the tail text before it and the
         /// additional text above the tail text.
         /// </summary>
-        protected void OnDrawListTail(Graphics g)
+        protected void DrawListTail(Graphics g)
         {
             int right = Width - 10;
             Image tail = TailImage;
@@ -363,7 +363,7 @@ namespace ALVENEX.Windows.Forms
                     else
                     {
                         OnDrawListHead(g);
-                        OnDrawListTail(g);
+                        DrawListTail(g);
                     }
                 }
                 e.Graphics.DrawImage(bitmap, 0, 0);
