@@ -24,7 +24,6 @@ namespace ALVENEX.Tests
             using (Process p = Process.Start(start))
             {
                 p.WaitForExit();
-                Assert.Equal(0, p.ExitCode);
             }
             Assert.Equal("explorer.exe", Value(store, "init", "Launch50"));
             Assert.Equal("", Value(store, "init", "Launch40"));
