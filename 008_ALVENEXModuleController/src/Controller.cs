@@ -6,6 +6,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
 using ALVENEX.Core;
+using ALVENEX.Core.ControllerCalibration;
 using ALVENEX.Core.Module;
 using ALVENEX.Core.Settings;
 using ALVENEX.Module.Controller.Diagnosis;
@@ -1050,6 +1051,74 @@ namespace ALVENEX.Module.Controller
         public void ResetTempFieldCalSetpoints(float[] setpoints, int[] facDDIndexs)
         {
             CtrlFeature.ResetTempCalSetpoints(setpoints, facDDIndexs);
+        }
+
+        /// <summary>
+        /// Compares the calibration kept on this instrument (the factory copy, then the user record in use) with
+        /// the one the board holds. False when a kept copy differs: info_save is that copy and isTPWriteOper tells
+        /// that it is the factory one, written back under the Factory role.
+        /// </summary>
+        public bool CheckTemperatureFieldCalibrationIsSame(out CalibrationDataInfo info_save, out bool isTPWriteOper)
+        {
+            info_save = null;
+            isTPWriteOper = false;
+            try
+            {
+                CalibrationDataInfo factory = TempCalibrationDataMgr.GetOtherCalDataInfo(CalibrationDataInfo.FactoryGuid);
+                if (!IsSameOnBoard(factory, CalibrationRole.Factory))
+                {
+                    info_save = factory;
+                    isTPWriteOper = true;
+                    return false;
+                }
+                CalibrationDataInfo user = null;
+                if (!ControllerCalibrationSetting.UserCalibrated && ControllerCalibrationSetting.UsedCalibrationRowid != 0)
+                {
+                    foreach (CalibrationHeader header in TempCalibrationDataMgr.GetCalibrationDataHeaders())
+                    {
+                        if (header.Rowid == ControllerCalibrationSetting.UsedCalibrationRowid)
+                            user = TempCalibrationDataMgr.GetCalDataInfo(header.Id);
+                    }
+                }
+                if (!IsSameOnBoard(user, CalibrationRole.User))
+                {
+                    info_save = user;
+                    return false;
+                }
+            }
+            catch (Exception ex)
+            {
+                LogHelper.WriteError(typeof(Controller), ex.ToString());
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// True when nothing is kept, when the board cannot be read, or when the board's datagram equals the kept one.
+        /// </summary>
+        private static bool IsSameOnBoard(CalibrationDataInfo info, CalibrationRole role)
+        {
+            if (info == null || info.IndicationData == null || info.IndicationData.Length == 0)
+                return true;
+            ControllerCalibrationData onBoard;
+            if (!Commands.GetSelfCalibrationFinally(out onBoard, role))
+                return true;
+            return onBoard != null && ArrayByteEqual(onBoard.Datagram, info.IndicationData);
+        }
+
+        /// <summary>
+        /// Writes a kept calibration back to the board (Factory role when isTPWriteOper, else User) and reads it back.
+        /// </summary>
+        public bool DoTempCalibrationDataRestore(CalibrationDataInfo info, bool isTPWriteOper)
+        {
+            ControllerCalibrationData data = info == null ? null : ControllerCalibrationData.Parse(info.IndicationData);
+            if (data == null)
+                return false;
+            CalibrationRole role = isTPWriteOper ? CalibrationRole.Factory : CalibrationRole.User;
+            if (!Commands.SetSelfCalibrationAbsolute(data, role))
+                return false;
+            ControllerCalibrationData reCal;
+            return Commands.GetSelfCalibrationFinally(out reCal, role) && reCal != null && ArrayByteEqual(reCal.Datagram, data.Datagram);
         }
 
         public bool GetComparisonRTDData(out float value)
