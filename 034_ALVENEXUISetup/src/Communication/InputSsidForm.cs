@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using ALVENEX.UI.Components;
 using ALVENEX.Resources;
-using ALVENEX.Wlan.WIFI.Lrd.WLAN;
+using static ALVENEX.Wlan.WIFI.Lrd.WLAN;
 using Laird.WIFI.SDK;
 using ALVENEX.UI.Setup.Communication;
 
