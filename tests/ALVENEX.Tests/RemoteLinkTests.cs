@@ -11,6 +11,8 @@ using Xunit;
 
 namespace ALVENEX.Tests
 {
+    // Tests that start child processes run one at a time.
+    [Collection("Child processes")]
     public class RemoteLinkTests
     {
         [Fact]

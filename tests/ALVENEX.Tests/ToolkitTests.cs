@@ -10,6 +10,8 @@ using Xunit;
 
 namespace ALVENEX.Tests
 {
+    // Tests that start child processes run one at a time.
+    [Collection("Child processes")]
     public class ToolkitTests
     {
         private static readonly object displayLock = new object();
