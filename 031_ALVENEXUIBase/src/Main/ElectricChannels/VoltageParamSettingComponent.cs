@@ -1,3 +1,4 @@
+using ALVENEX.Module.Electric.Enums;
 using ALVENEX.Module.Electric.Parameters;
 using System;
 using System.Drawing;
