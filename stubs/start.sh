@@ -9,7 +9,7 @@
 # - each serial port name (COM0 electrical board, COM1 HART transmitter, COM2 BLE module, COM3 controller
 #   board, COM5, COM10 USB) is a socat pseudo-terminal pair: <data>/COMn is the program's end,
 #   <data>/.ports/COMn the device's end, held by the board stand-ins stubs/ControllerBoard and
-#   stubs/ElectricalBoard (sharing <data>/.ports/boards.state) when they are built;
+#   stubs/ElectricalBoard (sharing <data>/.ports/boards.state) and stubs/BLEModule (COM2; its peer on 127.0.0.1:8002) when they are built;
 # - runs `mono <Program>.exe` from the data folder with MONO_IOMAP=all and LD_PRELOAD=libcepaths.so,
 #   under xvfb-run when $DISPLAY is empty.
 set -euo pipefail
@@ -81,6 +81,7 @@ standin() # <name> <args>: starts stubs/<name> when it is built
 # Both boards share the block temperature through the state file.
 standin ControllerBoard "$DATA/.ports/COM3" "$DATA/.ports/boards.state"
 standin ElectricalBoard "$DATA/.ports/COM0" "$DATA/.ports/COM1" "$DATA/.ports/boards.state"
+standin BLEModule "$DATA/.ports/COM2" 8002
 
 # Run the program from the data folder.
 cd "$DATA"
