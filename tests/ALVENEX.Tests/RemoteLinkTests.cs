@@ -82,6 +82,8 @@ namespace ALVENEX.Tests
                 for (int i = 0; i < 50 && !(File.Exists(Path.Combine(dir, "COM2")) && File.Exists(moduleEnd)); i++)
                     System.Threading.Thread.Sleep(100);
                 module = Process.Start(new ProcessStartInfo("mono", string.Format("\"{0}\" \"{1}\" 18009", standIn, moduleEnd)) { UseShellExecute = false });
+                for (int i = 0; i < 100 && !System.Array.Exists(System.Net.NetworkInformation.IPGlobalProperties.GetIPGlobalProperties().GetActiveTcpListeners(), e => e.Port == 18009); i++)
+                    System.Threading.Thread.Sleep(100);
                 ScpiListener.Entity.AddCommands(new SCommand("SYSTem:BLE:TEST?", info => { ScpiListener.Entity.WriteToOutBuffer("BLE,TEST"); return true; }));
                 BLESettingProfile.Enabled = true;
                 CommClients.InitializeBLESlave(true);
