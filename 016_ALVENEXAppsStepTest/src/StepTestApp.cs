@@ -6,8 +6,6 @@ using Newtonsoft.Json;
 using ALVENEX.Apps.AppBase;
 using ALVENEX.Core.Module;
 using ALVENEX.Module.Controller;
-using ALVENEX.Module.Controller.Parameters;
-using ALVENEX.Module.Controller.Settings;
 using ALVENEX.Module.Electric;
 using ALVENEX.Module.Electric.Parameters;
 using ALVENEX.Resources;
