@@ -86,6 +86,10 @@ standin BLEModule "$DATA/.ports/COM2" 8002
 # Run the program from the data folder.
 cd "$DATA"
 export MONO_IOMAP=all MONO_REGISTRY_PATH="$DATA/registry" CEPATHS_ROOT="$DATA"
+# The kernel objects of the CE stand-in (named events, shared memory) live under TMPDIR: each start is a
+# fresh boot, so an event left signalled by an earlier run does not reach this one.
+export TMPDIR="$DATA/.kernel"
+rm -rf "$TMPDIR" && mkdir -p "$TMPDIR"
 RUN=(env LD_PRELOAD="$ROOT/stubs/build/libcepaths.so" mono "FlashDisk/ALVENEX/$PROGRAM.exe" "$@")
 if [ -z "${DISPLAY:-}" ]; then
     xvfb-run -a -s "-screen 0 640x480x24" sh -c 'echo "display $DISPLAY" >&2; exec "$@"' sh "${RUN[@]}"
