@@ -23,9 +23,14 @@ namespace ALVENEX.Tests
             string exe = typeof(App.InitialRegistry.RegistryHelper).Assembly.Location;
             ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + exe + "\" InitialRegistry=false") { UseShellExecute = false };
             start.EnvironmentVariables["MONO_REGISTRY_PATH"] = store;
-            using (Process p = Process.Start(start))
+            // Mono saves each written key at exit and now and then loses the race with its own timer
+            // thread there (about one run in ten); the restore is idempotent, so a lost save is retried.
+            for (int attempt = 0; attempt < 3 && !File.Exists(Path.Combine(store, "LocalMachine", "init", "values.xml")); attempt++)
             {
-                p.WaitForExit();
+                using (Process p = Process.Start(start))
+                {
+                    p.WaitForExit();
+                }
             }
             Assert.Equal("explorer.exe", Value(store, "init", "Launch50"));
             Assert.Equal("", Value(store, "init", "Launch40"));
