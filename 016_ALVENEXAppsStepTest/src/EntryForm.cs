@@ -8,7 +8,6 @@ using SelreFen.OS;
 using ALVENEX.Windows.Forms;
 using ALVENEX.UI.Components;
 using ALVENEX.Apps.AppBase;
-using ALVENEX.UI.Base.Product;
 using ALVENEX.UI.Base.Application.StepTest;
 using ALVENEX.Module.Controller;
 using ALVENEX.Module.Electric;

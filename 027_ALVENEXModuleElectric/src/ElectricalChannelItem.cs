@@ -12,6 +12,10 @@ namespace ALVENEX.Module.Electric
         /// </summary>
         None = -1,
         V = 0,
+        /// <summary>
+        /// 24 V 回路电源输出
+        /// </summary>
+        Supply24V = 1,
         mA = 2,
         mV = 3,
         R400 = 4,

@@ -164,8 +164,9 @@ namespace ALVENEX.UI.Base.Main.ElectricSettings
             }
         }
 
-        void OnUnit_Click(NumericRangeBox rangeBox, ucButton btnUnit, Unit unit)
+        void OnUnit_Click(Form owner, ucButton btnUnit, Unit unit)
         {
+            NumericRangeBox rangeBox = (NumericRangeBox)owner;
             rangeBox.IsLRVLessThanURV = false;
             string title = StringsManager.GetString("ATC_ElectricSettings_Scale_TemperatureUnits");
             string[] eus = new string[] { TemperatureUnit.C.Name, TemperatureUnit.F.Name, TemperatureUnit.K.Name };
@@ -219,8 +220,8 @@ namespace ALVENEX.UI.Base.Main.ElectricSettings
                 {
                     if (rlf.ShowDialog() == DialogResult.OK)
                     {
-                        ((sender as ucToolButton).Parent as RadioListForm).Tag.As<NumericRangeBox>().Unit = Units.GetUnitById(EUnitIds[rlf.SelectedIndex]) as ElectricUnit;
-                        (sender as ucToolButton).Parent.As<RadioListForm>().DialogResult = System.Windows.Forms.DialogResult.Yes;
+                        (((sender as ucToolButton).Parent as RadioListForm).Tag as NumericRangeBox).Unit = Units.GetUnitById(EUnitIds[rlf.SelectedIndex]) as ElectricUnit;
+                        ((sender as ucToolButton).Parent as RadioListForm).DialogResult = System.Windows.Forms.DialogResult.Yes;
                     }
                 }
             }
@@ -231,7 +232,7 @@ namespace ALVENEX.UI.Base.Main.ElectricSettings
                     kb.Title = string.Format("{0}{1}", StringsManager.GetString("ATC_Custom"), StringsManager.GetString("ATC_Unit"));
                     kb.MaxLength = 10;
                     // The keypad starts with the current unit name and allows up to 10 characters.
-                    kb.PadText = ((sender as ucToolButton).Parent as RadioListForm).Tag.As<NumericRangeBox>().Unit.Name;
+                    kb.PadText = (((sender as ucToolButton).Parent as RadioListForm).Tag as NumericRangeBox).Unit.Name;
                     if (kb.ShowDialog() == DialogResult.OK)
                     {
                         // An empty custom unit is refused with an error sound and the unit picker
@@ -241,8 +242,8 @@ namespace ALVENEX.UI.Base.Main.ElectricSettings
                             Sound.Error();
                             return;
                         }
-                        ((sender as ucToolButton).Parent as RadioListForm).Tag.As<NumericRangeBox>().Unit = new TextualUnit(kb.PadText);
-                        (sender as ucToolButton).Parent.As<RadioListForm>().DialogResult = System.Windows.Forms.DialogResult.Yes;
+                        (((sender as ucToolButton).Parent as RadioListForm).Tag as NumericRangeBox).Unit = new TextualUnit(kb.PadText);
+                        ((sender as ucToolButton).Parent as RadioListForm).DialogResult = System.Windows.Forms.DialogResult.Yes;
                     }
                 }
             }
