@@ -762,6 +762,14 @@ namespace ALVENEX.Communication.Comm
         {
         }
 
+        /// <summary>
+        /// The MAC address as hex text, e.g. 00155D012345.
+        /// </summary>
+        public new string PhysicalAddress
+        {
+            get { return base.PhysicalAddress.ToString(); }
+        }
+
         private static EthernetAdapter entity = null;
     }
 }

@@ -1,5 +1,7 @@
 // Stand-in for the Laird Bluetooth stack of the Windows CE image (btd.dll/bthutil): the radio
 // mode and the local stack versions. It keeps the mode the calls set; no peer is ever found.
+using System.Collections.Generic;
+
 namespace Laird.BT.SDK
 {
     public static class Bth
@@ -19,6 +21,15 @@ namespace Laird.BT.SDK
         public static int Mode
         {
             get { return mode; }
+        }
+
+        /// <summary>
+        /// Runs a device inquiry; returns the address and name of each peer that answered (none
+        /// here).
+        /// </summary>
+        public static Dictionary<string, string> Inquiry()
+        {
+            return new Dictionary<string, string>();
         }
 
         public const string StackVersion = "Laird BT 1.2.0";

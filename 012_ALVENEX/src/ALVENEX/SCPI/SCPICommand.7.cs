@@ -14,6 +14,7 @@ using ALVENEX.UI.Base;
 
 using ALVENEX.Communication;
 using ALVENEX.Core.Settings;
+using Settings = ALVENEX.Core.Settings;
 using SelreFen.Application.Core;
 
 namespace ALVENEX.SCPI

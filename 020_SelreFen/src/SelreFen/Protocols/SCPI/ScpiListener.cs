@@ -207,7 +207,7 @@ namespace SelreFen.Protocols.SCPI
             lock (sync)
             {
                 outBuffer.Clear();
-                foreach (string command in Split(line, ';'))
+                foreach (string command in ScpiParser.SplitString(line, ';'))
                 {
                     if (command.Trim().Length > 0)
                         Execute(command.Trim());
@@ -229,7 +229,7 @@ namespace SelreFen.Protocols.SCPI
             List<string> tokens = new List<string>();
             if (paramPart.Length > 0)
             {
-                foreach (string token in Split(paramPart, ','))
+                foreach (string token in ScpiParser.SplitString(paramPart, ','))
                     tokens.Add(token.Trim());
             }
 
@@ -276,37 +276,6 @@ namespace SelreFen.Protocols.SCPI
             if (beep != null)
                 beep();
             AddItemToErrorQueue(data, error is CommandError ? ErrorType.Command : ErrorType.Execution);
-        }
-
-        /// <summary>
-        /// Splits text at separator outside quoted strings.
-        /// </summary>
-        private static List<string> Split(string text, char separator)
-        {
-            List<string> parts = new List<string>();
-            StringBuilder part = new StringBuilder();
-            char quote = '\0';
-            foreach (char c in text)
-            {
-                if (quote != '\0')
-                {
-                    if (c == quote)
-                        quote = '\0';
-                }
-                else if (c == '"' || c == '\'')
-                {
-                    quote = c;
-                }
-                else if (c == separator)
-                {
-                    parts.Add(part.ToString());
-                    part.Length = 0;
-                    continue;
-                }
-                part.Append(c);
-            }
-            parts.Add(part.ToString());
-            return parts;
         }
 
         private void Log(Action<Type, string> log, string message)
