@@ -234,7 +234,8 @@ namespace ControllerBoard
             b.AddRange(IBitConverter.GetBytes(0f, false));
             if (type == 1)
             {
-                foreach (float v in new float[] { 12f, 5f, 3.3f, Ambient + 5, 3.3f, Ambient + 15, 0.5f, 1500f, 0.5f, 1500f, 1.0f, 0.5f, 1.5f, 1.0f, 0f, 0f })
+                // The over-temperature sense voltage, ratio resistance and constant current sit inside their normal bands (DiagnosisParams).
+                foreach (float v in new float[] { 12f, 5f, high ? 1.319f : 0.833f, Ambient + 5, 3.3f, Ambient + 15, 0.5f, 1500f, 0.5f, 1500f, 2.4f, 0.5f, 1.5f, 0.5f, 0f, 0f })
                     b.AddRange(Le(v));
                 b.AddRange(new byte[6 + 16]);
             }
