@@ -101,6 +101,7 @@ namespace ALVENEX.Core.Settings
                 }
                 return languages;
             }
+            set { Profile.SetValue(GeneralSection, "Language", string.Join(",", value.ToArray())); }
         }
 
         /// <summary>
@@ -159,26 +160,31 @@ namespace ALVENEX.Core.Settings
         public static bool WLANEnable
         {
             get { return GetBool("WLANEnable"); }
+            set { Profile.SetValue(GeneralSection, "WLANEnable", value); }
         }
 
         public static bool BTEnable
         {
             get { return GetBool("BTEnable"); }
+            set { Profile.SetValue(GeneralSection, "BTEnable", value); }
         }
 
         public static bool HARTEnable
         {
             get { return GetBool("HARTEnable"); }
+            set { Profile.SetValue(GeneralSection, "HARTEnable", value); }
         }
 
         public static bool TASKEnable
         {
             get { return GetBool("TASKEnable"); }
+            set { Profile.SetValue(GeneralSection, "TASKEnable", value); }
         }
 
         public static bool ElectricEnable
         {
             get { return GetBool("ElectricEnable"); }
+            set { Profile.SetValue(GeneralSection, "ElectricEnable", value); }
         }
 
         /// <summary>
