@@ -12,7 +12,7 @@ namespace ALVENEX.Tests
     [Collection("Child processes")]
     public class ControllerTests
     {
-        static bool WaitFor(Func<bool> condition, int milliseconds)
+        internal static bool WaitFor(Func<bool> condition, int milliseconds)
         {
             DateTime end = DateTime.Now.AddMilliseconds(milliseconds);
             while (!condition() && DateTime.Now < end)

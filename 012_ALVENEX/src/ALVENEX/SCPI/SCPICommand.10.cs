@@ -30,7 +30,7 @@ namespace ALVENEX.SCPI
         private static bool isForwardShow = false;
         private static bool isToolingUpdating = false;
         private static ElectricalHartChannel hartChannel = ElectricalChannel.CHA_HART;
-        private static LiveData _liveData = new LiveData();
+        private static ALVENEX.CloudClient.LinkToServer.LiveData _liveData = new ALVENEX.CloudClient.LinkToServer.LiveData();
         private static SelreFen.MqttR.Client.DeviceInfo _deviceInfo = new SelreFen.MqttR.Client.DeviceInfo();
         private static CaptchaBoxEventHandler captchaBoxHandler = null;
 
