@@ -1,6 +1,8 @@
 using System.Collections.Concurrent;
 using System.Diagnostics;
+using System.Net;
 using System.Net.NetworkInformation;
+using System.Net.Sockets;
 using System.Text;
 using ALVENEX.CloudClient.LinkToServer;
 using SelreFen.MqttR.Client;
@@ -22,7 +24,11 @@ namespace ALVENEX.Tests
         [Fact]
         public void ClientWrapperGoesOnlineUploadsLiveDataAndAnswersScpi()
         {
-            const int port = 18883;
+            // A free port, so that runs side by side do not meet on one broker.
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
             Process broker = Process.Start(new ProcessStartInfo("mosquitto", "-p " + port) { UseShellExecute = false, RedirectStandardError = true });
             ProtobufSerializer serializer = new ProtobufSerializer();
             BlockingCollection<MqttMsgPublishEventArgs> uploads = new BlockingCollection<MqttMsgPublishEventArgs>();
