@@ -137,14 +137,14 @@ namespace ALVENEX.UI.Components
                         this.btnBottom.DialogResult = System.Windows.Forms.DialogResult.None;
                         this.btnBottom.Visible = true;
                         break;
-                    // Both buttons are hidden and inert, so the form provides its own controls.
+                    // Both buttons are inert: the form gives them their images and Tapped handlers.
                     case TitleButtons.LeftCustomRightCustom:
                         this.btnTop.Image = null;
                         this.btnTop.DialogResult = System.Windows.Forms.DialogResult.None;
-                        this.btnTop.Visible = false;
+                        this.btnTop.Visible = true;
                         this.btnBottom.Image = null;
                         this.btnBottom.DialogResult = System.Windows.Forms.DialogResult.None;
-                        this.btnBottom.Visible = false;
+                        this.btnBottom.Visible = true;
                         break;
                 }
             }

@@ -19,7 +19,8 @@ namespace ALVENEX.Windows.Forms
         private string[] optionsTexts = new string[0];
         private string[] localizeableOptionsTextKeywords;
         private Image[] optionImages = new Image[0];
-        private int optionCount;
+        // Rows whose designer gives only their option texts are on/off rows of two options.
+        private int optionCount = 2;
         private int selectedIndex;
         private ListOptionsItemStyle itemStyle = ListOptionsItemStyle.TextEdit;
 
@@ -119,6 +120,11 @@ namespace ALVENEX.Windows.Forms
 
         private string OptionText(int index)
         {
+            // The language file's text wins over the text the designer wrote after the keys.
+            if (localizeableOptionsTextKeywords != null && index >= 0 && index < localizeableOptionsTextKeywords.Length)
+            {
+                return StringsManager.GetString(localizeableOptionsTextKeywords[index]);
+            }
             return index >= 0 && index < optionsTexts.Length ? optionsTexts[index] : string.Empty;
         }
 
