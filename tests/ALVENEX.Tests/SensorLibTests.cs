@@ -1,8 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using ALVENEX.Core.Module;
+using ALVENEX.UI.Base.Sensors;
+using ALVENEX.UI.Components;
 using SelreFen.Formulae.Temperature;
+using SelreFen.Formulae.Temperature.RTDS;
 using SelreFen.SensorLib;
 using SelreFen.SensorLib.DataAccess;
 using SelreFen.SensorLib.Enums;
@@ -71,6 +75,27 @@ namespace ALVENEX.Tests
             Assert.Equal(100.02 * (1 + 3.9e-3 * 150 - 5.8e-7 * 150 * 150), sensor.ConvertToElectrical(150), 6);
             Assert.Equal(150, sensor.ConvertToTemperature(sensor.ConvertToElectrical(150)), 4);
             Assert.Equal(cvd.Id, (sensor.BindingSensorInfo as TemperatureSensorInfo).Id);
+            SensorSQLiteHelper.Connection.Close();
+        }
+
+        [Fact]
+        public void AUserRTDSavedThroughItsEditorConvertsWithItsOwnR0()
+        {
+            ToolkitTests.EnsureDisplay();
+            SensorSQLiteHelper.InitializeSensorSQLiteHelper(Path.Combine(Path.GetTempPath(), "sensorlib-" + Guid.NewGuid().ToString("N"), "Sensors.db"));
+            RTDSensor entered = new RTDSensor { Name = "Pt1000 user", SN = "U-1", BaseSensorName = RTD.Pt100_385.OfficalName, R0 = 1000, TMin = -50, TMax = 400 };
+            using (SensorsRTDInfoForm form = new SensorsRTDInfoForm(entered, true))
+            {
+                ucToolBar toolBar = null;
+                foreach (System.Windows.Forms.Control c in form.Controls)
+                    toolBar = (c as ucToolBar) ?? toolBar;
+                typeof(System.Windows.Forms.Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(toolBar.BottomButton, new object[] { EventArgs.Empty });
+                Assert.Equal(System.Windows.Forms.DialogResult.OK, form.DialogResult);
+            }
+
+            TemperatureSensorInfo stored = TableUUTSensor.GetSensor("Pt1000 user", "U-1", SensorType.RTDSensor, false);
+            TemperatureSensor sensor = SensorInfosMgr.GetSensor(stored);
+            Assert.Equal(100, sensor.ConvertToTemperature(1385.055), 2);
             SensorSQLiteHelper.Connection.Close();
         }
     }

@@ -7,6 +7,7 @@ using SelreFen.Formulae.Temperature.CotPRTReferenceFunc;
 using SelreFen.Formulae.Temperature.NTCS;
 using SelreFen.Formulae.Temperature.RTDS;
 using SelreFen.Formulae.Temperature.SPRTS;
+using SelreFen.Formulae.Temperature.TCS;
 using SelreFen.SensorLib;
 using SelreFen.SensorLib.DataAccess;
 using SelreFen.SensorLib.Enums;
@@ -137,6 +138,39 @@ namespace ALVENEX.Core.Module
             {
                 NTCSensor n = (NTCSensor)info;
                 sensor = new NTC(id, n.SN, n.Name, n.Name, n.TemperatureUnitId, n.TMin, n.TMax, n.Rn, n.Tn, n.B);
+            }
+            else if (info is RTDSensor)
+            {
+                RTDSensor r = (RTDSensor)info;
+                RTD rtd = RTD.GetRTDByOfficalName(r.BaseSensorName, false);
+                if (rtd != null)
+                {
+                    // The base curve scaled to the sensor's R0, its resistance range with it.
+                    sensor = new RTD(rtd, r.R0, r.Name, id, r.SN, true);
+                    if (r.TMax > r.TMin)
+                    {
+                        sensor.TMin = r.TMin;
+                        sensor.TMax = r.TMax;
+                    }
+                }
+            }
+            else if (info is TCStandardSensor)
+            {
+                TCStandardSensor s = (TCStandardSensor)info;
+                TC tc = TC.GetTCByName(s.BaseTCName);
+                if (tc != null)
+                {
+                    // The calibration points (temperature to correction) correct the type's curve.
+                    sensor = new CustomTC(tc, id, s.SN, s.Name, 0, 0, 0, 0);
+                    sensor.CaliData = s.SensorParameter;
+                }
+            }
+            else if (info is CustomTCSensor)
+            {
+                CustomTCSensor s = (CustomTCSensor)info;
+                TC tc = TC.GetTCByName(s.BaseTCName);
+                if (tc != null)
+                    sensor = new CustomTC(tc, id, s.SN, s.Name, s.A, s.B, s.C, s.D);
             }
             if (sensor != null)
                 sensor.BindingSensorInfo = info;

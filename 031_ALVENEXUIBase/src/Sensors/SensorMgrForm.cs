@@ -860,7 +860,7 @@ namespace ALVENEX.UI.Base.Sensors
                         securityPassword = AuthorityManager.DataPassword;
                         if ( !String.IsNullOrEmpty( securityPassword ) )
                         {
-                            if ( !ALVENEX.UI.Components.AuthorityManagerHelper.CheckPassword( securityPassword ) )
+                            if ( !ALVENEX.UI.Components.AuthorityManagerHelper.CheckPassword( securityPassword, new string[] { AuthorityManager.FacturerAdminPassword }, null ) )
                                 return;
                         }
                     }

@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using ALVENEX.Core.Module;
+using ALVENEX.Module.Electric;
 using ALVENEX.Resources;
 using ALVENEX.UI.Components;
 using ALVENEX.Windows.Forms;
@@ -53,6 +54,15 @@ namespace ALVENEX.UI.Base.Sensors
         {
             get { return titleBar.Title; }
             set { titleBar.Title = value; }
+        }
+
+        /// <summary>
+        /// The record of the smart probe on the reference input, as read from it now; an empty
+        /// smart CVD record (which OK does not store) when no probe answers.
+        /// </summary>
+        public SensorsSmartInfoForm()
+            : this(ReadProbe())
+        {
         }
 
         public SensorsSmartInfoForm(TemperatureSensorInfo info)
@@ -112,6 +122,13 @@ namespace ALVENEX.UI.Base.Sensors
             this.ResumeLayout(false);
         }
 
+        private static TemperatureSensorInfo ReadProbe()
+        {
+            SmartReferenceSensorInfo smart;
+            TemperatureSensorInfo info = Electricity.Commands.GetPRTInfo(out smart) ? SensorInfosMgr.GetSensorInfo(smart) : null;
+            return info ?? SensorInfosMgr.GetSensorInfo(new SmartReferenceSensorInfo() { SensorType = 0x01 });
+        }
+
         private int AddRow(string keyword, string head, string tail, int top)
         {
             ucListItem item = new ucListItem();
@@ -127,7 +144,7 @@ namespace ALVENEX.UI.Base.Sensors
 
         private void BottomButton_Tapped(object sender, EventArgs e)
         {
-            if (!isReadOnly)
+            if (!isReadOnly && !string.IsNullOrEmpty(sensorInfo.Name))
             {
                 if (isCopy)
                 {

@@ -4,8 +4,8 @@ using ProtoBufEx = ProtoBuf;
 namespace SelreFen.SensorLib.Sensors
 {
     /// <summary>
-    /// A stored sensor kind bound to its ProtoInclude tag in TemperatureSensorInfo; it carries only
-    /// the common sensor data.
+    /// A user RTD: a built-in RTD curve (BaseSensorName, its official name) scaled to this
+    /// sensor's own R0.
     /// </summary>
     [ProtoBufEx::ProtoContract]
     public class RTDSensor : TemperatureSensorInfo
@@ -13,5 +13,11 @@ namespace SelreFen.SensorLib.Sensors
         public RTDSensor()
         {
         }
+
+        [ProtoBufEx::ProtoMember(1)]
+        public string BaseSensorName { get; set; }
+
+        [ProtoBufEx::ProtoMember(2)]
+        public double R0 { get; set; }
     }
 }
