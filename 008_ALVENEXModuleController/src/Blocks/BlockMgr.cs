@@ -43,6 +43,15 @@ namespace ALVENEX.Module.Controller.Blocks
         }
 
         /// <summary>
+        /// 保存块（文件名即块名称）
+        /// </summary>
+        public static bool SaveBlockStyle(BlockStyle block)
+        {
+            Directory.CreateDirectory(BlocksPath);
+            return iProfile.Save(FileName(block.Name), block);
+        }
+
+        /// <summary>
         /// 删除块
         /// </summary>
         public static void DeleteBlock(string name)

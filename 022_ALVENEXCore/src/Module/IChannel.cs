@@ -53,7 +53,12 @@ namespace ALVENEX.Core.Module
         /// <summary>
         /// 虚拟模组
         /// </summary>
-        VirtualModule = 1001
+        VirtualModule = 1001,
+
+        /// <summary>
+        /// 自定义通道（外部参考的虚拟通道）
+        /// </summary>
+        Custom1 = 10001
     }
 
     /// <summary>

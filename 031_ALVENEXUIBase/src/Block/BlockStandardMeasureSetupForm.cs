@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using ALVENEX.Module.Electric;
+using ALVENEX.Module.Electric.Enums;
 using ALVENEX.Windows.Forms;
 using SelreFen.Application.Core;
 using SelreFen.OS;

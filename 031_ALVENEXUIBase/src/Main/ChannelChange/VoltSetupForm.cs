@@ -1,4 +1,5 @@
 using ALVENEX.Module.Electric;
+using ALVENEX.Module.Electric.Enums;
 using ALVENEX.Module.Electric.Parameters;
 using ALVENEX.UI.Components;
 using ALVENEX.Windows.Forms;
