@@ -71,9 +71,19 @@ namespace SelreFen.Application.Core
             return new TValue(value, dot < 0 ? 0 : s.Length - dot - 1);
         }
 
-        public static explicit operator double(TValue value)
+        public static implicit operator double(TValue value)
         {
             return value._Value;
+        }
+
+        /// <summary>
+        /// A plain number as a reading with the decimals its shortest text shows (0.25 gives 2).
+        /// </summary>
+        public static implicit operator TValue(double value)
+        {
+            string text = value.ToString("R", CultureInfo.InvariantCulture);
+            int dot = text.IndexOf('.');
+            return new TValue(value, dot < 0 || text.IndexOfAny(new char[] { 'E', 'e' }) >= 0 ? 0 : Math.Min(15, text.Length - dot - 1));
         }
 
         public static explicit operator float(TValue value)
@@ -104,6 +114,60 @@ namespace SelreFen.Application.Core
         public static TValue operator /(TValue a, TValue b)
         {
             return new TValue(a._Value / b._Value, Math.Max(a._Decimals, b._Decimals));
+        }
+
+        // Mixed with plain numbers, the result keeps the decimals of the reading.
+        public static TValue operator +(TValue a, double b)
+        {
+            return new TValue(a._Value + b, a._Decimals);
+        }
+
+        public static TValue operator -(TValue a, double b)
+        {
+            return new TValue(a._Value - b, a._Decimals);
+        }
+
+        public static TValue operator -(double a, TValue b)
+        {
+            return new TValue(a - b._Value, b._Decimals);
+        }
+
+        public static TValue operator *(TValue a, double b)
+        {
+            return new TValue(a._Value * b, a._Decimals);
+        }
+
+        public static TValue operator *(double a, TValue b)
+        {
+            return new TValue(a * b._Value, b._Decimals);
+        }
+
+        public static TValue operator /(TValue a, double b)
+        {
+            return new TValue(a._Value / b, a._Decimals);
+        }
+
+        public static TValue operator +(double a, TValue b)
+        {
+            return new TValue(a + b._Value, b._Decimals);
+        }
+
+        public static TValue operator /(double a, TValue b)
+        {
+            return new TValue(a / b._Value, b._Decimals);
+        }
+
+        /// <summary>
+        /// With an integer the double forms would tie with the TValue forms, so these pick one.
+        /// </summary>
+        public static TValue operator *(TValue a, int b)
+        {
+            return new TValue(a._Value * b, a._Decimals);
+        }
+
+        public static TValue operator /(TValue a, int b)
+        {
+            return new TValue(a._Value / b, a._Decimals);
         }
 
         public static TValue operator -(TValue a)

@@ -1,0 +1,12 @@
+using SelreFen.Application.Core;
+
+namespace ALVENEX.Documenting.Errors
+{
+    /// <summary>
+    /// Gives the error of a reading: the measured input and output at a set value.
+    /// </summary>
+    public interface IError
+    {
+        ErrorResult CalculateError(TValue setValue, TValue input, TValue output);
+    }
+}
