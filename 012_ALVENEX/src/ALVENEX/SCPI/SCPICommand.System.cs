@@ -99,6 +99,22 @@ namespace ALVENEX.SCPI
             return ScpiListener.DecimalRound(double.Parse(commandInfo.ParamInfo[index].Value));
         }
 
+        /// <summary>
+        /// A reply is sent only when it has text: an empty value goes as "".
+        /// </summary>
+        private static void WriteText(string value)
+        {
+            ScpiListener.Entity.WriteToOutBuffer(string.IsNullOrEmpty(value) ? "\"\"" : value);
+        }
+
+        /// <summary>
+        /// Names as "a","b"; "" for none.
+        /// </summary>
+        private static void WriteList(IEnumerable<string> names)
+        {
+            WriteText(string.Join(",", names.Select(n => string.Format("\"{0}\"", n)).ToArray()));
+        }
+
         #region Date and time
         private static bool SetSystemDate(CommandInfo commandInfo)
         {
@@ -421,7 +437,7 @@ namespace ALVENEX.SCPI
                     AddMessageToErrorQueue(CustomError.Function_Not_Support, commandInfo);
                     return false;
             }
-            ScpiListener.Entity.WriteToOutBuffer(version);
+            WriteText(version);
             return true;
         }
         #endregion
@@ -537,7 +553,7 @@ namespace ALVENEX.SCPI
                 AddMessageToErrorQueue(CustomError.File_not_found, commandInfo);
                 return false;
             }
-            ScpiListener.Entity.WriteToOutBuffer(Convert.ToBase64String(File.ReadAllBytes(fileName)));
+            WriteText(Convert.ToBase64String(File.ReadAllBytes(fileName)));
             return true;
         }
 
@@ -638,7 +654,7 @@ namespace ALVENEX.SCPI
                 AddMessageToErrorQueue(CustomError.Key_name_not_found, commandInfo);
                 return false;
             }
-            ScpiListener.Entity.WriteToOutBuffer(value);
+            WriteText(value);
             return true;
         }
 
@@ -721,12 +737,12 @@ namespace ALVENEX.SCPI
 
         private static bool QueryTraceCatalog(CommandInfo commandInfo)
         {
-            ScpiListener.Entity.WriteToOutBuffer(string.Join(",", TraceFiles().Select(f => string.Format("\"{0}\"", Path.GetFileName(f))).ToArray()));
+            WriteList(TraceFiles().Select(f => Path.GetFileName(f)));
             return true;
         }
 
         /// <summary>
-        /// The lines of trace n of the catalog (1 the first; -1 the newest).
+        /// Trace n of the catalog (1 the first; -1 the newest), its CSV text as Base64.
         /// </summary>
         private static bool QueryTraceData(CommandInfo commandInfo)
         {
@@ -739,8 +755,11 @@ namespace ALVENEX.SCPI
                 return false;
             }
             using (FileStream stream = new FileStream(files[index], FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
-            using (StreamReader reader = new StreamReader(stream))
-                ScpiListener.Entity.WriteToOutBuffer(reader.ReadToEnd().TrimEnd('\r', '\n'));
+            using (MemoryStream data = new MemoryStream())
+            {
+                stream.CopyTo(data);
+                WriteText(Convert.ToBase64String(data.ToArray()));
+            }
             return true;
         }
 
@@ -950,8 +969,7 @@ namespace ALVENEX.SCPI
 
         private static bool GetExistLogoImagesName(CommandInfo commandInfo)
         {
-            string[] names = Directory.Exists(LogoPath) ? Directory.GetFiles(LogoPath, "*.bmp").Select(f => string.Format("\"{0}\"", Path.GetFileName(f))).ToArray() : new string[0];
-            ScpiListener.Entity.WriteToOutBuffer(string.Join(",", names));
+            WriteList(Directory.Exists(LogoPath) ? Directory.GetFiles(LogoPath, "*.bmp").Select(f => Path.GetFileName(f)) : new string[0]);
             return true;
         }
 
