@@ -784,8 +784,11 @@ namespace ALVENEX.Module.Controller
         /// </summary>
         public bool SoftTurnOffEnabled
         {
-            get { return !float.IsNaN(InnerURV); }
+            get { return softTurnOffEnabled && !float.IsNaN(InnerURV); }
+            set { softTurnOffEnabled = value; }
         }
+
+        bool softTurnOffEnabled = true;
 
         public double SoftTurnOffTemperatureCelsius
         {

@@ -187,6 +187,7 @@ namespace ALVENEX.Core.Settings
         public static bool TopExtEnable
         {
             get { return GetBool("TopExtEnable"); }
+            set { Profile.SetValue(GeneralSection, "TopExtEnable", value); }
         }
 
         public static bool BootUpPasswordProtectionEnable
