@@ -22,6 +22,14 @@ namespace ElectricalBoard
         readonly Dictionary<int, byte[]> calibration = new Dictionary<int, byte[]>();
         readonly byte[] store = new byte[1024];
         byte category = 0;
+        // Identity kept by read code: serial number (4), tag (10, read up to a NUL), copyright (12),
+        // manufacture and last maintenance dates (14, 16: year high, low, month, day); the program
+        // sets each with the code after it.
+        readonly Dictionary<int, byte[]> identity = new Dictionary<int, byte[]>
+        {
+            { 4, Encoding.ASCII.GetBytes("EB0000001") }, { 10, new byte[1] }, { 12, new byte[0] },
+            { 14, new byte[] { 0x07, 0xE8, 1, 1 } }, { 16, new byte[] { 0x07, 0xE8, 1, 1 } }
+        };
         bool supply24V = true;
         uint ticks = 0;
 
@@ -117,7 +125,9 @@ namespace ElectricalBoard
             switch (request.Code)
             {
                 case 2: reply = Encoding.ASCII.GetBytes("ELECTRIC"); break;
-                case 4: reply = Encoding.ASCII.GetBytes("EB0000001"); break;
+                case 4: case 10: case 12: case 14: case 16: reply = identity[request.Code]; break;
+                case 5: case 13: case 15: case 17: identity[request.Code - 1] = d ?? new byte[0]; break;
+                case 11: identity[10] = Encoding.ASCII.GetBytes(Encoding.ASCII.GetString(d ?? new byte[0]) + "\0"); break;
                 case 6: reply = Encoding.ASCII.GetBytes("RTC-ELEC V01.00"); break;
                 case 8: reply = Encoding.ASCII.GetBytes("ATC-ELEC V01.00.00.00"); break;
                 case 1003: reply = Encoding.ASCII.GetBytes("LOADER V01.00"); break;
