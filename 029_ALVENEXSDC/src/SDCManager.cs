@@ -3,8 +3,6 @@ using System.Windows.Forms;
 using SelreFen.OS;
 using SelreFen.IO.Log;
 using ALVENEX.SDCControls.Resources;
-using ALVENEX.SDCControls.UIStyle;
-using ALVENEX.SDCControls.Globals;
 using ALVENEX.SDCControls.BaseComponent;
 using SDCModule;
 using SDCModule.SDCSupportModule;

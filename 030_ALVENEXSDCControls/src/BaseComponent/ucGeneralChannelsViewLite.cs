@@ -29,7 +29,7 @@ namespace ALVENEX.SDCControls.BaseComponent
             }
         }
 
-        private ucBaseChannelLite intChannelView = new ucBaseChannelLite(InternalReferenceChannel.Entity);
+        private ucBaseChannelLite intChannelView = new ucBaseChannelLite(ALVENEX.Module.Controller.Controller.Entity);
         /// <summary>
         /// Internal Reference channel view
         /// </summary>

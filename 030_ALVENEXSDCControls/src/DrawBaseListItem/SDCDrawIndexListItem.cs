@@ -1,10 +1,8 @@
 using System;
 using System.Windows.Forms;
-using ALVENEX.Controls;
 using ALVENEX.SDCControls.Forms;
 using ExecuterType = global::SDCModule.ExecuterType;
 using SDC = global::SDCModule.SDCDrawClass;
-using ALVENEX.SDCControls.Resource;
 using ALVENEX.SDCControls;
 
 namespace ALVENEX.SDCControls.DrawBaseListItem
@@ -19,7 +17,7 @@ namespace ALVENEX.SDCControls.DrawBaseListItem
         /// 顯示數值物件list item物件 建構子
         /// </summary>
         /// <param name="baseData">參考SDCDrawData</param>
-        public SDCDrawIndexListItem(SDC.SDCDrawIndex baseData)
+        public SDCDrawIndexListItem(global::SDCModule.SDCDrawClass.SDCDrawIndex baseData)
             : this()
         {
             ddDrawData = baseData;

@@ -2,10 +2,9 @@ using System;
 using System.Windows.Forms;
 using ALVENEX.Windows.Forms;
 using ALVENEX.SDCControls.Forms;
-using ALVENEX.SDCModule.SDCDrawClass;
-using ALVENEX.SelreFen.Windows.Controls;
+using SDCModule.SDCDrawClass;
 using ALVENEX.Resources;
-using ALVENEX.SDCModule;
+using SDCModule;
 #if PocketPC
 using SelreFen.OS;
 #endif

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using SDCModule;
-using SDCModule.SDCStaticClass;
 using SDCModule.SDCDrawClass;
 using ALVENEX.Windows.Forms;
 using System.Drawing;

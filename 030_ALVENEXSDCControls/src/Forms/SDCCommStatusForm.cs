@@ -24,7 +24,7 @@ namespace ALVENEX.SDCControls.Forms
 
         private void InitializeComponent()
         {
-            this.sdcToolBar = new ALVENEX.SDCControls.SDCToolBar();
+            this.sdcToolBar = new SDCToolBar();
             this.ddItemTitleBar = new ALVENEX.UI.Components.ucTitleBar();
             this.commStatusList = new ucPanel();
             this.SuspendLayout();

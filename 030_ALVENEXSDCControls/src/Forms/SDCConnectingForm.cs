@@ -5,13 +5,12 @@ using ALVENEX.SDCControls.Forms;
 using ALVENEX.Windows.Forms;
 using ALVENEX.UI.Components;
 using ALVENEX.SDCControls.Resources;
-using ALVENEX.SelreFen.Windows.Controls;
 using System.Drawing;
 using ALVENEX.Resources;
 using SelreFen.OS;
 using System.Threading;
 using SelreFen.IO.Log;
-using ALVENEX.SDCModule;
+using SDCModule;
 #if PocketPC
 using SelreFen.OS;
 #endif

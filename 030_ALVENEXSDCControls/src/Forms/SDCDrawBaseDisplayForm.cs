@@ -229,7 +229,7 @@ namespace ALVENEX.SDCControls.Forms
                 // updates.
                 if (this.mainDrawData.IsVariable())
                 {
-                    this.monitoredItemList.Add(this.mainDrawData.GetItem());
+                    this.activeVariableList.Add(this.mainDrawData.GetItem());
                 }
             }
         }

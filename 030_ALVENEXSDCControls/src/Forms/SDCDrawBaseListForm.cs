@@ -31,9 +31,9 @@ namespace ALVENEX.SDCControls.Forms
       /// </summary>
       private void InitializeComponent()
       {
-          this.sdcToolBar = new ALVENEX.SDCControls.SDCToolBar();
+          this.sdcToolBar = new SDCToolBar();
           this.ddItemTitleBar = new ALVENEX.UI.Components.ucTitleBar();
-          this.subItemListBox = new ALVENEX.SDCControls.SDCListBox();
+          this.subItemListBox = new SDCListBox();
           this.SuspendLayout();
           // 
           // sdcToolBar

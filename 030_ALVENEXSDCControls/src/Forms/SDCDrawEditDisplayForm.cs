@@ -83,7 +83,7 @@ namespace ALVENEX.SDCControls.Forms
  
         /// <summary>
         /// The help button starts hidden, and InitialHelpButton shows it only when help text
-        /// exists. ac is cleared so that ReadVariables on load gets only the pointers added by the
+        /// exists. activeVariableList is cleared so that ReadVariables on load gets only the pointers added by the
         /// two list builders.
         /// </summary>
         public SDCDrawEditDisplayForm(SDCDrawEditDisplay mainDDItem) : this()
@@ -92,7 +92,7 @@ namespace ALVENEX.SDCControls.Forms
             this.sdcToolBar.ButtonHelp.Enabled = false;
             this.sdcToolBar.ButtonHelp.Visible = false;
 
-            ac.Clear();
+            activeVariableList.Clear();
         }
 
         /// <summary>
@@ -128,11 +128,11 @@ namespace ALVENEX.SDCControls.Forms
                 SDCListItem listItem = null;
                 int itemIndex = 0;
 
-                // Each pointer is added to ac before its variable is initialised, so one that
+                // Each pointer is added to activeVariableList before its variable is initialised, so one that
                 // fails still goes to ReadVariables.
                 foreach (System.IntPtr cvarPtr in displayList)
                 {
-                    ac.Add(cvarPtr);
+                    activeVariableList.Add(cvarPtr);
                     sdcVariable = new SDCVariable(cvarPtr);
                     if (sdcVariable.InitialVariable() == RETURNCODE.RETURN_SUCCESS)
                     {
@@ -186,7 +186,7 @@ namespace ALVENEX.SDCControls.Forms
 
                 foreach (System.IntPtr cvarPtr in editList)
                 {
-                    ac.Add(cvarPtr);
+                    activeVariableList.Add(cvarPtr);
                     sdcVariable = new SDCVariable(cvarPtr);
                     if (sdcVariable.InitialVariable() == RETURNCODE.RETURN_SUCCESS)
                     {
@@ -344,7 +344,7 @@ namespace ALVENEX.SDCControls.Forms
             updateTimer.Enabled = true;
 
             // Read All Cvars in this page for next UpdateForm() searching.
-            SDCModule.SDCModule.SDCInstance.ReadVariables(ac);
+            SDCModule.SDCModule.SDCInstance.ReadVariables(activeVariableList);
         }
 
         protected void OnTimer(object sender, System.EventArgs e)

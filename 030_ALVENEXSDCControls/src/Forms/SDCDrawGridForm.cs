@@ -109,7 +109,7 @@ namespace ALVENEX.SDCControls.Forms
                     {
                         if (info.CellBaseData != null && info.CellBaseData is SDCDrawBase)
                         {
-                            updateVariableList.Add((info.CellBaseData as SDCDrawBase).GetItem());
+                            activeVariableList.Add((info.CellBaseData as SDCDrawBase).GetItem());
                         }
                         // Cells with the TEXT mask bit show asterisks of the same length, so
                         // "1234" appears as "****".

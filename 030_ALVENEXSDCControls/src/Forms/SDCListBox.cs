@@ -1,9 +1,8 @@
 using System.Windows.Forms;
 using ALVENEX.Windows.Forms;
 using System.Drawing;
-using ALVENEX.SelreFen.Windows.Controls;
-using ALVENEX.SDCModule;
-using ALVENEX.SDCModule.SDCDrawClass;
+using SDCModule;
+using SDCModule.SDCDrawClass;
 using ALVENEX.SDCControls.DrawBaseListItem;
 
 namespace ALVENEX.SDCControls.Forms

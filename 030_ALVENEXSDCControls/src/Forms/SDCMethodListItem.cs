@@ -4,9 +4,8 @@ using System.Windows.Forms;
 
 using ALVENEX.Resources;
 using ALVENEX.Windows.Forms;
-using ALVENEX.SelreFen.Windows.Controls;
-using ALVENEX.SDCModule.SDCDrawClass;
-using ALVENEX.SDCModule;
+using SDCModule.SDCDrawClass;
+using SDCModule;
 using System.Drawing;
 
 #if PocketPC

@@ -1,7 +1,5 @@
 using ALVENEX.Resources;
-using ALVENEX.UI.Windows.Controls;
 using ALVENEX.Windows.Forms;
-using ALVENEX.SelreFen.Windows.Controls;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

@@ -399,7 +399,7 @@ namespace ALVENEX.SDCControls.Forms
                 showData != IntPtr.Zero &&
                 userInputData != IntPtr.Zero)
             {
-                using (SDCDrawClass.SDCMethodMenuData menuData = new SDCDrawClass.SDCMethodMenuData(currentMethodCall, null))
+                using (SDCModule.SDCDrawClass.SDCMethodMenuData menuData = new SDCModule.SDCDrawClass.SDCMethodMenuData(currentMethodCall, null))
                 {
                     if (menuData != null)
                     {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using ALVENEX.UI.Components;
 using ALVENEX.Windows.Forms;
 using SDCModule;
-using SDCModule.Resources;
 using SDCModule.SDCDrawClass;
 using System.Windows.Forms;
 
