@@ -61,13 +61,13 @@ namespace ALVENEX.SDCControls.Forms
 
         protected override void Dispose(bool disposing)
         {
-            //Bring the first form back to the front.
-            if (formList.Count > 0 && this != formList[0])
+            //Bring the form now on top of the stack back to the front.
+            if (formList.Count > 0 && this != formList[formList.Count - 1])
             {
-                // This runs after OnClosed has removed the form, so formList[0] is the bottom
-                // form. It is re-activated unless this form is itself still first.
-                formList[0].Activate();
-                formList[0].BringToFront();
+                // This runs after OnClosed has removed the form, so the last form is the one this
+                // form was opened over; an owned form is not kept above its owner here.
+                formList[formList.Count - 1].Activate();
+                formList[formList.Count - 1].BringToFront();
             }
             base.Dispose(disposing);
         }

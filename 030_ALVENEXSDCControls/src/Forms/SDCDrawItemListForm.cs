@@ -41,6 +41,26 @@ namespace ALVENEX.SDCControls.Forms
             return ret;
         }
 
+        /// <summary>
+        /// The engine refreshes this form's variables from when it is shown, and those of the form below
+        /// again once it is closed (activation is not relied on: no window manager raises it here).
+        /// </summary>
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+            RefreshActiveVariableList(activeVariableList);
+        }
+
+        protected override void OnClosed(EventArgs e)
+        {
+            base.OnClosed(e);
+            SDCDrawItemListForm below = FormList.Count > 0 ? FormList[FormList.Count - 1] as SDCDrawItemListForm : null;
+            if (below != null)
+            {
+                RefreshActiveVariableList(below.activeVariableList);
+            }
+        }
+
         public void RegisterRebuildEvent()
         {
             SDCDrawLayout layout = mainDrawData as SDCDrawLayout;

@@ -40,9 +40,8 @@ namespace ALVENEX.SDCControls.Forms
 
         protected override void OnLoad(EventArgs e)
         {
-            base.OnLoad(e);
             IsRunning = InitialForm();
-            RefreshActiveVariableList(activeVariableList);
+            base.OnLoad(e);
             SDCToolBar.SwitchToControlEvent -= this.OnSwitchToControl;
             SDCToolBar.SwitchToControlEvent += this.OnSwitchToControl;
         }

@@ -11,47 +11,22 @@ namespace ALVENEX.SDCControls.Forms
     /// Base of the forms that edit one variable: title bar with the variable's label, the SDC tool bar with
     /// Cancel and OK; derived forms put their editor at (0, 60) and write the value on OK.
     /// </summary>
-    public class SDCVariableBaseForm : SDCBaseForm
+    public class SDCVariableBaseForm : SDCBaseUpdateForm
     {
         protected SDCVariable mainVariable = null;
         protected SDCDrawBit bitData = null;
         protected bool isReadOnly = false;
-        protected SDCToolBar sdcToolBar;
-        protected ucTitleBar ddItemTitleBar;
 
         /// <summary>True when the value goes to the device as soon as OK is tapped.</summary>
         public bool IsImmediateCommit { get; set; }
 
         public SDCVariableBaseForm()
         {
-            InitializeComponent();
-        }
-
-        private void InitializeComponent()
-        {
-            this.sdcToolBar = new SDCToolBar();
-            this.ddItemTitleBar = new ucTitleBar();
-            this.SuspendLayout();
-            this.sdcToolBar.Dock = DockStyle.Right;
-            this.sdcToolBar.Location = new System.Drawing.Point(540, 0);
-            this.sdcToolBar.Name = "sdcToolBar";
-            this.sdcToolBar.Size = new System.Drawing.Size(100, 480);
             this.sdcToolBar.TitleButtons = TitleButtons.CancelOk;
             this.sdcToolBar.BottomButton.DialogResult = DialogResult.None;
             this.sdcToolBar.BottomButton.Tapped += new EventHandler(this.ButtonOK_Tapped);
             this.sdcToolBar.ButtonHelp.Enabled = false;
             this.sdcToolBar.ButtonHelp.Visible = false;
-            this.ddItemTitleBar.Image = null;
-            this.ddItemTitleBar.LocalizableTitleKeyword = "";
-            this.ddItemTitleBar.Location = new System.Drawing.Point(0, 0);
-            this.ddItemTitleBar.Name = "ddItemTitleBar";
-            this.ddItemTitleBar.Size = new System.Drawing.Size(540, 55);
-            this.ddItemTitleBar.Title = "";
-            this.ClientSize = new System.Drawing.Size(640, 480);
-            this.Controls.Add(this.ddItemTitleBar);
-            this.Controls.Add(this.sdcToolBar);
-            this.FormBorderStyle = FormBorderStyle.None;
-            this.ResumeLayout(false);
         }
 
         /// <summary>Shows the label of the variable (or bit) in the title bar; false when there is none.</summary>
