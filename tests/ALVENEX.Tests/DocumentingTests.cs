@@ -1,0 +1,69 @@
+using System;
+using System.IO;
+using ALVENEX.Core;
+using ALVENEX.Documenting.DIErrors;
+using ALVENEX.Documenting.Instruments;
+using ALVENEX.Documenting.Serialization;
+using ALVENEX.Documenting.Serialization.DIInstruments;
+using ALVENEX.Documenting.Serialization.DITxFunctions;
+using ALVENEX.Documenting.TxFunctions;
+using ALVENEX.Documenting.Types;
+using ALVENEX.SCPI;
+using ProtoBuf;
+using SelreFen.Application.Core;
+using Xunit;
+
+namespace ALVENEX.Tests
+{
+    public class DocumentingTests
+    {
+        [Fact]
+        public void InstrumentSentAsBlobIsStoredListedAndJudgesItsErrors()
+        {
+            // The task database is one file in the working folder (a CE path without the path library);
+            // an empty file is an empty database, and being there spares the folder Mono cannot split.
+            string dir = Path.Combine(Path.GetTempPath(), "documenting-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            string cwd = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = dir;
+            try
+            {
+                File.WriteAllBytes(FilePath.Profiles + @"\task\TaskData.db", new byte[0]);
+                DIRange range = new DIRange(IOType.Temperature, 0, 100, 2, 6, 0.01, new DIUnit(TemperatureUnit.C.Id, "C", "C", "C", DIUnitType.Temperature));
+                DIInstrumentRTD sent = new DIInstrumentRTD()
+                {
+                    Id = Guid.NewGuid(), Name = "PT-7", SN = "A123", Category = InstrumentCategory.RTD, CreationFlag = CreationFlag.Remote,
+                    InputInfo = range, OutputInfo = range, XferFunction = new DIXferFunction(XferFunType.Linear),
+                    ErrorDataInfo = new DITErrorDataInfo() { Id = Guid.NewGuid(), Mode = ErrorMode.Output, SegmentErrorStrs = new[] { "± 0.5%FS C" } },
+                    CreateTime = new DateTime(2026, 1, 2, 3, 4, 5), UpdateTime = new DateTime(2026, 1, 2, 3, 4, 5),
+                    SensorInfo = new DIRTDSensorInfo() { Name = "Pt100", R0 = 100 }, RTDWiredType = Wire.Four,
+                };
+                MemoryStream blob = new MemoryStream();
+                Serializer.Serialize(blob, sent);
+
+                int before = SCPIManager.GetInstrumentCount();
+                DIInstrument received = SCPIManager.LoadDIInstrument("DIInstrumentRTD", blob.ToArray());
+                SCPIManager.AddInstrument(received);
+
+                Assert.Equal(before + 1, SCPIManager.GetInstrumentCount());
+                Assert.Contains(SCPIManager.LoadInstrumentHeaders(0, 10), h => h.Id == sent.Id && h.Name == "PT-7" && h.Category == InstrumentCategory.RTD);
+                Assert.Equal(1, SCPIManager.GetInstrumentCountByCandition("{\"Sn\":\"A123\"}"));
+
+                DIInstrumentRTD loaded = Assert.IsType<DIInstrumentRTD>(SCPIManager.LoadInstrument(sent.Id));
+                Assert.Equal(Wire.Four, loaded.RTDWiredType);
+                // 0.5 % of a 100 C span allows 0.5 C: 50.4 C read at 50 C passes, 50.6 C does not.
+                TInstrument instrument = loaded;
+                Assert.Equal(0.5, instrument.ErrorInfo.MaxTolerance.Value, 6);
+                Assert.False(instrument.ErrorInfo.CalculateError(new TValue(50, 2), new TValue(50, 2), new TValue(50.4, 2)).IsOver);
+                Assert.True(instrument.ErrorInfo.CalculateError(new TValue(50, 2), new TValue(50, 2), new TValue(50.6, 2)).IsOver);
+
+                SCPIManager.DeleteInstruments(new[] { sent.Id.ToString() });
+                Assert.False(SCPIManager.IsInstrumentExit(sent.Id));
+            }
+            finally
+            {
+                Environment.CurrentDirectory = cwd;
+            }
+        }
+    }
+}
