@@ -14,20 +14,20 @@ namespace ALVENEX.Documenting.Results
         private SwitchStatus _status;
         private TValue _actionValue = TValue.Undefined;
 
-        public SwitchStatus Status { get { return _status; } set { _status = value; } }
+        public SwitchStatus SWState { get { return _status; } set { _status = value; } }
         public TValue ActionValue { get { return _actionValue; } set { _actionValue = value; } }
 
         public TContactResultPoint(TRunningPoint runningPoint, SwitchStatus status, TValue actionValue)
             : base(runningPoint)
         {
-            Status = status;
+            SWState = status;
             ActionValue = actionValue;
         }
 
         public TContactResultPoint(DIContactResultPoint diResultPoint)
             : base(diResultPoint)
         {
-            Status = (SwitchStatus)diResultPoint.Status;
+            SWState = (SwitchStatus)diResultPoint.Status;
             ActionValue = new TValue(diResultPoint.ActionValue, diResultPoint.ActionDecimals);
         }
 

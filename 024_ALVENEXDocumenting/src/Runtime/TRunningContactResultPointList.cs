@@ -5,16 +5,7 @@ using System.Collections.Generic;
 using System.Linq;
 using ALVENEX.Core.Module;
 using ALVENEX.Documenting.Instruments;
-using XMBase.Definition;
-using ALVENEX.Data;
-using ALVENEX.Data.Ctrl;
-using ALVENEX.Data.Maths;
-using ALVENEX.Core.Utils;
-using ALVENEX.Drawing;
-using Xce;
 using ALVENEX.Documenting.Results;
-using ALVENEX.Core.UAL;
-using ALVENEX.Documenting.Enums;
 
 namespace ALVENEX.Documenting.Runtime
 {

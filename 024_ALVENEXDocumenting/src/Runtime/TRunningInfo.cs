@@ -11,7 +11,6 @@ using ALVENEX.Documenting.Results;
 using ALVENEX.Documenting.Errors;
 using ALVENEX.Documenting.Tasks;
 using ALVENEX.Core.Module;
-using ALVENEX.Documenting.Codings;
 
 namespace ALVENEX.Documenting.Runtime
 {

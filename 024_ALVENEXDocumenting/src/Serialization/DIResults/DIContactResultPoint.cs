@@ -27,7 +27,7 @@ namespace ALVENEX.Documenting.Serialization.DIResults
         public DIContactResultPoint(TContactResultPoint resultPoint)
             : base(resultPoint)
         {
-            Status = (int)resultPoint.Status;
+            Status = (int)resultPoint.SWState;
             ActionValue = resultPoint.ActionValue.Value;
             ActionDecimals = resultPoint.ActionValue.Decimals;
         }
