@@ -80,7 +80,7 @@ namespace ALVENEX.SDCControls.Forms
             this.sdcToolBar.Location = new System.Drawing.Point(540, 0);
             this.sdcToolBar.Name = "sdcToolBar";            
             this.sdcToolBar.Size = new System.Drawing.Size(100, 480);
-            this.sdcToolBar.TitleButtons = ALVENEX.UI.Components.TitleButtons.LeftCustomRightCustom;
+            this.sdcToolBar.TitleButtons = ALVENEX.UI.Components.TitleButtons.Back;
             // 
             // ddItemTitleBar
             // 

@@ -1,5 +1,4 @@
 using System;
-using ALVENEX.UI.Components;
 using SDCModule;
 using SDCModule.SDCDrawClass;
 
@@ -21,7 +20,6 @@ namespace ALVENEX.SDCControls.Forms
             : base(mainDDItem)
         {
             this.isRefreshingValues = isRefreshingValues;
-            this.sdcToolBar.TitleButtons = TitleButtons.Back;
         }
 
         public override bool InitialForm()

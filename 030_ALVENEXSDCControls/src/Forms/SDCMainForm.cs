@@ -1,5 +1,4 @@
 using System;
-using ALVENEX.UI.Components;
 
 namespace ALVENEX.SDCControls.Forms
 {
@@ -32,7 +31,6 @@ namespace ALVENEX.SDCControls.Forms
         protected SDCMainForm()
             : base(SDCModule.SDCModule.SDCInstance.RootMenu, true)
         {
-            this.sdcToolBar.TitleButtons = TitleButtons.Back;
         }
 
         /// <summary>True while the form shows the device's menus; the session's callbacks reach it only then.</summary>

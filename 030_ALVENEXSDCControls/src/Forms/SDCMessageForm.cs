@@ -85,7 +85,7 @@ namespace ALVENEX.SDCControls.Forms
             this.sdcToolBar.Location = new System.Drawing.Point(540, 0);
             this.sdcToolBar.Name = "sdcToolBar";
             this.sdcToolBar.Size = new System.Drawing.Size(100, 480);
-            this.sdcToolBar.TitleButtons = TitleButtons.LeftCustomRightCustom;
+            this.sdcToolBar.TitleButtons = TitleButtons.Back;
             this.sdcToolBar.ButtonHelp.Enabled = false;
             this.sdcToolBar.ButtonHelp.Visible = false;
 
