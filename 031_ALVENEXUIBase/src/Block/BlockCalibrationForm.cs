@@ -147,7 +147,7 @@ namespace ALVENEX.UI.Base.Block
             // 
             this.toolBar.Location = new System.Drawing.Point(540, 0);
             this.toolBar.Name = "toolBar";
-            this.toolBar.TitleButtons = ((ALVENEX.UI.Components.TitleButtons)(0));
+            this.toolBar.TitleButtons = ALVENEX.UI.Components.TitleButtons.CancelOk;
             // 
             // liName
             // 

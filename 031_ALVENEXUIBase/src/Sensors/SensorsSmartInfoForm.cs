@@ -188,7 +188,7 @@ namespace ALVENEX.UI.Base.Sensors
             this.toolBar.AutoScroll = true;
             this.toolBar.Location = new System.Drawing.Point(540, 0);
             this.toolBar.Name = "toolBar";
-            this.toolBar.TitleButtons = ((ALVENEX.UI.Components.TitleButtons)(0));
+            this.toolBar.TitleButtons = ALVENEX.UI.Components.TitleButtons.CancelOk;
             // 
             // SensorsSmartInfoForm
             // 

@@ -32,6 +32,7 @@ namespace ALVENEX.Windows.Forms
         private int activeIndex = -1;
         private int dragY;
         private bool dragged;
+        private bool loaded;
 
         public ucListBox()
         {
@@ -76,6 +77,7 @@ namespace ALVENEX.Windows.Forms
         /// </summary>
         public new void Update()
         {
+            loaded = true;
             items.Clear();
             List<object> data = (GetData != null && TotalItemCount > 0) ? GetData(0, TotalItemCount) : null;
             if (data != null)
@@ -139,11 +141,17 @@ namespace ALVENEX.Windows.Forms
         protected override void OnResize(EventArgs e)
         {
             base.OnResize(e);
-            scroller.SetScrollInfo(Height, 0, items.Count * itemHeight);
+            // The constructor's Handle can resize the control before the scroller exists.
+            if (scroller != null)
+                scroller.SetScrollInfo(Height, 0, items.Count * itemHeight);
         }
 
         protected override void OnPaint(PaintEventArgs e)
         {
+            // The owners set TotalItemCount and GetData and show the list; the rows are first
+            // fetched when it is first drawn.
+            if (!loaded)
+                Update();
             using (Bitmap bitmap = new Bitmap(Math.Max(Width, 1), Math.Max(Height, 1)))
             {
                 using (Graphics g = Graphics.FromImage(bitmap))
