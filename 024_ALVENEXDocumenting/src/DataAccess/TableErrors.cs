@@ -50,5 +50,10 @@ namespace ALVENEX.Documenting.DataAccess
             }
             return result;
         }
+
+        public static void FactoryReset()
+        {
+            TSQLiteHelper.FactoryReset(tableName);
+        }
     }
 }
