@@ -11,8 +11,6 @@ using ALVENEX.Documenting;
 using ALVENEX.Documenting.Instruments;
 using ALVENEX.Documenting.Serialization.DIInstruments;
 using ALVENEX.UI.Components;
-using ALVENEX.Documenting.Reference;
-using ALVENEX.Core.UnitServer;
 using SelreFen.OS;
 
 namespace ALVENEX.UI.Documenting.Instrument

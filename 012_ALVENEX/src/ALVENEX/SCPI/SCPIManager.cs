@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using Newtonsoft.Json;
 using ProtoBuf;
+using ALVENEX.Documenting;
 using ALVENEX.Documenting.DataAccess;
 using ALVENEX.Documenting.Instruments;
 using ALVENEX.Documenting.Results;
@@ -26,7 +27,7 @@ namespace ALVENEX.SCPI
         #region Instruments
         public static int GetInstrumentCount()
         {
-            return TableInstruments.GetTotalCount();
+            return InstrumentManager.GetInstrumentCount();
         }
 
         public static int GetInstrumentResultCount(Guid instrumentId)
@@ -36,7 +37,7 @@ namespace ALVENEX.SCPI
 
         public static List<DIInstrumentHeader> LoadInstrumentHeaders(int offset, int quantity)
         {
-            return TableInstruments.LoadPage(offset, quantity);
+            return InstrumentManager.LoadInstrumentHeaders(offset, quantity);
         }
 
         public static List<DIResult> LoadInstrumentResultHeaders(Guid instrumentId, int offset, int quantity)
@@ -97,12 +98,12 @@ namespace ALVENEX.SCPI
 
         public static void DeleteInstruments(string[] ids)
         {
-            Execute(TableInstruments.DeleteCommandTexts(TrimIds(ids)));
+            InstrumentManager.DeleteInstruments(TrimIds(ids));
         }
 
         public static void DeleteAllInstruments()
         {
-            Execute(TableInstruments.DeleteAllCommandText());
+            InstrumentManager.DeleteAll();
         }
         #endregion
 
