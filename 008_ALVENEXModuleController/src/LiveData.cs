@@ -6,7 +6,7 @@ namespace ALVENEX.Module.Controller
     /// 控制板实时数据（摄氏温度）。报文顺序：计数(4字节)、数据类型、测量参考、控制状态、状态位
     /// (bit0稳定、bit1交流220V、bit2压缩机可用、bit3压缩机加热件正常)、异常位、压缩机错误状态，
     /// 随后37个4字节浮点（顺序同下方属性），再跟校准数据块（CalibrationLiveData, 29字节），
-    /// 类型为DiagnosisEx时最后附诊断数据块。
+    /// 类型为DiagnosisEx时最后附诊断数据块，其后为控制相关数据块（ControlRelatedLiveData）。
     /// </summary>
     public class LiveData
     {
@@ -20,6 +20,16 @@ namespace ALVENEX.Module.Controller
         /// </summary>
         public static DiagnosisLiveData DiagnosisData = new DiagnosisLiveData();
 
+        /// <summary>
+        /// 校准数据（所有实时数据共用）
+        /// </summary>
+        public static CalibrationLiveData CalibrationData = new CalibrationLiveData();
+
+        /// <summary>
+        /// 控制相关数据（所有实时数据共用）
+        /// </summary>
+        public static ControlRelatedLiveData ControlRelatedData = new ControlRelatedLiveData();
+
         public uint TickCounter { get; set; }
         public byte DataType { get; set; }
         public byte MeasureConfig { get; set; }
@@ -30,7 +40,6 @@ namespace ALVENEX.Module.Controller
         public bool IsCompressorHeatingElementNormal { get; set; }
         public byte CompressorErrorState { get; set; }
         public LiveDataException ExceptionData { get; set; }
-        public CalibrationLiveData CalibrationData { get; private set; }
 
         public float TargetTemperature { get; set; }
         public float CurrentTemperatureRaw { get; set; }
@@ -118,7 +127,6 @@ namespace ALVENEX.Module.Controller
             DcCurrent = float.NaN;
             NetPower = float.NaN;
             ExceptionData = new LiveDataException(0);
-            CalibrationData = new CalibrationLiveData();
         }
 
         /// <summary>
@@ -181,11 +189,12 @@ namespace ALVENEX.Module.Controller
                 live.DcCurrent = IBitConverter.ToSingle(data, index + 140, isLittleEndian);
                 live.NetPower = IBitConverter.ToSingle(data, index + 144, isLittleEndian);
             index += FloatCount * 4;
-            CalibrationLiveData.Parse(live.CalibrationData, data, index);
+            CalibrationLiveData.Parse(CalibrationData, data, index);
             index += CalibrationSize;
             if (liveDataType == (byte)LiveDataType.DiagnosisEx)
             {
                 DiagnosisLiveData.TryParse(data, index, DiagnosisData);
+                ControlRelatedLiveData.TryParse(data, index + DiagnosisLiveData.Size, ControlRelatedData);
             }
             return true;
         }

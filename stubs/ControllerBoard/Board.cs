@@ -201,7 +201,7 @@ namespace ControllerBoard
 
         /// <summary>
         /// LiveData: header (tick, type, reference, status, flags, exceptions, compressor error),
-        /// 37 floats, the calibration block (29 bytes), and for type 1 the diagnosis block.
+        /// 37 floats, the calibration block (29 bytes), and for type 1 the diagnosis and control-related blocks.
         /// </summary>
         byte[] LiveData(byte type, float extTemperature)
         {
@@ -237,6 +237,10 @@ namespace ControllerBoard
                 foreach (float v in new float[] { 12f, 5f, 3.3f, Ambient + 5, 3.3f, Ambient + 15, 0.5f, 1500f, 0.5f, 1500f, 1.0f, 0.5f, 1.5f, 1.0f, 0f, 0f })
                     b.AddRange(Le(v));
                 b.AddRange(new byte[6 + 16]);
+                // Control-related block: valve opening, main fan, suction/exhaust pressure (MPa) and temperatures, return and air inlet, air pressure (kPa).
+                bool compressor = cooling && !high;
+                foreach (float v in new float[] { compressor ? 0.4f : 0f, f[28], compressor ? 0.25f : 0.6f, compressor ? 1.5f : 0.6f, f[24], f[23], Ambient + 5, Ambient, 101.3f })
+                    b.AddRange(Le(v));
             }
             return b.ToArray();
         }

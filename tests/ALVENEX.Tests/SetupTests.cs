@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Forms;
+using ALVENEX.Module.Controller;
 using ALVENEX.UI.Setup;
 using ALVENEX.Windows.Forms;
 using SelreFen.Application.Core;
@@ -44,6 +45,25 @@ namespace ALVENEX.Tests
             {
                 DateTimeEx.DateFormat = before;
             }
+        }
+        [Fact]
+        public void DiagnosisLiveDataCarriesTheControlRelatedValuesTheRunningInfoShows()
+        {
+            // The board's DiagnosisEx reply: header, floats and calibration block, diagnosis block, control-related block.
+            byte[] data = new byte[LiveData.BaseSize + DiagnosisLiveData.Size + ControlRelatedLiveData.Size];
+            data[4] = (byte)LiveDataType.DiagnosisEx;
+            int start = LiveData.BaseSize + DiagnosisLiveData.Size;
+            float[] values = { 0.4f, 1500f, 0.25f, 1.5f, 13f, 43f, 28f, 23f, 101.3f };
+            for (int i = 0; i < values.Length; i++)
+            {
+                BitConverter.GetBytes(values[i]).CopyTo(data, start + i * 4);
+            }
+            LiveData live;
+            Assert.True(LiveData.TryParse(data, out live, (byte)LiveDataType.DiagnosisEx, true));
+            Assert.Equal(0.4f, LiveData.ControlRelatedData.ExpansionValveOpening);
+            Assert.Equal(0.25f, LiveData.ControlRelatedData.SuctionPressureByCompressor);
+            Assert.Equal(28f, LiveData.ControlRelatedData.RehydrationTemp);
+            Assert.Equal(101.3f, LiveData.ControlRelatedData.APM);
         }
     }
 }

@@ -278,7 +278,7 @@ namespace ALVENEX.UI.Setup.Service
 
         private bool ExecuteControlParams()
         {
-            SelreFen.IO.Log.LogHelper.WriteInfo(typeof(ControllerDataForm), string.Format("-------下发参数：外加热:{0},内加热：{1}，搅拌电机转速：{2}，风扇转速：{3},压缩机频率：{4}，",
+            SelreFen.IO.Log.LogHelper.WriteInfo(typeof(ControlDataFormL), string.Format("-------下发参数：外加热:{0},内加热：{1}，搅拌电机转速：{2}，风扇转速：{3},压缩机频率：{4}，",
                 param.ExtHeatingOutput, param.IntHeatingOutput, param.PropellerSpeed, param.FanSpeed, param.CompressorFrequency));
 
             // Outputs are sent only while control is running. When stopped, the values stay in
@@ -379,7 +379,7 @@ namespace ALVENEX.UI.Setup.Service
                     this.targetValue = (float)Math.Round(box.Value, controller.Decimals);
                     // Casting controller to TemperatureChannel requires Controller to derive from
                     // it, or the cast throws.
-                    SelreFen.IO.Log.LogHelper.WriteInfo(typeof(ControllerDataForm), string.Format("SetTemperature:{0}{1}", targetValue, ((ALVENEX.Core.Module.TemperatureChannel)controller).TemperatureUnit.Name));
+                    SelreFen.IO.Log.LogHelper.WriteInfo(typeof(ControlDataFormL), string.Format("SetTemperature:{0}{1}", targetValue, ((ALVENEX.Core.Module.TemperatureChannel)controller).TemperatureUnit.Name));
                     this.lblSVSet.TailText = targetValue + ((ALVENEX.Core.Module.TemperatureChannel)controller).TemperatureUnit.Name;
                     if (controller.Status != ControlStatus.Measure)
                     {

@@ -30,6 +30,19 @@ namespace SelreFen.Conversion
         }
 
         /// <summary>
+        /// As Format(double, decimals) for a float reading.
+        /// </summary>
+        public static string Format(this float value, int decimals)
+        {
+            return Format((double)value, decimals, true);
+        }
+
+        public static string Format(this float value, int decimals, bool isDecimalsTextFixed)
+        {
+            return Format((double)value, decimals, isDecimalsTextFixed);
+        }
+
+        /// <summary>
         /// As Format(value, decimals); a value that is not a number (NaN, infinity) shows as
         /// digits placeholder characters, e.g. "-----".
         /// </summary>

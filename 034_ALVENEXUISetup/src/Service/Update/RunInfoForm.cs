@@ -4,6 +4,7 @@ using System.Windows.Forms;
 
 using SelreFen.Application.Core;
 
+using ALVENEX.Module.Controller;
 using ALVENEX.UI.Components;
 using ALVENEX.UI.Setup.Service.Update.ControllingInfo;
 using ALVENEX.UI.Setup.Service.Update.Diagnosis;
@@ -31,7 +32,10 @@ namespace ALVENEX.UI.Setup.Service.Update
             this.SuspendLayout();
             this.AddItem("Controller running info", delegate { using (ControllerRunningInfoForm f = new ControllerRunningInfoForm()) f.ShowDialog(); });
             this.AddItem("Calibration info", delegate { using (CalibrationInfoForm f = new CalibrationInfoForm()) f.ShowDialog(); });
-            this.AddItem("Control data", delegate { using (ControlDataFormH f = new ControlDataFormH()) f.ShowDialog(); });
+            this.AddItem("Control data", delegate
+            {
+                using (Form f = Controller.Entity.ControllerType == ControllerType.LowTemperatureDryBlock ? (Form)new ControlDataFormL() : new ControlDataFormH()) f.ShowDialog();
+            });
             this.AddItem("Manual control", delegate { using (ManualControlForm f = new ManualControlForm()) f.ShowDialog(); });
             this.AddItem("Update logo", delegate { using (UpdateLogoForm f = new UpdateLogoForm()) f.ShowDialog(); });
             this.AddItem("Update", delegate { using (UpdateForm f = new UpdateForm(this.role)) f.ShowDialog(); });
@@ -60,7 +64,7 @@ namespace ALVENEX.UI.Setup.Service.Update
             this.titleBar.Title = "Running info";
             this.toolBar.Location = new Point(540, 0);
             this.toolBar.Name = "toolBar";
-            this.toolBar.TitleButtons = TitleButtons.LeftCustomRightCustom;
+            this.toolBar.TitleButtons = TitleButtons.Back;
             this.pnl.AutoScroll = true;
             this.pnl.Location = new Point(0, 55);
             this.pnl.Name = "pnl";

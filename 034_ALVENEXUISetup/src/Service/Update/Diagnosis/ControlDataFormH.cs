@@ -242,7 +242,7 @@ namespace ALVENEX.UI.Setup.Service.Update.Diagnosis
         /// </summary>
         private bool ExecuteControlParams()
         {
-            LogHelper.WriteInfo(typeof(ControllerDataForm), string.Format("-------下发参数：外加热:{0},内加热：{1}，搅拌电机转速：{2}，鼓风机转速：{3}，风扇转速：{4}", param.ExtHeatingOutput, param.IntHeatingOutput, param.PropellerSpeed, param.BlowerSpeed, param.FanSpeed));
+            LogHelper.WriteInfo(typeof(ControlDataFormH), string.Format("-------下发参数：外加热:{0},内加热：{1}，搅拌电机转速：{2}，鼓风机转速：{3}，风扇转速：{4}", param.ExtHeatingOutput, param.IntHeatingOutput, param.PropellerSpeed, param.BlowerSpeed, param.FanSpeed));
             if (controller.Status!= ALVENEX.Module.Controller.ControlStatus.Measure)
             {
                 // CompressorFrequency and HeatingPiecePwm are sent as well. This form never edits
@@ -326,7 +326,7 @@ namespace ALVENEX.UI.Setup.Service.Update.Diagnosis
                     // The value is rounded to the controller's decimals and passed through float
                     // before it is stored and sent.
                     var tmp = (float)Math.Round(nb.Value, controller.Decimals);
-                    LogHelper.WriteInfo(typeof(ControllerDataForm), string.Format("SetTemperature:{0}{1}", tmp, controller.TemperatureUnit.Name));
+                    LogHelper.WriteInfo(typeof(ControlDataFormH), string.Format("SetTemperature:{0}{1}", tmp, controller.TemperatureUnit.Name));
                     // The setpoint is kept even while stopped and used when Start is pressed in
                     // Auto mode. Until it is edited, Start in Auto sends 0.
                     targetValue = tmp;
