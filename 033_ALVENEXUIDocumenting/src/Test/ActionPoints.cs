@@ -3,7 +3,6 @@ using ALVENEX.Documenting.Types;
 using ALVENEX.Core;
 using SelreFen.Application.Core;
 
-using ALVENEX.UI.Documenting.Base.Instruments;
 using ALVENEX.Documenting.Instruments;
 using ALVENEX.Documenting.Runtime;
 

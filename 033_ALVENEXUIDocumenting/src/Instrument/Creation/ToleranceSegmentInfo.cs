@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using ALVENEX.Documenting.Models;
 
 namespace ALVENEX.UI.Documenting.Instrument.Creation
 {

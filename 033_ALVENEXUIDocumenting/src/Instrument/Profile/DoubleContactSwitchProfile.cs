@@ -4,7 +4,6 @@ using Newtonsoft.Json.Linq;
 using ALVENEX.Core;
 using ALVENEX.Documenting.Types;
 using ALVENEX.Module.Electric.Enums;
-using ALVENEX.UI.Documenting.DataSource;
 using SelreFen.Conversion;
 using SelreFen.IO.Log;
 using SelreFen.IO.Profile;

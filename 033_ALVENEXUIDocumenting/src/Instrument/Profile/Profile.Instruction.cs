@@ -1,7 +1,5 @@
 using ALVENEX.Core;
 using System.IO;
-using ALVENEX.Documenting.Templates;
-using ALVENEX.Documenting.Items;
 using ALVENEX.Documenting.Types;
 using SelreFen.Conversion;
 using SelreFen.Formulae;

@@ -1,7 +1,5 @@
 using ALVENEX.Core;
 using ALVENEX.Documenting.Types;
-using ALVENEX.Module.Documenting;
-using ALVENEX.Module.Profiles;
 using System;
 
 namespace ALVENEX.UI.Documenting.Instrument.Profile

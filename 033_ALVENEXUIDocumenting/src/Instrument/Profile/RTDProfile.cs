@@ -1,5 +1,4 @@
 using Newtonsoft.Json;
-using ALVENEX.Documenting.Options;
 using ALVENEX.Documenting.Types;
 using ALVENEX.FieldBus.HART;
 using ALVENEX.UI.HART;

@@ -3,7 +3,6 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using ALVENEX.Core;
 using ALVENEX.Documenting.Types;
-using ALVENEX.UI.Documenting.DataSource;
 using SelreFen.Conversion;
 using SelreFen.IO.Log;
 using SelreFen.IO.Profile;

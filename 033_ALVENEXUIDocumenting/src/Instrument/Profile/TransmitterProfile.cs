@@ -1,7 +1,5 @@
 using System.IO;
 using ALVENEX.Core;
-using ALVENEX.Documenting.Base;
-using ALVENEX.Documenting.ProcessItem;
 using ALVENEX.Documenting.Types;
 
 namespace ALVENEX.UI.Documenting.Instrument.Profile

@@ -1,8 +1,6 @@
 using ALVENEX.Core;
 using ALVENEX.Documenting;
 using ALVENEX.Documenting.Types;
-using ALVENEX.Documenting.Tasks.Profile;
-using ALVENEX.Module.Controller.Services;
 using ALVENEX.Module.Electric;
 using System.IO;
 using System.Windows.Forms;

@@ -1,11 +1,8 @@
 using System.IO;
 using System.IO.IsolatedStorage;
 using Newtonsoft.Json;
-using ALVENEX.Documenting.Abstracts;
-using ALVENEX.Documenting.Profiles;
 using ALVENEX.Documenting.Runtime;
 using ALVENEX.Documenting.Types;
-using ALVENEX.Module.Controller.Types;
 using SelreFen.IO;
 using ALVENEX.Module.Controller;
 using ALVENEX.Core;

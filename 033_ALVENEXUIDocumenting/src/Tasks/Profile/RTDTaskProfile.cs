@@ -1,8 +1,6 @@
 using System.IO;
 using ALVENEX.Core;
-using ALVENEX.Core.Protocol;
 using ALVENEX.Documenting.Types;
-using ALVENEX.UI.Test.Envirment;
 
 namespace ALVENEX.UI.Documenting.Tasks.Profile
 {

@@ -1,6 +1,5 @@
 using ALVENEX.Core;
 using ALVENEX.Documenting.Types;
-using ALVENEX.Formula;
 
 namespace ALVENEX.UI.Documenting.Tasks.Profile
 {

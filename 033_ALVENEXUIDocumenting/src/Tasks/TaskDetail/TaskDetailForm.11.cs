@@ -15,7 +15,6 @@ using System.Drawing;
 using SelreFen.OS;
 using ALVENEX.UI.Components;
 using SelreFen.Application.Core;
-using ALVENEX.UI.Documenting.Tasks.TaskViewer;
 using ALVENEX.Resources;
 
 namespace ALVENEX.UI.Documenting.Tasks.TaskDetail {

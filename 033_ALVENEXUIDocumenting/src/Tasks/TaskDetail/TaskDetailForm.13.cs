@@ -22,7 +22,6 @@ using ALVENEX.Module.Electric;
 using ALVENEX.Core.Module;
 using ALVENEX.Module.Controller;
 using ALVENEX.Module.Electric.Parameters;
-using ALVENEX.UI.Common;
 using ALVENEX.Module.Electric.Enums;
 using System.Threading;
 using ALVENEX.Documenting.Tools;

@@ -13,17 +13,12 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
     using ALVENEX.Module.Electric.Enums;
     using ALVENEX.Module.Electric.Parameters;
     using ALVENEX.Resources;
-    using ALVENEX.UI.Base.CommonDialog;
-    using ALVENEX.UI.Base.Keypad;
     using ALVENEX.UI.Components;
     using ALVENEX.UI.Documenting.Common;
-    using ALVENEX.UI.Documenting.Tasks.KeyPad;
     using ALVENEX.UI.Documenting.Tasks.Profile;
-    using ALVENEX.UI.Documenting.Tasks.SetpointsSelectionDialog;
     using ALVENEX.UI.Documenting.Test;
     using ALVENEX.UI.HART;
     using ALVENEX.Windows.Forms;
-    using ALVENEX.Windows.UIStandard.Utilities;
     using Newtonsoft.Json;
     using System;
     using System.Collections.Generic;

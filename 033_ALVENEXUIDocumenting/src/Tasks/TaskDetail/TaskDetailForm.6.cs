@@ -12,13 +12,11 @@ using ALVENEX.UI.Components;
 using ALVENEX.Module.Electric;
 using ALVENEX.Module.Controller;
 using System.Drawing;
-using ALVENEX.UI.Documenting.SymmetricalRatio;
 using ALVENEX.Core.Module;
 using SelreFen.OS;
 using Newtonsoft.Json;
 using ALVENEX.Core.Settings;
 using System.Threading.Tasks;
-using ALVENEX.Documenting.Instruments.Common;
 using ALVENEX.Documenting.Tasks;
 using ALVENEX.Documenting.Types;
 using ALVENEX.Documenting.Instruments;
@@ -27,15 +25,9 @@ using ALVENEX.UI.Documenting.Test;
 using System.Collections.Generic;
 using ALVENEX.Module.Electric.Enums;
 using ALVENEX.Module.Electric.Parameters;
-using ALVENEX.Core.DataAccess;
 using ALVENEX.Documenting.Serialization.DITasks;
 using ALVENEX.UI.Documenting.Common;
-using ALVENEX.UI.Documenting.Records;
-using ALVENEX.UI.Documenting.Record;
 using ALVENEX.Documenting.Tools;
-using ALVENEX.Module.Controller.Generation;
-using ALVENEX.Module.Controller.Measurement;
-using ALVENEX.UI.Documenting.Instruments.Common;
 
 namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
 {

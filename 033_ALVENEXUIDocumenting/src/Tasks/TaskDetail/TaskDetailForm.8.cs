@@ -8,7 +8,6 @@ using SelreFen.OS;
 using SelreFen.Formulae.Temperature;
 
 using ALVENEX.Core;
-using ALVENEX.Core.Communication;
 using ALVENEX.Core.Module;
 using ALVENEX.Core.Settings;
 using ALVENEX.Resources;
@@ -21,9 +20,7 @@ using ALVENEX.Documenting.Instruments;
 using ALVENEX.Documenting.Tasks;
 using ALVENEX.Documenting.Results;
 using ALVENEX.Documenting.Runtime;
-using ALVENEX.UI.Documenting.Instruments;
 using ALVENEX.UI.Documenting.Common;
-using ALVENEX.UI.Documenting.Report;
 using ALVENEX.Module.Controller;
 using ALVENEX.Module.Electric;
 using ALVENEX.Module.Electric.Parameters;

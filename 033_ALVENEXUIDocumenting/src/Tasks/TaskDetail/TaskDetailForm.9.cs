@@ -9,7 +9,6 @@ using ALVENEX.UI.Components;
 using ALVENEX.UI.Base;
 using ALVENEX.Windows;
 using ALVENEX.Windows.Forms;
-using ALVENEX.Documenting.Common;
 using ALVENEX.Documenting.Types;
 using ALVENEX.Documenting.Instruments;
 using ALVENEX.Documenting.Tasks;

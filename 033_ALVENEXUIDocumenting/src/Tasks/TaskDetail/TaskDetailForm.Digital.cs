@@ -19,7 +19,6 @@ using ALVENEX.Resources;
 using ALVENEX.UI.Components;
 using ALVENEX.UI.Documenting.Common;
 using ALVENEX.UI.Documenting.Tasks.Profile;
-using ALVENEX.UI.Documenting.Tasks.Setpoints;
 using ALVENEX.Windows.Forms;
 using SelreFen.Application.Core;
 using SelreFen.OS;

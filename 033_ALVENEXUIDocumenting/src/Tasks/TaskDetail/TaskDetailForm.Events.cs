@@ -12,7 +12,6 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using ALVENEX.UI.Documenting.Common;
-using ALVENEX.UI.Documenting.Tasks.TaskDetail.Resources;
 using ALVENEX.UI.Documenting.Tasks.Profile;
 using Newtonsoft.Json;
 using System.IO;
@@ -26,8 +25,6 @@ using ALVENEX.Resources;
 using ALVENEX.UI.Components;
 using ALVENEX.Module.Controller;
 using SelreFen.OS;
-using ALVENEX.UI.Common;
-using ALVENEX.UI.Documenting.EnvironmentSetting.ThermometerConstant;
 
 namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
 {

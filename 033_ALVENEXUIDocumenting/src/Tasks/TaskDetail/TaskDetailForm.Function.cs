@@ -23,7 +23,6 @@ using ALVENEX.Resources;
 using ALVENEX.Resources.Themes;
 using ALVENEX.UI.Components;
 using ALVENEX.UI.Documenting.Common;
-using ALVENEX.UI.Documenting.Tasks.InstrumentSelect;
 using ALVENEX.UI.Documenting.Tasks.Profile;
 using ALVENEX.UI.Documenting.Test;
 using ALVENEX.Windows;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
-using ALVENEX.Core.Data;
 using ALVENEX.Documenting.Instruments;
 using ALVENEX.Documenting.Runtime;
 using ALVENEX.Documenting.Tasks;

@@ -1,11 +1,7 @@
 using System.Collections.Generic;
 using System.Windows.Forms;
-using ALVENEX.Documenting.Base;
 using ALVENEX.Documenting.Errors;
-using ALVENEX.Documenting.Events;
-using ALVENEX.Documenting.Exceptions;
 using ALVENEX.Documenting.Instruments;
-using ALVENEX.Documenting.Measurement;
 using ALVENEX.Documenting.Results;
 using ALVENEX.Documenting.Runtime;
 using ALVENEX.Documenting.Tasks;

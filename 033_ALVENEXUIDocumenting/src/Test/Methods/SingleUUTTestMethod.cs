@@ -1,8 +1,6 @@
 using System.Collections.Generic;
-using ALVENEX.Documenting.Models;
 using ALVENEX.Documenting.Runtime;
 using ALVENEX.UI.Documenting.Test.Channels;
-using ALVENEX.UI.Documenting.Test.Facilities;
 using ALVENEX.Windows;
 using SelreFen.Application.Core;
 using System.Windows.Forms;

@@ -9,9 +9,7 @@ using ALVENEX.UI.Documenting.Test.StateViews;
 using ALVENEX.Windows.Forms;
 using SelreFen.Application.Core;
 using ALVENEX.Windows;
-using ALVENEX.Core.Manager;
 using SelreFen.OS;
-using ALVENEX.Documenting.IO;
 
 namespace ALVENEX.UI.Documenting.Test.Methods
 {

@@ -4,10 +4,7 @@ using ALVENEX.Resources;
 
 namespace ALVENEX.UI.Documenting.Test.TestingViews
 {
-    using Channels;
-    using Methods;
 
-    using Windows.Forms;
 
     internal abstract partial class ucTestingView
     {

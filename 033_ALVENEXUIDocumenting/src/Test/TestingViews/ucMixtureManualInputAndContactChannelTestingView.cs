@@ -4,14 +4,10 @@ using ALVENEX.Documenting.Runtime;
 using ALVENEX.Resources;
 using ALVENEX.UI.Components;
 using ALVENEX.UI.Documenting.Test.Channels;
-using ALVENEX.UI.Documenting.Test.Signal;
 using SelreFen.OS;
-using ALVENEX.Core.Manager;
 using ALVENEX.Core.Module;
-using ALVENEX.Documenting.IO;
 using ALVENEX.Windows.Forms;
 using SelreFen.Application.Core;
-using ALVENEX.UI.Documenting.Test.Excitation;
 
 namespace ALVENEX.UI.Documenting.Test.TestingViews
 {

@@ -1,16 +1,12 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using ALVENEX.Documenting.Config;
 using ALVENEX.Documenting.Instruments;
 using ALVENEX.Documenting.Runtime;
-using ALVENEX.Documenting.Types.OnePointCombine.LinepointCombine;
 using ALVENEX.Resources;
-using ALVENEX.UI.Documenting.Graphic.MotorGraphicSet;
 using ALVENEX.UI.Documenting.Test.Channels;
 using ALVENEX.UI.Components;
 using ALVENEX.Windows.Forms;
-using ALVENEX.Documenting.ResultSaver;
 
 namespace ALVENEX.UI.Documenting.Test.TestingViews
 {

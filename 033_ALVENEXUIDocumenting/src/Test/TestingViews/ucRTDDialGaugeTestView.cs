@@ -1,10 +1,8 @@
 using ALVENEX.Documenting.Errors;
-using ALVENEX.Documenting.Measures;
 using ALVENEX.Documenting.Runtime;
 using ALVENEX.Documenting.Types;
 using ALVENEX.UI.Components;
 using ALVENEX.UI.Documenting.Test.Channels;
-using ALVENEX.UI.Documenting.Test.Controls;
 using ALVENEX.UI.Documenting.Test.Methods;
 using ALVENEX.Windows.Forms;
 using SelreFen.Application.Core;

@@ -1,11 +1,6 @@
 using System.Drawing;
 using System.Windows.Forms;
 using ALVENEX.UI.Documenting.Test.Channels;
-using ALVENEX.UI.Documenting.Test.Controls;
-using ALVENEX.UI.Documenting.Test.UI.Controls;
-using ALVENEX.UI.Controls;
-using ALVENEX.Element;
-using ALVENEX.TestResult;
 
 
 namespace ALVENEX.UI.Documenting.Test.TestingViews

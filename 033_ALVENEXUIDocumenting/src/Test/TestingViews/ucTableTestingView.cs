@@ -1,5 +1,4 @@
 using ALVENEX.Documenting.Errors;
-using ALVENEX.Documenting.Measures;
 using ALVENEX.Documenting.Runtime;
 using ALVENEX.Resources;
 using ALVENEX.UI.Documenting.Test.Channels;

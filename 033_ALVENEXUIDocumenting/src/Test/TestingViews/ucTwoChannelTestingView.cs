@@ -1,24 +1,13 @@
 using System.Windows.Forms;
-using ALVENEX.Device;
-using ALVENEX.Documenting.Test.Configuration;
-using ALVENEX.Documenting.Test.Configuration.RunningSteps;
 using ALVENEX.Module.Electric;
-using ALVENEX.Module.Transform;
-using ALVENEX.Module.Transform.Profiles;
-using ALVENEX.Module.Transform.ModuleParts;
-using ALVENEX.UI.Base.Events;
 using ALVENEX.UI.Documenting.Test.Channels;
-using ALVENEX.UI.Documenting.Test.Model.Collection;
-using SelreFen.Devices;
 using ALVENEX.UI.Components;
-using ALVENEX.UI.Documenting.Test.Resources;
 using SelreFen.Formulae;
 using SelreFen.OS;
 using SelreFen.Conversion;
 using ALVENEX.UI.Base;
 using SelreFen.IO.Profile;
 using ALVENEX.Resources.Themes;
-using ALVENEX.UI.Windows;
 using SelreFen.Application.Core;
 using System.Drawing;
 

@@ -1,10 +1,7 @@
 using ALVENEX.Documenting;
-using ALVENEX.Documenting.KFGGJ;
 using ALVENEX.Documenting.Runtime;
-using ALVENEX.UI.Documenting.Information;
 using ALVENEX.UI.Documenting.Test.Channels;
 using ALVENEX.UI.Documenting.Test.Methods;
-using ALVENEX.UI.Documenting.Views;
 using ALVENEX.Windows.Forms;
 using System;
 using System.Windows.Forms;
