@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using ALVENEX.Documenting.DataAccess;
 using ALVENEX.Documenting.Instruments;
@@ -40,6 +41,14 @@ namespace ALVENEX.Documenting
         public static List<DIInstrumentHeader> LoadSearchInstrumentHeaders(int offset, int count, InstrumentSearchCondition searchCondition)
         {
             return TableInstruments.LoadSearchPage(offset, count, searchCondition);
+        }
+
+        /// <summary>
+        /// The whole instrument, or null when no instrument has this Id.
+        /// </summary>
+        public static TInstrument Load(Guid id)
+        {
+            return TableInstruments.Load(id);
         }
 
         public static void DeleteInstruments(string[] ids)

@@ -1,13 +1,14 @@
 namespace ALVENEX.Documenting.Types
 {
     /// <summary>
-    /// Which channels must be stable before a test point is recorded automatically.
+    /// Which channels must be stable before a test point is recorded automatically; None sets no rule.
     /// </summary>
     public enum StabilityCriteria
     {
-        CalibratorOnly = 0,
-        UUTOnly = 1,
-        CalAndUUT = 2,
-        Reference = 3
+        None = 0,
+        CalibratorOnly = 1,
+        UUTOnly = 2,
+        CalAndUUT = 3,
+        Reference = 4
     }
 }

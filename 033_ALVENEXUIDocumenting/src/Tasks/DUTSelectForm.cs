@@ -7,6 +7,7 @@ using ALVENEX.Documenting.Types;
 using ALVENEX.Resources;
 using ALVENEX.Documenting.Instruments;
 using System.Drawing;
+using System.Windows.Forms;
 using ALVENEX.Documenting.Serialization.DIInstruments;
 using SelreFen.Application.Core;
 using ALVENEX.Documenting;
