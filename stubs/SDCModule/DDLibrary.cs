@@ -188,6 +188,16 @@ namespace SDCModule
         {
             get { return Format(EditValue ?? Value); }
         }
+
+        /// <summary>The value as it is typed in an edit box (a number without its unit).</summary>
+        public string EditText
+        {
+            get
+            {
+                object value = EditValue ?? Value;
+                return value is float ? ((float)value).ToString("0.######", CultureInfo.InvariantCulture) : Format(value);
+            }
+        }
     }
 
     /// <summary>A menu of the description: its items are menus and variables.</summary>
@@ -204,6 +214,15 @@ namespace SDCModule
             Help = help;
             Style = style;
             Items.AddRange(items);
+        }
+    }
+
+    /// <summary>A method of the description: the user enters new values of its variables in turn, then they are written together.</summary>
+    internal class DDMethod : DDMenu
+    {
+        public DDMethod(string label, string help, params DDVariable[] edits)
+            : base(label, help, menuItemDrawingStyles.menuItemDrawingStyleAsMethod, edits)
+        {
         }
     }
 
@@ -264,6 +283,7 @@ namespace SDCModule
             return new DDMenu("Online", "Online menu of the device", menuItemDrawingStyles.menuItemDrawingStyleAsTable,
                 new DDMenu("Process variables", "Values the device measures", menuItemDrawingStyles.menuItemDrawingStyleAsTable, pv, pvUnit, loop, percent),
                 new DDMenu("Device setup", "Configuration of the device", menuItemDrawingStyles.menuItemDrawingStyleAsTable,
+                    new DDMethod("Rerange", "Enters new lower and upper range values and writes them together (command 35)", lrv, urv),
                     tag, descriptor, message, date, rangeUnit, urv, lrv, damping, transfer, finalAssembly),
                 new DDMenu("Sensor", "The device's sensor", menuItemDrawingStyles.menuItemDrawingStyleAsTable, sensorSerial, usl, lsl, minSpan, sensorUnit),
                 new DDMenu("Device information", "Identity of the device", menuItemDrawingStyles.menuItemDrawingStyleAsTable,

@@ -124,20 +124,20 @@ namespace SDCModule
         MultiSelect = 4
     }
 
-    /// <summary>What a method dialog step shows.</summary>
+    /// <summary>What a method dialog step shows; an edit box step takes a decimal input, a combination box a selection.</summary>
     public enum UI_DATA_TYPE
     {
         DATA_UNINTIAL = -1,
         NOT_USED = 0,
         MESSAGE_BOX = 1,
         EDIT_BOX_1 = 2,
+        DATA_DECIMAL_INPUT = 2,
         COMBINATION_BOX = 3,
+        DATA_SELECTION_INPUT = 3,
         CONFIRM_SAMPLE_1 = 4,
         CONFIRM_SAMPLE_2 = 5,
-        DATA_DECIMAL_INPUT = 6,
         DATA_TEXT_INPUT = 7,
         DATA_PASSWORD_INPUT = 8,
-        DATA_SELECTION_INPUT = 9,
         DATA_SPECIAL_BUILTIN = 10
     }
 

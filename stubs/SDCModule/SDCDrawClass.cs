@@ -118,7 +118,11 @@ namespace SDCModule.SDCDrawClass
             {
                 DDMenu menu = item as DDMenu;
                 DDVariable variable = item as DDVariable;
-                if (menu != null)
+                if (item is DDMethod)
+                {
+                    drawList.Add(new SDCDrawMethod((DDMethod)item));
+                }
+                else if (menu != null)
                 {
                     drawList.Add(new SDCDrawMenu(menu));
                 }
@@ -420,38 +424,18 @@ namespace SDCModule.SDCDrawClass
         }
     }
 
-    /// <summary>A method of the description: a sequence of commands run by the engine.</summary>
+    /// <summary>A method of the description, run by the engine on its own thread with the host's method UI.</summary>
     public class SDCDrawMethod : SDCDrawBase
     {
-        internal SDCDrawMethod(DDMenu menu)
-            : base(null, menu, menuItemDrawingStyles.menuItemDrawingStyleAsMethod)
+        internal SDCDrawMethod(DDMethod method)
+            : base(null, method, menuItemDrawingStyles.menuItemDrawingStyleAsMethod)
         {
         }
 
-        /// <summary>Runs the method: the commands of its menu's variables are read from the device.</summary>
-        public RETURNCODE ExecuteMethod()
+        /// <summary>Starts the method; false when the host gave no method support.</summary>
+        public bool ExecuteMethod()
         {
-            ISDCMethodSupportNotify(true);
-            RETURNCODE result = RETURNCODE.RETURN_SUCCESS;
-            foreach (object item in Menu.Items)
-            {
-                DDVariable variable = item as DDVariable;
-                if (variable != null && Module.Read(variable.ReadCommand) != RETURNCODE.OK)
-                {
-                    result = RETURNCODE.ERROR;
-                }
-            }
-            ISDCMethodSupportNotify(false);
-            return result;
-        }
-
-        static void ISDCMethodSupportNotify(bool isRunning)
-        {
-            SDCSupportModule.ISDCMethodSupport support = SDCModule.SDCInstance.MethodSupport;
-            if (support != null && support.NotifyMethodExecutingEvent != null)
-            {
-                support.NotifyMethodExecutingEvent(isRunning);
-            }
+            return Module.RunMethod((DDMethod)Menu);
         }
     }
 
@@ -522,10 +506,7 @@ namespace SDCModule.SDCDrawClass
         /// <summary>The value as typed in an edit box (without its unit).</summary>
         public string GetEditValue()
         {
-            if (variable == null) return string.Empty;
-            object value = variable.EditValue ?? variable.Value;
-            if (value is float) return ((float)value).ToString("0.######", System.Globalization.CultureInfo.InvariantCulture);
-            return variable.Format(value);
+            return variable != null ? variable.EditText : string.Empty;
         }
 
         public bool IsValueChanged()

@@ -338,11 +338,21 @@ namespace SDCModule
         /// </summary>
         internal RETURNCODE Write(DDVariable variable, object value)
         {
-            if (variable == null || variable.IsReadOnly || value == null)
+            return Write(new List<DDVariable> { variable }, new List<object> { value });
+        }
+
+        /// <summary>Writes new values of variables that one write command carries, in one request.</summary>
+        internal RETURNCODE Write(List<DDVariable> written, List<object> values)
+        {
+            DDVariable variable = written.Count > 0 ? written[0] : null;
+            if (variable == null || written.Exists(v => v.IsReadOnly || v.WriteCommand != variable.WriteCommand) || values.Contains(null))
             {
                 return RETURNCODE.INVALID_VALUE;
             }
-            variable.EditValue = value;
+            for (int i = 0; i < written.Count; i++)
+            {
+                written[i].EditValue = values[i];
+            }
             byte[] request = new byte[variable.WriteSize];
             List<DDVariable> partners = new List<DDVariable>();
             lock (variables)
@@ -361,11 +371,93 @@ namespace SDCModule
             RETURNCODE result = Transact(variable.WriteCommand, request, out reply);
             if (result == RETURNCODE.OK)
             {
-                variable.EditValue = null;
+                written.ForEach(v => v.EditValue = null);
                 Read(variable.ReadCommand);
             }
-            RaiseUpdate(variable, UpdateType.UPDATE_VARIABLE);
+            written.ForEach(v => RaiseUpdate(v, UpdateType.UPDATE_VARIABLE));
             return result;
+        }
+
+        /// <summary>
+        /// Starts a method on its own thread: a dialog (through the host's method support) asks for the new
+        /// value of each of its variables in turn, then they are written together and the result is shown.
+        /// </summary>
+        internal bool RunMethod(DDMethod method)
+        {
+            ISDCMethodSupport support = MethodSupport;
+            if (support == null || support.ConstructMethodDialogSyncEvent == null || support.ShowMethodsDataSyncEvent == null)
+            {
+                return false;
+            }
+            Thread thread = new Thread(() => RunMethodSteps(support, method));
+            thread.IsBackground = true;
+            thread.Start();
+            return true;
+        }
+
+        void RunMethodSteps(ISDCMethodSupport support, DDMethod method)
+        {
+            MethodCall call = new MethodCall(method.Label);
+            if (support.NotifyMethodExecutingEvent != null)
+            {
+                support.NotifyMethodExecutingEvent(true);
+            }
+            try
+            {
+                if (support.ConstructMethodDialogSyncEvent(call.Handle) != RETURNCODE.NORMAL)
+                {
+                    return;
+                }
+                List<DDVariable> edits = method.Items.ConvertAll(item => (DDVariable)item);
+                List<object> values = new List<object>();
+                foreach (DDVariable variable in edits)
+                {
+                    string unit = variable.UnitVariable == null ? string.Empty : " (" + variable.UnitVariable.DisplayValue + ")";
+                    call.ShowType = UI_DATA_TYPE.EDIT_BOX_1;
+                    call.Text = "Enter the new " + variable.Label + unit + ".";
+                    call.Help = variable.Help;
+                    call.EditValue = variable.EditText;
+                    call.MaxLength = 20;
+                    call.Decimals = 6;
+                    if (!ShowMethodStep(support, call))
+                    {
+                        return;
+                    }
+                    values.Add(variable.Parse(call.EditValue));
+                }
+                RETURNCODE result = Write(edits, values);
+                call.ShowType = UI_DATA_TYPE.MESSAGE_BOX;
+                call.Text = result == RETURNCODE.OK
+                    ? "The device took the new values: " + string.Join(", ", edits.ConvertAll(v => v.Label + " " + v.DisplayValue).ToArray()) + "."
+                    : "The device did not take the new values (" + result + ").";
+                ShowMethodStep(support, call);
+            }
+            finally
+            {
+                if (support.CloseMethodDialogSyncEvent != null)
+                {
+                    support.CloseMethodDialogSyncEvent(call.Handle);
+                    // The host's dialog finishes closing on its UI thread; the end of the method is told after it.
+                    Thread.Sleep((int)WaitSDCModuleReadyToCloseTimeInMS);
+                }
+                call.Close();
+                if (support.NotifyMethodExecutingEvent != null)
+                {
+                    support.NotifyMethodExecutingEvent(false);
+                }
+            }
+        }
+
+        /// <summary>Shows a step and waits for Next (true) or Abort (false); false too when the session ends.</summary>
+        bool ShowMethodStep(ISDCMethodSupport support, MethodCall call)
+        {
+            call.Answer = null;
+            support.ShowMethodsDataSyncEvent(call.Handle, call.Handle, call.Handle);
+            while (call.Answer == null && !isQuit)
+            {
+                Thread.Sleep(100);
+            }
+            return call.Answer == true;
         }
 
         internal void Register(DDVariable variable, SDCDrawBase drawn)

@@ -1,11 +1,15 @@
 using System;
 using System.Windows.Forms;
 using ALVENEX.UI.Components;
+using ALVENEX.SDCControls.BaseComponent;
 
 namespace ALVENEX.SDCControls.Forms
 {
-    /// <summary>Base of the forms a method step edits its value in: the method's name as title, Cancel and OK.</summary>
-    public class SDCMethodEditBaseForm : SDCBaseForm
+    /// <summary>
+    /// Base of the forms a method step edits its value in: the method's name as title, Cancel and OK. Like
+    /// the method dialog they are shown over, they are not on the stack of SDC forms.
+    /// </summary>
+    public class SDCMethodEditBaseForm : ucSDCBaseForm
     {
         protected SDCToolBar sdcToolBar;
         protected ucTitleBar methodTitleBar;
