@@ -93,7 +93,7 @@ namespace ALVENEX.UI.Base.Main.ChannelChange
 
         private void AddRow(ucListItem item, ElectricalChannel channel, ElectricChannelParams config, EventHandler setup)
         {
-            item.HeadText = channel.Name;
+            item.HeadText = channel.Item.ToString();
             item.HeadImage = channel.Image;
             item.TailText = config == null ? string.Empty : config.ToString();
             item.Location = new Point(0, rowTop);
