@@ -1,11 +1,15 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using ALVENEX.Core;
 using ALVENEX.Documenting.DIErrors;
 using ALVENEX.Documenting.Instruments;
 using ALVENEX.Documenting.Serialization;
 using ALVENEX.Documenting.Serialization.DIInstruments;
+using ALVENEX.Documenting.Serialization.DIResults;
+using ALVENEX.Documenting.Serialization.DITasks;
 using ALVENEX.Documenting.Serialization.DITxFunctions;
+using ALVENEX.Documenting.Tasks;
 using ALVENEX.Documenting.TxFunctions;
 using ALVENEX.Documenting.Types;
 using ALVENEX.SCPI;
@@ -17,11 +21,13 @@ namespace ALVENEX.Tests
 {
     public class DocumentingTests
     {
-        [Fact]
-        public void InstrumentSentAsBlobIsStoredListedAndJudgesItsErrors()
+        /// <summary>
+        /// The task database is one file in the working folder (a CE path without the path library);
+        /// an empty file is an empty database, and being there spares the folder Mono cannot split.
+        /// The connection, once open, stays on it for the other tests.
+        /// </summary>
+        static DocumentingTests()
         {
-            // The task database is one file in the working folder (a CE path without the path library);
-            // an empty file is an empty database, and being there spares the folder Mono cannot split.
             string dir = Path.Combine(Path.GetTempPath(), "documenting-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
             string cwd = Environment.CurrentDirectory;
@@ -29,41 +35,90 @@ namespace ALVENEX.Tests
             try
             {
                 File.WriteAllBytes(FilePath.Profiles + @"\task\TaskData.db", new byte[0]);
-                DIRange range = new DIRange(IOType.Temperature, 0, 100, 2, 6, 0.01, new DIUnit(TemperatureUnit.C.Id, "C", "C", "C", DIUnitType.Temperature));
-                DIInstrumentRTD sent = new DIInstrumentRTD()
-                {
-                    Id = Guid.NewGuid(), Name = "PT-7", SN = "A123", Category = InstrumentCategory.RTD, CreationFlag = CreationFlag.Remote,
-                    InputInfo = range, OutputInfo = range, XferFunction = new DIXferFunction(XferFunType.Linear),
-                    ErrorDataInfo = new DITErrorDataInfo() { Id = Guid.NewGuid(), Mode = ErrorMode.Output, SegmentErrorStrs = new[] { "± 0.5%FS C" } },
-                    CreateTime = new DateTime(2026, 1, 2, 3, 4, 5), UpdateTime = new DateTime(2026, 1, 2, 3, 4, 5),
-                    SensorInfo = new DIRTDSensorInfo() { Name = "Pt100", R0 = 100 }, RTDWiredType = Wire.Four,
-                };
-                MemoryStream blob = new MemoryStream();
-                Serializer.Serialize(blob, sent);
-
-                int before = SCPIManager.GetInstrumentCount();
-                DIInstrument received = SCPIManager.LoadDIInstrument("DIInstrumentRTD", blob.ToArray());
-                SCPIManager.AddInstrument(received);
-
-                Assert.Equal(before + 1, SCPIManager.GetInstrumentCount());
-                Assert.Contains(SCPIManager.LoadInstrumentHeaders(0, 10), h => h.Id == sent.Id && h.Name == "PT-7" && h.Category == InstrumentCategory.RTD);
-                Assert.Equal(1, SCPIManager.GetInstrumentCountByCandition("{\"Sn\":\"A123\"}"));
-
-                DIInstrumentRTD loaded = Assert.IsType<DIInstrumentRTD>(SCPIManager.LoadInstrument(sent.Id));
-                Assert.Equal(Wire.Four, loaded.RTDWiredType);
-                // 0.5 % of a 100 C span allows 0.5 C: 50.4 C read at 50 C passes, 50.6 C does not.
-                TInstrument instrument = loaded;
-                Assert.Equal(0.5, instrument.ErrorInfo.MaxTolerance.Value, 6);
-                Assert.False(instrument.ErrorInfo.CalculateError(new TValue(50, 2), new TValue(50, 2), new TValue(50.4, 2)).IsOver);
-                Assert.True(instrument.ErrorInfo.CalculateError(new TValue(50, 2), new TValue(50, 2), new TValue(50.6, 2)).IsOver);
-
-                SCPIManager.DeleteInstruments(new[] { sent.Id.ToString() });
-                Assert.False(SCPIManager.IsInstrumentExit(sent.Id));
+                SCPIManager.GetInstrumentCount();
             }
             finally
             {
                 Environment.CurrentDirectory = cwd;
             }
+        }
+
+        [Fact]
+        public void InstrumentSentAsBlobIsStoredListedAndJudgesItsErrors()
+        {
+            DIRange range = new DIRange(IOType.Temperature, 0, 100, 2, 6, 0.01, new DIUnit(TemperatureUnit.C.Id, "C", "C", "C", DIUnitType.Temperature));
+            DIInstrumentRTD sent = new DIInstrumentRTD()
+            {
+                Id = Guid.NewGuid(), Name = "PT-7", SN = "A123", Category = InstrumentCategory.RTD, CreationFlag = CreationFlag.Remote,
+                InputInfo = range, OutputInfo = range, XferFunction = new DIXferFunction(XferFunType.Linear),
+                ErrorDataInfo = new DITErrorDataInfo() { Id = Guid.NewGuid(), Mode = ErrorMode.Output, SegmentErrorStrs = new[] { "± 0.5%FS C" } },
+                CreateTime = new DateTime(2026, 1, 2, 3, 4, 5), UpdateTime = new DateTime(2026, 1, 2, 3, 4, 5),
+                SensorInfo = new DIRTDSensorInfo() { Name = "Pt100", R0 = 100 }, RTDWiredType = Wire.Four,
+            };
+            MemoryStream blob = new MemoryStream();
+            Serializer.Serialize(blob, sent);
+
+            int before = SCPIManager.GetInstrumentCount();
+            DIInstrument received = SCPIManager.LoadDIInstrument("DIInstrumentRTD", blob.ToArray());
+            SCPIManager.AddInstrument(received);
+
+            Assert.Equal(before + 1, SCPIManager.GetInstrumentCount());
+            Assert.Contains(SCPIManager.LoadInstrumentHeaders(0, 10), h => h.Id == sent.Id && h.Name == "PT-7" && h.Category == InstrumentCategory.RTD);
+            Assert.Equal(1, SCPIManager.GetInstrumentCountByCandition("{\"Sn\":\"A123\"}"));
+
+            DIInstrumentRTD loaded = Assert.IsType<DIInstrumentRTD>(SCPIManager.LoadInstrument(sent.Id));
+            Assert.Equal(Wire.Four, loaded.RTDWiredType);
+            // 0.5 % of a 100 C span allows 0.5 C: 50.4 C read at 50 C passes, 50.6 C does not.
+            TInstrument instrument = loaded;
+            Assert.Equal(0.5, instrument.ErrorInfo.MaxTolerance.Value, 6);
+            Assert.False(instrument.ErrorInfo.CalculateError(new TValue(50, 2), new TValue(50, 2), new TValue(50.4, 2)).IsOver);
+            Assert.True(instrument.ErrorInfo.CalculateError(new TValue(50, 2), new TValue(50, 2), new TValue(50.6, 2)).IsOver);
+
+            SCPIManager.DeleteInstruments(new[] { sent.Id.ToString() });
+            Assert.False(SCPIManager.IsInstrumentExit(sent.Id));
+        }
+
+        [Fact]
+        public void TaskSentAsBlobKeepsItsTestPointsAndIsFoundByName()
+        {
+            TProcessTestSettings process = new TProcessTestSettings(ProcessMode.UpDown, 2, 60, 3, 5,
+                new List<TPoint>() { new TPoint(Guid.NewGuid(), new TValue(0, 1)), new TPoint(Guid.NewGuid(), new TValue(50.5, 1)) });
+            DITask sent = new DITask(Guid.NewGuid(), (ushort)CreationFlag.Remote, "Oven probe", "", DateTime.Now, DateTime.Now, false,
+                "PT-9", "B77", Guid.NewGuid().ToString(), InstrumentCategory.RTD);
+            sent.TestInfo = new TTestInfo(process, new TStandardSettings() { ControllerStabilityTolerance = 0.05 });
+            MemoryStream blob = new MemoryStream();
+            Serializer.Serialize(blob, sent);
+
+            SCPIManager.AddTask(SCPIManager.LoadDITask(blob.ToArray()));
+
+            Assert.True(SCPIManager.IsTaskExit(sent.Id));
+            Assert.Equal(1, SCPIManager.GetTaskCountByCandition("{\"Name\":\"probe\",\"DeviceSN\":\"B77\"}"));
+            Assert.Contains(SCPIManager.LoadTaskSearchPage(10, 1, "{\"DeviceName\":\"PT-9\"}"), t => t.Id == sent.Id);
+            TTestInfo loaded = SCPIManager.LoadTask(sent.Id).TestInfo;
+            Assert.Equal(2, loaded.ProcessSetting.Repeats);
+            Assert.Equal(new[] { "0.0", "50.5" }, loaded.ProcessSetting.FirstTestPoints.ConvertAll(p => p.SetValue.ToString()));
+            Assert.Equal(0.05, loaded.StandardSettings.ControllerStabilityTolerance);
+        }
+
+        [Fact]
+        public void ResultSearchOverSeveralCategoriesGivesTheNewestFirstWithinLatestCount()
+        {
+            string name = "R" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            InstrumentCategory[] categories = { InstrumentCategory.RTD, InstrumentCategory.TC, InstrumentCategory.Switch };
+            for (int i = 0; i < 3; i++)
+            {
+                DIResult result = new DIResult() { Id = Guid.NewGuid(), TaskName = name, DUTName = "D" + i, Category = categories[i],
+                    ExecuteDateTime = new DateTime(2026, 3, 1 + i), Operator = "op" };
+                MemoryStream blob = new MemoryStream();
+                Serializer.Serialize(blob, result);
+                SCPIManager.AddResult(SCPIManager.LoadDIResult(blob.ToArray()));
+            }
+            string filter = "{\"TestName\":\"" + name + "\",\"DeviceCategory\":[5,6]";
+
+            Assert.Equal(2, SCPIManager.GetResultCountByCandition(filter + "}"));
+            Assert.Equal(1, SCPIManager.GetResultCountByCandition(filter + ",\"LatestCount\":1}"));
+            Assert.Equal(new[] { "D1", "D0" }, SCPIManager.LoadResultSearchPage(0, 5, filter + "}").ConvertAll(r => r.DUTName));
+            Assert.Equal(new[] { "D0" }, SCPIManager.LoadResultSearchPage(1, 1, filter + "}").ConvertAll(r => r.DUTName));
         }
     }
 }
