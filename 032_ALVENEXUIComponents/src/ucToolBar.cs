@@ -137,14 +137,15 @@ namespace ALVENEX.UI.Components
                         this.btnBottom.DialogResult = System.Windows.Forms.DialogResult.None;
                         this.btnBottom.Visible = true;
                         break;
-                    // Both buttons are inert: the form gives them their images and Tapped handlers.
+                    // The top button goes back until the form gives it its own image and handler;
+                    // the bottom one is hidden until the form shows it with its own.
                     case TitleButtons.LeftCustomRightCustom:
-                        this.btnTop.Image = null;
-                        this.btnTop.DialogResult = System.Windows.Forms.DialogResult.None;
+                        this.btnTop.Image = ImagesManager.Back;
+                        this.btnTop.DialogResult = System.Windows.Forms.DialogResult.Cancel;
                         this.btnTop.Visible = true;
                         this.btnBottom.Image = null;
                         this.btnBottom.DialogResult = System.Windows.Forms.DialogResult.None;
-                        this.btnBottom.Visible = true;
+                        this.btnBottom.Visible = false;
                         break;
                 }
             }
