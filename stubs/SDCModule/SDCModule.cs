@@ -18,6 +18,9 @@ namespace SDCModule
         /// <summary>UI update message: a refresh of the shown variables completed.</summary>
         public const uint UI_UPDATE_COMPLETED_DASHBOARD = 0x11100002;
 
+        [DllImport("SDCDll.dll")]
+        private static extern uint GetPermittedLog();
+
         const byte AbnormalDeviceStatusMask = 0x80 | 0x08 | 0x04 | 0x02 | 0x01;
         static readonly object syncObject = new object();
         static SDCModule instance = null;
@@ -648,7 +651,7 @@ namespace SDCModule
         void Log(int channel, string text)
         {
             ISDCLogSupport log = LogSupport;
-            if (log == null || log.GeneralLogEvent == null)
+            if (log == null || log.GeneralLogEvent == null || (GetPermittedLog() & channel) == 0)
             {
                 return;
             }
