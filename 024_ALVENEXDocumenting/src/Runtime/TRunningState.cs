@@ -1,13 +1,19 @@
 namespace ALVENEX.Documenting.Runtime
 {
     /// <summary>
-    /// Where a test run stands.
+    /// Where a test run stands: not started, ready, running automatically or by hand, paused in
+    /// either, suspended, past its last point, or finished.
     /// </summary>
     public enum TRunningState
     {
         None = 0,
         Ready = 1,
         AutoRunning = 2,
-        Finished = 3
+        ManualRunning = 3,
+        Pause = 4,
+        ManualPause = 5,
+        Suspended = 6,
+        RunningEnd = 7,
+        Finished = 8
     }
 }
