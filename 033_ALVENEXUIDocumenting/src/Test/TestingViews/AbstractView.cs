@@ -1,6 +1,9 @@
 using System;
 using ALVENEX.Documenting.Runtime;
 using ALVENEX.Resources;
+using ALVENEX.UI.Documenting.Test.Channels;
+using ALVENEX.UI.Documenting.Test.Methods;
+using ALVENEX.Windows.Forms;
 
 namespace ALVENEX.UI.Documenting.Test.TestingViews
 {
