@@ -1,5 +1,6 @@
 // Stand-in for the Laird Bluetooth stack of the Windows CE image (btd.dll/bthutil): the radio
 // mode and the local stack versions. It keeps the mode the calls set; no peer is ever found.
+using System;
 using System.Collections.Generic;
 
 namespace Laird.BT.SDK
@@ -30,6 +31,19 @@ namespace Laird.BT.SDK
         public static Dictionary<string, string> Inquiry()
         {
             return new Dictionary<string, string>();
+        }
+
+        /// <summary>
+        /// The local controller's versions (HCI Read Local Version and Supported Features) into
+        /// the first element of each array: LMP and HCI version 6 (Bluetooth 4.0); returns 0.
+        /// </summary>
+        public static int ReadLocalVersion(byte[] lmpVersion, short[] lmpSubVersion, byte[] hciVersion, short[] hciRevision, short[] manufacturer, byte[] features)
+        {
+            lmpVersion[0] = 6;
+            hciVersion[0] = 6;
+            lmpSubVersion[0] = hciRevision[0] = manufacturer[0] = 0;
+            Array.Clear(features, 0, features.Length);
+            return 0;
         }
 
         public const string StackVersion = "Laird BT 1.2.0";

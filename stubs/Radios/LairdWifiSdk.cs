@@ -1,7 +1,9 @@
 // Stand-in for the Laird (Summit) Wi-Fi radio SDK of the Windows CE image (sdk.dll): the radio
-// on/off state, the access point it is associated with and the driver version. It keeps what
-// the calls set; there is no radio here, so no access point is ever in range.
+// on/off state and mode, the access point configs, the access point it is associated with and
+// the driver and radio versions. It keeps what the calls set; there is no radio here, so no
+// access point is ever in range and a scan finds none.
 using System;
+using System.Collections.Generic;
 
 namespace Laird.WIFI.SDK
 {
@@ -18,13 +20,47 @@ namespace Laird.WIFI.SDK
         CARDSTATE_AP_MODE = 8
     }
 
+    /// <summary>
+    /// The security of an access point: WEP_OFF (0, no key) to WPA2_AES as the setup screens name
+    /// them, and the plain names the SCPI WLAN commands take.
+    /// </summary>
     public enum WEPTYPE
     {
-        OPEN = 0,
-        NONE = 1,
-        WEP = 2,
-        WPA = 3,
-        WPA2 = 4
+        WEP_OFF = 0,
+        WEP_ON,
+        WPA_PSK,
+        WPA_AES,
+        WPA_PSK_AES,
+        WPA2_PSK,
+        WPA2_AES,
+        OPEN,
+        NONE,
+        WEP,
+        WPA,
+        WPA2
+    }
+
+    public enum RADIOMODE
+    {
+        B = 0,
+        BG = 1,
+        G = 2,
+        ABG = 5,
+        GN = 8,
+        AN = 9,
+        ABGN = 10,
+        BGAN = 11,
+        BGN = 12
+    }
+
+    /// <summary>
+    /// A saved access point config: its SSID, security and key.
+    /// </summary>
+    public class SDCConfig
+    {
+        public string SSID = string.Empty;
+        public WEPTYPE WepType = WEPTYPE.WEP_OFF;
+        public string Key = string.Empty;
     }
 
     public struct CF10G_STATUS
@@ -40,7 +76,49 @@ namespace Laird.WIFI.SDK
         private static bool radioEnabled = false;
         private static string ssid = string.Empty;
 
+        private static RADIOMODE radioMode = RADIOMODE.ABG;
+        private static readonly List<SDCConfig> configs = new List<SDCConfig>();
+
         public const string SdkVersion = "3.5.4.10";
+        public const string RadioChipset = "Wi-Fi stand-in";
+
+        public static RADIOMODE RadioMode
+        {
+            get { lock (sync) return radioMode; }
+            set { lock (sync) radioMode = value; }
+        }
+
+        /// <summary>
+        /// The saved configs, each by its own SSID; a new config replaces one of the same SSID.
+        /// </summary>
+        public static SDCConfig[] GetAllConfigs()
+        {
+            lock (sync)
+                return configs.ToArray();
+        }
+
+        public static void AddConfig(SDCConfig config)
+        {
+            lock (sync)
+            {
+                configs.RemoveAll(c => c.SSID == config.SSID);
+                configs.Add(config);
+            }
+        }
+
+        public static void DeleteConfig(string accessPoint)
+        {
+            lock (sync)
+                configs.RemoveAll(c => c.SSID == accessPoint);
+        }
+
+        /// <summary>
+        /// The access points in range; none is here.
+        /// </summary>
+        public static string[] Scan()
+        {
+            return new string[0];
+        }
 
         public static void RadioEnable(bool enabled)
         {

@@ -30,6 +30,11 @@ namespace ALVENEX.Wlan.BT.Lrd
             return Bth.SetMode((int)mode);
         }
 
+        public static int BthReadLocalVersion(byte[] lmpVersion, short[] lmpSubVersion, byte[] hciVersion, short[] hciRevision, short[] manufacturer, byte[] features)
+        {
+            return Bth.ReadLocalVersion(lmpVersion, lmpSubVersion, hciVersion, hciRevision, manufacturer, features);
+        }
+
         public bool IsOpen
         {
             get { return Bth.Mode != (int)RadioMode.OFF; }

@@ -19,6 +19,8 @@ namespace ALVENEX.Wlan.WIFI.Lrd
 
     public delegate void OnWLanConnectionStatusChangedEventHandler(object sender, WLANConnectionStatus status);
 
+    public delegate void OnWLanAccesspointFoundEventHandler(object sender, WIFIAccessPoint accessPoint);
+
     /// <summary>
     /// An access point seen by the last scan.
     /// </summary>
@@ -28,18 +30,30 @@ namespace ALVENEX.Wlan.WIFI.Lrd
 
         public WEPTYPE WepType { get; set; }
 
-        public int dBm { get; set; }
+        public int Rssi { get; set; }
+
+        /// <summary>
+        /// Whether a config (key) for this access point is saved.
+        /// </summary>
+        public bool IsEncryptionSaved { get; set; }
     }
 
     /// <summary>
     /// The Wi-Fi radio (Laird SDK): switched on and off with WLANSettingProfile.IsOpened,
-    /// associated with one access point at a time.
+    /// associated with one access point at a time, by the configs saved for access points.
     /// </summary>
     public class WLAN
     {
         public static readonly WLAN Entity = new WLAN();
 
+        /// <summary>
+        /// Told the result of an asynchronous call: a bool, true when it succeeded.
+        /// </summary>
+        public delegate void AyncCallBack(object result);
+
         public event OnWLanConnectionStatusChangedEventHandler OnWLanConnectionStatusChanged;
+
+        public event OnWLanAccesspointFoundEventHandler OnWLanAccesspointFound;
 
         private WLANConnectionStatus connectionStatus = WLANConnectionStatus.Closed;
         private WEPTYPE encryptionMode = WEPTYPE.NONE;
@@ -92,6 +106,148 @@ namespace ALVENEX.Wlan.WIFI.Lrd
         public WEPTYPE EncryptionMode
         {
             get { return encryptionMode; }
+        }
+
+        public bool IsConnected
+        {
+            get { return ConnectionStatus == WLANConnectionStatus.Connected; }
+        }
+
+        public string HwVersion
+        {
+            get { return Sdk.RadioChipset; }
+        }
+
+        public string FwVersion
+        {
+            get { return Sdk.SdkVersion; }
+        }
+
+        /// <summary>
+        /// The radio mode the radio opens with (WLANSettingProfile.RadioMode).
+        /// </summary>
+        public static RADIOMODE DefaultRadioMode
+        {
+            get { return Sdk.RadioMode; }
+            set { Sdk.RadioMode = value; }
+        }
+
+        public static void AsyncOpen(AyncCallBack callBack)
+        {
+            Async(() => Entity.Open(), callBack);
+        }
+
+        public static void AsyncClose(AyncCallBack callBack)
+        {
+            Async(() => Entity.Close(), callBack);
+        }
+
+        /// <summary>
+        /// Connects to the access point last used (WLANSettingProfile.Last) by its saved config.
+        /// </summary>
+        public static void AsyncConnect(AyncCallBack callBack)
+        {
+            Async(() => Entity.Connect(WLANSettingProfile.Last, 3), callBack);
+        }
+
+        /// <summary>
+        /// Scans for access points: each one found is raised by OnWLanAccesspointFound and kept in
+        /// AccessPoints.
+        /// </summary>
+        public static void AsyncScanAccessPoints(AyncCallBack callBack)
+        {
+            Async(() => Entity.ScanAccessPoints(), callBack);
+        }
+
+        private static void Async(Func<bool> call, AyncCallBack callBack)
+        {
+            System.Threading.ThreadPool.QueueUserWorkItem(delegate
+            {
+                bool result = call();
+                if (callBack != null)
+                    callBack(result);
+            });
+        }
+
+        private bool ScanAccessPoints()
+        {
+            if (!IsOpen)
+                return false;
+            lock (accessPoints)
+                accessPoints.Clear();
+            foreach (string ssid in Sdk.Scan())
+            {
+                WIFIAccessPoint accessPoint = new WIFIAccessPoint() { SSID = ssid };
+                lock (accessPoints)
+                    accessPoints[ssid] = accessPoint;
+                if (OnWLanAccesspointFound != null)
+                    OnWLanAccesspointFound(this, accessPoint);
+            }
+            return true;
+        }
+
+        public SDCConfig[] GetConfigs()
+        {
+            return Sdk.GetAllConfigs();
+        }
+
+        public bool IsExistConfig(string ssid)
+        {
+            return Array.Exists(Sdk.GetAllConfigs(), c => c.SSID == ssid);
+        }
+
+        /// <summary>
+        /// Saves the config of an access point without a key.
+        /// </summary>
+        public void CreateConfig(string ssid)
+        {
+            CreateConfig(ssid, WEPTYPE.WEP_OFF, string.Empty);
+        }
+
+        public void CreateConfig(string ssid, WEPTYPE wepType, string key)
+        {
+            Sdk.AddConfig(new SDCConfig() { SSID = ssid, WepType = wepType, Key = key });
+        }
+
+        /// <summary>
+        /// Forgets the access point: its config, and the association when it is the one in use.
+        /// </summary>
+        public void DeleteAccessPoint(string ssid)
+        {
+            if (SSID == ssid)
+                DisConnect();
+            Sdk.DeleteConfig(ssid);
+        }
+
+        public void ClearAllAccessPoints()
+        {
+            foreach (SDCConfig config in Sdk.GetAllConfigs())
+                DeleteAccessPoint(config.SSID);
+        }
+
+        /// <summary>
+        /// Connects to ssid by its saved config, trying up to retries times.
+        /// </summary>
+        public bool Connect(string ssid, int retries)
+        {
+            SDCConfig config = Array.Find(Sdk.GetAllConfigs(), c => c.SSID == ssid);
+            if (config == null)
+                return false;
+            for (int i = 0; i < retries; i++)
+            {
+                if (Connect(config.SSID, config.WepType, config.Key))
+                    return true;
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// Ends a connection attempt that did not succeed.
+        /// </summary>
+        public void AbortConnect()
+        {
+            if (!IsConnected)
+                DisConnect();
         }
 
         /// <summary>

@@ -408,13 +408,13 @@ namespace ALVENEX.UI.Setup.Communication
         private Image GetSignalIndicatorImage(SignalStrengths signalStrength)
         {
             // Any strength not matched below, including an unknown value, shows SignalNone.
-            if (signalStrength == SignalStrengths.VeryGood)
+            if (signalStrength == SignalStrengths.VeryStrong)
                 return ImagesManager.SignalVeryGood;
-            else if (signalStrength == SignalStrengths.Good)
+            else if (signalStrength == SignalStrengths.Strong)
                 return ImagesManager.SignalGood;
-            else if (signalStrength == SignalStrengths.Low)
+            else if (signalStrength == SignalStrengths.Average)
                 return ImagesManager.SignalLow;
-            else if (signalStrength == SignalStrengths.VeryLow)
+            else if (signalStrength == SignalStrengths.Weak)
                 return ImagesManager.SignalVeryLow;
             else
                 return ImagesManager.SignalNone;

@@ -1,18 +1,11 @@
 using System;
 using System.Windows.Forms;
 using ALVENEX.Resources;
-using ALVENEX.UI.Communication.Wlan;
 using ALVENEX.Wlan;
 using ALVENEX.UI.Components;
-using ALVENEX.UI.Common;
 using LA = ALVENEX.Resources.StringsManager;
 using ALVENEX.Wlan.WIFI.Lrd;
 using ALVENEX.Wlan.WIFI;
-using ALVENEX.Wlan.Profiles;
-using ALVENEX.Module.Userprofile;
-using ALVENEX.BLE;
-using ALVENEX.BLE.BLE3325;
-using ALVENEX.Controls;
 
 namespace ALVENEX.UI.Setup.Communication
 {
