@@ -65,5 +65,29 @@ namespace ALVENEX.Tests
             Assert.Equal(28f, LiveData.ControlRelatedData.RehydrationTemp);
             Assert.Equal(101.3f, LiveData.ControlRelatedData.APM);
         }
+        [Fact]
+        public void WlanSwitchedOnInItsScreenOpensTheRadioAndTellsIt()
+        {
+            ToolkitTests.EnsureDisplay();
+            ALVENEX.Wlan.WIFI.Lrd.WLAN.Entity.Close();
+            using (ALVENEX.UI.Setup.Communication.WlanInfoForm form = new ALVENEX.UI.Setup.Communication.WlanInfoForm())
+            {
+                IntPtr handle = form.Handle;
+                ucListOptionsItem onOff = (ucListOptionsItem)Find(form, "liWLANOnOff");
+                ucListItem ssid = (ucListItem)Find(form, "liSSID");
+                Assert.Equal(1, onOff.SelectedIndex);
+                onOff.SelectedIndex = 0;
+                typeof(ALVENEX.UI.Setup.Communication.WlanInfoForm).GetMethod("liWLANOnOff_SelectedChanged", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(form, new object[] { onOff, EventArgs.Empty });
+                DateTime end = DateTime.Now.AddSeconds(5);
+                while (ssid.TailText != ALVENEX.Resources.StringsManager.GetString("ATC_WLAN_Msg_OpenedWLAN") && DateTime.Now < end)
+                {
+                    Application.DoEvents();
+                }
+                Assert.True(ALVENEX.Wlan.WIFI.Lrd.WLAN.Entity.IsOpen);
+                Assert.True(ALVENEX.Core.Configs.Settings.WLANSettingProfile.IsOpened);
+                Assert.Equal(ALVENEX.Resources.StringsManager.GetString("ATC_WLAN_Msg_OpenedWLAN"), ssid.TailText);
+            }
+            ALVENEX.Wlan.WIFI.Lrd.WLAN.Entity.Close();
+        }
     }
 }

@@ -4,28 +4,18 @@ using System.Windows.Forms;
 
 using SelreFen.Application.Core;
 using SelreFen.Conversion;
-using SelreFen.Devices.Controls;
 using SelreFen.Formulae;
 using SelreFen.OS;
 using SelreFen.Resources.Strings;
 
-using ALVENEX.BLE;
-using ALVENEX.BLE.BLE3325;
-using ALVENEX.Controls;
 using ALVENEX.Core;
 using ALVENEX.Module.Electric;
 using ALVENEX.Module.Electric.Parameters;
 using ALVENEX.Module.Controller;
-using ALVENEX.Module.Sensors;
-using ALVENEX.Module.Userprofile;
 using ALVENEX.Windows.Forms;
-using ALVENEX.UI.Common;
 using ALVENEX.UI.Components;
-using ALVENEX.UI.Marketing.Authorization;
 using ALVENEX.UI.Setup.Service.ControllerCal;
 using ALVENEX.UI.Setup.Service.ElectricalCalibration;
-using ALVENEX.UI.Setup.Service.SettingsCal;
-using ALVENEX.UI.Setup.Service.TouchCalibration;
 
 using LA = ALVENEX.Resources.StringsManager;
 
