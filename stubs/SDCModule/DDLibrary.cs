@@ -31,6 +31,8 @@ namespace SDCModule
         public readonly int ReadOffset;
         public readonly int Length;
         public byte WriteCommand;
+        /// <summary>The write-as-one relation (the write command) when that command carries other editable variables too; else 0.</summary>
+        public uint WAORelationID;
         public int WriteOffset;
         public int WriteSize;
         public List<EnumData> Enums;
@@ -279,6 +281,13 @@ namespace SDCModule
 
             variables.AddRange(new[] { pvUnit, pv, loop, percent, tag, descriptor, date, message, rangeUnit, urv, lrv, damping, transfer,
                 finalAssembly, deviceType, universalRevision, deviceRevision, deviceId, sensorSerial, usl, lsl, minSpan, sensorUnit });
+            foreach (DDVariable variable in variables)
+            {
+                if (!variable.IsReadOnly && variables.FindAll(v => v.WriteCommand == variable.WriteCommand).Count > 1)
+                {
+                    variable.WAORelationID = variable.WriteCommand;
+                }
+            }
 
             return new DDMenu("Online", "Online menu of the device", menuItemDrawingStyles.menuItemDrawingStyleAsTable,
                 new DDMenu("Process variables", "Values the device measures", menuItemDrawingStyles.menuItemDrawingStyleAsTable, pv, pvUnit, loop, percent),

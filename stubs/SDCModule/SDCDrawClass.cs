@@ -95,10 +95,10 @@ namespace SDCModule.SDCDrawClass
             return Variable != null && Variable.Value != null ? RETURNCODE.RETURN_SUCCESS : RETURNCODE.ERROR;
         }
 
-        /// <summary>The write-as-one relation of the item; the description has none.</summary>
+        /// <summary>The write-as-one relation of the item's variable (0: it is written alone).</summary>
         public uint GetWAORelationID()
         {
-            return 0;
+            return Variable != null ? Variable.WAORelationID : 0;
         }
 
         /// <summary>The handle of the item's variable (IntPtr.Zero for a menu).</summary>
@@ -444,6 +444,7 @@ namespace SDCModule.SDCDrawClass
     {
         private readonly IntPtr handle;
         private DDVariable variable;
+        private bool isImmediateCommit = true;
 
         public SDCVariable(IntPtr handle)
         {
@@ -462,10 +463,22 @@ namespace SDCModule.SDCDrawClass
             get { return handle; }
         }
 
-        /// <summary>The write-as-one relation of the variable; the description has none.</summary>
+        /// <summary>The write-as-one relation of the variable (0: it is written alone).</summary>
         public uint GetWAORelationID()
         {
-            return 0;
+            return variable != null ? variable.WAORelationID : 0;
+        }
+
+        /// <summary>True (the default) when a value set goes to the device at once; else it is kept until its write-as-one relation is written.</summary>
+        public bool IsImmediateCommit
+        {
+            get { return isImmediateCommit; }
+            set { isImmediateCommit = value; }
+        }
+
+        int Commit(object value)
+        {
+            return (int)(isImmediateCommit ? SDCModule.SDCInstance.Write(variable, value) : SDCModule.SDCInstance.SetPending(variable, value));
         }
 
         public string Label
@@ -520,7 +533,7 @@ namespace SDCModule.SDCDrawClass
             if (variable == null) return (int)RETURNCODE.NOT_FOUND;
             object value = variable.Parse(text);
             if (value == null) return (int)RETURNCODE.INVALID_VALUE;
-            return (int)SDCModule.SDCInstance.Write(variable, value);
+            return Commit(value);
         }
 
         public RETURNCODE GetComboBoxValue(ref List<EnumData> items, ref string selected)
@@ -535,7 +548,7 @@ namespace SDCModule.SDCDrawClass
         public int SetComboBoxValue(uint index)
         {
             if (variable == null || variable.Enums == null || index >= variable.Enums.Count) return (int)RETURNCODE.INVALID_VALUE;
-            return (int)SDCModule.SDCInstance.Write(variable, variable.Enums[(int)index].EnumValue);
+            return Commit(variable.Enums[(int)index].EnumValue);
         }
 
         public RETURNCODE GetCheckBoxValue(out List<EnumData> items, out uint value)
@@ -552,7 +565,7 @@ namespace SDCModule.SDCDrawClass
         public int SetCheckBoxValue(uint value)
         {
             if (variable == null) return (int)RETURNCODE.NOT_FOUND;
-            return (int)SDCModule.SDCInstance.Write(variable, value);
+            return Commit(value);
         }
     }
 }

@@ -381,6 +381,44 @@ namespace SDCModule
             return result;
         }
 
+        /// <summary>Keeps a value the user set for a variable of a write-as-one relation until the relation is written.</summary>
+        internal RETURNCODE SetPending(DDVariable variable, object value)
+        {
+            if (variable == null || variable.IsReadOnly || value == null)
+            {
+                return RETURNCODE.INVALID_VALUE;
+            }
+            variable.EditValue = value;
+            RaiseUpdate(variable, UpdateType.UPDATE_VARIABLE);
+            return RETURNCODE.OK;
+        }
+
+        /// <summary>The variables of a write-as-one relation.</summary>
+        public List<IntPtr> GetWAOVariables(uint waoID)
+        {
+            lock (variables)
+            {
+                return variables.FindAll(v => waoID != 0 && v.WAORelationID == waoID).ConvertAll(v => v.Handle);
+            }
+        }
+
+        /// <summary>Writes the variables of a write-as-one relation together, with the values set for them.</summary>
+        public RETURNCODE WriteWAO(uint waoID)
+        {
+            List<DDVariable> related = VariablesOf(GetWAOVariables(waoID));
+            return related.Count == 0 ? RETURNCODE.NOT_FOUND : Write(related, related.ConvertAll(v => v.EditValue ?? v.Value));
+        }
+
+        /// <summary>Drops the values set for a write-as-one relation that were not written.</summary>
+        public void DiscardWAO(uint waoID)
+        {
+            foreach (DDVariable variable in VariablesOf(GetWAOVariables(waoID)))
+            {
+                variable.EditValue = null;
+                RaiseUpdate(variable, UpdateType.UPDATE_VARIABLE);
+            }
+        }
+
         /// <summary>
         /// Starts a method on its own thread: a dialog (through the host's method support) asks for the new
         /// value of each of its variables in turn, then they are written together and the result is shown.

@@ -75,6 +75,7 @@ namespace ALVENEX.SDCControls.Forms
             {
                 return DialogResult.Cancel;
             }
+            variable.IsImmediateCommit = isImmediateCommit;
             SDCVariableBaseForm form;
             switch (variable.EditControlType)
             {
