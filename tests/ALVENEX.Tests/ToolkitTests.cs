@@ -150,6 +150,25 @@ namespace ALVENEX.Tests
             }
         }
 
+        [Fact]
+        public void ListBoxFetchesItsRowsWhenFirstDrawn()
+        {
+            EnsureDisplay();
+            using (ucListBox list = new ucListBox())
+            {
+                System.Collections.Generic.List<string> drawn = new System.Collections.Generic.List<string>();
+                list.Size = new Size(530, 420);
+                list.TotalItemCount = 2;
+                list.GetData = (index, count) => new System.Collections.Generic.List<object> { "Pt100", "Pt1000" }.GetRange(index, count);
+                list.DrawItem = (g, item) => drawn.Add((string)item.BindingContext);
+                using (Bitmap bitmap = new Bitmap(530, 420))
+                {
+                    list.DrawToBitmap(bitmap, new Rectangle(0, 0, 530, 420));
+                }
+                Assert.Equal(new string[] { "Pt100", "Pt1000" }, drawn.ToArray());
+            }
+        }
+
         private static System.Collections.Generic.IEnumerable<System.Windows.Forms.Control> AllControls(System.Windows.Forms.Control parent)
         {
             foreach (System.Windows.Forms.Control c in parent.Controls)
