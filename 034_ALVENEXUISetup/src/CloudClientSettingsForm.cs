@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 
-using ALVENEX.Communication.Formulation;
 using ALVENEX.UI.Components;
 using ALVENEX.Resources;
 using ALVENEX.CloudClient.LinkToServer;
@@ -185,7 +184,7 @@ namespace ALVENEX.UI.Setup
 
                 // Connected shows the cloud icon. Off shows no icon. Enabled but not connected
                 // shows the error icon.
-                if (state == DevState.Connected)
+                if (state == DevState.ConnectedAndOnline)
                 {
                     this.liCloudServiceState.TailImage = ALVENEX.Resources.ImagesManager.StatusBar_Cloud;
                 }

@@ -82,7 +82,7 @@ namespace ALVENEX.UI.Setup {
 
         private void StateChanged(DevState state) {
             UIHelper.UIThread(this, new UIThreadDelegate(() => {
-                if (state == DevState.Connected) {
+                if (state == DevState.ConnectedAndOnline) {
                     liUpdateInterval.ItemStyle = ListItemStyle.None;
                     // The chained assignment gives all four properties the same value.
                     lbUserRelation.Visible = btn_Reflesh.Enabled = btn_Reflesh.Visible = btn_QRcode.Visible = true;
