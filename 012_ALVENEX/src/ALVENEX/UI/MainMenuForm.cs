@@ -2,11 +2,13 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 
+using ALVENEX.Documenting.Instruments;
 using ALVENEX.Resources;
 using ALVENEX.UI.Base.Block;
 using ALVENEX.UI.Base.Main;
 using ALVENEX.UI.Base.Sensors;
 using ALVENEX.UI.Components;
+using ALVENEX.UI.Documenting.Instrument;
 using ALVENEX.Windows.Forms;
 
 namespace ALVENEX.UI
@@ -32,6 +34,7 @@ namespace ALVENEX.UI
             this.AddItem(null, "Sensor library", this.OpenSensorLibrary);
             this.AddItem("ATC_Setup_BlockMgr", "Block library", delegate { using (BlockMgrForm form = new BlockMgrForm(false)) form.ShowDialog(); });
             this.AddItem("ATC_Electricity_Settings_Title", "Electrical settings", delegate { using (ElectricitySettingsForm form = new ElectricitySettingsForm()) form.ShowDialog(); });
+            this.AddItem(null, "Instruments", delegate { using (InstrumentDeleteMgrForm form = new InstrumentDeleteMgrForm(new InstrumentSearchCondition())) form.ShowDialog(); });
             this.ResumeLayout(false);
         }
 
