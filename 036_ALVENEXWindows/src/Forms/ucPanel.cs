@@ -120,6 +120,11 @@ namespace ALVENEX.Windows.Forms
         {
             dragging = autoScroll && !locked;
             dragY = e.Y;
+            // The rows are measured again: while the form was not shown they counted as hidden.
+            if (dragging)
+            {
+                InitializeScrollBar();
+            }
             base.OnMouseDown(e);
         }
 
@@ -142,10 +147,21 @@ namespace ALVENEX.Windows.Forms
         protected override void OnControlAdded(ControlEventArgs e)
         {
             base.OnControlAdded(e);
+            // A drag that starts on a row scrolls the panel as one on the panel itself does; a
+            // row takes a tap only when the pointer did not move.
+            e.Control.MouseDown += delegate(object sender, MouseEventArgs me) { OnMouseDown(ToPanel(sender, me)); };
+            e.Control.MouseMove += delegate(object sender, MouseEventArgs me) { OnMouseMove(ToPanel(sender, me)); };
+            e.Control.MouseUp += delegate(object sender, MouseEventArgs me) { OnMouseUp(ToPanel(sender, me)); };
             if (autoScroll)
             {
                 InitializeScrollBar();
             }
+        }
+
+        private MouseEventArgs ToPanel(object child, MouseEventArgs e)
+        {
+            Point p = PointToClient(((Control)child).PointToScreen(e.Location));
+            return new MouseEventArgs(e.Button, e.Clicks, p.X, p.Y, e.Delta);
         }
 
         protected override void OnPaintBackground(PaintEventArgs e)

@@ -31,6 +31,7 @@ namespace ALVENEX.UI.Setup.Service.Update
             this.InitializeComponent();
             this.SuspendLayout();
             this.AddItem("Controller running info", delegate { using (ControllerRunningInfoForm f = new ControllerRunningInfoForm()) f.ShowDialog(); });
+            this.AddItem("Controlling info", delegate { using (ControllingInfoForm f = new ControllingInfoForm()) f.ShowDialog(); });
             this.AddItem("Calibration info", delegate { using (CalibrationInfoForm f = new CalibrationInfoForm()) f.ShowDialog(); });
             this.AddItem("Control data", delegate
             {
