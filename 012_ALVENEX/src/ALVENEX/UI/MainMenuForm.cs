@@ -9,6 +9,8 @@ using ALVENEX.UI.Base.Main;
 using ALVENEX.UI.Base.Sensors;
 using ALVENEX.UI.Components;
 using ALVENEX.UI.Documenting.Instrument;
+using ALVENEX.UI.Setup;
+using ALVENEX.UI.Setup.Communication;
 using ALVENEX.Windows.Forms;
 
 namespace ALVENEX.UI
@@ -35,6 +37,11 @@ namespace ALVENEX.UI
             this.AddItem("ATC_Setup_BlockMgr", "Block library", delegate { using (BlockMgrForm form = new BlockMgrForm(false)) form.ShowDialog(); });
             this.AddItem("ATC_Electricity_Settings_Title", "Electrical settings", delegate { using (ElectricitySettingsForm form = new ElectricitySettingsForm()) form.ShowDialog(); });
             this.AddItem(null, "Instruments", delegate { using (InstrumentDeleteMgrForm form = new InstrumentDeleteMgrForm(new InstrumentSearchCondition())) form.ShowDialog(); });
+            this.AddItem("ATC_Setup_DateTime", "Date & Time", delegate { using (DateTimeForm form = new DateTimeForm()) form.ShowDialog(); });
+            this.AddItem("ATC_Personalization_Brightness", "Brightness", delegate { using (BrightnessForm form = new BrightnessForm()) form.ShowDialog(); });
+            this.AddItem("ATC_Setup_ProductInfo", "Product information", delegate { using (InformationForm form = new InformationForm()) form.ShowDialog(); });
+            this.AddItem(null, "WLAN", delegate { using (WlanInfoForm form = new WlanInfoForm()) form.ShowDialog(); });
+            this.AddItem("ATC_USBToSerial", "USB to serial", delegate { using (USBToSerialSettingForm form = new USBToSerialSettingForm()) form.ShowDialog(); });
             this.ResumeLayout(false);
         }
 
