@@ -24,6 +24,7 @@ namespace ALVENEX.UI.Base.Sensors
     {
         private ucTitleBar titleBar;
         private ucToolBar toolBar;
+        private ucPanel panel;
         private System.ComponentModel.IContainer components = null;
 
         private readonly TemperatureSensorInfo sensorInfo;
@@ -87,7 +88,7 @@ namespace ALVENEX.UI.Base.Sensors
             this.SuspendLayout();
             titleBar.Title = info.Type == SensorType.SPRTSensor ? SensorInfosMgr.SmartSPRTHead : SensorInfosMgr.SmartCVDHead;
 
-            int top = 55;
+            int top = 0;
             top = AddRow("ATC_Sensor_Name", "Name", info.Name, top);
             top = AddRow("ATC_Sensor_SN", "SN", info.SN, top);
             if (info is SPRTSensor)
@@ -138,7 +139,7 @@ namespace ALVENEX.UI.Base.Sensors
             item.Location = new Point(5, top);
             item.Size = new Size(530, 55);
             item.TailText = tail;
-            item.Parent = this;
+            item.Parent = panel;
             return item.Bottom;
         }
 
@@ -172,6 +173,7 @@ namespace ALVENEX.UI.Base.Sensors
         {
             this.titleBar = new ucTitleBar();
             this.toolBar = new ucToolBar();
+            this.panel = new ucPanel();
             this.SuspendLayout();
             // 
             // titleBar
@@ -190,12 +192,19 @@ namespace ALVENEX.UI.Base.Sensors
             this.toolBar.Name = "toolBar";
             this.toolBar.TitleButtons = ALVENEX.UI.Components.TitleButtons.CancelOk;
             // 
+            // panel
+            // 
+            this.panel.AutoScroll = true;
+            this.panel.Location = new System.Drawing.Point(0, 55);
+            this.panel.Name = "panel";
+            this.panel.Size = new System.Drawing.Size(540, 425);
+            // 
             // SensorsSmartInfoForm
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(96F, 96F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Dpi;
-            this.AutoScroll = true;
             this.ClientSize = new System.Drawing.Size(640, 480);
+            this.Controls.Add(this.panel);
             this.Controls.Add(this.toolBar);
             this.Controls.Add(this.titleBar);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
