@@ -7,6 +7,7 @@ using System.Threading;
 using SelreFen.Comm.Dispatcher;
 using SelreFen.Protocols.CppiV3;
 using ALVENEX.Core.Module;
+using ALVENEX.Resources;
 using SelreFen.Application.Core;
 using iVersion = SelreFen.Application.Core.iVersion;
 
@@ -91,7 +92,7 @@ namespace App.Updater
                     if (!string.IsNullOrEmpty(firmwareFileName) && System.IO.File.Exists(firmwareFileName))
                     {
                         v3Loader.OnLoadingProgressChanged += new CstV3Loader.OnLoadingProgressChangedEventHandler(v3Loader_OnLoadingProgressChanged);
-                        Splash.Entity.ShowMessage(Resources.GetString("AppUpdater_Controller_UpdateMessage"));
+                        Splash.Entity.ShowMessage(StringsManager.GetString("AppUpdater_Controller_UpdateMessage"));
                         // The second argument is false, so the loader skips its handshake step.
                         if (v3Loader.UpgradeFirmware(firmwareFileName, false))
                         {
@@ -139,7 +140,7 @@ namespace App.Updater
             SelreFen.OS.UIHelper.UIThreadSafe(Splash.Entity,
                 delegate()
                 {
-                    string strMsg = Resources.GetString("AppUpdater_Controller_UpdateMessage");
+                    string strMsg = StringsManager.GetString("AppUpdater_Controller_UpdateMessage");
                     Splash.Entity.ShowMessage(string.Format("{1}\r\n\r\n{0:F2}%", percent, strMsg));
                 }
             );
@@ -153,7 +154,7 @@ namespace App.Updater
             // port is then reopened and the raw firmware load is done on a separate thread.
             if (System.IO.File.Exists(fileName))
             {
-                Splash.Entity.ShowMessage(Resources.GetString("AppUpdater_Controller_UpdateMessage"));
+                Splash.Entity.ShowMessage(StringsManager.GetString("AppUpdater_Controller_UpdateMessage"));
                 IWare ware = new IWare("COM3", 115200, Parity.None, 8, StopBits.Two);
                 Log.WriteLine("Controller", "IWare Created.");
                 try

@@ -11,6 +11,7 @@ using System.Runtime.CompilerServices;
 using SelreFen.CRC;
 using SelreFen.Protocols.Cppi;
 using SelreFen.Application.Core;
+using CstV2LoaderParam = App.Updater.Ware.CstV2LoaderParam;
 
 namespace App.Updater
 {

@@ -376,6 +376,16 @@ namespace App.Updater
     /// </summary>
     class IWareException : Exception
     {
+        public const int HAND_SHAKE_FAILED = (int)ErrorCode.V2Loader_HandShake_Failed;
+        public const int SOFT_RESET_FAILED = (int)ErrorCode.V2Loader_SoftReset_Faield;
+        public const int CHANGE_BAUD_RATE_FAILED = (int)ErrorCode.V2Loader_ChangeBaudrate_Failed;
+        public const int ERASE_FLASH_FAILED = (int)ErrorCode.V2Loader_EraseFlash_Failed;
+        public const int DOWNLOAD_IVT_FAILED = (int)ErrorCode.V2Loader_LoadIvt_Failed;
+        public const int DOWNLOAD_FLASH_FAILED = (int)ErrorCode.V2Loader_LoadFalshCode_Failed;
+        public const int GET_CRC_FAILED = (int)ErrorCode.V2Loader_GetCRC_Failed;
+        public const int CRC_FAILED = (int)ErrorCode.V2Loader_CRCCheck_Failed;
+        public const int COMPLETE_FAILED = (int)ErrorCode.V2Loader_SetFinishFlag_Failed;
+
         int exceptionCode = 0;
 
         public IWareException(String message)

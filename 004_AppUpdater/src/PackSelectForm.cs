@@ -89,7 +89,7 @@ namespace App.Updater
         {
             //title
             titleBar.Location = new System.Drawing.Point(0, 0);
-            titleBar.Title = Resources.GetString("Upate_Pacakge");
+            titleBar.Title = StringsManager.GetString("Upate_Pacakge");
             titleBar.Parent = this;
 
             //right

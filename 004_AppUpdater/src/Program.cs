@@ -10,10 +10,7 @@ using System.Drawing.Imaging;
 using ALVENEX.Core;
 using ALVENEX.Resources;
 using ALVENEX.Resources.Themes;
-using ALVENEX.Manager;
 using ALVENEX.UI.Components;
-using ALVENEX.UI.Components.Reflection;
-using ALVENEX.UI.Components.Extensions;
 using ALVENEX.Communication;
 
 using SelreFen.CRC;
@@ -48,7 +45,7 @@ namespace App.Updater
             {
                 if (!File.Exists(FilePathHelper.Boot_Dll))
                 {
-                    IMessageBox.Show(Resources.GetString("Update_CannotFoundBoot"), Resources.GetString("Update"), MessageBoxButtons.OK, MessageBoxIcon.Stop);
+                    IMessageBox.Show(StringsManager.GetString("Update_CannotFoundBoot"), StringsManager.GetString("Update"), MessageBoxButtons.OK, MessageBoxIcon.Stop);
                     return;
                 }
 
@@ -86,11 +83,11 @@ namespace App.Updater
                 }
                 else
                 {
-                    IMessageBox.Show(Resources.GetString("Update_ServicePackUnavailableMessage"), Resources.GetString("Recovery"), MessageBoxButtons.OK, MessageBoxIcon.Stop);
+                    IMessageBox.Show(StringsManager.GetString("Update_ServicePackUnavailableMessage"), StringsManager.GetString("Recovery"), MessageBoxButtons.OK, MessageBoxIcon.Stop);
                     return;
                 }
 
-                Splash.Entity.ShowMessage(Resources.GetString("AppUpdater_Extracting"));
+                Splash.Entity.ShowMessage(StringsManager.GetString("AppUpdater_Extracting"));
                 if (Directory.Exists("\\Temp\\Update")) Directory.Delete("\\Temp\\Update", true);
                 string targetpath = string.Format("\\Temp\\Update\\{0}", Guid.NewGuid().ToString());
                 ZipHelper ZipObj = new ZipHelper();
@@ -112,7 +109,7 @@ namespace App.Updater
                 }
                 else
                 {
-                    IMessageBox.Show(Resources.GetString("Update_ServicePackUnavailableMessage"), Resources.GetString("Recovery"), MessageBoxButtons.OK, MessageBoxIcon.Stop);
+                    IMessageBox.Show(StringsManager.GetString("Update_ServicePackUnavailableMessage"), StringsManager.GetString("Recovery"), MessageBoxButtons.OK, MessageBoxIcon.Stop);
                     return;
                 }
                 Splash.Entity.TopMost = true;
@@ -124,7 +121,7 @@ namespace App.Updater
                     RegistryKey lmInit = Registry.LocalMachine.OpenSubKey("init",true);
                     if (lmInit == null)
                     {
-                        IMessageBox.Show("Init key is null", Resources.GetString("Update"), MessageBoxButtons.OK, MessageBoxIcon.Stop);
+                        IMessageBox.Show("Init key is null", StringsManager.GetString("Update"), MessageBoxButtons.OK, MessageBoxIcon.Stop);
                         return;
                     }
                     string value = (string)lmInit.GetValue("Launch40");
@@ -134,7 +131,7 @@ namespace App.Updater
                         //Boot.dll存在并Init中启动项存在，属于正常A/B切换已经做过首次升级。
                         if (!File.Exists(FilePathHelper.Boot_Dll))
                         {
-                            IMessageBox.Show(Resources.GetString("Update_CannotFoundBoot"), Resources.GetString("Update"), MessageBoxButtons.OK, MessageBoxIcon.Stop);
+                            IMessageBox.Show(StringsManager.GetString("Update_CannotFoundBoot"), StringsManager.GetString("Update"), MessageBoxButtons.OK, MessageBoxIcon.Stop);
                             return;
                         }
                         string root = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
@@ -212,7 +209,7 @@ namespace App.Updater
             else
             {
                 string filename = BootDll.GetStartupFileName();
-                Splash.Entity.ShowMessage(Resources.GetString("Update_ParsingInfo"));
+                Splash.Entity.ShowMessage(StringsManager.GetString("Update_ParsingInfo"));
                 updateInfo = new UpdateInfo(arg);
                 if (updateInfo.Options.NeedConfirm)
                 {
@@ -236,7 +233,7 @@ namespace App.Updater
                     updateInfo.FullFileNameFirmwareElectricity = updateInfo.VersionInfo.ElectricityFilePath;
                 }
 
-                Splash.Entity.ShowMessage(Resources.GetString("Upate_Start"));
+                Splash.Entity.ShowMessage(StringsManager.GetString("Upate_Start"));
                 UpdateHelper.Update(updateInfo);
             }
         }
@@ -247,11 +244,11 @@ namespace App.Updater
             string root = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
             File.Copy(string.Format(@"{0}\Bootloader\boot.data", root), bootDll, true);
 
-            Splash.Entity.ShowMessage(Resources.GetString("Update_ParsingInfo"));
+            Splash.Entity.ShowMessage(StringsManager.GetString("Update_ParsingInfo"));
             UpdateInfo info = new UpdateInfo(arg);
             if (info.VersionInfo.IsControllerUpdate) info.FullFileNameFirmwareController = info.VersionInfo.ControllerFilePath;
             if (info.VersionInfo.IsElectricityUpdate) info.FullFileNameFirmwareElectricity = info.VersionInfo.ElectricityFilePath;
-            Splash.Entity.ShowMessage(Resources.GetString("Upate_Start"));
+            Splash.Entity.ShowMessage(StringsManager.GetString("Upate_Start"));
             UpdateHelper.ToolingUpdate(info);
         }
     }

@@ -2,9 +2,6 @@ using ALVENEX.Resources;
 using ALVENEX.Windows.Forms;
 
 using ALVENEX.UI.Components;
-using ALVENEX.UI.Components.Containers.Themes;
-using ALVENEX.UI.Components.Containers.Monochrome;
-using ALVENEX.UI.Components.Containers.Chromaticity;
 using System.Drawing;
 using System.Windows.Forms;
 

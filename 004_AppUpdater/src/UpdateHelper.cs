@@ -8,6 +8,7 @@ using System.Threading;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using ALVENEX.Core;
+using ALVENEX.Resources;
 
 using ALVENEX.Core.Platform;
 
@@ -173,7 +174,7 @@ namespace App.Updater
             string targetUI = targetDir;
             if (Directory.Exists(string.Format(@"{0}\Logo", servicePath)) && Directory.Exists(targetUI))
             {
-                Splash.Entity.ShowMessage(Resources.GetString("Update_CopyLogo"));
+                Splash.Entity.ShowMessage(StringsManager.GetString("Update_CopyLogo"));
                 Log.WriteLine(LogModule.Program, "Uppdate Logo Start.");
                 Log.WriteLine(LogModule.Program, "Copy Files.");
                 DirectoryEx.Copy(string.Format(@"{0}\Logo", servicePath), targetUI);
@@ -186,7 +187,7 @@ namespace App.Updater
                 return;
             try
             {
-                Splash.Entity.ShowMessage(Resources.GetString("Update_FactoryRestore"));
+                Splash.Entity.ShowMessage(StringsManager.GetString("Update_FactoryRestore"));
                 string sourceStartup = ApplicationStartup;
                 //先拷贝配置文件
                 Log.WriteLine(LogModule.Program, "Copy Config...");
@@ -236,7 +237,7 @@ namespace App.Updater
                 if (!string.IsNullOrEmpty(lan))
                 {
                     Log.WriteLine(LogModule.Program, "Update Language...");
-                    Splash.Entity.ShowMessage(Resources.GetString("Update_Language"));
+                    Splash.Entity.ShowMessage(StringsManager.GetString("Update_Language"));
                     iProfile p = new iProfile(string.Format(@"{0}\Profiles\ALVENEX.Host", FilePath.UserData));
                     p.SetValue("General", "CurrentLanguage", lan);
                     Log.WriteLine(LogModule.Program, "Update Language Complete !");
@@ -244,7 +245,7 @@ namespace App.Updater
                 if (!string.IsNullOrEmpty(languageOption.LanguageAppend))
                 {
                     Log.WriteLine(LogModule.Program, "Append New Languages...");
-                    Splash.Entity.ShowMessage(Resources.GetString("Update_Language"));
+                    Splash.Entity.ShowMessage(StringsManager.GetString("Update_Language"));
                     List<string> languages = new List<string>();
                     iProfile p = new iProfile(string.Format(@"{0}\Profiles\ALVENEX.Host", FilePath.UserData));
                     languages.AddRange(p.GetValue("General", "Language").Split(',').Select(x => x.Trim()));
@@ -294,7 +295,7 @@ namespace App.Updater
                 return;
 
             Log.WriteLine(LogModule.Program, "Copy Directory Start.");
-            Splash.Entity.ShowMessage(Resources.GetString("Update_CopyFiles"));
+            Splash.Entity.ShowMessage(StringsManager.GetString("Update_CopyFiles"));
 
             //获取设备Id，并含有对应的文件进行Copy
             iProfile p = new iProfile(string.Format(@"{0}\Profiles\ALVENEX.Host", FilePath.UserData));
@@ -521,7 +522,7 @@ namespace App.Updater
                 //恢复出厂设置
                 FactoryRestore(factoryRestore, ApplicationStartup, servicePath);
      
-                Splash.Entity.ShowMessage(Resources.GetString("AppUpdater_UpdatingApplicationMessage"));
+                Splash.Entity.ShowMessage(StringsManager.GetString("AppUpdater_UpdatingApplicationMessage"));
 
                 Log.WriteLine(LogModule.Program, "Copy Files.");
 
@@ -629,7 +630,7 @@ namespace App.Updater
         }
         public static void Reboot(UpdateInfo info)
         {
-            Splash.Entity.ShowMessage(Resources.GetString("Update_Rebooting"));
+            Splash.Entity.ShowMessage(StringsManager.GetString("Update_Rebooting"));
             RegistryKey local = Registry.LocalMachine;
             RegistryKey init = local.OpenSubKey(@"init\BootVars", true);
             init.SetValue("reboot_by_update", 1, RegistryValueKind.DWord);
@@ -934,7 +935,7 @@ namespace App.Updater
                     File.Copy(source, tmpdir, true);
                 }
 
-                Splash.Entity.ShowMessage(Resources.GetString("AppUpdater_UpdatingApplicationMessage"));
+                Splash.Entity.ShowMessage(StringsManager.GetString("AppUpdater_UpdatingApplicationMessage"));
 
                 Log.WriteLine(LogModule.Program, "Copy Files.");
                 DirectoryEx.Copy(string.Format(@"{0}\{1}", info.ServicePath, FilePathHelper.ServiceApp), info.TargetApplicationStartup);

@@ -1,14 +1,8 @@
 using ALVENEX.Resources;
 using ALVENEX.UI.Components;
-using ALVENEX.UI.Components.Containers.Themes;
-using ALVENEX.UI.Components.Containers.Monochrome;
-using ALVENEX.UI.Components.Containers.Chromaticity;
 using ALVENEX.Windows.Forms;
-using ALVENEX.Windows.Forms.Components;
-using ALVENEX.Windows.Forms.Components.Widgets.Components;
 
 using ALVENEX.Core.Module;
-using ALVENEX.UI.Components.Containers;
 using App.Updater.Ware;
 using System;
 using System.Drawing;
@@ -43,7 +37,7 @@ namespace App.Updater
             this.SuspendLayout();
 
             // The title bar is only given a title in this view.
-            titleBar.Title = Resources.GetString("AppUpdate_UpdateInformation");
+            titleBar.Title = StringsManager.GetString("AppUpdate_UpdateInformation");
 
 
             #region table
@@ -59,16 +53,16 @@ namespace App.Updater
 
             // The column widths 110 + 210 + 210 add up to the table width of 530.
             table.AddColumn("", 110);
-            table.AddColumn(String.Format("{0}", Resources.GetString("UpateVersion_Instrument")), 210);
-            table.AddColumn(String.Format("{0}", Resources.GetString("Upate_Pacakge")), 210);
+            table.AddColumn(String.Format("{0}", StringsManager.GetString("UpateVersion_Instrument")), 210);
+            table.AddColumn(String.Format("{0}", StringsManager.GetString("Upate_Pacakge")), 210);
 
             // "N/A" marks a part that the package does not update.
-            table.AddRow(80, new string[] { Resources.GetString("AppUpdate_App"), ServiceVersionInfo.LocalAppVersion, serviceInfo.IsAppUpdate ? serviceInfo.AppVersion : "N/A" });
+            table.AddRow(80, new string[] { StringsManager.GetString("AppUpdate_App"), ServiceVersionInfo.LocalAppVersion, serviceInfo.IsAppUpdate ? serviceInfo.AppVersion : "N/A" });
 
             // "\r\n" puts the firmware and hardware versions on two lines of one 80 px cell.
-            table.AddRow(80, new string[] { Resources.GetString("AppUpdate_Controller"), String.Format("{0}\r\n{1}", Controller.FWVersion, Controller.HWVersion), serviceInfo.IsControllerUpdate ? String.Format("{0}\r\n{1}", serviceInfo.ControllerFWVersion, serviceInfo.ControllerHWVersion) : "N/A" });
+            table.AddRow(80, new string[] { StringsManager.GetString("AppUpdate_Controller"), String.Format("{0}\r\n{1}", Controller.FWVersion, Controller.HWVersion), serviceInfo.IsControllerUpdate ? String.Format("{0}\r\n{1}", serviceInfo.ControllerFWVersion, serviceInfo.ControllerHWVersion) : "N/A" });
 
-            table.AddRow(80, new string[] { Resources.GetString("AppUpdate_Electricity"), String.Format("{0}\r\n{1}", Electricity.FWVersion, Electricity.HWVersion), serviceInfo.IsElectricityUpdate ? String.Format("{0}\r\n{1}", serviceInfo.ElectricityFWVersion, serviceInfo.ElectricityHWVersion) : "N/A" });
+            table.AddRow(80, new string[] { StringsManager.GetString("AppUpdate_Electricity"), String.Format("{0}\r\n{1}", Electricity.FWVersion, Electricity.HWVersion), serviceInfo.IsElectricityUpdate ? String.Format("{0}\r\n{1}", serviceInfo.ElectricityFWVersion, serviceInfo.ElectricityHWVersion) : "N/A" });
 
             #endregion
 
@@ -106,18 +100,18 @@ namespace App.Updater
             table.ColumnHeadAlwaysVisible = false;
 
             table.AddColumn("", 110);
-            table.AddColumn(String.Format("{0}", Resources.GetString("UpateVersion_Instrument")), 210);
-            table.AddColumn(String.Format("{0}", Resources.GetString("Upate_Result")), 210);
+            table.AddColumn(String.Format("{0}", StringsManager.GetString("UpateVersion_Instrument")), 210);
+            table.AddColumn(String.Format("{0}", StringsManager.GetString("Upate_Result")), 210);
 
 
             ServiceVersionInfo serviceInfo = updateInfo.VersionInfo;
             // The version column shows the packaged version where a part was updated, else the
             // installed one. No error detail is passed for the app.
-            table.AddRow(80, new string[] { Resources.GetString("AppUpdate_App"), serviceInfo.IsAppUpdate ? serviceInfo.AppVersion : ServiceVersionInfo.LocalAppVersion, GetResult(updateInfo.AppUpdateResult, default(ErrorMessage)) });
+            table.AddRow(80, new string[] { StringsManager.GetString("AppUpdate_App"), serviceInfo.IsAppUpdate ? serviceInfo.AppVersion : ServiceVersionInfo.LocalAppVersion, GetResult(updateInfo.AppUpdateResult, default(ErrorMessage)) });
 
-            table.AddRow(80, new string[] { Resources.GetString("AppUpdate_Controller"), serviceInfo.IsControllerUpdate ? String.Format("{0}\r\n{1}", serviceInfo.ControllerFWVersion, serviceInfo.ControllerHWVersion) : String.Format("{0}\r\n{1}", Controller.FWVersion,Controller.HWVersion), GetResult(updateInfo.ControllerUpdateResult, Controller.Message) });
+            table.AddRow(80, new string[] { StringsManager.GetString("AppUpdate_Controller"), serviceInfo.IsControllerUpdate ? String.Format("{0}\r\n{1}", serviceInfo.ControllerFWVersion, serviceInfo.ControllerHWVersion) : String.Format("{0}\r\n{1}", Controller.FWVersion,Controller.HWVersion), GetResult(updateInfo.ControllerUpdateResult, Controller.Message) });
 
-            table.AddRow(80, new string[] { Resources.GetString("AppUpdate_Electricity"), serviceInfo.IsElectricityUpdate ? String.Format("{0}\r\n{1}", serviceInfo.ElectricityFWVersion, serviceInfo.ElectricityHWVersion) : String.Format("{0}\r\n{1}", Electricity.FWVersion, Electricity.HWVersion), GetResult(updateInfo.ElectricityUpdateResult, Electricity.Message) });
+            table.AddRow(80, new string[] { StringsManager.GetString("AppUpdate_Electricity"), serviceInfo.IsElectricityUpdate ? String.Format("{0}\r\n{1}", serviceInfo.ElectricityFWVersion, serviceInfo.ElectricityHWVersion) : String.Format("{0}\r\n{1}", Electricity.FWVersion, Electricity.HWVersion), GetResult(updateInfo.ElectricityUpdateResult, Electricity.Message) });
 
             label.Location = new Point(5, 460);
             label.Size = new Size(530, 20);

@@ -153,7 +153,7 @@ namespace App.Updater
         }
 
         /// <summary>
-        /// Not set by the constructor, so it keeps the enum's default value until assigned.
+        /// Not set by the constructor, so it starts as null until assigned.
         /// </summary>
         private LanguageOption _LanguageOption;
         /// <summary>

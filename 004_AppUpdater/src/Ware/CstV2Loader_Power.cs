@@ -299,16 +299,16 @@ namespace App.Updater.Ware
                             }
                         }
                         else
-                            throw new IWareException(EWareExceptionType.BaudRateChangeFailed, "Change baudrate failed");
+                            throw new IWareException(IWareException.CHANGE_BAUD_RATE_FAILED, "Change baudrate failed");
                     }
                 }
 
                 if (!retval)
-                    throw new IWareException(EWareExceptionType.SoftResetFailed, "soft reset failed");
+                    throw new IWareException(IWareException.SOFT_RESET_FAILED, "soft reset failed");
                 // handshakeSuccessed is set only inside the rate-change branch, so it must succeed
                 // for the soft path to reach the download.
                 if (!handshakeSuccessed)
-                    throw new IWareException(EWareExceptionType.HandshakeFailed, "hand shake failed");
+                    throw new IWareException(IWareException.HAND_SHAKE_FAILED, "hand shake failed");
             }
             else
             {
@@ -328,7 +328,7 @@ namespace App.Updater.Ware
                     }
                 }
                 else
-                    throw new IWareException(EWareExceptionType.HandshakeFailed, "hand shake failed");
+                    throw new IWareException(IWareException.HAND_SHAKE_FAILED, "hand shake failed");
             }
             //等loader稳定在运行
             System.Threading.Thread.Sleep(1000);

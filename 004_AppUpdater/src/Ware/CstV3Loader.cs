@@ -545,8 +545,8 @@ namespace App.Updater.Ware
         {
             // Reads the section from the file, erases, writes it in packets with up to 10 tries
             // each, compares CRCs, then completes and exits the loader. It returns true or throws.
-            CstV3LoaderParam param = null;
-            param = CstV3LoaderParam.Load(fileName);
+            CstV2LoaderParam param = null;
+            Cmd_GetDownloadParams(0, out param);
 
 
             //读取固件

@@ -45,7 +45,7 @@ namespace Tool.MainBoardCheck
                 // The SCPI command handlers are registered before the communication clients start,
                 // so the first incoming command already has a handler.
                 SCPICommand.Initialize();
-                Comm.CommClients.CommClientsInitialize();
+                ALVENEX.Communication.Comm.CommClients.CommClientsInitialize();
             }
         }
     }

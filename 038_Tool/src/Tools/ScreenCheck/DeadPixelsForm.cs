@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using ALVENEX.Core;
-using ALVENEX.Windows.UI;
 using ALVENEX.Windows.Forms;
 using SelreFen.OS;
 

@@ -9,13 +9,10 @@ using ALVENEX.Communication;
 using ALVENEX.Communication.Comm;
 using ALVENEX.Core;
 using ALVENEX.Core.Platform;
-using ALVENEX.Core.Configuration.App;
-using ALVENEX.Core.Configuration.User;
 using ALVENEX.Wlan.BT.Lrd;
 using ALVENEX.Wlan.WIFI.Lrd;
 using ALVENEX.Module.Electric;
 using ALVENEX.Module.Controller;
-using ALVENEX.Module.Controller.Update;
 
 using SelreFen.Comm.Core;
 using SelreFen.Protocols.SCPI;
