@@ -45,7 +45,7 @@ DATA="$(cd "$DATA" && pwd)"
 cp -a "$BIN/." "$DATA/FlashDisk/ALVENEX/"
 
 # The registry keys of the CE image (Mono keeps a key as a lower-case folder).
-for key in init explorer ident comm/ftpd system/gdi/drivers system/currentcontrolset/control/power/timeouts; do
+for key in init init/bootvars explorer ident comm/ftpd system/gdi/drivers system/currentcontrolset/control/power/timeouts; do
     mkdir -p "$DATA/registry/LocalMachine/$key"
 done
 mkdir -p "$HOME/.mono/registry/CurrentUser/controlpanel/volume"

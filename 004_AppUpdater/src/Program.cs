@@ -39,6 +39,7 @@ namespace App.Updater
             Cursor.Hide();
             Native.HideTaskBar();
             Native.HideIMPanel();
+            StringsManager.SetCurrentLanguage(Helper.GetCurrentLanguageName());
 
             string arg = string.Empty;
             if (args == null || args.Length == 0)//手动升级
