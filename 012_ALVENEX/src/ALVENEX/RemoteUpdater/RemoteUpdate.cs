@@ -10,7 +10,6 @@ namespace ALVENEX.RemoteUpdater
     using SelreFen.OS;
     using ALVENEX.Core.Settings;
     using ALVENEX.CloudClient.LinkToServer;
-    using ALVENEX.UI.Setup.Service.Update;
 
     public delegate void OnDownloadStateChangedEventHandler();
 
