@@ -16,6 +16,7 @@ using ALVENEX.LiveDataLog;
 using ALVENEX.Module.Controller;
 using ALVENEX.Module.Electric;
 using ALVENEX.UI.Base.Application;
+using ALVENEX.UI.Setup;
 using ALVENEX.UI.Setup.Service.Update;
 using ALVENEX.Wlan.WIFI.Lrd;
 using Microsoft.Win32;
@@ -356,6 +357,14 @@ namespace ALVENEX.SCPI
         #endregion
 
         #region WLAN state, system state, version
+        /// <summary>
+        /// The Wi-Fi adapter whose addresses the WLAN commands read and set.
+        /// </summary>
+        private static WIFIAdapter wifiAdapter
+        {
+            get { return WIFIAdapter.Entity; }
+        }
+
         private static bool SetWLANState(CommandInfo commandInfo)
         {
             if (!ALVENEXHost.WLANEnable)
@@ -1167,6 +1176,24 @@ namespace ALVENEX.SCPI
         #endregion
 
         #region Update, restore, reboot, start-up program, diagnosis
+        /// <summary>
+        /// Factory restore by the manufacturer's or the user's password (as CheckRole takes them);
+        /// the instrument restarts afterwards unless the third parameter is 0.
+        /// </summary>
+        private static bool RestoreSystem(CommandInfo commandInfo)
+        {
+            CalibrationRole role;
+            if (!CheckRole(commandInfo, out role))
+                return false;
+            FactoryRestore.Reset(commandInfo.ParamInfo[1].Value);
+            if (!HasParam(commandInfo, 2) || commandInfo.ParamInfo[2].Value == "1")
+            {
+                Thread.Sleep(1000);
+                PlatformHelper.ReBoot();
+            }
+            return true;
+        }
+
         /// <summary>
         /// Updates from a service pack (its updater takes over the instrument); 1 as second
         /// parameter shows the result on the screen.
