@@ -8,6 +8,9 @@ using Xunit;
 
 namespace ALVENEX.Tests
 {
+    // The command table goes into the process-wide ScpiListener, so the test runs in a child
+    // process (under the CE path library), one child at a time.
+    [Collection("Child processes")]
     public class ScpiSystemTests
     {
         /// <summary>
@@ -17,8 +20,10 @@ namespace ALVENEX.Tests
         [Fact]
         public void FileWrittenInCheckedBlocksReadsBack()
         {
+            if (ControllerTests.RunUnderPreload("ScpiSystemTests"))
+                return;
             SCPICommand.InitialApplicationCommands();
-            string file = Path.GetFullPath("scpi_system_test.bin");
+            string file = @"\Temp\scpi_system_test.bin";
             File.Delete(file);
             Client client = new Client();
             Send(string.Format("MMEM:FILE \"{0}\",SGVsbG8=,{1}", file, Crc("Hello")), client);

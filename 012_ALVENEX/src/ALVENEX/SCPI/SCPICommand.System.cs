@@ -536,9 +536,10 @@ namespace ALVENEX.SCPI
         {
             try
             {
-                string folder = Path.GetDirectoryName(fileName);
-                if (!string.IsNullOrEmpty(folder) && !Directory.Exists(folder))
-                    Directory.CreateDirectory(folder);
+                // The folder part of a CE path ends at its last backslash.
+                int cut = fileName.LastIndexOfAny(new char[] { '\\', '/' });
+                if (cut > 0 && !Directory.Exists(fileName.Substring(0, cut)))
+                    Directory.CreateDirectory(fileName.Substring(0, cut));
                 using (FileStream stream = new FileStream(fileName, append ? FileMode.Append : FileMode.Create, FileAccess.Write))
                     stream.Write(data, 0, data.Length);
                 return true;
