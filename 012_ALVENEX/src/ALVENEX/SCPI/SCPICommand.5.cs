@@ -406,7 +406,7 @@ namespace ALVENEX.SCPI
                 new SCommand("DIAGnostics:LINK:PLATform?", GetLinkPlatform),
                 new SCommand("DIAGnostics:LINK:PLATform 0|1", SetLinkPlatform) ,
                 new SCommand("DIAGnostics:LINK:BROKer:SERVer?", GetLinkServerURL),
-                new SCommand("DIAGnostics:LINK::BROKer:SERVer <serverurl>,[port]", SetLinkServerURL),
+                new SCommand("DIAGnostics:LINK:BROKer:SERVer <serverurl>,[port]", SetLinkServerURL),
                 new SCommand("DIAGnostics:LINK:OTA:SERVer?", GetLinkOTAServerURL),
                 new SCommand("DIAGnostics:LINK:OTA:SERVer <serverurl>", SetLinkOTAServerURL),
                 new SCommand("DATA:LIVe?", GetLiveData),
