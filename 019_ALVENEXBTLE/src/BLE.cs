@@ -135,7 +135,17 @@ namespace ALVENEX.BTLE
             lock (sync)
                 received.Length = 0;
             salve.Write(Encoding.ASCII.GetBytes(command + "\r"));
-            Thread.Sleep(500);
+            // The answer is taken once it has stopped growing for 200 ms, or after 3 s.
+            int length = 0, quiet = 0;
+            for (int waited = 0; waited < 3000 && (length == 0 || quiet < 200); waited += 50)
+            {
+                Thread.Sleep(50);
+                int now;
+                lock (sync)
+                    now = received.Length;
+                quiet = now == length ? quiet + 50 : 0;
+                length = now;
+            }
             lock (sync)
             {
                 string answer = received.ToString();
