@@ -149,12 +149,66 @@ namespace ALVENEX.Resources
         public static Image MessageWarning { get { return Get("MessageWarning", 48, 48); } }
         public static Image MoreSettings { get { return Get("MoreSettings", 32, 32); } }
         public static Image NextPoint { get { return Get("NextPoint", 32, 32); } }
-        public static Image NumericKeypad { get { return Get("NumericKeypad", 540, 263); } }
-        public static Image NumericKeypadActive { get { return Get("NumericKeypadActive", 540, 263); } }
-        public static Image NumericKeypadActiveSmall { get { return Get("NumericKeypadActiveSmall", 360, 220); } }
-        public static Image NumericKeypadDisable { get { return Get("NumericKeypadDisable", 540, 263); } }
-        public static Image NumericKeypadDisableSmall { get { return Get("NumericKeypadDisableSmall", 360, 220); } }
-        public static Image NumericKeypadSmall { get { return Get("NumericKeypadSmall", 360, 220); } }
+        public static Image NumericKeypad { get { return Keypad("NumericKeypad", false, ThemesManager.Theme.ButtonBackClr, ThemesManager.Theme.ForeColor); } }
+        public static Image NumericKeypadActive { get { return Keypad("NumericKeypadActive", false, ThemesManager.Theme.ButtonActivedBackClr, ThemesManager.Theme.ActivedTextClr); } }
+        public static Image NumericKeypadActiveSmall { get { return Keypad("NumericKeypadActiveSmall", true, ThemesManager.Theme.ButtonActivedBackClr, ThemesManager.Theme.ActivedTextClr); } }
+        public static Image NumericKeypadDisable { get { return Keypad("NumericKeypadDisable", false, ThemesManager.Theme.ButtonBackClr, ThemesManager.Theme.DisabledTextClr); } }
+        public static Image NumericKeypadDisableSmall { get { return Keypad("NumericKeypadDisableSmall", true, ThemesManager.Theme.ButtonBackClr, ThemesManager.Theme.DisabledTextClr); } }
+        public static Image NumericKeypadSmall { get { return Keypad("NumericKeypadSmall", true, ThemesManager.Theme.ButtonBackClr, ThemesManager.Theme.ForeColor); } }
+
+        /// <summary>
+        /// The numeric keypad's pictures: ucNumericKeyPad copies each key's face from them, so they
+        /// are drawn on its grid (five columns, four rows; Exp and Enter span the last two rows)
+        /// with the key labels.
+        /// </summary>
+        private static readonly string[,] KeypadLabels = { { "1", "2", "3", "Clear", "Back" }, { "4", "5", "6", "<", ">" }, { "7", "8", "9", "Exp", "Enter" }, { "+/-", "0", ".", null, null } };
+
+        private static Image Keypad(string name, bool small, Color back, Color fore)
+        {
+            lock (images)
+            {
+                Image image;
+                if (images.TryGetValue(name, out image))
+                {
+                    return image;
+                }
+                int[] widths = small ? new int[] { 75, 76, 75, 64, 64 } : new int[] { 116, 116, 115, 94, 95 };
+                int[] heights = small ? new int[] { 54, 53, 54, 54 } : new int[] { 65, 63, 65, 65 };
+                Bitmap bitmap = small ? new Bitmap(360, 220) : new Bitmap(540, 263);
+                using (Graphics g = Graphics.FromImage(bitmap))
+                using (Font font = new Font("Arial", small ? 14f : 18f, FontStyle.Bold))
+                using (SolidBrush face = new SolidBrush(back))
+                using (SolidBrush text = new SolidBrush(fore))
+                using (Pen border = new Pen(ThemesManager.Theme.ButtonBorderClr))
+                using (StringFormat format = new StringFormat())
+                {
+                    format.Alignment = StringAlignment.Center;
+                    format.LineAlignment = StringAlignment.Center;
+                    g.Clear(Color.Black);
+                    int top = -1;
+                    for (int row = 0; row < heights.Length; row++)
+                    {
+                        int left = -1;
+                        for (int column = 0; column < widths.Length; column++)
+                        {
+                            string label = KeypadLabels[row, column];
+                            if (label != null)
+                            {
+                                int height = row == 2 && column > 2 ? heights[2] + heights[3] + 2 : heights[row];
+                                Rectangle rc = new Rectangle(left + 1, top + 1, widths[column], height);
+                                g.FillRectangle(face, rc);
+                                g.DrawRectangle(border, rc.X, rc.Y, rc.Width - 1, rc.Height - 1);
+                                g.DrawString(label, font, text, rc, format);
+                            }
+                            left += widths[column] + (column == 0 ? 3 : 1);
+                        }
+                        top += heights[row] + (row == 0 ? 3 : 1);
+                    }
+                }
+                images.Add(name, bitmap);
+                return bitmap;
+            }
+        }
         public static Image Ok { get { return Get("Ok", 32, 32); } }
         public static Image Pause { get { return Get("Pause", 32, 32); } }
         public static Image PrevPoint { get { return Get("PrevPoint", 32, 32); } }
