@@ -31,6 +31,8 @@ namespace ElectricalBoard
             { 14, new byte[] { 0x07, 0xE8, 1, 1 } }, { 16, new byte[] { 0x07, 0xE8, 1, 1 } }
         };
         bool supply24V = true;
+        /// <summary>Firmware version text; the loader stand-in sets the version of the image it loaded.</summary>
+        public string FirmwareVersion = "ATC-ELEC V01.00.00.00";
         uint ticks = 0;
 
         float State(string key, float fallback)
@@ -129,7 +131,7 @@ namespace ElectricalBoard
                 case 5: case 13: case 15: case 17: identity[request.Code - 1] = d ?? new byte[0]; break;
                 case 11: identity[10] = Encoding.ASCII.GetBytes(Encoding.ASCII.GetString(d ?? new byte[0]) + "\0"); break;
                 case 6: reply = Encoding.ASCII.GetBytes("RTC-ELEC V01.00"); break;
-                case 8: reply = Encoding.ASCII.GetBytes("ATC-ELEC V01.00.00.00"); break;
+                case 8: reply = Encoding.ASCII.GetBytes(FirmwareVersion); break;
                 case 1003: reply = Encoding.ASCII.GetBytes("LOADER V01.00"); break;
                 case 551: reply = new byte[] { (byte)(items[0] >> 8), (byte)items[0] }; break;
                 case 552:

@@ -1,4 +1,5 @@
-// Stands in for the electrical measurement board (Cppi on the pseudo-terminal linked to COM0) and
+// Stands in for the electrical measurement board (Cppi on the pseudo-terminal linked to COM0, and its
+// flash loader's CST loader V2 frames there, see Loader.cs) and
 // for the HART transmitter on its channel A (HART frames on the pseudo-terminal linked to COM1).
 // Usage: ElectricalBoard <cppi-pty> [<hart-pty>] [<state-file>]
 // The state file holds plain "key=value" lines, read on every poll: block (block temperature, °C,
@@ -11,12 +12,14 @@ using System.Text;
 using System.Threading;
 using ALVENEX.FieldBus.HART;
 using SelreFen.Protocols.Cppi;
+using SelreFen.Protocols.CSTLoaderV2;
 
 namespace ElectricalBoard
 {
     public static class Program
     {
         static readonly Board board = new Board();
+        static readonly Loader loader = new Loader();
 
         public static void Main(string[] args)
         {
@@ -50,6 +53,20 @@ namespace ElectricalBoard
 
         static int CppiReplies(List<byte> received, FileStream stream)
         {
+            CSTLoaderV2Command loaderRequest;
+            int loaderUsed = Loader.Read(received, out loaderRequest);
+            if (loaderUsed >= 0)
+            {
+                if (loaderUsed > 0)
+                {
+                    byte[] answer = loader.Answer(loaderRequest).Telegram;
+                    stream.Write(answer, 0, answer.Length);
+                    stream.Flush();
+                    if (loader.LoadedVersion != null)
+                        board.FirmwareVersion = "ATC-ELEC " + loader.LoadedVersion;
+                }
+                return loaderUsed;
+            }
             iCppiTelegram request;
             int used = iCppiTelegram.Read(received, 0, received.Count, out request);
             if (used > 0)
