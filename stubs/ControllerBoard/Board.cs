@@ -71,6 +71,7 @@ namespace ControllerBoard
         float RangeLow { get { return IBitConverter.ToSingle(fram, 1792, true); } }
         float RangeHigh { get { return IBitConverter.ToSingle(fram, 1796, true); } }
         string Kind { get { return high ? "HC" : "LC"; } }
+        readonly Loader loader = new Loader();
 
         static byte[] Le(float f) { return IBitConverter.GetBytes(f, true); }
         static void WriteFloat(byte[] b, int i, float f) { Array.Copy(Le(f), 0, b, i, 4); }
@@ -93,7 +94,8 @@ namespace ControllerBoard
             {
                 case (ushort)CppiV3Code.GetSerialNumber: return Encoding.ASCII.GetBytes(serialNumber);
                 case (ushort)CppiV3Code.SetSerialNumber: serialNumber = Encoding.ASCII.GetString(d); return Ok;
-                case (ushort)CppiV3Code.FirmwareVersion: return Encoding.ASCII.GetBytes(string.Format("ALVENEX-{0} V01.02.03.04,{1}", Kind, DateTime.Today.ToString("yyyyMMdd")));
+                case (ushort)CppiV3Code.FirmwareVersion: return Encoding.ASCII.GetBytes(string.Format("ALVENEX-{0} {1},{2}", Kind, loader.LoadedVersion ?? "V01.02.03.04", DateTime.Today.ToString("yyyyMMdd")));
+                case 0xfd00: case 0xfd03: case 0xfd04: case 0xfd05: case 0xfd06: case 0xfd07: case 0xfd08: return loader.Handle(code, d);
                 case (ushort)CppiV3Code.HardwareVersion: return Encoding.ASCII.GetBytes(string.Format("ALVENEX-{0} V01.00_00", Kind));
                 case (ushort)CppiV3Code.GetTag: return Encoding.ASCII.GetBytes(tag + "\0");
                 case (ushort)CppiV3Code.SetTag: tag = Encoding.ASCII.GetString(d); return Ok;
