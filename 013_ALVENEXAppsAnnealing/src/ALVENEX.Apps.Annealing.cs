@@ -26,7 +26,7 @@ namespace ALVENEX.Apps.Annealing
 
 		public override bool Enable
 		{
-			get { return Controller.Entity.ControllerType == ControllerType.Integrated; }
+			get { return Controller.Entity.ControllerType == ControllerType.HighTemperatureDryBlock; }
 		}
 
 		public override void Open()

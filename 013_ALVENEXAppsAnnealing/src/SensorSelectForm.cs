@@ -16,7 +16,6 @@ namespace ALVENEX.Apps.Annealing
     using ALVENEX.Module.Electric.Enums;
     using ALVENEX.UI.Base.Main.ElectricChannels;
     using ALVENEX.Windows.Forms;
-    using ALVENEX.Apps.AppBase.App;
 
     public class SensorSelectForm : ALVENEX.Windows.Forms.ucForm
     {

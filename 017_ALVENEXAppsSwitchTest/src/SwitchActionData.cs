@@ -1,10 +1,6 @@
 using ALVENEX.Core.Module;
-using ALVENEX.Core.Api;
 using SelreFen.IO.Profile;
 using ALVENEX.Module.Controller;
-using ALVENEX.Core.Device;
-using ALVENEX.Core.Data;
-using ALVENEX.Core.Extension;
 using SelreFen.OS;
 using SelreFen.IO;
 using System.Data.SQLite;

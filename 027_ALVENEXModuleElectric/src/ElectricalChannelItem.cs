@@ -22,6 +22,11 @@ namespace ALVENEX.Module.Electric
         R4k = 5,
         Switch = 6,
         HART = 7,
+        /// <summary>
+        /// 差分测量 / 半波测量 (read by the annealing app's sensor tiles)
+        /// </summary>
+        DIFFERENTIAL = 8,
+        HALF = 9,
 
         RTD = 11,
         CJC = 12,
