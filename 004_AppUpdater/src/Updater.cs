@@ -139,7 +139,7 @@ namespace App.Updater
     }
 
     /// <summary>
-    /// A plain holder of profile-entry fields; nothing in these files reads or writes it.
+    /// A profile entry of Update.ini (ProfileOptions) that UpdateHelper.UpdateProfiles writes.
     /// </summary>
     public struct ProfileOption
     {
