@@ -231,7 +231,7 @@ namespace ALVENEX.SCPI
             string inputPath = string.Empty;
             if (commandInfo.ParamInfo[0].Value.Length > 2)
             {
-                inputPath = commandInfo.ParamInfo[0].Value.Substring(1, commandInfo.ParamInfo[0].Value.Length-2);
+                inputPath = TrimQuoteStr(commandInfo.ParamInfo[0].Value);
             }
             else
             {
@@ -274,7 +274,7 @@ namespace ALVENEX.SCPI
             string key = string.Empty;
             if (commandInfo.ParamInfo[1].Value.Length > 2)
             {
-                key = commandInfo.ParamInfo[1].Value.Substring(1, commandInfo.ParamInfo[1].Value.Length - 2); 
+                key = TrimQuoteStr(commandInfo.ParamInfo[1].Value); 
             }
             else
             {
@@ -285,7 +285,7 @@ namespace ALVENEX.SCPI
             string strValue = string.Empty;
             if (commandInfo.ParamInfo[2].Value.Length > 2)
             {
-                strValue = commandInfo.ParamInfo[2].Value.Substring(1, commandInfo.ParamInfo[2].Value.Length - 2);
+                strValue = TrimQuoteStr(commandInfo.ParamInfo[2].Value);
             }
 
             switch ((RegistryValueKind)System.Enum.Parse(typeof(RegistryValueKind), commandInfo.ParamInfo[3].Value, true))
@@ -380,7 +380,7 @@ namespace ALVENEX.SCPI
             string inputPath = string.Empty;
             if (commandInfo.ParamInfo[0].Value.Length > 2)
             {
-                inputPath = commandInfo.ParamInfo[0].Value.Substring(1, commandInfo.ParamInfo[0].Value.Length - 2);
+                inputPath = TrimQuoteStr(commandInfo.ParamInfo[0].Value);
             }
             else
             {
@@ -424,7 +424,7 @@ namespace ALVENEX.SCPI
             string key = string.Empty;
             if (commandInfo.ParamInfo[1].Value.Length > 2)
             {
-                key = commandInfo.ParamInfo[1].Value.Substring(1, commandInfo.ParamInfo[1].Value.Length - 2); 
+                key = TrimQuoteStr(commandInfo.ParamInfo[1].Value); 
             }
             else
             {
@@ -484,7 +484,7 @@ namespace ALVENEX.SCPI
             string inputPath = string.Empty;
             if (commandInfo.ParamInfo[0].Value.Length > 2)
             {
-                inputPath = commandInfo.ParamInfo[0].Value.Substring(1, commandInfo.ParamInfo[0].Value.Length - 2);
+                inputPath = TrimQuoteStr(commandInfo.ParamInfo[0].Value);
             }
             else
             {
@@ -528,7 +528,7 @@ namespace ALVENEX.SCPI
             string key = string.Empty;
             if (commandInfo.ParamInfo[1].Value.Length > 2)
             {
-                key = commandInfo.ParamInfo[1].Value.Substring(1, commandInfo.ParamInfo[1].Value.Length - 2);
+                key = TrimQuoteStr(commandInfo.ParamInfo[1].Value);
             }
             else
             {

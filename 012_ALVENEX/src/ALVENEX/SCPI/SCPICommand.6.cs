@@ -616,7 +616,7 @@ namespace ALVENEX.SCPI
 
         private static bool QueryProfileFieldValue(CommandInfo commandInfo)
         {
-            string filename = commandInfo.ParamInfo[0].Value.Substring(1, commandInfo.ParamInfo[0].Value.Length - 2);
+            string filename = TrimQuoteStr(commandInfo.ParamInfo[0].Value);
             string section = commandInfo.ParamInfo[1].Value;
             string ident = commandInfo.ParamInfo[2].Value;
 
@@ -635,10 +635,10 @@ namespace ALVENEX.SCPI
 
         private static bool SetProfileFieldValue(CommandInfo commandInfo)
         {
-            string filename = commandInfo.ParamInfo[0].Value.Substring(1, commandInfo.ParamInfo[0].Value.Length - 2);
+            string filename = TrimQuoteStr(commandInfo.ParamInfo[0].Value);
             string section = commandInfo.ParamInfo[1].Value;
             string ident = commandInfo.ParamInfo[2].Value;
-            string value = commandInfo.ParamInfo[3].Value.Substring(1, commandInfo.ParamInfo[3].Value.Length - 2);
+            string value = TrimQuoteStr(commandInfo.ParamInfo[3].Value);
 
             if (!File.Exists(filename))
             {
@@ -695,7 +695,7 @@ namespace ALVENEX.SCPI
             }
             else
             {
-                string filename = commandInfo.ParamInfo[0].Value.Substring(1, commandInfo.ParamInfo[0].Value.Length - 2);
+                string filename = TrimQuoteStr(commandInfo.ParamInfo[0].Value);
 
                 if (File.Exists(filename))
                 {

@@ -426,7 +426,7 @@ namespace ALVENEX.SCPI
                 return false;
             }
 
-            string paramName = commandInfo.ParamInfo[0].Value.Substring(1, commandInfo.ParamInfo[0].Value.Length - 2);
+            string paramName = TrimQuoteStr(commandInfo.ParamInfo[0].Value);
             Param param = hartChannel.HART.OnlineHartDDDevice.FindParam(paramName);
 
             ScpiListener.Entity.WriteToOutBuffer(param == null ? "Null" : param.ToString());
@@ -456,7 +456,7 @@ namespace ALVENEX.SCPI
                 return false;
             }
 
-            string paramName = commandInfo.ParamInfo[0].Value.Substring(1, commandInfo.ParamInfo[0].Value.Length - 2);
+            string paramName = TrimQuoteStr(commandInfo.ParamInfo[0].Value);
             Param param = hartChannel.HART.OnlineHartDDDevice.FindParam(paramName);
 
             if (param == null || !param.IsCanWrite)
@@ -471,7 +471,7 @@ namespace ALVENEX.SCPI
 
             if (commandInfo.ParamInfo[1].Type == ParameterType.String)
             {
-                value = commandInfo.ParamInfo[1].Value.Substring(1, commandInfo.ParamInfo[1].Value.Length - 2);
+                value = TrimQuoteStr(commandInfo.ParamInfo[1].Value);
             }
             else
             {

@@ -500,11 +500,7 @@ namespace ALVENEX.SCPI
 
         private static bool DisplayMessagebox(CommandInfo commandInfo)
         {
-            string messageText = string.Empty;
-            if (commandInfo.ParamInfo[0].Value.Length > 2)
-            {
-                messageText = commandInfo.ParamInfo[0].Value.Substring(1, commandInfo.ParamInfo[0].Value.Length - 2);
-            }
+            string messageText = TrimQuoteStr(commandInfo.ParamInfo[0].Value);
             IMessageBox.Show(messageText, "", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning, 5000);
             return true;
         }
