@@ -21,8 +21,6 @@ namespace ALVENEX.UI
     /// </summary>
     public class MainMenuForm : ucForm
     {
-        private static readonly SensorsCheck[] SensorFamilies = new SensorsCheck[] { SensorsCheck.RTDs, SensorsCheck.SPRTs, SensorsCheck.CVDs, SensorsCheck.NTCs, SensorsCheck.Smart, SensorsCheck.StandardTCs };
-
         private ucTitleBar titleBar;
         private ucToolBar toolBar;
         private ucPanel pnl;
@@ -33,7 +31,7 @@ namespace ALVENEX.UI
             this.InitializeComponent();
             this.SuspendLayout();
             this.AddItem("MainMenu_Application", "Applications", delegate { using (ApplicationsForm form = new ApplicationsForm()) form.ShowDialog(); });
-            this.AddItem(null, "Sensor library", this.OpenSensorLibrary);
+            this.AddItem(null, "Sensor library", delegate { using (SensorsTypeSelectForm form = new SensorsTypeSelectForm(SensorsCheck.None)) form.ShowDialog(); });
             this.AddItem("ATC_Setup_BlockMgr", "Block library", delegate { using (BlockMgrForm form = new BlockMgrForm(false)) form.ShowDialog(); });
             this.AddItem("ATC_Electricity_Settings_Title", "Electrical settings", delegate { using (ElectricitySettingsForm form = new ElectricitySettingsForm()) form.ShowDialog(); });
             this.AddItem(null, "Instruments", delegate { using (InstrumentDeleteMgrForm form = new InstrumentDeleteMgrForm(new InstrumentSearchCondition())) form.ShowDialog(); });
@@ -55,23 +53,6 @@ namespace ALVENEX.UI
             item.Tapped += open;
             this.pnl.Controls.Add(item);
             this.itemTop += item.Height;
-        }
-
-        private void OpenSensorLibrary(object sender, EventArgs e)
-        {
-            string[] options = new string[SensorFamilies.Length];
-            for (int i = 0; i < SensorFamilies.Length; i++)
-            {
-                options[i] = SensorFamilies[i].ToString();
-            }
-            using (RadioListForm select = new RadioListForm(((ucListItem)sender).HeadText, options, 0))
-            {
-                if (select.ShowDialog() != DialogResult.OK || select.SelectedIndex < 0) return;
-                using (SensorMgrForm form = new SensorMgrForm(SensorFamilies[select.SelectedIndex]))
-                {
-                    form.ShowDialog();
-                }
-            }
         }
 
         private void InitializeComponent()
