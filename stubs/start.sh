@@ -44,6 +44,11 @@ mkdir -p "$DATA/FlashDisk/ALVENEX" "$DATA/Hard Disk" "$DATA/Storage_Card" "$DATA
 DATA="$(cd "$DATA" && pwd)"
 cp -a "$BIN/." "$DATA/FlashDisk/ALVENEX/"
 
+# The instrument's host file as the factory leaves it: this stand-in instrument has the electrical board fitted
+# (stubs/ElectricalBoard); its other entries keep the defaults the program reads when they are missing.
+HOST="$DATA/FlashDisk/ALVENEX/userdata/Profiles/ALVENEX.Host"
+[ -f "$HOST" ] || { mkdir -p "$(dirname "$HOST")"; printf '[General]\r\nElectricEnable=True\r\n' > "$HOST"; }
+
 # The registry keys of the CE image (Mono keeps a key as a lower-case folder).
 for key in init init/bootvars explorer ident comm/ftpd system/gdi/drivers system/currentcontrolset/control/power/timeouts; do
     mkdir -p "$DATA/registry/LocalMachine/$key"
