@@ -95,6 +95,8 @@ namespace ALVENEX.UI
         private void btnControllerMenu_Click(object sender, EventArgs e)
         {
             this.controller.Menu.InitializeMenuItems();
+            // The menu drops below its button, its right edge under the button's.
+            this.controller.Menu.Location = this.btnControllerMenu.PointToScreen(new Point(this.btnControllerMenu.Width - this.controller.Menu.Width, this.btnControllerMenu.Height));
             this.controller.Menu.Show(this.btnControllerMenu);
         }
 
