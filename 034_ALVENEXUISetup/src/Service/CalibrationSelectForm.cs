@@ -9,6 +9,7 @@ using SelreFen.OS;
 using SelreFen.Resources.Strings;
 
 using ALVENEX.Core;
+using ControllerCalibration = ALVENEX.Core.ControllerCalibration;
 using ALVENEX.Module.Electric;
 using ALVENEX.Module.Electric.Parameters;
 using ALVENEX.Module.Controller;

@@ -5,7 +5,6 @@ using ALVENEX.Module.Controller;
 using SelreFen.OS;
 using SelreFen.Application.Core;
 using Microsoft.Win32;
-using ALVENEX.Module.Controller.Helper;
 using ALVENEX.Documenting;
 using ALVENEX.Module.Electric;
 using SelreFen.Conversion;

@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using ALVENEX.Resources;
 
@@ -34,5 +35,18 @@ namespace ALVENEX.Windows.Forms
         /// The merged cell that covers this one, or null.
         /// </summary>
         public MergedTableCell MergedBy { get; set; }
+
+        /// <summary>
+        /// Raised with the cell as sender when its table is tapped on it.
+        /// </summary>
+        public event EventHandler OnTableCellClick;
+
+        internal void RaiseClick()
+        {
+            if (OnTableCellClick != null)
+            {
+                OnTableCellClick(this, EventArgs.Empty);
+            }
+        }
     }
 }

@@ -400,6 +400,10 @@ namespace ALVENEX.Windows.Forms
             {
                 OnTableCellClicked(this, cell);
             }
+            if (cell != null)
+            {
+                cell.RaiseClick();
+            }
         }
 
         private void DrawCell(Graphics g, TableCell cell, Rectangle rect, Font font, Pen pen)

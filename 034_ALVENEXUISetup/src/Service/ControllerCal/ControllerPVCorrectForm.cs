@@ -558,7 +558,6 @@ namespace ALVENEX.UI.Setup.Service.ControllerCal
             this.controller.SetMeasure();
             this.toolBar.BottomButton.Enabled = true;
             this.toolBar.BottomButton.Image = ALVENEX.Resources.ImagesManager.Start;
-            this.toolBar.BottomButton.Focused = false;
             this.toolBar.BottomButton.Active = false;
             this.btnStop.Visible = false;
             
