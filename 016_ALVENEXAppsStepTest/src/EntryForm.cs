@@ -397,7 +397,7 @@ namespace ALVENEX.Apps.StepTest
                 case ElectricalChannelItem.RTD:
                     SelreFen.Formulae.Temperature.TemperatureSensor sensor = null;
                     // The RTD sensor is looked up by both name and serial number.
-                    ALVENEX.Module.Electric.Parameters.RTDParams.GetSensorBySensorName(chInfo.SensorName, chInfo.SensorSN, ref sensor);
+                    ALVENEX.Module.Electric.Parameters.RTDParams.GetSensorBySensorName(chInfo.SensorName, chInfo.SensorSN, out sensor);
                     chParams = new ALVENEX.Module.Electric.Parameters.RTDParams(isGroupA, chInfo.Wire, sensor, chInfo.SensorSN);
                     break;
                 case ElectricalChannelItem.TC:

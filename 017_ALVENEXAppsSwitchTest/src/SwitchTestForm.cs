@@ -135,8 +135,8 @@ namespace ALVENEX.Apps.SwitchTest
         private void liRate_Tapped(object sender, EventArgs e)
         {
             float value = this.config.ControlSpeed;
-            double low = TemperatureUnit.ConvertDiffFromCelsius(Controller.Entity.CtrlFeature.MinControlRate, this.unit);
-            double high = TemperatureUnit.ConvertDiffFromCelsius(Controller.Entity.CtrlFeature.MaxControlRate, this.unit);
+            double low = Math.Round(TemperatureUnit.ConvertDiffFromCelsius(Controller.Entity.CtrlFeature.MinControlRate, this.unit), 2);
+            double high = Math.Round(TemperatureUnit.ConvertDiffFromCelsius(Controller.Entity.CtrlFeature.MaxControlRate, this.unit), 2);
             EditValue(this.liRate, TextStyle.Double, low, high, ref value);
             this.config.ControlSpeed = value;
             ShowConfig();
