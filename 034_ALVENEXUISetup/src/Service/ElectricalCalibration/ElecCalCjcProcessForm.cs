@@ -46,7 +46,7 @@ namespace ALVENEX.UI.Setup.Service.ElectricalCalibration
         /// </summary>
         private bool isCalibrated;
 
-        private RTD bSensor = new RTD100();
+        private RTD bSensor = RTD.Pt100_385;
 
         private IContainer components;
 
@@ -187,12 +187,12 @@ namespace ALVENEX.UI.Setup.Service.ElectricalCalibration
             }
             else
             {
-                // For any role other than 校准, the same R0 is also written to the 校准 slot, so both
+                // For any role other than User, the same R0 is also written to the User slot, so both
                 // slots hold one value. The result of that second write is not checked.
-                flag = this.calRole != CalibrationRole.校准;
+                flag = this.calRole != CalibrationRole.User;
                 if (flag)
                 {
-                    Electricity.Commands.SetCJCRTDR0(GetCjcChannelCode(this.ChCJC, CalibrationRole.校准), this.calData.CalPoints[0]);
+                    Electricity.Commands.SetCJCRTDR0(GetCjcChannelCode(this.ChCJC, CalibrationRole.User), this.calData.CalPoints[0]);
                 }
 
                 // Runs only after a successful write. The date label and the CHA or CHB date
@@ -324,7 +324,7 @@ namespace ALVENEX.UI.Setup.Service.ElectricalCalibration
         }
 
         /// <summary>
-        /// CHA maps to 2 for 校准 and 0 otherwise. CHB maps to 3 for 校准 and 1 otherwise. Any other
+        /// CHA maps to 2 for User and 0 otherwise. CHB maps to 3 for User and 1 otherwise. Any other
         /// type falls through to 3.
         /// </summary>
         private static byte GetCjcChannelCode(CjcChType cjcType, CalibrationRole role)
@@ -333,10 +333,10 @@ namespace ALVENEX.UI.Setup.Service.ElectricalCalibration
             switch (cjcType)
             {
                 case CjcChType.CHA:
-                    chId = (byte)((role == CalibrationRole.校准) ? 2 : 0);
+                    chId = (byte)((role == CalibrationRole.User) ? 2 : 0);
                     break;
                 case CjcChType.CHB:
-                    chId = (byte)((role == CalibrationRole.校准) ? 3 : 1);
+                    chId = (byte)((role == CalibrationRole.User) ? 3 : 1);
                     break;
             }
             return chId;
