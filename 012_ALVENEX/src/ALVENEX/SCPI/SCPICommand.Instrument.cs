@@ -885,7 +885,14 @@ namespace ALVENEX.SCPI
 
         private static bool SetDiagnosticAuthoriaztionEnableState(CommandInfo commandInfo)
         {
-            AuthorizationExpirationSettingConfig.Entity.Enable = commandInfo.ParamInfo[0].Value == "1";
+            // The expiry check stays in force: a remote command may switch it on, never off (the
+            // service screen behind its password does that).
+            if (commandInfo.ParamInfo[0].Value != "1")
+            {
+                AddMessageToErrorQueue(CustomError.PasswordError, commandInfo);
+                return false;
+            }
+            AuthorizationExpirationSettingConfig.Entity.Enable = true;
             return true;
         }
 
