@@ -54,7 +54,7 @@ namespace ALVENEX.UI.Setup.Service.ControllerCal
             // 
             // btnRestore
             // 
-            this.btnRestore.Image = ((System.Drawing.Image)(resources.GetObject("btnRestore.Image")));
+            this.btnRestore.Image = ALVENEX.Resources.ImagesManager.Restore;
             this.btnRestore.IsDownBorder = true;
             this.btnRestore.Location = new System.Drawing.Point(8, 80);
             this.btnRestore.Name = "btnRestore";

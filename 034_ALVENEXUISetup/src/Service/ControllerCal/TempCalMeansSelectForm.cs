@@ -54,6 +54,7 @@ namespace ALVENEX.UI.Setup.Service.ControllerCal
             isSave = _isSave;
             _role = role;
             liManualCal.TextFont = liAutoCal.TextFont = new Font("Lucida Sans Unicode", 14F, FontStyle.Regular);
+            liManualCal.ItemStyle = liAutoCal.ItemStyle = ListItemStyle.Next;
             liManualCal.TailText = StringsManager.GetString("ATC_Calibration_Temp_ManualCal_Description");
             liAutoCal.TailText = StringsManager.GetString("ATC_Calibration_Temp_AutoCal_Description");
             liManualCal.OnDrawItem = new ucListItem.OnDrawItemHandler(OnliMeansItemDraw);
