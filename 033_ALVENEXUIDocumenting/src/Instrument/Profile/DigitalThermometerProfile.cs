@@ -12,7 +12,7 @@ namespace ALVENEX.UI.Documenting.Instrument.Profile
         /// The file is named after the MilliVoltThermometer category, so renaming that enum member
         /// changes which file profiles are read from and written to.
         /// </summary>
-        internal static readonly string FILEPATH = $"{FilePath.Profiles}\\task\\instrument\\{InstrumentCategory.MilliVoltThermometer}.json";
+        internal static readonly string FILEPATH = $"{FilePath.Profiles}\\task\\instrument\\{InstrumentCategory.Digital}.json";
 
         /// <summary>
         /// Runs once on first use of the type, so the task\instrument folder exists before any

@@ -17,10 +17,10 @@ namespace ALVENEX.UI.Documenting.Instrument.Profile
     {
         /// <summary>
         /// One JSON file per instrument category, named after the enum value, so renaming
-        /// InstrumentCategory.DOUBLE_CONTACT_SWITCH orphans any file already saved under the old
+        /// InstrumentCategory.DoubleContactSwitch orphans any file already saved under the old
         /// name.
         /// </summary>
-        internal static readonly string FILEPATH = string.Format("{0}\\task\\instrument\\{1}.json", FilePath.Profiles, InstrumentCategory.DOUBLE_CONTACT_SWITCH.ToString());
+        internal static readonly string FILEPATH = string.Format("{0}\\task\\instrument\\{1}.json", FilePath.Profiles, InstrumentCategory.DoubleContactSwitch.ToString());
         /// <summary>
         /// Runs once before first use of the type, so the folder exists before FILEPATH is read or
         /// written; Directory.CreateDirectory also creates any missing parent folders.

@@ -16,7 +16,7 @@ namespace ALVENEX.UI.Documenting.Instrument.Profile
         internal new static readonly string FILEPATH = 
             string.Format("{0}\\task\\instrument\\{1}.json", 
                           FilePath.Profiles,
-                          InstrumentCategory.LiquidInGlassThermometer.ToString());
+                          InstrumentCategory.Liquid.ToString());
 
         private double _scaleInterval;
 

@@ -15,7 +15,7 @@ namespace ALVENEX.UI.Documenting.Instrument.Profile
         /// The file name comes from the category enum's ToString, so renaming that enum member
         /// moves the profile file and leaves any existing file behind.
         /// </summary>
-        internal static readonly string FILEPATH = string.Format("{0}\\task\\instrument\\{1}.json", FilePath.Profiles, InstrumentCategory.SURFACE_THERMOMETER.ToString());
+        internal static readonly string FILEPATH = string.Format("{0}\\task\\instrument\\{1}.json", FilePath.Profiles, InstrumentCategory.Surface.ToString());
         static SurfaceThermometerProfile()
         {
             // Runs once per type before first use, so FILEPATH's folder exists before any save;
@@ -60,7 +60,7 @@ namespace ALVENEX.UI.Documenting.Instrument.Profile
         /// <summary>
         /// Both profile types share one folder, so each file name must stay distinct.
         /// </summary>
-        internal static readonly string FILEPATH = string.Format("{0}\\task\\instrument\\{1}.json", FilePath.Profiles, InstrumentCategory.FILLEDSYSTEM_THERMOMETER.ToString());
+        internal static readonly string FILEPATH = string.Format("{0}\\task\\instrument\\{1}.json", FilePath.Profiles, InstrumentCategory.Filled.ToString());
         static FilledSystemThermometerProfile()
         {
             if (!Directory.Exists(string.Format("{0}\\task\\instrument", FilePath.Profiles))) Directory.CreateDirectory(string.Format("{0}\\task\\instrument", FilePath.Profiles));

@@ -12,9 +12,9 @@ namespace ALVENEX.UI.Documenting.Instrument.Profile
         //默认拥有接点数量
         private int _contactCount = 0;
         /// <summary>
-        /// One JSON file per category, named after InstrumentCategory.TEMPERATURE_CONTROLLER.
+        /// One JSON file per category, named after InstrumentCategory.TemController.
         /// </summary>
-        internal static readonly string FILEPATH = string.Format("{0}\\task\\instrument\\{1}.json", FilePath.Profiles, InstrumentCategory.TEMPERATURE_CONTROLLER.ToString());
+        internal static readonly string FILEPATH = string.Format("{0}\\task\\instrument\\{1}.json", FilePath.Profiles, InstrumentCategory.TemController.ToString());
         /// <summary>
         /// Creates the shared instrument folder once, before the type is first used.
         /// </summary>

@@ -15,10 +15,10 @@ namespace ALVENEX.UI.Documenting.Instrument.Profile
     public class ThermistorProfile : InstrumentProfile
     {
         /// <summary>
-        /// One JSON file per category, named after InstrumentCategory.THERMISTOR; renaming the enum
+        /// One JSON file per category, named after InstrumentCategory.Thermister; renaming the enum
         /// value loses files saved earlier.
         /// </summary>
-        internal static readonly string FILEPATH = string.Format("{0}\\task\\instrument\\{1}.json", FilePath.Profiles, InstrumentCategory.THERMISTOR.ToString());
+        internal static readonly string FILEPATH = string.Format("{0}\\task\\instrument\\{1}.json", FilePath.Profiles, InstrumentCategory.Thermister.ToString());
         /// <summary>
         /// Makes sure the shared instrument folder exists before this type is first used.
         /// </summary>

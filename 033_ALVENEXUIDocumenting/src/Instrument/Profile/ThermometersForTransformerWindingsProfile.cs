@@ -20,7 +20,7 @@ namespace ALVENEX.UI.Documenting.Instrument.Profile
         /// static constructor below.
         /// </summary>
         internal static readonly string FILEPATH = string.Format("{0}\\task\\instrument\\{1}.json",
-            FilePath.Profiles, InstrumentCategory.ThermometersForTransformerWindings.ToString());
+            FilePath.Profiles, InstrumentCategory.TransformerWind.ToString());
 
 
 

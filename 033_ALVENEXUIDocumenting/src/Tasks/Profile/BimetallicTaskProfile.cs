@@ -7,7 +7,7 @@ namespace ALVENEX.UI.Documenting.Tasks.Profile
 {
     public class BimetallicTaskProfile : TaskProfile
     {
-        internal static readonly string FILEPATH = $"{FilePath.Profiles}\\task\\test\\{InstrumentCategory.BimetallicThermometer}.json";
+        internal static readonly string FILEPATH = $"{FilePath.Profiles}\\task\\test\\{InstrumentCategory.Bimetal}.json";
 
         /// <summary>
         /// Runs once, before the first instance or static member access, so the task\test folder
@@ -22,7 +22,7 @@ namespace ALVENEX.UI.Documenting.Tasks.Profile
         public BimetallicTaskProfile()
         {
             Name = "BT_TEST-000";
-            Stroke = ProcessMode.Upstroke;
+            Stroke = ProcessMode.Up;
             Repeat = 1;
 
             DwellTime = 60;

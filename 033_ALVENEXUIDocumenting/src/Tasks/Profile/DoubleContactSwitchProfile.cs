@@ -17,7 +17,7 @@ namespace ALVENEX.UI.Documenting.Tasks.Profile
         {
             // One file per instrument category, named after the category value, under
             // Profiles\task\test.
-            FILEPATH = string.Format("{0}\\task\\test\\{1}.json", FilePath.Profiles, InstrumentCategory.DOUBLE_CONTACT_SWITCH);
+            FILEPATH = string.Format("{0}\\task\\test\\{1}.json", FilePath.Profiles, InstrumentCategory.DoubleContactSwitch);
             // Runs once before the first use of the type, so any later save to FILEPATH finds the
             // folder already there. CreateDirectory also builds a missing Profiles parent.
             if (!Directory.Exists(string.Format("{0}\\task\\test", FilePath.Profiles))) Directory.CreateDirectory(string.Format("{0}\\task\\test", FilePath.Profiles));

@@ -15,7 +15,7 @@ namespace ALVENEX.UI.Documenting.Tasks.Profile
         /// The profile file is named after the FilledMonad category, inside task\test under the
         /// profiles folder.
         /// </summary>
-        internal static readonly string FILEPATH = string.Format(@"{0}\task\test\{1}.json", FilePath.Profiles, InstrumentCategory.FilledMonad.ToString());
+        internal static readonly string FILEPATH = string.Format(@"{0}\task\test\{1}.json", FilePath.Profiles, InstrumentCategory.Filled.ToString());
 
         /// <summary>
         /// Creates the folder before any profile is built, so saving to FILEPATH finds its
@@ -29,7 +29,7 @@ namespace ALVENEX.UI.Documenting.Tasks.Profile
         public FilledTaskProfile()
         {
             Name = "FT_TEST-000";
-            Stroke = ProcessMode.Forward;
+            Stroke = ProcessMode.Up;
             Repeat = 1;
 
             DwellTime = 60;

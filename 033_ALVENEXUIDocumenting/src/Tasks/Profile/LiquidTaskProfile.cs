@@ -25,7 +25,7 @@ namespace ALVENEX.UI.Documenting.Tasks.Profile
         public LiquidTaskProfile()
         {
             this.Name = "LG_TEST-000";
-            this.Stroke = ProcessMode.Forward;
+            this.Stroke = ProcessMode.Up;
             this.Repeat = 1;
             this.DwellTime = 60;
             this.ReadingTimes = 1;

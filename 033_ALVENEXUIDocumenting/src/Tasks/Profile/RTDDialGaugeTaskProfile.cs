@@ -14,7 +14,7 @@ namespace ALVENEX.UI.Documenting.Tasks.Profile
         /// <summary>
         /// 任务文件
         /// </summary>
-	    internal static readonly string FILEPATH = String.Format("{0}\\task\\test\\{1}.json", FilePath.Profiles, InstrumentCategory.TransmitRTDIndicator.ToString());
+	    internal static readonly string FILEPATH = String.Format("{0}\\task\\test\\{1}.json", FilePath.Profiles, InstrumentCategory.RTDDialGauge.ToString());
 
         /// <summary>
         /// Makes sure the shared profile folder exists before FILEPATH is used.
@@ -33,7 +33,7 @@ namespace ALVENEX.UI.Documenting.Tasks.Profile
         public RTDDialGaugeTaskProfile()
         {
             this.Name = "RDG_TEST-000";
-            this.Stroke = ProcessMode.DcreasePressure;
+            this.Stroke = ProcessMode.UpDown;
             this.Repeat = 1;
             this.DwellTime = 60;
             this.ReadingTimes = 1;

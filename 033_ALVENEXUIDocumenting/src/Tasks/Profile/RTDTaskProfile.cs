@@ -10,7 +10,7 @@ namespace ALVENEX.UI.Documenting.Tasks.Profile
         /// Profile path is built once per process from FilePath.Profiles and the RTD_Group category
         /// name, so all RTD task profiles share one JSON file.
         /// </summary>
-        internal static readonly string FILEPATH = string.Format("{0}\\task\\test\\{1}.json", FilePath.Profiles, InstrumentCategory.RTD_Group.ToString());
+        internal static readonly string FILEPATH = string.Format("{0}\\task\\test\\{1}.json", FilePath.Profiles, InstrumentCategory.RTD.ToString());
 
         private bool _isFirstCH1Group;
 
@@ -29,7 +29,7 @@ namespace ALVENEX.UI.Documenting.Tasks.Profile
             // Defaults describe one increasing pass with a 60 dwell and a single reading, so no
             // interval is needed.
             Name = "RTD_TEST-000";
-            Stroke = ProcessMode.Increase;
+            Stroke = ProcessMode.Up;
             Repeat = 1;
             DwellTime = 60;
             ReadingTimes = 1;

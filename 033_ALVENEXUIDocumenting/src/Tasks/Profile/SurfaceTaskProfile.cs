@@ -13,7 +13,7 @@ namespace ALVENEX.UI.Documenting.Tasks.Profile
         internal new static readonly string FILEPATH =
             string.Format("{0}\\task\\test\\{1}.json",
                           FilePath.Profiles, 
-                          InstrumentCategory.SurfaceTemperature.ToString());
+                          InstrumentCategory.Surface.ToString());
         /// <summary>
         /// Runs once before the type is first used, so the test folder exists before the profile
         /// file is read or written.
@@ -27,7 +27,7 @@ namespace ALVENEX.UI.Documenting.Tasks.Profile
         public SurfaceTaskProfile() : base()
         {
             Name = "ST_TEST-000";
-            Stroke = ProcessMode.InDown;
+            Stroke = ProcessMode.UpDown;
             Repeat = 1;
             DwellTime = 60;
             ReadingTimes = 1;

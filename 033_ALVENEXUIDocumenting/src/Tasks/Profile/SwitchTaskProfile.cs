@@ -13,7 +13,7 @@ namespace ALVENEX.UI.Documenting.Tasks.Profile
         /// <summary>
         /// 任务文件
         /// </summary>
-	    internal static readonly string FILEPATH = String.Format("{0}\\task\\test\\{1}.json", FilePath.Profiles, InstrumentCategory.Transmitter.ToString());
+	    internal static readonly string FILEPATH = String.Format("{0}\\task\\test\\{1}.json", FilePath.Profiles, InstrumentCategory.Switch.ToString());
 
         /// <summary>
         /// Makes sure the profile folder exists before FILEPATH is used to read or write.
@@ -32,7 +32,7 @@ namespace ALVENEX.UI.Documenting.Tasks.Profile
         public SwitchTaskProfile()
         {
             this.Name = "SW_TEST-000";
-            this.Stroke = ProcessMode.DcreasePressure;
+            this.Stroke = ProcessMode.UpDown;
             this.Repeat = 1;
             this.DwellTime = 60;
             this.ReadingTimes = 1;

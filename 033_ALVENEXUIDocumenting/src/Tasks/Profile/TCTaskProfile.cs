@@ -32,7 +32,7 @@ namespace ALVENEX.UI.Documenting.Tasks.Profile
         {
             // Defaults for a new profile: one upward pass and one reading per point.
             Name = "TC_TEST-000";
-            Stroke = ProcessMode.UP;
+            Stroke = ProcessMode.Up;
             Repeat = 1;
             DwellTime = 60;
             ReadingTimes = 1;
@@ -77,7 +77,7 @@ namespace ALVENEX.UI.Documenting.Tasks.Profile
             : base()
         {
             Name = "DT_TEST-000";
-            Stroke = ProcessMode.UP;
+            Stroke = ProcessMode.Up;
             Repeat = 1;
             DwellTime = 60;
             ReadingTimes = 1;

@@ -14,7 +14,7 @@ namespace ALVENEX.UI.Documenting.Tasks.Profile
         /// <summary>
         /// 任务配置文件路径
         /// </summary>
-        internal static readonly string FILEPATH = string.Format("{0}\\task\\test\\{1}.json", FilePath.Profiles, InstrumentCategory.TIC.ToString());
+        internal static readonly string FILEPATH = string.Format("{0}\\task\\test\\{1}.json", FilePath.Profiles, InstrumentCategory.TemController.ToString());
         /// <summary>
         /// Backing field for IsFirstContactCH1Group; the constructor sets it to true.
         /// </summary>

@@ -9,7 +9,7 @@ namespace ALVENEX.UI.Documenting.Tasks.Profile
         /// The file name comes from the category enum's name, so renaming that enum member moves
         /// this profile to a different JSON file.
         /// </summary>
-        internal static readonly string FILEPATH = string.Format("{0}\\task\\test\\{1}.json", FilePath.Profiles, InstrumentCategory.TransformerWinding.ToString());
+        internal static readonly string FILEPATH = string.Format("{0}\\task\\test\\{1}.json", FilePath.Profiles, InstrumentCategory.TransformerWind.ToString());
         bool _isFirstContactCH1Group;
         /// <summary>
         /// Runs once before first use, so the folder exists before anything reads or writes
@@ -23,7 +23,7 @@ namespace ALVENEX.UI.Documenting.Tasks.Profile
         {
             Name = "TW_TEST-000";
             // These values are only the defaults for a new profile and are not validated here.
-            Stroke = ProcessMode.UpStroke;
+            Stroke = ProcessMode.Up;
             Repeat = 1;
             DwellTime = 60;
             ReadingTimes = 1;
