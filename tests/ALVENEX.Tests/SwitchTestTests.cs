@@ -1,0 +1,22 @@
+using ALVENEX.Apps.SwitchTest;
+using ALVENEX.Core.Module;
+using Xunit;
+
+namespace ALVENEX.Tests
+{
+    public class SwitchTestTests
+    {
+        [Fact]
+        public void TwoStrokeResultTakesSetpointErrorFromActuationsAndDeadbandFromPairs()
+        {
+            // A normally open switch at setpoint 50: closes at 51 and 52 going up, opens at 48 and 47 coming down.
+            SwitchTestData data = new SwitchTestData(true, false);
+            data.ChaSwitchData.Add(new SwitchActionData(51, SwitchStatus.Closed));
+            data.ChaSwitchData.Add(new SwitchActionData(48, SwitchStatus.Open));
+            data.ChaSwitchData.Add(new SwitchActionData(52, SwitchStatus.Closed));
+            data.ChaSwitchData.Add(new SwitchActionData(47, SwitchStatus.Open));
+            Assert.Equal(1.5f, data.GetChaSetpointError(50, 1));
+            Assert.Equal(4f, data.GetChaDeadband(1));
+        }
+    }
+}
