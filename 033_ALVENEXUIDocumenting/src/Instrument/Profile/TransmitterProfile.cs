@@ -40,8 +40,8 @@ namespace ALVENEX.UI.Documenting.Instrument.Profile
             ToleranceStrs = new[] { "± 0.1%*FS °C" };
             DisplayToleranceStrs = new[] { "± 0.1%*FS °C" };
 
-            TransmitterType = TransmitterType.SmartType;
-            TransmitterProcessType = HartProcessType.InitialOutputAdjustment;
+            TransmitterType = TransmitterType.Hart;
+            TransmitterProcessType = HartProcessType.AO;
             Resolution = 0.1;
         }
         public TransmitterType TransmitterType { get; set; }

@@ -36,7 +36,7 @@ namespace ALVENEX.UI.Documenting.Tasks.Profile
             ReadingTimes = 1;
             ReadingInterval = 0;
 
-            ControllerRefType = ControllerRefType.SimulatorValue;
+            ControllerRefType = 0;
             ControlOffset = 0.5;
             ControlSpeed = 20;
             StableTime = 60;

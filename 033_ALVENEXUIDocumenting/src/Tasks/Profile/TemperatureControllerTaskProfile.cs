@@ -1,7 +1,6 @@
 using System.IO;
 using ALVENEX.Core;
 using ALVENEX.Documenting.Types;
-using ALVENEX.UI.Documenting.Test.Channels;
 
 
 namespace ALVENEX.UI.Documenting.Tasks.Profile
