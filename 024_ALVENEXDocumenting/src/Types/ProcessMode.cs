@@ -2,12 +2,13 @@ namespace ALVENEX.Documenting.Types
 {
     /// <summary>
     /// How the test points of a process test are run: each point once where it stands, rising only,
-    /// or rising then falling.
+    /// rising then falling, or falling only.
     /// </summary>
     public enum ProcessMode
     {
         Static = 0,
         Up = 1,
-        UpDown = 2
+        UpDown = 2,
+        Down = 3
     }
 }

@@ -32,7 +32,7 @@ namespace ALVENEX.UI.Documenting.Tasks.Profile
         public SwitchTaskProfile()
         {
             this.Name = "SW_TEST-000";
-            this.Stroke = ProcessMode.UpDown;
+            this.Stroke = ProcessMode.Down;
             this.Repeat = 1;
             this.DwellTime = 60;
             this.ReadingTimes = 1;

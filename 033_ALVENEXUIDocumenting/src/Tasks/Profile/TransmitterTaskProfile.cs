@@ -47,7 +47,7 @@ namespace ALVENEX.UI.Documenting.Tasks.Profile
         {
             // 单位任务通用参数
             this.Name = @"TT_TEST-000";
-            this.Stroke = ProcessMode.UpDown;
+            this.Stroke = ProcessMode.Down;
             this.Repeat = 1;
             this.DwellTime = 60;
             this.ReadingTimes = 1;
