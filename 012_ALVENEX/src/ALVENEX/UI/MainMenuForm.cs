@@ -24,7 +24,7 @@ namespace ALVENEX.UI
         private ucTitleBar titleBar;
         private ucToolBar toolBar;
         private ucPanel pnl;
-        private int itemTop = 0;
+        private int itemCount = 0;
 
         public MainMenuForm()
         {
@@ -49,11 +49,12 @@ namespace ALVENEX.UI
             ucListItem item = new ucListItem();
             item.HeadText = text;
             if (keyword != null) item.LocalizableHeadTextKeyword = keyword;
-            item.Location = new Point(0, this.itemTop);
-            item.Size = new Size(536, 60);
+            // Two columns, so that every item shows without scrolling (a drag on a row also taps it).
+            item.Location = new Point((this.itemCount % 2) * 268, (this.itemCount / 2) * 60);
+            item.Size = new Size(268, 60);
             item.Tapped += open;
             this.pnl.Controls.Add(item);
-            this.itemTop += item.Height;
+            this.itemCount++;
         }
 
         private void InitializeComponent()
