@@ -130,8 +130,8 @@ namespace ElectricalBoard
                 case 4: case 10: case 12: case 14: case 16: reply = identity[request.Code]; break;
                 case 5: case 13: case 15: case 17: identity[request.Code - 1] = d ?? new byte[0]; break;
                 case 11: identity[10] = Encoding.ASCII.GetBytes(Encoding.ASCII.GetString(d ?? new byte[0]) + "\0"); break;
-                case 6: reply = Encoding.ASCII.GetBytes("RTC-ELEC V01.00"); break;
-                case 8: reply = Encoding.ASCII.GetBytes(FirmwareVersion); break;
+                case 6: reply = Encoding.ASCII.GetBytes(FirmwareVersion); break;
+                case 8: reply = Encoding.ASCII.GetBytes("RTC-ELEC V01.00"); break;
                 case 1003: reply = Encoding.ASCII.GetBytes("LOADER V01.00"); break;
                 case 551: reply = new byte[] { (byte)(items[0] >> 8), (byte)items[0] }; break;
                 case 552:
