@@ -11,6 +11,12 @@
  * - mkdir of a translated path creates its parents.
  * - The modem-line ioctls (TIOCMGET/TIOCMSET/TIOCMBIS/TIOCMBIC) on a pseudo-terminal, which the kernel
  *   refuses, are answered here: the lines keep the state the calls set.
+ * - The system clock: the time of day (time, gettimeofday, clock_gettime CLOCK_REALTIME) is this machine's
+ *   clock plus the offset in <data folder>/.clock (8 bytes, nanoseconds; written by the SetSystemTime of the
+ *   WindowsCE stand-in). The machine's own clock is never changed.
+ * - uname tells the release of Windows CE 7 (Environment.OSVersion), not the Linux kernel's.
+ * - A program that a program starts (execve of mono with "<CE path>.exe") gets its path as CE reads it, so it
+ *   finds the libraries beside it and runs as when started by stubs/start.sh.
  *
  * Built by stubs/build.sh: gcc -shared -fPIC -O2 -o build/libcepaths.so cepaths.c -ldl
  */
@@ -26,6 +32,10 @@
 #include <string.h>
 #include <strings.h>
 #include <sys/ioctl.h>
+#include <sys/mman.h>
+#include <sys/utsname.h>
+#include <stdint.h>
+#include <time.h>
 #include <sys/stat.h>
 #include <sys/statfs.h>
 #include <sys/statvfs.h>
@@ -45,6 +55,69 @@ __attribute__((constructor)) static void cepaths_init(void)
     const char *r = getenv("CEPATHS_ROOT");
     if (r && *r) snprintf(root, sizeof root, "%s", r);
     else if (!getcwd(root, sizeof root)) root[0] = 0;
+}
+
+/* The offset of the system clock, mapped from <root>/.clock so that a change shows in every program at once. */
+static volatile int64_t *clock_offset;
+
+static int64_t offset_ns(void)
+{
+    static int tried;
+    if (!tried && root[0])
+    {
+        tried = 1;
+        char path[PATH_MAX];
+        snprintf(path, sizeof path, "%s/.clock", root);
+        REAL(open);
+        int fd = real_open(path, O_RDWR | O_CREAT, 0666);
+        struct stat st;
+        if (fd >= 0 && fstat(fd, &st) == 0 && (st.st_size >= 8 || ftruncate(fd, 8) == 0))
+        {
+            void *m = mmap(NULL, 8, PROT_READ, MAP_SHARED, fd, 0);
+            if (m != MAP_FAILED) clock_offset = m;
+        }
+        if (fd >= 0) close(fd);
+    }
+    return clock_offset ? *clock_offset : 0;
+}
+
+int clock_gettime(clockid_t id, struct timespec *ts)
+{
+    REAL(clock_gettime);
+    int r = real_clock_gettime(id, ts);
+    if (r == 0 && (id == CLOCK_REALTIME || id == CLOCK_REALTIME_COARSE))
+    {
+        int64_t ns = (int64_t)ts->tv_sec * 1000000000 + ts->tv_nsec + offset_ns();
+        ts->tv_sec = ns / 1000000000;
+        ts->tv_nsec = ns % 1000000000;
+    }
+    return r;
+}
+
+int gettimeofday(struct timeval *tv, void *tz)
+{
+    struct timespec ts;
+    if (!tv) return 0;
+    if (clock_gettime(CLOCK_REALTIME, &ts) != 0) return -1;
+    tv->tv_sec = ts.tv_sec;
+    tv->tv_usec = ts.tv_nsec / 1000;
+    return 0;
+}
+
+time_t time(time_t *t)
+{
+    struct timespec ts;
+    clock_gettime(CLOCK_REALTIME, &ts);
+    if (t) *t = ts.tv_sec;
+    return ts.tv_sec;
+}
+
+int uname(struct utsname *u)
+{
+    REAL(uname);
+    int r = real_uname(u);
+    if (r == 0) snprintf(u->release, sizeof u->release, "7.0.0");
+    return r;
 }
 
 /* Replaces each component after `from` (an offset into p) by an existing entry whose name differs only in case. */
@@ -232,6 +305,23 @@ int symlink(const char *target, const char *path)
 {
     char b[PATH_MAX]; REAL(symlink);
     return real_symlink(target, ce(path, b));
+}
+
+int execve(const char *file, char *const argv[], char *const envp[])
+{
+    REAL(execve);
+    char *args[256], bufs[4][PATH_MAX];
+    int n = 0, translated = 0;
+    for (; argv[n] && n < 255; n++)
+    {
+        const char *a = argv[n];
+        size_t len = strlen(a);
+        args[n] = (char *)a;
+        if (n > 0 && translated < 4 && len > 4 && strcasecmp(a + len - 4, ".exe") == 0 && (strchr(a, '\\') || strstr(a, "file:")))
+            args[n] = (char *)ce(a, bufs[translated++]);
+    }
+    args[n] = NULL;
+    return real_execve(file, argv[n] ? argv : args, envp);
 }
 
 /* Modem lines of pseudo-terminals (by descriptor): the peer's lines (CTS, DSR, CD) read as present. */

@@ -3,7 +3,9 @@
 #   stubs/start.sh <ALVENEX|App.InitialRegistry|App.Updater|ScreenSaver|Tool.MBoardCheck> [args]
 # - builds the solution when the program is missing or older than a source, and the LD_PRELOAD path library;
 # - the data folder ($ALVENEX_DATA, default ./run) stands for the device's file system: \FlashDisk\ALVENEX
-#   (the program, copied there), \Hard Disk (USB disk), \Storage_Card (SD card), \Temp, \Windows;
+#   (the programs, copied there as the device holds them: App.InitialRegistry in its registry folder),
+#   \Hard Disk (USB disk), \Storage_Card (SD card), \Temp, \Windows (the CE shell stand-in explorer.exe,
+#   found by name as on CE); a program that another starts runs as this one, with the same settings;
 # - the device registry: HKLM in <data>/registry (MONO_REGISTRY_PATH), HKCU in ~/.mono/registry; the keys a
 #   CE image holds are created when missing (no values: those are what the programs set);
 # - each serial port name (COM0 electrical board, COM1 HART transmitter, COM2 BLE module, COM3 controller
@@ -42,7 +44,12 @@ bash "$ROOT/stubs/build.sh"
 DATA="${ALVENEX_DATA:-$ROOT/run}"
 mkdir -p "$DATA/FlashDisk/ALVENEX" "$DATA/Hard Disk" "$DATA/Storage_Card" "$DATA/Temp" "$DATA/Windows" "$DATA/.ports"
 DATA="$(cd "$DATA" && pwd)"
-cp -a "$BIN/." "$DATA/FlashDisk/ALVENEX/"
+for proj in 003_AppInitialRegistry 004_AppUpdater 037_ScreenSaver 038_Tool 012_ALVENEX; do
+    [ -d "$ROOT/$proj/bin/Debug" ] && cp -a "$ROOT/$proj/bin/Debug/." "$DATA/FlashDisk/ALVENEX/"
+done
+mkdir -p "$DATA/FlashDisk/ALVENEX/registry"
+cp -a "$ROOT/003_AppInitialRegistry/bin/Debug/." "$DATA/FlashDisk/ALVENEX/registry/"
+cp "$ROOT/stubs/build/explorer.exe" "$DATA/Windows/"
 
 # The instrument's host file as the factory leaves it: this stand-in instrument has the electrical board fitted
 # (stubs/ElectricalBoard); its other entries keep the defaults the program reads when they are missing.
@@ -90,7 +97,7 @@ standin BLEModule "$DATA/.ports/COM2" 8002
 
 # Run the program from the data folder.
 cd "$DATA"
-export MONO_IOMAP=all MONO_REGISTRY_PATH="$DATA/registry" CEPATHS_ROOT="$DATA"
+export MONO_IOMAP=all MONO_REGISTRY_PATH="$DATA/registry" CEPATHS_ROOT="$DATA" CE_BOOT_PID=$$ PATH="$DATA/Windows:$PATH"
 # The kernel objects of the CE stand-in (named events, shared memory) live under TMPDIR: each start is a
 # fresh boot, so an event left signalled by an earlier run does not reach this one.
 export TMPDIR="$DATA/.kernel"

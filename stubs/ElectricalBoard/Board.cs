@@ -110,7 +110,7 @@ namespace ElectricalBoard
             Put(b, supply24V ? 24f : 0f);
             if (mode >= 1) Put(b, 30f);                           // A/D temperature
             if (mode >= 2)
-                foreach (float f in new[] { supply24V ? 24f : 0f, supply24V ? 24f : 0f, 2.5f, -2.5f, 5f, -5f, 5.8f }) Put(b, f);
+                foreach (float f in new[] { supply24V ? 23.9f : 0f, supply24V ? 23.9f : 0f, 2.51f, -2.49f, 5.02f, -4.97f, 5.83f }) Put(b, f); // rails a little off nominal
             return b.ToArray();
         }
 

@@ -51,7 +51,17 @@ namespace ALVENEX.Core.Power
                         if (minutes > 0 && idle >= minutes * 60000L)
                         {
                             Native.EventModify(hUserActive, Native.EVENT.EVENT_RESET);
-                            screenSaver = Process.Start(screenSaverPath);
+                            try
+                            {
+                                screenSaver = Process.Start(screenSaverPath);
+                            }
+                            catch (Exception ex)
+                            {
+                                // The screen saver did not start: tried again after the next idle time.
+                                SelreFen.IO.Log.LogHelper.WriteWarn(typeof(PowerManager), ex.Message);
+                                Native.SetEvent(hUserActive);
+                                Thread.Sleep(minutes * 60000);
+                            }
                         }
                     }
                     else if (idle < PollInterval * 2 || screenSaver.HasExited)
@@ -64,7 +74,7 @@ namespace ALVENEX.Core.Power
             }
             catch (Exception ex)
             {
-                // No display library or no screen saver program: the screen stays on.
+                // No display library: the screen stays on.
                 SelreFen.IO.Log.LogHelper.WriteWarn(typeof(PowerManager), ex.Message);
             }
         }

@@ -199,6 +199,15 @@ namespace SelreFen.OS
             return Environment.TickCount;
         }
 
+        /// <summary>
+        /// Sets the system clock, which every DateTime.Now of the programs reads, to the UTC time.
+        /// </summary>
+        public static bool SetSystemTime(ref SYSTEMTIME lpSystemTime)
+        {
+            SYSTEMTIME st = lpSystemTime;
+            return CEKernel.SetSystemTime(new DateTime(st.wYear, st.wMonth, st.wDay, st.wHour, st.wMinute, st.wSecond, st.wMilliseconds, DateTimeKind.Utc));
+        }
+
         public static readonly IntPtr HKEY_CLASSES_ROOT = new IntPtr(unchecked((int)0x80000000));
         public static readonly IntPtr HKEY_CURRENT_USER = new IntPtr(unchecked((int)0x80000001));
         public static readonly IntPtr HKEY_LOCAL_MACHINE = new IntPtr(unchecked((int)0x80000002));

@@ -17,14 +17,13 @@ namespace SelreFen.Application.Core
     public delegate bool SetSystemTimeHandler(SYSTEMTIME utc);
 
     /// <summary>
-    /// The program's clock: UTC taken from the hardware clock at InitializeSystemTime (the host's
-    /// UTC until then), shown as local time in TimeZoneEx.SystemTimeZone. Once initialized it tells
-    /// the OnDateTimeChanged listeners the time every second, and at once when the time is set.
+    /// The system clock (Native.SetSystemTime), set from the hardware clock at InitializeSystemTime,
+    /// shown as local time in TimeZoneEx.SystemTimeZone. Once initialized it tells the
+    /// OnDateTimeChanged listeners the time every second, and at once when the time is set.
     /// </summary>
     public static class SystemClock
     {
         private static readonly object syncObject = new object();
-        private static TimeSpan offset = TimeSpan.Zero;
         private static SetSystemTimeHandler setHardwareTime = null;
         private static Timer ticker = null;
 
@@ -32,12 +31,12 @@ namespace SelreFen.Application.Core
 
         internal static DateTime Now
         {
-            get { return TimeZoneEx.ToLocal(DateTime.UtcNow + offset); }
+            get { return TimeZoneEx.ToLocal(DateTime.UtcNow); }
         }
 
         /// <summary>
-        /// Sets the clock from the hardware clock (kept as it is when that cannot be read or holds
-        /// no valid date), keeps setTime for SetSystemTime and starts the ticking.
+        /// Sets the system clock from the hardware clock (kept as it is when that cannot be read or
+        /// holds no valid date), keeps setTime for SetSystemTime and starts the ticking.
         /// </summary>
         public static void InitializeSystemTime(GetSystemTimeHandler getTime, SetSystemTimeHandler setTime)
         {
@@ -46,8 +45,11 @@ namespace SelreFen.Application.Core
             {
                 try
                 {
+                    // The hardware clock keeps whole seconds: a system clock that agrees with it to
+                    // that stays as it is.
                     DateTime utc = new DateTime(st.wYear, st.wMonth, st.wDay, st.wHour, st.wMinute, st.wSecond, DateTimeKind.Utc);
-                    offset = utc - DateTime.UtcNow;
+                    if (Math.Abs((utc - DateTime.UtcNow).TotalSeconds) >= 2)
+                        Native.SetSystemTime(ref st);
                 }
                 catch (ArgumentOutOfRangeException)
                 {
@@ -77,18 +79,18 @@ namespace SelreFen.Application.Core
         }
 
         /// <summary>
-        /// Sets the clock to dt, a local time, writing it to the hardware clock when there is one,
-        /// and tells the OnDateTimeChanged listeners. False when the hardware clock refuses it.
+        /// Sets the system clock to dt, a local time, then the hardware clock when there is one, and
+        /// tells the OnDateTimeChanged listeners. False when either clock refuses it.
         /// </summary>
         public static bool SetSystemTime(DateTimeEx dt)
         {
             if (dt == null)
                 return false;
             DateTime utc = TimeZoneEx.ToUtc(dt.DateTime);
+            SYSTEMTIME st = new SYSTEMTIME(utc);
             SetSystemTimeHandler setTime = setHardwareTime;
-            if (setTime != null && !setTime(new SYSTEMTIME(utc)))
+            if (!Native.SetSystemTime(ref st) || (setTime != null && !setTime(st)))
                 return false;
-            offset = utc - DateTime.UtcNow;
             Notify();
             return true;
         }

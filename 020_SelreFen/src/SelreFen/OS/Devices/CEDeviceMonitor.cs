@@ -16,7 +16,7 @@ namespace SelreFen.OS.Devices
         /// <summary>
         /// The class the stand-in gives USB-serial adapters.
         /// </summary>
-        public static readonly Guid USBSER_CLASS_GUID = new Guid("6a3c1f2e-5b0d-4c7e-9f41-2d8e7b6a0c13");
+        public static readonly Guid USBSER_CLASS_GUID = CEDevices.UsbSerialClass;
 
         private readonly List<Guid> classes;
         private readonly bool all;
