@@ -50,6 +50,9 @@ done
 mkdir -p "$DATA/FlashDisk/ALVENEX/registry"
 cp -a "$ROOT/003_AppInitialRegistry/bin/Debug/." "$DATA/FlashDisk/ALVENEX/registry/"
 cp "$ROOT/stubs/build/explorer.exe" "$DATA/Windows/"
+# The CE image's memory-access driver beside the program (RAW1:, loaded through the device manager): only its
+# file is here, the WindowsCE stand-in's device manager serves the device.
+echo "stand-in for the RAW1: driver; stubs/WindowsCE serves the device" > "$DATA/FlashDisk/ALVENEX/memraw.dll"
 
 # The instrument's host file as the factory leaves it: this stand-in instrument has the electrical board fitted
 # (stubs/ElectricalBoard); its other entries keep the defaults the program reads when they are missing.
