@@ -30,6 +30,7 @@ namespace ALVENEX.UI.Base.Main
             {
                 Electricity.Entity.OnMeasuringValueChanged += this.Electricity_OnMeasuringValueChanged;
                 Electricity.Entity.OnChannelChanged += this.Electricity_OnChannelChanged;
+                Electricity.Entity.OnChannelParamsChanged += this.Electricity_OnChannelChanged;
                 // The initializer may finish before or after the pane is built; either way the
                 // view follows the channels then loaded.
                 if (Electricity.IsElectricityInitializedFinish)
@@ -215,13 +216,9 @@ namespace ALVENEX.UI.Base.Main
             lblPV.Text = ch.PVText;
             lblPV.ForeColor = ch.IsPVOverRange ? ThemesManager.Theme.ErrorTextClr : ThemesManager.Theme.HighlightTextClr;
             lblUnit.Text = ch.UnitName;
-            if (ch.SVVisible)
-                lblSV.Text = string.Format("{0}{1}", ch.SVText, ch.SVUnit != null ? ch.SVUnit.Name : string.Empty);
-            if (ch.CJCVisible)
-            {
-                TCChannel tc = ch as TCChannel;
-                lblCJC.Text = tc != null ? tc.CJCInfoText : string.Empty;
-            }
+            lblSV.Text = ch.SVVisible ? string.Format("{0}{1}", ch.SVText, ch.SVUnit != null ? ch.SVUnit.Name : string.Empty) : string.Empty;
+            TCChannel tc = ch as TCChannel;
+            lblCJC.Text = ch.CJCVisible && tc != null ? tc.CJCInfoText : string.Empty;
             lblStabled.Image = ch.PVStabled ? ImagesManager.MainScreen_Stabled : null;
         }
 
