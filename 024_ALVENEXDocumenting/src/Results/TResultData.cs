@@ -10,6 +10,16 @@ namespace ALVENEX.Documenting.Results
         private List<TProcessResultPointList> _processResultPointLists = new List<TProcessResultPointList>();
         private List<TContactResultPointList> _contactResultPointLists = new List<TContactResultPointList>();
 
+        public TResultData()
+        {
+        }
+
+        public TResultData(List<TProcessResultPointList> processResultPointLists, List<TContactResultPointList> contactResultPointLists)
+        {
+            _processResultPointLists = processResultPointLists;
+            _contactResultPointLists = contactResultPointLists;
+        }
+
         public List<TProcessResultPointList> ProcessResultPointLists
         {
             get { return _processResultPointLists; }

@@ -9,13 +9,11 @@ using ALVENEX.UI.Documenting.Test.Channels;
 using ALVENEX.UI.Documenting.Test.Methods;
 using SelreFen.IO.Log;
 using ALVENEX.Core.Module;
-using Protocol = ALVENEX.ModulesController.Types.Protocol;
 using ALVENEX.UI.Base;
 using ALVENEX.Module;
 using ALVENEX.Resources;
 using ALVENEX.Module.Electric;
 using SelreFen.SensorLib;
-using MeasureUnit = ALVENEX.ModulesController.Types.MeasureUnit;
 
 namespace ALVENEX.UI.Documenting.Test
 {

@@ -60,12 +60,12 @@ namespace ALVENEX.UI.Documenting.Test
                 // -= before += keeps exactly one subscription on the new list.
                 if (_RunningPointList != value)
                 {
-                    if (_RunningPointList != null) _RunningPointList.OnRunningPointChanged -= new RunningPointChangedHandle(_RunningPointList_OnRunningPointChanged);
+                    if (_RunningPointList != null) _RunningPointList.OnRunningPointChanged -= new RunningPointChangedHandler(_RunningPointList_OnRunningPointChanged);
                     _RunningPointList = value;
                     if (_RunningPointList != null)
                     {
-                        _RunningPointList.OnRunningPointChanged -= new RunningPointChangedHandle(_RunningPointList_OnRunningPointChanged);
-                        _RunningPointList.OnRunningPointChanged += new RunningPointChangedHandle(_RunningPointList_OnRunningPointChanged);
+                        _RunningPointList.OnRunningPointChanged -= new RunningPointChangedHandler(_RunningPointList_OnRunningPointChanged);
+                        _RunningPointList.OnRunningPointChanged += new RunningPointChangedHandler(_RunningPointList_OnRunningPointChanged);
                     }
                 }
             }

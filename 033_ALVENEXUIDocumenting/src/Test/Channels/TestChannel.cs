@@ -256,7 +256,7 @@ namespace ALVENEX.UI.Documenting.Test.Channels
             // followed until the first process point subscribes to them.
             _Controller_OnTargetArrivalChanged(_Controller, _Controller.TargetArrived);
 
-            RunningInfo.RunningPoints.OnRunningPointChanged += new RunningPointChangedHandle(RunningPoints_OnRunningPointChanged);
+            RunningInfo.RunningPoints.OnRunningPointChanged += new RunningPointChangedHandler(RunningPoints_OnRunningPointChanged);
         }
 
         ~RefTestChannel()
@@ -287,7 +287,7 @@ namespace ALVENEX.UI.Documenting.Test.Channels
                 ExternalReferenceChannel.Entity.OnPVValueOverranged -= new OnPVValueOverrangedEventHandler(Ext_OnPVValueOverranged);
             }
 
-            RunningInfo.RunningPoints.OnRunningPointChanged -= new RunningPointChangedHandle(RunningPoints_OnRunningPointChanged);
+            RunningInfo.RunningPoints.OnRunningPointChanged -= new RunningPointChangedHandler(RunningPoints_OnRunningPointChanged);
         }
 
         /// <summary>

@@ -550,7 +550,7 @@ namespace ALVENEX.UI.Documenting.Test.Methods
                         if (results.Count > 0 || contactResults.Count > 0)
                         {
                             TResultData rawData = new TResultData(results, contactResults);
-                            TResult result = new TResult(TResultType.AbsoluteError, false, "", (DateTimeEx)DateTime.Now, Guid.Empty, rawData, RunningInfo.Task, RunningInfo.Task.Instruments[index], deviceStandrads);
+                            TResult result = new TResult(TResultType.test, false, "", (DateTimeEx)DateTime.Now, Guid.Empty, rawData, RunningInfo.Task, RunningInfo.Task.Instruments[index], deviceStandrads);
                             using (MemoryStream memStream = new MemoryStream())
                             {
                                 Serializer.Serialize<DIResult>(memStream, result);

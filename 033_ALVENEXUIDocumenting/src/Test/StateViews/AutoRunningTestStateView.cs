@@ -45,8 +45,8 @@ namespace ALVENEX.UI.Documenting.Test.StateViews
             TestForm.CurrentTestingView.Visible = true;
             // Removing the handler before adding it keeps repeated Show calls from subscribing it
             // twice, so one point change never runs it more than once.
-            this.RunningInfo.RunningPoints.OnRunningPointChanged -= new RunningPointChangedHandle(RunningPoints_OnRunningPointChanged);
-            this.RunningInfo.RunningPoints.OnRunningPointChanged += new RunningPointChangedHandle(RunningPoints_OnRunningPointChanged);
+            this.RunningInfo.RunningPoints.OnRunningPointChanged -= new RunningPointChangedHandler(RunningPoints_OnRunningPointChanged);
+            this.RunningInfo.RunningPoints.OnRunningPointChanged += new RunningPointChangedHandler(RunningPoints_OnRunningPointChanged);
         }
         private void RunningPoints_OnRunningPointChanged(TRunningPointList sender, TRunningPoint curPoint, TRunningPoint prePoint, RunningPointChangedType changedType)
         {
@@ -57,7 +57,7 @@ namespace ALVENEX.UI.Documenting.Test.StateViews
                 {
                     // The previous-point key stays hidden while paused or on the first test point,
                     // as there is nothing to step back to.
-                    if (this.RunningInfo.State == ALVENEX.Documenting.Types.TRunningState.Running && !sender.IsFirstTestPoint(curPoint))
+                    if (this.RunningInfo.State == ALVENEX.Documenting.Runtime.TRunningState.Running && !sender.IsFirstTestPoint(curPoint))
                         this.F3.Visible = true;
                     else this.F3.Visible = false;
                 });
@@ -66,7 +66,7 @@ namespace ALVENEX.UI.Documenting.Test.StateViews
         {
             // Unsubscribing here stops point changes from toggling F3 while this state view is
             // hidden.
-            this.RunningInfo.RunningPoints.OnRunningPointChanged -= new RunningPointChangedHandle(RunningPoints_OnRunningPointChanged);
+            this.RunningInfo.RunningPoints.OnRunningPointChanged -= new RunningPointChangedHandler(RunningPoints_OnRunningPointChanged);
             TestForm.CurrentTestingView.Visible = false;
             F2.Visible = false;
             F3.Visible = false;
@@ -92,7 +92,7 @@ namespace ALVENEX.UI.Documenting.Test.StateViews
         {
             // The current point is stopped before the state is set to Pause.
             TestMethod.StopCurrentTestPoint();
-            this.RunningInfo.State = ALVENEX.Documenting.Types.TRunningState.Pause;
+            this.RunningInfo.State = ALVENEX.Documenting.Runtime.TRunningState.Pause;
         }
         protected void AutoRunning_ToSkipPoint(object sender, EventArgs e)
         {

@@ -1,5 +1,5 @@
 using System;
-using TRunningState = ALVENEX.Documenting.Types.TRunningState;
+using TRunningState = ALVENEX.Documenting.Runtime.TRunningState;
 using ALVENEX.UI.Documenting.Test;
 using ALVENEX.Resources;
 

@@ -58,8 +58,8 @@ namespace ALVENEX.UI.Documenting.Test.StateViews
 
             // Removing before adding keeps a single subscription when Show runs more than once
             // without Hide.
-            RunningInfo.RunningPoints.OnRunningPointChanged -= new RunningPointChangedHandle(RunningPoints_OnRunningPointChanged);
-            RunningInfo.RunningPoints.OnRunningPointChanged += new RunningPointChangedHandle(RunningPoints_OnRunningPointChanged);
+            RunningInfo.RunningPoints.OnRunningPointChanged -= new RunningPointChangedHandler(RunningPoints_OnRunningPointChanged);
+            RunningInfo.RunningPoints.OnRunningPointChanged += new RunningPointChangedHandler(RunningPoints_OnRunningPointChanged);
         }
 
         private void RunningPoints_OnRunningPointChanged(TRunningPointList sender, TRunningPoint curPoint, TRunningPoint prePoint, RunningPointChangedType changedType)
@@ -79,7 +79,7 @@ namespace ALVENEX.UI.Documenting.Test.StateViews
         public override void Hide()
         {
             // Detaching here stops a hidden view from toggling F4 on later point changes.
-            RunningInfo.RunningPoints.OnRunningPointChanged -= new RunningPointChangedHandle(RunningPoints_OnRunningPointChanged);
+            RunningInfo.RunningPoints.OnRunningPointChanged -= new RunningPointChangedHandler(RunningPoints_OnRunningPointChanged);
 
             this.TestForm.CurrentTestingView.Visible = false;
             this.F2.Visible = false;

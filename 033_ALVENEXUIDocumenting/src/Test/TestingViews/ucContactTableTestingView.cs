@@ -317,11 +317,11 @@ namespace ALVENEX.UI.Documenting.Test.TestingViews
         {
             if (isRegister)
             {
-                RunningInfo.RunningPoints.OnRunningPointChanged += new ALVENEX.Documenting.Runtime.RunningPointChangedHandle(RunningPoints_OnRunningPointChanged);
+                RunningInfo.RunningPoints.OnRunningPointChanged += new ALVENEX.Documenting.Runtime.RunningPointChangedHandler(RunningPoints_OnRunningPointChanged);
             }
             else
             {
-                RunningInfo.RunningPoints.OnRunningPointChanged -= new ALVENEX.Documenting.Runtime.RunningPointChangedHandle(RunningPoints_OnRunningPointChanged);
+                RunningInfo.RunningPoints.OnRunningPointChanged -= new ALVENEX.Documenting.Runtime.RunningPointChangedHandler(RunningPoints_OnRunningPointChanged);
             }
         }
 

@@ -1,7 +1,7 @@
 using System.Windows.Forms;
 using System.Drawing;
 using ALVENEX.Documenting.Runtime;
-using TRunningState = ALVENEX.Documenting.Types.TRunningState;
+using TRunningState = ALVENEX.Documenting.Runtime.TRunningState;
 using ALVENEX.UI.Documenting.Test.Channels;
 using ALVENEX.Resources;
 using SelreFen.OS;
@@ -103,11 +103,11 @@ namespace ALVENEX.UI.Documenting.Test.TestingViews
         {
             if (isRegister)
             {
-                this.RunningInfo.RunningPoints.OnRunningPointChanged += new RunningPointChangedHandle(RunningPoints_OnRunningPointChanged);
+                this.RunningInfo.RunningPoints.OnRunningPointChanged += new RunningPointChangedHandler(RunningPoints_OnRunningPointChanged);
             }
             else
             {
-                this.RunningInfo.RunningPoints.OnRunningPointChanged -= new RunningPointChangedHandle(RunningPoints_OnRunningPointChanged);
+                this.RunningInfo.RunningPoints.OnRunningPointChanged -= new RunningPointChangedHandler(RunningPoints_OnRunningPointChanged);
             }
         }
 

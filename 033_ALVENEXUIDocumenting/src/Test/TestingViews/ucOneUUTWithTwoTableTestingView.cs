@@ -254,7 +254,7 @@ namespace ALVENEX.UI.Documenting.Test.TestingViews
         {
             if (isRegister)
             {
-                RunningInfo.RunningPoints.OnRunningPointChanged += new RunningPointChangedHandle(RunningPoints_OnRunningPointChanged);
+                RunningInfo.RunningPoints.OnRunningPointChanged += new RunningPointChangedHandler(RunningPoints_OnRunningPointChanged);
                 RefChannel.OnPVTextChanged += new TestChannel.OnPVTextChangeHandler(RefChannel_OnPVTextChanged);
                 RefChannel.OnStableChanged += new TestChannel.OnStableChangeHandler(RefChannel_OnStableChanged);
                 UUTChannel.OnPVTextChanged += new TestChannel.OnPVTextChangeHandler(UUTChannel_OnPVTextChanged);
@@ -262,7 +262,7 @@ namespace ALVENEX.UI.Documenting.Test.TestingViews
             }
             else
             {
-                RunningInfo.RunningPoints.OnRunningPointChanged -= new RunningPointChangedHandle(RunningPoints_OnRunningPointChanged);
+                RunningInfo.RunningPoints.OnRunningPointChanged -= new RunningPointChangedHandler(RunningPoints_OnRunningPointChanged);
                 RefChannel.OnPVTextChanged -= new TestChannel.OnPVTextChangeHandler(RefChannel_OnPVTextChanged);
                 RefChannel.OnStableChanged -= new TestChannel.OnStableChangeHandler(RefChannel_OnStableChanged);
                 UUTChannel.OnPVTextChanged -= new TestChannel.OnPVTextChangeHandler(UUTChannel_OnPVTextChanged);

@@ -276,14 +276,14 @@ namespace ALVENEX.UI.Documenting.Test.TestingViews
     {
       if (isRegister)
       {
-        base.RunningInfo.RunningPoints.OnRunningPointChanged += new RunningPointChangedHandle(RunningPoints_OnRunningPointChanged);
+        base.RunningInfo.RunningPoints.OnRunningPointChanged += new RunningPointChangedHandler(RunningPoints_OnRunningPointChanged);
         base.RefChannel.OnPVTextChanged += new TestChannel.OnPVTextChangeHandler(RefChannel_OnPVTextChanged);
         base.UUTChannel.OnPVTextChanged += new TestChannel.OnPVTextChangeHandler(UUTChannel_OnPVTextChanged);
         base.RefChannel.OnStableChanged += new TestChannel.OnStableChangeHandler(RefChannel_OnStableChanged);
       }
       else
       {
-        base.RunningInfo.RunningPoints.OnRunningPointChanged -= new RunningPointChangedHandle(RunningPoints_OnRunningPointChanged);
+        base.RunningInfo.RunningPoints.OnRunningPointChanged -= new RunningPointChangedHandler(RunningPoints_OnRunningPointChanged);
         base.RefChannel.OnPVTextChanged -= new TestChannel.OnPVTextChangeHandler(RefChannel_OnPVTextChanged);
         base.UUTChannel.OnPVTextChanged -= new TestChannel.OnPVTextChangeHandler(UUTChannel_OnPVTextChanged);
         base.RefChannel.OnStableChanged -= new TestChannel.OnStableChangeHandler(RefChannel_OnStableChanged);

@@ -262,14 +262,14 @@ namespace ALVENEX.UI.Documenting.Test.TestingViews
         {
             if (isRegister)
             {
-                RunningInfo.RunningPoints.OnRunningPointChanged += new ALVENEX.Documenting.Runtime.RunningPointChangedHandle(RunningPoints_OnRunningPointChanged);
+                RunningInfo.RunningPoints.OnRunningPointChanged += new ALVENEX.Documenting.Runtime.RunningPointChangedHandler(RunningPoints_OnRunningPointChanged);
                 RefChannel.OnPVTextChanged += new ALVENEX.UI.Documenting.Test.Channels.TestChannel.OnPVTextChangeHandler(RefChannel_OnPVTextChanged);
                 RefChannel.OnStableChanged += new ALVENEX.UI.Documenting.Test.Channels.TestChannel.OnStableChangeHandler(RefChannel_OnStableChanged);
                 UUTChannel.OnPVTextChanged += new ALVENEX.UI.Documenting.Test.Channels.TestChannel.OnPVTextChangeHandler(UUTChannel_OnPVTextChanged);
             }
             else
             {
-                RunningInfo.RunningPoints.OnRunningPointChanged -= new ALVENEX.Documenting.Runtime.RunningPointChangedHandle(RunningPoints_OnRunningPointChanged);
+                RunningInfo.RunningPoints.OnRunningPointChanged -= new ALVENEX.Documenting.Runtime.RunningPointChangedHandler(RunningPoints_OnRunningPointChanged);
                 RefChannel.OnPVTextChanged -= new ALVENEX.UI.Documenting.Test.Channels.TestChannel.OnPVTextChangeHandler(RefChannel_OnPVTextChanged);
                 RefChannel.OnStableChanged -= new ALVENEX.UI.Documenting.Test.Channels.TestChannel.OnStableChangeHandler(RefChannel_OnStableChanged);
                 UUTChannel.OnPVTextChanged -= new ALVENEX.UI.Documenting.Test.Channels.TestChannel.OnPVTextChangeHandler(UUTChannel_OnPVTextChanged);

@@ -36,8 +36,8 @@ namespace ALVENEX.UI.Documenting.Test.TestingViews
                     if (Visible)
                     { 
                         //订阅测试点状态 获得当前点开始进行测试范围确定                       
-                        RunningInfo.RunningPoints.OnRunningPointChanged -= new RunningPointChangedHandle(RunningPoints_OnRunningPointChanged);                                 
-                        RunningInfo.RunningPoints.OnRunningPointChanged += new RunningPointChangedHandle(RunningPoints_OnRunningPointChanged);
+                        RunningInfo.RunningPoints.OnRunningPointChanged -= new RunningPointChangedHandler(RunningPoints_OnRunningPointChanged);                                 
+                        RunningInfo.RunningPoints.OnRunningPointChanged += new RunningPointChangedHandler(RunningPoints_OnRunningPointChanged);
                         // Calling the handler once by hand applies the current point's panel
                         // layout right away, without waiting for the next point change.
                         RunningPoints_OnRunningPointChanged(this.RunningInfo.RunningPoints, RunningInfo.RunningPoints.Current, null, RunningPointChangedType.PointChanged);
@@ -67,7 +67,7 @@ namespace ALVENEX.UI.Documenting.Test.TestingViews
             {
                 // Detaching here keeps the running point list from holding this view and calling
                 // it after disposal.
-                this.RunningInfo.RunningPoints.OnRunningPointChanged -= new RunningPointChangedHandle(RunningPoints_OnRunningPointChanged);      
+                this.RunningInfo.RunningPoints.OnRunningPointChanged -= new RunningPointChangedHandler(RunningPoints_OnRunningPointChanged);      
                 this.SeondInputChannelControl = null;
                 this.SecondInputTestChannel = null;
             }

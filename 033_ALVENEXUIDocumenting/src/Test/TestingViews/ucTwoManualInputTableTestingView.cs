@@ -471,7 +471,7 @@ namespace ALVENEX.UI.Documenting.Test.TestingViews
             // compares those, so the new delegate instances still remove the handlers.
             if (isRegister)
             {
-                this.RunningInfo.RunningPoints.OnRunningPointChanged += new RunningPointChangedHandle(this.RunningPoints_OnRunningPointChanged);
+                this.RunningInfo.RunningPoints.OnRunningPointChanged += new RunningPointChangedHandler(this.RunningPoints_OnRunningPointChanged);
                 this.RefChannel.OnPVTextChanged += new TestChannel.OnPVTextChangeHandler(this.RefChannel_OnPVTextChanged);
                 this.RefChannel.OnStableChanged += new TestChannel.OnStableChangeHandler(this.RefChannel_OnStableChanged);
                 this.UUTChannel.OnPVTextChanged += new TestChannel.OnPVTextChangeHandler(this.UUTChannel_OnPVTextChanged);
@@ -479,7 +479,7 @@ namespace ALVENEX.UI.Documenting.Test.TestingViews
             }
             else
             {
-                this.RunningInfo.RunningPoints.OnRunningPointChanged -= new RunningPointChangedHandle(this.RunningPoints_OnRunningPointChanged);
+                this.RunningInfo.RunningPoints.OnRunningPointChanged -= new RunningPointChangedHandler(this.RunningPoints_OnRunningPointChanged);
                 this.RefChannel.OnPVTextChanged -= new TestChannel.OnPVTextChangeHandler(this.RefChannel_OnPVTextChanged);
                 this.RefChannel.OnStableChanged -= new TestChannel.OnStableChangeHandler(this.RefChannel_OnStableChanged);
                 this.UUTChannel.OnPVTextChanged -= new TestChannel.OnPVTextChangeHandler(this.UUTChannel_OnPVTextChanged);
