@@ -45,9 +45,9 @@ namespace ALVENEX.UI.Documenting.Instrument.Profile
             this.ErrorID = Guid.Empty;
 
             this.TCType = TCType._S_1000;
-            // A new profile starts with no cold-junction compensation, so FixedCJC is zero until a
-            // fixed mode is chosen.
-            this.CJCType = CJCType.空;
+            // A new profile starts with the internal cold-junction compensation, so FixedCJC is zero
+            // until a fixed mode is chosen.
+            this.CJCType = CJCType.Auto;
             this.FixedCJC = 0;
             this.Resolution = 0.1;
         }

@@ -56,7 +56,7 @@ namespace ALVENEX.UI.Documenting.Instrument.Profile
             Param1 = 2252;
             Param2 = 25;
             Param3 = 3891;
-            WiredType = Wire.THREE;
+            WiredType = Wire.Three;
             Resolution = 0.1;
         }
         #endregion
