@@ -84,7 +84,8 @@ standin() # <name> <args>: starts stubs/<name> when it is built
     fi
 }
 # Both boards share the block temperature through the state file.
-standin ControllerBoard "$DATA/.ports/COM3" "$DATA/.ports/boards.state"
+# ALVENEX_CONTROLLER=high makes the controller stand-in the high-temperature dry block (else the low-temperature one).
+standin ControllerBoard "$DATA/.ports/COM3" "$DATA/.ports/boards.state" ${ALVENEX_CONTROLLER:+"$ALVENEX_CONTROLLER"}
 standin ElectricalBoard "$DATA/.ports/COM0" "$DATA/.ports/COM1" "$DATA/.ports/boards.state"
 standin BLEModule "$DATA/.ports/COM2" 8002
 
