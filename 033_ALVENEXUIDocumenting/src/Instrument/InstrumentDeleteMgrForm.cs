@@ -221,7 +221,7 @@ namespace ALVENEX.UI.Documenting.Instrument
             this.toolBar.Controls.Add(this.btnDeleteAll);
             this.toolBar.Location = new System.Drawing.Point(540, 0);
             this.toolBar.Name = "toolBar";
-            this.toolBar.TitleButtons = ALVENEX.UI.Components.TitleButtons.LeftCustomRightCustom;
+            this.toolBar.TitleButtons = ALVENEX.UI.Components.TitleButtons.LeftBackRightCustom;
             // 
             // btnDeleteAll
             // 
