@@ -4,6 +4,7 @@ using System.Windows.Forms;
 
 using ALVENEX.Core;
 using ALVENEX.Module.Controller;
+using ALVENEX.Module.Electric;
 using ALVENEX.Resources;
 using ALVENEX.UI.Base.Application.StepTest;
 using ALVENEX.UI.Components;
@@ -89,6 +90,11 @@ namespace ALVENEX.Apps.StepTest
             List<double> values = new List<double>();
             values.Add(runtime.StepPoints[runtime.CurrentIndex]);
             values.Add(Math.Round(controller.Temperature, controller.Decimals));
+            // CH1 and CH2 as the entry screen set them up, between INT and REF as the result screens read them.
+            if (config.Ch1Info.Item != ElectricalChannelItem.None)
+                values.Add(Math.Round(Electricity.Entity.CHA.PV, Electricity.Entity.CHA.Decimals));
+            if (config.Ch2Info.Item != ElectricalChannelItem.None)
+                values.Add(Math.Round(Electricity.Entity.CHB.PV, Electricity.Entity.CHB.Decimals));
             if (ExternalReferenceChannel.Entity.IsOnline)
                 values.Add(Math.Round(ExternalReferenceChannel.Entity.PV, ExternalReferenceChannel.Entity.Decimals));
             testData.Add(runtime.RepeatIndex, runtime.CurrentIndex, values.ToArray());
@@ -141,7 +147,8 @@ namespace ALVENEX.Apps.StepTest
             {
                 ExternalReferenceChannel refer = ExternalReferenceChannel.Entity;
                 StepTestResult testResult = new StepTestResult(Guid.NewGuid().ToString(), string.Empty, string.Empty, DateTime.Now,
-                    new ConfigurationInfo(controller.UnitName, refer.IsOnline, refer.IsOnline ? refer.Name : string.Empty, false, string.Empty, false, string.Empty),
+                    new ConfigurationInfo(controller.UnitName, refer.IsOnline, refer.IsOnline ? refer.Name : string.Empty,
+                        config.Ch1Info.Item != ElectricalChannelItem.None, Electricity.Entity.CHA.UnitName, config.Ch2Info.Item != ElectricalChannelItem.None, Electricity.Entity.CHB.UnitName),
                     testData);
                 using (ResultDataView view = new ResultDataView(testResult))
                 {
