@@ -192,6 +192,14 @@ namespace ALVENEX.UI.Components
         }
 
         /// <summary>
+        /// Where the pad opens: Right is the left edge of the pad at the right of the screen, beside the channels.
+        /// </summary>
+        public enum Pads
+        {
+            Right = 276
+        }
+
+        /// <summary>
         /// 显示Modeless NumericBox
         /// </summary>
         /// <param name="left">Left</param>

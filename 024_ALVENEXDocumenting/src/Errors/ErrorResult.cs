@@ -24,6 +24,14 @@ namespace ALVENEX.Documenting.Errors
         public double ErrorDeviation { get { return _errorDeviation; } }
         public TValue Tolerance { get { return _tolerance; } }
 
+        /// <summary>
+        /// The error as an absolute value in UnitText, "--" when there is none; with the unit in ResultErrorText.
+        /// </summary>
+        public TValue AbsErrorValue { get { return Error; } }
+        public string ResultErrorValueText { get { return IsEmpty ? "--" : Error.ToString(); } }
+        public string ResultErrorText { get { return ToString(); } }
+        public string ToleranceText { get { return IsEmpty ? "--" : string.Format("\u00b1{0} {1}", Tolerance, UnitText); } }
+
         public bool IsEmpty
         {
             get { return double.IsNaN(ErrorDeviation); }

@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using ALVENEX.Documenting.Results;
+using ALVENEX.Documenting.Types;
 using SelreFen.Application.Core;
 
 namespace ALVENEX.Documenting.Errors
@@ -8,5 +11,8 @@ namespace ALVENEX.Documenting.Errors
     public interface IError
     {
         ErrorResult CalculateError(TValue setValue, TValue input, TValue output);
+        MultiErrorResults CalculateErrors(TProcessResultPointList resultPointList);
+        SwitchErrorResults CalculateContactErrors(List<Dictionary<int, TContactResultPoint>> contactResults);
+        SwitchErrorResults CalculateSwitchErrors(List<Dictionary<int, TContactResultPoint>> contactResults, SwitchType switchType);
     }
 }

@@ -1,3 +1,5 @@
+using ALVENEX.Documenting.Types;
+using ALVENEX.Documenting.Errors;
 using ALVENEX.Documenting.Serialization.DIInstruments;
 
 namespace ALVENEX.Documenting.Instruments
@@ -16,5 +18,11 @@ namespace ALVENEX.Documenting.Instruments
         {
             return new DIInstrumentDigitGauge(this);
         }
+
+        /// <summary>
+        /// The analog output of the thermometer (its range) and the errors of that output.
+        /// </summary>
+        public TRange AnalogOutputInfo { get; set; }
+        public TErrorInfo AnalogErrorInfo { get; set; }
     }
 }

@@ -1,3 +1,4 @@
+using ALVENEX.Documenting.Errors;
 using ALVENEX.Documenting.Serialization.DIInstruments;
 
 namespace ALVENEX.Documenting.Instruments
@@ -16,5 +17,17 @@ namespace ALVENEX.Documenting.Instruments
         {
             return new DIIstrumentDoubleContactSwitch(this);
         }
+
+        public double FirstSetpoint { get; set; }
+        public double SetpointLower { get; set; }
+        public double SetpointUpper { get; set; }
+        public double SecondSetpoint { get; set; }
+        public double SecondSetpointLower { get; set; }
+        public double SecondSetpointUpper { get; set; }
+
+        /// <summary>
+        /// The errors of the second contact (the first one's are ErrorInfo).
+        /// </summary>
+        public TErrorInfo SecondErrorInfo { get; set; }
     }
 }

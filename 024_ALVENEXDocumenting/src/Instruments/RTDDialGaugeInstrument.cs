@@ -1,3 +1,4 @@
+using ALVENEX.Documenting.Errors;
 using ALVENEX.Documenting.Serialization.DIInstruments;
 
 namespace ALVENEX.Documenting.Instruments
@@ -16,5 +17,10 @@ namespace ALVENEX.Documenting.Instruments
         {
             return new DIInstrumentRTDDialGauge(this);
         }
+
+        /// <summary>
+        /// The errors of the dial (the RTD's are ErrorInfo).
+        /// </summary>
+        public TErrorInfo DialErrorInfo { get; set; }
     }
 }

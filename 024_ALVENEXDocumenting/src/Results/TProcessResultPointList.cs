@@ -14,6 +14,24 @@ namespace ALVENEX.Documenting.Results
         /// <summary>
         /// The number of repeats, counting a repeat that has no points yet before one that has.
         /// </summary>
+        public TProcessResultPointList()
+        {
+        }
+
+        /// <summary>
+        /// A list of the same repeats holding the same points (to be replaced point by point).
+        /// </summary>
+        public TProcessResultPointList(TProcessResultPointList source)
+        {
+            foreach (List<TProcessResultPoint> points in source._repeats)
+                _repeats.Add(new List<TProcessResultPoint>(points));
+        }
+
+        public List<List<TProcessResultPoint>> Lists
+        {
+            get { return _repeats; }
+        }
+
         public int Count
         {
             get { return _repeats.Count; }

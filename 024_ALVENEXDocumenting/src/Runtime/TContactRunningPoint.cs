@@ -23,5 +23,32 @@ namespace ALVENEX.Documenting.Runtime
             SWChannel = swChannel;
             ErrorInfo = errorInfo;
         }
+
+        public double LowLimit { get; set; }
+        public double HighLimit { get; set; }
+        public double SlewRate { get; set; }
+        public SwitchType SwitchType { get; set; }
+
+        /// <summary>
+        /// Where the sweep for the contact starts and ends: from the low to the high limit rising, the other way falling.
+        /// </summary>
+        public double StartValue
+        {
+            get { return ProcessDirection == ProcessDirection.UP ? LowLimit : HighLimit; }
+        }
+
+        public double EndValue
+        {
+            get { return ProcessDirection == ProcessDirection.UP ? HighLimit : LowLimit; }
+        }
+
+        /// <summary>
+        /// Whether two points are the same contact of the same repeat (its rising and falling sweep).
+        /// </summary>
+        public static bool IsTheSameContactPoint(TContactRunningPoint point, TContactRunningPoint other)
+        {
+            return point != null && other != null && point.Id == other.Id && point.RepeatIndex == other.RepeatIndex
+                && point.ProcessIndex == other.ProcessIndex;
+        }
     }
 }

@@ -15,7 +15,7 @@ namespace ALVENEX.Documenting.Runtime
 
         public TRunningPoint Current
         {
-            get { return _currentIndex >= 0 && _currentIndex < Count ? this[_currentIndex] : null; }
+            get { return _currentIndex >= 0 && _currentIndex < Count ? base[_currentIndex] : null; }
         }
 
         /// <summary>
@@ -23,7 +23,7 @@ namespace ALVENEX.Documenting.Runtime
         /// </summary>
         public TRunningPoint ThePrevious
         {
-            get { return _currentIndex > 0 && _currentIndex <= Count ? this[_currentIndex - 1] : null; }
+            get { return _currentIndex > 0 && _currentIndex <= Count ? base[_currentIndex - 1] : null; }
         }
 
         /// <summary>
@@ -98,7 +98,7 @@ namespace ALVENEX.Documenting.Runtime
 
         public bool IsFirstTestPoint(TRunningPoint point)
         {
-            return Count > 0 && this[0] == point;
+            return Count > 0 && base[0] == point;
         }
 
         /// <summary>
@@ -108,7 +108,7 @@ namespace ALVENEX.Documenting.Runtime
         {
             for (int i = _currentIndex - 1; i >= 0; i--)
             {
-                if (i < Count && !this[i].IsAutoSkipped)
+                if (i < Count && !base[i].IsAutoSkipped)
                     return true;
             }
             return false;
@@ -151,6 +151,14 @@ namespace ALVENEX.Documenting.Runtime
                     return processPoint;
             }
             return null;
+        }
+
+        /// <summary>
+        /// The points of one repeat in running order (empty past the last repeat), as the test views lay them out.
+        /// </summary>
+        public new List<TRunningPoint> this[int repeatIndex]
+        {
+            get { return FindAll(point => point.RepeatIndex == repeatIndex); }
         }
     }
 }

@@ -8,7 +8,7 @@ namespace ALVENEX.Documenting.Runtime
     /// A process point recorded during a run, with its error when the instrument has errors to
     /// judge by (recomputed as more readings come in).
     /// </summary>
-    public class TRunningProcessResultPoint
+    public class TRunningProcessResultPoint : TRunningResultPoint
     {
         private readonly TProcessRunningPoint _runningPoint;
         private readonly TProcessResultPoint _processResultPoint;
@@ -17,6 +17,11 @@ namespace ALVENEX.Documenting.Runtime
         public TProcessRunningPoint RunningPoint { get { return _runningPoint; } }
         public TProcessResultPoint ProcessResultPoint { get { return _processResultPoint; } }
         public ErrorResult ErrorResult { get { return _errorResult; } set { _errorResult = value; } }
+
+        /// <summary>
+        /// The second reading of the same point (an RTD dial gauge's dial beside its RTD), null when there is none.
+        /// </summary>
+        public TRunningProcessResultPoint SecondlyRunningProcessResultPoint { get; set; }
 
         public TRunningProcessResultPoint(TProcessRunningPoint runningPoint, TProcessResultPoint resultPoint, TErrorInfo errorInfo)
         {
@@ -31,6 +36,26 @@ namespace ALVENEX.Documenting.Runtime
         public TRunningProcessResultPoint(TProcessRunningPoint runningPoint, TErrorInfo errorInfo, TValue input, params TValue[] outputs)
             : this(runningPoint, new TProcessResultPoint(runningPoint, input, outputs), errorInfo)
         {
+        }
+
+        public TRunningProcessResultPoint(TProcessRunningPoint runningPoint, TErrorInfo errorInfo, TErrorInfo secondlyErrorInfo, TValue input,
+            TValue[] outputs, TValue[] secondlyOutputs)
+            : this(runningPoint, errorInfo, input, outputs)
+        {
+            SecondlyRunningProcessResultPoint = new TRunningProcessResultPoint(runningPoint, secondlyErrorInfo, input, secondlyOutputs);
+        }
+
+        /// <summary>
+        /// The reading readingIndex of a result point (its first output), defaultValue when it has none yet.
+        /// </summary>
+        public static double GetRunningResultValue(TRunningProcessResultPoint resultPoint, int readingIndex, double defaultValue)
+        {
+            if (resultPoint == null || resultPoint.ProcessResultPoint == null)
+                return defaultValue;
+            System.Collections.Generic.List<TValue> outputs = resultPoint.ProcessResultPoint.OutputProcessValues;
+            if (readingIndex < 0 || readingIndex >= outputs.Count || double.IsNaN(outputs[readingIndex].Value))
+                return defaultValue;
+            return outputs[readingIndex].Value;
         }
     }
 }

@@ -39,10 +39,12 @@ namespace ALVENEX.Documenting.Runtime
         /// <summary>
         /// The point recorded at the running point, or null when none is.
         /// </summary>
-        public TRunningProcessResultPoint this[TProcessRunningPoint runningPoint]
+        public TRunningProcessResultPoint this[TRunningPoint runningPoint]
         {
             get
             {
+                if (runningPoint == null)
+                    return null;
                 List<TRunningProcessResultPoint> points = this[runningPoint.RepeatIndex];
                 int index = Find(points, runningPoint);
                 return index < 0 ? null : points[index];
@@ -72,7 +74,7 @@ namespace ALVENEX.Documenting.Runtime
         /// <summary>
         /// Where in the list the point of the running point (the same point of the process) is, or -1.
         /// </summary>
-        public static int Find(List<TRunningProcessResultPoint> points, TProcessRunningPoint runningPoint)
+        public static int Find(List<TRunningProcessResultPoint> points, TRunningPoint runningPoint)
         {
             for (int i = 0; i < points.Count; i++)
             {

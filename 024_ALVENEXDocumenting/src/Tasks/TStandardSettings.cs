@@ -56,5 +56,10 @@ namespace ALVENEX.Documenting.Tasks
                 DUTStabilityTimeSeconds = diSettings.DUTStabilityTimeSeconds,
             };
         }
+
+        /// <summary>
+        /// The controller's speed towards each setpoint (°C a minute).
+        /// </summary>
+        public double ControllerSlewRateCelsius { get; set; }
     }
 }

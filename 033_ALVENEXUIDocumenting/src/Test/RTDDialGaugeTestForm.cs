@@ -103,11 +103,11 @@ namespace ALVENEX.UI.Documenting.Test
             bool CanDrawerTable = true;
 
             StateViews[TRunningState.Ready] = new ReadyTestStateView(this, CanDrawerTable);
-            StateViews[TRunningState.Manual_Running] = new ManualRunningTestStateView(this);
-            StateViews[TRunningState.Manual_Pause] = new ManualPauseTestStateView(this);
+            StateViews[TRunningState.ManualRunning] = new ManualRunningTestStateView(this);
+            StateViews[TRunningState.ManualPause] = new ManualPauseTestStateView(this);
 
-            StateViews[TRunningState.Auto_Running] = new AutoRunningTestStateView(this);
-            StateViews[TRunningState.Auto_Pause] = new AutoPauseTestStateView(this);
+            StateViews[TRunningState.AutoRunning] = new AutoRunningTestStateView(this);
+            StateViews[TRunningState.Pause] = new AutoPauseTestStateView(this);
 
             StateViews[TRunningState.Finished] = new FinishedTestStateView(this);
 

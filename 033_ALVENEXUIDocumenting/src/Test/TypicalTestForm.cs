@@ -218,23 +218,8 @@ namespace ALVENEX.UI.Documenting.Test
         {
             bool refChannelEnabled = RunningInfo.IsSingleUUT;
             bool outChannelEnabled = true;
-            // These categories start with the output channel off in the Ready panel; all others
-            // keep it on.
-            switch (RunningInfo.Task.Category)
-            {
-                case ALVENEX.Documenting.Types.InstrumentCategory.LevelCompensator:
-                case ALVENEX.Documenting.Types.InstrumentCategory.DewPointTransmitter:
-                case ALVENEX.Documenting.Types.InstrumentCategory.AnalysisInstrument:
-                case ALVENEX.Documenting.Types.InstrumentCategory.TurbidityInstrument:
-                case ALVENEX.Documenting.Types.InstrumentCategory.IonInstruments:
-                case ALVENEX.Documenting.Types.InstrumentCategory.DoInstruments:
-                case ALVENEX.Documenting.Types.InstrumentCategory.ConductivitySensor:
-                    outChannelEnabled = false;
-                    break;
-                default:
-                    outChannelEnabled = true;
-                    break;
-            }
+            // The categories that start with the output channel off (level compensators, analysers and the like) are
+            // not instrument categories of this version: every task keeps it on.
             StateViews[TRunningState.Ready] = new ReadyTestStateView(this, outChannelEnabled);
 
             // 手动运行
@@ -242,7 +227,7 @@ namespace ALVENEX.UI.Documenting.Test
             // 手动暂停
             StateViews[TRunningState.ManualPause] = new ManualPauseTestStateView(this);
             // 自动运行
-            StateViews[TRunningState.Running] = new AutoRunningTestStateView(this);
+            StateViews[TRunningState.AutoRunning] = new AutoRunningTestStateView(this);
             // 自动暂停
             StateViews[TRunningState.Pause] = new AutoPauseTestStateView(this);
             // 结束

@@ -130,7 +130,7 @@ namespace ALVENEX.UI.Documenting.Test
             if (CurrentPoint != null)
             {
                 Image img;
-                if (CurrentPoint.ProcessDirection == ProcessDirection.Up) img = ImagesManager.UpArrow; else img = ImagesManager.DownArrow;
+                if (CurrentPoint.ProcessDirection == ProcessDirection.UP) img = ImagesManager.UpArrow; else img = ImagesManager.DownArrow;
                 // Columns sit at fixed x positions: arrow at 10, then 30, 120, 210 and 350, sized
                 // for the 540-pixel-wide bar.
                 GraphicsHelper.DrawImageWithDefaultColorKey(g, img, new Rectangle(10, 0, img.Width, img.Height), Alignment.MiddleCenter);

@@ -41,6 +41,14 @@ namespace ALVENEX.Windows.Forms
         /// </summary>
         public event EventHandler OnTableCellClick;
 
+        /// <summary>
+        /// Whether a handler waits for a tap on the cell.
+        /// </summary>
+        public bool IsOnTableCellClickNotNull
+        {
+            get { return OnTableCellClick != null; }
+        }
+
         internal void RaiseClick()
         {
             if (OnTableCellClick != null)

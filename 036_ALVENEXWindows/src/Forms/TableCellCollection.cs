@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 namespace ALVENEX.Windows.Forms;
-public class TableCellCollection<T> : IEnumerable, IDisposable
+public class TableCellCollection<T> : IEnumerable<T>, IDisposable
 {
     private bool disposed;
     private List<T> _Cells = new List<T>();
@@ -56,9 +56,14 @@ public class TableCellCollection<T> : IEnumerable, IDisposable
         }
     }
 
-    public IEnumerator GetEnumerator()
+    public IEnumerator<T> GetEnumerator()
     {
         return Cells.GetEnumerator();
+    }
+
+    IEnumerator IEnumerable.GetEnumerator()
+    {
+        return GetEnumerator();
     }
 
     ~TableCellCollection() 

@@ -138,6 +138,24 @@ namespace ALVENEX.Windows.Forms
         }
 
         /// <summary>
+        /// Adds a row of the default height (that of the column head).
+        /// </summary>
+        public TableRow AddRow(params string[] texts)
+        {
+            return AddRow(40, texts);
+        }
+
+        /// <summary>
+        /// Removes every row; the columns stay.
+        /// </summary>
+        public void RemoveAllRows()
+        {
+            rows.Clear();
+            scrollPos = 0;
+            Invalidate();
+        }
+
+        /// <summary>
         /// Removes every row and column.
         /// </summary>
         public void Clear()

@@ -190,11 +190,11 @@ namespace ALVENEX.UI.Documenting.Test.Methods
                 if (ALVENEX.Documenting.Runtime.TContactRunningPoint.IsTheSameContactPoint(contactRunningPoint, contactPreviousRunningPoint))
                 {
                     //如果是正向与逆向之间的转折
-                    if ((contactPreviousRunningPoint.ProcessDirection == ALVENEX.Documenting.Types.ProcessDirection.DownScan &&
-                        contactRunningPoint.ProcessDirection == ALVENEX.Documenting.Types.ProcessDirection.UpScan)
+                    if ((contactPreviousRunningPoint.ProcessDirection == ALVENEX.Documenting.Types.ProcessDirection.DOWN &&
+                        contactRunningPoint.ProcessDirection == ALVENEX.Documenting.Types.ProcessDirection.UP)
                         ||
-                        (contactPreviousRunningPoint.ProcessDirection == ALVENEX.Documenting.Types.ProcessDirection.UpScan &&
-                        contactRunningPoint.ProcessDirection == ALVENEX.Documenting.Types.ProcessDirection.DownScan)
+                        (contactPreviousRunningPoint.ProcessDirection == ALVENEX.Documenting.Types.ProcessDirection.UP &&
+                        contactRunningPoint.ProcessDirection == ALVENEX.Documenting.Types.ProcessDirection.DOWN)
                         )
                     {
                         // At a reversal the handler is attached before the approach move, so
@@ -205,9 +205,9 @@ namespace ALVENEX.UI.Documenting.Test.Methods
                             swChannel.OnSwitchStatusChanged += new OnSwitchStatusChangedEventHandler(swChannel_OnSwitchStatusChangedForContact);
                         }
                         //转折处，需要特殊判稳处理
-                        if (contactRunningPoint.ProcessDirection == ALVENEX.Documenting.Types.ProcessDirection.UpScan && (double)(double)RefChannel.IndicatingValue < (contactRunningPoint.EndValue + CONTACTTEST_STABILITY + CONTACTTEST_TARGETDEVIATION))
+                        if (contactRunningPoint.ProcessDirection == ALVENEX.Documenting.Types.ProcessDirection.UP && (double)(double)RefChannel.IndicatingValue < (contactRunningPoint.EndValue + CONTACTTEST_STABILITY + CONTACTTEST_TARGETDEVIATION))
                             targetValue = contactRunningPoint.EndValue + 1.5;
-                        else if (contactRunningPoint.ProcessDirection == ALVENEX.Documenting.Types.ProcessDirection.DownScan && (double)RefChannel.IndicatingValue < (contactRunningPoint.EndValue - (CONTACTTEST_STABILITY + CONTACTTEST_TARGETDEVIATION)))
+                        else if (contactRunningPoint.ProcessDirection == ALVENEX.Documenting.Types.ProcessDirection.DOWN && (double)RefChannel.IndicatingValue < (contactRunningPoint.EndValue - (CONTACTTEST_STABILITY + CONTACTTEST_TARGETDEVIATION)))
                             targetValue = contactRunningPoint.EndValue - 1.5;
                         else//当前值已经处于此测试点的起始位置
                         {

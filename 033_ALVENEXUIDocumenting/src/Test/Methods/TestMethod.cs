@@ -370,7 +370,7 @@ namespace ALVENEX.UI.Documenting.Test.Methods
 
         /// <summary>
         /// Auto-skipped points are recorded as skipped while passing over them. Running off the end
-        /// sets RunningEnd and returns false.
+        /// sets Finished and returns false.
         /// </summary>
         public virtual bool MoveToNextTestPoint()
         {
@@ -384,7 +384,7 @@ namespace ALVENEX.UI.Documenting.Test.Methods
                 else
                     return true;
             }
-            RunningInfo.State = TRunningState.RunningEnd;
+            RunningInfo.State = TRunningState.Finished;
             return false;
         }
 
@@ -502,7 +502,7 @@ namespace ALVENEX.UI.Documenting.Test.Methods
                     ElectricalChannel primaryChannel = (uutChannel as ElectricTestChannel).Channel;
                     if (primaryChannel is TCChannel)
                     {
-                        TValue cjcOutput = new TValue((primaryChannel as TCChannel).CJCValue, MeasurementUnitType.Temperature);
+                        TValue cjcOutput = new TValue((primaryChannel as TCChannel).CJCValue, primaryChannel.IsInCHAGroup ? Electricity.Entity.CJCA.Decimals : Electricity.Entity.CJCB.Decimals);
                         outputs = new[] { uutChannel.IndicatingValue, uutChannel.PrimitiveValue, cjcOutput };
                     }
                     else

@@ -37,7 +37,7 @@ namespace ALVENEX.UI.Documenting.Test.Methods
             {
                 TRunningPoint uutPoint;
                 TRunningResultPoint uutResultPoint;
-                if (point.UUTType == RunningPointUUTType.OnlyFirstUUT || point.UUTType == RunningPointUUTType.BothUUT)
+                if (point.UUTType == RunningPointUUTType.OnlyFirstUUT || point.UUTType == RunningPointUUTType.Both)
                 {
                     uutPoint = point;
                     // A composition point keeps a separate point per device, and the first
@@ -49,7 +49,7 @@ namespace ALVENEX.UI.Documenting.Test.Methods
                     if (uutResultPoint == null) RecordFirstUUTTestPoint(TValue.Undefined, TValue.Undefined);
                 }
 
-                if (point.UUTType == RunningPointUUTType.OnlySecondUUT || point.UUTType == RunningPointUUTType.BothUUT)
+                if (point.UUTType == RunningPointUUTType.OnlySecondUUT || point.UUTType == RunningPointUUTType.Both)
                 {
                     uutPoint = point;
                     if (point != null && point is TCompositionRunningPoint) uutPoint = (point as TCompositionRunningPoint).SecondDevicePoint;
@@ -120,7 +120,7 @@ namespace ALVENEX.UI.Documenting.Test.Methods
         protected void RecordBothUUTTestPoint(TValue input, TValue[] ch1Outputs, TValue[] ch2Outputs)
         {
             TProcessRunningPoint point = RunningInfo.RunningPoints.Current as TProcessRunningPoint;
-            if (point.UUTType == RunningPointUUTType.BothUUT && point != null && point.RecordAble)
+            if (point.UUTType == RunningPointUUTType.Both && point != null && point.RecordAble)
             {
                 TProcessRunningPoint firstUUTPoint = point;
                 // If either device point is missing, nothing is recorded for either instrument, so

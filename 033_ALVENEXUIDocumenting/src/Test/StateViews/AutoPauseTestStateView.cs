@@ -35,7 +35,7 @@ namespace ALVENEX.UI.Documenting.Test.StateViews
             //重新启动测试
             TestMethod.RestartCurrentTestPoint();
             // The current point is restarted before the state becomes Running.
-            RunningInfo.State = ALVENEX.Documenting.Runtime.TRunningState.Running;
+            RunningInfo.State = ALVENEX.Documenting.Runtime.TRunningState.AutoRunning;
         }
         
     }

@@ -57,7 +57,7 @@ namespace ALVENEX.UI.Documenting.Test.StateViews
                 {
                     // The previous-point key stays hidden while paused or on the first test point,
                     // as there is nothing to step back to.
-                    if (this.RunningInfo.State == ALVENEX.Documenting.Runtime.TRunningState.Running && !sender.IsFirstTestPoint(curPoint))
+                    if (this.RunningInfo.State == ALVENEX.Documenting.Runtime.TRunningState.AutoRunning && !sender.IsFirstTestPoint(curPoint))
                         this.F3.Visible = true;
                     else this.F3.Visible = false;
                 });

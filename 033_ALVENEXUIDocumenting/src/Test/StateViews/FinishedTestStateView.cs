@@ -90,7 +90,7 @@ namespace ALVENEX.UI.Documenting.Test.StateViews
 
             this.SetTestingView(TestForm.GetChannelTestingView(), false);
             TestMethod.RestartTest();
-            RunningInfo.State = ALVENEX.Documenting.Runtime.TRunningState.Testing;
+            RunningInfo.State = ALVENEX.Documenting.Runtime.TRunningState.Ready;
         }
 
         protected virtual void SaveToTask(object sender, EventArgs e)

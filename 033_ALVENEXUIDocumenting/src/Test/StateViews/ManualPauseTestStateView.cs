@@ -29,7 +29,7 @@ namespace ALVENEX.UI.Documenting.Test.StateViews
         protected void ManualPause_ToContinue(object sender, EventArgs e)
         {
             // Returning the state to Running ends the manual pause.
-            RunningInfo.State = TRunningState.Running;
+            RunningInfo.State = TRunningState.ManualRunning;
         }
     }
 }

@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using ALVENEX.Core;
 using ALVENEX.Core.Module;
 using ALVENEX.Documenting.Types;
+using TRunningState = ALVENEX.Documenting.Runtime.TRunningState;
 using ALVENEX.Module.Controller;
 using ALVENEX.Module.Electric;
 using ALVENEX.Resources;
@@ -374,10 +375,10 @@ namespace ALVENEX.UI.Documenting.Test.StateViews
         /// </summary>
         protected void ExitTest(object sender, EventArgs e)
         {
-            if (this.RunningInfo.State == TRunningState.AutoTest ||
-                this.RunningInfo.State == TRunningState.AutoTestReady ||
-                this.RunningInfo.State == TRunningState.ManualTest ||
-                this.RunningInfo.State == TRunningState.ManualTestReady)
+            if (this.RunningInfo.State == TRunningState.AutoRunning ||
+                this.RunningInfo.State == TRunningState.Pause ||
+                this.RunningInfo.State == TRunningState.ManualRunning ||
+                this.RunningInfo.State == TRunningState.ManualPause)
             {
                 if (DialogResult.OK != IMessageBox.Show(
                         StringsManager.GetString("ATC_Task_Msg_AskToExit"),
@@ -395,12 +396,12 @@ namespace ALVENEX.UI.Documenting.Test.StateViews
                     string msg = StringsManager.GetString("ATC_Task_Msg_AskToSaveBeforExit");
                     if (DialogResult.OK == IMessageBox.Show(msg, title, MessageBoxButtons.OKCancel, MessageBoxIcon.Question))
                     {
-                        this.RunningInfo.State = TRunningState.FullCompleted;
+                        this.RunningInfo.State = TRunningState.Finished;
                         return;
                     }
                 }
             }
-            else if (this.RunningInfo.State == TRunningState.FullCompleted)
+            else if (this.RunningInfo.State == TRunningState.Finished)
             {
                 if (DialogResult.OK != IMessageBox.Show(
                         StringsManager.GetString("ATC_Task_Msg_AskToExit"),
@@ -462,7 +463,7 @@ namespace ALVENEX.UI.Documenting.Test.StateViews
                 // Rewind to the first point before the state changes and the first point is
                 // started.
                 this.RunningInfo.RunningPoints.Reset();
-                this.RunningInfo.State = TRunningState.ManualTest;
+                this.RunningInfo.State = TRunningState.ManualRunning;
                 TestMethod.IsAutoRunning = false;
                 TestMethod.MoveToNextTestPoint();
 
@@ -506,7 +507,7 @@ namespace ALVENEX.UI.Documenting.Test.StateViews
                         return;
                 }
                 this.RunningInfo.RunningPoints.Reset();
-                this.RunningInfo.State = TRunningState.AutoTest;
+                this.RunningInfo.State = TRunningState.AutoRunning;
                 TestMethod.IsAutoRunning = true;
                 TestMethod.MoveToNextTestPoint();
 

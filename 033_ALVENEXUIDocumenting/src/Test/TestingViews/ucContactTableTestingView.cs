@@ -56,7 +56,7 @@ namespace ALVENEX.UI.Documenting.Test.TestingViews
                     base.Visible = value;
                     if (base.Visible)
                     {
-                        RunningPoints_OnRunningPointChanged(RunningInfo.RunningPoints, RunningInfo.RunningPoints.Current, null, RunningPointChangedType.ChangeAllPoint);
+                        RunningPoints_OnRunningPointChanged(RunningInfo.RunningPoints, RunningInfo.RunningPoints.Current, null, RunningPointChangedType.PointChanged);
                     }
                 }
             }

@@ -63,7 +63,7 @@ namespace ALVENEX.UI.Documenting.Test.TestingViews
 
         TableRow _ClickedRow = null;
 
-        public ucOneUUTWithTwoTableTestingView(Forms.TestForm testForm, RefTestChannel refChannel, TestChannel uutChannel, TestChannel secondUUTChannel)
+        public ucOneUUTWithTwoTableTestingView(TestForm testForm, RefTestChannel refChannel, TestChannel uutChannel, TestChannel secondUUTChannel)
             : base(testForm, refChannel, uutChannel, secondUUTChannel)
         {
         }

@@ -479,7 +479,7 @@ namespace ALVENEX.UI.Documenting.Test.TestingViews
 
       // A null prePoint with AheadEnd only re-highlights the current point's row; no previous row
       // is rewritten.
-      RunningPoints_OnRunningPointChanged(base.RunningInfo.RunningPoints, base.RunningInfo.RunningPoints.Current, null, RunningPointChangedType.AheadEnd);
+      RunningPoints_OnRunningPointChanged(base.RunningInfo.RunningPoints, base.RunningInfo.RunningPoints.Current, null, RunningPointChangedType.Detatch);
 
       if (processDataChanged)
       {
@@ -509,7 +509,7 @@ namespace ALVENEX.UI.Documenting.Test.TestingViews
         if (Visible && curPoint is TProcessRunningPoint || (curPoint == null && prePoint is TProcessRunningPoint))
         {
           Table.SuspendLayout();
-          if (changedType == RunningPointChangedType.Next)
+          if (changedType == RunningPointChangedType.Attatch)
           {
 
             foreach (TableRow row in Table.Rows)
@@ -593,7 +593,7 @@ namespace ALVENEX.UI.Documenting.Test.TestingViews
             }
           }
 
-          else if (changedType == RunningPointChangedType.AheadEnd)
+          else if (changedType == RunningPointChangedType.Detatch)
           {
             foreach (TableRow row in Table.Rows)
             {

@@ -261,7 +261,7 @@ namespace ALVENEX.UI.Documenting.Test.TestingViews
 
             // Re-applies the highlight of the current point after a full resync; prePoint is null,
             // so only the current point's rows are touched.
-            RunningPoints_OnRunningPointChanged(RunningInfo.RunningPoints, RunningInfo.RunningPoints.Current, null, RunningPointChangedType.ResultPoint);
+            RunningPoints_OnRunningPointChanged(RunningInfo.RunningPoints, RunningInfo.RunningPoints.Current, null, RunningPointChangedType.Detatch);
 
             if (refresh)
             {
@@ -285,7 +285,7 @@ namespace ALVENEX.UI.Documenting.Test.TestingViews
                     Table.SuspendLayout();
 
                     //当前程控点改变
-                    if (changedType == RunningPointChangedType.CurrentPoint)
+                    if (changedType == RunningPointChangedType.Attatch)
                     {
 
                         #region
@@ -331,7 +331,7 @@ namespace ALVENEX.UI.Documenting.Test.TestingViews
                         #endregion
                     }
                     //结果改变，当前程控点已经执行，改变其颜色
-                    else if (changedType == RunningPointChangedType.ResultPoint)
+                    else if (changedType == RunningPointChangedType.Detatch)
                     {
                         #region
                         foreach (TableRow row in Table.Rows)
