@@ -29,6 +29,7 @@ namespace ALVENEX.BTLE
         private BLE()
         {
             deviceInfo["BTA="] = string.Empty;
+            deviceInfo["Name="] = string.Empty;
             salve.OnSerialDataReceivedEvent += new SerialDataReceivedHanlder(Salve_OnSerialDataReceivedEvent);
         }
 

@@ -666,6 +666,8 @@ namespace ALVENEX.SCPI
             {
                 if (commandInfo.ParamInfo[0].Value == "1" || commandInfo.ParamInfo[0].Value == "ON")
                 {
+                    // As at start-up, the module's lines go to the SCPI handler.
+                    CommClients.InitializeBLESlave(true);
                     if (!BLE.Entity.OpenModule())
                     {
                         AddMessageToErrorQueue(CustomError.Open_BlueTooth_Failed, commandInfo);
@@ -710,12 +712,11 @@ namespace ALVENEX.SCPI
             }
             else
             {
-                // The BTA= entry carries a four-character prefix before the name, which is
-                // dropped. If the entry is four characters or shorter, nothing is written to the
-                // output.
-                if (BLE.Entity.DeviceInfo["BTA="].Length > 4)
+                // The Name= entry carries its five-character prefix before the name, which is
+                // dropped. If the entry holds no name, nothing is written to the output.
+                if (BLE.Entity.DeviceInfo["Name="].Length > 5)
                 {
-                    ScpiListener.Entity.WriteToOutBuffer(BLE.Entity.DeviceInfo["BTA="].Substring(4));
+                    ScpiListener.Entity.WriteToOutBuffer(BLE.Entity.DeviceInfo["Name="].Substring(5));
                 }
             }
             return true;
@@ -738,12 +739,11 @@ namespace ALVENEX.SCPI
             }
             else
             {
-                if (BLE.Entity.DeviceInfo["BTA="].Length > 4)
+                if (BLE.Entity.DeviceInfo["Name="].Length > 5)
                 {
-                    // Stores the raw parameter under BTA=, while the query strips four leading
-                    // characters from that entry. Only an entry longer than four characters is
-                    // replaced.
-                    BLE.Entity.DeviceInfo["BTA="] = commandInfo.ParamInfo[0].Value;
+                    // Stored as the module reports it, so the query reads it back. Only an entry
+                    // that holds a name is replaced.
+                    BLE.Entity.DeviceInfo["Name="] = "Name=" + commandInfo.ParamInfo[0].Value;
                 }
             }
             return true;
