@@ -40,6 +40,8 @@ namespace ALVENEX.UI
             this.AddItem("ATC_Setup_ProductInfo", "Product information", delegate { using (InformationForm form = new InformationForm()) form.ShowDialog(); });
             this.AddItem(null, "WLAN", delegate { using (WlanInfoForm form = new WlanInfoForm()) form.ShowDialog(); });
             this.AddItem("ATC_USBToSerial", "USB to serial", delegate { using (USBToSerialSettingForm form = new USBToSerialSettingForm()) form.ShowDialog(); });
+            this.AddItem(null, "Cloud", delegate { using (CloudClientSettingsForm form = new CloudClientSettingsForm()) form.ShowDialog(); });
+            this.AddItem(null, "Bluetooth devices", delegate { using (AvailableDevicesForm form = new AvailableDevicesForm()) form.ShowDialog(); });
             this.AddItem(null, "Service", delegate { using (ALVENEX.UI.Setup.Service.ServiceForm form = new ALVENEX.UI.Setup.Service.ServiceForm()) form.ShowDialog(); });
             this.ResumeLayout(false);
         }
