@@ -9,10 +9,11 @@ namespace ALVENEX.UI.Setup.Communication
 {
     public partial class WlanSettingsForm : ALVENEX.Windows.Forms.ucForm
     {
-        EthernetClass adapter;
+        EthernetClass adapter = WIFIAdapter.Entity;
         public WlanSettingsForm()
         {
             InitializeComponent();
+            toolBar.BottomButton.Tapped += new EventHandler(Ok_Click);
         }
 
         private void liAddressType_OnOptionsSelectedChanged(object sender, EventArgs e)
