@@ -65,13 +65,13 @@ namespace ALVENEX
             StringsManager.SetCurrentLanguage(Helper.GetCurrentLanguageName());
           
 
-            // The splash dialog runs on its own foreground thread so it stays responsive while
+            // The splash runs on its own foreground thread so it stays responsive while
             // initialisation runs here; being non-background, it also keeps the process alive
-            // until the dialog closes.
+            // until it closes. It is not modal, so the forms shown here meanwhile take taps.
             Thread startingupThread = new Thread(
             delegate()
             {
-                StartingUpForm.Entity.ShowDialog();
+                System.Windows.Forms.Application.Run(StartingUpForm.Entity);
                 startingupThread = null;
             }
             );
