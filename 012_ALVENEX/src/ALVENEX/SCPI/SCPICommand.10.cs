@@ -34,6 +34,20 @@ namespace ALVENEX.SCPI
         private static SelreFen.MqttR.Client.DeviceInfo _deviceInfo = new SelreFen.MqttR.Client.DeviceInfo();
         private static CaptchaBoxEventHandler captchaBoxHandler = null;
 
+        /// <summary>
+        /// Shows the captcha on the main window's thread for validity milliseconds; a code shown
+        /// before is closed first, and isDisplay false only closes it.
+        /// </summary>
+        private static void ShowCaptchaBox(bool isDisplay, string captcha, int validity)
+        {
+            Program.MainForm.BeginInvoke((System.Windows.Forms.MethodInvoker)delegate
+            {
+                IMessageBox.CloseMessageBox();
+                if (isDisplay)
+                    IMessageBox.Show(captcha, ALVENEX.Resources.StringsManager.GetString("ATC_CloudServices"), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Information, validity);
+            });
+        }
+
         #region 其它辅助方法
         /// <summary>
         /// Library identification exchanged as JSON. Serialize and Deserialize use Newtonsoft

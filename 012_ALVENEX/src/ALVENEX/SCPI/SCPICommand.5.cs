@@ -474,6 +474,9 @@ namespace ALVENEX.SCPI
             // any listener behaviour that depends on it is complete only after this method
             // returns.
             ScpiListener.Entity.BeepAction = BeepError;
+            // DISPlay:ACLOud:CAPTcha shows the cloud link's code on the screen.
+            captchaBoxHandler = ShowCaptchaBox;
+            CaptchaBoxEvent += captchaBoxHandler;
         }
         #endregion
     }
