@@ -1,5 +1,9 @@
 using SelreFen.Application.Core;
+using System;
+using System.Collections.Generic;
 using ALVENEX.Documenting.DataAccess;
+using ALVENEX.Documenting.Tasks;
+using ALVENEX.Documenting.Tools;
 
 namespace ALVENEX.Documenting
 {
@@ -17,6 +21,23 @@ namespace ALVENEX.Documenting
             TableTasks.FactoryReset();
             TableInstruments.FactoryReset();
             TableErrors.FactoryReset();
+        }
+
+        /// <summary>
+        /// The task's row takes its edited settings and instruments.
+        /// </summary>
+        public static void Update(TTask task)
+        {
+            task.UpdateTime = DateTime.Now;
+            TableTasks.Update(task);
+        }
+
+        /// <summary>
+        /// The task and its results are deleted; its instruments stay.
+        /// </summary>
+        public static void Delete(Guid taskId)
+        {
+            TSQLiteHelper.ExcuteCommand(new List<string>() { TableResults.DeleteAllTaskResultText(taskId), TableTasks.DeleteCommandText(taskId) });
         }
     }
 }

@@ -9,6 +9,8 @@ namespace ALVENEX.Module.Electric
         FV = 3,
         PVAO = 4,
         PercentOfRange = 5,
-        LoopCurrent = 6
+        LoopCurrent = 6,
+        /// <summary>The PV of a pressure transmitter: its range and transfer function stay as the device has them.</summary>
+        Pressure = 7
     }
 }

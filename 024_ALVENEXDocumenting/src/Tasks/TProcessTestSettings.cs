@@ -27,7 +27,7 @@ namespace ALVENEX.Documenting.Tasks
         public List<TPoint> SecondTestPoints { get { return _secondTestPoints; } set { _secondTestPoints = value; } }
 
         public TProcessTestSettings(ProcessMode processMode, ushort repeats, int dwellTimeSeconds, int readingTimes,
-            int readingIntervalSeconds, List<TPoint> firstTestPoints)
+            int readingIntervalSeconds, List<TPoint> firstTestPoints = null)
         {
             ProcessMode = processMode;
             Repeats = repeats;
@@ -36,6 +36,17 @@ namespace ALVENEX.Documenting.Tasks
             ReadingIntervalSeconds = readingIntervalSeconds;
             if (firstTestPoints != null)
                 FirstTestPoints = firstTestPoints;
+        }
+
+        /// <summary>
+        /// Two instruments, each with its own test points.
+        /// </summary>
+        public TProcessTestSettings(ProcessMode processMode, ushort repeats, int dwellTimeSeconds, int readingTimes,
+            int readingIntervalSeconds, List<TPoint> firstTestPoints, List<TPoint> secondTestPoints)
+            : this(processMode, repeats, dwellTimeSeconds, readingTimes, readingIntervalSeconds, firstTestPoints)
+        {
+            if (secondTestPoints != null)
+                SecondTestPoints = secondTestPoints;
         }
 
         public static implicit operator DIProcessTestSettings(TProcessTestSettings settings)

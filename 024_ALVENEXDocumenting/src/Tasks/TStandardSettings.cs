@@ -25,6 +25,27 @@ namespace ALVENEX.Documenting.Tasks
         public double DUTStatbilityTolerance { get { return _dutStatbilityTolerance; } set { _dutStatbilityTolerance = value; } }
         public int DUTStabilityTimeSeconds { get { return _dutStabilityTimeSeconds; } set { _dutStabilityTimeSeconds = value; } }
 
+        public TStandardSettings()
+        {
+        }
+
+        /// <summary>
+        /// The settings the task editor gives: the controller's reference, its stability (tolerance in °C, time in
+        /// seconds) and target deviation, the channel of the first instrument and the instrument's stability. The
+        /// controller speed (slewRate) is not kept here.
+        /// </summary>
+        public TStandardSettings(byte controllerRefType, float controllerStabilityTolerance, ushort controllerStabilityTimeSeconds,
+            float controllerTargetDeviation, float slewRate, bool isDUTCh, float dutStabilityTolerance, ushort dutStabilityTimeSeconds)
+        {
+            ControllerRefType = controllerRefType;
+            ControllerStabilityTolerance = controllerStabilityTolerance;
+            ControllerStabilityTimeSeconds = controllerStabilityTimeSeconds;
+            ControllerTargetDeviation = controllerTargetDeviation;
+            IsDUTCh = isDUTCh;
+            DUTStatbilityTolerance = dutStabilityTolerance;
+            DUTStabilityTimeSeconds = dutStabilityTimeSeconds;
+        }
+
         public static implicit operator DIStandardSettings(TStandardSettings settings)
         {
             if (settings == null)

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using ALVENEX.Documenting.DataAccess;
 using ALVENEX.Documenting.Instruments;
+using ALVENEX.Documenting.Serialization.DITasks;
 using ALVENEX.Documenting.Types;
 
 namespace ALVENEX.Documenting.Tasks
@@ -46,6 +48,45 @@ namespace ALVENEX.Documenting.Tasks
             Instruments = instruments ?? new List<TInstrument>();
             CreateTime = DateTime.Now;
             UpdateTime = CreateTime;
+        }
+
+        /// <summary>
+        /// The instruments the task tests are replaced, e.g. after they were chosen again in the editor.
+        /// </summary>
+        public void UpdateUUTs(List<TInstrument> instruments)
+        {
+            Instruments = instruments;
+            UpdateTime = DateTime.Now;
+        }
+
+        public static implicit operator DITask(TTask task)
+        {
+            return task == null ? null : new DITask(task);
+        }
+
+        /// <summary>
+        /// The stored task with its instruments, loaded by the ids the task row keeps.
+        /// </summary>
+        public static implicit operator TTask(DITask diTask)
+        {
+            if (diTask == null)
+                return null;
+            List<TInstrument> instruments = new List<TInstrument>();
+            foreach (string id in (diTask.UutIDs ?? string.Empty).Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                TInstrument instrument = TableInstruments.Load(new Guid(id));
+                if (instrument != null)
+                    instruments.Add(instrument);
+            }
+            return new TTask(diTask.Name, diTask.Notes, diTask.TestInfo, instruments)
+            {
+                Id = diTask.Id,
+                CreationFlag = (CreationFlag)diTask.CreationFlag,
+                TaskRevision = diTask.TaskRevision,
+                CreateTime = diTask.CreateTime,
+                UpdateTime = diTask.UpdateTime,
+                IsExecuted = diTask.IsExecuted,
+            };
         }
     }
 }

@@ -35,5 +35,11 @@ namespace ALVENEX.Documenting.Types
             Id = id;
             SetValue = setValue;
         }
+
+        public TPoint(Guid id, bool isValid, TValue setValue)
+            : this(id, setValue)
+        {
+            IsValid = isValid;
+        }
     }
 }

@@ -16,8 +16,8 @@ namespace ALVENEX.UI.Documenting.Tasks.Profile
         private ProcessMode _stroke;
         public ProcessMode Stroke { get { return _stroke; } set { _stroke = value; } }
 
-        private ushort _repeat;
-        public ushort Repeat { get { return _repeat; } set { _repeat = value; } }
+        private int _repeat;
+        public int Repeat { get { return _repeat; } set { _repeat = value; } }
 
         private int _dwellTime;
         public int DwellTime { get { return _dwellTime; } set { _dwellTime = value; } }

@@ -16,6 +16,8 @@ using SelreFen.OS;
 using ALVENEX.UI.Components;
 using SelreFen.Application.Core;
 using ALVENEX.Resources;
+using ALVENEX.Module.Electric;
+using ALVENEX.Module.Electric.Enums;
 
 namespace ALVENEX.UI.Documenting.Tasks.TaskDetail {
     /// <summary>
@@ -45,13 +47,13 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail {
             // instrument has another runtime type would make the cast null and throw. UnKnown
             // leaves both strings empty.
             switch (_taskCategory) {
-                case InstrumentCategory.UnKnown:
+                case InstrumentCategory.None:
                     break;
                 case InstrumentCategory.RTD:
                     strExtend = string.Format("R0:{0}Ω", (instrument as RTDInstrument).SensorInfo.R0);
                     strType = StringsManager.GetString(EnumDescription.GetEnumDescription((instrument as RTDInstrument).RTDWiredType));
                     break;
-                case InstrumentCategory.Thermocouple:
+                case InstrumentCategory.TC:
                     if ((instrument as TCInstrument).CJCType == CJCType.Fixed)
                         strExtend = string.Format("{0}:{1}{2}",
                             StringsManager.GetString(EnumDescription.GetEnumDescription((instrument as TCInstrument).CJCType)),
@@ -59,10 +61,10 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail {
                     else
                         strExtend = StringsManager.GetString(EnumDescription.GetEnumDescription((instrument as TCInstrument).CJCType));
                     break;
-                case InstrumentCategory.Thermistor:
+                case InstrumentCategory.Thermister:
                     strExtend = StringsManager.GetString(EnumDescription.GetEnumDescription((instrument as ThermistorInstrument).WiredType));
                     break;
-                case InstrumentCategory.Gauge:
+                case InstrumentCategory.Liquid:
                     strExtend = String.Format("{0}:{1}{2}", StringsManager.GetString("ATC_Task_ScaleInterval"),
                         (instrument as GaugeInstrument).ScaleInterval,
                         instrument.InputInfo.Unit);
@@ -73,7 +75,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail {
                         instrument.InputInfo.Unit);
                     break;
                 case InstrumentCategory.Transmitter:
-                    if ((instrument as TransmitterInstrument).TransmitterType == TransmitterType.AO)
+                    if ((instrument as TransmitterInstrument).TransmitterType == TransmitterType.Analog)
                         strExtend = instrument.OutputInfo.ToString();
                     else
                         strExtend = String.Format("HART:{0}",
@@ -92,7 +94,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail {
                         (instrument as DoubleContactSwitchInstrument).FirstSetpoint, (instrument as DoubleContactSwitchInstrument).SecondSetpoint, instrument.InputInfo.Unit);
                     strType = StringsManager.GetString(EnumDescription.GetEnumDescription((instrument as DoubleContactSwitchInstrument).SwitchCatgory));
                     break;
-                case InstrumentCategory.Thermometer:
+                case InstrumentCategory.Bimetal:
                     strExtend = String.Format("{0}:{1}{2}", StringsManager.GetString("ATC_Task_ScaleInterval"),
                         (instrument as BimetallicThermometerInstrument).ScaleInterval,
                         instrument.InputInfo.Unit);
@@ -105,7 +107,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail {
                             , (instrument as BimetallicThermometerInstrument).FirstContact, instrument.InputInfo.Unit
                             , (instrument as BimetallicThermometerInstrument).SecondContact, instrument.InputInfo.Unit);
                     break;
-                case InstrumentCategory.GaugeThermometer:
+                case InstrumentCategory.Filled:
                     strExtend = String.Format("{0}:{1}{2}", StringsManager.GetString("ATC_Task_ScaleInterval"),
                         (instrument as FilledSystemThermometerInstrument).ScaleInterval,
                         instrument.InputInfo.Unit);
@@ -116,7 +118,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail {
                             , (instrument as FilledSystemThermometerInstrument).FirstContact, instrument.InputInfo.Unit
                             , (instrument as FilledSystemThermometerInstrument).SecondContact, instrument.InputInfo.Unit);
                     break;
-                case InstrumentCategory.TemperatureController:
+                case InstrumentCategory.TemController:
                     strExtend = String.Format("{0}:{1}{2}", StringsManager.GetString("ATC_Task_ScaleInterval"),
                         (instrument as TemperatureControllerInstrument).ScaleInterval,
                         instrument.InputInfo.Unit);
@@ -127,7 +129,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail {
                             , (instrument as TemperatureControllerInstrument).FirstContact, instrument.InputInfo.Unit
                             , (instrument as TemperatureControllerInstrument).SecondContact, instrument.InputInfo.Unit);
                     break;
-                case InstrumentCategory.ThermometersFTW:
+                case InstrumentCategory.TransformerWind:
                     strExtend = String.Format("{0}:{1}{2}", StringsManager.GetString("ATC_Task_ScaleInterval"),
                         (instrument as ThermometersForTransformerWindingsInstrument).ScaleInterval,
                         instrument.InputInfo.Unit);
@@ -138,7 +140,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail {
                             , (instrument as ThermometersForTransformerWindingsInstrument).FirstContact, instrument.InputInfo.Unit
                             , (instrument as ThermometersForTransformerWindingsInstrument).SecondContact, instrument.InputInfo.Unit);
                     break;
-                case InstrumentCategory.Digit:
+                case InstrumentCategory.Digital:
                     // A digital gauge shows its contacts when it has any. Only when it has none
                     // does it show the analog output, and only if output is enabled.
                     if ((instrument as DigitGaugeInstrument).ContactCount > 0) {
@@ -323,7 +325,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail {
                 int decimals = _firstInstrument.InputInfo.Decimals;
                 Unit unit = _firstInstrument.InputInfo.Unit;
                 using (var form = new SetpointsAvgConfigForm(lrv, urv, decimals, unit,
-                    _firstSetpoints.ConvertAll(x => (double)x))) {
+                    _firstSetpoints.ConvertAll(x => (double)x.SetValue))) {
                     if (form.ShowDialog() == DialogResult.OK) {
                         _firstSetpoints.Clear();
                         // The returned points are rounded to _instrumentDecimal rather than to the

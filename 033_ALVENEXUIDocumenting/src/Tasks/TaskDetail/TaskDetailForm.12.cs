@@ -164,7 +164,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
                     // A pair containing an EmptyInstrument has no common category, so the task
                     // falls back to Undefined.
                     if (_firstInstrument is EmptyInstrument || _secondInstrument is EmptyInstrument)
-                        _taskCategory = InstrumentCategory.Undefined;
+                        _taskCategory = InstrumentCategory.None;
                     else
                         _taskCategory = _firstInstrument.Category;
                 }
@@ -470,7 +470,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             // The cast requires the first instrument to be a TransmitterInstrument. The HART menu
             // and channel are set up only for PD_HART transmitters on an existing task, never in
             // New mode.
-            if ((_firstInstrument as TransmitterInstrument).TransmitterType == TransmitterType.PD_HART && _creationMode != CreationMode.New)
+            if ((_firstInstrument as TransmitterInstrument).TransmitterType == TransmitterType.Hart && _creationMode != CreationMode.New)
             {
                 btnHart.Visible = true;
                 btnHart.Image = ImagesManager.Ch_Hart;
@@ -563,7 +563,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
 
                 _deviceStability = ConvertDiffToInsUnit(_task.TestInfo.StandardSettings.DUTStatbilityTolerance);
                 _deviceStableTime = _task.TestInfo.StandardSettings.DUTStabilityTimeSeconds;
-                _isFirstCH1 = _task.TestInfo.StandardSettings.IsDUTCh1;
+                _isFirstCH1 = _task.TestInfo.StandardSettings.IsDUTCh;
 
                 _firstSetpoints.AddRange(_task.TestInfo.ProcessSetting.FirstTestPoints);
                 _voltageType = _transmitterProfile.VoltageType;

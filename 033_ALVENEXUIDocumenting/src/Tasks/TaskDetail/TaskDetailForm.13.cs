@@ -38,19 +38,19 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             // The tolerance unit follows the transmitter type. PI transmitters use the output
             // unit. HART transmitters use the unit of the chosen process value, with fixed mA or %
             // for the two loop-based types.
-            if ((_firstInstrument as TransmitterInstrument).TransmitterType == TransmitterType.TransmitterPI)
+            if ((_firstInstrument as TransmitterInstrument).TransmitterType == TransmitterType.Analog)
                 sUnit = _firstInstrument.OutputInfo.UnitText;
             else
             {
                 switch ((_firstInstrument as TransmitterInstrument).HartProcessType)
                 {
-                    case HartProcessType.HartInput:
+                    case HartProcessType.PV:
                         sUnit = _firstInstrument.InputInfo.UnitText;
                         break;
                     case HartProcessType.HartOutput:
                         sUnit = _firstInstrument.OutputInfo.UnitText;
                         break;
-                    case HartProcessType.HartmA:
+                    case HartProcessType.AO:
                         sUnit = "mA";
                         break;
                     case HartProcessType.Hart:
@@ -75,19 +75,19 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
         {
             // The output unit is the default. A HART process type not listed below keeps it.
             Unit unit = _firstInstrument.OutputInfo.Unit;
-            if ((_firstInstrument as TransmitterInstrument).TransmitterType == TransmitterType.TransmitterPI)
+            if ((_firstInstrument as TransmitterInstrument).TransmitterType == TransmitterType.Analog)
                 unit = _firstInstrument.OutputInfo.Unit;
             else
             {
                 switch ((_firstInstrument as TransmitterInstrument).HartProcessType)
                 {
-                    case HartProcessType.HartInput:
+                    case HartProcessType.PV:
                         unit = _firstInstrument.InputInfo.Unit;
                         break;
                     case HartProcessType.HartOutput:
                         unit = _firstInstrument.OutputInfo.Unit;
                         break;
-                    case HartProcessType.HartmA:
+                    case HartProcessType.AO:
                         unit = Units.GetUnitByName("mA");
                         break;
                     case HartProcessType.Hart:
@@ -132,7 +132,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             liDevice1.Location = new Point(5, y);
             y += liDevice1.Height;
             // The device stability row is shown only when stability is not judged internally.
-            if (stabilityProfile.StableType != StabilityCriteria.Internal)
+            if (stabilityProfile.StableType != StabilityCriteria.None)
             {
                 liDeviceSetting.Visible = true;
                 liDeviceSetting.Location = new Point(5, y);
@@ -149,7 +149,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             }
             else
                 liVoltageType.Visible = false;
-            if ((_firstInstrument as TransmitterInstrument).TransmitterType == TransmitterType.TransmitterPI)
+            if ((_firstInstrument as TransmitterInstrument).TransmitterType == TransmitterType.Analog)
             {
                 liDevice1CH.Visible = true;
                 liDevice1CH.Location = new Point(5, y);
@@ -275,7 +275,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
                 SystemSettings.SystemTemperatureUnit = _instrumentUnit;
 
             ElectricChannelParams elecParam = null;
-            if (inst.TransmitterType == TransmitterType.TransmitterPI)
+            if (inst.TransmitterType == TransmitterType.Analog)
             {
                 if (_firstInstrument.OutputInfo.Unit.Id == ElectricUnit.mA.Id)
                 {
@@ -305,7 +305,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             }
             // From here on only HART transmitters are handled. A missing HART channel or a missing
             // connection ends the load.
-            if (inst.TransmitterType == TransmitterType.TransmitterHart)
+            if (inst.TransmitterType == TransmitterType.Hart)
             {
                 ElectricalHartChannel hartCH = Electricity.Entity.CHA as ElectricalHartChannel;
 
@@ -397,7 +397,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
                 // The process item is set on every HART load, even when no range change was
                 // needed.
                 hartCH.SetProccessItem(inst.ProcesItem);
-                if (stabilityProfile.StableType != StabilityCriteria.Internal)
+                if (stabilityProfile.StableType != StabilityCriteria.None)
                 {
                     // The dwell time is cast to ushort and then divided as an integer, so the
                     // option gets whole minutes only. For example, 90 s gives 1 and 59 s gives 0.
@@ -420,7 +420,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
         private void GetTransmitterRunpointList()
         {
             TransmitterInstrument inst = _firstInstrument as TransmitterInstrument;
-            if (inst.TransmitterType == TransmitterType.TransmitterPI)
+            if (inst.TransmitterType == TransmitterType.Analog)
             {
                 if (_firstInstrument.OutputInfo.Unit.Id == ElectricUnit.mA.Id)
                     gragh = _isFirstCH1 ? ImagesManager.Transmitter_CH1_mA : ImagesManager.Transmitter_CH2_mA;

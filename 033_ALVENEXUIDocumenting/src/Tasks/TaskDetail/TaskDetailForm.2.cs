@@ -17,7 +17,6 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
     using ALVENEX.UI.Documenting.Common;
     using ALVENEX.UI.Documenting.Tasks.Profile;
     using ALVENEX.UI.Documenting.Test;
-    using ALVENEX.UI.HART;
     using ALVENEX.Windows.Forms;
     using Newtonsoft.Json;
     using System;
@@ -50,7 +49,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
 
             GetFilledRunpointList();
 
-            TRunningInfo runningInfo = new TRunningInfo(gragh, StabilityCriteria.NoCompare, _task, pointList, Controller.Entity, outputCHs, contactRunningPoints);
+            TRunningInfo runningInfo = new TRunningInfo(gragh, StabilityCriteria.None, _task, pointList, Controller.Entity, outputCHs, contactRunningPoints);
             TestForm testform = new TypicalTestForm(_task.Name, runningInfo);
             testform.ShowDialog();
             testform.Dispose();
@@ -74,7 +73,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
 
             // Continuing passes the earlier process and contact results so the run resumes from
             // the recorded points instead of starting over.
-            TRunningInfo runningInfo = new TRunningInfo(gragh, StabilityCriteria.NoCompare, _task, pointList, Controller.Entity, outputCHs, _result.ResultData.ProcessResultPointLists, _result.ResultData.ContactResultPointLists, contactRunningPoints);
+            TRunningInfo runningInfo = new TRunningInfo(gragh, StabilityCriteria.None, _task, pointList, Controller.Entity, outputCHs, _result.ResultData.ProcessResultPointLists, _result.ResultData.ContactResultPointLists, contactRunningPoints);
             TestForm testform = new TypicalTestForm(_task.Name, runningInfo);
             testform.ShowDialog();
             testform.Dispose();
@@ -160,7 +159,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
                 _controlOffset = ConvertDiffToInsUnit(_task.TestInfo.StandardSettings.ControllerTargetDeviation);
                 _deviceStability = ConvertDiffToInsUnit(_task.TestInfo.StandardSettings.DUTStatbilityTolerance);
                 _deviceStableTime = _task.TestInfo.StandardSettings.DUTStabilityTimeSeconds;
-                _isFirstCH1 = _task.TestInfo.StandardSettings.IsDUTCh1;
+                _isFirstCH1 = _task.TestInfo.StandardSettings.IsDUTCh;
                 _firstSetpoints.AddRange(_task.TestInfo.ProcessSetting.FirstTestPoints);
                 // Second setpoints are read only when a second instrument is present, so a stale
                 // second list in the task is ignored for one instrument.
@@ -282,7 +281,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
 
             // The device stability item is shown only when a stability criterion is in use;
             // otherwise it is hidden and takes no height.
-            if (stabilityProfile.StableType != StabilityCriteria.NoCompare)
+            if (stabilityProfile.StableType != StabilityCriteria.None)
             {
                 liDeviceSetting.Visible = true;
                 liDeviceSetting.Location = new Point(5, nowY);
@@ -417,12 +416,12 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
                 TemperatureSensor sensor;
                 // SPRT sensors with Callendar-Van Dusen coefficients are built from their own R0,
                 // A, B and C; every other type is looked up by sensor type with its R0 only.
-                if (ins.SensorInfo.SensorType == RTDSensorType.SPRTCvd)
+                if (ins.SensorInfo.SensorType == RTDSensorType.CVD)
                     sensor = new CVDEquation(string.Empty, ins.SN, ins.SN, ins.SensorInfo.R0, ins.SensorInfo.A, ins.SensorInfo.B, ins.SensorInfo.C);
                 else
                     sensor = new RTD(RTDDialGaugeInstrument.RtdBaseSensor[ins.SensorInfo.SensorType], ins.SensorInfo.R0, ins.SN, string.Empty, ins.SN, true);
                 ElectricChannelParams channelParams = new RTDParams(_isFirstCH1 ? ChannelGroup.CHA : ChannelGroup.CHB,
-                    ins.RTDWiredType, sensor, ins.SN);
+                    (Wires)ins.RTDWiredType, sensor, ins.SN);
                 if (!Electricity.Entity.LoadChannels(outputCHs[0] as ElectricalChannel, channelParams, null, null, true))
                 {
                     IMessageBox.Show(StringsManager.GetString("ATC_Task_LoadCHFailed"), StringsManager.GetString("ATC_Task_Title"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -443,20 +442,20 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
                 var ins1 = _firstInstrument as RTDInstrument;
                 var ins2 = _secondInstrument as RTDInstrument;
                 TemperatureSensor sensor1, sensor2;
-                if (ins1.SensorInfo.SensorType == RTDSensorType.SPRTCvd)
+                if (ins1.SensorInfo.SensorType == RTDSensorType.CVD)
                     sensor1 = new CVDEquation(string.Empty, ins1.SN, ins1.SN, ins1.SensorInfo.R0, ins1.SensorInfo.A, ins1.SensorInfo.B, ins1.SensorInfo.C);
                 else
                     sensor1 = new RTD(RTDDialGaugeInstrument.RtdBaseSensor[ins1.SensorInfo.SensorType], ins1.SensorInfo.R0, ins1.SN, string.Empty, ins1.SN, true);
-                if (ins2.SensorInfo.SensorType == RTDSensorType.SPRTCvd)
+                if (ins2.SensorInfo.SensorType == RTDSensorType.CVD)
                     sensor2 = new CVDEquation(string.Empty, ins2.SN, ins2.SN, ins2.SensorInfo.R0, ins2.SensorInfo.A, ins2.SensorInfo.B, ins2.SensorInfo.C);
                 else
                     sensor2 = new RTD(RTDDialGaugeInstrument.RtdBaseSensor[ins2.SensorInfo.SensorType], ins2.SensorInfo.R0, ins2.SN, string.Empty, ins2.SN, true);
                 ElectricChannelParams param1 = new RTDParams(_isFirstCH1 ? ChannelGroup.CHA : ChannelGroup.CHB,
-                    ins1.RTDWiredType, sensor1, ins1.SN);
+                    (Wires)ins1.RTDWiredType, sensor1, ins1.SN);
                 // Channel groups mirror the channel order above: the second instrument gets the
                 // group the first did not, keeping each group paired with its own channel.
                 ElectricChannelParams param2 = new RTDParams(_isFirstCH1 ? ChannelGroup.CHB : ChannelGroup.CHA,
-                    ins2.RTDWiredType, sensor2, ins2.SN);
+                    (Wires)ins2.RTDWiredType, sensor2, ins2.SN);
                 if (!Electricity.Entity.LoadChannels(outputCHs[0] as ElectricalChannel, param1, outputCHs[1] as ElectricalChannel, param2, true))
                 {
                     IMessageBox.Show(StringsManager.GetString("ATC_Task_LoadCHFailed"), StringsManager.GetString("ATC_Task_Title"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -471,7 +470,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
 
             // Channel stability options are applied only when a stability criterion is selected;
             // with NoCompare the channels keep their current options.
-            if (stabilityProfile.StableType != StabilityCriteria.NoCompare)
+            if (stabilityProfile.StableType != StabilityCriteria.None)
             {
                 // The device stable time is stored in seconds but the stability options take
                 // minutes; the integer division truncates, so 90 s becomes 1 and anything under 60

@@ -71,14 +71,14 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
                     contactRunningPoints.Add(new TContactRunningPoint(
                         Guid.NewGuid(),
                         ((TPoint)runnningPoints[i]).SetValue,
-                       i == 0 ? ProcessDirection.Upscale : ProcessDirection.Downscale,
+                       i == 0 ? ProcessDirection.UP : ProcessDirection.DOWN,
                         0,
                         false,
-                        SwitchType.MKE,
+                        SwitchType.Absolute,
                         runnningPoints[i].LowLimit,
                         runnningPoints[i].HighLimit,
                         runnningPoints[i].SlewRate,
-                        ProcessMode.EVERY_POINT,
+                        ProcessMode.UpDown,
                         i,
                         electricCHs[i],
                         _task.Instruments[0].ErrorInfo));
@@ -108,7 +108,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
                 testInfo.AnalogEnable = false;
                 // The graph image follows which channel the first device uses.
                 gragh = _isFirstCH1 ? ImagesManager.Digital_CH1 : ImagesManager.Digital_CH2;
-                pointList = new TRunningPointList(_firstSetpoints, contactRunningPoints, _stroke, (ushort)_repeat, (ushort)_dwellTime, (ushort)_readingTimes, (ushort)_readingInterval, SwitchType.MKE, _task.Instruments[0].ErrorInfo, Controller.Entity.SetpointLowerNoLimit, Controller.Entity.SetpointUpperNoLimit);
+                pointList = new TRunningPointList(_firstSetpoints, contactRunningPoints, _stroke, (ushort)_repeat, (ushort)_dwellTime, (ushort)_readingTimes, (ushort)_readingInterval, SwitchType.Absolute, _task.Instruments[0].ErrorInfo, Controller.Entity.SetpointLowerNoLimit, Controller.Entity.SetpointUpperNoLimit);
             }
             else if (_analogOutEnable && !_contactEnable)//一体机精度测试
             {
@@ -141,7 +141,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             if (LoadDigitalCH() == false)
                 return;
             GetDigitalRunpointList();
-            TRunningInfo TRInfo = new TRunningInfo(gragh, StabilityCriteria.NA, _task, pointList, Controller.Entity, outputCHs, contactRunningPoints);
+            TRunningInfo TRInfo = new TRunningInfo(gragh, StabilityCriteria.None, _task, pointList, Controller.Entity, outputCHs, contactRunningPoints);
             TestForm tForm = new TypicalTestForm(_task.Name, TRInfo);
             tForm.ShowDialog();
             tForm.Dispose();
@@ -167,7 +167,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             // The table update happens only after the channels load. If LoadDigitalCH fails, the
             // profile file is saved but the stored task keeps its old settings.
             TableTasks.Update(_task);
-            TRunningInfo TRInfo = new TRunningInfo(gragh, StabilityCriteria.NA, _task, pointList, Controller.Entity, outputCHs, contactRunningPoints);
+            TRunningInfo TRInfo = new TRunningInfo(gragh, StabilityCriteria.None, _task, pointList, Controller.Entity, outputCHs, contactRunningPoints);
             TestForm tForm = new TypicalTestForm(_task.Name, TRInfo);
             tForm.ShowDialog();
             tForm.Dispose();
@@ -186,7 +186,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             if (LoadDigitalCH() == false)
                 return;
             GetDigitalRunpointList();
-            TRunningInfo TRInfo = new TRunningInfo(gragh, StabilityCriteria.NA, _task, pointList, Controller.Entity, outputCHs, contactRunningPoints);
+            TRunningInfo TRInfo = new TRunningInfo(gragh, StabilityCriteria.None, _task, pointList, Controller.Entity, outputCHs, contactRunningPoints);
             TestForm tForm = new TypicalTestForm(_task.Name, TRInfo);
             tForm.ShowDialog();
             tForm.Dispose();
@@ -204,7 +204,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             if (LoadDigitalCH() == false)
                 return;
             GetDigitalRunpointList();
-            TRunningInfo TRInfo = new TRunningInfo(gragh, StabilityCriteria.NA, _task, pointList, Controller.Entity, outputCHs, _result.ResultData.ProcessResultPointLists, _result.ResultData.ContactResultPointLists, contactRunningPoints);
+            TRunningInfo TRInfo = new TRunningInfo(gragh, StabilityCriteria.None, _task, pointList, Controller.Entity, outputCHs, _result.ResultData.ProcessResultPointLists, _result.ResultData.ContactResultPointLists, contactRunningPoints);
             TestForm tForm = new TypicalTestForm(_task.Name, TRInfo);
             tForm.ShowDialog();
             tForm.Dispose();
@@ -294,7 +294,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
                 _controlOffset = ConvertDiffToInsUnit( _task.TestInfo.StandardSettings.ControllerTargetDeviation);
                 _deviceStability = ConvertDiffToInsUnit( _task.TestInfo.StandardSettings.DUTStatbilityTolerance);
                 _deviceStableTime = _task.TestInfo.StandardSettings.DUTStabilityTimeSeconds;
-                _isFirstCH1 = _task.TestInfo.StandardSettings.IsDUTCh1;
+                _isFirstCH1 = _task.TestInfo.StandardSettings.IsDUTCh;
                 _firstSetpoints.AddRange(_task.TestInfo.ProcessSetting.FirstTestPoints);
 
                 // Second setpoints are loaded only when a second device exists. Otherwise the list
@@ -418,7 +418,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
 
             // The device stability row is shown only when a stability criterion is in use.
             // Otherwise it is hidden and takes no space.
-            if (stabilityProfile.StableType != StabilityCriteria.NA)
+            if (stabilityProfile.StableType != StabilityCriteria.None)
             {
                 liDeviceSetting.Visible = true;
                 liDeviceSetting.Location = new Point(5, ctrOffset);

@@ -391,7 +391,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
                 _controlSlewRate = ConvertDiffToInsUnit(_task.TestInfo.ContactTestSettingList != null && _task.TestInfo.ContactTestSettingList.Count > 0 ? _task.TestInfo.ContactTestSettingList[0].SlewRate : ConvertDiffToInsUnit(_temControlProfile.ControlSpeed));
                 _deviceStability = ConvertDiffToInsUnit(_task.TestInfo.StandardSettings.DUTStatbilityTolerance);
                 _deviceStableTime = _task.TestInfo.StandardSettings.DUTStabilityTimeSeconds;
-                _isFirstCH1 = _task.TestInfo.StandardSettings.IsDUTCh1;
+                _isFirstCH1 = _task.TestInfo.StandardSettings.IsDUTCh;
                 _firstSetpoints.AddRange(_task.TestInfo.ProcessSetting.FirstTestPoints);
                 //--------接触系列设备参数--------
                 _indicationEnable = _task.TestInfo.IndicationEnable;

@@ -306,7 +306,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
                     // Each contact point gets its index as its channel position, so runlist[i] is
                     // read through contactCHs[i]; the first point is approached going up and any
                     // second one going down.
-                    contactRunningPoints.Add(new TContactRunningPoint(Guid.NewGuid(), runlist[i].SetValue, i == 0 ? ProcessDirection.Up : ProcessDirection.Down, 0, false, SwitchType.TwoPosition, runlist[i].LowLimit, runlist[i].HighLimit, runlist[i].SlewRate, ProcessMode.Repeat, i, contactCHs[i], _task.Instruments[0].ErrorInfo));
+                    contactRunningPoints.Add(new TContactRunningPoint(Guid.NewGuid(), runlist[i].SetValue, i == 0 ? ProcessDirection.UP : ProcessDirection.DOWN, 0, false, SwitchType.Absolute, runlist[i].LowLimit, runlist[i].HighLimit, runlist[i].SlewRate, ProcessMode.UpDown, i, contactCHs[i], _task.Instruments[0].ErrorInfo));
                 }
                 // Sorting by set value comes after the channel pairing above, so each point keeps
                 // its own channel even when the second contact is set lower than the first.
@@ -343,7 +343,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
                         contactRunningPoints,
                         (ushort)_repeat,
                         _stroke,
-                        SwitchType.TwoPosition,
+                        SwitchType.Absolute,
                         _task.Instruments[0].ErrorInfo,
                         Controller.Entity.SetpointLowerNoLimit,
                         Controller.Entity.SetpointUpperNoLimit);
@@ -362,7 +362,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
                             (ushort)_dwellTime,
                             (ushort)_readingTimes,
                             (ushort)_readingInterval,
-                            SwitchType.TwoPosition,
+                            SwitchType.Absolute,
                             _task.Instruments[0].ErrorInfo,
                             Controller.Entity.SetpointLowerNoLimit,
                             Controller.Entity.SetpointUpperNoLimit);
@@ -401,7 +401,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             if (!LoadBimetalCH())
                 return;
             GetBimetalRunpointList();
-            TRunningInfo info = new TRunningInfo(gragh, StabilityCriteria.Local, _task, pointList, Controller.Entity, outputCHs, contactRunningPoints);
+            TRunningInfo info = new TRunningInfo(gragh, StabilityCriteria.CalibratorOnly, _task, pointList, Controller.Entity, outputCHs, contactRunningPoints);
             TestForm test = new TypicalTestForm(_task.Name, info);
             test.ShowDialog();
             test.Dispose();
@@ -425,7 +425,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             GetBimetalRunpointList();
             _task.TestInfo = testInfo;
             TableTasks.Update(_task);
-            TRunningInfo info = new TRunningInfo(gragh, StabilityCriteria.Local, _task, pointList, Controller.Entity, outputCHs, contactRunningPoints);
+            TRunningInfo info = new TRunningInfo(gragh, StabilityCriteria.CalibratorOnly, _task, pointList, Controller.Entity, outputCHs, contactRunningPoints);
             TestForm test = new TypicalTestForm(_task.Name, info);
             test.ShowDialog();
             test.Dispose();
@@ -446,7 +446,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             if (!LoadBimetalCH())
                 return;
             GetBimetalRunpointList();
-            TRunningInfo info = new TRunningInfo(gragh, StabilityCriteria.Local, _task, pointList, Controller.Entity, outputCHs, contactRunningPoints);
+            TRunningInfo info = new TRunningInfo(gragh, StabilityCriteria.CalibratorOnly, _task, pointList, Controller.Entity, outputCHs, contactRunningPoints);
             TestForm test = new TypicalTestForm(_task.Name, info);
             test.ShowDialog();
             test.Dispose();
@@ -462,7 +462,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             if (!LoadBimetalCH())
                 return;
             GetBimetalRunpointList();
-            TRunningInfo info = new TRunningInfo(gragh, StabilityCriteria.Local, _task, pointList, Controller.Entity, outputCHs, _result.ResultData.ProcessResultPointLists, _result.ResultData.ContactResultPointLists, contactRunningPoints);
+            TRunningInfo info = new TRunningInfo(gragh, StabilityCriteria.CalibratorOnly, _task, pointList, Controller.Entity, outputCHs, _result.ResultData.ProcessResultPointLists, _result.ResultData.ContactResultPointLists, contactRunningPoints);
             TestForm test = new TypicalTestForm(_task.Name, info);
             test.ShowDialog();
             test.Dispose();
@@ -529,7 +529,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
                 _stability = ConvertDiffToInsUnit(_task.TestInfo.StandardSettings.ControllerStabilityTolerance);
                 _stableTime = _task.TestInfo.StandardSettings.ControllerStabilityTimeSeconds;
                 _controlOffset = ConvertDiffToInsUnit(_task.TestInfo.StandardSettings.ControllerTargetDeviation);
-                _isFirstCH1 = _task.TestInfo.StandardSettings.IsDUTCh1;
+                _isFirstCH1 = _task.TestInfo.StandardSettings.IsDUTCh;
                 // Reading the slew rate assumes the stored task has at least one contact setting.
                 _controlSlewRate = ConvertDiffToInsUnit(_task.TestInfo.ContactTestSettingList[0].SlewRate);
             }

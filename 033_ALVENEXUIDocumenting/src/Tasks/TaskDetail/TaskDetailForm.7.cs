@@ -136,7 +136,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
                                               _isFirstCH1 ? ElectricalChannel.CHA_Switch : ElectricalChannel.CHB_Switch,
                                               _task.Instruments[0].ErrorInfo, Controller.Entity.SetpointLowerNoLimit, Controller.Entity.SetpointUpperNoLimit);
             // When point [0,0] is skipped nothing can run, so the test is not opened.
-            if (pointList[0, 0].IsAutoSkipped)
+            if (pointList[0].IsAutoSkipped)
             {
                 IMessageBox.Show(StringsManager.GetString("ATC_Task_NoSuitableModules"),
                         StringsManager.GetString("ATC_Task_Title"),
@@ -373,7 +373,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
                 _controlOffset = ConvertDiffToInsUnit(_task.TestInfo.StandardSettings.ControllerTargetDeviation);
                 _deviceStability = ConvertDiffToInsUnit(_task.TestInfo.StandardSettings.DUTStatbilityTolerance);
                 _deviceStableTime = _task.TestInfo.StandardSettings.DUTStabilityTimeSeconds;
-                _isFirstCH1 = _task.TestInfo.StandardSettings.IsDUTCh1;
+                _isFirstCH1 = _task.TestInfo.StandardSettings.IsDUTCh;
 
                 _firstSetpoints.AddRange(_task.TestInfo.ProcessSetting.FirstTestPoints);
                 // Second test points are read only when a second instrument is present.
@@ -476,7 +476,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
                 itemOffset += liDevice2.Height;
             }
             // Device stability settings are hidden when the stable type is ThermometerStable.
-            if (stabilityProfile.StableType != StabilityCriteria.ThermometerStable)
+            if (stabilityProfile.StableType != StabilityCriteria.None)
             {
                 liDeviceSetting.Visible = true;
                 liDeviceSetting.Location = new Point(5, itemOffset);

@@ -41,9 +41,9 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             // Any control reference type other than External or ExternalDuts falls back to the
             // inner reference, so an unrecognised stored value still runs on Inner.
             TemperatureReference reference = TemperatureReference.Int;
-            if (_controlRefType == (byte)StandardType.External)
+            if (_controlRefType == (byte)TemperatureReference.Ext)
                 reference = TemperatureReference.Ext;
-            else if (_controlRefType == (byte)StandardType.ExternalDuts)
+            else if (_controlRefType == (byte)TemperatureReference.DualExt)
                 reference = TemperatureReference.DualExt;
 
             // The reference must be set before the decimals, because the non-inner branch below
@@ -99,12 +99,12 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
                 // must match outputCHs[0], or the parameters describe the wrong input.
                 ElectricChannelParams rtdChannPara = new RTDParams
                     (_isFirstCH1 ? ChannelGroup.CHA : ChannelGroup.CHB,
-                    rtdDialGauge.RTDWiredType,
+                    (Wires)rtdDialGauge.RTDWiredType,
                     sensor,
                     rtdDialGauge.SN);
 
                 //LoadElectricChannelForTask
-                if (!Electricity.Entity.LoadChannels(outputCHs[0] as ElectricalChannel, rtdChannPara, null))
+                if (!Electricity.Entity.LoadChannels(outputCHs[0] as ElectricalChannel, rtdChannPara))
                 {
                     IMessageBox.Show(StringsManager.GetString("ATC_Task_LoadCHFailed"), StringsManager.GetString("ATC_Task_Title"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     return false;
@@ -143,14 +143,14 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
 
                 ElectricChannelParams rtdChannParaOne = new RTDParams
                     (_isFirstCH1 ? ChannelGroup.CHA : ChannelGroup.CHB,
-                    rtdDialGaugeOne.RTDWiredType,
+                    (Wires)rtdDialGaugeOne.RTDWiredType,
                     sensorOne,
                     rtdDialGaugeOne.SN);
                 // The second gauge always takes the group opposite to the first, matching
                 // outputCHs[1].
                 ElectricChannelParams rtdChannParaTwo = new RTDParams
                     (_isFirstCH1 ? ChannelGroup.CHB : ChannelGroup.CHA,
-                    rtdDialGaugeTwo.RTDWiredType,
+                    (Wires)rtdDialGaugeTwo.RTDWiredType,
                     sensorTwo,
                     rtdDialGaugeTwo.SN);
 
@@ -170,7 +170,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
 
             // Under purely timewise stability the channel tolerance and time are not pushed to the
             // device.
-            if (stabilityProfile.StableType != StabilityCriteria.Timewise)
+            if (stabilityProfile.StableType != StabilityCriteria.None)
             {
                 // _deviceStableTime is divided by 60 before the float cast. If it is an integer
                 // type the division truncates, e.g. 90 s gives 1, not 1.5.
@@ -220,7 +220,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             // so _task must be non-null here.
             _task = new TTask(_taskName, _taskNote, testInfo, _task.Instruments);
 
-            DataAccess.TableTasks.Add(_task);
+            ALVENEX.Documenting.DataAccess.TableTasks.Add(_task);
             DialogResult = DialogResult.OK;
         }
 
@@ -234,7 +234,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
 
             // The task is stored before the channels are loaded. If loading fails the method
             // returns, and the saved task stays in the table while the dialog stays open.
-            DataAccess.TableTasks.Add(_task);
+            ALVENEX.Documenting.DataAccess.TableTasks.Add(_task);
 
             if (LoadRTDDialGaugeCH() == false) return;
 
@@ -292,7 +292,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             GetRTDDialGaugeTaskParam();
 
             _task = new TTask(_taskName, _taskNote, testInfo, _task.Instruments);
-            DataAccess.TableTasks.Add(_task);
+            ALVENEX.Documenting.DataAccess.TableTasks.Add(_task);
 
             if (LoadRTDDialGaugeCH() == false) return;
 
@@ -328,7 +328,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             // must be set in that case.
             if (_task.InstrumentsCount >= 2)
             {
-                if (_result.DUTId == (long)_task.Instruments[0].Id)
+                if (_result.DUTId == _task.Instruments[0].Id)
                     info = new TRunningInfo(gragh, stabilityProfile.StableType, _task, pointList, Controller.Entity, outputCHs,
                         _result.ResultData.ProcessResultPointLists, _otherResult.ResultData.ProcessResultPointLists);
                 else
@@ -378,7 +378,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             _controlOffset = ConvertDiffToInsUnit(_task.TestInfo.StandardSettings.ControllerTargetDeviation);
             _deviceStability = ConvertDiffToInsUnit(_task.TestInfo.StandardSettings.DUTStatbilityTolerance);
             _deviceStableTime = _task.TestInfo.StandardSettings.DUTStabilityTimeSeconds;
-            _isFirstCH1 = _task.TestInfo.StandardSettings.IsDUTCh1;
+            _isFirstCH1 = _task.TestInfo.StandardSettings.IsDUTCh;
 
             _firstSetpoints.AddRange(_task.TestInfo.ProcessSetting.FirstTestPoints);
             if (_secondInstrument != null) _secondSetpoints.AddRange(_task.TestInfo.ProcessSetting.SecondTestPoints);

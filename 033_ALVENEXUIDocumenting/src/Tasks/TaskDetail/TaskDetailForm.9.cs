@@ -48,7 +48,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
         private Image gragh = null;
         private List<TContactRunningPoint> contactRunningPoints = new List<TContactRunningPoint>();
 
-        private ucHartMenu _hartMenu = null;
+        private ALVENEX.UI.HART.ucHartMenu _hartMenu = null;
         private System.ComponentModel.IContainer components = null;
 
         public TaskDetailForm(TResult result, TResult other)
@@ -426,9 +426,9 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             // Maps the stored int reference type to the controller's reference kind. External maps
             // to External and DUT maps to Temp0; any other value, including Internal, stays Inner.
             var  tracekind = TemperatureReference.Int;
-            if (_controlRefType == (int)ControlTemperatureReferences.External)
+            if (_controlRefType == (int)TemperatureReference.Ext)
                 tracekind = (TemperatureReference.Ext);
-            else if (_controlRefType == (int)ControlTemperatureReferences.DUT)
+            else if (_controlRefType == (int)TemperatureReference.DualExt)
                 tracekind = (TemperatureReference.DualExt);
 
             // If the controller refuses the reference, the method returns before resolution, unit
@@ -523,7 +523,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             if (!LoadSurfaceCH())
                 return;
             GetSurfaceRunpointList();
-            TRunningInfo rt = new TRunningInfo(null, StabilityCriteria.Equals, _task, pointList, Controller.Entity, outputCHs);
+            TRunningInfo rt = new TRunningInfo(null, StabilityCriteria.None, _task, pointList, Controller.Entity, outputCHs);
             using (TestForm frm = new TypicalTestForm(_task.Name, rt))
                 frm.ShowDialog();
             // After the test window closes, the controller goes back to measuring and restores its
@@ -545,7 +545,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             if (!LoadSurfaceCH())
                 return;
             GetSurfaceRunpointList();
-            TRunningInfo rt = new TRunningInfo(null, StabilityCriteria.Equals, _task, pointList, Controller.Entity, outputCHs);
+            TRunningInfo rt = new TRunningInfo(null, StabilityCriteria.None, _task, pointList, Controller.Entity, outputCHs);
             using (TestForm frm = new TypicalTestForm(_task.Name, rt))
                 frm.ShowDialog();
             Controller.Entity.SetMeasure();
@@ -561,7 +561,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             if (!LoadSurfaceCH())
                 return;
             GetSurfaceRunpointList(); 
-            TRunningInfo rt = new TRunningInfo(null, StabilityCriteria.Equals, _task, pointList, Controller.Entity, outputCHs);
+            TRunningInfo rt = new TRunningInfo(null, StabilityCriteria.None, _task, pointList, Controller.Entity, outputCHs);
             using (TestForm frm = new TypicalTestForm(_task.Name, rt))
                 frm.ShowDialog();
             Controller.Entity.SetMeasure();
@@ -586,13 +586,13 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
                 // Instruments[0], so the pair is swapped when _result belongs to the second
                 // device. _otherResult must be set, which only the two-result constructor does.
                 if (_result.DUTId == _task.Instruments[0].Id)
-                    rt = new TRunningInfo(null, StabilityCriteria.Equals, _task, pointList, Controller.Entity, outputCHs, _result.ResultData.ProcessResultPointLists, _otherResult.ResultData.ProcessResultPointLists);
+                    rt = new TRunningInfo(null, StabilityCriteria.None, _task, pointList, Controller.Entity, outputCHs, _result.ResultData.ProcessResultPointLists, _otherResult.ResultData.ProcessResultPointLists);
                 else
-                    rt = new TRunningInfo(null, StabilityCriteria.Equals, _task, pointList, Controller.Entity, outputCHs, _otherResult.ResultData.ProcessResultPointLists, _result.ResultData.ProcessResultPointLists);
+                    rt = new TRunningInfo(null, StabilityCriteria.None, _task, pointList, Controller.Entity, outputCHs, _otherResult.ResultData.ProcessResultPointLists, _result.ResultData.ProcessResultPointLists);
             }
             else
             {
-                rt = new TRunningInfo(null, StabilityCriteria.Equals, _task, pointList, Controller.Entity, outputCHs, _result.ResultData.ProcessResultPointLists);
+                rt = new TRunningInfo(null, StabilityCriteria.None, _task, pointList, Controller.Entity, outputCHs, _result.ResultData.ProcessResultPointLists);
             }
             using (TestForm frm = new TypicalTestForm(_task.Name, rt))
                 frm.ShowDialog();

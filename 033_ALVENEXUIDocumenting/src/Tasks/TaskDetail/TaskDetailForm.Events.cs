@@ -145,7 +145,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
 
                 _deviceStability = ConvertDiffToInsUnit(_task.TestInfo.StandardSettings.DUTStatbilityTolerance);
                 _deviceStableTime = _task.TestInfo.StandardSettings.DUTStabilityTimeSeconds;
-                _isFirstCH1 = _task.TestInfo.StandardSettings.IsDUTCh1;
+                _isFirstCH1 = _task.TestInfo.StandardSettings.IsDUTCh;
 
                 _firstSetpoints.AddRange(_task.TestInfo.ProcessSetting.FirstTestPoints);
                 _indicationEnable = _task.TestInfo.IndicationEnable;
@@ -529,14 +529,14 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
                     (
                         Guid.NewGuid(),
                         list[i].SetValue,
-                        i == 0 ? ProcessDirection.Up : ProcessDirection.Down,
+                        i == 0 ? ProcessDirection.UP : ProcessDirection.DOWN,
                         0,
                         false,
-                        SwitchType.Bimetal_Filledsystem,
+                        SwitchType.Absolute,
                         list[i].LowLimit,
                         list[i].HighLimit,
                         list[i].SlewRate,
-                        ProcessMode.Automatic,
+                        ProcessMode.UpDown,
                         i,
                         this.contactCHs[i],
                         _task.Instruments[0].ErrorInfo
@@ -571,7 +571,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
 
                 // The wiring image follows which channel group the first contact is on.
                 gragh = _isFirstCH1 ? ImagesManager.BimetalOrFilledsystem_CH1 : ImagesManager.BimetalOrFilledsystem_CH2;
-                pointList = new TRunningPointList(contactRunningPoints, (ushort)_repeat, _stroke, SwitchType.Bimetal_Filledsystem, _task.Instruments[0].ErrorInfo, Module.Controller.Controller.Entity.SetpointLowerNoLimit, Module.Controller.Controller.Entity.SetpointUpperNoLimit);
+                pointList = new TRunningPointList(contactRunningPoints, (ushort)_repeat, _stroke, SwitchType.Absolute, _task.Instruments[0].ErrorInfo, Module.Controller.Controller.Entity.SetpointLowerNoLimit, Module.Controller.Controller.Entity.SetpointUpperNoLimit);
             }
             else if (_indicationEnable && _contactEnable)
             {
@@ -581,7 +581,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
 
 
                 gragh = _isFirstCH1 ? ImagesManager.BimetalOrFilledsystem_CH1 : ImagesManager.BimetalOrFilledsystem_CH2;
-                pointList = new TRunningPointList(_firstSetpoints, contactRunningPoints, _stroke, (ushort)_repeat, (ushort)_dwellTime, (ushort)_readingTimes, (ushort)_readingInterval, SwitchType.Bimetal_Filledsystem, _task.Instruments[0].ErrorInfo,
+                pointList = new TRunningPointList(_firstSetpoints, contactRunningPoints, _stroke, (ushort)_repeat, (ushort)_dwellTime, (ushort)_readingTimes, (ushort)_readingInterval, SwitchType.Absolute, _task.Instruments[0].ErrorInfo,
                 Module.Controller.Controller.Entity.SetpointLowerNoLimit,
                 Module.Controller.Controller.Entity.SetpointUpperNoLimit);
 
@@ -619,7 +619,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             GetFilledRunpointList();
 
 
-            var info = new TRunningInfo(gragh, StabilityCriteria.Controller, _task, pointList, Module.Controller.Controller.Entity, outputCHs, contactRunningPoints);
+            var info = new TRunningInfo(gragh, StabilityCriteria.CalibratorOnly, _task, pointList, Module.Controller.Controller.Entity, outputCHs, contactRunningPoints);
             var dlg = new TypicalTestForm(_task.Name, info);
             dlg.ShowDialog();
             dlg.Dispose();
@@ -655,7 +655,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             _task.TestInfo = testInfo;
             TableTasks.Update(_task);
 
-            var info = new TRunningInfo(gragh, StabilityCriteria.Controller, _task, pointList, Module.Controller.Controller.Entity, outputCHs, contactRunningPoints);
+            var info = new TRunningInfo(gragh, StabilityCriteria.CalibratorOnly, _task, pointList, Module.Controller.Controller.Entity, outputCHs, contactRunningPoints);
             var dlg = new TypicalTestForm(_task.Name, info);
             dlg.ShowDialog();
             dlg.Dispose();

@@ -56,9 +56,9 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
 				{
 					contactRunningPoints.Add(
 						new TContactRunningPoint(Guid.NewGuid(), pointSetList[i].SetValue,
-							i == 0 ? ProcessDirection.Increase : ProcessDirection.Decrease, 0,
-							false, SwitchType.Double, pointSetList[i].LowLimit, pointSetList[i].HighLimit,
-							pointSetList[i].SlewRate, ProcessMode.Decade, i, contactCHs[i], _task.Instruments[0].ErrorInfo));
+							i == 0 ? ProcessDirection.UP : ProcessDirection.DOWN, 0,
+							false, SwitchType.Reset, pointSetList[i].LowLimit, pointSetList[i].HighLimit,
+							pointSetList[i].SlewRate, ProcessMode.UpDown, i, contactCHs[i], _task.Instruments[0].ErrorInfo));
 				}
 				// Points are sorted by setpoint after their direction and channel are assigned. A
 				// higher first contact therefore ends up second in the list while keeping its
@@ -84,7 +84,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
 				testInfo.ContactEnable = true;
 				testInfo.AnalogEnable = false;
 				gragh = _isFirstCH1 ? ImagesManager.ThermometerForTransformerWindings_CH1 : ImagesManager.ThermometerForTransformerWindings_CH2;
-				pointList = new TRunningPointList(contactRunningPoints, (ushort) _repeat, _stroke, SwitchType.Double,
+				pointList = new TRunningPointList(contactRunningPoints, (ushort) _repeat, _stroke, SwitchType.Reset,
 					_task.Instruments[0].ErrorInfo,
 					Controller.Entity.SetpointLowerNoLimit, Controller.Entity.SetpointUpperNoLimit);
 			}
@@ -97,7 +97,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
 				gragh = _isFirstCH1 ? ImagesManager.ThermometerForTransformerWindings_CH1 : ImagesManager.ThermometerForTransformerWindings_CH2;
 				pointList = new TRunningPointList(_firstSetpoints, contactRunningPoints, _stroke,
 					(ushort) _repeat,
-					(ushort) _dwellTime, (ushort) _readingTimes, (ushort) _readingInterval, SwitchType.Double,
+					(ushort) _dwellTime, (ushort) _readingTimes, (ushort) _readingInterval, SwitchType.Reset,
 					_task.Instruments[0].ErrorInfo,
 					Controller.Entity.SetpointLowerNoLimit, Controller.Entity.SetpointUpperNoLimit);
 			}
@@ -261,7 +261,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
 				_stability = ConvertDiffToInsUnit(_task.TestInfo.StandardSettings.ControllerStabilityTolerance);
 				_stableTime = _task.TestInfo.StandardSettings.ControllerStabilityTimeSeconds;
 				_controlOffset = ConvertDiffToInsUnit(_task.TestInfo.StandardSettings.ControllerTargetDeviation);
-				_isFirstCH1 = _task.TestInfo.StandardSettings.IsDUTCh1;
+				_isFirstCH1 = _task.TestInfo.StandardSettings.IsDUTCh;
 				// The slew rate comes from the first contact setting, so a task in this mode is
 				// expected to hold at least one.
 				_controlSlewRate = ConvertDiffToInsUnit(_task.TestInfo.ContactTestSettingList[0].SlewRate);
@@ -365,7 +365,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
 				(float) ConvertDiffToCelsius(_stability), (ushort) _stableTime,
 				(float) ConvertDiffToCelsius(_controlOffset), (float) ConvertDiffToCelsius(_controlSlewRate), _isFirstCH1,
 				(float) ConvertDiffToCelsius(_deviceStability), (ushort) _deviceStableTime);
-			processSetting = new TProcessTestSettings(ProcessMode.Decade, (ushort) _repeat, 0, 1, 1);
+			processSetting = new TProcessTestSettings(ProcessMode.UpDown, (ushort) _repeat, 0, 1, 1);
 			contactSetting.Clear();
 			contactSetting.Add(new TContactTestSettings((float) _controlSlewRate,
 				(float) ConverToCelsius((_firstInstrument as DoubleContactSwitchInstrument).SetpointLower),
@@ -387,7 +387,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
 				_task.Instruments[0].ErrorInfo, Controller.Entity.SetpointLowerNoLimit, Controller.Entity.SetpointUpperNoLimit);
 			// If the first point is auto-skipped, no module suits the requested range. The run is
 			// refused and the caller returns before a test window opens.
-			if (pointList[0, 0].IsAutoSkipped)
+			if (pointList[0].IsAutoSkipped)
 			{
 				IMessageBox.Show(StringsManager.GetString("ATC_Task_NoSuitableModules"), StringsManager.GetString("ATC_Task_Title"),
 					MessageBoxButtons.OK, MessageBoxIcon.Warning);

@@ -219,7 +219,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
                 _controlSlewRate = ConvertDiffToInsUnit(_task.TestInfo.ContactTestSettingList != null && _task.TestInfo.ContactTestSettingList.Count > 0 ? _task.TestInfo.ContactTestSettingList[0].SlewRate : _transformerProfile.ControlSpeed);
                 _deviceStability = ConvertDiffToInsUnit(_task.TestInfo.StandardSettings.DUTStatbilityTolerance);
                 _deviceStableTime = _task.TestInfo.StandardSettings.DUTStabilityTimeSeconds;
-                _isFirstCH1 = _task.TestInfo.StandardSettings.IsDUTCh1;
+                _isFirstCH1 = _task.TestInfo.StandardSettings.IsDUTCh;
                 // Edit and continue reuse the task's stored points instead of the profile
                 // defaults.
                 _firstSetpoints.AddRange(_task.TestInfo.ProcessSetting.FirstTestPoints);

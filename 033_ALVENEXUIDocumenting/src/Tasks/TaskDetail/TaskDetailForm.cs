@@ -32,7 +32,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
 {
     public partial class TaskDetailForm : ucForm
     {
-        private DocumentSettingProfile stabilityProfile = DocumentSettingProfile.Instance;
+        private DocumentSettingProfile stabilityProfile = new DocumentSettingProfile();
         TTask _task;
         TResult _result;
         /// <summary>
@@ -222,7 +222,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
                 _deviceStability = ConvertDiffToInsUnit(_task.TestInfo.StandardSettings.DUTStatbilityTolerance);
                 _deviceStableTime = _task.TestInfo.StandardSettings.DUTStabilityTimeSeconds;
 
-                _isFirstCH1 = _task.TestInfo.StandardSettings.IsDUTCh1;
+                _isFirstCH1 = _task.TestInfo.StandardSettings.IsDUTCh;
 
                 _firstSetpoints.AddRange(_task.TestInfo.ProcessSetting.FirstTestPoints);
                 // Second-group test points are read only when a second instrument exists.
@@ -336,7 +336,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             }
             // The device stability row only appears when the stability type is not set-point
             // based. When hidden, it takes no vertical space.
-            if (stabilityProfile.StableType != StabilityCriteria.SetPointType)
+            if (stabilityProfile.StableType != StabilityCriteria.None)
             {
                 liDeviceSetting.Visible = true;
                 liDeviceSetting.Location = new Point(5, addY);
@@ -444,9 +444,9 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             TemperatureReference tr = TemperatureReference.Int;
             // Maps the stored byte onto a controller reference. StandardExt selects External,
             // WorkrefExt selects External2, and any other value keeps Internal.
-            if (_controlRefType == (byte)ControllerRefrenceType.StandardExt)
+            if (_controlRefType == (byte)TemperatureReference.Ext)
                 tr = TemperatureReference.Ext;
-            else if (_controlRefType == (byte)ControllerRefrenceType.WorkrefExt)
+            else if (_controlRefType == (byte)TemperatureReference.DualExt)
                 tr = TemperatureReference.DualExt;
 
             if (!Controller.Entity.SetControlTemperatureReference(tr))
@@ -544,7 +544,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
 
             // Channel stability is only configured when the stability type is not set-point based.
             // This matches the device-setting row hidden in TCRelayout.
-            if (stabilityProfile.StableType != StabilityCriteria.SetPointType)
+            if (stabilityProfile.StableType != StabilityCriteria.None)
             {
                 //通道稳定性设置
                 ElectricityStabilityOptions options = new ElectricityStabilityOptions((double)(float)_deviceStability, _deviceStableTime / 60f);

@@ -97,7 +97,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
                 _controlSlewRate = this.ConvertDiffToInsUnit(_task.TestInfo.ContactTestSettingList != null && _task.TestInfo.ContactTestSettingList.Count > 0 ? _task.TestInfo.ContactTestSettingList[0].SlewRate : this.ConvertDiffToInsUnit(_bimetalProfile.ControlSpeed));
                 _deviceStability = this.ConvertDiffToInsUnit(_task.TestInfo.StandardSettings.DUTStatbilityTolerance);
                 _deviceStableTime = _task.TestInfo.StandardSettings.DUTStabilityTimeSeconds;
-                _isFirstCH1 = _task.TestInfo.StandardSettings.IsDUTCh1;
+                _isFirstCH1 = _task.TestInfo.StandardSettings.IsDUTCh;
                 _firstSetpoints.AddRange(_task.TestInfo.ProcessSetting.FirstTestPoints);
                 _indicationEnable = _task.TestInfo.IndicationEnable;
                 _contactEnable = _task.TestInfo.ContactEnable;

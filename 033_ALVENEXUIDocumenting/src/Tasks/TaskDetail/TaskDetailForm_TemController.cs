@@ -210,7 +210,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
                 {
                     // The first contact is tested rising and later ones falling; each point keeps
                     // its index i for the channel it uses.
-                    contactRunningPoints.Add(new TContactRunningPoint(Guid.NewGuid(), tempContactRunningPoints[i].SetValue, i == 0 ? ProcessDirection.Up : ProcessDirection.Down, 0, false, SwitchType.TwoWireDry, tempContactRunningPoints[i].LowLimit, tempContactRunningPoints[i].HighLimit, tempContactRunningPoints[i].SlewRate, ProcessMode.OneTime, i, contactCHs[i], _task.Instruments[0].ErrorInfo));
+                    contactRunningPoints.Add(new TContactRunningPoint(Guid.NewGuid(), tempContactRunningPoints[i].SetValue, i == 0 ? ProcessDirection.UP : ProcessDirection.DOWN, 0, false, SwitchType.Absolute, tempContactRunningPoints[i].LowLimit, tempContactRunningPoints[i].HighLimit, tempContactRunningPoints[i].SlewRate, ProcessMode.UpDown, i, contactCHs[i], _task.Instruments[0].ErrorInfo));
                 }
                 // The points are sorted by set value after the channel indices are assigned, so
                 // the list order can differ from the index order.
@@ -231,7 +231,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
                 testInfo.ContactEnable = true;
                 testInfo.AnalogEnable = false;
                 this.gragh = _isFirstCH1 ? ImagesManager.TemperatureController_CH1 : ImagesManager.TemperatureController_CH2;
-                pointList = new TRunningPointList(contactRunningPoints, (ushort)_repeat, _stroke, ALVENEX.Documenting.Types.SwitchType.TwoWireDry, _task.Instruments[0].ErrorInfo, Controller.Entity.SetpointLowerNoLimit, Controller.Entity.SetpointUpperNoLimit);
+                pointList = new TRunningPointList(contactRunningPoints, (ushort)_repeat, _stroke, ALVENEX.Documenting.Types.SwitchType.Absolute, _task.Instruments[0].ErrorInfo, Controller.Entity.SetpointLowerNoLimit, Controller.Entity.SetpointUpperNoLimit);
             }
             else if (_indicationEnable && _contactEnable)
             {
@@ -239,7 +239,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
                 testInfo.ContactEnable = true;
                 testInfo.AnalogEnable = false;
                 this.gragh = _isFirstCH1 ? ImagesManager.TemperatureController_CH1 : ImagesManager.TemperatureController_CH2;
-                pointList = new TRunningPointList(_firstSetpoints, contactRunningPoints, _stroke, (ushort)_repeat, (ushort)_dwellTime, (ushort)_readingTimes, (ushort)_readingInterval, ALVENEX.Documenting.Types.SwitchType.TwoWireDry, _task.Instruments[0].ErrorInfo, Controller.Entity.SetpointLowerNoLimit, Controller.Entity.SetpointUpperNoLimit);
+                pointList = new TRunningPointList(_firstSetpoints, contactRunningPoints, _stroke, (ushort)_repeat, (ushort)_dwellTime, (ushort)_readingTimes, (ushort)_readingInterval, ALVENEX.Documenting.Types.SwitchType.Absolute, _task.Instruments[0].ErrorInfo, Controller.Entity.SetpointLowerNoLimit, Controller.Entity.SetpointUpperNoLimit);
             }
         }
 
@@ -266,7 +266,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             // leaves it saved but not run.
             if (!LoadTemControllerCH()) return;
             GetTemControllerRunpointList();
-            var runtime = new TRunningInfo(gragh, StabilityCriteria.Standard, _task, pointList, Controller.Entity, outputCHs, contactRunningPoints);
+            var runtime = new TRunningInfo(gragh, StabilityCriteria.Reference, _task, pointList, Controller.Entity, outputCHs, contactRunningPoints);
             using (var f = new TypicalTestForm(_task.Name, runtime)) { f.ShowDialog(); }
             // After the test form closes, the controller goes back to measure mode and its control
             // parameters are restored.
@@ -286,7 +286,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             GetTemControllerRunpointList();
             _task.TestInfo = testInfo;
             TableTasks.Update(_task);
-            var runtime = new TRunningInfo(gragh, StabilityCriteria.Standard, _task, pointList, Controller.Entity, outputCHs, contactRunningPoints);
+            var runtime = new TRunningInfo(gragh, StabilityCriteria.Reference, _task, pointList, Controller.Entity, outputCHs, contactRunningPoints);
             using (var f = new TypicalTestForm(_task.Name, runtime)) { f.ShowDialog(); }
             Controller.Entity.SetMeasure();
             Controller.Entity.RestoreControlParams();
@@ -301,7 +301,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             TableTasks.Add(_task);
             if (!LoadTemControllerCH()) return;
             GetTemControllerRunpointList();
-            var runtime = new TRunningInfo(gragh, StabilityCriteria.Standard, _task, pointList, Controller.Entity, outputCHs, contactRunningPoints);
+            var runtime = new TRunningInfo(gragh, StabilityCriteria.Reference, _task, pointList, Controller.Entity, outputCHs, contactRunningPoints);
             using (var f = new TypicalTestForm(_task.Name, runtime)) { f.ShowDialog(); }
             Controller.Entity.SetMeasure();
             Controller.Entity.RestoreControlParams();
@@ -317,7 +317,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             GetTemControllerTaskParam();
             if (!LoadTemControllerCH()) return;
             GetTemControllerRunpointList();
-            var runtime = new TRunningInfo(gragh, StabilityCriteria.Standard, _task, pointList, Controller.Entity, outputCHs, _result.ResultData.ProcessResultPointLists, _result.ResultData.ContactResultPointLists, contactRunningPoints);
+            var runtime = new TRunningInfo(gragh, StabilityCriteria.Reference, _task, pointList, Controller.Entity, outputCHs, _result.ResultData.ProcessResultPointLists, _result.ResultData.ContactResultPointLists, contactRunningPoints);
             using (var f = new TypicalTestForm(_task.Name, runtime)) { f.ShowDialog(); }
             Controller.Entity.SetMeasure();
             Controller.Entity.RestoreControlParams();
