@@ -314,6 +314,68 @@ namespace ALVENEX.Module.Electric
             }
         }
 
+        /// <summary>Writes the PV unit of the connected device (command 44); false when it is refused or not answered.</summary>
+        public bool SetPVUnit(Unit unit)
+        {
+            return WriteParams(new[] { "PVUnit" }, new object[] { (byte)ToHartUnitCode(unit) });
+        }
+
+        /// <summary>Reads again the values the unit changes (range and PV) in the new unit.</summary>
+        public bool RefreshParam(Unit unit)
+        {
+            HartDDDevice device = HART.OnlineHartDDDevice;
+            if (device == null || ToHartUnitCode(unit) < 0) return false;
+            return ReadHartProcessInfo();
+        }
+
+        /// <summary>Writes the range of the connected device in unit (command 35).</summary>
+        public bool SetHartRange(double lower, double upper, Unit unit)
+        {
+            return WriteParams(new[] { "RangeUnit", "URV", "LRV" }, new object[] { (byte)ToHartUnitCode(unit), (float)upper, (float)lower });
+        }
+
+        /// <summary>Writes the transfer function of the connected device (command 47).</summary>
+        public bool SetTransferFunction(ALVENEX.Documenting.TxFunctions.XferFunType functionType)
+        {
+            return WriteParams(new[] { "TransferFunction" }, new object[] { (byte)functionType });
+        }
+
+        /// <summary>
+        /// Sends the write command of the named variables with the given values, then reads the range and PV back.
+        /// </summary>
+        bool WriteParams(string[] names, object[] values)
+        {
+            HartDDDevice device = HART.OnlineHartDDDevice;
+            if (device == null || Array.IndexOf(values, (byte)255) >= 0) return false;
+            try
+            {
+                Param first = device.FindParam(names[0]);
+                Command command = first.WriteCommand;
+                if (command == null) return false;
+                for (int i = 0; i < names.Length; i++)
+                {
+                    Param original = device.FindParam(names[i]);
+                    Param copy = original.Clone();
+                    if (copy.SetValue(values[i]) == -1) return false;
+                    command = command.WithRequestParam(original, copy);
+                }
+                if (!device.SendCommand(command, command.GetRequestData()).IsNoError) return false;
+            }
+            catch (HartException)
+            {
+                return false;
+            }
+            return ReadHartProcessInfo();
+        }
+
+        /// <summary>The HART unit code of a unit (the codes ToUnit knows); -1 for another unit.</summary>
+        static int ToHartUnitCode(Unit unit)
+        {
+            for (int code = 0; code < 256; code++)
+                if (unit != null && ToUnit(code) == unit) return code;
+            return -1;
+        }
+
         /// <summary>The numeric value of a variable of the connected device; -1 when it has not been read.</summary>
         int ParamValue(string name)
         {

@@ -1,3 +1,6 @@
+using ALVENEX.Documenting.Types;
+using ALVENEX.Module.Electric;
+using ALVENEX.Module.Electric.Enums;
 using ALVENEX.Documenting.Serialization.DIInstruments;
 
 namespace ALVENEX.Documenting.Instruments
@@ -7,9 +10,40 @@ namespace ALVENEX.Documenting.Instruments
     /// </summary>
     public class DigitGaugeInstrument : TInstrument
     {
+        private int _contactCount;
+        private double _firstContact;
+        private double _firstContactLower;
+        private double _firstContactUpper;
+        private double _secondContact;
+        private double _secondContactLower;
+        private double _secondContactUpper;
+        private double _scaleInterval = 1;
+        private bool _isOutEnable;
+        private TRange _analogOutputInfo;
+        public int ContactCount { get { return _contactCount; } set { _contactCount = value; } }
+        public double FirstContact { get { return _firstContact; } set { _firstContact = value; } }
+        public double FirstContactLower { get { return _firstContactLower; } set { _firstContactLower = value; } }
+        public double FirstContactUpper { get { return _firstContactUpper; } set { _firstContactUpper = value; } }
+        public double SecondContact { get { return _secondContact; } set { _secondContact = value; } }
+        public double SecondContactLower { get { return _secondContactLower; } set { _secondContactLower = value; } }
+        public double SecondContactUpper { get { return _secondContactUpper; } set { _secondContactUpper = value; } }
+        public double ScaleInterval { get { return _scaleInterval; } set { _scaleInterval = value; } }
+        public bool IsOutEnable { get { return _isOutEnable; } set { _isOutEnable = value; } }
+        public TRange AnalogOutputInfo { get { return _analogOutputInfo; } set { _analogOutputInfo = value; } }
+
         internal DigitGaugeInstrument(DIInstrumentDigitGauge diInstrument)
             : base(diInstrument)
         {
+            ContactCount = diInstrument.ContactCount;
+            FirstContact = diInstrument.FirstContact;
+            FirstContactLower = diInstrument.FirstContactLower;
+            FirstContactUpper = diInstrument.FirstContactUpper;
+            SecondContact = diInstrument.SecondContact;
+            SecondContactLower = diInstrument.SecondContactLower;
+            SecondContactUpper = diInstrument.SecondContactUpper;
+            ScaleInterval = diInstrument.ScaleInterval;
+            IsOutEnable = diInstrument.IsOutEnable;
+            AnalogOutputInfo = diInstrument.AnalogOutputInfo;
         }
 
         protected override DIInstrument ConverToDIInstrument()

@@ -1,3 +1,6 @@
+using ALVENEX.Documenting.Types;
+using ALVENEX.Module.Electric;
+using ALVENEX.Module.Electric.Enums;
 using ALVENEX.Documenting.Serialization.DIInstruments;
 using ALVENEX.Documenting.Types;
 
@@ -8,6 +11,9 @@ namespace ALVENEX.Documenting.Instruments
     /// </summary>
     public class TransmitterInstrument : TInstrument
     {
+        private HartProcessItem _procesItem;
+        public HartProcessItem ProcesItem { get { return _procesItem; } set { _procesItem = value; } }
+
         private TransmitterType _transmitterType = TransmitterType.Analog;
         private HartProcessType _hartProcessType = HartProcessType.AO;
 
@@ -26,6 +32,7 @@ namespace ALVENEX.Documenting.Instruments
         internal TransmitterInstrument(DIInstrumentTransmitter diInstrument)
             : base(diInstrument)
         {
+            ProcesItem = diInstrument.ProcesItem;
             TransmitterType = diInstrument.TransmitterType;
             HartProcessType = diInstrument.HartProcessType;
         }

@@ -1,3 +1,5 @@
+using System;
+using SelreFen.Application.Core;
 using ALVENEX.Core.Module;
 using ALVENEX.Documenting.Errors;
 using ALVENEX.Documenting.Types;
@@ -15,6 +17,47 @@ namespace ALVENEX.Documenting.Runtime
 
         public BaseChannel SWChannel { get { return _swChannel; } set { _swChannel = value; } }
         public TErrorInfo ErrorInfo { get { return _errorInfo; } set { _errorInfo = value; } }
+
+        private double _lowLimit;
+        private double _highLimit;
+        private double _slewRate;
+        private SwitchType _switchType;
+        private ProcessMode _processMode;
+
+        /// <summary>
+        /// The range the contact is searched in and the controller's speed there.
+        /// </summary>
+        public double LowLimit { get { return _lowLimit; } set { _lowLimit = value; } }
+        public double HighLimit { get { return _highLimit; } set { _highLimit = value; } }
+        public double SlewRate { get { return _slewRate; } set { _slewRate = value; } }
+        public SwitchType SwitchType { get { return _switchType; } set { _switchType = value; } }
+        public ProcessMode ProcessMode { get { return _processMode; } set { _processMode = value; } }
+
+        /// <summary>
+        /// A contact as the task editor gives it: its setpoint, the range it is searched in and the speed; the
+        /// channel, direction and error info are set when the run's points are made.
+        /// </summary>
+        public TContactRunningPoint(Guid id, TValue setValue, double lowLimit, double highLimit, double slewRate)
+            : base(id, setValue, 0, ProcessDirection.UP, 0, false, 0)
+        {
+            LowLimit = lowLimit;
+            HighLimit = highLimit;
+            SlewRate = slewRate;
+        }
+
+        public TContactRunningPoint(Guid id, TValue setValue, ProcessDirection processDirection, int repeatIndex, bool isAutoSkipped,
+            SwitchType switchType, double lowLimit, double highLimit, double slewRate, ProcessMode processMode, int processIndex,
+            BaseChannel swChannel, TErrorInfo errorInfo)
+            : base(id, setValue, 0, processDirection, repeatIndex, isAutoSkipped, processIndex)
+        {
+            SwitchType = switchType;
+            LowLimit = lowLimit;
+            HighLimit = highLimit;
+            SlewRate = slewRate;
+            ProcessMode = processMode;
+            SWChannel = swChannel;
+            ErrorInfo = errorInfo;
+        }
 
         public TContactRunningPoint(TPoint point, int delayTime, ProcessDirection processDirection, int repeatIndex, int processIndex,
             BaseChannel swChannel, TErrorInfo errorInfo)

@@ -1,4 +1,7 @@
+using System;
 using System.Collections.Generic;
+using ALVENEX.Core.Module;
+using ALVENEX.Documenting.Errors;
 using ALVENEX.Documenting.Types;
 
 namespace ALVENEX.Documenting.Runtime
@@ -12,6 +15,116 @@ namespace ALVENEX.Documenting.Runtime
         private int _currentIndex = -1;
 
         public event RunningPointChangedHandler OnRunningPointChanged;
+
+        public TRunningPointList()
+        {
+        }
+
+        /// <summary>
+        /// The process points of one instrument's setpoints: see the two-instrument form.
+        /// </summary>
+        public TRunningPointList(List<TPoint> setpoints, ProcessMode stroke, ushort repeats, ushort dwellTime, ushort readingTimes,
+            ushort readingInterval, double lowerLimit, double upperLimit)
+            : this(setpoints, null, stroke, repeats, dwellTime, readingTimes, readingInterval, lowerLimit, upperLimit)
+        {
+        }
+
+        /// <summary>
+        /// The process points of a run: each repeat passes the setpoints in the stroke's directions (Static and Up
+        /// rising, Down falling, UpDown rising then falling). With a second instrument the two lists hold the same
+        /// points (merged by the editor) and a point not valid for one of them is read for the other only. A
+        /// setpoint outside the controller's limits is skipped.
+        /// </summary>
+        public TRunningPointList(List<TPoint> firstSetpoints, List<TPoint> secondSetpoints, ProcessMode stroke, ushort repeats,
+            ushort dwellTime, ushort readingTimes, ushort readingInterval, double lowerLimit, double upperLimit)
+        {
+            List<int> order = new List<int>();
+            for (int i = 0; i < firstSetpoints.Count; i++)
+                order.Add(i);
+            if (stroke != ProcessMode.Static)
+                order.Sort((a, b) => ((double)firstSetpoints[a].SetValue).CompareTo((double)firstSetpoints[b].SetValue));
+            List<ProcessDirection> passes = new List<ProcessDirection>();
+            if (stroke != ProcessMode.Down)
+                passes.Add(ProcessDirection.UP);
+            if (stroke == ProcessMode.Down || stroke == ProcessMode.UpDown)
+                passes.Add(ProcessDirection.DOWN);
+            for (int repeat = 0; repeat < repeats; repeat++)
+            {
+                foreach (ProcessDirection direction in passes)
+                {
+                    for (int n = 0; n < order.Count; n++)
+                    {
+                        int i = direction == ProcessDirection.UP ? order[n] : order[order.Count - 1 - n];
+                        TPoint point = firstSetpoints[i];
+                        RunningPointUUTType uutType = RunningPointUUTType.Both;
+                        if (secondSetpoints != null && i < secondSetpoints.Count && point.IsValid != secondSetpoints[i].IsValid)
+                            uutType = point.IsValid ? RunningPointUUTType.OnlyFirstUUT : RunningPointUUTType.OnlySecondUUT;
+                        double value = point.SetValue;
+                        Add(new TProcessRunningPoint(point.Id, point.SetValue, dwellTime, direction, repeat, uutType,
+                            value < lowerLimit || value > upperLimit, n, readingTimes, readingInterval));
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// The process points of the setpoints, then the contact points.
+        /// </summary>
+        public TRunningPointList(List<TPoint> setpoints, List<TContactRunningPoint> contactPoints, ProcessMode stroke, ushort repeats,
+            ushort dwellTime, ushort readingTimes, ushort readingInterval, SwitchType switchType, TErrorInfo errorInfo,
+            double lowerLimit, double upperLimit)
+            : this(setpoints, stroke, repeats, dwellTime, readingTimes, readingInterval, lowerLimit, upperLimit)
+        {
+            AddContactPoints(contactPoints, switchType, errorInfo, lowerLimit, upperLimit);
+        }
+
+        /// <summary>
+        /// The contact points of a run; each repeat searches every contact again.
+        /// </summary>
+        public TRunningPointList(List<TContactRunningPoint> contactPoints, ushort repeats, ProcessMode stroke, SwitchType switchType,
+            TErrorInfo errorInfo, double lowerLimit, double upperLimit)
+        {
+            for (int repeat = 0; repeat < repeats; repeat++)
+                foreach (TContactRunningPoint point in contactPoints)
+                    Add(new TContactRunningPoint(point.Id, point.SetValue, point.ProcessDirection, repeat, false, switchType, point.LowLimit,
+                        point.HighLimit, point.SlewRate, stroke, point.ProcessIndex, point.SWChannel, errorInfo ?? point.ErrorInfo));
+            foreach (TRunningPoint point in this)
+                point.IsAutoSkipped = point.SetValue < lowerLimit || point.SetValue > upperLimit;
+        }
+
+        /// <summary>
+        /// A switch's one contact, read on channel.
+        /// </summary>
+        public TRunningPointList(TContactRunningPoint point, SwitchType switchType, BaseChannel channel, TErrorInfo errorInfo,
+            double lowerLimit, double upperLimit)
+        {
+            point.SWChannel = channel;
+            AddContactPoints(new List<TContactRunningPoint>() { point }, switchType, errorInfo, lowerLimit, upperLimit);
+        }
+
+        /// <summary>
+        /// A double-contact switch's two contacts, both read on channel: the first rising, the second falling.
+        /// </summary>
+        public TRunningPointList(TContactRunningPoint first, TContactRunningPoint second, SwitchType switchType, BaseChannel channel,
+            TErrorInfo errorInfo, double lowerLimit, double upperLimit)
+        {
+            first.SWChannel = second.SWChannel = channel;
+            second.ProcessDirection = ProcessDirection.DOWN;
+            second.ProcessIndex = 1;
+            AddContactPoints(new List<TContactRunningPoint>() { first, second }, switchType, errorInfo, lowerLimit, upperLimit);
+        }
+
+        private void AddContactPoints(List<TContactRunningPoint> contactPoints, SwitchType switchType, TErrorInfo errorInfo,
+            double lowerLimit, double upperLimit)
+        {
+            foreach (TContactRunningPoint point in contactPoints)
+            {
+                point.SwitchType = switchType;
+                point.ErrorInfo = errorInfo ?? point.ErrorInfo;
+                point.IsAutoSkipped = point.SetValue < lowerLimit || point.SetValue > upperLimit;
+                Add(point);
+            }
+        }
 
         public TRunningPoint Current
         {

@@ -1,3 +1,6 @@
+using ALVENEX.Documenting.Types;
+using ALVENEX.Module.Electric;
+using ALVENEX.Module.Electric.Enums;
 using ProtoBuf;
 using ALVENEX.Documenting.Instruments;
 
@@ -9,6 +12,10 @@ namespace ALVENEX.Documenting.Serialization.DIInstruments
     [ProtoContract]
     public class DIInstrumentGauge : DIInstrument
     {
+        private double _scaleInterval = 1;
+        [ProtoMember(1)]
+        public double ScaleInterval { get { return _scaleInterval; } set { _scaleInterval = value; } }
+
         public DIInstrumentGauge()
         {
         }
@@ -16,6 +23,7 @@ namespace ALVENEX.Documenting.Serialization.DIInstruments
         public DIInstrumentGauge(GaugeInstrument instrument)
             : base(instrument)
         {
+            ScaleInterval = instrument.ScaleInterval;
         }
 
         public override TInstrument ConvertToTInstrument()

@@ -1,3 +1,6 @@
+using ALVENEX.Documenting.Types;
+using ALVENEX.Module.Electric;
+using ALVENEX.Module.Electric.Enums;
 using ProtoBuf;
 using ALVENEX.Documenting.Instruments;
 
@@ -9,6 +12,16 @@ namespace ALVENEX.Documenting.Serialization.DIInstruments
     [ProtoContract]
     public class DIInstrumentTC : DIInstrument
     {
+        private TCType _tCType;
+        [ProtoMember(1)]
+        public TCType TCType { get { return _tCType; } set { _tCType = value; } }
+        private CJCType _cJCType;
+        [ProtoMember(2)]
+        public CJCType CJCType { get { return _cJCType; } set { _cJCType = value; } }
+        private double _fixedCJC;
+        [ProtoMember(3)]
+        public double FixedCJC { get { return _fixedCJC; } set { _fixedCJC = value; } }
+
         public DIInstrumentTC()
         {
         }
@@ -16,6 +29,9 @@ namespace ALVENEX.Documenting.Serialization.DIInstruments
         public DIInstrumentTC(TCInstrument instrument)
             : base(instrument)
         {
+            TCType = instrument.TCType;
+            CJCType = instrument.CJCType;
+            FixedCJC = instrument.FixedCJC;
         }
 
         public override TInstrument ConvertToTInstrument()

@@ -1,3 +1,6 @@
+using ALVENEX.Documenting.Types;
+using ALVENEX.Module.Electric;
+using ALVENEX.Module.Electric.Enums;
 using ALVENEX.Documenting.Instruments;
 using System.Xml.Serialization;
 using ProtoBuf;
@@ -11,6 +14,10 @@ namespace ALVENEX.Documenting.Serialization.DIInstruments
     [ProtoContract]
     public class DIInstrumentTransmitter : DIInstrument
     {
+        private HartProcessItem _procesItem;
+        [ProtoMember(3)]
+        public HartProcessItem ProcesItem { get { return _procesItem; } set { _procesItem = value; } }
+
         /// <summary>
         /// Analog and AO apply only to objects created with the parameterless constructor. Stored
         /// values always overwrite them because both members are IsRequired.
@@ -56,6 +63,7 @@ namespace ALVENEX.Documenting.Serialization.DIInstruments
         public DIInstrumentTransmitter(TransmitterInstrument instrument)
             : base(instrument)
         {
+            ProcesItem = instrument.ProcesItem;
             // The base constructor copies the common instrument fields first. Only the two
             // transmitter settings are copied here.
             TransmitterType = instrument.TransmitterType;

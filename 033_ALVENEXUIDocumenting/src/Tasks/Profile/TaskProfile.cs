@@ -46,6 +46,12 @@ namespace ALVENEX.UI.Documenting.Tasks.Profile
         private int _deviceStableTime;
         public int DeviceStableTime { get { return _deviceStableTime; } set { _deviceStableTime = value; } }
 
+        private double[] _firstSetpoints;
+        public double[] FirstSetpoints { get { return _firstSetpoints; } set { _firstSetpoints = value; } }
+
+        private double[] _secondSetpoints;
+        public double[] SecondSetpoints { get { return _secondSetpoints; } set { _secondSetpoints = value; } }
+
         private double _deviceStability;
         public double DeviceStability { get { return _deviceStability; } set { _deviceStability = value; } }
     }

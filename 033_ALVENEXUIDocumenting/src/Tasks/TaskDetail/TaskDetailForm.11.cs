@@ -80,7 +80,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail {
                     else
                         strExtend = String.Format("HART:{0}",
                             StringsManager.GetString(EnumDescription.GetEnumDescription((instrument as TransmitterInstrument).HartProcessType)));
-                    strType = StringsManager.GetString(EnumDescription.GetEnumDescription(instrument.XferFunction.FunType));
+                    strType = StringsManager.GetString(EnumDescription.GetEnumDescription(instrument.XferFunction.FunctionType));
                     break;
                 case InstrumentCategory.Switch:
                     strExtend = string.Format("{0}:{1}{2}",

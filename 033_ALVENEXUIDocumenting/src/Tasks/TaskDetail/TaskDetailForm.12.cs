@@ -29,6 +29,7 @@ using ALVENEX.Module.Electric.Parameters;
 using ALVENEX.Module.Electric.Enums;
 using ALVENEX.Module.Electric;
 using ALVENEX.UI.HART;
+using ALVENEX.FieldBus.HART.Inst.Forms;
 using ALVENEX.FieldBus.HARTDD.Parser.Common;
 
 using SelreFen.Application.Core;

@@ -333,7 +333,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
                 // and equals an instrument LRV of 0. Pressure items never trigger a mismatch on
                 // the transfer function.
                 if (inst.InputInfo.Unit != pvUnit || (float)inst.InputInfo.Lrv != (float)Math.Round(lowerValue, inst.InputInfo.Decimals) ||
-                    (float)inst.InputInfo.Urv != (float)Math.Round(upperValue, inst.InputInfo.Decimals) || (inst.ProcesItem != HartProcessItem.Pressure && (int)inst.XferFunction.FunType != (int)hartCH.TransferFunction))
+                    (float)inst.InputInfo.Urv != (float)Math.Round(upperValue, inst.InputInfo.Decimals) || (inst.ProcesItem != HartProcessItem.Pressure && (int)inst.XferFunction.FunctionType != (int)hartCH.TransferFunction))
                 {
                     DialogResult res = IMessageBox.Show(StringsManager.GetString("ATC_Task_Msg_AskToChangeHARTRange"), caption,
                         MessageBoxButtons.OKCancel, MessageBoxIcon.Question);
@@ -379,9 +379,9 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
                                 return false;
                             }
                         }
-                        if (inst.ProcesItem != HartProcessItem.Pressure && (int)inst.XferFunction.FunType != (int)hartCH.TransferFunction)
+                        if (inst.ProcesItem != HartProcessItem.Pressure && (int)inst.XferFunction.FunctionType != (int)hartCH.TransferFunction)
                         {
-                            if (!hartCH.SetTransferFunction(inst.XferFunction.FunType))
+                            if (!hartCH.SetTransferFunction(inst.XferFunction.FunctionType))
                             {
                                 ISplashingBox.CloseBox();
                                 IMessageBox.Show(StringsManager.GetString("ATC_Task_Msg_ChangeHARTTFuncFailed"),

@@ -87,7 +87,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
                 // The input range limits are converted from the instrument unit to Celsius before
                 // the NTC is built.
                 NTC firstNTC = new NTC(string.Empty, firstIns.SN, firstIns.SN, firstIns.SN, firstIns.InputInfo.Unit.Id, Unit.Convert(firstIns.InputInfo.Lrv, firstIns.InputInfo.Unit, TemperatureUnit.C), Unit.Convert(firstIns.InputInfo.Urv, firstIns.InputInfo.Unit, TemperatureUnit.C), firstIns.Param1, firstIns.Param2, firstIns.Param3);
-                ElectricChannelParams ch1Params = new RTDParams(_isFirstCH1 ? ChannelGroup.CHA : ChannelGroup.CHB, firstIns.WiredType, firstNTC, firstIns.SN);
+                ElectricChannelParams ch1Params = new RTDParams(_isFirstCH1 ? ChannelGroup.CHA : ChannelGroup.CHB, (Wires)firstIns.WiredType, firstNTC, firstIns.SN);
                 if (!Electricity.Entity.LoadChannels(outputCHs[0] as ElectricalChannel, ch1Params))
                 {
                     IMessageBox.Show(StringsManager.GetString("ATC_Task_LoadCHFailed"), StringsManager.GetString("ATC_Task_Title"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -108,8 +108,8 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
                 ThermistorInstrument secondIns = _secondInstrument as ThermistorInstrument;
                 NTC firstNTC = new NTC(string.Empty, firstIns.SN, firstIns.SN, firstIns.SN, firstIns.InputInfo.Unit.Id, Unit.Convert(firstIns.InputInfo.Lrv, firstIns.InputInfo.Unit, TemperatureUnit.C), Unit.Convert(firstIns.InputInfo.Urv, firstIns.InputInfo.Unit, TemperatureUnit.C), firstIns.Param1, firstIns.Param2, firstIns.Param3);
                 NTC secondNTC = new NTC(string.Empty, secondIns.SN, secondIns.SN, secondIns.SN, secondIns.InputInfo.Unit.Id, Unit.Convert(secondIns.InputInfo.Lrv, secondIns.InputInfo.Unit, TemperatureUnit.C), Unit.Convert(secondIns.InputInfo.Urv, secondIns.InputInfo.Unit, TemperatureUnit.C), secondIns.Param1, secondIns.Param2, secondIns.Param3);
-                ElectricChannelParams ch1Params = new RTDParams(_isFirstCH1 ? ChannelGroup.CHA : ChannelGroup.CHB, firstIns.WiredType, firstNTC, firstIns.SN);
-                ElectricChannelParams ch2Params = new RTDParams(_isFirstCH1 ? ChannelGroup.CHB : ChannelGroup.CHA, secondIns.WiredType, secondNTC, secondIns.SN);
+                ElectricChannelParams ch1Params = new RTDParams(_isFirstCH1 ? ChannelGroup.CHA : ChannelGroup.CHB, (Wires)firstIns.WiredType, firstNTC, firstIns.SN);
+                ElectricChannelParams ch2Params = new RTDParams(_isFirstCH1 ? ChannelGroup.CHB : ChannelGroup.CHA, (Wires)secondIns.WiredType, secondNTC, secondIns.SN);
                 if (!Electricity.Entity.LoadChannels(outputCHs[0] as ElectricalChannel, ch1Params, outputCHs[1] as ElectricalChannel, ch2Params))
                 {
                     IMessageBox.Show(StringsManager.GetString("ATC_Task_LoadCHFailed"), StringsManager.GetString("ATC_Task_Title"), MessageBoxButtons.OK, MessageBoxIcon.Warning);

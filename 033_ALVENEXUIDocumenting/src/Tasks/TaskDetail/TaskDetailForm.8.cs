@@ -52,7 +52,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             {
                 // The message only separates Internal from everything else, so an unrecognised
                 // type that fell back to Inner above still shows the external failure text.
-                IMessageBox.Show(_controlRefType == (byte)StandardType.Internal ? StringsManager.GetString("ATC_Task_LoadInnerFailed") : StringsManager.GetString("ATC_Task_LoadExtFailed"),
+                IMessageBox.Show(_controlRefType == (byte)TemperatureReference.Int ? StringsManager.GetString("ATC_Task_LoadInnerFailed") : StringsManager.GetString("ATC_Task_LoadExtFailed"),
                     StringsManager.GetString("ATC_Task_Title"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return false;
             }            
@@ -268,7 +268,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             _task.Name = _taskName;
             _task.Notes = _taskNote;
             _task.TestInfo = testInfo;
-            DataAccess.TableTasks.Update(_task);
+            ALVENEX.Documenting.DataAccess.TableTasks.Update(_task);
 
             if (LoadRTDDialGaugeCH() == false) return;
 

@@ -437,7 +437,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             {
                 // Only the Internal type shows the inner-failure text; External and DUT both show
                 // the external-failure text.
-                IMessageBox.Show(StringsManager.GetString(_controlRefType==(int)ControlTemperatureReferences.Internal?"ATC_Task_LoadInnerFailed": "ATC_Task_LoadExtFailed"), 
+                IMessageBox.Show(StringsManager.GetString(_controlRefType==(int)TemperatureReference.Int?"ATC_Task_LoadInnerFailed": "ATC_Task_LoadExtFailed"), 
                     StringsManager.GetString("ATC_Task_Title"),
                     MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return false;

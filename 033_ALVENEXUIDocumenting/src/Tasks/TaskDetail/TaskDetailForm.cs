@@ -492,7 +492,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
                 TCInstrument firstInstrument = _firstInstrument as TCInstrument;
                 ElectricChannelParams Params = new TCParams(_isFirstCH1 ? Module.Electric.Enums.ChannelGroup.CHA : Module.Electric.Enums.ChannelGroup.CHB,
                                              firstInstrument.CJCType,
-                                             Unit.Convert(firstInstrument.FixedCJC, firstInstrument.InputInfo.Unit, TemperatureUnit.C),
+                                             (float)Unit.Convert(firstInstrument.FixedCJC, firstInstrument.InputInfo.Unit, TemperatureUnit.C),
                                              TCS.TC.GetTCByName(firstInstrument.TCType.GetEnumDescription()));
                 if (!Electricity.Entity.LoadChannels(outputCHs[0] as ElectricalChannel, Params))
                 {
@@ -517,11 +517,11 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
                 outputCHs = new BaseChannel[] { _isFirstCH1 ? ElectricalChannel.CHA_TC : ElectricalChannel.CHB_TC, _isFirstCH1 ? ElectricalChannel.CHB_TC : ElectricalChannel.CHA_TC };
                 ElectricChannelParams firstElectricParams = new TCParams(_isFirstCH1 ? Module.Electric.Enums.ChannelGroup.CHA : Module.Electric.Enums.ChannelGroup.CHB,
                                              firstInstrument.CJCType,
-                                             Unit.Convert(firstInstrument.FixedCJC, firstInstrument.InputInfo.Unit, TemperatureUnit.C),
+                                             (float)Unit.Convert(firstInstrument.FixedCJC, firstInstrument.InputInfo.Unit, TemperatureUnit.C),
                                              TCS.TC.GetTCByName(firstInstrument.TCType.GetEnumDescription()));
                 ElectricChannelParams secondElectricParams = new TCParams(_isFirstCH1 ? Module.Electric.Enums.ChannelGroup.CHB : Module.Electric.Enums.ChannelGroup.CHA,
                            secondInstrument.CJCType,
-                           Unit.Convert(secondInstrument.FixedCJC, secondInstrument.InputInfo.Unit, TemperatureUnit.C),
+                           (float)Unit.Convert(secondInstrument.FixedCJC, secondInstrument.InputInfo.Unit, TemperatureUnit.C),
                            TCS.TC.GetTCByName(secondInstrument.TCType.GetEnumDescription()));
                 // Both channels are loaded in one call. If it fails, neither resolution nor
                 // stability is applied and the method returns false.

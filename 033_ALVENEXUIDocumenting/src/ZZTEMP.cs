@@ -1,0 +1,1 @@
+namespace ALVENEX.UI.Documenting.Test.Methods { class ZZDummy {} }
