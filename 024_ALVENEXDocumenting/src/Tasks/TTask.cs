@@ -65,7 +65,8 @@ namespace ALVENEX.Documenting.Tasks
         }
 
         /// <summary>
-        /// The stored task with its instruments, loaded by the ids the task row keeps.
+        /// The stored task with its instruments, loaded by the ids the task row keeps; one no longer stored is an
+        /// EmptyInstrument.
         /// </summary>
         public static implicit operator TTask(DITask diTask)
         {
@@ -75,8 +76,7 @@ namespace ALVENEX.Documenting.Tasks
             foreach (string id in (diTask.UutIDs ?? string.Empty).Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
             {
                 TInstrument instrument = TableInstruments.Load(new Guid(id));
-                if (instrument != null)
-                    instruments.Add(instrument);
+                instruments.Add(instrument ?? new EmptyInstrument(new Guid(id)));
             }
             return new TTask(diTask.Name, diTask.Notes, diTask.TestInfo, instruments)
             {

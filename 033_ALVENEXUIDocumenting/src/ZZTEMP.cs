@@ -1,1 +1,0 @@
-namespace ALVENEX.UI.Documenting.Test.Methods { class ZZDummy {} }
