@@ -369,6 +369,14 @@ namespace ALVENEX.Module.Controller
                 Entity.Start();
                 ExternalReferenceChannel.Entity.Start();
             }
+            ReportInitialized(isInit);
+        }
+
+        /// <summary>
+        /// 初始化结束时，以及运行中控制板失联或恢复时：置标志，通知界面，运行上电诊断（在线项203）
+        /// </summary>
+        private static void ReportInitialized(bool isInit)
+        {
             IsControllerInitializedOk = isInit;
             IsControllerInitializeFinished = true;
             if (OnControllerInitialized != null)
@@ -474,17 +482,23 @@ namespace ALVENEX.Module.Controller
             {
                 // Every fifth poll asks for the diagnosis block as well.
                 byte type = (byte)(++tick % 5 == 0 ? LiveDataType.DiagnosisEx : LiveDataType.Base);
-                double ext = ExternalReferenceChannel.Entity.IsAvailable ? TemperatureUnit.ConvertToCelsius(ExternalReferenceChannel.Entity.PV, ExternalReferenceChannel.Entity.TemperatureUnit) : double.NaN;
+                double ext = ExternalReferenceChannel.Entity.IsAvailable ? ExternalReferenceChannel.Entity.PVRawCelsuis : double.NaN;
                 LiveData live;
                 if (Commands.GetLiveData(type, (float)ext, out live))
                 {
                     failures = 0;
+                    bool found = ModuleStatus == ModuleStatus.Offline;
                     ModuleStatus = ModuleStatus.Online;
                     UpdateLiveData(live);
+                    if (found)
+                        ReportInitialized(true);
                 }
-                else if (++failures >= 10)
+                else if (++failures == 10)
                 {
+                    // 控制板失联：实时数据无效，状态未知，如初始化失败时一样报告
                     ModuleStatus = ModuleStatus.Offline;
+                    UpdateLiveData(new LiveData() { Status = ControlStatus.Unkown, MeasureConfig = (byte)tempReference });
+                    ReportInitialized(false);
                 }
                 Thread.Sleep(pollingInterval);
             }
@@ -742,16 +756,16 @@ namespace ALVENEX.Module.Controller
         }
 
         /// <summary>
-        /// 设定点下限/上限（℃），启用限制时取限制值
+        /// 设定点下限/上限（当前单位，如LRV/URV），启用限制时取限制值（限制与控制器量程为℃）
         /// </summary>
         public double SetpointLower
         {
-            get { return SetpointLimits.Enabled ? Math.Max(SetpointLimits.Lower, SetpointLowerNoLimit) : SetpointLowerNoLimit; }
+            get { return TemperatureUnit.ConvertFromCelsius(SetpointLimits.Enabled ? Math.Max(SetpointLimits.Lower, SetpointLowerNoLimit) : SetpointLowerNoLimit, TemperatureUnit); }
         }
 
         public double SetpointUpper
         {
-            get { return SetpointLimits.Enabled ? Math.Min(SetpointLimits.Upper, SetpointUpperNoLimit) : SetpointUpperNoLimit; }
+            get { return TemperatureUnit.ConvertFromCelsius(SetpointLimits.Enabled ? Math.Min(SetpointLimits.Upper, SetpointUpperNoLimit) : SetpointUpperNoLimit, TemperatureUnit); }
         }
 
         public double SetpointLowerNoLimit
@@ -833,7 +847,8 @@ namespace ALVENEX.Module.Controller
 
         private bool IsInSetpointRange(double celsius)
         {
-            return celsius >= SetpointLower && celsius <= SetpointUpper;
+            double value = TemperatureUnit.ConvertFromCelsius(celsius, TemperatureUnit);
+            return value >= SetpointLower && value <= SetpointUpper;
         }
 
         /// <summary>
@@ -868,12 +883,12 @@ namespace ALVENEX.Module.Controller
         }
 
         /// <summary>
-        /// 不受设定点限制地设置目标值（当前单位），速率为℃/min
+        /// 不受设定点限制地设置目标值（当前单位），速率为℃/s
         /// </summary>
-        public bool SetTargetValueWithoutLimit(double value, double slewRateCelsiusPerMin)
+        public bool SetTargetValueWithoutLimit(double value, double slewRateCelsiusPerSeconds)
         {
             ControlOptions options = new ControlOptions(CtrlOptions);
-            options.SlewRatePerMintue = slewRateCelsiusPerMin;
+            options.SlewRateCelsiusPerSeconds = slewRateCelsiusPerSeconds;
             return SetTarget(value, options, -1, null, false);
         }
 

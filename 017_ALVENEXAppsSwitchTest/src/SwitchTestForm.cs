@@ -111,8 +111,8 @@ namespace ALVENEX.Apps.SwitchTest
 
         private void EditTemperature(ucListItem item, ref float value)
         {
-            double low = Math.Round(TemperatureUnit.ConvertFromCelsius(Controller.Entity.SetpointLower, this.unit), 1);
-            double high = Math.Round(TemperatureUnit.ConvertFromCelsius(Controller.Entity.SetpointUpper, this.unit), 1);
+            double low = Math.Round(Controller.Entity.SetpointLower, 1);
+            double high = Math.Round(Controller.Entity.SetpointUpper, 1);
             EditValue(item, TextStyle.Double, low, high, ref value);
         }
 

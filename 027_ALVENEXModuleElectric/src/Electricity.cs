@@ -662,7 +662,7 @@ namespace ALVENEX.Module.Electric
                                 }
                             }
                             else
-                                SelreFen.OS.Native.EventModify(refPRTOfflineEvent, SelreFen.OS.Native.EVENT.EVENT_RESET);//往refPRTOfflineEvent中写入K1K2接触标志
+                                SelreFen.OS.Native.EventModify(refPRTOfflineEvent, SelreFen.OS.Native.EVENT.EVENT_SET);//往refPRTOfflineEvent中写入K1K2接触标志
                         }
                         else
                         {

@@ -99,9 +99,9 @@ namespace ElectricalBoard
             List<byte> b = new List<byte>();
             b.Add((byte)(refOnline ? 0x02 : 0x00));
             float a = Read(items[0]), bv = Read(items[2]);
-            float coldA = Ambient, coldB = Ambient, reference = refOnline ? Read(18) : float.NaN;
+            float coldA = Pt(cjcR0[2], Ambient), coldB = Pt(cjcR0[3], Ambient), reference = refOnline ? Read(18) : float.NaN;
             float[] main = mode == 0 ? new[] { a, bv, coldA, coldB, reference }
-                : mode == 3 ? new[] { a, a, bv, bv, coldA, Pt(cjcR0[2], Ambient), coldB, Pt(cjcR0[3], Ambient), reference, reference, Ambient, Pt(cjcR0[5], Ambient) }
+                : mode == 3 ? new[] { a, a, bv, bv, coldA, Pt(cjcR0[2], Ambient), coldB, Pt(cjcR0[3], Ambient), reference, reference, Pt(cjcR0[5], Ambient), Pt(cjcR0[5], Ambient) }
                 : new[] { a, a, bv, bv, coldA, Pt(cjcR0[2], Ambient), coldB, Pt(cjcR0[3], Ambient), reference, reference };
             foreach (float f in main) Put(b, f);
             b.AddRange(new byte[] { (byte)(ticks >> 24), (byte)(ticks >> 16), (byte)(ticks >> 8), (byte)ticks });

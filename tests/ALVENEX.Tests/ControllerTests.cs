@@ -59,6 +59,10 @@ namespace ALVENEX.Tests
             {
                 Assert.True(WaitFor(() => File.Exists(Path.Combine(dir, "COM3")) && File.Exists(boardEnd), 5000));
                 board = Process.Start(new ProcessStartInfo("mono", string.Format("\"{0}\" \"{1}\"", standIn, boardEnd)) { UseShellExecute = false });
+                // The initializer's retries span a few seconds; a cold start of the stand-in takes longer, so
+                // the controller starts once the board answers.
+                string sn;
+                Assert.True(WaitFor(() => (Controller.CommClient.IsOpen || Controller.CommClient.Connect()) && Controller.Commands.GetSerialNumber(out sn), 120000));
 
                 Controller.PowerOn();
                 Controller.StartInitializer();

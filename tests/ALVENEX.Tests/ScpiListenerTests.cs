@@ -55,7 +55,7 @@ namespace ALVENEX.Tests
             Send("measure:scalar:electricity3?;MEAS:ELEC?", client);
             Assert.Equal(new[] { "PV2", "PV3;PV1" }, client.Sent.ToArray());
 
-            Assert.Equal(new[] { "50|1" }, Send("TEMP:STAT:CONT 50,1", client));
+            Assert.Equal(new[] { "50|1||" }, Send("TEMP:STAT:CONT 50,1", client));  // the optional group left out: empty values
             Assert.Equal(new[] { "50|1|1|2.5" }, Send(":SOURce:TEMP:STATUS:CONT 50, 1, 1, 2.5", client));
             Assert.Equal(new[] { "Pt100, A|385|3" }, Send("SENS:ELEC:RTDC2 \"Pt100, A\",385,3", client));
             Assert.Equal(2, received[0].NumericSuffix[0]);

@@ -556,10 +556,9 @@ namespace ALVENEX.UI.Base.Main
                 numericBox.Upper = newControlOptions.SetpointLimits.Upper;
                 numericBox.Decimals = 3;
                 numericBox.Unit = Core.Settings.SystemSettings.SystemTemperatureUnit;
-                // Setpoint bounds are absolute temperatures, so ConvertFromCelsius includes the
-                // offset: 0 °C becomes 32 °F. Both are rounded to three decimals.
-                numericBox.LowLimit = Math.Round(SelreFen.Application.Core.TemperatureUnit.ConvertFromCelsius(Controller.Controller.Entity.SetpointLower, Core.Settings.SystemSettings.SystemTemperatureUnit), 3);
-                numericBox.HighLimit = Math.Round(SelreFen.Application.Core.TemperatureUnit.ConvertFromCelsius(Controller.Controller.Entity.SetpointUpper, Core.Settings.SystemSettings.SystemTemperatureUnit), 3);
+                // The controller's setpoint bounds are in its display unit, the system unit. Both are rounded to three decimals.
+                numericBox.LowLimit = Math.Round(Controller.Controller.Entity.SetpointLower, 3);
+                numericBox.HighLimit = Math.Round(Controller.Controller.Entity.SetpointUpper, 3);
 
                 numericBox.Message = String.Format("({0}~{1}){2}", SelreFen.Conversion.TextConverter.Format(numericBox.LowLimit, 3), SelreFen.Conversion.TextConverter.Format(numericBox.HighLimit, 3), Core.Settings.SystemSettings.SystemTemperatureUnit);
                 numericBox.UnitVisible = true;

@@ -297,7 +297,7 @@ namespace ALVENEX.SCPI
             TCParams tcParams = new TCParams(group, cjcType, sensor);
             TCParams current = GetItemParams(ElectricalChannel.GetChannel(ElectricalChannelItem.TC, group), group) as TCParams;
             tcParams.FixedCelsius = current.FixedCelsius;
-            if (commandInfo.ParamInfo.Length > 2)
+            if (HasParam(commandInfo, 2))
             {
                 float fixedValue;
                 if (!float.TryParse(commandInfo.ParamInfo[2].Value, out fixedValue) || float.IsNaN(fixedValue) || float.IsInfinity(fixedValue))

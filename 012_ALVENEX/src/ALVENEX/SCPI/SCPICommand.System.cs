@@ -1161,7 +1161,7 @@ namespace ALVENEX.SCPI
 
         private static bool SetFunctionEnable(CommandInfo commandInfo)
         {
-            int index = commandInfo.ParamInfo.Length > 1 ? FeatureIndex(commandInfo.ParamInfo[0].Value) : 0;
+            int index = HasParam(commandInfo, 0) ? FeatureIndex(commandInfo.ParamInfo[0].Value) : 0;
             bool enable = commandInfo.ParamInfo[commandInfo.ParamInfo.Length - 1].Value == "1";
             if (index == 0)
             {
@@ -1363,7 +1363,7 @@ namespace ALVENEX.SCPI
         private static bool SetCalDueDate(CommandInfo commandInfo)
         {
             bool enable = commandInfo.ParamInfo[0].Value == "1";
-            if (commandInfo.ParamInfo.Length > 3)
+            if (HasParam(commandInfo, 3))
             {
                 try
                 {

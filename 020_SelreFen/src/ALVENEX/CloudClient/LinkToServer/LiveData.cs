@@ -70,7 +70,7 @@ namespace ALVENEX.CloudClient.LinkToServer
             this.Version = FeatureVersion;
             this.TimeStamp = (long)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalMilliseconds;
             this.ControlStatus = (int)controller.Status;
-            this.TargetValue = controller.TV;
+            this.TargetValue = controller.TargetValue;
             this.Temperature = controller.PV;
             this.TemperatureStatus = GetStatus(controller.PV, controller.IsPVOverRange);
             this.Unit = controller.UnitName;

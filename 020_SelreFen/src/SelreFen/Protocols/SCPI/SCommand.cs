@@ -18,7 +18,7 @@ namespace SelreFen.Protocols.SCPI
     /// Parameters: separated by ','; each is &lt;Numeric&gt;, &lt;QuoteStr&gt;, &lt;UnquoStr&gt;
     /// (any other &lt;name&gt; is taken like &lt;UnquoStr&gt;) or a literal (short and long forms as
     /// for mnemonics, "quoted" literals are received quoted), several joined by '|' as choices;
-    /// [..] makes the parameters in it optional.
+    /// [..] makes the parameters in it optional; those left out are received with empty values.
     /// </summary>
     public class SCommand
     {
@@ -232,7 +232,13 @@ namespace SelreFen.Protocols.SCPI
                 if (Match(group, 0, tokens, token, units, result, end => Match(items, index + 1, tokens, end, units, result, rest)))
                     return true;
                 result.RemoveRange(mark, result.Count - mark);
-                return Match(items, index + 1, tokens, token, units, result, rest);
+                // A group left out still takes its places, each with an empty value.
+                for (int i = Count(group, true); i > 0; i--)
+                    result.Add(new ParamInfo(ParameterType.UnquotedString, string.Empty));
+                if (Match(items, index + 1, tokens, token, units, result, rest))
+                    return true;
+                result.RemoveRange(mark, result.Count - mark);
+                return false;
             }
             if (token >= tokens.Count)
                 return false;

@@ -122,6 +122,15 @@ namespace SelreFen.Formulae.Temperature.TCS
         }
 
         /// <summary>
+        /// Temperature in °C at electrical[0] mV measured against a cold junction at electrical[1] °C
+        /// (0 °C when not given): the junction's EMF is added before the EMF is inverted.
+        /// </summary>
+        public override double ConvertToTemperature(params double[] electrical)
+        {
+            return ConvertToTemperature(electrical.Length > 1 ? electrical[0] + ConvertToElectrical(electrical[1]) : electrical[0]);
+        }
+
+        /// <summary>
         /// Temperature in °C at mv, found by bisection on ConvertToElectrical over the type's range
         /// (the EMF rises with temperature there) to 1e-9 mV; beyond the range the nearest end.
         /// </summary>
