@@ -16,8 +16,8 @@ namespace ALVENEX.UI.Documenting.Tasks.Profile
         private ProcessMode _stroke;
         public ProcessMode Stroke { get { return _stroke; } set { _stroke = value; } }
 
-        private ushort _repeat;
-        public ushort Repeat { get { return _repeat; } set { _repeat = value; } }
+        private int _repeat;
+        public int Repeat { get { return _repeat; } set { _repeat = value; } }
 
         private int _dwellTime;
         public int DwellTime { get { return _dwellTime; } set { _dwellTime = value; } }
@@ -45,6 +45,12 @@ namespace ALVENEX.UI.Documenting.Tasks.Profile
 
         private int _deviceStableTime;
         public int DeviceStableTime { get { return _deviceStableTime; } set { _deviceStableTime = value; } }
+
+        private double[] _firstSetpoints;
+        public double[] FirstSetpoints { get { return _firstSetpoints; } set { _firstSetpoints = value; } }
+
+        private double[] _secondSetpoints;
+        public double[] SecondSetpoints { get { return _secondSetpoints; } set { _secondSetpoints = value; } }
 
         private double _deviceStability;
         public double DeviceStability { get { return _deviceStability; } set { _deviceStability = value; } }
