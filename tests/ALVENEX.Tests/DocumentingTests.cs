@@ -4,6 +4,10 @@ using System.IO;
 using ALVENEX.Core;
 using ALVENEX.Documenting.DIErrors;
 using ALVENEX.Documenting.Instruments;
+using ALVENEX.UI.Documenting.Test;
+using ALVENEX.Documenting.Runtime;
+using ALVENEX.Documenting.Results;
+using ALVENEX.Documenting.Errors;
 using ALVENEX.Documenting.Serialization;
 using ALVENEX.Documenting.Serialization.DIInstruments;
 using ALVENEX.Documenting.Serialization.DIResults;
@@ -119,6 +123,41 @@ namespace ALVENEX.Tests
             Assert.Equal(1, SCPIManager.GetResultCountByCandition(filter + ",\"LatestCount\":1}"));
             Assert.Equal(new[] { "D1", "D0" }, SCPIManager.LoadResultSearchPage(0, 5, filter + "}").ConvertAll(r => r.DUTName));
             Assert.Equal(new[] { "D0" }, SCPIManager.LoadResultSearchPage(1, 1, filter + "}").ConvertAll(r => r.DUTName));
+        }
+
+        [Fact]
+        public void RunOfAnRtdTaskIsKeptWithErrorsFromItsReadingsAndListed()
+        {
+            DIRange range = new DIRange(IOType.Temperature, 0, 100, 2, 6, 0.01, new DIUnit(TemperatureUnit.C.Id, "C", "C", "C", DIUnitType.Temperature));
+            TInstrument rtd = (TInstrument)new DIInstrumentRTD()
+            {
+                Id = Guid.NewGuid(), Name = "PT-30", SN = "S30", Category = InstrumentCategory.RTD, InputInfo = range, OutputInfo = range,
+                XferFunction = new DIXferFunction(XferFunType.Linear), SensorInfo = new DIRTDSensorInfo() { Name = "Pt100", R0 = 100 },
+                ErrorDataInfo = new DITErrorDataInfo() { Id = Guid.NewGuid(), Mode = ErrorMode.Output, SegmentErrorStrs = new[] { "± 0.5%FS C" } },
+            };
+            SCPIManager.AddInstrument(rtd);
+            TTask task = new TTask("RTD 30/60", "", null, new List<TInstrument>() { rtd });
+            TRunningPointList points = new TRunningPointList(new List<TPoint>() { new TPoint(Guid.NewGuid(), new TValue(30, 2)),
+                new TPoint(Guid.NewGuid(), new TValue(60, 2)) }, ProcessMode.Static, 1, 0, 1, 0, -20, 150);
+            TRunningInfo run = new TRunningInfo(null, StabilityCriteria.CalibratorOnly, task, points, null, null);
+            // The block at 30 and 60 C, the RTD reading 30.2 (within 0.5 C) and 60.9 (over it).
+            double[] readings = { 30.2, 60.9 };
+            for (int i = 0; i < 2; i++)
+            {
+                TProcessRunningPoint point = (TProcessRunningPoint)points[0][i];
+                run.FirstRunningResultPointList[point] = new TRunningProcessResultPoint(point, rtd.ErrorInfo, point.SetValue, new TValue(readings[i], 2));
+            }
+            int before = SCPIManager.GetResultCount();
+
+            TResult kept = SaveInfoForm.Save(run, "Ann", false)[0];
+
+            Assert.Equal(before + 1, SCPIManager.GetResultCount());
+            Assert.Contains(SCPIManager.LoadResultHeaders(0, 10), h => h.Id == kept.Id && h.TaskName == "RTD 30/60" && !h.IsPassed);
+            TResult loaded = SCPIManager.LoadResult(kept.Id);
+            MultiErrorResults errors = loaded.DUTInstrument.ErrorInfo.CalculateErrors(loaded.ResultData.ProcessResultPointLists[0]);
+            Assert.Equal(0.9, errors.MaxError.Error.Value, 6);
+            Assert.False(errors.IsPassed);
+            Assert.Equal("Ann", loaded.Operator);
         }
     }
 }

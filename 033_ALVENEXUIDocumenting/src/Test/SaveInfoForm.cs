@@ -81,7 +81,7 @@ namespace ALVENEX.UI.Documenting.Test
         /// <summary>
         /// Keeps the run's results: one for each instrument with what it recorded (the switch actions with the first).
         /// </summary>
-        internal static List<TResult> Save(TRunningInfo runningInfo, string operatorName, params bool[] isPasseds)
+        public static List<TResult> Save(TRunningInfo runningInfo, string operatorName, params bool[] isPasseds)
         {
             var results = new List<TResult>();
             var executionId = Guid.NewGuid();
