@@ -25,6 +25,27 @@ namespace ALVENEX.Documenting.Tasks
         public double DUTStatbilityTolerance { get { return _dutStatbilityTolerance; } set { _dutStatbilityTolerance = value; } }
         public int DUTStabilityTimeSeconds { get { return _dutStabilityTimeSeconds; } set { _dutStabilityTimeSeconds = value; } }
 
+        public TStandardSettings()
+        {
+        }
+
+        /// <summary>
+        /// The settings the task editor gives: the controller's reference, its stability (tolerance in °C, time in
+        /// seconds), target deviation and speed, the channel of the first instrument and the instrument's stability.
+        /// </summary>
+        public TStandardSettings(byte controllerRefType, float controllerStabilityTolerance, ushort controllerStabilityTimeSeconds,
+            float controllerTargetDeviation, float slewRate, bool isDUTCh, float dutStabilityTolerance, ushort dutStabilityTimeSeconds)
+        {
+            ControllerRefType = controllerRefType;
+            ControllerStabilityTolerance = controllerStabilityTolerance;
+            ControllerStabilityTimeSeconds = controllerStabilityTimeSeconds;
+            ControllerTargetDeviation = controllerTargetDeviation;
+            ControllerSlewRateCelsius = slewRate;
+            IsDUTCh = isDUTCh;
+            DUTStatbilityTolerance = dutStabilityTolerance;
+            DUTStabilityTimeSeconds = dutStabilityTimeSeconds;
+        }
+
         public static implicit operator DIStandardSettings(TStandardSettings settings)
         {
             if (settings == null)
@@ -38,6 +59,7 @@ namespace ALVENEX.Documenting.Tasks
                 IsDUTCh = settings.IsDUTCh,
                 DUTStatbilityTolerance = settings.DUTStatbilityTolerance,
                 DUTStabilityTimeSeconds = settings.DUTStabilityTimeSeconds,
+                ControllerSlewRateCelsius = settings.ControllerSlewRateCelsius,
             };
         }
 
@@ -54,7 +76,13 @@ namespace ALVENEX.Documenting.Tasks
                 IsDUTCh = diSettings.IsDUTCh,
                 DUTStatbilityTolerance = diSettings.DUTStatbilityTolerance,
                 DUTStabilityTimeSeconds = diSettings.DUTStabilityTimeSeconds,
+                ControllerSlewRateCelsius = diSettings.ControllerSlewRateCelsius,
             };
         }
+
+        /// <summary>
+        /// The controller's speed towards each setpoint (°C a minute).
+        /// </summary>
+        public double ControllerSlewRateCelsius { get; set; }
     }
 }
