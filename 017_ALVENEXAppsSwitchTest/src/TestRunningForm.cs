@@ -1081,7 +1081,7 @@ namespace ALVENEX.Apps.SwitchTest
             this.toolBar.Controls.Add(this.btnViewChange);
             this.toolBar.Location = new System.Drawing.Point(540, 0);
             this.toolBar.Name = "toolBar";
-            this.toolBar.TitleButtons = ALVENEX.UI.Components.TitleButtons.LeftCustomRightCustom;
+            this.toolBar.TitleButtons = ALVENEX.UI.Components.TitleButtons.LeftBackRightCustom;
             // 
             // btnViewChange
             // 
