@@ -196,7 +196,10 @@ namespace ControllerBoard
             {
                 List<string> lines = File.Exists(StateFile) ? File.ReadAllLines(StateFile).Where(l => !l.StartsWith("block=")).ToList() : new List<string>();
                 lines.Add("block=" + block.ToString("F3", CultureInfo.InvariantCulture));
-                File.WriteAllLines(StateFile, lines);
+                // Written aside and renamed over the file, so the electrical board stand-in never reads it half written.
+                File.WriteAllLines(StateFile + ".new", lines);
+                if (File.Exists(StateFile)) File.Replace(StateFile + ".new", StateFile, null);
+                else File.Move(StateFile + ".new", StateFile);
             }
             catch (IOException) { }
         }
