@@ -67,16 +67,20 @@ namespace ALVENEX
 
             // The splash runs on its own foreground thread so it stays responsive while
             // initialisation runs here; being non-background, it also keeps the process alive
-            // until it closes. It is not modal, so the forms shown here meanwhile take taps.
+            // until it closes. It is not modal, so the forms shown here meanwhile take taps; this
+            // thread goes on once it is shown (the X11 calls of two threads must not overlap).
+            ManualResetEvent startingupShown = new ManualResetEvent(false);
             Thread startingupThread = new Thread(
             delegate()
             {
+                StartingUpForm.Entity.Shown += delegate { startingupShown.Set(); };
                 System.Windows.Forms.Application.Run(StartingUpForm.Entity);
                 startingupThread = null;
             }
             );
             startingupThread.IsBackground = false;
             startingupThread.Start();
+            startingupShown.WaitOne(10000, false);
             ApplicationEx.InitializeFonts();
 
             ALVENEXApplication.InitializeSystem();
