@@ -80,6 +80,8 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
                     InitializeEmptyComponent();
                     break;
             }
+            // The rows draw their tail image (the arrow of a row that opens a dialog) in every mode.
+            ContinueControlStyle();
         }
         /// <summary>
         /// Only these categories have a relayout. DoubleContactSwitch, RTDDialGauge and None keep

@@ -106,6 +106,8 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
                 btnDelete.Visible = btnResultView.Visible = btnCopy.Visible = false;
                 toolBar.BottomButton.Image = ImagesManager.Start;
             }
+            // The tool bar leaves its custom bottom button hidden; every mode gives it an image above.
+            toolBar.BottomButton.Visible = true;
             _creationMode = mode;
             _task = task;
             _instrumentCount = _task.Instruments.Count;
