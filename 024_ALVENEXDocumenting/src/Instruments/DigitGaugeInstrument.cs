@@ -1,3 +1,4 @@
+using ALVENEX.Documenting.Errors;
 using ALVENEX.Documenting.Types;
 using ALVENEX.Module.Electric;
 using ALVENEX.Module.Electric.Enums;
@@ -50,5 +51,10 @@ namespace ALVENEX.Documenting.Instruments
         {
             return new DIInstrumentDigitGauge(this);
         }
+
+        /// <summary>
+        /// The errors of the analog output (those of the display are ErrorInfo).
+        /// </summary>
+        public TErrorInfo AnalogErrorInfo { get; set; }
     }
 }

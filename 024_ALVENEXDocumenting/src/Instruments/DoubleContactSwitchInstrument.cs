@@ -1,3 +1,4 @@
+using ALVENEX.Documenting.Errors;
 using ALVENEX.Documenting.Types;
 using ALVENEX.Module.Electric;
 using ALVENEX.Module.Electric.Enums;
@@ -47,5 +48,10 @@ namespace ALVENEX.Documenting.Instruments
         {
             return new DIIstrumentDoubleContactSwitch(this);
         }
+
+        /// <summary>
+        /// The errors of the second contact (the first one's are ErrorInfo).
+        /// </summary>
+        public TErrorInfo SecondErrorInfo { get; set; }
     }
 }

@@ -31,8 +31,7 @@ namespace ALVENEX.Documenting.Tasks
 
         /// <summary>
         /// The settings the task editor gives: the controller's reference, its stability (tolerance in °C, time in
-        /// seconds) and target deviation, the channel of the first instrument and the instrument's stability. The
-        /// controller speed (slewRate) is not kept here.
+        /// seconds), target deviation and speed, the channel of the first instrument and the instrument's stability.
         /// </summary>
         public TStandardSettings(byte controllerRefType, float controllerStabilityTolerance, ushort controllerStabilityTimeSeconds,
             float controllerTargetDeviation, float slewRate, bool isDUTCh, float dutStabilityTolerance, ushort dutStabilityTimeSeconds)
@@ -41,6 +40,7 @@ namespace ALVENEX.Documenting.Tasks
             ControllerStabilityTolerance = controllerStabilityTolerance;
             ControllerStabilityTimeSeconds = controllerStabilityTimeSeconds;
             ControllerTargetDeviation = controllerTargetDeviation;
+            ControllerSlewRateCelsius = slewRate;
             IsDUTCh = isDUTCh;
             DUTStatbilityTolerance = dutStabilityTolerance;
             DUTStabilityTimeSeconds = dutStabilityTimeSeconds;
@@ -59,6 +59,7 @@ namespace ALVENEX.Documenting.Tasks
                 IsDUTCh = settings.IsDUTCh,
                 DUTStatbilityTolerance = settings.DUTStatbilityTolerance,
                 DUTStabilityTimeSeconds = settings.DUTStabilityTimeSeconds,
+                ControllerSlewRateCelsius = settings.ControllerSlewRateCelsius,
             };
         }
 
@@ -75,7 +76,13 @@ namespace ALVENEX.Documenting.Tasks
                 IsDUTCh = diSettings.IsDUTCh,
                 DUTStatbilityTolerance = diSettings.DUTStatbilityTolerance,
                 DUTStabilityTimeSeconds = diSettings.DUTStabilityTimeSeconds,
+                ControllerSlewRateCelsius = diSettings.ControllerSlewRateCelsius,
             };
         }
+
+        /// <summary>
+        /// The controller's speed towards each setpoint (°C a minute).
+        /// </summary>
+        public double ControllerSlewRateCelsius { get; set; }
     }
 }
