@@ -1,3 +1,4 @@
+using ALVENEX.Documenting.Errors;
 using System.Collections.Generic;
 using SelreFen.Formulae.Temperature.RTDS;
 using ALVENEX.Documenting.Types;
@@ -37,5 +38,10 @@ namespace ALVENEX.Documenting.Instruments
         {
             return new DIInstrumentRTDDialGauge(this);
         }
+
+        /// <summary>
+        /// The errors of the dial (the RTD's are ErrorInfo).
+        /// </summary>
+        public TErrorInfo DialErrorInfo { get; set; }
     }
 }

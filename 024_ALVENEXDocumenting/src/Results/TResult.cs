@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using SelreFen.Application.Core;
+using ALVENEX.Documenting.DataAccess;
 using ALVENEX.Documenting.Instruments;
 using ALVENEX.Documenting.Serialization.DIResults;
 using ALVENEX.Documenting.Tasks;
@@ -65,6 +66,34 @@ namespace ALVENEX.Documenting.Results
                 DUTSN = result.DUTInstrument.SN,
                 ResultData = new DIResultData(result.ResultData),
             };
+        }
+
+        /// <summary>
+        /// A kept result with the task and the instrument it belongs to (loaded by their ids) and its recorded points.
+        /// </summary>
+        public static implicit operator TResult(DIResult diResult)
+        {
+            if (diResult == null) return null;
+            TInstrument instrument = TableInstruments.Load(diResult.DUTId);
+            TResultData data = new TResultData();
+            if (diResult.ResultData != null && diResult.ResultData.ProcessResultPointLists != null)
+                foreach (DIProcessResultPointList list in diResult.ResultData.ProcessResultPointLists)
+                    data.ProcessResultPointLists.Add((TProcessResultPointList)list);
+            if (diResult.ResultData != null && diResult.ResultData.ContactResultPointLists != null)
+                foreach (DIContactResultPointList list in diResult.ResultData.ContactResultPointLists)
+                {
+                    var repeats = new List<Dictionary<int, TContactResultPoint>>();
+                    foreach (DIContactResultPoint point in list.Points)
+                    {
+                        var contact = new TContactResultPoint(point);
+                        while (repeats.Count <= contact.RepeatIndex)
+                            repeats.Add(new Dictionary<int, TContactResultPoint>());
+                        repeats[contact.RepeatIndex][(int)contact.SWState] = contact;
+                    }
+                    data.ContactResultPointLists.Add(new TContactResultPointList(repeats, instrument));
+                }
+            return new TResult((TResultType)diResult.ResultType, diResult.IsPassed, diResult.Operator, diResult.ExecuteDateTime,
+                diResult.ExecutionId, data, TableTasks.Load(diResult.TaskId), instrument, null) { Id = diResult.Id };
         }
     }
 }

@@ -136,7 +136,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
                                               _isFirstCH1 ? ElectricalChannel.CHA_Switch : ElectricalChannel.CHB_Switch,
                                               _task.Instruments[0].ErrorInfo, Controller.Entity.SetpointLowerNoLimit, Controller.Entity.SetpointUpperNoLimit);
             // When point [0,0] is skipped nothing can run, so the test is not opened.
-            if (pointList[0].IsAutoSkipped)
+            if (pointList[0][0].IsAutoSkipped)
             {
                 IMessageBox.Show(StringsManager.GetString("ATC_Task_NoSuitableModules"),
                         StringsManager.GetString("ATC_Task_Title"),

@@ -387,7 +387,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
 				_task.Instruments[0].ErrorInfo, Controller.Entity.SetpointLowerNoLimit, Controller.Entity.SetpointUpperNoLimit);
 			// If the first point is auto-skipped, no module suits the requested range. The run is
 			// refused and the caller returns before a test window opens.
-			if (pointList[0].IsAutoSkipped)
+			if (pointList[0][0].IsAutoSkipped)
 			{
 				IMessageBox.Show(StringsManager.GetString("ATC_Task_NoSuitableModules"), StringsManager.GetString("ATC_Task_Title"),
 					MessageBoxButtons.OK, MessageBoxIcon.Warning);
