@@ -64,8 +64,9 @@ namespace ALVENEX.Tests
 
         /// <summary>
         /// The BLE module stand-in on a socat pair (COM2 in the working folder is the program's end)
-        /// and a peer on its 127.0.0.1 port: the module is set up by AT commands, then a line from the
-        /// peer reaches ScpiListener and the answer goes back to the peer.
+        /// and a peer on its 127.0.0.1 port: SYSTem:COMMunicate:BLUEtooth 1 sets the module up by AT
+        /// commands, then a line from the peer reaches the SCPI commands and the answer (the module's
+        /// name) goes back to the peer.
         /// </summary>
         [Fact]
         public void BleModuleIsSetUpAndCarriesScpiBetweenPeerAndListener()
@@ -84,22 +85,21 @@ namespace ALVENEX.Tests
                 module = Process.Start(new ProcessStartInfo("mono", string.Format("\"{0}\" \"{1}\" 18009", standIn, moduleEnd)) { UseShellExecute = false });
                 for (int i = 0; i < 100 && !System.Array.Exists(System.Net.NetworkInformation.IPGlobalProperties.GetIPGlobalProperties().GetActiveTcpListeners(), e => e.Port == 18009); i++)
                     System.Threading.Thread.Sleep(100);
-                ScpiListener.Entity.AddCommands(new SCommand("SYSTem:BLE:TEST?", info => { ScpiListener.Entity.WriteToOutBuffer("BLE,TEST"); return true; }));
-                BLESettingProfile.Enabled = true;
-                CommClients.InitializeBLESlave(true);
-                BLE.InitializeBLEModule(true);
+                ALVENEX.SCPI.SCPICommand.InitialApplicationCommands();
+                ALVENEX.Core.Settings.ALVENEXHost.BTEnable = true;
+                ScpiListener.Entity.WriteToCommandBuffer(Encoding.ASCII.GetBytes("SYST:COMM:BLUE 1"), null);
                 Assert.True(BLE.Entity.IsModuleOpened);
-                Assert.StartsWith("BTA=", BLE.Entity.DeviceInfo["BTA="]);
+                Assert.StartsWith("Name=", BLE.Entity.DeviceInfo["Name="]);
 
                 using (TcpClient peer = new TcpClient("127.0.0.1", 18009))
                 {
                     peer.ReceiveTimeout = 5000;
                     System.Threading.Thread.Sleep(300);
-                    byte[] request = Encoding.ASCII.GetBytes("SYSTem:BLE:TEST?\r\n");
+                    byte[] request = Encoding.ASCII.GetBytes("SYST:COMM:BLUE:NAME?\r\n");
                     peer.GetStream().Write(request, 0, request.Length);
                     byte[] answer = new byte[64];
                     int n = peer.GetStream().Read(answer, 0, answer.Length);
-                    Assert.Equal("BLE,TEST", Encoding.ASCII.GetString(answer, 0, n).Trim());
+                    Assert.Equal(BLE.Entity.DeviceInfo["Name="].Substring(5), Encoding.ASCII.GetString(answer, 0, n).Trim());
                 }
             }
             finally
