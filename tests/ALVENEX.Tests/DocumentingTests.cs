@@ -155,7 +155,7 @@ namespace ALVENEX.Tests
             Assert.Contains(SCPIManager.LoadResultHeaders(0, 10), h => h.Id == kept.Id && h.TaskName == "RTD 30/60" && !h.IsPassed);
             TResult loaded = SCPIManager.LoadResult(kept.Id);
             MultiErrorResults errors = loaded.DUTInstrument.ErrorInfo.CalculateErrors(loaded.ResultData.ProcessResultPointLists[0]);
-            Assert.Equal(0.9, errors.MaxError.Error.Value, 6);
+            Assert.Equal(0.9, errors.MaxError.AbsErrorValue.Value, 6);
             Assert.False(errors.IsPassed);
             Assert.Equal("Ann", loaded.Operator);
         }

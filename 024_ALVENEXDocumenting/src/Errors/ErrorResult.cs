@@ -19,7 +19,10 @@ namespace ALVENEX.Documenting.Errors
         private readonly TValue _tolerance;
 
         public ErrorType ErrorType { get { return _errorType; } }
-        public TValue Error { get { return _error; } }
+        /// <summary>
+        /// The error definition (tolerance) the result was judged by; null for a hysteresis, repeatability or deadband.
+        /// </summary>
+        public TBaseError Error { get; set; }
         public string UnitText { get { return _unitText; } }
         public double ErrorDeviation { get { return _errorDeviation; } }
         public TValue Tolerance { get { return _tolerance; } }
@@ -27,8 +30,8 @@ namespace ALVENEX.Documenting.Errors
         /// <summary>
         /// The error as an absolute value in UnitText, "--" when there is none; with the unit in ResultErrorText.
         /// </summary>
-        public TValue AbsErrorValue { get { return Error; } }
-        public string ResultErrorValueText { get { return IsEmpty ? "--" : Error.ToString(); } }
+        public TValue AbsErrorValue { get { return _error; } }
+        public string ResultErrorValueText { get { return IsEmpty ? "--" : _error.ToString(); } }
         public string ResultErrorText { get { return ToString(); } }
         public string ToleranceText { get { return IsEmpty ? "--" : string.Format("\u00b1{0} {1}", Tolerance, UnitText); } }
 
@@ -75,7 +78,7 @@ namespace ALVENEX.Documenting.Errors
 
         public override string ToString()
         {
-            return IsEmpty ? "--" : string.Format("{0} {1}", Error, UnitText);
+            return IsEmpty ? "--" : string.Format("{0} {1}", _error, UnitText);
         }
     }
 }

@@ -40,7 +40,7 @@ namespace ALVENEX.Documenting.Errors
             double error = ErrorEvaluation.GetErrorDeviation(toleranceLow, toleranceHigh, absValues[0]);
             TValue tolerance = new TValue(Math.Max(Math.Abs(toleranceLow), Math.Abs(toleranceHigh)), absValues[0].Decimals);
 
-            return new IndicationErrorResult(errorInfo.ResultErrorType, absValues[0], errorInfo.ErrorModeCalculation.AbsoluteUnitText, error, tolerance, absValues[1], errorInfo.ErrorModeCalculation.Range);
+            return new IndicationErrorResult(errorInfo.ResultErrorType, absValues[0], errorInfo.ErrorModeCalculation.AbsoluteUnitText, error, tolerance, absValues[1], errorInfo.ErrorModeCalculation.Range) { Error = this };
         }
         /// <summary>
         /// The base returns a zero-width band on both sides.

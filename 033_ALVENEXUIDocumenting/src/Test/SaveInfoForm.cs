@@ -33,11 +33,11 @@ namespace ALVENEX.UI.Documenting.Test
             _isPasseds = isPasseds;
 
             SuspendLayout();
-            titleBar = new ucTitleBar { Location = new System.Drawing.Point(0, 0), Title = StringsManager.GetString("ATC_Task_Title") };
+            titleBar = new ucTitleBar { Location = new System.Drawing.Point(0, 0), Title = StringsManager.GetString("ATC_Applications_SaveData") };
             toolBar = new ucToolBar { Location = new System.Drawing.Point(540, 0), TitleButtons = TitleButtons.CancelOk };
             toolBar.BottomButton.DialogResult = DialogResult.None;
             toolBar.BottomButton.Tapped += OnOk_Click;
-            liTask = new ucListItem { HeadText = StringsManager.GetString("ATC_Task_Title"), TailText = runningInfo.Task.Name,
+            liTask = new ucListItem { HeadText = StringsManager.GetString("ATC_Task_TestName"), TailText = runningInfo.Task.Name,
                 Location = new System.Drawing.Point(5, 55), Size = new System.Drawing.Size(530, 55) };
             liOperator = new ucListItem { HeadText = StringsManager.GetString("ATC_Task_Operator"), TailText = string.Empty,
                 Location = new System.Drawing.Point(5, 110), Size = new System.Drawing.Size(530, 55) };
