@@ -35,6 +35,7 @@ namespace ALVENEX.UI
             this.AddItem("ATC_Setup_BlockMgr", "Block library", delegate { using (BlockMgrForm form = new BlockMgrForm(false)) form.ShowDialog(); });
             this.AddItem("ATC_Electricity_Settings_Title", "Electrical settings", delegate { using (ElectricitySettingsForm form = new ElectricitySettingsForm()) form.ShowDialog(); });
             this.AddItem(null, "Tasks", delegate { using (ALVENEX.UI.Documenting.Tasks.TaskMgrForm form = new ALVENEX.UI.Documenting.Tasks.TaskMgrForm(new ALVENEX.Documenting.Tasks.TaskSearchCondition())) form.ShowDialog(); });
+            this.AddItem(null, "Results", delegate { using (ALVENEX.UI.Documenting.Results.ResultMgrForm form = new ALVENEX.UI.Documenting.Results.ResultMgrForm(ALVENEX.UI.Documenting.Results.ResultMgrFormType.Normal)) form.ShowDialog(); });
             this.AddItem(null, "Instruments", delegate { using (InstrumentDeleteMgrForm form = new InstrumentDeleteMgrForm(new InstrumentSearchCondition())) form.ShowDialog(); });
             this.AddItem("ATC_Setup_DateTime", "Date & Time", delegate { using (DateTimeForm form = new DateTimeForm()) form.ShowDialog(); });
             this.AddItem("ATC_Personalization_Brightness", "Brightness", delegate { using (BrightnessForm form = new BrightnessForm()) form.ShowDialog(); });
