@@ -7,7 +7,7 @@ using ALVENEX.Documenting.Results;
 using ALVENEX.Documenting.Serialization.DIResults;
 using ALVENEX.Resources;
 using ALVENEX.UI.Components;
-using ALVENEX.UI.Documenting.Tasks;
+using ALVENEX.UI.Documenting.Tasks.TaskDetail;
 using ALVENEX.Windows.Forms;
 using SelreFen.Application.Core;
 
