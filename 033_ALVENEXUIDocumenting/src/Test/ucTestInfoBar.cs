@@ -60,12 +60,12 @@ namespace ALVENEX.UI.Documenting.Test
                 // -= before += keeps exactly one subscription on the new list.
                 if (_RunningPointList != value)
                 {
-                    if (_RunningPointList != null) _RunningPointList.OnRunningPointChanged -= new RunningPointChangedHandle(_RunningPointList_OnRunningPointChanged);
+                    if (_RunningPointList != null) _RunningPointList.OnRunningPointChanged -= new RunningPointChangedHandler(_RunningPointList_OnRunningPointChanged);
                     _RunningPointList = value;
                     if (_RunningPointList != null)
                     {
-                        _RunningPointList.OnRunningPointChanged -= new RunningPointChangedHandle(_RunningPointList_OnRunningPointChanged);
-                        _RunningPointList.OnRunningPointChanged += new RunningPointChangedHandle(_RunningPointList_OnRunningPointChanged);
+                        _RunningPointList.OnRunningPointChanged -= new RunningPointChangedHandler(_RunningPointList_OnRunningPointChanged);
+                        _RunningPointList.OnRunningPointChanged += new RunningPointChangedHandler(_RunningPointList_OnRunningPointChanged);
                     }
                 }
             }
@@ -130,7 +130,7 @@ namespace ALVENEX.UI.Documenting.Test
             if (CurrentPoint != null)
             {
                 Image img;
-                if (CurrentPoint.ProcessDirection == ProcessDirection.Up) img = ImagesManager.UpArrow; else img = ImagesManager.DownArrow;
+                if (CurrentPoint.ProcessDirection == ProcessDirection.UP) img = ImagesManager.UpArrow; else img = ImagesManager.DownArrow;
                 // Columns sit at fixed x positions: arrow at 10, then 30, 120, 210 and 350, sized
                 // for the 540-pixel-wide bar.
                 GraphicsHelper.DrawImageWithDefaultColorKey(g, img, new Rectangle(10, 0, img.Width, img.Height), Alignment.MiddleCenter);

@@ -30,5 +30,7 @@ namespace ALVENEX.Documenting.Serialization.DITasks
         public double DUTStatbilityTolerance { get { return _dutStatbilityTolerance; } set { _dutStatbilityTolerance = value; } }
         [ProtoMember(7)]
         public int DUTStabilityTimeSeconds { get { return _dutStabilityTimeSeconds; } set { _dutStabilityTimeSeconds = value; } }
+        [ProtoMember(8)]
+        public double ControllerSlewRateCelsius { get; set; }
     }
 }

@@ -370,7 +370,7 @@ namespace ALVENEX.UI.Documenting.Test.Methods
 
         /// <summary>
         /// Auto-skipped points are recorded as skipped while passing over them. Running off the end
-        /// sets RunningEnd and returns false.
+        /// sets Finished and returns false.
         /// </summary>
         public virtual bool MoveToNextTestPoint()
         {
@@ -384,7 +384,7 @@ namespace ALVENEX.UI.Documenting.Test.Methods
                 else
                     return true;
             }
-            RunningInfo.State = TRunningState.RunningEnd;
+            RunningInfo.State = TRunningState.Finished;
             return false;
         }
 
@@ -502,7 +502,7 @@ namespace ALVENEX.UI.Documenting.Test.Methods
                     ElectricalChannel primaryChannel = (uutChannel as ElectricTestChannel).Channel;
                     if (primaryChannel is TCChannel)
                     {
-                        TValue cjcOutput = new TValue((primaryChannel as TCChannel).CJCValue, MeasurementUnitType.Temperature);
+                        TValue cjcOutput = new TValue((primaryChannel as TCChannel).CJCValue, primaryChannel.IsInCHAGroup ? Electricity.Entity.CJCA.Decimals : Electricity.Entity.CJCB.Decimals);
                         outputs = new[] { uutChannel.IndicatingValue, uutChannel.PrimitiveValue, cjcOutput };
                     }
                     else
@@ -550,7 +550,7 @@ namespace ALVENEX.UI.Documenting.Test.Methods
                         if (results.Count > 0 || contactResults.Count > 0)
                         {
                             TResultData rawData = new TResultData(results, contactResults);
-                            TResult result = new TResult(TResultType.AbsoluteError, false, "", (DateTimeEx)DateTime.Now, Guid.Empty, rawData, RunningInfo.Task, RunningInfo.Task.Instruments[index], deviceStandrads);
+                            TResult result = new TResult(TResultType.test, false, "", (DateTimeEx)DateTime.Now, Guid.Empty, rawData, RunningInfo.Task, RunningInfo.Task.Instruments[index], deviceStandrads);
                             using (MemoryStream memStream = new MemoryStream())
                             {
                                 Serializer.Serialize<DIResult>(memStream, result);

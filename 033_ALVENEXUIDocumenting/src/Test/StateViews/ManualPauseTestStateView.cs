@@ -1,5 +1,5 @@
 using System;
-using TRunningState = ALVENEX.Documenting.Types.TRunningState;
+using TRunningState = ALVENEX.Documenting.Runtime.TRunningState;
 using ALVENEX.UI.Documenting.Test;
 using ALVENEX.Resources;
 
@@ -29,7 +29,7 @@ namespace ALVENEX.UI.Documenting.Test.StateViews
         protected void ManualPause_ToContinue(object sender, EventArgs e)
         {
             // Returning the state to Running ends the manual pause.
-            RunningInfo.State = TRunningState.Running;
+            RunningInfo.State = TRunningState.ManualRunning;
         }
     }
 }

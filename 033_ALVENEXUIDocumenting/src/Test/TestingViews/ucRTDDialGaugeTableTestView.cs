@@ -276,14 +276,14 @@ namespace ALVENEX.UI.Documenting.Test.TestingViews
     {
       if (isRegister)
       {
-        base.RunningInfo.RunningPoints.OnRunningPointChanged += new RunningPointChangedHandle(RunningPoints_OnRunningPointChanged);
+        base.RunningInfo.RunningPoints.OnRunningPointChanged += new RunningPointChangedHandler(RunningPoints_OnRunningPointChanged);
         base.RefChannel.OnPVTextChanged += new TestChannel.OnPVTextChangeHandler(RefChannel_OnPVTextChanged);
         base.UUTChannel.OnPVTextChanged += new TestChannel.OnPVTextChangeHandler(UUTChannel_OnPVTextChanged);
         base.RefChannel.OnStableChanged += new TestChannel.OnStableChangeHandler(RefChannel_OnStableChanged);
       }
       else
       {
-        base.RunningInfo.RunningPoints.OnRunningPointChanged -= new RunningPointChangedHandle(RunningPoints_OnRunningPointChanged);
+        base.RunningInfo.RunningPoints.OnRunningPointChanged -= new RunningPointChangedHandler(RunningPoints_OnRunningPointChanged);
         base.RefChannel.OnPVTextChanged -= new TestChannel.OnPVTextChangeHandler(RefChannel_OnPVTextChanged);
         base.UUTChannel.OnPVTextChanged -= new TestChannel.OnPVTextChangeHandler(UUTChannel_OnPVTextChanged);
         base.RefChannel.OnStableChanged -= new TestChannel.OnStableChangeHandler(RefChannel_OnStableChanged);
@@ -479,7 +479,7 @@ namespace ALVENEX.UI.Documenting.Test.TestingViews
 
       // A null prePoint with AheadEnd only re-highlights the current point's row; no previous row
       // is rewritten.
-      RunningPoints_OnRunningPointChanged(base.RunningInfo.RunningPoints, base.RunningInfo.RunningPoints.Current, null, RunningPointChangedType.AheadEnd);
+      RunningPoints_OnRunningPointChanged(base.RunningInfo.RunningPoints, base.RunningInfo.RunningPoints.Current, null, RunningPointChangedType.Detatch);
 
       if (processDataChanged)
       {
@@ -509,7 +509,7 @@ namespace ALVENEX.UI.Documenting.Test.TestingViews
         if (Visible && curPoint is TProcessRunningPoint || (curPoint == null && prePoint is TProcessRunningPoint))
         {
           Table.SuspendLayout();
-          if (changedType == RunningPointChangedType.Next)
+          if (changedType == RunningPointChangedType.Attatch)
           {
 
             foreach (TableRow row in Table.Rows)
@@ -593,7 +593,7 @@ namespace ALVENEX.UI.Documenting.Test.TestingViews
             }
           }
 
-          else if (changedType == RunningPointChangedType.AheadEnd)
+          else if (changedType == RunningPointChangedType.Detatch)
           {
             foreach (TableRow row in Table.Rows)
             {
