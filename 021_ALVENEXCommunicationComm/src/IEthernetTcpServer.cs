@@ -51,7 +51,17 @@ namespace ALVENEX.Communication.Comm
         public void Start()
         {
             listener = new TcpListener(_localIP, _Port);
-            listener.Start();
+            try
+            {
+                listener.Start();
+            }
+            catch (SocketException ex)
+            {
+                // The port is held by another program (Tool.MBoardCheck starts ALVENEX while it holds
+                // it): the other channels serve without this one.
+                LogHelper.WriteWarn(typeof(IEthernetTcpServer), string.Format("TCP {0}: {1}", _Port, ex.Message));
+                return;
+            }
             t = new Thread(new ThreadStart(Accepting));
             t.IsBackground = true;
             t.Start();
