@@ -93,7 +93,8 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
                 btnCopy.Image = ImagesManager.File_Copy;
                 btnResultView.Image = ImagesManager.ResultView;
                 btnDelete.Image = ImagesManager.File_Delete;
-                btnResultView.Visible = false;
+                // The results of a task are there once it has been run.
+                btnResultView.Visible = task.IsExecuted;
                 toolBar.BottomButton.Image = ImagesManager.Start;
             }
             else if (mode == CreationMode.Execute)

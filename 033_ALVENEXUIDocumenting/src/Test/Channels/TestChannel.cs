@@ -345,11 +345,12 @@ namespace ALVENEX.UI.Documenting.Test.Channels
                         //
                         //设置源状态
                         //
+                        // The controller takes the stabilization time in whole minutes.
                         _Controller.SetTargetValue(
                             targetValue,
                             settings.ControllerSlewRateCelsius,
                             curPoint.DwellTimeSeconds, null,
-                            (int)settings.ControllerStabilityTimeSeconds, settings.ControllerStabilityTolerance, settings.ControllerTargetDeviation);
+                            (int)settings.ControllerStabilityTimeSeconds / 60, settings.ControllerStabilityTolerance, settings.ControllerTargetDeviation);
 
                         // Logs the stability time before truncation, so the logged value can
                         // differ from the one sent.
