@@ -53,9 +53,10 @@ namespace ALVENEX.UI
             ucListItem item = new ucListItem();
             item.HeadText = text;
             if (keyword != null) item.LocalizableHeadTextKeyword = keyword;
-            // Two columns, so that every item shows without scrolling (a drag on a row also taps it).
-            item.Location = new Point((this.itemCount % 2) * 268, (this.itemCount / 2) * 60);
-            item.Size = new Size(268, 60);
+            // Two columns of eight rows, so that every item shows without scrolling (a drag on a row
+            // also taps it).
+            item.Location = new Point((this.itemCount % 2) * 268, (this.itemCount / 2) * 53);
+            item.Size = new Size(268, 53);
             item.Tapped += open;
             this.pnl.Controls.Add(item);
             this.itemCount++;
