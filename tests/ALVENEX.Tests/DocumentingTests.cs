@@ -105,6 +105,46 @@ namespace ALVENEX.Tests
         }
 
         [Fact]
+        public void EditedTaskKeepsItsInstrumentsAndOneDeletedLeavesItsPlace()
+        {
+            DIRange range = new DIRange(IOType.Temperature, 0, 100, 2, 6, 0.1, new DIUnit(TemperatureUnit.C.Id, "C", "C", "C", DIUnitType.Temperature));
+            TInstrument rtd = new DIInstrumentRTD()
+            {
+                Id = Guid.NewGuid(), Name = "PT-A", SN = "S1", Category = InstrumentCategory.RTD, InputInfo = range, OutputInfo = range,
+                XferFunction = new DIXferFunction(XferFunType.Linear), SensorInfo = new DIRTDSensorInfo() { SensorType = RTDSensorType.P50_385, R0 = 50 },
+                ErrorDataInfo = new DITErrorDataInfo() { Id = Guid.NewGuid(), SegmentErrorStrs = new[] { "± 0.2 C" } },
+            };
+            ALVENEX.Documenting.DataAccess.TableInstruments.Add(rtd);
+            List<TPoint> points = new List<TPoint>() { new TPoint(Guid.NewGuid(), new TValue(20, 2)), new TPoint(Guid.NewGuid(), new TValue(50, 2)) };
+            TTask task = new TTask("CAL", "", new TTestInfo(new TProcessTestSettings(ProcessMode.Up, 1, 60, 1, 1, points), new TStandardSettings()),
+                new List<TInstrument>() { rtd });
+            ALVENEX.Documenting.DataAccess.TableTasks.Add(task);
+            points[1].SetValue = new TValue(60, 2);
+            ALVENEX.Documenting.TaskManager.Update(task);
+
+            TTask loaded = ALVENEX.Documenting.DataAccess.TableTasks.Load(task.Id);
+            Assert.Equal(new[] { "20.00", "60.00" }, loaded.TestInfo.ProcessSetting.FirstTestPoints.ConvertAll(p => p.SetValue.ToString()));
+            Assert.Equal(RTDSensorType.P50_385, Assert.IsType<RTDInstrument>(loaded.Instruments[0]).SensorInfo.SensorType);
+
+            SCPIManager.DeleteInstruments(new[] { rtd.Id.ToString() });
+            loaded = ALVENEX.Documenting.DataAccess.TableTasks.Load(task.Id);
+            Assert.Equal(rtd.Id, Assert.IsType<EmptyInstrument>(loaded.Instruments[0]).Id);
+            ALVENEX.Documenting.TaskManager.Delete(task.Id);
+            Assert.False(SCPIManager.IsTaskExit(task.Id));
+        }
+
+        [Fact]
+        public void RunningPointsFollowTheStrokeAndSkipSetpointsOutsideTheLimits()
+        {
+            List<TPoint> points = new List<TPoint>() { new TPoint(Guid.NewGuid(), new TValue(80, 1)), new TPoint(Guid.NewGuid(), new TValue(20, 1)), new TPoint(Guid.NewGuid(), new TValue(50, 1)) };
+            TRunningPointList list = new TRunningPointList(points, ProcessMode.UpDown, 1, 0, 1, 1, -10, 60);
+            Assert.Equal(new[] { "20.0", "50.0", "80.0", "80.0", "50.0", "20.0" }, list.ConvertAll(p => p.SetValue.ToString()));
+            Assert.Equal(new[] { false, false, true, true, false, false }, list.ConvertAll(p => p.IsAutoSkipped));
+            Assert.Equal(ProcessDirection.DOWN, list.ConvertAll(p => p.ProcessDirection)[3]);
+            Assert.Equal("RTD-010", ALVENEX.Documenting.Tools.TaskHelper.GenerateNameIncreasedByNumber("RTD-009"));
+        }
+
+        [Fact]
         public void ResultSearchOverSeveralCategoriesGivesTheNewestFirstWithinLatestCount()
         {
             string name = "R" + Guid.NewGuid().ToString("N").Substring(0, 8);

@@ -35,6 +35,14 @@ namespace ALVENEX.Documenting.Types
             get { return Unit == null ? string.Empty : Unit.Name; }
         }
 
+        /// <summary>
+        /// The range as the task screens show it, e.g. "(4~20)mA".
+        /// </summary>
+        public override string ToString()
+        {
+            return string.Format("({0}~{1}){2}", Lrv, Urv, UnitText);
+        }
+
         public TRange(IOType type, double lrv, double urv, int decimals, int digits, double resolution, Unit unit)
         {
             Type = type;
