@@ -35,6 +35,7 @@ namespace ALVENEX.UI
             this.AddItem("ATC_Setup_BlockMgr", "Block library", delegate { using (BlockMgrForm form = new BlockMgrForm(false)) form.ShowDialog(); });
             this.AddItem("ATC_Electricity_Settings_Title", "Electrical settings", delegate { using (ElectricitySettingsForm form = new ElectricitySettingsForm()) form.ShowDialog(); });
             this.AddItem(null, "Tasks", delegate { using (ALVENEX.UI.Documenting.Tasks.TaskMgrForm form = new ALVENEX.UI.Documenting.Tasks.TaskMgrForm(new ALVENEX.Documenting.Tasks.TaskSearchCondition())) form.ShowDialog(); });
+            this.AddItem(null, "Results", delegate { using (ALVENEX.UI.Documenting.Results.ResultMgrForm form = new ALVENEX.UI.Documenting.Results.ResultMgrForm(ALVENEX.UI.Documenting.Results.ResultMgrFormType.Normal)) form.ShowDialog(); });
             this.AddItem(null, "Instruments", delegate { using (InstrumentDeleteMgrForm form = new InstrumentDeleteMgrForm(new InstrumentSearchCondition())) form.ShowDialog(); });
             this.AddItem("ATC_Setup_DateTime", "Date & Time", delegate { using (DateTimeForm form = new DateTimeForm()) form.ShowDialog(); });
             this.AddItem("ATC_Personalization_Brightness", "Brightness", delegate { using (BrightnessForm form = new BrightnessForm()) form.ShowDialog(); });
@@ -52,9 +53,10 @@ namespace ALVENEX.UI
             ucListItem item = new ucListItem();
             item.HeadText = text;
             if (keyword != null) item.LocalizableHeadTextKeyword = keyword;
-            // Two columns, so that every item shows without scrolling (a drag on a row also taps it).
-            item.Location = new Point((this.itemCount % 2) * 268, (this.itemCount / 2) * 60);
-            item.Size = new Size(268, 60);
+            // Two columns of eight rows, so that every item shows without scrolling (a drag on a row
+            // also taps it).
+            item.Location = new Point((this.itemCount % 2) * 268, (this.itemCount / 2) * 53);
+            item.Size = new Size(268, 53);
             item.Tapped += open;
             this.pnl.Controls.Add(item);
             this.itemCount++;
