@@ -102,6 +102,8 @@ standin BLEModule "$DATA/.ports/COM2" 8002
 # Run the program from the data folder.
 cd "$DATA"
 export MONO_IOMAP=all MONO_REGISTRY_PATH="$DATA/registry" CEPATHS_ROOT="$DATA" CE_BOOT_PID=$$ PATH="$DATA/Windows:$PATH"
+# The time zone the programs set last (the WindowsCE stand-in's SetTimeZoneInformation keeps it in .timezone).
+[ -f "$DATA/.timezone" ] && export TZ="$(cat "$DATA/.timezone")"
 # The kernel objects of the CE stand-in (named events, shared memory) live under TMPDIR: each start is a
 # fresh boot, so an event left signalled by an earlier run does not reach this one.
 export TMPDIR="$DATA/.kernel"

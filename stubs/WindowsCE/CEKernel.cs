@@ -1,6 +1,6 @@
 // Stands in for the Windows CE kernel calls that have no counterpart here: the hard reboot
 // (KernelIoControl IOCTL_HAL_REBOOT / SetSystemPowerState), the NTLM user list (NTLMSetUserInfo),
-// the wave-out volume and the system clock (SetSystemTime). It keeps the state the calls set; a reboot
+// the wave-out volume, the system clock (SetSystemTime) and its time zone. It keeps the state the calls set; a reboot
 // is recorded, not done. The system clock is this machine's clock plus the offset in <data>/.clock
 // (8 bytes, nanoseconds), which stubs/cepaths.c adds to every time the programs read.
 using System;
@@ -46,6 +46,19 @@ namespace WindowsCE
                 stream.Position = 0;
                 stream.Write(BitConverter.GetBytes(offset), 0, 8);
             }
+            return true;
+        }
+
+        /// <summary>
+        /// Sets the time zone of local time (SetTimeZoneInformation): this program's and, through TZ, the
+        /// programs it starts; <data>/.timezone keeps it for the next start (start.sh).
+        /// </summary>
+        public static bool SetTimeZone(string id)
+        {
+            if (string.IsNullOrEmpty(id)) return false;
+            Environment.SetEnvironmentVariable("TZ", id);
+            TimeZoneInfo.ClearCachedData();
+            File.WriteAllText(Path.Combine(DataFolder, ".timezone"), id);
             return true;
         }
 

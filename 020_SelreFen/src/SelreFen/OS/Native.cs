@@ -202,6 +202,14 @@ namespace SelreFen.OS
         /// <summary>
         /// Sets the system clock, which every DateTime.Now of the programs reads, to the UTC time.
         /// </summary>
+        /// <summary>
+        /// Sets the time zone of the system clock's local time, which every DateTime.Now reads.
+        /// </summary>
+        public static bool SetTimeZoneInformation(TimeZoneInfo zone)
+        {
+            return zone != null && CEKernel.SetTimeZone(zone.Id);
+        }
+
         public static bool SetSystemTime(ref SYSTEMTIME lpSystemTime)
         {
             SYSTEMTIME st = lpSystemTime;

@@ -41,14 +41,22 @@ namespace SelreFen.Application.Core
                 {
                     systemTimeZone = Find(TimeZoneInfo.Local.Id);
                     if (systemTimeZone == null)
-                        systemTimeZone = iTimeZoneInfo.TimeZoneInfoList.Find(x => x.TimeZone.BaseUtcOffset == TimeZoneInfo.Local.BaseUtcOffset);
+                    {
+                        // A zone that keeps this machine's offsets in winter and in summer.
+                        DateTime winter = new DateTime(DateTime.UtcNow.Year, 1, 1, 0, 0, 0, DateTimeKind.Utc), summer = winter.AddMonths(6);
+                        systemTimeZone = iTimeZoneInfo.TimeZoneInfoList.Find(x => x.TimeZone.GetUtcOffset(winter) == TimeZoneInfo.Local.GetUtcOffset(winter)
+                            && x.TimeZone.GetUtcOffset(summer) == TimeZoneInfo.Local.GetUtcOffset(summer));
+                    }
                 }
                 return systemTimeZone;
             }
             set
             {
-                if (value != null)
+                if (value != null && value != systemTimeZone)
+                {
                     systemTimeZone = value;
+                    SelreFen.OS.Native.SetTimeZoneInformation(value.TimeZone);
+                }
             }
         }
 
