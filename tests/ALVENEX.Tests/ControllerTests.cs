@@ -94,11 +94,16 @@ namespace ALVENEX.Tests
                 controller.TemperatureUnit = TemperatureUnit.F;
                 Assert.True(WaitFor(() => Math.Abs(controller.PV - 212) < 0.02, 5000));
                 Assert.Equal(311, controller.URV, 3);
+                Assert.Equal(311, controller.SetpointUpper, 3);
                 controller.TemperatureUnit = TemperatureUnit.C;
 
                 Assert.True(controller.SetMeasure());
                 Assert.True(WaitFor(() => controller.Status == ControlStatus.Measure && controller.Livedata.Status == ControlStatus.Measure, 5000));
                 Assert.False(controller.IsControlling);
+
+                // The board lost: reported as a failed initialisation, the readings no longer held.
+                board.Kill();
+                Assert.True(WaitFor(() => !Controller.IsControllerInitializedOk && double.IsNaN(controller.PV), 60000));
             }
             finally
             {

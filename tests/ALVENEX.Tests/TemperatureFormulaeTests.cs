@@ -25,6 +25,8 @@ namespace ALVENEX.Tests
             Assert.Equal(41.276, TC.K.ConvertToElectrical(1000), 0.0006);
             Assert.Equal(-3.554, TC.K.ConvertToElectrical(-100), 0.0006);
             Assert.Equal(1000, TC.GetTCByName("k").ConvertToTemperature(41.276), 0.02);
+            // As TCChannel hands it: the EMF against a cold junction at 25 °C, and that junction.
+            Assert.Equal(100, TC.K.ConvertToTemperature(new[] { 4.096 - 1.000, 25 }), 0.02);
         }
 
         [Fact]
