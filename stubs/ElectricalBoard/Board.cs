@@ -110,7 +110,7 @@ namespace ElectricalBoard
             Put(b, supply24V ? 24f : 0f);
             if (mode >= 1) Put(b, 30f);                           // A/D temperature
             if (mode >= 2)
-                foreach (float f in new[] { supply24V ? 24f : 0f, supply24V ? 24f : 0f, 2.5f, -2.5f, 5f, -5f, 5.8f }) Put(b, f);
+                foreach (float f in new[] { supply24V ? 23.9f : 0f, supply24V ? 23.9f : 0f, 2.51f, -2.49f, 5.02f, -4.97f, 5.83f }) Put(b, f); // rails a little off nominal
             return b.ToArray();
         }
 
@@ -130,8 +130,8 @@ namespace ElectricalBoard
                 case 4: case 10: case 12: case 14: case 16: reply = identity[request.Code]; break;
                 case 5: case 13: case 15: case 17: identity[request.Code - 1] = d ?? new byte[0]; break;
                 case 11: identity[10] = Encoding.ASCII.GetBytes(Encoding.ASCII.GetString(d ?? new byte[0]) + "\0"); break;
-                case 6: reply = Encoding.ASCII.GetBytes("RTC-ELEC V01.00"); break;
-                case 8: reply = Encoding.ASCII.GetBytes(FirmwareVersion); break;
+                case 6: reply = Encoding.ASCII.GetBytes(FirmwareVersion); break;
+                case 8: reply = Encoding.ASCII.GetBytes("RTC-ELEC V01.00"); break;
                 case 1003: reply = Encoding.ASCII.GetBytes("LOADER V01.00"); break;
                 case 551: reply = new byte[] { (byte)(items[0] >> 8), (byte)items[0] }; break;
                 case 552:

@@ -4,6 +4,10 @@ using System.IO;
 using ALVENEX.Core;
 using ALVENEX.Documenting.DIErrors;
 using ALVENEX.Documenting.Instruments;
+using ALVENEX.UI.Documenting.Test;
+using ALVENEX.Documenting.Runtime;
+using ALVENEX.Documenting.Results;
+using ALVENEX.Documenting.Errors;
 using ALVENEX.Documenting.Serialization;
 using ALVENEX.Documenting.Serialization.DIInstruments;
 using ALVENEX.Documenting.Serialization.DIResults;
@@ -101,6 +105,46 @@ namespace ALVENEX.Tests
         }
 
         [Fact]
+        public void EditedTaskKeepsItsInstrumentsAndOneDeletedLeavesItsPlace()
+        {
+            DIRange range = new DIRange(IOType.Temperature, 0, 100, 2, 6, 0.1, new DIUnit(TemperatureUnit.C.Id, "C", "C", "C", DIUnitType.Temperature));
+            TInstrument rtd = new DIInstrumentRTD()
+            {
+                Id = Guid.NewGuid(), Name = "PT-A", SN = "S1", Category = InstrumentCategory.RTD, InputInfo = range, OutputInfo = range,
+                XferFunction = new DIXferFunction(XferFunType.Linear), SensorInfo = new DIRTDSensorInfo() { SensorType = RTDSensorType.P50_385, R0 = 50 },
+                ErrorDataInfo = new DITErrorDataInfo() { Id = Guid.NewGuid(), SegmentErrorStrs = new[] { "± 0.2 C" } },
+            };
+            ALVENEX.Documenting.DataAccess.TableInstruments.Add(rtd);
+            List<TPoint> points = new List<TPoint>() { new TPoint(Guid.NewGuid(), new TValue(20, 2)), new TPoint(Guid.NewGuid(), new TValue(50, 2)) };
+            TTask task = new TTask("CAL", "", new TTestInfo(new TProcessTestSettings(ProcessMode.Up, 1, 60, 1, 1, points), new TStandardSettings()),
+                new List<TInstrument>() { rtd });
+            ALVENEX.Documenting.DataAccess.TableTasks.Add(task);
+            points[1].SetValue = new TValue(60, 2);
+            ALVENEX.Documenting.TaskManager.Update(task);
+
+            TTask loaded = ALVENEX.Documenting.DataAccess.TableTasks.Load(task.Id);
+            Assert.Equal(new[] { "20.00", "60.00" }, loaded.TestInfo.ProcessSetting.FirstTestPoints.ConvertAll(p => p.SetValue.ToString()));
+            Assert.Equal(RTDSensorType.P50_385, Assert.IsType<RTDInstrument>(loaded.Instruments[0]).SensorInfo.SensorType);
+
+            SCPIManager.DeleteInstruments(new[] { rtd.Id.ToString() });
+            loaded = ALVENEX.Documenting.DataAccess.TableTasks.Load(task.Id);
+            Assert.Equal(rtd.Id, Assert.IsType<EmptyInstrument>(loaded.Instruments[0]).Id);
+            ALVENEX.Documenting.TaskManager.Delete(task.Id);
+            Assert.False(SCPIManager.IsTaskExit(task.Id));
+        }
+
+        [Fact]
+        public void RunningPointsFollowTheStrokeAndSkipSetpointsOutsideTheLimits()
+        {
+            List<TPoint> points = new List<TPoint>() { new TPoint(Guid.NewGuid(), new TValue(80, 1)), new TPoint(Guid.NewGuid(), new TValue(20, 1)), new TPoint(Guid.NewGuid(), new TValue(50, 1)) };
+            TRunningPointList list = new TRunningPointList(points, ProcessMode.UpDown, 1, 0, 1, 1, -10, 60);
+            Assert.Equal(new[] { "20.0", "50.0", "80.0", "80.0", "50.0", "20.0" }, list.ConvertAll(p => p.SetValue.ToString()));
+            Assert.Equal(new[] { false, false, true, true, false, false }, list.ConvertAll(p => p.IsAutoSkipped));
+            Assert.Equal(ProcessDirection.DOWN, list.ConvertAll(p => p.ProcessDirection)[3]);
+            Assert.Equal("RTD-010", ALVENEX.Documenting.Tools.TaskHelper.GenerateNameIncreasedByNumber("RTD-009"));
+        }
+
+        [Fact]
         public void ResultSearchOverSeveralCategoriesGivesTheNewestFirstWithinLatestCount()
         {
             string name = "R" + Guid.NewGuid().ToString("N").Substring(0, 8);
@@ -119,6 +163,41 @@ namespace ALVENEX.Tests
             Assert.Equal(1, SCPIManager.GetResultCountByCandition(filter + ",\"LatestCount\":1}"));
             Assert.Equal(new[] { "D1", "D0" }, SCPIManager.LoadResultSearchPage(0, 5, filter + "}").ConvertAll(r => r.DUTName));
             Assert.Equal(new[] { "D0" }, SCPIManager.LoadResultSearchPage(1, 1, filter + "}").ConvertAll(r => r.DUTName));
+        }
+
+        [Fact]
+        public void RunOfAnRtdTaskIsKeptWithErrorsFromItsReadingsAndListed()
+        {
+            DIRange range = new DIRange(IOType.Temperature, 0, 100, 2, 6, 0.01, new DIUnit(TemperatureUnit.C.Id, "C", "C", "C", DIUnitType.Temperature));
+            TInstrument rtd = (TInstrument)new DIInstrumentRTD()
+            {
+                Id = Guid.NewGuid(), Name = "PT-30", SN = "S30", Category = InstrumentCategory.RTD, InputInfo = range, OutputInfo = range,
+                XferFunction = new DIXferFunction(XferFunType.Linear), SensorInfo = new DIRTDSensorInfo() { Name = "Pt100", R0 = 100 },
+                ErrorDataInfo = new DITErrorDataInfo() { Id = Guid.NewGuid(), Mode = ErrorMode.Output, SegmentErrorStrs = new[] { "± 0.5%FS C" } },
+            };
+            SCPIManager.AddInstrument(rtd);
+            TTask task = new TTask("RTD 30/60", "", null, new List<TInstrument>() { rtd });
+            TRunningPointList points = new TRunningPointList(new List<TPoint>() { new TPoint(Guid.NewGuid(), new TValue(30, 2)),
+                new TPoint(Guid.NewGuid(), new TValue(60, 2)) }, ProcessMode.Static, 1, 0, 1, 0, -20, 150);
+            TRunningInfo run = new TRunningInfo(null, StabilityCriteria.CalibratorOnly, task, points, null, null);
+            // The block at 30 and 60 C, the RTD reading 30.2 (within 0.5 C) and 60.9 (over it).
+            double[] readings = { 30.2, 60.9 };
+            for (int i = 0; i < 2; i++)
+            {
+                TProcessRunningPoint point = (TProcessRunningPoint)points[0][i];
+                run.FirstRunningResultPointList[point] = new TRunningProcessResultPoint(point, rtd.ErrorInfo, point.SetValue, new TValue(readings[i], 2));
+            }
+            int before = SCPIManager.GetResultCount();
+
+            TResult kept = SaveInfoForm.Save(run, "Ann", false)[0];
+
+            Assert.Equal(before + 1, SCPIManager.GetResultCount());
+            Assert.Contains(SCPIManager.LoadResultHeaders(0, 10), h => h.Id == kept.Id && h.TaskName == "RTD 30/60" && !h.IsPassed);
+            TResult loaded = SCPIManager.LoadResult(kept.Id);
+            MultiErrorResults errors = loaded.DUTInstrument.ErrorInfo.CalculateErrors(loaded.ResultData.ProcessResultPointLists[0]);
+            Assert.Equal(0.9, errors.MaxError.AbsErrorValue.Value, 6);
+            Assert.False(errors.IsPassed);
+            Assert.Equal("Ann", loaded.Operator);
         }
     }
 }
