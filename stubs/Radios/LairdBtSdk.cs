@@ -11,10 +11,14 @@ namespace Laird.BT.SDK
 
         /// <summary>
         /// Radio off (0), connectable (1), discoverable (2) or device-under-test (3); returns 0
-        /// on success as BthSetMode does.
+        /// on success as BthSetMode does. This stand-in instrument's Bluetooth is its BLE module
+        /// (COM2): there is no classic chip to put under test, and the stack answers 1359 as it
+        /// does on a BLE instrument.
         /// </summary>
         public static int SetMode(int radioMode)
         {
+            if (radioMode == 3)
+                return 1359;
             mode = radioMode;
             return 0;
         }
