@@ -48,7 +48,7 @@ for proj in 003_AppInitialRegistry 004_AppUpdater 037_ScreenSaver 038_Tool 012_A
     [ -d "$ROOT/$proj/bin/Debug" ] && cp -a "$ROOT/$proj/bin/Debug/." "$DATA/FlashDisk/ALVENEX/"
 done
 mkdir -p "$DATA/FlashDisk/ALVENEX/registry"
-cp -a "$ROOT/003_AppInitialRegistry/bin/Debug/." "$DATA/FlashDisk/ALVENEX/registry/"
+[ -d "$ROOT/003_AppInitialRegistry/bin/Debug" ] && cp -a "$ROOT/003_AppInitialRegistry/bin/Debug/." "$DATA/FlashDisk/ALVENEX/registry/"
 cp "$ROOT/stubs/build/explorer.exe" "$DATA/Windows/"
 # The CE image's memory-access driver beside the program (RAW1:, loaded through the device manager): only its
 # file is here, the WindowsCE stand-in's device manager serves the device.
