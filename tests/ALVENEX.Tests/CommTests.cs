@@ -1,4 +1,7 @@
 using System.Collections.Generic;
+using System.Net;
+using System.Net.Sockets;
+using ALVENEX.Communication.Comm;
 using SelreFen.Comm.Core;
 using SelreFen.Protocols.Cppi;
 using SelreFen.Protocols.CppiV3;
@@ -26,6 +29,21 @@ namespace ALVENEX.Tests
 
             frame[8] ^= 0x10;
             Assert.Empty(iCppiTelegram.Parse(frame, 0, frame.Length, out next));
+        }
+
+        [Fact]
+        public void TcpServerOnAPortHeldByAnotherProgramDoesNotThrow()
+        {
+            TcpListener held = new TcpListener(IPAddress.Loopback, 0);
+            held.Start();
+            try
+            {
+                new IEthernetTcpServer(IPAddress.Loopback, ((IPEndPoint)held.LocalEndpoint).Port).Start();
+            }
+            finally
+            {
+                held.Stop();
+            }
         }
 
         [Fact]
