@@ -2,7 +2,8 @@
 // bus at address 0xA2. Every device keeps the registers written to it. The clock's time registers (1 seconds,
 // 2 minutes, 3 hours, 4 day, 5 weekday, 6 month with bit 7 set for 19xx, 7 year; BCD) go on counting from the
 // time last written to them, as the chip does; until a time is written the clock holds this machine's UTC time.
-// As the chip on its battery, the clock keeps its time while the program is off (in a file of this user).
+// As the chip on its battery, the clock keeps its time while the program is off (in <data folder>/.rtc: its offset
+// from the system clock, which the time it counts from includes).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -13,7 +14,7 @@ namespace i2csdk
     {
         private const byte ClockAddress = 0xA2;
         private static readonly Dictionary<byte, byte[]> devices = new Dictionary<byte, byte[]>();
-        private static readonly string clockFile = Path.Combine(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "WindowsCE"), "i2c-clock");
+        private static readonly string clockFile = Path.Combine(WindowsCE.CEKernel.DataFolder, ".rtc");
         private static TimeSpan clockOffset = TimeSpan.Zero;
         private static int openCount = 0;
         private IntPtr handle = IntPtr.Zero;
@@ -61,7 +62,6 @@ namespace i2csdk
                     try
                     {
                         clockOffset = ClockTime(registers) - DateTime.UtcNow;
-                        Directory.CreateDirectory(Path.GetDirectoryName(clockFile));
                         File.WriteAllText(clockFile, clockOffset.Ticks.ToString());
                     }
                     catch (ArgumentOutOfRangeException)
