@@ -99,7 +99,11 @@ namespace ALVENEX.Documenting.Runtime
             double lowerLimit, double upperLimit)
         {
             point.SWChannel = channel;
-            AddContactPoints(new List<TContactRunningPoint>() { point }, switchType, errorInfo, lowerLimit, upperLimit);
+            // The contact is swept rising (it acts one way) and back falling (it acts back), as the contact test reads
+            // a switch's close and open values.
+            TContactRunningPoint back = new TContactRunningPoint(point.Id, point.SetValue, ProcessDirection.DOWN, point.RepeatIndex, false,
+                switchType, point.LowLimit, point.HighLimit, point.SlewRate, point.ProcessMode, point.ProcessIndex, channel, point.ErrorInfo);
+            AddContactPoints(new List<TContactRunningPoint>() { point, back }, switchType, errorInfo, lowerLimit, upperLimit);
         }
 
         /// <summary>

@@ -278,6 +278,16 @@ namespace ALVENEX.UI.Documenting.Instrument.Creation
             if (tc != null) { tc.TCType = tcType; tc.CJCType = cjcType; }
             TransmitterInstrument transmitter = instrument as TransmitterInstrument;
             if (transmitter != null) { transmitter.TransmitterType = transmitterType; transmitter.HartProcessType = hartProcessType; }
+            // A new switch takes its set point and the range its contact is searched in from the switch defaults.
+            SwitchInstrument sw = instrument as SwitchInstrument;
+            SwitchProfile swProfile = profile as SwitchProfile;
+            if (sw != null && swProfile != null && sw.SetpointUpper <= sw.SetpointLower)
+            {
+                sw.SwitchType = swProfile.SwitchType;
+                sw.SetPoint = swProfile.SetPoint;
+                sw.SetpointLower = swProfile.SetpointLower;
+                sw.SetpointUpper = swProfile.SetpointUpper;
+            }
         }
 
         private double RTDCoefficientA { get { RTDProfile p = profile as RTDProfile; return p == null ? 0 : p.A; } }
