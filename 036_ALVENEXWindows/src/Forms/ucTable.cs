@@ -178,6 +178,10 @@ namespace ALVENEX.Windows.Forms
         /// </summary>
         public MergedTableCell MergeCells(TableCell cell, int rowSpan, int columnSpan)
         {
+            // A cell past the row's end (a one-contact result table is merged as if it had the second contact's
+            // columns) merges nothing.
+            if (cell == null)
+                return null;
             MergedTableCell merged = new MergedTableCell(cell, rowSpan, columnSpan);
             for (int r = cell.RowNumber; r < cell.RowNumber + rowSpan; r++)
             {
