@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using ALVENEX.Core;
+using ALVENEX.Core.Module;
 using ALVENEX.Documenting.DIErrors;
 using ALVENEX.Documenting.Instruments;
 using ALVENEX.UI.Documenting.Test;
@@ -198,6 +199,38 @@ namespace ALVENEX.Tests
             Assert.Equal(0.9, errors.MaxError.AbsErrorValue.Value, 6);
             Assert.False(errors.IsPassed);
             Assert.Equal("Ann", loaded.Operator);
+        }
+
+        [Fact]
+        public void SwitchRunKeepsItsCloseAndOpenValuesWithSetpointErrorAndDeadband()
+        {
+            DIRange range = new DIRange(IOType.Temperature, 0, 100, 2, 6, 0.01, new DIUnit(TemperatureUnit.C.Id, "C", "C", "C", DIUnitType.Temperature));
+            TInstrument sw = (TInstrument)new DIInstrumentSwitch()
+            {
+                Id = Guid.NewGuid(), Name = "SW-9", SN = "W9", Category = InstrumentCategory.Switch, InputInfo = range, OutputInfo = range,
+                XferFunction = new DIXferFunction(XferFunType.Linear), SetPoint = 50, SetpointLower = 45, SetpointUpper = 55,
+                ErrorDataInfo = new DITErrorDataInfo() { Id = Guid.NewGuid(), Mode = ErrorMode.Output, SegmentErrorStrs = new[] { "± 0.5%FS C" } },
+            };
+            SCPIManager.AddInstrument(sw);
+            TRunningPointList points = new TRunningPointList(new TContactRunningPoint(Guid.NewGuid(), new TValue(50, 2), 45, 55, 10),
+                SwitchType.Absolute, null, sw.ErrorInfo, -20, 150);
+            TRunningInfo run = new TRunningInfo(null, StabilityCriteria.CalibratorOnly, new TTask("Switch 50", "", null, new List<TInstrument>() { sw }), points, null, null);
+            // The contact is swept up and back down: it closes at 50.3 C rising and opens at 49.8 C falling.
+            var rising = (TContactRunningPoint)points[0][0];
+            var falling = (TContactRunningPoint)points[0][1];
+            Assert.Equal(ProcessDirection.DOWN, falling.ProcessDirection);
+            run.ContactRunningResultPointListArray[0][0, SwitchStatus.Closed] = new TRunningContactResultPoint(rising, SwitchStatus.Closed, new TValue(50.3, 2), sw.ErrorInfo);
+            run.ContactRunningResultPointListArray[0][0, SwitchStatus.Open] = new TRunningContactResultPoint(falling, SwitchStatus.Open, new TValue(49.8, 2), sw.ErrorInfo);
+
+            TResult loaded = SCPIManager.LoadResult(SaveInfoForm.Save(run, "Bo", true)[0].Id);
+
+            TContactResultPointList contacts = loaded.ResultData.ContactResultPointLists[0];
+            Assert.Equal(50.3, contacts[0, SwitchStatus.Closed].ActionValue.Value, 6);
+            Assert.Equal(49.8, contacts[0, SwitchStatus.Open].ActionValue.Value, 6);
+            SwitchErrorResults errors = loaded.DUTInstrument.ErrorInfo.CalculateContactErrors(contacts.List);
+            Assert.Equal(0.3, errors.SetpointError.AbsErrorValue.Value, 6);
+            Assert.Equal(0.5, errors.Deadband.AbsErrorValue.Value, 6);
+            Assert.True(errors.IsPassed);
         }
     }
 }
