@@ -121,7 +121,8 @@ namespace ALVENEX.Documenting.Errors
                     if (double.IsNaN(action.Value))
                         continue;
                     decimals = action.Decimals;
-                    ErrorResult error = CalculateError(kv.Value.SetValue, kv.Value.SetValue, action);
+                    TValue setpoint = new TValue(kv.Value.SetValue.Value, action.Decimals);
+                    ErrorResult error = CalculateError(setpoint, setpoint, action);
                     if (results.SetpointError < error)
                         results.SetpointError = error;
                     if (!actions.ContainsKey(kv.Key))
