@@ -6,7 +6,7 @@
 #   (the programs, copied there as the device holds them: App.InitialRegistry in its registry folder),
 #   \Hard Disk (USB disk), \Storage_Card (SD card), \Temp, \Windows (the CE shell stand-in explorer.exe,
 #   found by name as on CE); a program that another starts runs as this one, with the same settings;
-# - the device registry: HKLM in <data>/registry (MONO_REGISTRY_PATH), HKCU in ~/.mono/registry; the keys a
+# - the device registry: HKLM in <data>/registry (MONO_REGISTRY_PATH), HKCU in <data>/home/.mono/registry (HOME); the keys a
 #   CE image holds are created when missing (no values: those are what the programs set);
 # - each serial port name (COM0 electrical board, COM1 HART transmitter, COM2 BLE module, COM3 controller
 #   board, COM5, COM10 USB) is a socat pseudo-terminal pair: <data>/COMn is the program's end,
@@ -63,7 +63,7 @@ HOST="$DATA/FlashDisk/ALVENEX/userdata/Profiles/ALVENEX.Host"
 for key in init init/bootvars explorer ident comm/ftpd system/gdi/drivers system/currentcontrolset/control/power/timeouts; do
     mkdir -p "$DATA/registry/LocalMachine/$key"
 done
-mkdir -p "$HOME/.mono/registry/CurrentUser/controlpanel/volume"
+mkdir -p "$DATA/home/.mono/registry/CurrentUser/controlpanel/volume"
 
 # Serial ports and the board stand-ins that hold their device ends.
 PIDS=()
@@ -101,7 +101,7 @@ standin BLEModule "$DATA/.ports/COM2" 8002
 
 # Run the program from the data folder.
 cd "$DATA"
-export MONO_IOMAP=all MONO_REGISTRY_PATH="$DATA/registry" CEPATHS_ROOT="$DATA" CE_BOOT_PID=$$ PATH="$DATA/Windows:$PATH"
+export MONO_IOMAP=all MONO_REGISTRY_PATH="$DATA/registry" HOME="$DATA/home" CEPATHS_ROOT="$DATA" CE_BOOT_PID=$$ PATH="$DATA/Windows:$PATH"
 # The time zone the programs set last (the WindowsCE stand-in's SetTimeZoneInformation keeps it in .timezone).
 [ -f "$DATA/.timezone" ] && export TZ="$(cat "$DATA/.timezone")"
 # The kernel objects of the CE stand-in (named events, shared memory) live under TMPDIR: each start is a
