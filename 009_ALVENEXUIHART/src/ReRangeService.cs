@@ -79,7 +79,7 @@ namespace ALVENEX.UI.HART
             this.toolBar.Name = "toolBar";
             this.toolBar.Size = new System.Drawing.Size(100, 480);
             this.toolBar.TabIndex = 3;
-            this.toolBar.TitleButtons = TitleButtons.LeftCustomRightCustom;
+            this.toolBar.TitleButtons = TitleButtons.LeftBackRightCustom;
             // 
             // tmPV
             // 

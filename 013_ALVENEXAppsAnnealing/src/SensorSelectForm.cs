@@ -174,7 +174,7 @@ namespace ALVENEX.Apps.Annealing
             this.isDeleteModel = true;
             this.btnAdd.Visible = false;
             this.btnDelete.Visible = false;
-            this.toolBar.TitleButtons = TitleButtons.LeftCustomRightCustom;//选择和删除
+            this.toolBar.TitleButtons = TitleButtons.LeftBackRightCustom;//选择和删除
 
             // With both results None, neither toolbar button closes the form while in delete mode.
             this.toolBar.BottomButton.DialogResult = DialogResult.None;
