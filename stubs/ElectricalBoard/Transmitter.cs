@@ -1,7 +1,9 @@
 // Stands in for a HART temperature transmitter on channel A of the electrical board: polling
 // address 0, device type 0x0037 revision 3, PV = the block temperature in °C over its range (0 to
 // 100 °C at start); answers the universal commands 0 to 3 and 12 to 19 and the common practice
-// commands 34 (damping) and 35 (range), keeping what the writes set.
+// commands 34 (damping), 35 (range), 44 (PV unit: °C, °F or K) and 47 (transfer function: linear or
+// square root), keeping what the writes set. Values go out in the PV unit; the loop current follows
+// the transfer function.
 using System;
 using System.Collections.Generic;
 using ALVENEX.FieldBus.HART;
@@ -12,9 +14,10 @@ namespace ElectricalBoard
     {
         static readonly byte[] LongAddress = { 0x00, 0x37, 0x00, 0x12, 0x34 };
         const byte CelsiusCode = 32;
-        static readonly Dictionary<byte, int> WriteSizes = new Dictionary<byte, int> { { 17, 24 }, { 18, 21 }, { 19, 3 }, { 34, 4 }, { 35, 9 } };
+        static readonly Dictionary<byte, int> WriteSizes = new Dictionary<byte, int> { { 17, 24 }, { 18, 21 }, { 19, 3 }, { 34, 4 }, { 35, 9 }, { 44, 1 }, { 47, 1 } };
         float lrv = 0f, urv = 100f, damping = 0f;
         float pv = 25f;
+        byte pvUnit = CelsiusCode, transferFunction = 0;
         string tag = "TT-101", descriptor = "BLOCK PROBE", message = "ALVENEX STAND-IN";
         byte[] date = { 1, 1, 124 };
         byte[] finalAssembly = { 0, 0, 1 };
@@ -27,7 +30,25 @@ namespace ElectricalBoard
         public float LoopCurrent(float block)
         {
             pv = block;
-            return 4f + 16f * Percent(block) / 100f;
+            float percent = Percent(block);
+            if (transferFunction == 1) percent = 10f * (float)Math.Sqrt(percent);
+            return 4f + 16f * percent / 100f;
+        }
+
+        /// <summary>A temperature in °C in the unit of the HART unit code (32 °C, 33 °F, 35 K); NaN for another unit.</summary>
+        static float FromCelsius(float value, byte unit)
+        {
+            return unit == CelsiusCode ? value : unit == 33 ? value * 9f / 5f + 32f : unit == 35 ? value + 273.15f : float.NaN;
+        }
+
+        static float ToCelsius(float value, byte unit)
+        {
+            return unit == CelsiusCode ? value : unit == 33 ? (value - 32f) * 5f / 9f : unit == 35 ? value - 273.15f : float.NaN;
+        }
+
+        byte[] InPVUnit(float celsius)
+        {
+            return HartFrame.GetBytes(FromCelsius(celsius, pvUnit));
         }
 
         float Percent(float value)
@@ -56,13 +77,13 @@ namespace ElectricalBoard
                     p.AddRange(new byte[] { 254, LongAddress[0], LongAddress[1], 5, 7, 3, 1, 1, 0, LongAddress[2], LongAddress[3], LongAddress[4] });
                     break;
                 case 1:
-                    p.Add(CelsiusCode);
-                    p.AddRange(HartFrame.GetBytes(pv));
+                    p.Add(pvUnit);
+                    p.AddRange(InPVUnit(pv));
                     break;
                 case 3:
                     p.AddRange(HartFrame.GetBytes(LoopCurrent(pv)));
-                    p.Add(CelsiusCode);
-                    p.AddRange(HartFrame.GetBytes(pv));
+                    p.Add(pvUnit);
+                    p.AddRange(InPVUnit(pv));
                     break;
                 case 2:
                     p.AddRange(HartFrame.GetBytes(LoopCurrent(pv)));
@@ -86,26 +107,38 @@ namespace ElectricalBoard
                     p.AddRange(date);
                     break;
                 case 14:
-                    p.AddRange(new byte[] { 0, 0x12, 0x34, CelsiusCode });
-                    p.AddRange(HartFrame.GetBytes(850f));
-                    p.AddRange(HartFrame.GetBytes(-200f));
-                    p.AddRange(HartFrame.GetBytes(10f));
+                    p.AddRange(new byte[] { 0, 0x12, 0x34, pvUnit });
+                    p.AddRange(InPVUnit(850f));
+                    p.AddRange(InPVUnit(-200f));
+                    p.AddRange(HartFrame.GetBytes(FromCelsius(10f, pvUnit) - FromCelsius(0f, pvUnit)));
                     break;
                 case 35:
-                    urv = Float(request.Data, 1);
-                    lrv = Float(request.Data, 5);
-                    p.Add(CelsiusCode);
-                    p.AddRange(HartFrame.GetBytes(urv));
-                    p.AddRange(HartFrame.GetBytes(lrv));
+                    if (float.IsNaN(ToCelsius(0f, request.Data[0])))
+                        return HartFrame.Response(request, 2, 0, null);                   // invalid selection
+                    urv = ToCelsius(Float(request.Data, 1), request.Data[0]);
+                    lrv = ToCelsius(Float(request.Data, 5), request.Data[0]);
+                    p.AddRange(new ArraySegment<byte>(request.Data, 0, 9));
+                    break;
+                case 44:
+                    if (float.IsNaN(ToCelsius(0f, request.Data[0])))
+                        return HartFrame.Response(request, 2, 0, null);                   // invalid selection
+                    pvUnit = request.Data[0];
+                    p.Add(pvUnit);
+                    break;
+                case 47:
+                    if (request.Data[0] > 1)
+                        return HartFrame.Response(request, 2, 0, null);                   // invalid selection
+                    transferFunction = request.Data[0];
+                    p.Add(transferFunction);
                     break;
                 case 34:
                     damping = Float(request.Data, 0);
                     p.AddRange(HartFrame.GetBytes(damping));
                     break;
                 case 15:
-                    p.AddRange(new byte[] { 0, 0, CelsiusCode });
-                    p.AddRange(HartFrame.GetBytes(urv));
-                    p.AddRange(HartFrame.GetBytes(lrv));
+                    p.AddRange(new byte[] { 0, transferFunction, pvUnit });
+                    p.AddRange(InPVUnit(urv));
+                    p.AddRange(InPVUnit(lrv));
                     p.AddRange(HartFrame.GetBytes(damping));
                     p.AddRange(new byte[] { 0, 250 });
                     break;
