@@ -5,6 +5,7 @@ using System.Text;
 using System.Threading;
 using SelreFen.Application.Core;
 using SelreFen.IO.Log;
+using SelreFen.Protocols.SCPI;
 
 namespace ALVENEX.BTLE
 {
@@ -25,9 +26,12 @@ namespace ALVENEX.BTLE
         private readonly StringBuilder received = new StringBuilder();
         private readonly object sync = new object();
         private WorkMode workMode = WorkMode.CMD;
+        private readonly Timer liveDataTimer;
 
         private BLE()
         {
+            // Each upload is the DATA:LIVe? answer, sent to the peer as the listener sends replies.
+            liveDataTimer = new Timer(state => ScpiListener.Entity.WriteToCommandBuffer(Encoding.ASCII.GetBytes("DATA:LIVe?"), this));
             deviceInfo["BTA="] = string.Empty;
             deviceInfo["Name="] = string.Empty;
             salve.OnSerialDataReceivedEvent += new SerialDataReceivedHanlder(Salve_OnSerialDataReceivedEvent);
@@ -124,6 +128,7 @@ namespace ALVENEX.BTLE
                 return false;
             BLESettingProfile.TimeIntervalLivedataMillisecond = interval;
             LiveDataUpload = status;
+            liveDataTimer.Change(status ? interval : Timeout.Infinite, interval);
             return true;
         }
 
@@ -189,18 +194,22 @@ namespace ALVENEX.BTLE
         }
 
         /// <summary>
-        /// Writes in packets of PackSize bytes, PackIntervalMillisecond apart.
+        /// Writes in packets of PackSize bytes, PackIntervalMillisecond apart, one message at a
+        /// time (the live data upload writes from its timer, replies from the receiving thread).
         /// </summary>
         public void Send(byte[] bytes)
         {
             if (bytes == null || !IsModuleOpened)
                 return;
             int size = Math.Max(1, BLESettingProfile.PackSize);
-            for (int offset = 0; offset < bytes.Length; offset += size)
+            lock (salve)
             {
-                if (offset > 0)
-                    Thread.Sleep(BLESettingProfile.PackIntervalMillisecond);
-                salve.Client.Write(bytes, offset, Math.Min(size, bytes.Length - offset));
+                for (int offset = 0; offset < bytes.Length; offset += size)
+                {
+                    if (offset > 0)
+                        Thread.Sleep(BLESettingProfile.PackIntervalMillisecond);
+                    salve.Client.Write(bytes, offset, Math.Min(size, bytes.Length - offset));
+                }
             }
         }
     }

@@ -100,6 +100,18 @@ namespace ALVENEX.Tests
                     byte[] answer = new byte[64];
                     int n = peer.GetStream().Read(answer, 0, answer.Length);
                     Assert.Equal(BLE.Entity.DeviceInfo["Name="].Substring(5), Encoding.ASCII.GetString(answer, 0, n).Trim());
+
+                    // Live data upload: the DATA:LIVe? answer (version,base64) comes unasked until it is turned off.
+                    request = Encoding.ASCII.GetBytes("DATA:LIVe:UPLoad 1,1000\r\n");
+                    peer.GetStream().Write(request, 0, request.Length);
+                    Assert.StartsWith(ALVENEX.CloudClient.LinkToServer.LiveData.FeatureVersion + ",", new StreamReader(peer.GetStream(), Encoding.ASCII).ReadLine());
+                    request = Encoding.ASCII.GetBytes("DATA:LIVe:UPLoad 0\r\n");
+                    peer.GetStream().Write(request, 0, request.Length);
+                    System.Threading.Thread.Sleep(500);
+                    while (peer.Available > 0)
+                        peer.GetStream().Read(answer, 0, answer.Length);
+                    System.Threading.Thread.Sleep(1500);
+                    Assert.Equal(0, peer.Available);
                 }
             }
             finally
