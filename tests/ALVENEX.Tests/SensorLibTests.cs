@@ -98,5 +98,26 @@ namespace ALVENEX.Tests
             Assert.Equal(100, sensor.ConvertToTemperature(1385.055), 2);
             SensorSQLiteHelper.Connection.Close();
         }
+
+        [Fact]
+        public void AStandardTCOfAnotherTypeRefusedOnceIsSavedWithTheValuesEditedAfter()
+        {
+            ToolkitTests.EnsureDisplay();
+            SensorSQLiteHelper.InitializeSensorSQLiteHelper(Path.Combine(Path.GetTempPath(), "sensorlib-" + Guid.NewGuid().ToString("N"), "Sensors.db"));
+            TCSStandardSensor entered = new TCSStandardSensor { Name = "TCR", SN = "SNR", BaseTCName = "S", TMin = 2000, TMax = 1500 };
+            using (SensorsStandardTCInfoForm form = new SensorsStandardTCInfoForm(entered, true))
+            {
+                typeof(SensorsStandardTCInfoForm).GetField("baseTCName", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, "R");
+                MethodInfo save = typeof(SensorsStandardTCInfoForm).GetMethod("Save", BindingFlags.NonPublic | BindingFlags.Instance);
+                Assert.False((bool)save.Invoke(form, null));
+                entered.TMin = 100;   // what the TMin row sets
+                Assert.True((bool)save.Invoke(form, null));
+            }
+
+            TemperatureSensorInfo stored = TableUUTSensor.GetSensor("TCR", "SNR", SensorType.TCStandardSensor, false);
+            Assert.IsType<TCRStandardSensor>(stored);
+            Assert.Equal(100, stored.TMin);
+            SensorSQLiteHelper.Connection.Close();
+        }
     }
 }

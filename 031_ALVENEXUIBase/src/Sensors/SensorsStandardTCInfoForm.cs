@@ -116,10 +116,10 @@ namespace ALVENEX.UI.Base.Sensors
 
         protected override bool Save()
         {
-            if (isNew && sensor.BaseTCName != baseTCName)
-                sensor = Retype(sensor, baseTCName);
-            sensor.IsReadOnly = false;
-            return Store(sensor, isNew, SensorsCheck.StandardTCs, SystemSettings.TCDisplay);
+            // The rows edit sensor, so a new type is stored as a copy and sensor stays.
+            TCStandardSensor s = isNew && sensor.BaseTCName != baseTCName ? Retype(sensor, baseTCName) : sensor;
+            s.IsReadOnly = false;
+            return Store(s, isNew, SensorsCheck.StandardTCs, SystemSettings.TCDisplay);
         }
     }
 }
