@@ -13,7 +13,7 @@
 #   <data>/.ports/COMn the device's end, held by the board stand-ins stubs/ControllerBoard and
 #   stubs/ElectricalBoard (sharing <data>/.ports/boards.state) and stubs/BLEModule (COM2; its peer on 127.0.0.1:8002) when they are built;
 # - runs `mono <Program>.exe` from the data folder with MONO_IOMAP=all and LD_PRELOAD=libcepaths.so,
-#   under xvfb-run when $DISPLAY is empty.
+#   under xvfb-run when $DISPLAY is empty, with the CE window handling stand-in stubs/gwes.c on the display.
 set -euo pipefail
 ROOT="$(cd "$(dirname "$0")/.." && pwd)"
 PROGRAM="${1:?usage: stubs/start.sh <ALVENEX|App.InitialRegistry|App.Updater|ScreenSaver|Tool.MBoardCheck> [args]}"
@@ -109,8 +109,11 @@ export MONO_IOMAP=all MONO_REGISTRY_PATH="$DATA/registry" HOME="$DATA/home" CEPA
 export TMPDIR="$DATA/.kernel"
 rm -rf "$TMPDIR" && mkdir -p "$TMPDIR"
 RUN=(env LD_PRELOAD="$ROOT/stubs/build/libcepaths.so" mono "FlashDisk/ALVENEX/$PROGRAM.exe" "$@")
+# The window handling of CE (stubs/gwes.c) on the display, ready before the program opens a window.
+GWES="$ROOT/stubs/build/gwes"
 if [ -z "${DISPLAY:-}" ]; then
-    xvfb-run -a -s "-screen 0 640x480x24" sh -c 'echo "display $DISPLAY" >&2; exec "$@"' sh "${RUN[@]}"
+    xvfb-run -a -s "-screen 0 640x480x24" sh -c 'echo "display $DISPLAY" >&2; "$0" >/dev/null; exec "$@"' "$GWES" "${RUN[@]}"
 else
+    PIDS+=($("$GWES"))
     "${RUN[@]}"
 fi
