@@ -66,6 +66,20 @@ namespace ALVENEX.Tests
             Assert.Equal(101.3f, LiveData.ControlRelatedData.APM);
         }
         [Fact]
+        public void ControlDataFormsOfBothBlocksOpenWithTheirDesignerImages()
+        {
+            ToolkitTests.EnsureDisplay();
+            foreach (Form form in new Form[] { new ALVENEX.UI.Setup.Service.ControlDataFormL(), new ALVENEX.UI.Setup.Service.Update.Diagnosis.ControlDataFormH() })
+            {
+                using (form)
+                {
+                    form.Shown += delegate { form.Close(); };
+                    form.ShowDialog();
+                    Assert.NotNull(((ucToolButton)Find(form, form is ALVENEX.UI.Setup.Service.ControlDataFormL ? "btn_StartStop" : "btnStartStop")).Image);
+                }
+            }
+        }
+        [Fact]
         public void WlanSwitchedOnInItsScreenOpensTheRadioAndTellsIt()
         {
             ToolkitTests.EnsureDisplay();
