@@ -169,6 +169,30 @@ namespace ALVENEX.Tests
             }
         }
 
+        [Fact]
+        public void ListRowDraggedToScrollTakesNoTapAndATapAfterItDoes()
+        {
+            EnsureDisplay();
+            using (ucPanel panel = new ucPanel())
+            {
+                panel.Size = new Size(540, 100);
+                panel.AutoScroll = true;
+                int taps = 0;
+                ucListItem row = new ucListItem();
+                row.Tapped += delegate { taps++; };
+                panel.Controls.Add(row);
+                panel.Controls.Add(new ucListItem { Top = 55 });
+                System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+                foreach (int toY in new int[] { 10, 40 })
+                {
+                    typeof(System.Windows.Forms.Control).GetMethod("OnMouseDown", flags).Invoke(row, new object[] { new System.Windows.Forms.MouseEventArgs(System.Windows.Forms.MouseButtons.Left, 1, 10, 40, 0) });
+                    typeof(System.Windows.Forms.Control).GetMethod("OnMouseMove", flags).Invoke(row, new object[] { new System.Windows.Forms.MouseEventArgs(System.Windows.Forms.MouseButtons.Left, 0, 10, toY, 0) });
+                    typeof(System.Windows.Forms.Control).GetMethod("OnClick", flags).Invoke(row, new object[] { EventArgs.Empty });
+                }
+                Assert.Equal(1, taps);
+            }
+        }
+
         private static System.Collections.Generic.IEnumerable<System.Windows.Forms.Control> AllControls(System.Windows.Forms.Control parent)
         {
             foreach (System.Windows.Forms.Control c in parent.Controls)

@@ -238,7 +238,7 @@ namespace ALVENEX.Windows.Forms
 
         protected override void OnClick(EventArgs e)
         {
-            if (Locked || !Enabled)
+            if (Locked || !Enabled || (Parent is ucPanel && ((ucPanel)Parent).Moved))
             {
                 return;
             }

@@ -23,6 +23,7 @@ namespace ALVENEX.Windows.Forms
         private int scrollPos;
         private int scrollMax;
         private bool dragging;
+        private bool moved;
         private int dragY;
 
         public ucPanel()
@@ -48,6 +49,14 @@ namespace ALVENEX.Windows.Forms
         {
             get { return transParent; }
             set { transParent = value; Invalidate(); }
+        }
+
+        /// <summary>
+        /// True when the pointer moved while it was held: the row under it takes no tap.
+        /// </summary>
+        public bool Moved
+        {
+            get { return moved; }
         }
 
         public Image Image
@@ -119,6 +128,7 @@ namespace ALVENEX.Windows.Forms
         protected override void OnMouseDown(MouseEventArgs e)
         {
             dragging = autoScroll && !locked;
+            moved = false;
             dragY = e.Y;
             // The rows are measured again: while the form was not shown they counted as hidden.
             if (dragging)
@@ -132,6 +142,7 @@ namespace ALVENEX.Windows.Forms
         {
             if (dragging && e.Button == MouseButtons.Left)
             {
+                moved |= e.Y != dragY;
                 ScrollTo(scrollPos + dragY - e.Y);
                 dragY = e.Y;
             }
