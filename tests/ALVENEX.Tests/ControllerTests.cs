@@ -32,12 +32,23 @@ namespace ALVENEX.Tests
             ProcessStartInfo info = new ProcessStartInfo("dotnet", string.Format("test \"{0}\" --no-build --filter FullyQualifiedName~{1}",
                 Path.Combine(root, "tests/ALVENEX.Tests/ALVENEX.Tests.csproj"), testName)) { UseShellExecute = false, RedirectStandardOutput = true, WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory };
             info.EnvironmentVariables["LD_PRELOAD"] = Path.Combine(root, "stubs/build/libcepaths.so");
-            // The CE folders the controller writes (profiles) land in a data folder outside the tree.
-            info.EnvironmentVariables["CEPATHS_ROOT"] = Path.Combine(Path.GetTempPath(), "alvenex-controller-test");
-            Process child = Process.Start(info);
-            string output = child.StandardOutput.ReadToEnd();
-            child.WaitForExit();
-            Assert.True(child.ExitCode == 0 && output.Contains("Passed!"), output);
+            // The CE folders the controller writes (profiles) land in a data folder outside the tree, fresh each
+            // run, holding the device's folders as stubs/start.sh makes them.
+            string data = Path.Combine(Path.GetTempPath(), "alvenex-controller-test-" + Guid.NewGuid().ToString("N"));
+            foreach (string folder in new[] { "FlashDisk/ALVENEX/userdata/Profiles", "Hard Disk", "Storage_Card", "Temp", "Windows" })
+                Directory.CreateDirectory(Path.Combine(data, folder));
+            info.EnvironmentVariables["CEPATHS_ROOT"] = data;
+            try
+            {
+                Process child = Process.Start(info);
+                string output = child.StandardOutput.ReadToEnd();
+                child.WaitForExit();
+                Assert.True(child.ExitCode == 0 && output.Contains("Passed!"), output);
+            }
+            finally
+            {
+                Directory.Delete(data, true);
+            }
             return true;
         }
 
