@@ -2,6 +2,8 @@
 // setpoint, slew rate, tolerances, reference, manual outputs, calibration records, sensor info and
 // serial numbers, FRAM) and moves its block temperature toward the setpoint at the slew rate given,
 // reporting stable once the block has stayed within the stability tolerance for the dwell time.
+// Its fans run as a working block's: the main fan at the share of its full speed that the board
+// asks, the stirrer's cooling fan at its fixed speed, both spinning up over a few seconds.
 // Codes and payloads are those ControlCommands and the Controller's LiveData/ControlParams use.
 using System;
 using System.Collections.Generic;
@@ -51,6 +53,11 @@ namespace ControllerBoard
         DateTime last = DateTime.Now;
         DateTime withinSince = DateTime.MaxValue;
         uint ticks = 0;
+
+        // the fans (rpm): the main fan's target is a share (0..1) of MainFanFullSpeed, as the program
+        // reads MainFanTargetSpeed; the stirrer's cooling fan has no target and runs whenever the board is on
+        const float MainFanFullSpeed = 4800f, TopFanSpeed = 6000f, FanSpinUpSeconds = 2f;
+        float mainFan = 0f, topFan = 0f;
 
         public Board(bool high)
         {
@@ -161,6 +168,12 @@ namespace ControllerBoard
         bool Controlling { get { return status == 1 || status == 2; } }
 
         /// <summary>
+        /// The main fan's share of its full speed: as set in manual control, full while the block
+        /// cools, half otherwise.
+        /// </summary>
+        float MainFanTarget { get { return status == 3 ? manual[4] : Controlling && rate < 0 ? 1f : 0.5f; } }
+
+        /// <summary>
         /// Moves the block since the last call: toward the setpoint at the slew rate while
         /// controlling, toward ambient at 0.02 °C/s otherwise.
         /// </summary>
@@ -175,6 +188,9 @@ namespace ControllerBoard
             float delta = goal - block;
             block = Math.Abs(delta) <= speed * dt ? goal : block + Math.Sign(delta) * speed * dt;
             rate = dt > 0 ? (block - before) / dt : 0f;
+            float spin = Math.Min(1f, dt / FanSpinUpSeconds);
+            mainFan += (MainFanTarget * MainFanFullSpeed - mainFan) * spin;
+            topFan += (TopFanSpeed - topFan) * spin;
             if (Controlling && Math.Abs(block - target) <= stability)
             {
                 if (withinSince == DateTime.MaxValue) withinSince = now;
@@ -221,14 +237,16 @@ namespace ControllerBoard
             b.Add(0);
             bool heating = Controlling && rate > 0, cooling = Controlling && rate < 0;
             float power = status == 3 ? manual[1] : heating ? 1f : cooling ? -1f : Controlling ? 0.1f : 0f;
+            // The internal heater draws 8.33 A from the 24 V supply at full duty (as the program checks its current).
+            float intHeating = status == 3 ? manual[1] : heating ? 1 : 0;
             float[] f =
             {
                 target, block, block, block, extTemperature, slew * 60, rate * 60, target, block, Ambient, Ambient, block,
-                status == 3 ? manual[2] : 0, status == 3 ? manual[2] : 0, 0, 0, 0,
-                status == 3 ? manual[0] : heating ? 1 : 0, status == 3 ? manual[1] : heating ? 1 : 0, coolPwm, heatingPieceTarget,
+                status == 3 ? manual[2] : 0, status == 3 ? manual[2] : 0, topFan, 0, 0,
+                status == 3 ? manual[0] : heating ? 1 : 0, intHeating, coolPwm, heatingPieceTarget,
                 cooling && !high ? 50 : 0, cooling && !high ? 50 : 0, Ambient + 20, Ambient - 10, Ambient + 15, cooling && !high ? 2.5f : 0,
-                status == 3 ? manual[4] : cooling ? 1 : 0, status == 3 ? manual[4] * 4800 : cooling ? 4800 : 0, status == 3 ? manual[3] : 0, status == 3 ? manual[3] * 3000 : 0,
-                220f, 50f, heating ? 2.2f : 0, 24f, heating ? 6f : 0, power
+                MainFanTarget, mainFan, status == 3 ? manual[3] : 0, status == 3 ? manual[3] * 3000 : 0,
+                220f, 50f, heating ? 2.2f : 0, 24f, intHeating * 8.33f, power
             };
             foreach (float v in f) b.AddRange(Le(v));
             // Calibration block (CalibrationLiveData.Parse reads it high byte first).
