@@ -197,13 +197,13 @@ namespace ALVENEX.UI.Base.Main
                     ExternalReferenceChannel.Entity.OnPVValueOverranged -= Ext_OnPVValueOverranged;
                     ExternalReferenceChannel.Entity.OnPVValueOverranged += Ext_OnPVValueOverranged;
 
-                    // If initialization has already finished, the handler is called directly.
-                    // Otherwise it waits for the event, so the panel never misses the result
-                    // whichever comes first.
+                    // If initialization has already finished, the handler is also called directly,
+                    // so the panel never misses the result whichever comes first; the event then
+                    // brings the board's loss and return after start-up.
+                    Controller.OnControllerInitialized -= new Controller.OnControllerInitializedHandle(this.OnControllerInitialized);
+                    Controller.OnControllerInitialized += new Controller.OnControllerInitializedHandle(this.OnControllerInitialized);
                     if (Controller.IsControllerInitializeFinished)
                         this.OnControllerInitialized(Controller.IsControllerInitializedOk);
-                    else
-                        Controller.OnControllerInitialized += new Controller.OnControllerInitializedHandle(this.OnControllerInitialized);
                 }
                 else
                 {
@@ -306,6 +306,7 @@ namespace ALVENEX.UI.Base.Main
                     this.SuspendLayout();
 
                     this.lblSetPoint.Image = this.controller.SetpointLimits.Enabled ? ImagesManager.SetpointLimited : ImagesManager.MainScreen_SetPoint;
+                    this.btnStandby.Visible = true;
                     this.controller_OnPVUnitChanged(this.controller, this.controller.Unit);
                     this.controller_OnControllingStatusChanged(this.controller, this.controller.Status);
                     this.controller_OnTargetArrivalChanged(this.controller, this.controller.TargetArrived);
@@ -324,8 +325,9 @@ namespace ALVENEX.UI.Base.Main
                     this.lblSetPoint.Image = null;
                     this.btnStandby.Visible = false;
                     this.lblUnit.Text = string.Empty;     // 单位
-                    // Placeholder shown when controller initialization failed.
+                    // Placeholder shown when controller initialization failed or the board was lost.
                     this.lblPV.Text = "------";    //温度显示   
+                    this.lblTime.Text = string.Empty;  // 稳定计时
 
                     this.ViewMode = ControllerViewMode.Single;
                 }
