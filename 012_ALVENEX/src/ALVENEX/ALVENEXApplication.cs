@@ -84,6 +84,8 @@ namespace ALVENEX
         {
             SelfTestManager.InitialRunningDiagnosis((int)Controller.Entity.ControllerType);
             string screenSaverPath = string.Format("{0}\\ScreenSaver.exe", Utility.StartupPath);
+            // The saver shows the controller pane's value: the block temperature and its unit.
+            PowerManager.GetScreenSaverText = () => Controller.IsControllerInitializedOk ? Controller.Entity.IntRefTemperatureText + " " + Controller.Entity.UnitName : "------";
             PowerManager.Initialize(screenSaverPath);
             ALVENEX.SCPI.SCPICommand.InitialApplicationCommands();
             ALVENEX.Communication.SCPI.SCPICommand.InitialSystemCommands();

@@ -1,28 +1,34 @@
 using System;
 using System.Diagnostics;
 using System.Runtime.InteropServices;
+using System.Text;
 using System.Threading;
 using ALVENEX.Core.Settings;
 using SelreFen.OS;
+using SelreFen.OS.IPC;
 
 namespace ALVENEX.Core.Power
 {
     /// <summary>
     /// Starts the screen saver after SystemSettings.ScreenSaverTimeroutMinutes without user input
     /// (0 or less: never) and signals the named event "PowerManager/UserActivity_Active", on which
-    /// ScreenSaver.exe waits, at the next input. The input idle time is the display's (X screen
-    /// saver extension), which counts taps on any window as the Windows CE power manager does.
+    /// ScreenSaver.exe waits, at the next input. While the saver runs, the text of GetScreenSaverText
+    /// goes each second into the shared memory "ATC_ScreenSaverMemoryFile" (a length byte, then
+    /// UTF-8), which the saver shows. The input idle time is the display's (X screen saver
+    /// extension), which counts taps on any window as the Windows CE power manager does.
     /// </summary>
     public static class PowerManager
     {
         public const string UserActivityActiveEventName = "PowerManager/UserActivity_Active";
         private const int PollInterval = 1000;
+        public static Func<string> GetScreenSaverText = null;
 
         private static string screenSaverPath = null;
         private static IntPtr hUserActive = IntPtr.Zero;
         private static Process screenSaver = null;
         private static Thread watchThread = null;
         private static IntPtr display = IntPtr.Zero;
+        private static MemoryMappedWriter screenSaverTextWriter = null;
 
         public static void Initialize(string screenSaverPath)
         {
@@ -30,6 +36,7 @@ namespace ALVENEX.Core.Power
                 return;
             PowerManager.screenSaverPath = screenSaverPath;
             hUserActive = Native.CreateEvent(IntPtr.Zero, true, false, UserActivityActiveEventName);
+            screenSaverTextWriter = new MemoryMappedWriter(new MemoryMappedFile("ATC_ScreenSaverMemoryFile", 64), 0, 64);
             watchThread = new Thread(WatchUserActivity);
             watchThread.IsBackground = true;
             watchThread.Start();
@@ -69,6 +76,14 @@ namespace ALVENEX.Core.Power
                         Native.SetEvent(hUserActive);
                         screenSaver.Dispose();
                         screenSaver = null;
+                    }
+                    if (screenSaver != null && GetScreenSaverText != null)
+                    {
+                        byte[] text = Encoding.UTF8.GetBytes(GetScreenSaverText());
+                        byte[] data = new byte[text.Length + 1];
+                        data[0] = (byte)text.Length;
+                        text.CopyTo(data, 1);
+                        screenSaverTextWriter.Write(data);
                     }
                 }
             }
