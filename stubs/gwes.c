@@ -12,6 +12,10 @@
  *   form the next of its stacked default places (22,22, 44,44 ... 154,154) and names it in the size hints as if
  *   the program had; a window first shown at that place is moved to 0,0. Windows placed elsewhere, and all other
  *   requests to move, size, stack or show a window, are carried out as asked.
+ * - A tap is user activity for the power manager: it signals the named event "PowerManager/UserActivity_Active"
+ *   (ScreenSaver.exe ends on it), kept as SelreFen.OS.NativeEvent keeps a named event: the 8-byte block
+ *   (signalled, manual reset) in $TMPDIR/SelreFen.IPC/event.PowerManager_UserActivity_Active, which this
+ *   creates at its start when missing, as the power manager does at boot: manual reset, not signalled.
  * Once it handles the display it goes on in the background and prints its process id; when another window
  * manager already runs on the display, it says so and ends.
  *
@@ -20,12 +24,18 @@
 #include <X11/Xatom.h>
 #include <X11/Xlib.h>
 #include <X11/Xutil.h>
+#include <fcntl.h>
 #include <stdio.h>
+#include <stdlib.h>
+#include <string.h>
+#include <sys/mman.h>
+#include <sys/stat.h>
 #include <unistd.h>
 
 static Display *display;
 static Window root, active;
 static Atom net_active_window;
+static int *user_active; /* the event's block: [0] signalled, [1] manual reset */
 
 static int other_manager(Display *d, XErrorEvent *e)
 {
@@ -36,6 +46,25 @@ static int other_manager(Display *d, XErrorEvent *e)
 static int ignore(Display *d, XErrorEvent *e) /* a window may be gone by the time it is asked about */
 {
     return 0;
+}
+
+static void open_user_active(void)
+{
+    const char *tmp = getenv("TMPDIR");
+    char path[4096];
+    struct stat st;
+    snprintf(path, sizeof path, "%s/SelreFen.IPC", tmp && *tmp ? tmp : "/tmp");
+    mkdir(path, 0777);
+    snprintf(path + strlen(path), sizeof path - strlen(path), "/event.PowerManager_UserActivity_Active");
+    int fd = open(path, O_RDWR | O_CREAT, 0666);
+    if (fd < 0 || fstat(fd, &st) < 0) return;
+    int created = st.st_size < 8;
+    if (created && ftruncate(fd, 8) < 0) return;
+    void *p = mmap(NULL, 8, PROT_READ | PROT_WRITE, MAP_SHARED, fd, 0);
+    close(fd);
+    if (p == MAP_FAILED) return;
+    user_active = p;
+    if (created) user_active[1] = 1;
 }
 
 static void activate(Window w)
@@ -91,6 +120,7 @@ int main(void)
     /* Every press passes here first (the pointer waits), then goes on to the window it landed on. */
     XGrabButton(display, AnyButton, AnyModifier, root, False, ButtonPressMask, GrabModeSync, GrabModeAsync, None, None);
     XSync(display, False);
+    open_user_active();
     pid_t child = fork();
     if (child != 0) {
         printf("%d\n", (int)child);
@@ -102,6 +132,7 @@ int main(void)
         XNextEvent(display, &e);
         switch (e.type) {
         case ButtonPress:
+            if (user_active) __atomic_exchange_n(&user_active[0], 1, __ATOMIC_SEQ_CST);
             if (e.xbutton.subwindow != active && activatable(e.xbutton.subwindow)) activate(e.xbutton.subwindow);
             XAllowEvents(display, ReplayPointer, e.xbutton.time);
             break;
