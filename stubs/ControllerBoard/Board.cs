@@ -241,7 +241,7 @@ namespace ControllerBoard
             float intHeating = status == 3 ? manual[1] : heating ? 1 : 0;
             float[] f =
             {
-                target, block, block, block, extTemperature, slew * 60, rate * 60, target, block, Ambient, Ambient, block,
+                target, block, block, block, extTemperature, slew, rate, target, block, Ambient, Ambient, block,
                 status == 3 ? manual[2] : 0, status == 3 ? manual[2] : 0, topFan, 0, 0,
                 status == 3 ? manual[0] : heating ? 1 : 0, intHeating, coolPwm, heatingPieceTarget,
                 cooling && !high ? 50 : 0, cooling && !high ? 50 : 0, Ambient + 20, Ambient - 10, Ambient + 15, cooling && !high ? 2.5f : 0,
