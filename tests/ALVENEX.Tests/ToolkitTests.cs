@@ -193,6 +193,24 @@ namespace ALVENEX.Tests
             }
         }
 
+        [Fact]
+        public void RowAddedWhileTheListIsScrolledLandsAtItsPlaceInTheContent()
+        {
+            EnsureDisplay();
+            using (ucPanel panel = new ucPanel())
+            {
+                panel.Size = new Size(540, 100);
+                panel.AutoScroll = true;
+                ucListItem first = new ucListItem { Size = new Size(530, 55) };
+                panel.Controls.Add(first);
+                panel.Controls.Add(new ucListItem { Top = 55, Size = new Size(530, 55) });
+                panel.SetScrollInfo(new SelreFen.OS.SCROLLINFO(60, 100, 0, 165));
+                ucListItem third = new ucListItem { Top = 110, Size = new Size(530, 55) };
+                panel.Controls.Add(third);
+                Assert.Equal(first.Top + 110, third.Top);
+            }
+        }
+
         private static System.Collections.Generic.IEnumerable<System.Windows.Forms.Control> AllControls(System.Windows.Forms.Control parent)
         {
             foreach (System.Windows.Forms.Control c in parent.Controls)

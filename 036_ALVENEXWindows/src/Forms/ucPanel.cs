@@ -163,10 +163,25 @@ namespace ALVENEX.Windows.Forms
             e.Control.MouseDown += delegate(object sender, MouseEventArgs me) { OnMouseDown(ToPanel(sender, me)); };
             e.Control.MouseMove += delegate(object sender, MouseEventArgs me) { OnMouseMove(ToPanel(sender, me)); };
             e.Control.MouseUp += delegate(object sender, MouseEventArgs me) { OnMouseUp(ToPanel(sender, me)); };
+            // The child's Top is its position in the content: while scrolled it is moved as the
+            // others are.
+            e.Control.Top -= scrollPos;
             if (autoScroll)
             {
                 InitializeScrollBar();
             }
+        }
+
+        protected override void OnControlRemoved(ControlEventArgs e)
+        {
+            // It leaves with its position in the content, so that adding it again puts it back
+            // there; an empty panel has nothing to scroll.
+            e.Control.Top += scrollPos;
+            if (Controls.Count == 0)
+            {
+                scrollPos = 0;
+            }
+            base.OnControlRemoved(e);
         }
 
         private MouseEventArgs ToPanel(object child, MouseEventArgs e)
