@@ -7,7 +7,10 @@
  *   property: on each change it sends WM_ACTIVATE to the window that lost it and to the one that got it
  *   (Deactivate, Activated), and Form.ActiveForm reads it. So this sets that property before the tap goes on to
  *   the window, and when the driver asks for it with a _NET_ACTIVE_WINDOW message. The driver's own popups
- *   (override-redirect: drop-down lists, tool tips) take no activation.
+ *   (override-redirect: drop-down lists, tool tips) take no activation. A window just shown stays active when the
+ *   driver at once asks for the window it took that from: once a modal form has closed over another, the driver
+ *   takes the outer modal form's forms for strangers and hands activation back to it whenever one is shown (the
+ *   task editor's HART menu, shown again, lost it at once and hid itself).
  * - A top-level window that sets no position opens at the screen's top-left corner. Mono's driver gives such a
  *   form the next of its stacked default places (22,22, 44,44 ... 154,154) and names it in the size hints as if
  *   the program had; a window first shown at that place is moved to 0,0. Windows placed elsewhere, and all other
@@ -24,7 +27,7 @@
 #include <unistd.h>
 
 static Display *display;
-static Window root, active;
+static Window root, active, shown_over; /* shown_over: what the window shown last took activation from */
 static Atom net_active_window;
 
 static int other_manager(Display *d, XErrorEvent *e)
@@ -41,6 +44,7 @@ static int ignore(Display *d, XErrorEvent *e) /* a window may be gone by the tim
 static void activate(Window w)
 {
     active = w;
+    shown_over = None;
     XChangeProperty(display, root, net_active_window, XA_WINDOW, 32, PropModeReplace, (unsigned char *)&w, 1);
 }
 
@@ -106,13 +110,17 @@ int main(void)
             XAllowEvents(display, ReplayPointer, e.xbutton.time);
             break;
         case ClientMessage:
-            if (e.xclient.message_type == net_active_window) activate(e.xclient.window);
+            if (e.xclient.message_type == net_active_window && e.xclient.window != shown_over)
+                activate(e.xclient.window);
             break;
-        case MapRequest:
+        case MapRequest: {
+            Window over = active;
             if (default_place(e.xmaprequest.window)) XMoveWindow(display, e.xmaprequest.window, 0, 0);
             XMapWindow(display, e.xmaprequest.window);
             activate(e.xmaprequest.window);
+            shown_over = over;
             break;
+        }
         case ConfigureRequest: {
             XWindowChanges c = { e.xconfigurerequest.x, e.xconfigurerequest.y, e.xconfigurerequest.width,
                                  e.xconfigurerequest.height, e.xconfigurerequest.border_width,
