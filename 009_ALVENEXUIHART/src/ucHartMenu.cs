@@ -26,6 +26,15 @@ namespace ALVENEX.UI.HART
             this.ResumeLayout(false);
         }
 
+        // Its items carry no state: the arrow strip is laid out on the first show only.
+        protected override bool IsMenuItemsFixed
+        {
+            get
+            {
+                return true;
+            }
+        }
+
         protected override void Dispose(bool disposing)
         {
             if (disposing && (components != null))
