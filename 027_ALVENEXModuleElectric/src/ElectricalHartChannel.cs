@@ -4,6 +4,7 @@ using ALVENEX.FieldBus.HART.Device;
 using ALVENEX.FieldBus.HARTDD;
 using ALVENEX.FieldBus.HARTDD.Parser.Common;
 using ALVENEX.Module.Electric.Enums;
+using ALVENEX.Resources;
 using SelreFen.Application.Core;
 using SelreFen.OS.Async;
 
@@ -26,7 +27,7 @@ namespace ALVENEX.Module.Electric
         private byte supplyMode = 0;
 
         internal ElectricalHartChannel(ElectricalChannelItem item, ChannelGroup isCHAGroup, string name, short unitId, double lrv, double urv, double lowerLimit, double upperLimit, int digits, int minDigits, int maxDigits, int deciamls)
-            : base(item, isCHAGroup, name, unitId, lrv, urv, lowerLimit, upperLimit, digits, minDigits, maxDigits, deciamls)
+            : base(item, isCHAGroup, name, unitId, lrv, urv, lowerLimit, upperLimit, digits, minDigits, maxDigits, deciamls, string.Empty, ImagesManager.Ch_Hart, ImagesManager.Ch_Hart)
         {
             HART = new Hart(HartPortName);
         }
