@@ -163,6 +163,9 @@ namespace ALVENEX.UI.Components
             if (_box!=null)
             {
                 _box.Close();
+                // Mono drops the close while another form shown modally is the active one (a box shut
+                // before its own activation has come in); disposing takes the window down then too.
+                _box.Dispose();
                 ALVENEX.Windows.Utils.SplashParentUnEnable = false;
                 _box = null;
                 _parent = null;
