@@ -100,6 +100,17 @@ namespace ALVENEX.Module.Electric
             get { return IsShowingDeviceValue && deviceUnit != null ? deviceUnit : base.Unit; }
         }
 
+        /// <summary>The channel's limits (-31 ~ 31) are the loop current's; a device variable has none here.</summary>
+        public override double LowerLimit
+        {
+            get { return IsShowingDeviceValue ? double.MinValue : base.LowerLimit; }
+        }
+
+        public override double UpperLimit
+        {
+            get { return IsShowingDeviceValue ? double.MaxValue : base.UpperLimit; }
+        }
+
         bool IsShowingDeviceValue
         {
             get { return IsHartConnected && proccessItem != HartProcessItem.LoopCurrent && !double.IsNaN(devicePV); }
