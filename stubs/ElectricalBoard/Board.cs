@@ -1,6 +1,7 @@
 // Stands in for the electrical measurement board: keeps what the program sets (channel setup,
 // 24 V supply, product type, CJC R0 values, zero offsets, calibration data, sensor store) and reads
-// values that follow from the channel setup and the block temperature of the state file.
+// values that follow from the channel setup and the block temperature of the state file, or in a
+// self-test its internal references.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -17,6 +18,7 @@ namespace ElectricalBoard
         public readonly Transmitter Transmitter = new Transmitter();
 
         readonly int[] items = { 0xFFFF, 0xFFFF, 0xFFFF, 0xFFFF };
+        int selfTest = 0xFF;      // the self-test item (570) until the next channel setup (554)
         readonly float[] cjcR0 = { 100f, 100f, 100f, 100f, 100f, 100f };
         readonly Dictionary<int, float> zero = new Dictionary<int, float>();
         readonly Dictionary<int, byte[]> calibration = new Dictionary<int, byte[]>();
@@ -85,6 +87,20 @@ namespace ElectricalBoard
             return zero.TryGetValue(code, out offset) ? value - offset : value;
         }
 
+        /// <summary>
+        /// What the input of channel B (b) or A reads: its channel code, or in a self-test the internal
+        /// reference the item routes to it: a channel's mA (mA), resistance (Ω) and 12 V / 30 V (V) items
+        /// to that channel, the shorted thermocouple inputs (mV) and the cold junction temperatures (°C) to both.
+        /// </summary>
+        float Input(bool b)
+        {
+            int t = selfTest;
+            if (t == 2 || t == 3) return 0f;
+            if (t == 4 || t == 5) return Ambient;
+            if ((t <= 17 && (t % 2 == 1) == b) || (t >= 23 && t <= 26 && (t % 2 == 0) == b)) return t <= 1 ? 0.245f : t <= 17 ? 6.5f : 2.75f;
+            return Read(items[b ? 2 : 0]);
+        }
+
         static void Put(List<byte> bytes, float value)
         {
             byte[] b = BitConverter.GetBytes(value);
@@ -98,7 +114,7 @@ namespace ElectricalBoard
             bool refOnline = State("ref", 0f) != 0;
             List<byte> b = new List<byte>();
             b.Add((byte)(refOnline ? 0x02 : 0x00));
-            float a = Read(items[0]), bv = Read(items[2]);
+            float a = Input(false), bv = Input(true);
             float coldA = Pt(cjcR0[2], Ambient), coldB = Pt(cjcR0[3], Ambient), reference = refOnline ? Read(18) : float.NaN;
             float[] main = mode == 0 ? new[] { a, bv, coldA, coldB, reference }
                 : mode == 3 ? new[] { a, a, bv, bv, coldA, Pt(cjcR0[2], Ambient), coldB, Pt(cjcR0[3], Ambient), reference, reference, Pt(cjcR0[5], Ambient), Pt(cjcR0[5], Ambient) }
@@ -148,6 +164,7 @@ namespace ElectricalBoard
                     break;
                 case 554:
                     for (int i = 0; i < 4; i++) items[i] = U16(d, 2 * i);
+                    selfTest = 0xFF;
                     break;
                 case 555: reply = Poll(d.Length > 1 ? d[1] : 0); break;
                 case 556: cjcR0[d[0]] = Transmitter.Float(d, 1); break;
@@ -160,7 +177,8 @@ namespace ElectricalBoard
                     }
                 case 559: category = d[0]; break;
                 case 560: reply = new byte[] { category }; break;
-                case 570: case 573: case 710: case 991: case 994: case 995: case 999: break;
+                case 570: selfTest = d[0]; break;
+                case 573: case 710: case 991: case 994: case 995: case 999: break;
                 case 600:
                     {
                         List<byte> b = new List<byte>();
