@@ -84,14 +84,12 @@ namespace WindowsCE
 
         /// <summary>
         /// The main board's ADC (12 bits, 0 to 1.8 V): channel 0 reads the 3.3 V rail through its divider
-        /// 300/1300, 1 the supply through 40.2/1040.2 (30 V on the low-temperature dry block, 24 V on the
-        /// high-temperature one: ALVENEX_CONTROLLER=high), 2 the 12 V rail through 51/1051, 3 the 5 V rail
+        /// 300/1300, 1 the 24 V supply through 40.2/1040.2, 2 the 12 V rail through 51/1051, 3 the 5 V rail
         /// through 200/1200; each rail stands a little off its nominal value, as a real one does.
         /// </summary>
         private static int Adc(int channel)
         {
-            double supply = Environment.GetEnvironmentVariable("ALVENEX_CONTROLLER") == "high" ? 24.1 : 30.1;
-            double[] volts = { 3.31 * 300 / 1300, supply * 40.2 / 1040.2, 12.06 * 51 / 1051, 5.03 * 200 / 1200 };
+            double[] volts = { 3.31 * 300 / 1300, 24.1 * 40.2 / 1040.2, 12.06 * 51 / 1051, 5.03 * 200 / 1200 };
             if (channel < 0 || channel >= volts.Length) return 0;
             return (int)Math.Round(volts[channel] / 1.8 * 4095);
         }
