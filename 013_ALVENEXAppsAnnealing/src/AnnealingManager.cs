@@ -153,7 +153,7 @@ namespace ALVENEX.Apps.Annealing
                             // Up to three attempts one second apart. If all fail, the failure is
                             // reported, the controller goes back to measurement, and the thread
                             // ends in Ready.
-                            if (Controller.Entity.SetTargetValue(annealingValue, TargetDeviation,0, OnTargetArrival, 1, Stability, Stability))
+                            if (Controller.Entity.SetTargetValue(annealingValue, RatePreMintueFast,0, OnTargetArrival, 1, Stability, Stability))
                             {
                                 Status = AnnealingProcess.Heating;
                                 break;
@@ -203,10 +203,10 @@ namespace ALVENEX.Apps.Annealing
                                 }
                                 else
                                 {
-                                    // 30 per minute becomes 30 / 60 = 0.5 per second for the
-                                    // controlled descent to coolValue.
+                                    // The controlled descent to coolValue at 30 per minute
+                                    // (0.5 per second); the controller takes the rate per minute.
                                     double k = RatePreMintueFast;
-                                    if (Controller.Entity.SetTargetValue(coolValue, k / 60, 0, OnTargetArrival, 1, Stability, Stability))
+                                    if (Controller.Entity.SetTargetValue(coolValue, k, 0, OnTargetArrival, 1, Stability, Stability))
                                     {
                                         Status = AnnealingProcess.Coooling;
                                         break;

@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Threading;
+using ALVENEX.Apps.Annealing;
 using ALVENEX.Module.Controller;
 using SelreFen.Application.Core;
 using Xunit;
@@ -107,6 +108,12 @@ namespace ALVENEX.Tests
                 Assert.Equal(311, controller.URV, 3);
                 Assert.Equal(311, controller.SetpointUpper, 3);
                 controller.TemperatureUnit = TemperatureUnit.C;
+
+                // Annealing heats at 30 °C/min: the board is sent 0.5 °C/s.
+                AnnealingManager annealing = new AnnealingManager(new AnnealingConfig("ANX") { AnnealingTemperature = 60, CoolingTemperature = 50, AnnealingTime = TimeSpan.FromMinutes(1) });
+                annealing.Start();
+                Assert.True(WaitFor(() => annealing.Status == AnnealingProcess.Heating && controller.Livedata.TargetSlewRate == 0.5f, 10000));
+                annealing.Stop();
 
                 Assert.True(controller.SetMeasure());
                 Assert.True(WaitFor(() => controller.Status == ControlStatus.Measure && controller.Livedata.Status == ControlStatus.Measure, 5000));
