@@ -177,7 +177,8 @@ namespace App.Updater
                     else
                     {
                         Log.WriteLine("Controller", "Command 999 Failed, Abort update.");
-                        // This early return leaves COM3 open and does not set Message.
+                        // This early return closes COM3 and does not set Message.
+                        ware.Close();
                         return false;
                     }
                     ///
@@ -238,6 +239,8 @@ namespace App.Updater
                     Message.Message = ex.Message;
                     Log.WriteLine("Controller", ex.Message);
                     Log.WriteLine("Controller StackTrace", ex.StackTrace);
+                    if (ware.IsOpen)
+                        ware.Close();
                     Splash.Entity.ShowMessage(ex.Message);
                     return false;
                 }
