@@ -267,8 +267,7 @@ namespace App.Updater
                                                 //接收响应帧完成
                                                 response = new CSTLoaderV2Response(recvedList.GetRange(headerPos, tlen));
                                                 // This break leaves only the inner read loop; the
-                                                // outer loop ends on the one-second timeout and not
-                                                // when a response is found.
+                                                // outer loop then ends because a response was found.
                                                 break;
                                             }
                                         }
@@ -305,7 +304,7 @@ namespace App.Updater
 
                 // The timeout is counted from the first write, so about one second of repeated
                 // attempts is allowed in all.
-                if ((DateTime.Now - tempTime).TotalSeconds > 1)
+                if (response != null || (DateTime.Now - tempTime).TotalSeconds > 1)
                 {
                     //超时
                     break;
@@ -829,10 +828,13 @@ namespace App.Updater
             iVersion version = new iVersion();
             // The whole file is read and decoded as ASCII so the version pattern can be searched
             // for in it; only the first match is used.
-            FileStream reader = File.Open(fileName, FileMode.Open);
-            byte[] bytes = new byte[reader.Length];
-            reader.Read(bytes, 0, bytes.Length);
-            reader.Close();
+            byte[] bytes;
+            using (FileStream reader = File.Open(fileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+            {
+                bytes = new byte[reader.Length];
+                reader.Read(bytes, 0, bytes.Length);
+                reader.Close();
+            }
             // Bytes that are not ASCII become '?', so the text only lines up with the version
             // pattern where the file holds plain ASCII.
             string text = Encoding.ASCII.GetString(bytes, 0, bytes.Length);
