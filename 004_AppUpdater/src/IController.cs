@@ -205,6 +205,7 @@ namespace App.Updater
             }
             catch (Exception e)
             {
+                this.Close();
                 Log.WriteLine("IController", e.Message);
                 Log.WriteLine("IController StackTrace", e.StackTrace);
 
