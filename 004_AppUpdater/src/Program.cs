@@ -66,7 +66,7 @@ namespace App.Updater
                 UpdateHelper.KillApps();
 
                 var docDir = new DirectoryInfo(string.Format("{0}\\UpdatePackages", Utility.StartupPath));
-                System.IO.FileSystemInfo[] packages = docDir.GetFileSystemInfos();
+                System.IO.FileSystemInfo[] packages = docDir.Exists ? docDir.GetFileSystemInfos() : new System.IO.FileSystemInfo[0];
                 string packageSelected = string.Empty;
                 if (packages.Length > 0)
                 {
