@@ -198,9 +198,9 @@ namespace App.Updater
                 string hostConfigPath = string.Format(@"{0}\Profiles\ALVENEX.Host", FilePath.UserData);
                 string hostconfigPath = string.Format(@"{0}\Profiles\ALVENEX.Configuration.Host", FilePath.UserData);
                 if (File.Exists(hostConfigPath))
-                    File.Copy(hostConfigPath, string.Format(@"{0}\Application\Profiles\ALVENEX.Host", servicePath));
+                    File.Copy(hostConfigPath, string.Format(@"{0}\Application\Profiles\ALVENEX.Host", servicePath), true);
                 if (File.Exists(hostconfigPath))
-                    File.Copy(hostconfigPath, string.Format(@"{0}\Application\Profiles\ALVENEX.Configuration.Host", servicePath));
+                    File.Copy(hostconfigPath, string.Format(@"{0}\Application\Profiles\ALVENEX.Configuration.Host", servicePath), true);
 
                 string[] appPath = Directory.GetFileSystemEntries(sourceStartup);
                 foreach (string path in appPath)
