@@ -18,11 +18,13 @@ namespace App.Updater.Ware
     public class CstV2Loader_Power : CstV2Loader
     {
         public const string PortName = "COM3";
+        private readonly string connectPortName;
         public byte SubAddress { get; private set; }
         public CstV2Loader_Power(byte subAddress) : this(subAddress,"COM3") { }
         public CstV2Loader_Power(byte subAddress,string portName) : base(portName, 115200, Parity.None, 8, StopBits.One)
         {
             this.SubAddress = subAddress;
+            this.connectPortName = portName;
             // Initial and running rates are equal, so the rate-change steps in UpgradeFirmware are
             // skipped for this module.
             LoaderInitialBaudRate = 115200;
@@ -61,7 +63,7 @@ namespace App.Updater.Ware
             //强制重连
             Close();
 
-            SerialClient client = new SerialClient(PortName, 115200, Parity.None, 8, StopBits.One);
+            SerialClient client = new SerialClient(connectPortName, 115200, Parity.None, 8, StopBits.One);
             iCppiDispatcher controller = new iCppiDispatcher(client);
 
             // The Connect result is not checked here; a failed open surfaces as a non-OK response.
@@ -84,7 +86,7 @@ namespace App.Updater.Ware
             //强制重连
             Close();
 
-            SerialClient client = new SerialClient(PortName, 115200, Parity.None, 8, StopBits.One);
+            SerialClient client = new SerialClient(connectPortName, 115200, Parity.None, 8, StopBits.One);
             iCppiDispatcher controller = new iCppiDispatcher(client);
 
             client.Connect();
@@ -119,7 +121,7 @@ namespace App.Updater.Ware
             Close();
 
             bool retval = false;
-            SerialClient client = new SerialClient(PortName, 115200, Parity.None, 8, StopBits.One);
+            SerialClient client = new SerialClient(connectPortName, 115200, Parity.None, 8, StopBits.One);
             iCppiDispatcher controller = new iCppiDispatcher(client);
 
             // Requests are wrapped for the controller and sent to channel 21 at dtmAddress; only
@@ -154,7 +156,7 @@ namespace App.Updater.Ware
 
             bool retval = false;
 
-            SerialClient client = new SerialClient(PortName, 115200, Parity.None, 8, StopBits.One);
+            SerialClient client = new SerialClient(connectPortName, 115200, Parity.None, 8, StopBits.One);
             iCppiDispatcher controller = new iCppiDispatcher(client);
 
             // Same as above: a failed connect leaves the shared connection closed.
@@ -203,7 +205,7 @@ namespace App.Updater.Ware
             Close();
 
             //打开本地连接
-            SerialClient client = new SerialClient(PortName, 115200, Parity.None, 8, StopBits.One);
+            SerialClient client = new SerialClient(connectPortName, 115200, Parity.None, 8, StopBits.One);
             if (!client.Connect())
                 return false;
 
@@ -288,7 +290,12 @@ namespace App.Updater.Ware
                     if (Cmd_SoftReset_HandShake())
                     {
                         //发地址,切换baudrate。
-                        if (LoaderInitialBaudRate != LoaderRunningBaudRate && Cmd_ChangeBaudRate(LoaderRunningBaudRate))
+                        if (LoaderInitialBaudRate == LoaderRunningBaudRate)
+                        {
+                            retval = true;
+                            handshakeSuccessed = true;
+                        }
+                        else if (Cmd_ChangeBaudRate(LoaderRunningBaudRate))
                         {
                             Controller.Reboot();
                             //切换波特率成功，按照一半工作事已经成功了，下载需要的软件
@@ -305,8 +312,8 @@ namespace App.Updater.Ware
 
                 if (!retval)
                     throw new IWareException(IWareException.SOFT_RESET_FAILED, "soft reset failed");
-                // handshakeSuccessed is set only inside the rate-change branch, so it must succeed
-                // for the soft path to reach the download.
+                // handshakeSuccessed is set only after the handshake and, when the rates differ, a
+                // successful rate change, so these must succeed for the soft path to reach the download.
                 if (!handshakeSuccessed)
                     throw new IWareException(IWareException.HAND_SHAKE_FAILED, "hand shake failed");
             }
