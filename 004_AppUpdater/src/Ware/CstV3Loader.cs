@@ -572,7 +572,7 @@ namespace App.Updater.Ware
             int packetCount = (data.Length - 1) / param.PackageLength + 1;
 
             //擦除Flash
-            if (Cmd_EraseFlash(param.InnerFlashStartAddress, (UInt32)fileLength, param.FlashEraseResponseTimeMilliSecond))
+            if (Cmd_EraseFlash(param.InnerFlashStartAddress, (UInt32)data.Length, param.FlashEraseResponseTimeMilliSecond))
             {
                 //下载固件
                 int i = 0, index, count;
