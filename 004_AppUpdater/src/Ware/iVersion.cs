@@ -46,8 +46,8 @@ namespace App.Updater.Ware
 
             for (int i = 0; i < values.Length && i < values1.Length; i++)
             {
-                uint value = uint.Parse(values[i]);
-                uint value1 = uint.Parse(values1[i]);
+                uint value = uint.Parse(Regex.Match(values[i], @"^[0-9]+").Value);
+                uint value1 = uint.Parse(Regex.Match(values1[i], @"^[0-9]+").Value);
 
                 if (value > value1) return 1;
                 else if (value < value1) return -1;
