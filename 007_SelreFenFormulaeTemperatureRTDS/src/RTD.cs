@@ -429,8 +429,7 @@ namespace SelreFen.Formulae.Temperature.RTDS
             Cu426_TtoR);
 
         /// <summary>
-        /// R0 is 9.035, the only value at which Cu427_RtoT's fixed thresholds match its segment
-        /// boundaries.
+        /// R0 is 9.035; Cu427_RtoT scales its segment thresholds by R0.
         /// </summary>
         public static readonly RTD Cu10_427 = new RTD(
            string.Empty,
@@ -1646,11 +1645,11 @@ namespace SelreFen.Formulae.Temperature.RTDS
             double highScale = 1.641145;
             double highA = RTD_CA[2, 0];
             double highB = RTD_CA[2, 1];
-            // These fixed ohm thresholds equal the segment boundaries at -50 °C and 150 °C only
-            // for R0 = 9.035 (9.035 × 0.786285 = 7.1041, 9.035 × 1.641145 = 14.8277). They are not
+            // These ohm thresholds equal the segment boundaries at -50 °C and 150 °C for any R0
+            // (for R0 = 9.035: 9.035 × 0.786285 = 7.1041, 9.035 × 1.641145 = 14.8277). They are
             // scaled by R0.
-            double rLow = 7.1041;
-            double rHigh = 14.8277;
+            double rLow = R0 * (1 - 50 * midA);
+            double rHigh = highScale * R0;
             double qa, qb, qc;
 
             if (r < rLow)
