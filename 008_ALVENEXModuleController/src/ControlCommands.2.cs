@@ -111,7 +111,7 @@ namespace ALVENEX.Module.Controller
                 byte[] buff = responseTelegram.ResponseData;
                 // The response is laid out as a 4-byte time at offset 0, a status byte at offset 4
                 // and a 4-byte float target at offset 5, so at least 9 bytes are expected.
-                time = IBitConverter.ToUInt32(buff, 0, false);
+                time = IBitConverter.ToUInt32(buff, 0, true);
                 status = (ControlStatus)(buff[4]);
                 targetValue = IBitConverter.ToSingle(buff, 5, true);
                 return true;

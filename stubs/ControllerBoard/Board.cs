@@ -112,10 +112,7 @@ namespace ControllerBoard
                 case 0x0204: reference = d[0]; return Ok;
                 case 0x0205: coolPwm = F(d, 0); return Ok;
                 case 0x0206: timeOutAction = (byte[])d.Clone(); return Ok;
-                case 0x0207:
-                    // The time goes back high byte first, as GetControlTimeOutAction reads it.
-                    return IBitConverter.GetBytes(IBitConverter.ToUInt32(timeOutAction, 0, true), false)
-                        .Concat(timeOutAction.Skip(4)).ToArray();
+                case 0x0207: return timeOutAction;
                 case 0x0208: heatingPieceTarget = F(d, 0); return Ok;
                 case 0x0209: comparison = (byte[])d.Clone(); return Ok;
                 case 0x020A: return comparison;
