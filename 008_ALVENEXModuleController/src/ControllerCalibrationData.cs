@@ -126,7 +126,7 @@ namespace ALVENEX.Module.Controller
         }
         public ControllerCalibrationData(ControllerCalibrationData src)
              : this(src.UnitID, src.CalPoints, src.Actuals, src.Displays, (DateTime)src.Date)
-        { }
+        { type = src.Type; }
 
         public virtual byte[] Datagram
         {
