@@ -935,7 +935,7 @@ namespace ALVENEX.Module.Controller.Diagnosis
             {
                 // Fails at or below 70 percent of the target times 4800. A target of 0.5 gives
                 // 1680. Judged only while online; offline passes always count as good.
-                fanSpeed = Controller.Entity.Livedata.MainFanSpeed <= Controller.Entity.Livedata.MainFanTargetSpeed * 4800 * 0.7;
+                fanSpeed = Controller.Entity.Livedata.MainFanTargetSpeed > 0 && Controller.Entity.Livedata.MainFanSpeed <= Controller.Entity.Livedata.MainFanTargetSpeed * 4800 * 0.7;
             }
 
             ushort curItemCode = TBoardCode.Control_CascadeFan_Rate;
