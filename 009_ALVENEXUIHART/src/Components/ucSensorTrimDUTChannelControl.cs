@@ -295,7 +295,8 @@ namespace ALVENEX.UI.HART.Components
 
                                 if (isIncludeMinSpan)
                                 {
-                                    minSpan = Units.Convert(minSpan, this.targetDevice.TargetTrimSensorSystemUnit, this.ConformTrimUnit);
+                                    minSpan = Units.Convert(minSpan, this.targetDevice.TargetTrimSensorSystemUnit, this.ConformTrimUnit)
+                                        - Units.Convert(0.0d, this.targetDevice.TargetTrimSensorSystemUnit, this.ConformTrimUnit);
                                     minSpanValue = minSpan.ToString("F02");
                                 }
                         }
@@ -406,7 +407,8 @@ namespace ALVENEX.UI.HART.Components
 
                                 if (isIncludeMinSpan)
                                 {
-                                    minSpan = Units.Convert((double)minSpan, this.targetDevice.TargetTrimSensorSystemUnit, this.ConformTrimUnit);
+                                    minSpan = Units.Convert((double)minSpan, this.targetDevice.TargetTrimSensorSystemUnit, this.ConformTrimUnit)
+                                        - Units.Convert(0.0d, this.targetDevice.TargetTrimSensorSystemUnit, this.ConformTrimUnit);
                                     minSpanValue = ((double)minSpan).ToString("F02");
                                 }
                         }
