@@ -168,7 +168,7 @@ namespace ALVENEX.UI.HART.Components
                     {
                         // The deviation is stored in Celsius, so the value entered in the display
                         // unit is converted back before it is saved.
-                        controller.CtrlOptions.ControlDifferentialCelsius = SelreFen.Application.Core.TemperatureUnit.ConvertDiffToCelsius((float)dlg.DiffValue, controller.TemperatureUnit);
+                        controller.CtrlOptions.ControlDifferentialCelsius = SelreFen.Application.Core.TemperatureUnit.ConvertDiffToCelsius((float)dlg.DiffValue, SystemSettings.SystemTemperatureUnit);
                         okstatus = controller.SetAutoControlParam(ControlStatus.Control, value, dlg.DiffValue, controller.TemperatureUnit, controller.CtrlOptions.SlewRatePerSeconds);
                     }
                     else{
