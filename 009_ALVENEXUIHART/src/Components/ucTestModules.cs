@@ -359,6 +359,14 @@ namespace ALVENEX.UI.HART.Components
 		{
 			UIHelper.UIThreadSafe(this, () =>
 			{
+				if (this.DisplayUnit != null)
+				{
+					double lrv = Unit.Convert(Channel.LRV, Channel.Unit, this.DisplayUnit);
+					double urv = Unit.Convert(Channel.URV, Channel.Unit, this.DisplayUnit);
+					this.btnRange.Text = string.Format("({0} ~ {1})", BaseChannel.TrimF(lrv, Channel.Decimals), BaseChannel.TrimF(urv, Channel.Decimals));
+					this.lblUnit.Text = this.DisplayUnit.Name;
+					return;
+				}
 				this.lblUnit.Text = unit.Name;
 				// Here the range uses RangeText, not the unitless text the Channel setter shows.
 				this.btnRange.Text = Channel.RangeText;
