@@ -204,9 +204,9 @@ namespace ALVENEX.UI.HART
             {
                if (null != itemA) ConnectToDevices(itemA.Device, null);
             }
-            // Setting DialogResult on the modal dialog closes it with OK, even when no item was
-            // picked.
-            this.DialogResult = DialogResult.OK;
+            // Without channel A the modal dialog closes with OK at once. Otherwise t_Tick closes
+            // it once the connected device's info has been read.
+            if (!isCHAEnable) this.DialogResult = DialogResult.OK;
         }
 
         protected override void OnClosed(EventArgs e)
