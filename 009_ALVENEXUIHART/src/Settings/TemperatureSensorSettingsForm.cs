@@ -388,7 +388,10 @@ namespace  ALVENEX.UI.HART.Settings
                                         // list draws from.
                                         Param writeParam = param.Clone();
                                         if(writeParam.SetValue(nb.ValueF) == -1)
+                                        {
+                                            this.SensorSettingWritten(writeParam);
                                             return;
+                                        }
                                         try
                                         {
                                             HartError hartError = this.hartChannel.HART.OnlineHartDDDevice.SendCommand(writeParam.WriteCommand, writeParam.WriteCommand.GetRequestData());
@@ -449,7 +452,10 @@ namespace  ALVENEX.UI.HART.Settings
                                         this.writeSensorSettingException = null;
                                         Param writeParam = param.Clone();
                                         if (writeParam.SetValue((uint)nb.Value) == -1)
+                                        {
+                                            this.SensorSettingWritten(writeParam);
                                             return;
+                                        }
                                         try
                                         {
                                             HartError hartError = this.hartChannel.HART.OnlineHartDDDevice.SendCommand(writeParam.WriteCommand, writeParam.WriteCommand.GetRequestData());
