@@ -28,6 +28,7 @@ namespace Alvenex
 		public void Clear()
 		{
 			panel1.Items.Clear();
+			actualDrawing = -1;
 		}
 
 
@@ -72,7 +73,7 @@ namespace Alvenex
 		{
 
 			CPoint p = Methods.ToRaster((CPoint)e.Location, raster);
-			// actualDrawing is never reset to -1, so later moves with the left button down keep
+			// actualDrawing is only reset to -1 by Clear, so later moves with the left button down keep
 			// stretching the last shape.
 			if (actualDrawing != -1)
 			{
