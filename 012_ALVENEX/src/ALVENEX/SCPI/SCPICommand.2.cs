@@ -432,6 +432,12 @@ namespace ALVENEX.SCPI
                 return false;
             }
             
+            if (virtualKey == null || virtualKey.GetValue(key) == null)
+            {
+                AddMessageToErrorQueue(ExecutionError.InvalidParameterValue, commandInfo);
+                return false;
+            }
+
             switch (virtualKey.GetValueKind(key))
             {
                 case RegistryValueKind.Binary:
@@ -531,6 +537,12 @@ namespace ALVENEX.SCPI
                 key = TrimQuoteStr(commandInfo.ParamInfo[1].Value);
             }
             else
+            {
+                AddMessageToErrorQueue(ExecutionError.InvalidParameterValue, commandInfo);
+                return false;
+            }
+
+            if (virtualKey == null || virtualKey.GetValue(key) == null)
             {
                 AddMessageToErrorQueue(ExecutionError.InvalidParameterValue, commandInfo);
                 return false;
