@@ -417,9 +417,9 @@ namespace ALVENEX.SCPI
             string hex = string.Empty;
             for (int i = 0; i < bytes.Length; i++)
             {
-                // Each byte is written without a leading zero. For example, 0x0A becomes "a" and
-                // 0xFF becomes "ff", so the text length varies with the data.
-                hex += Convert.ToString(bytes[i], 16);
+                // Each byte is written as two digits. For example, 0x0A becomes "0a" and
+                // 0xFF becomes "ff", so the text length is twice the byte count.
+                hex += bytes[i].ToString("x2");
             }
             CRCEntity crcObj = new CRCEntity(CRCCoding.BTS);
             //校验和
