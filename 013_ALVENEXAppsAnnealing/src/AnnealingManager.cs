@@ -236,9 +236,9 @@ namespace ALVENEX.Apps.Annealing
                         else
                         {
                             // Covers natural cooling, and a controlled descent whose arrival
-                            // callback has not fired. Completion needs the reading within 0.5 of
-                            // coolValue.
-                            if (Math.Abs(coolValue - Controller.Entity.Livedata.Temperature) <= TargetDeviation)
+                            // callback has not fired. Completion needs the reading at or below
+                            // coolValue + 0.5.
+                            if (Controller.Entity.Livedata.Temperature - coolValue <= TargetDeviation)
                             {
                                 Status = AnnealingProcess.Compelete;
                             }
@@ -294,10 +294,17 @@ namespace ALVENEX.Apps.Annealing
 
         public void Stop()
         {
-            // The worker is not aborted. It exits at its next check of isRunning, while the
-            // controller is forced back to measurement here.
+            // The worker gets 200 ms to exit at its next check of isRunning and is aborted
+            // otherwise, then the controller is forced back to measurement here.
             isRunning = false;
-            Thread.Sleep(100);
+            if (OnRunning != null && OnRunning != Thread.CurrentThread)
+            {
+                if (!OnRunning.Join(200))
+                {
+                    OnRunning.Abort();
+                }
+                OnRunning = null;
+            }
             Controller.Entity.SetMeasure();
             Status = AnnealingProcess.Ready;
         }
