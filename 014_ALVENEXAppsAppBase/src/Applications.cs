@@ -127,6 +127,9 @@ namespace ALVENEX.Apps.AppBase
             // IApplication loaded from a second copy of this assembly will not match.
             foreach (Type type in types)
             {
+                // Abstract classes and interfaces cannot be created, so they are passed over.
+                if (type.IsAbstract)
+                    continue;
                 Type[] interfaces = type.GetInterfaces();
                 if (interfaces != null && interfaces.Length > 0)
                 {
@@ -179,15 +182,16 @@ namespace ALVENEX.Apps.AppBase
             // 完成初始化之后，再加载应用程序
             if (!Controller.IsControllerInitializeFinished)
             {
-                // The handler is attached before the event is created; if the controller finishes
-                // in between, the handler finds the event null.
-                Controller.OnControllerInitialized += new Controller.OnControllerInitializedHandle(Controller_OnControllerInitialized);
+                // The event is created before the handler is attached, so the handler never finds
+                // it null.
                 if (s_WaitControllerInitiedEvent == null)
                 {
                     s_WaitControllerInitiedEvent = new AutoResetEvent(false);
                 }
+                Controller.OnControllerInitialized += new Controller.OnControllerInitializedHandle(Controller_OnControllerInitialized);
                 // Blocks until the controller event fires, with no timeout.
-                s_WaitControllerInitiedEvent.WaitOne();
+                if (!Controller.IsControllerInitializeFinished)
+                    s_WaitControllerInitiedEvent.WaitOne();
             }
 
             // Apps is replaced, not filled in place, so a reference taken earlier still holds the
@@ -201,8 +205,7 @@ namespace ALVENEX.Apps.AppBase
 
             if (s_WaitControllerInitiedEvent != null)
             {
-                // The controller handler is never detached, so a later controller event would find
-                // this field null.
+                Controller.OnControllerInitialized -= new Controller.OnControllerInitializedHandle(Controller_OnControllerInitialized);
                 s_WaitControllerInitiedEvent.Close();
                 s_WaitControllerInitiedEvent = null;
             }
