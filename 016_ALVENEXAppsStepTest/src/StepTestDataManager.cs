@@ -352,6 +352,8 @@ namespace ALVENEX.Apps.StepTest
             }
             finally
             {
+                if (ReferenceEquals(conn, _SqlConn))
+                    _SqlConn = null;
                 conn = null;
             }
         }
