@@ -61,13 +61,14 @@ namespace ALVENEX.Apps.SwitchTest
             // Index 0 is "ON" and 1 is "OFF", matching the option order set in the designer.
             liChannelOpen.SelectedIndex = isEnable ? 0 : 1;
             liSwitchType.TailText = SwitchParams.GetSwitchTypeName(sParams.SwitchType);
+            ChSwitchType = sParams.SwitchType;
         }
 
         private List<SwitchCategory> types = new List<SwitchCategory>();
 
         /// <summary>
-        /// Set only when the user confirms a choice in the type list; until then it keeps its
-        /// default value.
+        /// Starts from the channel's saved switch type and changes when the user confirms a
+        /// choice in the type list.
         /// </summary>
         public SwitchCategory ChSwitchType
         {
