@@ -298,15 +298,18 @@ namespace ALVENEX.Apps.SwitchTest
         /// <param name="delaySec"></param>
         private void StartTem_OnTargetValueArrivedTick(double targetValue, int delaySec)
         {
-            float speed = this.configration.ControlSpeed;
+            UIHelper.UIThread(this, delegate
+            {
+                float speed = this.configration.ControlSpeed;
 
-            // Arrival at the start-side target; the next leg runs to TempEnd at ControlSpeed. With
-            // Stroke 1 a repeat closes on this side. The count is advanced here when some enabled
-            // channel stayed silent in the leg, because then the switch handlers never counted it.
-            this.ResetTargetPoint(targetValue, this.configration.TempEnd, speed, this.EndTem_OnTargetValueArrivedTick, this.configration.Stroke == 1 &&
-                ((this.configration.ChaSwitchEnable && !this.isChaAction) || (this.configration.ChbSwitchEnable && !this.isChbAction)));
-            this.isRunningToEnd = true;
-            this.isCurrentRepeatEnd = false;
+                // Arrival at the start-side target; the next leg runs to TempEnd at ControlSpeed. With
+                // Stroke 1 a repeat closes on this side. The count is advanced here when some enabled
+                // channel stayed silent in the leg, because then the switch handlers never counted it.
+                this.ResetTargetPoint(targetValue, this.configration.TempEnd, speed, this.EndTem_OnTargetValueArrivedTick, this.configration.Stroke == 1 &&
+                    ((this.configration.ChaSwitchEnable && !this.isChaAction) || (this.configration.ChbSwitchEnable && !this.isChbAction)));
+                this.isRunningToEnd = true;
+                this.isCurrentRepeatEnd = false;
+            });
         }
         /// <summary>
         /// Shared turn-around step for both arrival callbacks. A leg in which no enabled channel
@@ -360,15 +363,18 @@ namespace ALVENEX.Apps.SwitchTest
         /// <param name="delaySec"></param>
         private void EndTem_OnTargetValueArrivedTick(double targetValue, int delaySec)
         {
-            // With Stroke 0 only the leg towards TempEnd is measured, so the way back to TempStart
-            // runs at the maximum rate. With Stroke 1 both legs use ControlSpeed and a repeat
-            // closes on the start side, so only Stroke 0 counts a repeat here.
-            float speed = this.configration.Stroke == 0 ? Controller.Entity.CtrlFeature.MaxControlRate : this.configration.ControlSpeed;
+            UIHelper.UIThread(this, delegate
+            {
+                // With Stroke 0 only the leg towards TempEnd is measured, so the way back to TempStart
+                // runs at the maximum rate. With Stroke 1 both legs use ControlSpeed and a repeat
+                // closes on the start side, so only Stroke 0 counts a repeat here.
+                float speed = this.configration.Stroke == 0 ? Controller.Entity.CtrlFeature.MaxControlRate : this.configration.ControlSpeed;
             
-            this.ResetTargetPoint(targetValue, this.configration.TempStart, speed, this.StartTem_OnTargetValueArrivedTick, this.configration.Stroke == 0 &&
-                ((this.configration.ChaSwitchEnable && this.isChaAction == false) || (this.configration.ChbSwitchEnable && this.isChbAction == false)));
-            this.isRunningToEnd = false;
-            this.isCurrentRepeatEnd = false;
+                this.ResetTargetPoint(targetValue, this.configration.TempStart, speed, this.StartTem_OnTargetValueArrivedTick, this.configration.Stroke == 0 &&
+                    ((this.configration.ChaSwitchEnable && this.isChaAction == false) || (this.configration.ChbSwitchEnable && this.isChbAction == false)));
+                this.isRunningToEnd = false;
+                this.isCurrentRepeatEnd = false;
+            });
         }
         #endregion
 
