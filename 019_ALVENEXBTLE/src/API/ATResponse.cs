@@ -95,9 +95,9 @@ namespace ALVENEX.BTLE.API
                         {
                             if (response.Length > 1)
                             {
-                                // Writing into the existing array does not run the Data setter, so
-                                // an "ERR" payload here leaves Status OK.
-                                atResponse.Data[0] = response[1];
+                                // Assigning through the Data setter lets an "ERR" payload set
+                                // Status to ERROR.
+                                atResponse.Data = new string[] { response[1], null };
                                 atResponse.Command = response[0];
                             }
                             else
