@@ -77,8 +77,9 @@ namespace ALVENEX.BTLE
                 DiscardInputBuffer();
                 DiscardOutputBuffer();
 
-                // Each successful call adds another handler, so calling StartListen twice without
-                // StopListen raises the event twice per arrival.
+                // The handler is removed before it is added, so it stays subscribed only once
+                // however often StartListen is called.
+                Client.DataReceived -= Client_DataReceived;
                 Client.DataReceived += Client_DataReceived;
                 ALVENEX.Communication.Comm.SerialDataReceivedPump.Start(Client);
                 startListenEnable = true;
