@@ -97,7 +97,7 @@ namespace ALVENEX.BTLE
         /// uses the top bit, so the uint base is required.
         /// </summary>
         Central                                          = 0x80000000,
-        RealTimeRead0x40000000                           = 0x80000001,
+        RealTimeRead0x40000000                           = 0x40000000,
         AutoAdvertise                                    = 0x20000000,
         EnableMLDP                                       = 0x10000000,
 
