@@ -488,8 +488,9 @@ namespace ALVENEX.CloudClient.LinkToServer
                     if (e.Topic.Contains("cmds"))
                     {
                         SelreFen.MqttR.Client.MQRequest mqRequest = new ProtobufSerializer().Deserialize<SelreFen.MqttR.Client.MQRequest>(e.Message);
-                        ClientWrapper._client.topic = string.Format(DevTopics.Cmds_reply, ClientWrapper.ProductKey, ClientWrapper.DeviceSn, mqRequest.RequestId);
-                        ScpiListener.Entity.WriteToCommandBuffer(Encoding.UTF8.GetBytes(mqRequest.Content), ClientWrapper._client);
+                        LinkClient replyClient = new LinkClient(ClientWrapper.Client);
+                        replyClient.topic = string.Format(DevTopics.Cmds_reply, ClientWrapper.ProductKey, ClientWrapper.DeviceSn, mqRequest.RequestId);
+                        ScpiListener.Entity.WriteToCommandBuffer(Encoding.UTF8.GetBytes(mqRequest.Content), replyClient);
                     }
                     else if (e.Topic.Contains("bindverify"))
                     {
