@@ -629,6 +629,7 @@ namespace ALVENEX.Communication.Comm
             }
             catch
             {
+                Blocked = false;
                 return string.Empty;
             }
         }
@@ -665,6 +666,8 @@ namespace ALVENEX.Communication.Comm
             }
             catch
             {
+                this.DataReceived -= new SerialDataReceivedEventHandler(iSerialClient_DataReceived);
+                this.DataReceived += new SerialDataReceivedEventHandler(iSerialClient_DataReceived);
                 return false;
             }
         }
