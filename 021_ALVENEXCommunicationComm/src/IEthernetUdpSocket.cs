@@ -64,6 +64,8 @@ namespace ALVENEX.Communication.Comm
         {
             try
             {
+                if (client != null)
+                    client.Close();
                 t.Abort();
             }
             catch
@@ -78,7 +80,21 @@ namespace ALVENEX.Communication.Comm
             client = new UdpClient(new IPEndPoint(_localIP, Port));
             while (true)
             {
-                byte[] data = client.Receive(ref sourceIpAddress);
+                byte[] data;
+                try
+                {
+                    data = client.Receive(ref sourceIpAddress);
+                }
+                catch (SocketException ex)
+                {
+                    if (ex.SocketErrorCode == SocketError.ConnectionReset)
+                        continue;
+                    return;
+                }
+                catch (ObjectDisposedException)
+                {
+                    return;
+                }
                 if (data == null || data.Length <= 0)
                     continue;
 
