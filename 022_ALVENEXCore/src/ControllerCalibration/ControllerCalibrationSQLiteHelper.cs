@@ -192,10 +192,11 @@ namespace ALVENEX.Core.ControllerCalibration
         /// </summary>
         public static DataSet GetPage(string tableName, int offset, int count)
         {
-            // This overload ignores offset and count and returns the whole table, newest first.
+            // This overload returns one page of the whole row, newest first.
             StringBuilder command = new StringBuilder("SELECT * FROM ");
             command.Append(tableName);
             command.Append(" order by rowid desc");
+            command.AppendFormat(CultureInfo.InvariantCulture, " limit {0} offset {1}", count, offset);
             DataSet ds = SQLiteHelper.ExecuteDataSet(connection, command.ToString());
             return ds;
         }
