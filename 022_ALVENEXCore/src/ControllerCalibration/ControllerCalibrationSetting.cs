@@ -79,9 +79,9 @@ namespace ALVENEX.Core.ControllerCalibration
 
         public static bool UserDataSave(CalibrationDataInfo info, long rowId)
         {
-            // Sets the backing field directly, so the row id is not persisted to the profile here,
-            // unlike the property setter.
-            usedCalibrationRowid = rowId;
+            // Sets the row id through the property setter, so a changed row id is persisted to the
+            // profile.
+            UsedCalibrationRowid = rowId;
             TempCalibrationDataMgr.UpdateOtherCalDataInfo(info, CalibrationDataInfo.UserGuid);
             return true;
         }
