@@ -36,9 +36,8 @@ namespace ALVENEX.Core
             get { return this._extremums; }
             private set
             {
-                // If twice the trim count would use up the window, it is set to Capacity%2-1: 0
-                // for an odd capacity and -1 for an even one.
-                if (value * 2 >= this.Capacity) this._extremums = ((this.Capacity % 2) - 1);
+                // If twice the trim count would use up the window, it is set to 0 (no trimming).
+                if (value * 2 >= this.Capacity) this._extremums = 0;
                 else this._extremums = value;
             }
         }
