@@ -923,6 +923,8 @@ namespace ALVENEX.Core.Diagnosis
                     // Electric
                     _EBOpen24VLowLimit=float.Parse(Profile.GetValue(ElectricSection,"EBOpen24VLowLimit","20"));
                     _EBOpen24VHighLimit=float.Parse(Profile.GetValue(ElectricSection,"EBOpen24VHighLimit","28"));
+                    _EBOpen24VLowLimit_CH=float.Parse(Profile.GetValue(ElectricSection,"EBOpen24VLowLimit_CH","15"));
+                    _EBOpen24VHighLimit_CH=float.Parse(Profile.GetValue(ElectricSection,"EBOpen24VHighLimit_CH","28"));
                     _EBClose24VLimit=float.Parse(Profile.GetValue(ElectricSection,"EBClose24VLimit","0.5"));
                     _EB5VLowLimit=float.Parse(Profile.GetValue(ElectricSection,"EB5VLowLimit","4.8"));
                     _EB5VHighLimit=float.Parse(Profile.GetValue(ElectricSection,"EB5VHighLimit","5.8"));
