@@ -183,8 +183,9 @@ namespace ALVENEX.Core.Log4Function
                     offsetLength++;
 
                 _OffsetFromEnd--;
-                if (-_OffsetFromEnd >= _Reader.BaseStream.Length)
+                if (-_OffsetFromEnd > _Reader.BaseStream.Length)
                 {
+                    _Reader.BaseStream.Seek(0, SeekOrigin.Begin);
                     break;
                 }
 
