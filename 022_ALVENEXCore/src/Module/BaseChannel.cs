@@ -498,12 +498,13 @@ namespace ALVENEX.Core.Module
         protected void StartTargetDelayArrivedTimer()
         {
             // -1 gives a timer that never fires, 0 becomes 300 ms, and any other value is seconds,
-            // e.g. 5 gives 5000 ms. The period is 0, so each start fires once.
+            // e.g. 5 gives 5000 ms. A positive delay repeats at that interval; otherwise each start fires once.
             int mSecond = TargetDelaySeconds == -1 ? -1 : (TargetDelaySeconds == 0 ? 300 : TargetDelaySeconds * 1000);
+            int period = TargetDelaySeconds > 0 ? mSecond : 0;
             if (targetDealyArrivedTimer == null)
-                targetDealyArrivedTimer = new Timer(targetDelayArrivedTimerCallback, null, mSecond, 0);
+                targetDealyArrivedTimer = new Timer(targetDelayArrivedTimerCallback, null, mSecond, period);
             else
-                targetDealyArrivedTimer.Change(mSecond, 0);
+                targetDealyArrivedTimer.Change(mSecond, period);
         }
 
         protected void StopTargetDelayArrivedTimer()
