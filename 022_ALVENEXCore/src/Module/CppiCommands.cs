@@ -68,14 +68,13 @@ namespace ALVENEX.Core.Module
         #region 通用CPPI命令
 
         /// <summary>
-        /// Unlike the other getters, this checks Status directly instead of IsStatusOk, so a null
-        /// telegram is not handled here.
+        /// Like the other getters, this checks IsStatusOk, so a null telegram returns false.
         /// </summary>
         public bool GetFirmwareVersion(out iVersion v)
         {
             v = new iVersion();
             iCppiTelegram telegram = dispatcher.Execute(new iCppiTelegram(this.Address, DTIP_FIRMWARE_REVISION)) as iCppiTelegram;
-            if (telegram.Status == iCppiTelegramStatus.Ok)
+            if (iCppiTelegram.IsStatusOk(telegram))
             {
                 // Decodes only the first Length bytes of the block; trailing NULs and CR/LF
                 // padding from the device are trimmed next.
@@ -247,8 +246,15 @@ namespace ALVENEX.Core.Module
             {
                 // Wire format is 4 bytes: big-endian year, then month, then day. For example 07 E8
                 // 03 0F gives 2024-03-15. A zero month or day makes the DateTime constructor
-                // throw.
-                value = new DateTime(telegram.Block[0] << 8 | telegram.Block[1], telegram.Block[2], telegram.Block[3]);
+                // throw, and the call then returns false.
+                try
+                {
+                    value = new DateTime(telegram.Block[0] << 8 | telegram.Block[1], telegram.Block[2], telegram.Block[3]);
+                }
+                catch (ArgumentOutOfRangeException)
+                {
+                    return false;
+                }
                 return true;
             }
             return false;
@@ -279,7 +285,14 @@ namespace ALVENEX.Core.Module
             if (iCppiTelegram.IsStatusOk(telegram))
             {
                 // Uses the same 4-byte big-endian year/month/day layout as the manufacture date.
-                value = new DateTime(telegram.Block[0] << 8 | telegram.Block[1], telegram.Block[2], telegram.Block[3]);
+                try
+                {
+                    value = new DateTime(telegram.Block[0] << 8 | telegram.Block[1], telegram.Block[2], telegram.Block[3]);
+                }
+                catch (ArgumentOutOfRangeException)
+                {
+                    return false;
+                }
                 return true;
             }
             return false;
