@@ -81,11 +81,10 @@ namespace ALVENEX.Core.Module
         public bool GetFirmwareVersion(out iVersion v)
         {
             v = new iVersion();
-            // Command 0x06 with an empty payload and a 1200 ms policy. Unlike the other reads, the
-            // status is read directly, so a null or non-CppiV2 reply throws here instead of
-            // returning false.
+            // Command 0x06 with an empty payload and a 1200 ms policy. As with the other reads, a
+            // null or non-CppiV2 reply returns false.
             var telegram = Dispatcher.Execute(new SelreFen.Protocols.Cppi.iCppiV2Telegram(Address, 0x01, 0x06, new byte[] { }), new SelreFen.Protocols.Cppi.iCppiV2Policy(1200)) as SelreFen.Protocols.Cppi.iCppiV2Telegram;
-            if (telegram.Status == SelreFen.Protocols.Cppi.iCppiV2TelegramStatus.OK)
+            if (SelreFen.Protocols.Cppi.iCppiV2Telegram.IsStatusOk(telegram))
             {
                 // Only the first Length bytes are the reply text; the rest of Block is not read.
                 string text = System.Text.Encoding.ASCII.GetString(telegram.Block, 0, telegram.Length);
