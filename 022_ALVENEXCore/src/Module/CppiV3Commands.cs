@@ -153,6 +153,7 @@ namespace ALVENEX.Core.Module
                 new CppiV3Telegram(CppiV3TelegramVersion.R3, TargetAddress, SourceAddress, (ushort)CppiV3Code.GetTag, SerialNum, null)) as CppiV3Telegram;
             if (response.IsOK() && response.ResponseData.Length > 0)
             {
+                value = Encoding.ASCII.GetString(response.ResponseData, 0, response.ResponseData.Length);
                 for (int i = 0; i < response.ResponseData.Length; i++)
                 {
                     if (response.ResponseData[i] == 0x00)
