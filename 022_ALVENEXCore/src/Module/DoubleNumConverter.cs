@@ -98,7 +98,7 @@ namespace ALVENEX.Core.Module
                                         str = str.Insert(0, "-");
                                     else str += ch;
                                 }
-                                int len = str.Length;
+                                int len = str.TrimStart('-').Length;
                                 for (int i = 0; i < (int)lg - len + 1; i++)
                                 {
                                     str += '0';
