@@ -242,16 +242,16 @@ namespace ALVENEX.Core.Module
                         result.Add(SensorType);
                         //序列号16字节
                         Byte[] nameArray = new Byte[16];
-                        // Text fields are UTF-8, cut to 16 bytes and zero-padded; a cut can split
-                        // a multi-byte character.
+                        // Text fields are UTF-8, cut to at most 16 bytes on a character boundary
+                        // and zero-padded.
                         Byte[] tmpArray = Encoding.UTF8.GetBytes(Name);
-                        Array.Copy(tmpArray, 0, nameArray, 0, Math.Min(nameArray.Length, tmpArray.Length));
+                        Array.Copy(tmpArray, 0, nameArray, 0, Utf8CutLength(tmpArray, nameArray.Length));
                         result.AddRange(nameArray);
 
                         //产品编号  16字节
                         Byte[] snArray = new Byte[16];
                         tmpArray = Encoding.UTF8.GetBytes(SN);
-                        Array.Copy(tmpArray, 0, snArray, 0, Math.Min(snArray.Length, tmpArray.Length));
+                        Array.Copy(tmpArray, 0, snArray, 0, Utf8CutLength(tmpArray, snArray.Length));
                         result.AddRange(snArray);
 
                         // The year takes two bytes; month and day take one byte each.
@@ -263,7 +263,7 @@ namespace ALVENEX.Core.Module
 
                         Byte[] noteArray = new Byte[16];
                         tmpArray = Encoding.UTF8.GetBytes(Note);
-                        Array.Copy(tmpArray, 0, noteArray, 0, Math.Min(noteArray.Length, tmpArray.Length));
+                        Array.Copy(tmpArray, 0, noteArray, 0, Utf8CutLength(tmpArray, noteArray.Length));
                         result.AddRange(noteArray);
 
                         result.AddRange(IBitConverter.GetBytes(tMin, IsLittleEndian));
@@ -291,6 +291,16 @@ namespace ALVENEX.Core.Module
             }
 
             return result.ToArray();
+        }
+
+        private static Int32 Utf8CutLength(Byte[] bytes, Int32 max)
+        {
+            if (bytes.Length <= max)
+                return bytes.Length;
+            Int32 len = max;
+            while (len > 0 && (bytes[len] & 0xC0) == 0x80)
+                len--;
+            return len;
         }
 
         /// <summary>
