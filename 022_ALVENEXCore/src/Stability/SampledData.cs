@@ -276,10 +276,13 @@ namespace ALVENEX.Core.Stability
                 while (!isStop)
                 {
                     // Whole segments are counted while their max and min both stay near the
-                    // current value. The first segment that fails is scanned one sample at a time
-                    // from its head.
+                    // current value and within the target band, up to DwellSecond. The first
+                    // segment that fails is scanned one sample at a time from its head.
                     if (Math.Abs(segment.Value.StatisticInfo.GetMaxValue() - current) <= stabilityTolerance
-                        && Math.Abs(segment.Value.StatisticInfo.GetMinValue() - current) <= stabilityTolerance)
+                        && Math.Abs(segment.Value.StatisticInfo.GetMinValue() - current) <= stabilityTolerance
+                        && Math.Abs(segment.Value.StatisticInfo.GetMaxValue() - targetValue) <= targetTolerance
+                        && Math.Abs(segment.Value.StatisticInfo.GetMinValue() - targetValue) <= targetTolerance
+                        && stabstart + segment.Value.Count <= DwellSecond)
                     {
                         stabstart += segment.Value.Count;
                     }
@@ -287,7 +290,7 @@ namespace ALVENEX.Core.Stability
                     {
                         isStop = true;
                         //如果发现存在不成立的条件，则视当前段为 false 段，则将当前段中的i个数据进行重新处理，退出循环
-                        for (int i = 0; i < segment.Value.Count; i++)
+                        for (int i = 0; i < segment.Value.Count && stabstart < DwellSecond; i++)
                         {
                             index = segment.Value.Head - i;
                             if (index < 0)
