@@ -39,6 +39,8 @@ namespace ALVENEX.Core.Utils
 
             uint err = SelreFen.OS.Native.GetLastError();
 
+            SelreFen.OS.Native.CloseHandle(pHandle);
+
             return bRet;
         }
     }
