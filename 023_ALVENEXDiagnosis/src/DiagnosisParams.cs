@@ -51,6 +51,15 @@ namespace ALVENEX.Diagnosis
         /// </summary>
         static DiagnosisParams()
         {
+            LoadParams();
+        }
+
+        /// <summary>
+        /// Reads every limit from the profile, falling back to the string default when a key is
+        /// absent.
+        /// </summary>
+        private static void LoadParams()
+        {
             // One try covers every read. If a single value fails to parse, that line throws and
             // every assignment after it is skipped. Those later fields keep their
             // field-initializer values, and the error is discarded. A bad entry in the Electric
@@ -190,9 +199,8 @@ namespace ALVENEX.Diagnosis
 
         /// <summary>
         /// Removes the three sections from the profile so that the next read of each key falls back
-        /// to its built-in string default. The in-memory fields are not reset here. The values
-        /// already loaded stay in force until the static constructor runs again in a new process.
-        /// The role argument is not consulted.
+        /// to its built-in string default. The in-memory fields are then reloaded, so the defaults
+        /// take effect at once. The role argument is not consulted.
         /// </summary>
         public static void FactoryRestore(Roles role)
         {
@@ -201,6 +209,7 @@ namespace ALVENEX.Diagnosis
                 // All three sections go in one call. If it throws, the error is discarded and the
                 // caller gets no signal of whether any section was removed.
                 Profile.DeleteSections(new string[] { MainBoardSection, ControllerSection, ElectricSection });
+                LoadParams();
             }
             catch { }
         }
