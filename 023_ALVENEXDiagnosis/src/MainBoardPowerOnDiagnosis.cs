@@ -267,6 +267,16 @@ namespace ALVENEX.Diagnosis
                 catch
                 {
                    errorCopyMain = false;
+                   try
+                   {
+                       if (File.Exists(srcPath))
+                           File.Delete(srcPath);
+                       if (File.Exists(desPath))
+                           File.Delete(desPath);
+                   }
+                   catch
+                   { }
+                   return false;
                 }
 
                 string hashNewSD = GetMD5String(desPath, 1024 * 1024);
