@@ -35,11 +35,11 @@ namespace ALVENEX.Documenting.Errors
                     double errLowOffseted = 0;
                     if (errToleranceLow > 0)
                     {
-                        errLowOffseted = errToleranceHigh - errToleranceLow;
+                        errLowOffseted = (errToleranceLow + errToleranceHigh) / 2;
                     }
                     else
                     {
-                        errLowOffseted = errToleranceLow - errToleranceHigh;
+                        errLowOffseted = (errToleranceLow + errToleranceHigh) / 2;
                     }
                     return errValue > errLowOffseted ? (errValue - errLowOffseted) / (errToleranceHigh - errLowOffseted) : (errValue - errLowOffseted) / (errToleranceLow - errLowOffseted);
                 }
