@@ -206,7 +206,7 @@ namespace ALVENEX.Documenting.Runtime
         }
 
         /// <summary>
-        /// With two or more instruments neither contact slot is created and both stay null.
+        /// With two or more instruments slot 0 belongs to instrument 0 and slot 1 to instrument 1.
         /// </summary>
         private TRunningContactResultPointList[] _ContactRunningResultPointListArray = new TRunningContactResultPointList[2];
 
@@ -250,6 +250,8 @@ namespace ALVENEX.Documenting.Runtime
             {
                 _RunningResultPointListArray[0] = new TRunningProcessResultPointList(task.Instruments[0]);
                 _RunningResultPointListArray[1] = new TRunningProcessResultPointList(task.Instruments[1]);
+                _ContactRunningResultPointListArray[0] = new TRunningContactResultPointList(task.Instruments[0]);
+                _ContactRunningResultPointListArray[1] = new TRunningContactResultPointList(task.Instruments[1]);
             }
         }
 
