@@ -194,8 +194,9 @@ namespace ALVENEX.LiveDataLog
                 }
             }
             catch { }
-            // Not appending, so the new file starts empty and gets a header.
-            return new System.IO.StreamWriter(fileNameWithPath, false, System.Text.Encoding.ASCII);
+            // Appends only when the plain file could not be renamed; otherwise the new file starts
+            // empty and gets a header.
+            return new System.IO.StreamWriter(fileNameWithPath, File.Exists(fileNameWithPath), System.Text.Encoding.ASCII);
         }
 
         public static System.IO.StreamWriter GetCurrentWriter(DateTime curDate, out string fileNameWithPath)
