@@ -182,8 +182,8 @@ namespace ALVENEX.Module.Electric
         /// <param name="date">校准的日期</param>
         public ElectricCalibrationData(ushort calItemId, ushort calItemUnitId, float[] calPoints, float[] actuals, DateTime date)
         {
-            // Type is not taken from any source, so copies made by the two constructors below are
-            // always 'F'.
+            // Type is not taken from any source here; the two constructors below copy it from
+            // their source record.
             _calItemID = calItemId;
             _unitID = calItemUnitId;
             CalPoints = calPoints;
@@ -197,6 +197,7 @@ namespace ALVENEX.Module.Electric
         public ElectricCalibrationData(ElectricCalibrationData src)
             : this(src.CalItemID, src.UnitID, src.CalPoints, src.Actuals, (DateTime)src.Date)
         {
+            type = src.Type;
         }
 
         /// <summary>
@@ -207,6 +208,7 @@ namespace ALVENEX.Module.Electric
         public ElectricCalibrationData(ushort calItemId,ElectricCalibrationData src)
             :this(calItemId,src.UnitID,src.CalPoints,src.Actuals,(DateTime)src.Date)
         {
+            type = src.Type;
         }
         #endregion
         #region Override Methods
