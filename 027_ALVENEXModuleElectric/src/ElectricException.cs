@@ -247,7 +247,7 @@ namespace ALVENEX.Module.Electric
                 List<string> exceptionMessages = new List<string>();
 
                 //判断异常数据是否在正确范围
-                bool check = false;
+                bool check = true;
 
                 //异常数据在有效范围内，则进行解析.
                 for (int i = 0; i < Exceptions.Length; i++)
