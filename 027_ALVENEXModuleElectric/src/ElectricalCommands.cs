@@ -82,7 +82,7 @@ namespace ALVENEX.Module.Electric
             // The second request byte of 1 selects the extended reply: PV at 0, raw PV at 4, four
             // exception bytes at 8 and the 24 V value at 12, all big-endian.
             var telegram = Dispatcher.Execute(new iCppiTelegram(Address, 552, new byte[2] {0x00, 0x01})) as iCppiTelegram;
-            if (iCppiTelegram.IsStatusOk(telegram) && telegram.Block.Length >= 8)
+            if (iCppiTelegram.IsStatusOk(telegram) && telegram.Block.Length >= 16)
             {
                 chPV = IBitConverter.ToSingle(telegram.Block, 0, false);
                 chPVRaw = IBitConverter.ToSingle(telegram.Block, 4, false);
