@@ -211,7 +211,7 @@ namespace ALVENEX.Module.Electric
                     _CurrentVoltageResolution = 4;
                 _CHTemperatureResolution = int.Parse(Profile.GetValue(SensorSection, "CHTemperatureResolution", "2"));
 
-                channelStabilityOptions.StabilityToleranceCelsius = float.Parse(Profile.GetValue(MeasuringSection, "Tolerance", 0.01.ToString()));
+                channelStabilityOptions.StabilityTolerance = float.Parse(Profile.GetValue(MeasuringSection, "Tolerance", 0.01.ToString()));
                 channelStabilityOptions.StabilizationTime = float.Parse(Profile.GetValue(MeasuringSection, "Time", 1.ToString()));
 
                 chaVisible = bool.Parse(Profile.GetValue(StartupSection, "CHAVisible", "false"));
