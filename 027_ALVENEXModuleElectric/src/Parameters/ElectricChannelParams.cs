@@ -16,8 +16,8 @@ namespace ALVENEX.Module.Electric.Parameters
         static public readonly string CHBProfileName = string.Format(@"{0}\Electricity_B.config", FilePath.Profiles_Config);
 
         /// <summary>
-        /// Assigned only by Parse. While it stays None, the base ChannelCode returns None and
-        /// ToString returns an empty string.
+        /// Assigned by Parse and kept by Clone. While it stays None, the base ChannelCode returns
+        /// None and ToString returns an empty string.
         /// </summary>
         ElectricalChannelItem Item = ElectricalChannelItem.None;
 
@@ -118,7 +118,9 @@ namespace ALVENEX.Module.Electric.Parameters
 
         public virtual ElectricChannelParams Clone()
         {
-            return new ElectricChannelParams(IsCHAGroup, Wire);
+            ElectricChannelParams clone = new ElectricChannelParams(IsCHAGroup, Wire);
+            clone.Item = Item;
+            return clone;
         }
 
         public virtual ElectricChannelParams Copy(ChannelGroup isCHAGroup)
