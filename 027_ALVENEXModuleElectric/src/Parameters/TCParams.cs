@@ -150,7 +150,7 @@ namespace ALVENEX.Module.Electric.Parameters
         /// <summary>
         /// Order matters. Base load runs first, then the built-in thermocouple is looked up by
         /// profile name, then a custom sensor of that name overrides it, and type K is the last
-        /// fallback. Returns true even when an exception is caught; Sensor then keeps whatever it
+        /// fallback. Returns false when an exception is caught; Sensor then keeps whatever it
         /// had reached.
         /// </summary>
         public override bool Load()
@@ -184,7 +184,7 @@ namespace ALVENEX.Module.Electric.Parameters
             }
             catch (Exception)
             {
-                return true;
+                return false;
             }
         }
 
