@@ -496,7 +496,7 @@ namespace ALVENEX.Module.Electric
                                     base.UpperLimit = Sensor.EMax;
                             }
                             else
-                                base.UpperLimit = double.MinValue;
+                                base.UpperLimit = double.MaxValue;
 
                             isUpperLimitCalculated = true;
                         }
