@@ -180,6 +180,10 @@ namespace ALVENEX.SDCControls.Forms
                 //back to detecting form to do other thing during sdc module operating
                 this.DialogResult = DialogResult.Cancel;
             }
+            else if (buttonClickResult == DialogResult.Abort)
+            {
+                this.DialogResult = DialogResult.Abort;
+            }
             else
             {
                 IsUserCancel = true;
