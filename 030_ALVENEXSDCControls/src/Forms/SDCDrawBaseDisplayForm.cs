@@ -253,7 +253,8 @@ namespace ALVENEX.SDCControls.Forms
         protected bool SDCUpdateHelper(SDCModule.UpdateType updateType, int symbolID)
         {
             // From a worker thread, BeginInvoke queues the update and returns without waiting. On
-            // the UI thread, Invoke runs it at once. The result of Update is never passed on.
+            // the UI thread with a handle, Invoke runs it at once; without a handle it is skipped.
+            // The result of Update is never passed on.
             if (this.InvokeRequired)
             {
                 this.BeginInvoke(new MethodInvoker(() =>
@@ -261,7 +262,7 @@ namespace ALVENEX.SDCControls.Forms
                     this.Update(updateType, symbolID);
                 }));
             }
-            else
+            else if (this.IsHandleCreated)
             {
                 this.Invoke(new MethodInvoker(() =>
                 {
