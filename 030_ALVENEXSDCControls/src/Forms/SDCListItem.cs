@@ -89,13 +89,13 @@ namespace ALVENEX.SDCControls.Forms
                 // appends "...". Example: a width of 530 with a tail gives 265, and a 40-character
                 // head measuring 400 pixels keeps Math.Round(26.5) - 10 = 16 characters. The
                 // truncated string replaces HeadText, so the full text is not kept.
-                HeadText = HeadText.Substring(0, (int)Math.Round(HeadText.Length * headWidth / headStringSize.Width) - 10) + "...";
+                HeadText = HeadText.Substring(0, Math.Max(0, (int)Math.Round(HeadText.Length * headWidth / headStringSize.Width) - 10)) + "...";
             }
 
             //Truncation of tail texts
             if (!String.IsNullOrEmpty(TailText) && tailStringSize.Width > tailWidth)
             {
-                TailText = TailText.Substring(0, (int)Math.Round(TailText.Length * tailWidth / tailStringSize.Width) - 10) + "...";
+                TailText = TailText.Substring(0, Math.Max(0, (int)Math.Round(TailText.Length * tailWidth / tailStringSize.Width) - 10)) + "...";
             } 
 
             
