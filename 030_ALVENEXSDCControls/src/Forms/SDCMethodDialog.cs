@@ -262,6 +262,7 @@ namespace ALVENEX.SDCControls.Forms
             switch (CurrentMethodData.GetMethodDialogShowType())
             {
                 case SDCModule.UI_DATA_TYPE.NOT_USED:
+                    this.previousControlType = SDCModule.UI_DATA_TYPE.NOT_USED;
                     break;
                 case SDCModule.UI_DATA_TYPE.MESSAGE_BOX:
                     this.previousControlType = SDCModule.UI_DATA_TYPE.MESSAGE_BOX;
