@@ -107,7 +107,7 @@ namespace ALVENEX.SDCControls.Forms
                                 }
                                 else if (comboType == COMBO_BOX_TYPE.SINGLE_SELECTION)
                                 {
-                                    if (CurrentSelection < selectionLabels.Count)
+                                    if (CurrentSelection >= 0 && CurrentSelection < selectionLabels.Count)
                                     {
                                         base.HeadText = selectionLabels[CurrentSelection];
                                     }
