@@ -391,8 +391,7 @@ namespace ALVENEX.SDCControls.Forms
         /// </summary>
         public RETURNCODE ConstructMethodMenu(IntPtr currentMethodCall, IntPtr showData, IntPtr userInputData)
         {
-            // ret is never changed below, so this method always returns ERROR whether or not the
-            // menu was shown.
+            // ret stays ERROR unless the menu is shown.
             RETURNCODE ret = RETURNCODE.ERROR;
 
             if (currentMethodCall != IntPtr.Zero &&
@@ -428,6 +427,7 @@ namespace ALVENEX.SDCControls.Forms
                                         if (menu != null && menu.InitialForm())
                                         {
                                             menu.ShowDialog();
+                                            ret = RETURNCODE.NORMAL;
 
                                             lastForm.Activate();
                                             lastForm.BringToFront();
