@@ -18,14 +18,16 @@ namespace ALVENEX.UI.Base.Application.StepTest
         public ucUserControl Parent
         {
             get { return parent; }
-            // A different parent drops the panel references, so fresh panels and buttons are
-            // created for it; setting null only drops them. Assigning the same parent does
+            // A different parent disposes the current panels, so fresh panels and buttons are
+            // created for it; setting null only disposes them. Assigning the same parent does
             // nothing.
             set
             {
                 if (parent != value)
                 {
                     parent = value;
+                    if (pnlStepIndications != null) pnlStepIndications.Dispose();
+                    if (pnlStepOperations != null) pnlStepOperations.Dispose();
                     pnlStepIndications = null;
                     pnlStepOperations = null;
                     ShowStepFunctionControls(pnlStepIndicationsLocation, pnlStepOperationsLocation);
