@@ -521,18 +521,18 @@ namespace ALVENEX.UI.Base.DLoggerChart
                                 bool flag8 = (point.Y - this.statusStableCelsius) * 1000.0 > this.YAxisRight.Upper;
                                 if (flag8)
                                 {
-                                    double num = Math.Ceiling(((point.Y - this.statusStableCelsius) * 1000.0 - this.YAxisLeft.Upper) / 5.0) * 5.0;
-                                    this.YAxisLeft.Upper += num;
-                                    this.YAxisLeft.Lower -= num;
+                                    double num = Math.Ceiling(((point.Y - this.statusStableCelsius) * 1000.0 - this.YAxisRight.Upper) / 5.0) * 5.0;
+                                    this.YAxisRight.Upper += num;
+                                    this.YAxisRight.Lower -= num;
                                 }
                                 else
                                 {
                                     flag8 = ((point.Y - this.statusStableCelsius) * 1000.0 < this.YAxisRight.Lower);
                                     if (flag8)
                                     {
-                                        double num2 = Math.Ceiling(Math.Abs(this.YAxisLeft.Lower - (point.Y - this.statusStableCelsius) * 1000.0) / 5.0) * 5.0;
-                                        this.YAxisLeft.Lower -= num2;
-                                        this.YAxisLeft.Upper += num2;
+                                        double num2 = Math.Ceiling(Math.Abs(this.YAxisRight.Lower - (point.Y - this.statusStableCelsius) * 1000.0) / 5.0) * 5.0;
+                                        this.YAxisRight.Lower -= num2;
+                                        this.YAxisRight.Upper += num2;
                                     }
                                 }
                                 this.YAxisRight.GridCount = ucLogChart.GetGridCount(this.YAxisRight.Upper - this.YAxisRight.Lower);
@@ -644,19 +644,19 @@ namespace ALVENEX.UI.Base.DLoggerChart
                                 break;
                             case LogStatus.Stable:
                                 {
-                                    bool flag11 = dPoint2.Y - this.statusStableCelsius > this.YAxisRight.Upper;
+                                    bool flag11 = (dPoint2.Y - this.statusStableCelsius) * 1000.0 > this.YAxisRight.Upper;
                                     if (flag11)
                                     {
-                                        double num = Math.Ceiling(((dPoint2.Y - this.statusStableCelsius) * 1000.0 - this.YAxisLeft.Upper) / 5.0) * 5.0;
-                                        this.YAxisLeft.Upper += num;
-                                        this.YAxisLeft.Lower -= num;
+                                        double num = Math.Ceiling(((dPoint2.Y - this.statusStableCelsius) * 1000.0 - this.YAxisRight.Upper) / 5.0) * 5.0;
+                                        this.YAxisRight.Upper += num;
+                                        this.YAxisRight.Lower -= num;
                                     }
-                                    flag11 = (dPoint.Y - this.statusStableCelsius < this.YAxisRight.Lower);
+                                    flag11 = ((dPoint.Y - this.statusStableCelsius) * 1000.0 < this.YAxisRight.Lower);
                                     if (flag11)
                                     {
-                                        double num2 = Math.Ceiling(Math.Abs(this.YAxisLeft.Lower - (dPoint.Y - this.statusStableCelsius) * 1000.0) / 5.0) * 5.0;
-                                        this.YAxisLeft.Lower -= num2;
-                                        this.YAxisLeft.Upper += num2;
+                                        double num2 = Math.Ceiling(Math.Abs(this.YAxisRight.Lower - (dPoint.Y - this.statusStableCelsius) * 1000.0) / 5.0) * 5.0;
+                                        this.YAxisRight.Lower -= num2;
+                                        this.YAxisRight.Upper += num2;
                                     }
                                     this.YAxisRight.GridCount = ucLogChart.GetGridCount(this.YAxisRight.Upper - this.YAxisRight.Lower);
                                     break;
