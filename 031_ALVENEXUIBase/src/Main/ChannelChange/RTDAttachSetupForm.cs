@@ -81,6 +81,8 @@ namespace ALVENEX.UI.Base.Main.ChannelChange
 
             Sensor1 = RTDConfiguration1.Sensor;
             Sensor2 = RTDConfiguration2.Sensor;
+            sn1 = RTDConfiguration1.SensorSN;
+            sn2 = RTDConfiguration2.SensorSN;
 
             liRTDSensor1.TailText = GetSesnorTailText(Sensor1);
             liRTDSensor2.TailText = GetSesnorTailText(Sensor2);
@@ -148,6 +150,7 @@ namespace ALVENEX.UI.Base.Main.ChannelChange
                 if (cf.ShowDialog() == DialogResult.OK)
                 {
                     Sensor1 = cf.Sensor;
+                    sn1 = cf.SN;
                     liRTDSensor1.TailText = GetSesnorTailText(Sensor1);
                 }
             }
@@ -177,6 +180,8 @@ namespace ALVENEX.UI.Base.Main.ChannelChange
                 {
                     Sensor1 = cf.Sensor;
                     Sensor2 = cf.Sensor;
+                    sn1 = cf.SN;
+                    sn2 = cf.SN;
                     liRTDSensor1.TailText = GetSesnorTailText(Sensor1);
                     liRTDSensor2.TailText = GetSesnorTailText(Sensor2);
                 }
