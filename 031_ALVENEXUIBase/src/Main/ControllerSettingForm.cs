@@ -702,9 +702,9 @@ namespace ALVENEX.UI.Base.Main
         /// </summary>
         void liExtDecimal_Click(object sender, EventArgs e)
         {
-            // Only a choice different from the saved external resolution updates the row and the
+            // Only a choice different from the pending external resolution updates the row and the
             // pending value.
-            var old = Controller.ControlConfigSettings.ExternalResolution;
+            var old = this.exDecimals;
             int index = ShowResolutionForm(liExtDecimal.HeadText, liExtDecimal.TailText, RefResutions);
             if (old != index)
             {
