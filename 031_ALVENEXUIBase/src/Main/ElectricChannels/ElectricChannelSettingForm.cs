@@ -124,7 +124,10 @@ namespace ALVENEX.UI.Base.Main.ElectricChannels
             {
                 Electricity.Entity.SetSupply24VState(true);
             }
-            DialogResult = DialogResult.OK;
+            if (ret)
+            {
+                DialogResult = DialogResult.OK;
+            }
 
         }
     }
