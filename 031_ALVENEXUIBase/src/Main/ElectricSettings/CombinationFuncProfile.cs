@@ -110,9 +110,8 @@ namespace ALVENEX.UI.Base.Main.ElectricSettings
         }
 
         /// <summary>
-        /// The array is built once from the property values read at that moment; later writes to
-        /// Function4 through Function7 do not change it, so callers see the old custom formulas
-        /// until the process restarts.
+        /// The array is built once; its entries 4 to 7 are refreshed from Function4 through
+        /// Function7 on every read, so callers see the current custom formulas.
         /// </summary>
         private static string[] functions = null;
         public static string[] Functions
@@ -121,6 +120,10 @@ namespace ALVENEX.UI.Base.Main.ElectricSettings
             {
                 if (functions == null)
                     functions = new string[] { Function0, Function1, Function2, Function3, Function4, Function5, Function6, Function7 };
+                functions[4] = Function4;
+                functions[5] = Function5;
+                functions[6] = Function6;
+                functions[7] = Function7;
                 return functions;
             }
         }
