@@ -359,11 +359,11 @@ namespace ALVENEX.UI.Base.Main
 
         private void liElectricSignalResolution_Click(object sender, EventArgs e)
         {
-            int originalCurrentVoltageResolution = ElectricitySettings.CurrentVoltageResolution;
+            int originalCurrentVoltageResolution = this._CurrentVoltageResolution;
             int curResolutionIndex = this.ShowResolutionForm(this.liElectricSignalResolution.HeadText, this.liElectricSignalResolution.TailText, CurrentVoltageResolutions);
 
             // The row text and the mA and voltage decimals change only for an index that differs
-            // from the stored setting.
+            // from the pending setting.
             if (originalCurrentVoltageResolution != curResolutionIndex)
             {
                 this._CurrentVoltageResolution = curResolutionIndex;
@@ -447,7 +447,7 @@ namespace ALVENEX.UI.Base.Main
 
         private void liRTDSignalResolution_Tapped(object sender, EventArgs e)
         {
-            int originalRTDSignalResolution =  ElectricitySettings.RTDSignalResolution;
+            int originalRTDSignalResolution =  this._RTDSignalResolution;
             int curResolutionIndex = this.ShowResolutionForm(this.liRTDSignalResolution.HeadText, this.liRTDSignalResolution.TailText, CurrentVoltageResolutions);
 
             if (originalRTDSignalResolution != curResolutionIndex)
