@@ -246,6 +246,7 @@ namespace ALVENEX.UI.Base.Main
 				// appear here.
 				SensorsRefresh();
 				SuspendLayout();
+				lbCurrentSensors.TotalItemCount = sensors.Count;
 				lbCurrentSensors.Update();
 				ResumeLayout(false);
 			}
