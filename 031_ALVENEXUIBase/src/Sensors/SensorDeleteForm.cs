@@ -189,6 +189,7 @@ namespace ALVENEX.UI.Base.Sensors {
 					}
 					// ClearDeletedSensors reads sensorsToDelete, so it has to run before the Clear
 					// below. The list is refreshed only when DeleteSensors returns non-zero.
+					this.sensorsToDelete.RemoveAll(s => !SensorIdOld.Contains(s.Id.ToString()));
 					if(TableUUTSensor.DeleteSensors(SensorIdOld.ToArray())!=0) {
 						this.ClearDeletedSensors();
 					}
