@@ -15,8 +15,8 @@ namespace ALVENEX.UI.Base
     {
         #region public ValidateValue.....
         /// <summary>
-        /// When set, this callback replaces the LowLimit/HighLimit check entirely. It runs before
-        /// Value is updated, so it still sees the previous Value but the newly parsed DiffValue.
+        /// When set, this callback replaces the LowLimit/HighLimit check entirely. It sees the newly
+        /// parsed Value and DiffValue; a rejected entry restores the previous Value.
         /// </summary>
         public ValidatingHandle Validating = null;
         public ValidatedHandle Validated = null;
@@ -240,9 +240,15 @@ namespace ALVENEX.UI.Base
                 }
                 if (Validating != null)
                 {
+                    double previous = Value;
+                    Value = value;
                     if (Validating())
                     {
                         flag = true;
+                    }
+                    else
+                    {
+                        Value = previous;
                     }
                 }
                 else
