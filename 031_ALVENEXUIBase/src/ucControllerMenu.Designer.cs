@@ -198,6 +198,7 @@ namespace ALVENEX.UI.Base
                 if (this.DisplayModeEnabled) i++;
                 if (this.AutoStepEnabled) i++;
                 if (this.ManualControlEnabled) i++;
+                if (this.RapidCoolingEnabled) i++;
                 return i;
             }
         }
