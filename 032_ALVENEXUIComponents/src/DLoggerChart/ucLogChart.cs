@@ -262,6 +262,9 @@ namespace ALVENEX.UI.Components.DLoggerChart
 			if (!displayLines.ContainsKey(lineName))
 			{
 				displayLines.Add(lineName, new DLine(lineName, lineClr, lineWidth, isLeftYAxis));
+			}
+			if (!lines.ContainsKey(lineName))
+			{
 				lines.Add(lineName, new DLine(lineName, lineClr, lineWidth, isLeftYAxis));
 				fCount.Add(lineName, 0);
 				FCount.Add(lineName, 0);
@@ -456,6 +459,11 @@ namespace ALVENEX.UI.Components.DLoggerChart
 		/// </summary>
 		protected override void OnPaint(PaintEventArgs e)
 		{
+			if (GridArea.Width <= 0 || GridArea.Height <= 0)
+			{
+				e.Graphics.Clear(this.BackColor);
+				return;
+			}
 			// 所有的控制界面
 			Bitmap control = new Bitmap(this.Width, this.Height);
 			// Everything is drawn into an offscreen bitmap and copied to the screen once;
