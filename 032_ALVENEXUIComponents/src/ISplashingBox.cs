@@ -35,7 +35,7 @@ namespace ALVENEX.UI.Components
             // size set at construction stays.
             set 
             {
-                if (!Message.Equals(value))
+                if (!string.Equals(_message, value))
                 {
                     _message = value;
                     this.Invalidate();
@@ -145,6 +145,7 @@ namespace ALVENEX.UI.Components
 
             // Raised while a box is up and lowered again in CloseBox.
             ALVENEX.Windows.Utils.SplashParentUnEnable = true;
+            _parent = parent;
             if (_parent != null)
                 _parent.Enabled = false;
 
