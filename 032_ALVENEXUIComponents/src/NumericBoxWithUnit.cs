@@ -222,7 +222,16 @@ namespace ALVENEX.UI.Components
 
                     this.highLimit = SelreFen.Application.Core.Unit.Convert(this.highLimit, unitT, this.unit);
 
+                    double t = double.NaN;
+
+                    if (TextConverter.TryParse(textBox.Text, out t) && !double.IsNaN(t))
+                        this.Value = t;
+
                     this.Value = SelreFen.Application.Core.Unit.Convert(this.Value, unitT, this.unit);
+
+                    this.textBox.Text = ValueText;
+
+                    this.textBox.TextSelected = true;
 
                     this.btnUnit.Text = this.unit.Name;
 
