@@ -189,6 +189,7 @@ namespace ALVENEX.UI.Components
             this.btnCount.Text = (pointList.Count).ToString();
             // The count handlers read the current count back from this Tag as a boxed int.
             this.btnCount.Tag = pointList.Count;
+            this._pointsCount = pointList.Count;
 
             this._points.Clear();
             this._points.AddRange(pointList);
