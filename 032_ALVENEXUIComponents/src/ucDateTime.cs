@@ -909,7 +909,7 @@ namespace ALVENEX.UI.Components
 						TimeSpan temp2 = CurrentTime.Add(new TimeSpan(0, delta, 0));
 						// Whole hours may not exceed maxHours after the carry, so 9999:59:59 plus
 						// one second is refused at the default limit.
-						if ((int)temp2.TotalHours > maxHours)
+						if ((int)temp2.TotalHours > maxHours || (int)temp2.TotalHours < minHours || (int)temp2.TotalSeconds < 0)
 						{
 							return false;
 						}
@@ -919,7 +919,7 @@ namespace ALVENEX.UI.Components
 					else
 					{
 						TimeSpan temp3 = CurrentTime.Add(new TimeSpan(0, 0, delta));
-						if ((int)temp3.TotalHours > maxHours)
+						if ((int)temp3.TotalHours > maxHours || (int)temp3.TotalHours < minHours || (int)temp3.TotalSeconds < 0)
 						{
 							return false;
 						}
