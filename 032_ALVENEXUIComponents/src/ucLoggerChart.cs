@@ -534,18 +534,18 @@ namespace ALVENEX.UI.Components
                         if (downList[j] != -1)
                         {
                             py = (int)(Math.Round(yRate * (this.YRangeHigh - drawLinesData[j][downList[j]].Y))) + this.yTopMargin;
-                            px = (int)(Math.Round(xRate * (drawLinesData[j][downList[j]].X - xRangeLow))) + this.xLeftMargin;
+                            px = DecimalRound((int)(xRate * (drawLinesData[j][downList[j]].X - xRangeLow)) * this.Interval) + this.xLeftMargin;
                             points[j].Insert(0, new Point(px, py));
                         }
                         if (upList[j] != -1)
                         {
 
                             py = (int)(Math.Round(yRate * (this.YRangeHigh - drawLinesData[j][upList[j]].Y))) + this.yTopMargin;
-                            px = (int)(Math.Round(xRate * (drawLinesData[j][upList[j]].X - xRangeLow))) + this.xLeftMargin;
+                            px = DecimalRound((int)(xRate * (drawLinesData[j][upList[j]].X - xRangeLow)) * this.Interval) + this.xLeftMargin;
                             points[j].Add(new Point(px, py));
                         }
                         // 绘制Lines
-                        if (points.Count > 0 && points[j].Count > 0)
+                        if (points.Count > 0 && points[j].Count > 1)
                         {
                             // Needs a colour at index j, which is set through GetLinesColor.
                             Pen linePen = new Pen(ColorList[j], 2);
