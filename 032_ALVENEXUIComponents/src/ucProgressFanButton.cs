@@ -321,12 +321,12 @@ namespace ALVENEX.UI.Components
             Bitmap bitmap = new Bitmap(Width, Height);
             Graphics g = Graphics.FromImage(bitmap);
 
-            if (TransParent)
+            if (TransParent && !IsActived)
             {
                 GraphicsHelper.DrawBackground(g, this);
             }
 
-            if (IsActived)
+            else if (IsActived)
             {
                 g.Clear(ActivedBackColor);
             }
