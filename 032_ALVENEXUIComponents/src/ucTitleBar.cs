@@ -121,7 +121,7 @@ namespace ALVENEX.UI.Components
 
         private bool ShouldSerializeIsEllipsis()
         {
-            return isEllipsis = false;
+            return this.isEllipsis;
         }
 
         private string text = string.Empty;
@@ -168,8 +168,8 @@ namespace ALVENEX.UI.Components
 
         private bool ShouldSerializeFont()
         {
-            return (!this.Font.Name.Equals("Lucida Sans Unicode") &&
-                            this.Font.Size != 14f &&
+            return (!this.Font.Name.Equals("Lucida Sans Unicode") ||
+                            this.Font.Size != 14f ||
                             this.Font.Style != FontStyle.Bold);
         }
 
