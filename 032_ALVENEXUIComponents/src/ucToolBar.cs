@@ -108,7 +108,7 @@ namespace ALVENEX.UI.Components
                     case TitleButtons.BackOk:
                         this.btnTop.Image = ImagesManager.Back;
                         this.btnTop.DialogResult = System.Windows.Forms.DialogResult.Cancel;
-                        this.btnBottom.Visible = true;
+                        this.btnTop.Visible = true;
                         this.btnBottom.Image = ImagesManager.Ok;
                         this.btnBottom.DialogResult = System.Windows.Forms.DialogResult.OK;
                         this.btnBottom.Visible = true;
@@ -116,7 +116,7 @@ namespace ALVENEX.UI.Components
                     case TitleButtons.CancelOk:
                         this.btnTop.Image = ImagesManager.Cancel;
                         this.btnTop.DialogResult = System.Windows.Forms.DialogResult.Cancel;
-                        this.btnBottom.Visible = true;
+                        this.btnTop.Visible = true;
                         this.btnBottom.Image = ImagesManager.Ok;
                         this.btnBottom.DialogResult = System.Windows.Forms.DialogResult.OK;
                         this.btnBottom.Visible = true;
@@ -132,7 +132,7 @@ namespace ALVENEX.UI.Components
                     case TitleButtons.LeftCancelRightCustom:
                         this.btnTop.Image = ImagesManager.Cancel;
                         this.btnTop.DialogResult = System.Windows.Forms.DialogResult.Cancel;
-                        this.btnBottom.Visible = true;
+                        this.btnTop.Visible = true;
                         this.btnBottom.Image = null;
                         this.btnBottom.DialogResult = System.Windows.Forms.DialogResult.None;
                         this.btnBottom.Visible = true;
