@@ -122,7 +122,7 @@ namespace ALVENEX.UI.Components
 
             // An index past the last item or on a disabled item clears the pressed rectangle, so
             // move, up and click do nothing for it.
-            if (_SelectedIndex < Items.Count && Items[_SelectedIndex].Enabled)
+            if (!Locked && _SelectedIndex < Items.Count && Items[_SelectedIndex].Enabled)
             {
                 activedButtonRectangle = IndexToRectangle(_SelectedIndex);
                 DrawButton(null, _SelectedIndex, true, activedButtonRectangle);
@@ -266,6 +266,7 @@ namespace ALVENEX.UI.Components
                 btnRectangle = IndexToRectangle(index);
             }
 
+            bool ownsGraphics = g == null;
             if (g == null)
                 g = CreateGraphics();
 
@@ -359,6 +360,8 @@ namespace ALVENEX.UI.Components
 
             if (backBrush != null)
                 backBrush.Dispose();
+            if (ownsGraphics)
+                g.Dispose();
         }
     }
 }
