@@ -48,7 +48,7 @@ namespace ALVENEX.UI.Documenting.Instrument.Profile
 
             ErrorID = Guid.Empty;
 
-            SensorType = RTDSensorType.P50_385;
+            SensorType = RTDSensorType.Pt100;
             // R0 is the nominal resistance that the curve coefficients A, B and C scale.
             R0 = 100.0;
             A = 0.0039083;
