@@ -194,7 +194,7 @@ namespace ALVENEX.UI.Documenting.Print
       {
         TProcessResultPointList resultPointList = result.ResultData.ProcessResultPointLists[0];
         IError ierror = result.DUTInstrument.ErrorInfo;
-        if(resultPointList.Count > 0)
+        if(resultPointList != null && resultPointList.Count > 0)
         {
           MultiErrorResults results = ierror.CalculateErrors(resultPointList);
           lines.Add(new LineInfo(new TxtInfo(StringsManager.GetString("ATC_Task_Result_IndicationTestResults"), txtClr, basicColumnWidth * 4)));
@@ -371,7 +371,7 @@ namespace ALVENEX.UI.Documenting.Print
           // input and output.
           if(resultItem.ReadingCount > 0 && resultItem.InputProcessValues != null && resultItem.OutputProcessValues != null)
           {
-            if(!isReadingError && column5Width != 0)
+            if((!isReadingError || result.DUTInstrument is TransmitterInstrument) && column5Width != 0)
             {
               // The reading arrays are indexed up to ReadingCount, so each must hold at least that
               // many values.
@@ -402,7 +402,7 @@ namespace ALVENEX.UI.Documenting.Print
           }
           else
           {
-            if(!isReadingError && column5Width != 0)
+            if((!isReadingError || result.DUTInstrument is TransmitterInstrument) && column5Width != 0)
             {
               lines.Add(new LineInfo(new TxtInfo(resultItem.SetValue.ToString(), txtClr, column1Width),
                                      new TxtInfo(resultItem.InputValue.ToString(), txtClr, column2Width),
