@@ -32,8 +32,8 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail {
             Brush brush = new SolidBrush(item.ForeColor);
             // The row is split into two equal columns after taking out the tail image width. The
             // top half holds the name and serial number, the bottom half holds the extension and
-            // type text. TailImage.Width is read here before the null check further down.
-            Int32 halfWidth = (rect.Width - item.TailImage.Width) / 2;
+            // type text. A missing tail image counts as zero width.
+            Int32 halfWidth = (rect.Width - (item.TailImage != null ? item.TailImage.Width : 0)) / 2;
             Int32 halfHeight = rect.Height / 2;
             //第一排绘制名称和序列号
             g.DrawString(instrument.Name, font, brush,
