@@ -475,6 +475,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             {
                 btnHart.Visible = true;
                 btnHart.Image = ImagesManager.Ch_Hart;
+                btnHart.Tapped -= new EventHandler(HartMenuTapped);
                 btnHart.Tapped += new EventHandler(HartMenuTapped);
                 _hartMenu = new ucHartMenu();
                 _hartMenu.menuSearch.ClickedHandler = OnMenuSearchClick;
@@ -544,6 +545,8 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             }
             else if (_creationMode == CreationMode.Edit || _creationMode == CreationMode.Continue)
             {
+                toolBar.BottomButton.Tapped -= new EventHandler(RunTransmitterTask_Tapped);
+                toolBar.BottomButton.Tapped -= new EventHandler(ContinueTransmitterTask_Tapped);
                 if (_creationMode == CreationMode.Edit)
                     toolBar.BottomButton.Tapped += new EventHandler(RunTransmitterTask_Tapped);
                 else
