@@ -345,11 +345,12 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
         private void GetRTDTaskParam()
         {
             // Two instruments must report in the same unit because they share one setpoint run; on
-            // a mismatch the test settings are left as they were.
+            // a mismatch testInfo is cleared and callers stop when they see null.
             if (_firstInstrument != null && _secondInstrument != null && _firstInstrument.InputInfo.Unit.Id != _secondInstrument.InputInfo.Unit.Id)
             {
                 IMessageBox.Show(StringsManager.GetString("ATC_Task_TwoDeviceUnitDiff"), StringsManager.GetString("ATC_Task_Title"),
                     MessageBoxButtons.OK, MessageBoxIcon.Information);
+                testInfo = null;
                 return;
             }
 
@@ -506,6 +507,8 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             SaveRTDProfile();
 
             GetRTDTaskParam();
+            if (testInfo == null)
+                return;
 
             _task = new TTask(_taskName, _taskNote, testInfo, _task.Instruments);
             TableTasks.Add(_task);
@@ -518,6 +521,8 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             SaveRTDProfile();
 
             GetRTDTaskParam();
+            if (testInfo == null)
+                return;
 
             _task = new TTask(_taskName, _taskNote, testInfo, _task.Instruments);
             TableTasks.Add(_task);
