@@ -337,9 +337,9 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
 			if (_firstInstrument != null && _secondInstrument != null
 				&& _firstInstrument.InputInfo.Unit.Id != _secondInstrument.InputInfo.Unit.Id)
 			{
-				// On a unit mismatch this returns without rebuilding testInfo. Callers go on with
-				// whatever testInfo already holds, which may be the previous one or null.
+				// On a unit mismatch testInfo is cleared and callers stop when they see null.
 				IMessageBox.Show(StringsManager.GetString("ATC_Task_TwoDeviceUnitDiff"), StringsManager.GetString("ATC_Task_Title"), MessageBoxButtons.OK, MessageBoxIcon.Information);
+				testInfo = null;
 				return;
 			}
 
@@ -450,6 +450,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
 			SaveLiquidProfile();
 
 			GetLiquidTaskParam();
+			if (testInfo == null) return;
 			_task = new ALVENEX.Documenting.Tasks.TTask(_taskName, _taskNote, testInfo, _task.Instruments);
 			TableTasks.Add(_task);
 
@@ -460,6 +461,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
 			SaveLiquidProfile();
 
 			GetLiquidTaskParam();
+			if (testInfo == null) return;
 			_task = new ALVENEX.Documenting.Tasks.TTask(_taskName, _taskNote, testInfo, _task.Instruments);
 			TableTasks.Add(_task);
 
@@ -481,6 +483,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
 			SaveLiquidProfile();
 
 			GetLiquidTaskParam();
+			if (testInfo == null) return;
 			_task.Name = _taskName;
 			_task.Notes = _taskNote;
 			_task.TestInfo = testInfo;
@@ -504,6 +507,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
 			SaveLiquidProfile();
 
 			GetLiquidTaskParam();
+			if (testInfo == null) return;
 			_task = new ALVENEX.Documenting.Tasks.TTask(_taskName, _taskNote, testInfo, _task.Instruments);
 			TableTasks.Add(_task);
 
@@ -525,6 +529,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
 			// Continue does not save the profile or update the stored task. It only rebuilds the
 			// run parameters from the loaded task.
 			GetLiquidTaskParam();
+			if (testInfo == null) return;
 
 			if (!LoadLiquidCH()) return;
 			GetLiquidRunpointList();
