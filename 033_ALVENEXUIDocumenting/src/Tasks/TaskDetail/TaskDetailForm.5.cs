@@ -388,7 +388,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
                 _controlOffset = ConvertDiffToInsUnit(_task.TestInfo.StandardSettings.ControllerTargetDeviation);
                 // The slew rate comes from the first contact setting. With a null or empty list it
                 // falls back to the saved profile's control speed.
-                _controlSlewRate = ConvertDiffToInsUnit(_task.TestInfo.ContactTestSettingList != null && _task.TestInfo.ContactTestSettingList.Count > 0 ? _task.TestInfo.ContactTestSettingList[0].SlewRate : ConvertDiffToInsUnit(_temControlProfile.ControlSpeed));
+                _controlSlewRate = ConvertDiffToInsUnit(_task.TestInfo.ContactTestSettingList != null && _task.TestInfo.ContactTestSettingList.Count > 0 ? _task.TestInfo.ContactTestSettingList[0].SlewRate : _temControlProfile.ControlSpeed);
                 _deviceStability = ConvertDiffToInsUnit(_task.TestInfo.StandardSettings.DUTStatbilityTolerance);
                 _deviceStableTime = _task.TestInfo.StandardSettings.DUTStabilityTimeSeconds;
                 _isFirstCH1 = _task.TestInfo.StandardSettings.IsDUTCh;
