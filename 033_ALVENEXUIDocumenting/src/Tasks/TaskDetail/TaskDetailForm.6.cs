@@ -632,9 +632,9 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             _switchProfile.Stability = ConvertDiffToCelsius(_stability);
             _switchProfile.StableTime = _stableTime;
             _switchProfile.ControlOffset = ConvertDiffToCelsius(_controlOffset);
-            // Unlike the stability and offset, the slew rate is saved without converting to
-            // Celsius, yet loading converts it from Celsius.
-            _switchProfile.ControlSpeed = _controlSlewRate;
+            // Like the stability and offset, the slew rate is saved in Celsius, and loading
+            // converts it back to the instrument unit.
+            _switchProfile.ControlSpeed = ConvertDiffToCelsius(_controlSlewRate);
             _switchProfile.IsFirstCH1Group = _isFirstCH1;
 
             using (StreamWriter s = new StreamWriter(SwitchTaskProfile.FILEPATH, false))
