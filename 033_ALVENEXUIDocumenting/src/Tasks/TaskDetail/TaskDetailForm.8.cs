@@ -121,9 +121,9 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
                 // Entries [0] and [1] are the first and second gauge's channels. Entries [2] and
                 // [3] repeat them swapped, so the two gauges always take opposite channels.
                 outputCHs = new BaseChannel[4] { _isFirstCH1 ? ElectricalChannel.CHA_RTD : ElectricalChannel.CHB_RTD,
-                    _isFirstCH1 ? ElectricalChannel.CHA_RTD : ElectricalChannel.CHB_RTD,
                     _isFirstCH1 ? ElectricalChannel.CHB_RTD : ElectricalChannel.CHA_RTD,
-                    _isFirstCH1 ? ElectricalChannel.CHB_RTD : ElectricalChannel.CHA_RTD };
+                    _isFirstCH1 ? ElectricalChannel.CHB_RTD : ElectricalChannel.CHA_RTD,
+                    _isFirstCH1 ? ElectricalChannel.CHA_RTD : ElectricalChannel.CHB_RTD };
 
                 RTDDialGaugeInstrument rtdDialGaugeOne = _firstInstrument as RTDDialGaugeInstrument;
                 RTDDialGaugeInstrument rtdDialGaugeTwo = _secondInstrument as RTDDialGaugeInstrument;
