@@ -163,13 +163,13 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
         {
             _surfaceProfile = new SurfaceTaskProfile();
             // When no saved profile exists, the defaults of a new SurfaceTaskProfile are used.
-            // Deserialize returns null for an empty file, and the reads below would then fail.
+            // Deserialize returns null for an empty file, and the defaults are then kept.
             if (File.Exists(SurfaceTaskProfile.FILEPATH))
             {
                 using (StreamReader preStream = new StreamReader(SurfaceTaskProfile.FILEPATH))
                 {
                     JsonSerializer serializer = new JsonSerializer();
-                    _surfaceProfile = serializer.Deserialize(preStream, typeof(SurfaceTaskProfile)) as SurfaceTaskProfile;
+                    _surfaceProfile = serializer.Deserialize(preStream, typeof(SurfaceTaskProfile)) as SurfaceTaskProfile ?? new SurfaceTaskProfile();
                 }
             }
             // New and Execute start from saved defaults and create a new task. Edit and Continue
@@ -356,11 +356,16 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             }
         }
 
+        private bool SurfaceUnitsDiffer()
+        {
+            return _firstInstrument != null && _secondInstrument != null && _firstInstrument.InputInfo.Unit.Id != _secondInstrument.InputInfo.Unit.Id;
+        }
+
         private void GetSurfaceTaskParam()
         {
             // When the two devices have different units, only a message is shown, and
             // processSetting, standardSetting and testInfo keep their earlier values. Callers
-            // still go on to build and store the task with them.
+            // then stop before building, storing or running the task.
             if (_firstInstrument != null && _secondInstrument != null && _firstInstrument.InputInfo.Unit.Id != _secondInstrument.InputInfo.Unit.Id)
                 IMessageBox.Show(StringsManager.GetString("ATC_Task_TwoDeviceUnitDiff"), StringsManager.GetString("ATC_Task_Title"), MessageBoxButtons.OK, MessageBoxIcon.Information);
             else
@@ -509,6 +514,8 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
         {
             SaveSurfaceProfile();
             GetSurfaceTaskParam();
+            if (SurfaceUnitsDiffer())
+                return;
             // Creates a new task with the same instruments and stores it without running it.
             _task = new TTask(_taskName, _taskNote, testInfo, _task.Instruments);
             TableTasks.Add(_task);
@@ -519,6 +526,8 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
         {
             SaveSurfaceProfile();
             GetSurfaceTaskParam();
+            if (SurfaceUnitsDiffer())
+                return;
             // The task is stored before the channels are loaded. If loading fails, the task stays
             // saved and the form stays open.
             _task = new TTask(_taskName, _taskNote, testInfo, _task.Instruments);
@@ -539,6 +548,8 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
         {
             SaveSurfaceProfile();
             GetSurfaceTaskParam();
+            if (SurfaceUnitsDiffer())
+                return;
             // Edit mode updates the existing task in place instead of adding a new one, and the
             // form stays open after the run.
             _task.Name = _taskName;
@@ -559,6 +570,8 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
         {
             SaveSurfaceProfile();
             GetSurfaceTaskParam();
+            if (SurfaceUnitsDiffer())
+                return;
             _task = new TTask( _taskName, _taskNote, testInfo, _task.Instruments);
             TableTasks.Add(_task);
             if (!LoadSurfaceCH())
@@ -576,6 +589,8 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             // GetSurfaceTaskParam runs first so the same unit check applies before the controller
             // is touched.
             GetSurfaceTaskParam();
+            if (SurfaceUnitsDiffer())
+                return;
             if (!LoadSurfaceCH())
                 return;
             GetSurfaceRunpointList();
