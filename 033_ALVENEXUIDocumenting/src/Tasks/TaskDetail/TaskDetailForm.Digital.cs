@@ -35,8 +35,8 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
                 {
                     JsonSerializer serializer = new JsonSerializer();
                     // Deserialize returns null for an empty file, and the cast also yields null on
-                    // a type mismatch, so _digitalProfile can be null here.
-                    _digitalProfile = serializer.Deserialize(file, typeof(DigitalTaskProfile)) as DigitalTaskProfile;
+                    // a type mismatch, so a new default profile is used in that case.
+                    _digitalProfile = (serializer.Deserialize(file, typeof(DigitalTaskProfile)) as DigitalTaskProfile) ?? new DigitalTaskProfile();
                 }
             }
             else
@@ -335,7 +335,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
 
                     // Each contact is given its lower and upper limits in Celsius, with the same
                     // slew rate shared by all contacts.
-                    contactSetting.Add(new TContactTestSettings((float)_controlSlewRate, (float)firstContactLower, (float)firstContactUpper));
+                    contactSetting.Add(new TContactTestSettings((float)ConvertDiffToCelsius(_controlSlewRate), (float)firstContactLower, (float)firstContactUpper));
                 }
                 else if (_contactCount == 2)
                 {
@@ -346,8 +346,8 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
                     secondContactLower = ConverToCelsius((_firstInstrument as DigitGaugeInstrument).SecondContactLower);
                     secondContactUpper = ConverToCelsius((_firstInstrument as DigitGaugeInstrument).SecondContactUpper);
 
-                    contactSetting.Add(new TContactTestSettings((float)_controlSlewRate, (float)firstContactLower, (float)firstContactUpper));
-                    contactSetting.Add(new TContactTestSettings((float)_controlSlewRate, (float)secondContactLower, (float)secondContactUpper));
+                    contactSetting.Add(new TContactTestSettings((float)ConvertDiffToCelsius(_controlSlewRate), (float)firstContactLower, (float)firstContactUpper));
+                    contactSetting.Add(new TContactTestSettings((float)ConvertDiffToCelsius(_controlSlewRate), (float)secondContactLower, (float)secondContactUpper));
                 }
 
                 testInfo = new TTestInfo(processSetting, standardSetting, contactSetting);
