@@ -326,7 +326,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
                     firstContactUpper = ConverToCelsius((_firstInstrument as FilledSystemThermometerInstrument).FirstContactUpper);
 
 
-                    contactSetting.Add(new TContactTestSettings((float)_controlSlewRate, (float)firstContactLower, (float)firstContactUpper));
+                    contactSetting.Add(new TContactTestSettings((float)ConvertDiffToCelsius(_controlSlewRate), (float)firstContactLower, (float)firstContactUpper));
                 }
                 else if (_contactCount == 2)
                 {
@@ -339,8 +339,8 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
                     secondContactUpper = ConverToCelsius((_firstInstrument as FilledSystemThermometerInstrument).SecondContactUpper);
 
 
-                    contactSetting.Add(new TContactTestSettings((float)_controlSlewRate, (float)firstContactLower, (float)firstContactUpper));
-                    contactSetting.Add(new TContactTestSettings((float)_controlSlewRate, (float)secondContactLower, (float)secondContactUpper));
+                    contactSetting.Add(new TContactTestSettings((float)ConvertDiffToCelsius(_controlSlewRate), (float)firstContactLower, (float)firstContactUpper));
+                    contactSetting.Add(new TContactTestSettings((float)ConvertDiffToCelsius(_controlSlewRate), (float)secondContactLower, (float)secondContactUpper));
                 }
                 
                 testInfo = new TTestInfo(processSetting, standardSetting, contactSetting);
