@@ -344,9 +344,9 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
 			_doubleContactSwitchProfile.Stability = ConvertDiffToCelsius(_stability);
 			_doubleContactSwitchProfile.StableTime = _stableTime;
 			_doubleContactSwitchProfile.ControlOffset = ConvertDiffToCelsius(_controlOffset);
-			// Unlike stability and offset, the speed is saved without conversion to Celsius.
-			// Loading still passes it through ConvertDiffToInsUnit.
-			_doubleContactSwitchProfile.ControlSpeed = _controlSlewRate;
+			// Like stability and offset, the speed is saved converted to Celsius.
+			// Loading passes it through ConvertDiffToInsUnit.
+			_doubleContactSwitchProfile.ControlSpeed = ConvertDiffToCelsius(_controlSlewRate);
 			_doubleContactSwitchProfile.IsFirstCH1Group = _isFirstCH1;
 			// The profile file is overwritten each time a task is saved, so the next new task
 			// starts from these values.
@@ -367,7 +367,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
 				(float) ConvertDiffToCelsius(_deviceStability), (ushort) _deviceStableTime);
 			processSetting = new TProcessTestSettings(ProcessMode.UpDown, (ushort) _repeat, 0, 1, 1);
 			contactSetting.Clear();
-			contactSetting.Add(new TContactTestSettings((float) _controlSlewRate,
+			contactSetting.Add(new TContactTestSettings((float) ConvertDiffToCelsius(_controlSlewRate),
 				(float) ConverToCelsius((_firstInstrument as DoubleContactSwitchInstrument).SetpointLower),
 				(float) ConverToCelsius((_firstInstrument as DoubleContactSwitchInstrument).SetpointUpper)));
 			testInfo = new TTestInfo(processSetting, standardSetting, contactSetting);
