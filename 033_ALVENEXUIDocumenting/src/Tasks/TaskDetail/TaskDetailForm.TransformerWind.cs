@@ -368,7 +368,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
                     firstContact = ConverToCelsius((_firstInstrument as ThermometersForTransformerWindingsInstrument).FirstContact);
                     firstContactLower = ConverToCelsius((_firstInstrument as ThermometersForTransformerWindingsInstrument).FirstContactLower);
                     firstContactUpper = ConverToCelsius((_firstInstrument as ThermometersForTransformerWindingsInstrument).FirstContactUpper);
-                    contactSetting.Add(new TContactTestSettings((float)_controlSlewRate, (float)firstContactLower, (float)firstContactUpper));
+                    contactSetting.Add(new TContactTestSettings((float)ConvertDiffToCelsius(_controlSlewRate), (float)firstContactLower, (float)firstContactUpper));
                 }
                 else if (_contactCount == 2)
                 {
@@ -378,8 +378,8 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
                     secondContact = ConverToCelsius((_firstInstrument as ThermometersForTransformerWindingsInstrument).SecondContact);
                     secondContactLower = ConverToCelsius((_firstInstrument as ThermometersForTransformerWindingsInstrument).SecondContactLower);
                     secondContactUpper = ConverToCelsius((_firstInstrument as ThermometersForTransformerWindingsInstrument).SecondContactUpper);
-                    contactSetting.Add(new TContactTestSettings((float)_controlSlewRate, (float)firstContactLower, (float)firstContactUpper));
-                    contactSetting.Add(new TContactTestSettings((float)_controlSlewRate, (float)secondContactLower, (float)secondContactUpper));
+                    contactSetting.Add(new TContactTestSettings((float)ConvertDiffToCelsius(_controlSlewRate), (float)firstContactLower, (float)firstContactUpper));
+                    contactSetting.Add(new TContactTestSettings((float)ConvertDiffToCelsius(_controlSlewRate), (float)secondContactLower, (float)secondContactUpper));
                 }
                 testInfo = new TTestInfo(processSetting, standardSetting, contactSetting);
             }
