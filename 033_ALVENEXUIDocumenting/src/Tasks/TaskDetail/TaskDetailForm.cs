@@ -408,14 +408,14 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             if (_firstInstrument != null && _secondInstrument != null)
             {
                 // Two devices must share an input unit. On a mismatch, the method returns before
-                // building any settings, so processSetting, standardSetting and testInfo keep
-                // their previous values.
+                // building any settings and leaves testInfo null.
                 if (_firstInstrument.InputInfo.Unit.Id != _secondInstrument.InputInfo.Unit.Id)
                 {
                     IMessageBox.Show(StringsManager.GetString("ATC_Task_TwoDeviceUnitDiff"),
                         StringsManager.GetString("ATC_Task_Title"),
                         MessageBoxButtons.OK,
                         MessageBoxIcon.Information);
+                    testInfo = null;
                     return;
                 }
             }
@@ -589,6 +589,8 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             SaveTCProfile();
 
             GetTCTaskParam();
+            if (testInfo == null)
+                return;
 
             // The new task reuses the instrument list from the _task the form was opened with. It
             // is built from testInfo, so GetTCTaskParam must run first.
