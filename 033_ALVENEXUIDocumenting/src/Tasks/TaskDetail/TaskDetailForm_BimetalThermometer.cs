@@ -93,8 +93,8 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
                 _stableTime = _task.TestInfo.StandardSettings.ControllerStabilityTimeSeconds;
                 _controlOffset = this.ConvertDiffToInsUnit(_task.TestInfo.StandardSettings.ControllerTargetDeviation);
                 // The first contact setting's slew rate is used when one exists. Otherwise the
-                // profile speed is used, and that value goes through ConvertDiffToInsUnit twice.
-                _controlSlewRate = this.ConvertDiffToInsUnit(_task.TestInfo.ContactTestSettingList != null && _task.TestInfo.ContactTestSettingList.Count > 0 ? _task.TestInfo.ContactTestSettingList[0].SlewRate : this.ConvertDiffToInsUnit(_bimetalProfile.ControlSpeed));
+                // profile speed is used, and either value goes through ConvertDiffToInsUnit once.
+                _controlSlewRate = this.ConvertDiffToInsUnit(_task.TestInfo.ContactTestSettingList != null && _task.TestInfo.ContactTestSettingList.Count > 0 ? _task.TestInfo.ContactTestSettingList[0].SlewRate : _bimetalProfile.ControlSpeed);
                 _deviceStability = this.ConvertDiffToInsUnit(_task.TestInfo.StandardSettings.DUTStatbilityTolerance);
                 _deviceStableTime = _task.TestInfo.StandardSettings.DUTStabilityTimeSeconds;
                 _isFirstCH1 = _task.TestInfo.StandardSettings.IsDUTCh;
