@@ -78,9 +78,10 @@ namespace ALVENEX.UI.Documenting.Test.Methods
             TRunningPoint runningPoint = RunningInfo.RunningPoints.Current;
             if (isSkipped)
             {
-                // This dereferences the first result directly, so a skipped dial reading expects
-                // the electrical result to exist already.
-                TRunningResultPoint resultPoint = RunningInfo.FirstRunningResultPointList[runningPoint].SecondlyRunningProcessResultPoint;
+                // The dial result is read from the first result, which may not exist yet for a
+                // skipped dial reading.
+                TRunningProcessResultPoint firstResultPoint = RunningInfo.FirstRunningResultPointList[runningPoint];
+                TRunningResultPoint resultPoint = firstResultPoint == null ? null : firstResultPoint.SecondlyRunningProcessResultPoint;
                 if (resultPoint == null)
                 {
                     if (UUTChannels[0] != null && UUTChannels[0].IsPrimitiveValueSupplied)
