@@ -54,7 +54,8 @@ namespace ALVENEX.UI.Documenting.Test.Methods
             else
             {
                 this.RecordTestPoint(this.RefChannel != null ? this.RefChannel.IndicatingValue : TValue.Undefined, this.GetOutputs(this.UUTChannels[0]));
-                testPoint.ReadingIndex += 1;
+                if (testPoint != null)
+                    testPoint.ReadingIndex += 1;
                 // False means more readings are still due at this point; true lets the test move
                 // on.
                 if (testPoint == null || (testPoint != null && testPoint.IsReadingCompleted))
