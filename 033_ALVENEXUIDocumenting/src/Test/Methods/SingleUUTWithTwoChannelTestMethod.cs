@@ -66,7 +66,7 @@ namespace ALVENEX.UI.Documenting.Test.Methods
                 TInstrument task = RunningInfo.Task.Instruments[0];
                 List<TRunningProcessResultPoint> list = null;
                 List<TRunningProcessResultPoint> secondList = null;
-                if (RunningInfo.FirstRunningResultPointList != null) RecordPoint(runningPoint, RunningInfo.FirstRunningResultPointList, task.ErrorInfo, input, output);
+                if (RunningInfo.FirstRunningResultPointList != null) list = RecordPoint(runningPoint, RunningInfo.FirstRunningResultPointList, task.ErrorInfo, input, output);
 
                 // 增加两路 DC 表。
                 if (RunningInfo.SecondRunningResultPointList != null && task is DigitGaugeInstrument)
@@ -75,7 +75,7 @@ namespace ALVENEX.UI.Documenting.Test.Methods
                     // Scored with the instrument's analog error rules, but against the same
                     // reference input as the first channel.
                     TErrorInfo secondErrorInfo = digitGaugeInstrument.AnalogErrorInfo;
-                    RecordPoint(runningPoint, RunningInfo.SecondRunningResultPointList, secondErrorInfo, input, secondOutput);
+                    secondList = RecordPoint(runningPoint, RunningInfo.SecondRunningResultPointList, secondErrorInfo, input, secondOutput);
                 }
 
                 // The event fires after both lists are updated, and the cache is saved after that.
