@@ -54,6 +54,7 @@ namespace ALVENEX.UI.Documenting.Test.Methods
         public abstract void SaveTaskResults(params bool[] isResultsPassed);
 
         private Timer setpointDwellTimer = null;
+        private readonly object setpointDwellTimerLock = new object();
 
         protected virtual bool IsAutomaticRecordingEnabled
         {
@@ -159,20 +160,20 @@ namespace ALVENEX.UI.Documenting.Test.Methods
             }
             // The daemon closes all three handles itself after leaving the loop.
             // StopAutoRunningDaemon only signals the stop event and does not wait for this thread.
-            if (_AutoRunningStopEventHandle != IntPtr.Zero)
+            if (pollingEventsHanle[0] != IntPtr.Zero)
             {
-                Native.CloseHandle(_AutoRunningStopEventHandle);
-                _AutoRunningStopEventHandle = IntPtr.Zero;
+                Interlocked.CompareExchange(ref _AutoRunningStopEventHandle, IntPtr.Zero, pollingEventsHanle[0]);
+                Native.CloseHandle(pollingEventsHanle[0]);
             }
-            if (_StabledChangedEventHandle != IntPtr.Zero)
+            if (pollingEventsHanle[1] != IntPtr.Zero)
             {
-                Native.CloseHandle(_StabledChangedEventHandle);
-                _StabledChangedEventHandle = IntPtr.Zero;
+                Interlocked.CompareExchange(ref _StabledChangedEventHandle, IntPtr.Zero, pollingEventsHanle[1]);
+                Native.CloseHandle(pollingEventsHanle[1]);
             }
-            if (_UnStabledChangedEventHandle != IntPtr.Zero)
+            if (pollingEventsHanle[2] != IntPtr.Zero)
             {
-                Native.CloseHandle(_UnStabledChangedEventHandle);
-                _UnStabledChangedEventHandle = IntPtr.Zero;
+                Interlocked.CompareExchange(ref _UnStabledChangedEventHandle, IntPtr.Zero, pollingEventsHanle[2]);
+                Native.CloseHandle(pollingEventsHanle[2]);
             }
         }
 
@@ -181,10 +182,13 @@ namespace ALVENEX.UI.Documenting.Test.Methods
             if (_AutoRunningStopEventHandle != IntPtr.Zero)
                 Native.SetEvent(_AutoRunningStopEventHandle);
             StopSetpointDwellTimer();
-            if (setpointDwellTimer != null)
+            lock (setpointDwellTimerLock)
             {
-                setpointDwellTimer.Dispose();
-                setpointDwellTimer = null;
+                if (setpointDwellTimer != null)
+                {
+                    setpointDwellTimer.Dispose();
+                    setpointDwellTimer = null;
+                }
             }
             if (_AutoRunningThread != null)
                 _AutoRunningThread = null;
@@ -243,7 +247,11 @@ namespace ALVENEX.UI.Documenting.Test.Methods
                     // A non-process point gives -1, which disarms the timer instead of scheduling
                     // another reading.
                     int readingIntervalSeconds = processRunningPoint != null ? processRunningPoint.ReadingIntervalSeconds : -1;
-                    StartSetpointDwellTimer(readingIntervalSeconds);
+                    lock (setpointDwellTimerLock)
+                    {
+                        if (setpointDwellTimer != null)
+                            StartSetpointDwellTimer(readingIntervalSeconds);
+                    }
                     LogHelper.WriteDebug(typeof(TestMethod), string.Format("AutoRunning: NextReading -> {0}, {1}, {2}",
                         processRunningPoint != null ? (TValue)processRunningPoint.SetValue : (TValue)"null",
                         processRunningPoint != null ? processRunningPoint.ReadingIndex : -1,
