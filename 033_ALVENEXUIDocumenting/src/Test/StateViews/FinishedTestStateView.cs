@@ -156,10 +156,12 @@ namespace ALVENEX.UI.Documenting.Test.StateViews
                 // switch set point tables appear only when a single, non-dial instrument is shown.
                 List<TProcessResultPointList> processResultPointLists = RunningInfo.ConvertToProcessResultPointLists(0);
                 List<TContactResultPointList> contactResultPointLists = new List<TContactResultPointList>();
-                // Both tabs of the dial layout report into _IsPassed[0], so the dial part's result
-                // is the one left there when SaveToTask runs.
+                // Both tabs of the dial layout report into _IsPassed[0], so the instrument passes
+                // only when its own results and the dial part's results both pass.
                 InitialResultPnl(processResultPointLists, contactResultPointLists, RunningInfo.Task.Instruments[0], FirstPanel, out _IsPassed[0]);
-                InitialRTDDialPartResultPnl(processResultPointLists, contactResultPointLists, RunningInfo.Task.Instruments[0], SecondPanel, out _IsPassed[0]);
+                bool dialPassed;
+                InitialRTDDialPartResultPnl(processResultPointLists, contactResultPointLists, RunningInfo.Task.Instruments[0], SecondPanel, out dialPassed);
+                _IsPassed[0] = _IsPassed[0] && dialPassed;
             }
             else if (RunningInfo.Task.InstrumentsCount > 1)
             {
@@ -399,9 +401,14 @@ namespace ALVENEX.UI.Documenting.Test.StateViews
                 if (processResultPointLists.Count > 1 && processResultPointLists != null)
                 {
                     processResultPointList = processResultPointLists[1];
-                    // The second process list is evaluated with the first instrument's analog
-                    // error info.
-                    processIError = (RunningInfo.Task.Instruments[0] as DigitGaugeInstrument).AnalogErrorInfo; 
+                    // The second process list is evaluated with the analog error info of the
+                    // instrument whose error info was passed in.
+                    DigitGaugeInstrument digitInstrument = RunningInfo.Task.Instruments[0] as DigitGaugeInstrument;
+                    for (int n = 0; n < RunningInfo.Task.InstrumentsCount; n++)
+                    {
+                        if (object.ReferenceEquals(RunningInfo.Task.Instruments[n].ErrorInfo, ierror)) digitInstrument = RunningInfo.Task.Instruments[n] as DigitGaugeInstrument;
+                    }
+                    processIError = digitInstrument.AnalogErrorInfo; 
 
                     if (processResultPointList.Count > 0)
                     {
