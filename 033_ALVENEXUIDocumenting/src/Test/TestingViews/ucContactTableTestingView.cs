@@ -172,7 +172,7 @@ namespace ALVENEX.UI.Documenting.Test.TestingViews
             if (temp != null) temp.Image = image1;
             // Pairs the image merges; the null check guards against a merge that returns no merged
             // cell.
-            temp = Table.MergeCells(row1[3], 1, 2);
+            temp = count != 1 ? Table.MergeCells(row1[3], 1, 2) : null;
             if (temp != null) temp.Image = image2;
 
             TableRow row2 = Table.AddRow(40, new string[] { string.Empty, title1, String.Empty, title2 });
@@ -180,7 +180,7 @@ namespace ALVENEX.UI.Documenting.Test.TestingViews
             Table.MergeCells(row1[0], 2, 1);
 
             Table.MergeCells(row2[1], 1, 2);
-            Table.MergeCells(row2[3], 1, 2);
+            if (count != 1) Table.MergeCells(row2[3], 1, 2);
             Table.AddRow(45, new string[] { StringsManager.GetString("ATC_Task_Repeats"), string.Format("{0}\n{1}", StringsManager.GetString("ATC_Task_SwitchTest_Open"), inputUnitText), string.Format("{0}\n{1}", StringsManager.GetString("ATC_Task_SwitchTest_Close"), inputUnitText), string.Format("{0}\n{1}", StringsManager.GetString("ATC_Task_SwitchTest_Open"), inputUnitText), string.Format("{0}\n{1}", StringsManager.GetString("ATC_Task_SwitchTest_Close"), inputUnitText) });
             for (int i = 0; i < repeats; i++)
             {
@@ -188,17 +188,17 @@ namespace ALVENEX.UI.Documenting.Test.TestingViews
             }
             TableRow row3 = Table.AddRow(45, new string[] { string.Format("{0}\n{1}", StringsManager.GetString("ATC_Task_SwitchTest_SetpointError"), inputUnitText) });
             Table.MergeCells(row3[1], 1, 2);
-            Table.MergeCells(row3[3], 1, 2);
+            if (count != 1) Table.MergeCells(row3[3], 1, 2);
             TableRow row4 = Table.AddRow(45, new string[] { string.Format("{0}\n{1}", StringsManager.GetString("ATC_Task_SwitchTest_DeadBand"), inputUnitText) });
             Table.MergeCells(row4[1], 1, 2);
-            Table.MergeCells(row4[3], 1, 2);
+            if (count != 1) Table.MergeCells(row4[3], 1, 2);
             // Repeatability needs at least two repeats, so its row exists only then. Every later
             // write to that row must check the same condition.
             if (repeats > 1)
             {
                 TableRow row5 = Table.AddRow(45, new string[] { string.Format("{0}\n{1}", StringsManager.GetString("ATC_Task_Result_Repeatbility"), inputUnitText) });
                 Table.MergeCells(row5[1], 1, 2);
-                Table.MergeCells(row5[3], 1, 2);
+                if (count != 1) Table.MergeCells(row5[3], 1, 2);
             }
         }
 
