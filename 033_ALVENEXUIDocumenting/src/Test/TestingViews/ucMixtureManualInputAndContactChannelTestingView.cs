@@ -77,8 +77,14 @@ namespace ALVENEX.UI.Documenting.Test.TestingViews
                     // second switch panel.
                     if (this.IsProcessPointTest)
                     {
-                        this.InputChannelControl.Visible = base.Visible;
-                        this.SwitchChannelControl.Visible = false;
+                        if (this.InputChannelControl != null)
+                        {
+                            this.InputChannelControl.Visible = base.Visible;
+                        }
+                        if (this.SwitchChannelControl != null)
+                        {
+                            this.SwitchChannelControl.Visible = false;
+                        }
                         if (this.SecondSwitchChannelControl != null)
                         {
                             this.SecondSwitchChannelControl.Visible = false;
@@ -86,10 +92,16 @@ namespace ALVENEX.UI.Documenting.Test.TestingViews
                     }
                     else
                     {
-                        this.InputChannelControl.Visible = false;
+                        if (this.InputChannelControl != null)
+                        {
+                            this.InputChannelControl.Visible = false;
+                        }
                         if (this.IsFirstContact)
                         {
-                            this.SwitchChannelControl.Visible = base.Visible;
+                            if (this.SwitchChannelControl != null)
+                            {
+                                this.SwitchChannelControl.Visible = base.Visible;
+                            }
                             if (this.SecondSwitchChannelControl != null)
                             {
                                 this.SecondSwitchChannelControl.Visible = false;
@@ -97,7 +109,10 @@ namespace ALVENEX.UI.Documenting.Test.TestingViews
                         }
                         else
                         {
-                            this.SwitchChannelControl.Visible = false;
+                            if (this.SwitchChannelControl != null)
+                            {
+                                this.SwitchChannelControl.Visible = false;
+                            }
                             if (this.SecondSwitchChannelControl != null)
                             {
                                 this.SecondSwitchChannelControl.Visible = base.Visible;
@@ -294,9 +309,10 @@ namespace ALVENEX.UI.Documenting.Test.TestingViews
             UIHelper.UIThread(this.TestForm, () =>
             {
                 /*** 只有标准值达到目标时，并且标准通道稳定，自动读取数值 ***/
-                if (Visible && RefChannel.Controller.TargetArrived && RunningInfo.RunningPoints.Current is TProcessRunningPoint)
+                if (stabled && InputTestCh != null && Visible && RefChannel.Controller.TargetArrived && RunningInfo.RunningPoints.Current is TProcessRunningPoint)
                 {
-                    // The reading is taken only when the view is visible, the controller reports
+                    // The reading is taken only when the reference is stable, an input channel
+                    // exists, the view is visible, the controller reports
                     // the target reached and the current point is a process point. It then opens
                     // the same entry box as a tap.
                     textPV_Tapped(null, EventArgs.Empty);
@@ -354,8 +370,14 @@ namespace ALVENEX.UI.Documenting.Test.TestingViews
                 {
                     if (this.IsProcessPointTest)
                     {
-                        this.InputChannelControl.Visible = this.Visible;
-                        this.SwitchChannelControl.Visible = false;
+                        if (this.InputChannelControl != null)
+                        {
+                            this.InputChannelControl.Visible = this.Visible;
+                        }
+                        if (this.SwitchChannelControl != null)
+                        {
+                            this.SwitchChannelControl.Visible = false;
+                        }
                         if (this.SecondSwitchChannelControl != null)
                         {
                             this.SecondSwitchChannelControl.Visible = false;
@@ -367,10 +389,16 @@ namespace ALVENEX.UI.Documenting.Test.TestingViews
                         // Only ProcessIndex 1 selects the first switch panel. Any other index, or
                         // a point that is not a TContactRunningPoint, selects the second.
                         this.IsFirstContact = tBaseContactRunningPoint != null && tBaseContactRunningPoint.ProcessIndex == 1;
-                        this.InputChannelControl.Visible = false;
+                        if (this.InputChannelControl != null)
+                        {
+                            this.InputChannelControl.Visible = false;
+                        }
                         if (this.IsFirstContact)
                         {
-                            this.SwitchChannelControl.Visible = this.Visible;
+                            if (this.SwitchChannelControl != null)
+                            {
+                                this.SwitchChannelControl.Visible = this.Visible;
+                            }
                             if (this.SecondSwitchChannelControl != null)
                             {
                                 this.SecondSwitchChannelControl.Visible = false;
@@ -378,7 +406,10 @@ namespace ALVENEX.UI.Documenting.Test.TestingViews
                         }
                         else
                         {
-                            this.SwitchChannelControl.Visible = false;
+                            if (this.SwitchChannelControl != null)
+                            {
+                                this.SwitchChannelControl.Visible = false;
+                            }
                             if (this.SecondSwitchChannelControl != null)
                             {
                                 this.SecondSwitchChannelControl.Visible = this.Visible;
