@@ -91,6 +91,11 @@ namespace ALVENEX.UI.Documenting.Test.TestingViews
                     ManualInputTableView.Dispose();
                     ManualInputTableView = null;
                 }
+                if (ContactTableView != null)
+                {
+                    ContactTableView.Dispose();
+                    ContactTableView = null;
+                }
             }
             base.Dispose(disposing);
         }
