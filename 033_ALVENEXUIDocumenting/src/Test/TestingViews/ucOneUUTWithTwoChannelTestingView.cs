@@ -139,9 +139,11 @@ namespace ALVENEX.UI.Documenting.Test.TestingViews
         {
             if (disposing)
             {
-                // Only the references are dropped here; the base class does the rest of the
-                // cleanup.
+                // The second channel control is disposed and the references dropped here; the
+                // base class does the rest of the cleanup.
                 SecondUUTChannel = null;
+                if (SeondElectricChannelControl != null)
+                    SeondElectricChannelControl.Dispose();
                 SeondElectricChannelControl = null;
             }
             base.Dispose(disposing);
