@@ -611,7 +611,7 @@ namespace ALVENEX.UI.Documenting.Test.TestingViews
                 }
 
                 TRunningProcessResultPoint firstPointResult = base.RunningInfo.FirstRunningResultPointList[devicePoint];
-                TRunningProcessResultPoint secondPointResult = base.RunningInfo.FirstRunningResultPointList[displayPoint].SecondlyRunningProcessResultPoint;
+                TRunningProcessResultPoint secondPointResult = base.RunningInfo.FirstRunningResultPointList[displayPoint] != null ? base.RunningInfo.FirstRunningResultPointList[displayPoint].SecondlyRunningProcessResultPoint : null;
 
                 int readingIndex = row.Flag & 0xFF;
                 if (firstPointResult != null)
@@ -733,7 +733,7 @@ namespace ALVENEX.UI.Documenting.Test.TestingViews
               }
 
               TRunningProcessResultPoint firstPointResult = base.RunningInfo.FirstRunningResultPointList[devicePoint];
-              TRunningProcessResultPoint secondPointResult = base.RunningInfo.FirstRunningResultPointList[displayPoint].SecondlyRunningProcessResultPoint;
+              TRunningProcessResultPoint secondPointResult = base.RunningInfo.FirstRunningResultPointList[displayPoint] != null ? base.RunningInfo.FirstRunningResultPointList[displayPoint].SecondlyRunningProcessResultPoint : null;
               if (firstPointResult != null || secondPointResult != null)
               {
                 UpdateRowText(pre, processRunningPoint, firstPointResult, secondPointResult, readingIndex - 1, false);
