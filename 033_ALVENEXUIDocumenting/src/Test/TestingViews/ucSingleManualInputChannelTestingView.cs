@@ -126,7 +126,7 @@ namespace ALVENEX.UI.Documenting.Test.TestingViews
                 {
                     // Opens the entry pad only when this view is showing and the set point has
                     // been reached, so the user types the reading at the right moment.
-                    if (this.Visible && this.RefChannel.Controller.TargetArrived)
+                    if (this.Visible && this.InputTestCh != null && this.RefChannel.Controller.TargetArrived)
                     {
                         this.textPV_Tapped(null, System.EventArgs.Empty);
                     }
