@@ -62,7 +62,7 @@ namespace ALVENEX.UI.Documenting.Test.TestingViews
 
                 // Update channel switch action label.
                 var swCh = SWTestChannel.Channel;
-                switch (swCh.GetSwitchValueCount())
+                switch (swCh != null ? swCh.GetSwitchValueCount() : 0)
                 {
                     case 1:
                         // The switch channel only has one swith value.
