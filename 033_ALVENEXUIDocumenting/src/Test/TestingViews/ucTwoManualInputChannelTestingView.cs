@@ -147,7 +147,8 @@ namespace ALVENEX.UI.Documenting.Test.TestingViews
                             this.InputChannelControl.Visible = (compositionPoint.FirstDevicePoint != null) ? true : false;
                             // The second panel is shown only when the point has a second device
                             // point.
-                            this.SeondInputChannelControl.Visible = (compositionPoint.SecondDevicePoint != null) ? true : false;
+                            if (this.SeondInputChannelControl != null)
+                                this.SeondInputChannelControl.Visible = (compositionPoint.SecondDevicePoint != null) ? true : false;
                         }
                     }
                 }
