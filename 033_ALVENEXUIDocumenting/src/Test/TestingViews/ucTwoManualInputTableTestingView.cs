@@ -360,7 +360,7 @@ namespace ALVENEX.UI.Documenting.Test.TestingViews
 
             // The view advances only in manual running, and only after the current point has been
             // read. In automatic running it does not advance.
-            if (this.TestMethod != null && !this.TestMethod.IsAutoRunning)
+            if (this.TestMethod != null && !this.TestMethod.IsAutoRunning && this.CurrentRow == _ClickedRow)
             {
                 if (this.TestMethod.ReadingCurrentTestPoint())
                     this.TestMethod.MoveToNextTestPoint();
