@@ -159,7 +159,7 @@ namespace ALVENEX.UI.Documenting.Test
                 {
                     TContactRunningPoint contact = CurrentPoint as TContactRunningPoint;
 
-                    Rectangle rectSwitchPoint = new Rectangle(210, 0, 300, this.Height);
+                    Rectangle rectSwitchPoint = new Rectangle(350, 0, 160, this.Height);
                     String switchPoint = StringsManager.GetString(EnumDescription.GetEnumDescription(contact.SwitchType));
 
                     g.DrawString(switchPoint, this.Font, new SolidBrush(this.ForeColor), rectSwitchPoint, sf);
