@@ -99,6 +99,7 @@ namespace ALVENEX.UI.Setup.Communication
                 // Update
                 devicesMac.Clear();
                 devicesMac.AddRange(devicesMacKey.GetSubKeyNames());
+                listBox.TotalItemCount = devicesMac.Count;
                 listBox.Update();
             }
             catch
