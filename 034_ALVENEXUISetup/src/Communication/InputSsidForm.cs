@@ -125,7 +125,7 @@ namespace ALVENEX.UI.Setup.Communication
                 Entity.DeleteAccessPoint(this.ssid);
 
             }
-            else
+
             {
                 if (type != default(WEPTYPE))
                 {
@@ -172,7 +172,7 @@ namespace ALVENEX.UI.Setup.Communication
                 // stays open so the user can retry.
                 Entity.AbortConnect();
 
-                if (existence)
+                if (!existence)
                 {
                     Entity.DeleteAccessPoint(this.ssid);
                 }
