@@ -49,6 +49,7 @@ namespace ALVENEX.UI.Setup
             bool found = false;
             foreach (char c in DateTimeEx.DateSeparators)
             {
+                if (i >= liDateSeparator.OptionCount) break;
                 // Selects the first separator equal to the current one; if none matches, index 0
                 // stays selected.
                 if (!found && c == DateTimeEx.DateSeparator) { j = i; found = true; }
