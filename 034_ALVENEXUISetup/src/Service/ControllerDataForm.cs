@@ -1123,7 +1123,7 @@ namespace ALVENEX.UI.Setup.Service
                 {
                     commandsOk = controller.SetMeasure();
                 }
-                else
+                else if (txtOk)
                 {
                     commandsOk = controller.SetTargetValue(value);
                 }
