@@ -136,12 +136,12 @@ namespace ALVENEX.UI.Setup.Service.ElectricalCalibration
 
         private void btnSave_Click(object sender, EventArgs e)
         {
-            // The save path converts SV for both the CJC and the thermocouple channel. The live
-            // display uses TV for the thermocouple instead.
+            // The save path converts SV for the CJC and TV for the thermocouple channel, as the
+            // live display does.
             double bTemp = this.bSensor.ConvertToTemperature(this.cjcChannel.SV);
             double measureTemp = this.tcChannel.Sensor.ConvertToTemperature(new double[]
             {
-                this.tcChannel.SV,
+                this.tcChannel.TV,
                 bTemp
             });
             double standardTemp = double.NaN;
@@ -298,9 +298,14 @@ namespace ALVENEX.UI.Setup.Service.ElectricalCalibration
                         SystemSettings.CJCB_CalDate = string.Empty;
                         break;
                 }
-                // Restore writes only the slot for the current role.
+                // Restore writes the slot for the current role and, for any role other than User,
+                // also the User slot, as save does.
                 if (Electricity.Commands.SetCJCRTDR0(GetCjcChannelCode(this.ChCJC, this.calRole), Act))
                 {
+                    if (this.calRole != CalibrationRole.User)
+                    {
+                        Electricity.Commands.SetCJCRTDR0(GetCjcChannelCode(this.ChCJC, CalibrationRole.User), Act);
+                    }
                     Electricity.Entity.InitializeCJCChannels();
                     this.lblCalDate.Text = FactoryDataString;
                     IMessageBox.Show(StringsManager.GetString("ATC_Calibration_Msg_ResotreSuccess"), StringsManager.GetString("ATC_Services_Calibration"), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
