@@ -193,9 +193,8 @@ namespace ALVENEX.UI.Setup.Service.Update.Diagnosis
                     break;
                 case "lblBlowerSet":
                     param.BlowerSpeed = ShowNumericBox(StringsManager.GetString("ALVENEX_Controller_BlowerRate"), 0, 1f, param.BlowerSpeed);//鼓风机转速设定
-                    // The blower value is displayed with 0 decimals, unlike the other outputs,
-                    // which use _paramDecimals.
-                    this.lblBlowerSet.HeadText = TextConverter.Format(param.BlowerSpeed, 0);
+                    // The blower value is displayed with _paramDecimals, like the other outputs.
+                    this.lblBlowerSet.HeadText = TextConverter.Format(param.BlowerSpeed, _paramDecimals);
                     ExecuteControlParams();
                     break;
                 case "lblMainFanSet":
