@@ -73,6 +73,8 @@ namespace ALVENEX.UI.Setup.Service.Update.Diagnosis
                     btn.Text = fn.Substring(0, pt);
 
                 btn.Parent = this;
+                if (count % 2 == 0)
+                    top += btn.Height;
                 count++;
             }
             ResumeLayout(false);
@@ -84,7 +86,7 @@ namespace ALVENEX.UI.Setup.Service.Update.Diagnosis
             if (btnClick != null)
             {
                 string str = btnClick.Tag as string;
-                if (!string.IsNullOrEmpty(str) && str.LastIndexOf(".bmp") != -1)
+                if (!string.IsNullOrEmpty(str) && str.ToLower().LastIndexOf(".bmp") != -1)
                 {
                     // Overwrites any existing Logo.bmp.
                     System.IO.File.Copy(str, @"FlashDisk\Logo.bmp", true);
