@@ -153,6 +153,7 @@ namespace ALVENEX.UI.Setup {
             // equal by target and method.
             ClientWrapper.DevRelationReflesh -= new OnDevRelationRefleshhandle(DrawRelation);
             ClientWrapper.OnClientStateChanged -= new OnClientStateChangedEventHandler(StateChanged);
+            ClientWrapper.OnQRcodeRequestInfoChanged -= new OnQRcodeRequestInfoChangedEventHandler(OnQRInfoChanged);
         }
 
         private void btn_QRcode_Tapped(object sender, EventArgs e)
@@ -160,12 +161,13 @@ namespace ALVENEX.UI.Setup {
 
             ClientWrapper.IsAcceptQRRequest = true;
             try {
-                // If the dialog returns anything other than OK or throws, IsAcceptQRRequest stays
+                // If the dialog throws, IsAcceptQRRequest stays
                 // true.
                 DialogResult result = QRCodeBox.qrcodeBox.ShowDialog();
                 if (result == DialogResult.OK) {
                     ClientWrapper.IsAcceptQRRequest = false;
                 }
+                ClientWrapper.IsAcceptQRRequest = false;
             }
             catch (Exception) { 
                 
