@@ -311,18 +311,19 @@ namespace ALVENEX.UI.SmartDiagnosisCenter.DiagnosisFuncs
                 if (File.Exists(toPath))
                     File.Delete(toPath);
 
+                string toMD5 = null;
                 try
                 {
                     FileCopy(sourceFilePath, toPath, 1024 * 1024);
+                    // The write passes only when the card copy hashes the same as the local source.
+                    toMD5 = GetMD5String(toPath, 1024 * 1024);
                 }
                 catch
                 {
                     writeFlag = false;
                 }
 
-                // The write passes only when the card copy hashes the same as the local source.
-                string toMD5 = GetMD5String(toPath, 1024 * 1024);
-                if (fileMD5 != toMD5)
+                if (toMD5 == null || fileMD5 != toMD5)
                     writeFlag = false;
                 else
                     writeFlag = true;
@@ -332,18 +333,19 @@ namespace ALVENEX.UI.SmartDiagnosisCenter.DiagnosisFuncs
                     File.Delete(sourceFilePath);
 
                 //Copy the file from SDCard
+                fileMD5 = null;
                 try
                 {
                     FileCopy(toPath, sourceFilePath, 1024 * 1024);
+                    // The read passes only when the file copied back hashes the same as the card copy.
+                    fileMD5 = GetMD5String(sourceFilePath, 1024 * 1024);
                 }
                 catch
                 {
                     readFlag = false;
                 }
 
-                // The read passes only when the file copied back hashes the same as the card copy.
-                fileMD5 = GetMD5String(sourceFilePath, 1024 * 1024);
-                if (fileMD5 != toMD5)
+                if (fileMD5 == null || fileMD5 != toMD5)
                     readFlag = false;
                 else
                     readFlag = true;
