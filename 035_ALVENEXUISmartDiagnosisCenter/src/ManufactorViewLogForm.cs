@@ -186,7 +186,7 @@ namespace ALVENEX.UI.SmartDiagnosisCenter
             {
                 // FileShare.ReadWrite allows the read while another handle still has the file open
                 // for writing.
-                FileStream fsUser = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
+                using (FileStream fsUser = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                 // An empty or missing file yields an empty list.
                 if (fsUser.Length > 0)
                 {
@@ -218,6 +218,8 @@ namespace ALVENEX.UI.SmartDiagnosisCenter
             // Layout: field 1 at top left, field 0 at top right, field 2 below across two
             // quarter-heights.
             string[] strs = str.Split(new char[] { '\u00A0' });
+            if (strs.Length < 3)
+                return;
             g.DrawString(strs[1], lbItem.SecondTextFont, b, new Rectangle(r.Left + 4, r.Top, r.Width / 2, H), ucGenericPageList<ucListItem, ucListItem>.MiddleLeftFormat);
             g.DrawString(strs[0], lbItem.SecondTextFont, b, new Rectangle(r.Left + r.Width / 2, r.Top, (r.Width - 40) / 2, H), ucGenericPageList<ucListItem, ucListItem>.MiddleRightFormat);
             format.Alignment = StringAlignment.Near;
