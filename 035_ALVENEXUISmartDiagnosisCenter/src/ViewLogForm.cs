@@ -137,6 +137,8 @@ namespace ALVENEX.UI.SmartDiagnosisCenter
             // Field 0 is drawn right-aligned and field 1 left-aligned in the top quarter. Field 2
             // fills the next two quarters without wrapping.
             string[] strArray = content.Split('\xA0');
+            if (strArray.Length < 3)
+                strArray = (content + "\xA0\xA0").Split('\xA0');
             g.DrawString(strArray[1], lbItem.SecondTextFont, b, new Rectangle(Itemrect.Left + 4, Itemrect.Top, Itemrect.Width / 2, height), ucGenericPageList<ucListItem, ucListItem>.MiddleLeftFormat);
             g.DrawString(strArray[0], lbItem.SecondTextFont, b, new Rectangle(Itemrect.Left + Itemrect.Width / 2, Itemrect.Top, (Itemrect.Width - 40) / 2, height), ucGenericPageList<ucListItem, ucListItem>.MiddleRightFormat);
             StringFormat format = new StringFormat();
