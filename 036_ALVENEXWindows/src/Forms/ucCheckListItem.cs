@@ -169,9 +169,9 @@ namespace ALVENEX.Windows.Forms
             }
             else
             {
-                // Bottom alignment puts y at Height - 4, so the text box begins near the bottom
+                // Bottom alignment puts y at Height - 4 - h, so the text box ends near the bottom
                 // edge.
-                y = Height - 4;
+                y = Height - 4 - h;
             }
 
             Rectangle headWordRec = new Rectangle(x, y, w, h);
