@@ -94,10 +94,10 @@ namespace ALVENEX.Windows.Forms
 		{
 			if( !IsDesignMode )
 			{
-				// 1 turns redrawing back on, and WM_PAINT repaints right away.
+				// 1 turns redrawing back on, and Refresh repaints right away.
 				Native.SendMessage( Handle, WM.WM_SETREDRAW, new IntPtr( 1 ), IntPtr.Zero );
 				if( performLayout )
-					Native.SendMessage( Handle, WM.WM_PAINT, IntPtr.Zero, IntPtr.Zero );
+					Refresh();
 			}
 		}
 		#endregion
