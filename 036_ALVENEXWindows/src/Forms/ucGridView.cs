@@ -316,8 +316,9 @@ namespace ALVENEX.Windows.Forms
 
         public void SelectAll()
         {
-            // Draws straight into the cached frame, so Frame must already exist, which means the
-            // control has been painted once since the last Initialize.
+            // Draws straight into the cached frame, which is built here first if no paint has
+            // done so since the last Initialize.
+            OnDrawFrameBuffer();
             Graphics g = Graphics.FromImage(Frame);
             switch (Style)
             {
@@ -381,7 +382,8 @@ namespace ALVENEX.Windows.Forms
 
         public void DeselectAll()
         {
-            // Like SelectAll, needs a frame already built by a paint.
+            // Like SelectAll, builds the frame first if no paint has done so.
+            OnDrawFrameBuffer();
             Graphics g = Graphics.FromImage(Frame);
             // Only Check style clears selections; Radio and other styles are left unchanged.
             switch (Style)
