@@ -302,6 +302,18 @@ namespace ALVENEX.Windows.Forms
             Region region = new Region(ClientRectangle);
             graphics.Clip = region;
             graphics.Clear(ThemesManager.Theme.NumericKeyPadBackClr);
+            if (normalImage == null)
+            {
+                InitializeComponents();
+            }
+            if (normalImage == null)
+            {
+                e.Graphics.DrawImage(image, 0, 0);
+                graphics.Dispose();
+                image.Dispose();
+                region.Dispose();
+                return;
+            }
 
             // The normal image is drawn first; cells of disabled buttons are then overwritten with
             // the matching parts of the disable image.
@@ -434,6 +446,7 @@ namespace ALVENEX.Windows.Forms
                 else if (value == TextStyle.IPAddress)
                 {
                     _buttons[10].Enabled = false;
+                    _buttons[11].Enabled = true;
                     _buttons[15].Enabled = false;
                 }
                 else
@@ -466,9 +479,9 @@ namespace ALVENEX.Windows.Forms
         }
         private bool ShouldSerializeIsScientificNum()
         {
-            // Serializes the value only when it is false, which implies a designer default of
-            // true.
-            return !IsScientificNum;
+            // Serializes the value only when it is true, which implies a designer default of
+            // false.
+            return IsScientificNum;
         }
 
         /// <summary>
