@@ -165,7 +165,7 @@ namespace ALVENEX.Windows.Forms
                 }
                 else if (value1 > this.PictureSize.Width - this.Width)  // x > Width of picture - Width of view
                 {
-                    value1 = this.PictureSize.Width - this.Width;
+                    value1 = Math.Max(0, this.PictureSize.Width - this.Width);
                 }
                 // Y
                 Int32 value2 = value.Y;
@@ -175,7 +175,7 @@ namespace ALVENEX.Windows.Forms
                 }
                 else if (value2 > this.PictureSize.Height - this.Height)
                 {
-                    value2 = this.PictureSize.Height - this.Height;
+                    value2 = Math.Max(0, this.PictureSize.Height - this.Height);
                 }
 
                 topLeftPoint = new Point(value1, value2);
