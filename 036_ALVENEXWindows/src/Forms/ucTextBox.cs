@@ -742,7 +742,7 @@ namespace ALVENEX.Windows.Forms
 			string str_message = txtValue;
 
 			List<string> list_msg = new List<string>();
-			while (gImage.MeasureString(str_message, font).Width > new_width)
+			while (str_message.Length > 0 && gImage.MeasureString(str_message, font).Width > new_width)
 			{
 				int lenght = 0;
 				for (int i = 0; i < str_message.Length; i++)
@@ -752,7 +752,7 @@ namespace ALVENEX.Windows.Forms
 					{
 						// i is the first character that overflows, so the line keeps characters 0
 						// to i - 1.
-						lenght = i - 1;
+						lenght = Math.Max(i - 1, 0);
 						break;
 					}
 				}
