@@ -339,11 +339,10 @@ namespace ALVENEX.Windows.XForms
                         activedButtonBuffered = true;
                     }
                     
-                    // Copies from the band's origin to the clip's top-left, so the result lines up
-                    // only when the clip starts at the control's origin.
+                    // Copies the part of the band that matches the clip to the clip's top-left.
                     e.Graphics.DrawImage(Frame,
                                 e.ClipRectangle.Left, e.ClipRectangle.Top,
-                                new Rectangle(0, Height + 1, Width, Height),
+                                new Rectangle(e.ClipRectangle.Left, Height + 1 + e.ClipRectangle.Top, e.ClipRectangle.Width, e.ClipRectangle.Height),
                                 GraphicsUnit.Pixel);
                 }
                 else if (Focused)
@@ -363,7 +362,7 @@ namespace ALVENEX.Windows.XForms
 
                     e.Graphics.DrawImage(Frame,
                                 e.ClipRectangle.Left, e.ClipRectangle.Top,
-                                new Rectangle(0, Height * 2 + 2, Width, Height),
+                                new Rectangle(e.ClipRectangle.Left, Height * 2 + 2 + e.ClipRectangle.Top, e.ClipRectangle.Width, e.ClipRectangle.Height),
                                 GraphicsUnit.Pixel);
                 }
                 else
@@ -371,7 +370,7 @@ namespace ALVENEX.Windows.XForms
                     // !IsDesignMode [3/3]
                     e.Graphics.DrawImage(Frame,
                                 e.ClipRectangle.Left, e.ClipRectangle.Top,
-                                new Rectangle(0, 0, Width, Height),
+                                e.ClipRectangle,
                                 GraphicsUnit.Pixel);
                 }
 
@@ -481,7 +480,7 @@ namespace ALVENEX.Windows.XForms
             Rectangle clientRectangle = ClientRectangle;
 
             // 1/3
-            DrawButton(gImage, ClientRectangle, true, false, false);
+            DrawButton(gImage, ClientRectangle, Enabled, false, false);
 
             // Delay buffering (#1) [3/3]
             if (!IsDelayBuffered)
@@ -613,9 +612,9 @@ namespace ALVENEX.Windows.XForms
                 // Fit text to button
                 if (AutoAdjustmentFont)
                 {
-                    // Shrinks the font one point at a time until the text fits 95% of the width.
-                    // For Width 100 the limit is 95 pixels.
-                    while (fontSize.Width > Width * 0.95f)
+                    // Shrinks the font one point at a time until the text fits 95% of the width
+                    // or the size is one point or less. For Width 100 the limit is 95 pixels.
+                    while (fontSize.Width > Width * 0.95f && font.Size > 1)
                     {
                         font = new Font(font.Name, font.Size - 1, font.Style);
                         fontSize = gImage.MeasureString(Text, font);
