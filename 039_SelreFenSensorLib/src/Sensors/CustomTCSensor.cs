@@ -234,8 +234,8 @@ namespace SelreFen.SensorLib.Sensors
 						}
 						break;
 					default:
-						leftMatrix = new double[4, 4];
-						rightMatrix = new double[4];
+						leftMatrix = new double[Math.Max(4, sensorParamReverse.Count), 4];
+						rightMatrix = new double[Math.Max(4, sensorParamReverse.Count)];
 						Result = new Double[4];
 						foreach (var item in sensorParamReverse)
 						{
