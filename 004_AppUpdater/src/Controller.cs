@@ -255,7 +255,7 @@ namespace App.Updater
         public static iVersion GetLocalHardwareVersion(string fileName, string appName)
         {
             iVersion version = new iVersion();
-            System.IO.FileStream fs = System.IO.File.Open(fileName, System.IO.FileMode.Open);
+            System.IO.FileStream fs = System.IO.File.Open(fileName, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.ReadWrite);
             byte[] buffer = new byte[fs.Length];
             fs.Read(buffer, 0, buffer.Length);
             fs.Close();
@@ -278,7 +278,7 @@ namespace App.Updater
         public static iVersion GetLocalFirmwareVersion(string fileName, string appName)
         {
             iVersion version = new iVersion();
-            System.IO.FileStream fs = System.IO.File.Open(fileName, System.IO.FileMode.Open);
+            System.IO.FileStream fs = System.IO.File.Open(fileName, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.ReadWrite);
             byte[] buffer = new byte[fs.Length];
             fs.Read(buffer, 0, buffer.Length);
             fs.Close();
