@@ -311,7 +311,7 @@ namespace ALVENEX.Module.Electric
             iVersion iVer = new iVersion();
             // File.Open throws if the file is missing. With no match an empty iVersion is
             // returned.
-            FileStream fs = System.IO.File.Open(fileName, FileMode.Open);
+            FileStream fs = System.IO.File.Open(fileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
             Byte[] szDestByte = new Byte[fs.Length];
             fs.Read(szDestByte, 0, szDestByte.Length);
             fs.Close();
@@ -335,7 +335,7 @@ namespace ALVENEX.Module.Electric
         public static iVersion GetLocalHardwareVersion(string fileName)
         {
             iVersion iVer = new iVersion();
-            FileStream fs = System.IO.File.Open(fileName, FileMode.Open);
+            FileStream fs = System.IO.File.Open(fileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
             Byte[] szDestByte = new Byte[fs.Length];
             fs.Read(szDestByte, 0, szDestByte.Length);
             fs.Close();
