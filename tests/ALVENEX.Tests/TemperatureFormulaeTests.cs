@@ -19,6 +19,16 @@ namespace ALVENEX.Tests
         }
 
         [Fact]
+        public void Cu427WithItsOwnR0ReadsTheTemperatureItsResistanceStandsFor()
+        {
+            // As the sensor library and SCPI's LRTD build a listed type with another R0.
+            RTD cu100 = new RTD(RTD.Cu10_427, 100, "Cu100(427)", "1", "SN1", true);
+            Assert.Equal(20, cu100.ConvertToTemperature(cu100.ConvertToElectrical(20)), 4);
+            Assert.Equal(-100, cu100.ConvertToTemperature(cu100.ConvertToElectrical(-100)), 4);
+            Assert.Equal(200, cu100.ConvertToTemperature(cu100.ConvertToElectrical(200)), 4);
+        }
+
+        [Fact]
         public void TypeKMatchesNistTable()
         {
             Assert.Equal(4.096, TC.K.ConvertToElectrical(100), 0.0006);
