@@ -119,6 +119,14 @@ namespace ALVENEX.Tests
                 Assert.True(WaitFor(() => controller.Status == ControlStatus.Measure && controller.Livedata.Status == ControlStatus.Measure, 5000));
                 Assert.False(controller.IsControlling);
 
+                // The control time-out action reads back as it was set.
+                uint outTime;
+                ControlStatus outStatus;
+                float outTarget;
+                Assert.True(Controller.Commands.SetControlTimeOutAction(600, ControlStatus.Measure, 25f));
+                Assert.True(Controller.Commands.GetControlTimeOutAction(out outTime, out outStatus, out outTarget));
+                Assert.Equal(600u, outTime);
+
                 // The board lost: reported as a failed initialisation, the readings no longer held.
                 board.Kill();
                 Assert.True(WaitFor(() => !Controller.IsControllerInitializedOk && double.IsNaN(controller.PV), 60000));
