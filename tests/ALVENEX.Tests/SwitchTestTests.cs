@@ -1,5 +1,7 @@
 using ALVENEX.Apps.SwitchTest;
 using ALVENEX.Core.Module;
+using ALVENEX.Module.Electric.Enums;
+using ALVENEX.Module.Electric.Parameters;
 using Xunit;
 
 namespace ALVENEX.Tests
@@ -17,6 +19,16 @@ namespace ALVENEX.Tests
             data.ChaSwitchData.Add(new SwitchActionData(47, SwitchStatus.Open));
             Assert.Equal(1.5f, data.GetChaSetpointError(50, 1));
             Assert.Equal(4f, data.GetChaDeadband(1));
+        }
+
+        [Fact]
+        public void ChannelSetupConfirmedWithoutPickingATypeKeepsTheSavedSwitchType()
+        {
+            ToolkitTests.EnsureDisplay();
+            using (ChSwitchSetupForm form = new ChSwitchSetupForm(new SwitchParams(ChannelGroup.CHB, Wires.Two, SwitchCategory.Switch_PNP), true))
+            {
+                Assert.Equal(SwitchCategory.Switch_PNP, form.ChSwitchType);
+            }
         }
     }
 }
