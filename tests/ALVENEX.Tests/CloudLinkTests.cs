@@ -71,6 +71,20 @@ namespace ALVENEX.Tests
                 Assert.True(uploads.TryTake(out reply, 5000));
                 Assert.EndsWith("/up/cmds_reply/42", reply.Topic);
                 Assert.Equal("CLOUD,TEST", Encoding.UTF8.GetString(reply.Message));
+
+                // A second command arrives while the first is still running: each reply keeps its own request's ID.
+                ScpiListener.Entity.AddCommands(new SCommand("CLOUD:SLOW?", info => { System.Threading.Thread.Sleep(1000); ScpiListener.Entity.WriteToOutBuffer("SLOW"); return true; }));
+                server.Publish(live.Topic.Replace("/up/livedata", "/down/cmds"), serializer.Serialize(new MQRequest() { RequestId = "43", Content = "CLOUD:SLOW?" }), MqttMsgBase.QOS_LEVEL_AT_LEAST_ONCE, false);
+                System.Threading.Thread.Sleep(200);
+                server.Publish(live.Topic.Replace("/up/livedata", "/down/cmds"), serializer.Serialize(new MQRequest() { RequestId = "44", Content = "CLOUD:TEST?" }), MqttMsgBase.QOS_LEVEL_AT_LEAST_ONCE, false);
+                for (int replies = 0; replies < 2; )
+                {
+                    Assert.True(uploads.TryTake(out reply, 5000));
+                    if (!reply.Topic.Contains("/up/cmds_reply/"))
+                        continue;
+                    replies++;
+                    Assert.EndsWith(Encoding.UTF8.GetString(reply.Message) == "SLOW" ? "/up/cmds_reply/43" : "/up/cmds_reply/44", reply.Topic);
+                }
             }
             finally
             {
