@@ -1,7 +1,9 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using ALVENEX.Apps.AppBase;
+using ALVENEX.Module.Controller;
 using Xunit;
 
 namespace ALVENEX.Tests
@@ -30,6 +32,35 @@ namespace ALVENEX.Tests
 
             File.WriteAllText(setting, "[ALVENEX.Apps.Dehumidification]\nVisible=false\n");
             Assert.Empty(Applications.LoadApps());
+        }
+
+        [Fact]
+        public void LoaderThatWaitedForTheControllerLetsItReportAgainLater()
+        {
+            // The controller finishes after the loader's delay, and later reports again as when its board is lost.
+            bool finished = Controller.IsControllerInitializeFinished;
+            Controller.IsControllerInitializeFinished = false;
+            using (ManualResetEvent loaded = new ManualResetEvent(false))
+            {
+                Applications.OnApplicationsLoadFinished = apps => loaded.Set();
+                try
+                {
+                    Applications.StartInitializer(0);
+                    Assert.True(ControllerTests.WaitFor(() => Controller.OnControllerInitialized != null
+                        && Controller.OnControllerInitialized.GetInvocationList().Any(d => d.Method.DeclaringType == typeof(Applications)), 5000));
+                    Controller.IsControllerInitializeFinished = true;
+                    Controller.OnControllerInitialized(true);
+                    Assert.True(loaded.WaitOne(5000));
+                    Thread.Sleep(500);
+                    if (Controller.OnControllerInitialized != null)
+                        Controller.OnControllerInitialized(false);
+                }
+                finally
+                {
+                    Applications.OnApplicationsLoadFinished = null;
+                    Controller.IsControllerInitializeFinished = finished;
+                }
+            }
         }
     }
 }
