@@ -162,8 +162,9 @@ namespace ALVENEX.Core.Module
             iCppiTelegram telegram = dispatcher.Execute(new iCppiTelegram(this.Address, DTIP_CUSTOMERTAG, null)) as iCppiTelegram;
             if (iCppiTelegram.IsStatusOk(telegram))
             {
-                // The tag is read up to the first NUL byte, ignoring Length. With no NUL in the
-                // block the result stays empty but the call still returns true.
+                // The tag is read up to the first NUL byte, ignoring Length, or is the whole
+                // block when it holds no NUL.
+                value = Encoding.ASCII.GetString(telegram.Block, 0, telegram.Block.Length);
                 for (int i = 0; i < telegram.Block.Length; i++)
                 {
                     if (telegram.Block[i] == 0)
