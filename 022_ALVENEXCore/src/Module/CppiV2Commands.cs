@@ -178,8 +178,9 @@ namespace ALVENEX.Core.Module
             var telegram = Dispatcher.Execute(new SelreFen.Protocols.Cppi.iCppiV2Telegram(Address, 0x01, 0x0A, null)) as SelreFen.Protocols.Cppi.iCppiV2Telegram;
             if (SelreFen.Protocols.Cppi.iCppiV2Telegram.IsStatusOk(telegram))
             {
-                // The tag is read up to the first zero byte. If Block has no zero byte, value
-                // stays empty and the call still returns true.
+                // The tag is read up to the first zero byte, or is the whole Block when it has
+                // none.
+                value = System.Text.Encoding.ASCII.GetString(telegram.Block, 0, telegram.Block.Length);
                 for (int i = 0; i < telegram.Block.Length; i++)
                 {
                     if (telegram.Block[i] == 0)
