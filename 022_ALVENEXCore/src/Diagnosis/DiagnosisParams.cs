@@ -833,6 +833,14 @@ namespace ALVENEX.Core.Diagnosis
 
         static DiagnosisParams()
         {
+            LoadParams();
+        }
+
+        /// <summary>
+        /// Sets every limit to its factory value, then reads it from the profile.
+        /// </summary>
+        private static void LoadParams()
+        {
             // These literals are the factory limits. They must match the fallback strings passed
             // to GetValue below: a missing key yields the string default, and a failed read leaves
             // these values in place.
@@ -971,8 +979,8 @@ namespace ALVENEX.Core.Diagnosis
         #endregion
         /// <summary>
         /// Deletes the three limit sections from the file, so the next load falls back to the
-        /// defaults. The static fields are not reset, so current values stay in effect until the
-        /// process restarts or each setter is called. Errors from the delete are swallowed.
+        /// defaults, and reloads the limits, so the defaults take effect at once. Errors from the
+        /// delete are swallowed.
         /// </summary>
         public static void FactoryRestore(SelreFen.Application.Core.Roles role)
         {
@@ -984,6 +992,7 @@ namespace ALVENEX.Core.Diagnosis
                         ControllerSection,
                         ElectricSection
                     });
+                LoadParams();
             }
             catch
             {
