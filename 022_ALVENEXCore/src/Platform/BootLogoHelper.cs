@@ -127,6 +127,7 @@ namespace ALVENEX.Core.Platform
                 if (blockIndex > 17)
                 {
                     //writing too far
+                    SelreFen.OS.Native.CloseHandle(GhFile);
                     return false;
                 }
 
@@ -142,6 +143,7 @@ namespace ALVENEX.Core.Platform
                 }
                 else
                 {
+                    SelreFen.OS.Native.CloseHandle(GhFile);
                     return false;
                 }
             }
@@ -156,6 +158,7 @@ namespace ALVENEX.Core.Platform
                 if (blockIndex > 17)
                 {
                     //writing too far, we can only write the 17 block at the last
+                    SelreFen.OS.Native.CloseHandle(GhFile);
                     return false;
                 }
                 // Bad blocks are skipped for the tail as well, with the same upper limit of block
@@ -167,6 +170,7 @@ namespace ALVENEX.Core.Platform
                     if (blockIndex > 17)
                     {
                         //writing too far
+                        SelreFen.OS.Native.CloseHandle(GhFile);
                         return false;
                     }
                 }
@@ -176,11 +180,13 @@ namespace ALVENEX.Core.Platform
                 else
                 {
                     //error
+                    SelreFen.OS.Native.CloseHandle(GhFile);
                     return false;
                 }
             }
 
             #endregion
+            SelreFen.OS.Native.CloseHandle(GhFile);
             return true;
         }
 
