@@ -79,6 +79,23 @@ namespace ALVENEX.Tests
         }
 
         [Fact]
+        public void ASmartProbeRecordWhoseNameIsCutInsideAUtf8CharacterReadsBack()
+        {
+            RTDCVDSensor cvd = new RTDCVDSensor(Guid.NewGuid(), "Pt100 Sonde Nr.\u00FC", 0x0501, 1001, -50, 400, new DateTime(2026, 1, 2), 365, "C-01", "",
+                100.02, 0, 400, 3.9e-3, -5.8e-7, -4.2e-12, false);
+            SmartReferenceSensorInfo smart = SensorInfosMgr.GetSmartSensorInfo(cvd);
+            // The probe store as SetPRTInfo writes it: the version head, then the datagram.
+            byte[] record = new byte[SmartReferenceSensorInfo.VersionsInfo[1].TotalLength];
+            record[1] = 1;
+            smart.Datagram.CopyTo(record, SmartReferenceSensorInfo.VersionsInfo[1].FirstPartIndex);
+
+            SmartReferenceSensorInfo read;
+            Assert.True(SmartReferenceSensorInfo.TryParse(record, 0, out read));
+            Assert.Equal("Pt100 Sonde Nr.", read.Name);
+            Assert.Equal(100.02, read.R0_Rtp);
+        }
+
+        [Fact]
         public void AUserRTDSavedThroughItsEditorConvertsWithItsOwnR0()
         {
             ToolkitTests.EnsureDisplay();
