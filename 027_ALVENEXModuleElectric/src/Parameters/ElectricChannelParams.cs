@@ -16,8 +16,8 @@ namespace ALVENEX.Module.Electric.Parameters
         static public readonly string CHBProfileName = string.Format(@"{0}\Electricity_B.config", FilePath.Profiles_Config);
 
         /// <summary>
-        /// Assigned by Parse and kept by Clone. While it stays None, the base ChannelCode returns
-        /// None and ToString returns an empty string.
+        /// Assigned by Parse and kept by Clone and Copy. While it stays None, the base ChannelCode
+        /// returns None and ToString returns an empty string.
         /// </summary>
         ElectricalChannelItem Item = ElectricalChannelItem.None;
 
@@ -126,7 +126,9 @@ namespace ALVENEX.Module.Electric.Parameters
         public virtual ElectricChannelParams Copy(ChannelGroup isCHAGroup)
         {
             // Wire is kept and the group is replaced. Clone keeps both.
-            return new ElectricChannelParams(isCHAGroup,Wire);
+            ElectricChannelParams copy = new ElectricChannelParams(isCHAGroup,Wire);
+            copy.Item = Item;
+            return copy;
         }
 
         static public ElectricChannelParams Empty = new ElectricChannelParams();
