@@ -43,6 +43,15 @@ namespace ALVENEX.Tests
         }
 
         [Fact]
+        public void ResistanceSettingsKeepTheirChannelCodeWhenCloned()
+        {
+            // The channel settings screen edits a clone of the channel's parameters.
+            ElectricChannelParams fourWire = ElectricChannelParams.Parse(ElectricalChannelItem.R400, ChannelGroup.CHA, Wires.Four);
+
+            Assert.Equal(ElectricalChannelCode.R400_4W_1, fourWire.Clone().ChannelCode);
+        }
+
+        [Fact]
         public void HartMasterPollsTheStandInTransmitterAndReadsItThroughItsDescription()
         {
             Dictionary<string, string> values = BoardRig.Run("ALVENEX.Tests.HartProbe.Run();", "block=50\n");
