@@ -193,10 +193,9 @@ namespace SelreFen.SensorLib.Sensors
 					case 1:
 						A = 0;
 						B = 0;
-						// The system has one row per coefficient, so exactly that many pairs fill
-						// it; one more pair indexes past the array.
-						leftMatrix = new double[2, 2];
-						rightMatrix = new double[2];
+						// The system has one row per pair, and at least one per coefficient.
+						leftMatrix = new double[Math.Max(2, sensorParamReverse.Count), 2];
+						rightMatrix = new double[Math.Max(2, sensorParamReverse.Count)];
 						Result = new Double[2];
 						foreach (var item in sensorParamReverse)
 						{
@@ -215,8 +214,8 @@ namespace SelreFen.SensorLib.Sensors
 						break;
 					case 2:
 						A = 0;
-						leftMatrix = new double[3, 3];
-						rightMatrix = new double[3];
+						leftMatrix = new double[Math.Max(3, sensorParamReverse.Count), 3];
+						rightMatrix = new double[Math.Max(3, sensorParamReverse.Count)];
 						Result = new Double[3];
 						foreach (var item in sensorParamReverse)
 						{
