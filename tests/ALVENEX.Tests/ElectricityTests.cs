@@ -79,6 +79,54 @@ namespace ALVENEX.Tests
             Assert.Equal("0~100", values["range"]);
             Assert.InRange(double.Parse(values["pv"], CultureInfo.InvariantCulture), 29.9, 30.1);
         }
+
+        [Fact]
+        public void SignalResolutionPickedBackToTheStoredOneIsTheOneKept()
+        {
+            ToolkitTests.EnsureDisplay();
+            string stored = new string[] { "1", "0.1", "0.01", "0.001", "0.0001" }[ElectricitySettings.CurrentVoltageResolution];
+            string other = stored == "0.01" ? "0.1" : "0.01";
+            using (ALVENEX.UI.Base.Main.ElectricitySettingsForm form = new ALVENEX.UI.Base.Main.ElectricitySettingsForm())
+            {
+                ALVENEX.Windows.Forms.ucListItem row = (ALVENEX.Windows.Forms.ucListItem)form.Controls.Find("liElectricSignalResolution", true)[0];
+                System.Reflection.MethodInfo click = form.GetType().GetMethod("liElectricSignalResolution_Click", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+                foreach (string pick in new string[] { other, stored })
+                {
+                    // The resolution list opens as a dialog; a tap on the option closes it.
+                    System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
+                    timer.Tick += delegate
+                    {
+                        foreach (System.Windows.Forms.Form open in System.Windows.Forms.Application.OpenForms)
+                        {
+                            if (!(open is ALVENEX.UI.Components.RadioListForm)) continue;
+                            timer.Stop();
+                            foreach (System.Windows.Forms.Control option in AllControls(open))
+                            {
+                                if (option is ALVENEX.Windows.Forms.ucRadioButton && option.Text == pick)
+                                    typeof(System.Windows.Forms.Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(option, new object[] { EventArgs.Empty });
+                            }
+                            break;
+                        }
+                    };
+                    timer.Start();
+                    click.Invoke(form, new object[] { row, EventArgs.Empty });
+                    timer.Dispose();
+                }
+                Assert.Equal(stored, row.TailText);
+                Assert.Equal(ElectricitySettings.CurrentVoltageResolution, ElectricalChannel.CHA_mA.Decimals);
+            }
+        }
+
+        private static System.Windows.Forms.Control[] AllControls(System.Windows.Forms.Control parent)
+        {
+            List<System.Windows.Forms.Control> all = new List<System.Windows.Forms.Control>();
+            foreach (System.Windows.Forms.Control c in parent.Controls)
+            {
+                all.Add(c);
+                all.AddRange(AllControls(c));
+            }
+            return all.ToArray();
+        }
     }
 
     /// <summary>
