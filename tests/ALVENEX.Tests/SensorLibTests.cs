@@ -136,5 +136,45 @@ namespace ALVENEX.Tests
             Assert.Equal(100, stored.TMin);
             SensorSQLiteHelper.Connection.Close();
         }
+
+        [Fact]
+        public void AReferenceSensorAddedInTheLibraryShowsInTheExternalSensorListOnReturn()
+        {
+            ToolkitTests.EnsureDisplay();
+            SensorSQLiteHelper.InitializeSensorSQLiteHelper(Path.Combine(Path.GetTempPath(), "sensorlib-" + Guid.NewGuid().ToString("N"), "Sensors.db"));
+            TableUUTSensor.AddSensor(new SPRTSensor(Guid.NewGuid(), "Ref1", 0x0501, 1001, -189, 660, new DateTime(2026, 1, 2), 365, "S-01", "",
+                25.5, 3.376, -2e-4, 1e-5, 0, 0, -1e-4, 2e-5, 4, 7));
+            using (ALVENEX.UI.Base.Main.ExternalSensorSelectForm form = new ALVENEX.UI.Base.Main.ExternalSensorSelectForm(ALVENEX.Module.Controller.ReferenceSensorType.RTD))
+            {
+                // The library opened by the edit button: a second SPRT is added there, then it is left.
+                System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
+                timer.Tick += delegate
+                {
+                    foreach (System.Windows.Forms.Form open in System.Windows.Forms.Application.OpenForms)
+                    {
+                        if (!(open is SensorsTypeSelectForm)) continue;
+                        timer.Stop();
+                        TableUUTSensor.AddSensor(new SPRTSensor(Guid.NewGuid(), "Ref2", 0x0501, 1001, -189, 660, new DateTime(2026, 1, 2), 365, "S-02", "",
+                            25.5, 3.376, -2e-4, 1e-5, 0, 0, -1e-4, 2e-5, 4, 7));
+                        open.Close();
+                        break;
+                    }
+                };
+                timer.Start();
+                form.GetType().GetMethod("btnEdit_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { form, EventArgs.Empty });
+                timer.Dispose();
+
+                List<string> drawn = new List<string>();
+                ALVENEX.Windows.Forms.ucListBox list = (ALVENEX.Windows.Forms.ucListBox)form.Controls.Find("lbCurrentSensors", true)[0];
+                list.DrawItem = (g, item) => drawn.Add(((TemperatureSensorInfo)item.BindingContext).Name);
+                using (System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(list.Width, list.Height))
+                {
+                    list.DrawToBitmap(bitmap, new System.Drawing.Rectangle(0, 0, list.Width, list.Height));
+                }
+                drawn.Sort();
+                Assert.Equal(new string[] { "Ref1", "Ref2" }, drawn.ToArray());
+            }
+            SensorSQLiteHelper.Connection.Close();
+        }
     }
 }
