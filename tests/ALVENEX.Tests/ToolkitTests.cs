@@ -130,6 +130,20 @@ namespace ALVENEX.Tests
         }
 
         [Fact]
+        public void EvenSpreadFormKeepsItsGivenPointsWhenTheSameCountIsEnteredAgain()
+        {
+            EnsureDisplay();
+            using (ALVENEX.UI.Components.SetpointsAvgConfigForm form = new ALVENEX.UI.Components.SetpointsAvgConfigForm(0, 100, 2, SelreFen.Application.Core.TemperatureUnit.C, new System.Collections.Generic.List<double> { 10, 20, 35 }))
+            {
+                // The count dialog confirmed with the count the form already has.
+                form.PointsCount = 3;
+                Assert.Equal(new double[] { 10, 20, 35 }, form.Points);
+                form.PointsCount = 2;
+                Assert.Equal(new double[] { 0, 100 }, form.Points);
+            }
+        }
+
+        [Fact]
         public void RadioListFormReportsTheTappedOption()
         {
             EnsureDisplay();
