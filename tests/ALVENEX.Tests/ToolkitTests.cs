@@ -144,6 +144,21 @@ namespace ALVENEX.Tests
         }
 
         [Fact]
+        public void DurationAtZeroStaysZeroWhenItsMinutesAreTappedDown()
+        {
+            EnsureDisplay();
+            using (ALVENEX.UI.Components.TimeSpanEditForm form = new ALVENEX.UI.Components.TimeSpanEditForm(TimeSpan.Zero))
+            {
+                System.Reflection.MethodInfo click = typeof(System.Windows.Forms.Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+                click.Invoke(form.Controls.Find("btnDown2", true)[0], new object[] { EventArgs.Empty });
+                click.Invoke(form.Controls.Find("btnDown3", true)[0], new object[] { EventArgs.Empty });
+                click.Invoke(form.Controls.Find("btnBottom", true)[0], new object[] { EventArgs.Empty });
+                Assert.Equal(System.Windows.Forms.DialogResult.OK, form.DialogResult);
+                Assert.Equal(TimeSpan.Zero, form.TimeSpan);
+            }
+        }
+
+        [Fact]
         public void RadioListFormReportsTheTappedOption()
         {
             EnsureDisplay();
