@@ -33,6 +33,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
 
 			//プロファイル情報をテストに変換する
 			GetRTDTaskParam();
+			if (testInfo == null) return;
 			//テストにプロファイル情報をセットし直す
 			_task.Name = _taskName;
 			_task.Notes = _taskNote;
@@ -66,6 +67,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
 
 			//プロファイル情報をテストに変換する
 			GetRTDTaskParam();
+			if (testInfo == null) return;
 			// A new TTask is created and added, and the previous _task contributes only its
 			// Instruments.
 			_task = new TTask(_taskName, _taskNote, testInfo, _task.Instruments);
@@ -92,6 +94,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
 		{
 			//プロファイル情報をテストに変換する
 			GetRTDTaskParam();
+			if (testInfo == null) return;
 			//制御装置測定プロセスの検証
 			if (!LoadRTDCH()) return;
 			//実行ポイントリストをテストから生成する
