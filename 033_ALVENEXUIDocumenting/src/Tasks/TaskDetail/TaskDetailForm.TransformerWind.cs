@@ -41,6 +41,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             // task, even if the run is then abandoned.
             SaveTCProfile();
             GetTCTaskParam();
+            if (testInfo == null) return;
             // A new task is built from the current settings, keeping the instruments of the task
             // the form was opened with.
             _task = new TTask(_taskName, _taskNote, testInfo, _task.Instruments);
@@ -68,6 +69,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
         {
             SaveTCProfile();
             GetTCTaskParam();
+            if (testInfo == null) return;
             _task.Name = _taskName;
             _task.Notes = _taskNote;
             _task.TestInfo = testInfo;
@@ -91,6 +93,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
         {
             SaveTCProfile();
             GetTCTaskParam();
+            if (testInfo == null) return;
             _task = new TTask(_taskName, _taskNote, testInfo, _task.Instruments);
             TableTasks.Add(_task);
             if (!LoadTCCH()) return;
@@ -112,6 +115,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
         private void ContinueTCTask_Tapped(object sender, EventArgs e)
         {
             GetTCTaskParam();
+            if (testInfo == null) return;
             if (!LoadTCCH()) return;
             GetTCRunpointList();
             TRunningInfo runningInfo = null;
