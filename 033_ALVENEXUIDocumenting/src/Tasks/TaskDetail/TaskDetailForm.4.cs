@@ -482,12 +482,12 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
         }
         private void GetThermisterTaskParam()
         {
-            // When the two devices report different units, only a message is shown.
-            // processSetting, standardSetting and testInfo keep whatever they held before this
-            // call.
+            // When the two devices report different units, a message is shown and testInfo is
+            // cleared; callers stop when they see null.
             if (_firstInstrument != null && _secondInstrument != null && _firstInstrument.InputInfo.Unit.Id != _secondInstrument.InputInfo.Unit.Id)
             {
                 IMessageBox.Show(StringsManager.GetString("ATC_Task_TwoDeviceUnitDiff"), StringsManager.GetString("ATC_Task_Title"), MessageBoxButtons.OK, MessageBoxIcon.Information);
+                testInfo = null;
             }
             else
             {
