@@ -166,6 +166,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             SaveThermisterProfile();
             // 创建任务
             GetThermisterTaskParam();
+            if (testInfo == null) return;
             // _task.Instruments is read from the current task before _task is replaced, so the new
             // task keeps the same instruments. _task must therefore be non-null here.
             _task = new TTask(_taskName, _taskNote, testInfo, _task.Instruments);
@@ -182,6 +183,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             SaveThermisterProfile();
             // 记录任务
             GetThermisterTaskParam();
+            if (testInfo == null) return;
             _task = new TTask(_taskName, _taskNote, testInfo, _task.Instruments);
             // The task is stored before the channels are loaded. If loading fails, the stored task
             // stays in the table and the form stays open because DialogResult is not set.
@@ -215,6 +217,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             SaveThermisterProfile();
             // 记录任务
             GetThermisterTaskParam();
+            if (testInfo == null) return;
             // Editing updates the existing task in place through Update instead of adding a new
             // one.
             _task.Name = _taskName;
@@ -247,6 +250,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             SaveThermisterProfile();
             // 记录任务
             GetThermisterTaskParam();
+            if (testInfo == null) return;
             _task = new TTask(_taskName, _taskNote, testInfo, _task.Instruments);
             TableTasks.Add(_task);
             // 加载通道
@@ -275,6 +279,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
         {
             // 记录任务
             GetThermisterTaskParam();
+            if (testInfo == null) return;
             // 加载通道
             if (!LoadThermisterCH())
                 return;
