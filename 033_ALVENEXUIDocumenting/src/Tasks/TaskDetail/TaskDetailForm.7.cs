@@ -541,7 +541,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
         private void GetRTDDialGaugeTaskParam()
         {
             // When the two instruments' units differ, a message is shown and the method returns
-            // early, so processSetting, standardSetting and testInfo keep their earlier values.
+            // early with testInfo cleared; callers stop when they see null.
             if (_firstInstrument != null && _secondInstrument != null)
             {
                 if (_firstInstrument.InputInfo.Unit.Id != _secondInstrument.InputInfo.Unit.Id)
@@ -550,6 +550,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
                         StringsManager.GetString("ATC_Task_Title"),
                         MessageBoxButtons.OK,
                         MessageBoxIcon.Information);
+                    testInfo = null;
                     return;
                 }
             }
