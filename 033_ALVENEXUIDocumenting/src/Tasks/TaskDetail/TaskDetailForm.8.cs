@@ -215,6 +215,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             SaveRTDDialGaugeProfile();
 
             GetRTDDialGaugeTaskParam();
+            if (testInfo == null) return;
 
             // A new TTask is created while reusing the instruments already on the current _task,
             // so _task must be non-null here.
@@ -229,6 +230,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             SaveRTDDialGaugeProfile();
 
             GetRTDDialGaugeTaskParam();
+            if (testInfo == null) return;
 
             _task = new TTask(_taskName, _taskNote, testInfo, _task.Instruments);
 
@@ -264,6 +266,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             SaveRTDDialGaugeProfile();
 
             GetRTDDialGaugeTaskParam();
+            if (testInfo == null) return;
 
             _task.Name = _taskName;
             _task.Notes = _taskNote;
@@ -290,6 +293,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             SaveRTDDialGaugeProfile();
 
             GetRTDDialGaugeTaskParam();
+            if (testInfo == null) return;
 
             _task = new TTask(_taskName, _taskNote, testInfo, _task.Instruments);
             ALVENEX.Documenting.DataAccess.TableTasks.Add(_task);
@@ -316,6 +320,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
         void ContinueRTDDialGaugeTask_Tapped(object sender, EventArgs e)
         {
             GetRTDDialGaugeTaskParam();
+            if (testInfo == null) return;
 
             if (LoadRTDDialGaugeCH() == false) return;
 
