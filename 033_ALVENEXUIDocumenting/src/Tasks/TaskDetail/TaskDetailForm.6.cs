@@ -109,7 +109,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
                     firstContactUpper = ConverToCelsius((_firstInstrument as BimetallicThermometerInstrument).FirstContactUpper);
                     contactSetting.Add(
                         new TContactTestSettings(
-                            (float)_controlSlewRate,
+                            (float)ConvertDiffToCelsius(_controlSlewRate),
                             (float)firstContactLower,
                             (float)firstContactUpper
                     ));
@@ -124,13 +124,13 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
                     secondContactUpper = ConverToCelsius((_firstInstrument as BimetallicThermometerInstrument).SecondContactUpper);
                     contactSetting.Add(
                         new TContactTestSettings(
-                            (float)_controlSlewRate,
+                            (float)ConvertDiffToCelsius(_controlSlewRate),
                             (float)firstContactLower,
                             (float)firstContactUpper
                     ));
                     contactSetting.Add(
                         new TContactTestSettings(
-                            (float)_controlSlewRate,
+                            (float)ConvertDiffToCelsius(_controlSlewRate),
                             (float)secondContactLower,
                             (float)secondContactUpper
                     ));
