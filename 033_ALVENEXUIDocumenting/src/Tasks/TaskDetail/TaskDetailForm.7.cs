@@ -46,9 +46,9 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             // Cleared first so that repeated taps do not pile up contact settings from earlier
             // runs.
             contactSetting.Clear();
-            // The slew rate is passed as entered, while the lower and upper setpoints go through
-            // the absolute conversion to Celsius.
-            contactSetting.Add(new TContactTestSettings((float)_controlSlewRate,
+            // The slew rate goes through the difference conversion to Celsius, the lower and upper
+            // setpoints through the absolute one.
+            contactSetting.Add(new TContactTestSettings((float)ConvertDiffToCelsius(_controlSlewRate),
                 (float)ConverToCelsius((_firstInstrument as SwitchInstrument).SetpointLower),
                 (float)ConverToCelsius((_firstInstrument as SwitchInstrument).SetpointUpper)));
             testInfo = new TTestInfo(processSetting, standardSetting, contactSetting);
