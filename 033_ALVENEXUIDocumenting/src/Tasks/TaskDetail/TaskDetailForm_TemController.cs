@@ -49,7 +49,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
                     firstContactUpper = ConverToCelsius(((TemperatureControllerInstrument)this._firstInstrument).FirstContactUpper);
                     // The contact count decides how many entries are added, and each entry carries
                     // the shared slew rate with that contact's lower and upper limits.
-                    contactSetting.Add(new TContactTestSettings((float)_controlSlewRate, (float)firstContactLower, (float)firstContactUpper));
+                    contactSetting.Add(new TContactTestSettings((float)ConvertDiffToCelsius(_controlSlewRate), (float)firstContactLower, (float)firstContactUpper));
                 }
                 else if (_contactCount == 2)
                 {
@@ -59,8 +59,8 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
                     secondContact = ConverToCelsius(((TemperatureControllerInstrument)this._firstInstrument).SecondContact);
                     secondContactLower = ConverToCelsius(((TemperatureControllerInstrument)this._firstInstrument).SecondContactLower);
                     secondContactUpper = ConverToCelsius(((TemperatureControllerInstrument)this._firstInstrument).SecondContactUpper);
-                    contactSetting.Add(new TContactTestSettings((float)_controlSlewRate, (float)firstContactLower, (float)firstContactUpper));
-                    contactSetting.Add(new TContactTestSettings((float)_controlSlewRate, (float)secondContactLower, (float)secondContactUpper));
+                    contactSetting.Add(new TContactTestSettings((float)ConvertDiffToCelsius(_controlSlewRate), (float)firstContactLower, (float)firstContactUpper));
+                    contactSetting.Add(new TContactTestSettings((float)ConvertDiffToCelsius(_controlSlewRate), (float)secondContactLower, (float)secondContactUpper));
                 }
                 // Contact settings go into TTestInfo only when contacts are enabled; otherwise the
                 // shorter constructor is used.
