@@ -500,13 +500,16 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
                 using (StreamReader reader = new StreamReader(TransmitterTaskProfile.FILEPATH))
                 {
                     JsonSerializer serializer = new JsonSerializer();
-                    _transmitterProfile = serializer.Deserialize(reader, typeof(TransmitterTaskProfile)) as TransmitterTaskProfile;
+                    _transmitterProfile = serializer.Deserialize(reader, typeof(TransmitterTaskProfile)) as TransmitterTaskProfile ?? new TransmitterTaskProfile();
                 }
             }
             // New and Execute start from the saved profile. Edit and Continue start from the
             // stored task.
             if (_creationMode == CreationMode.New  || _creationMode == CreationMode.Execute)
             {
+                btnNewExecute.Tapped -= new EventHandler(btnNewExecuteTransmitterTask_Tapped);
+                toolBar.BottomButton.Tapped -= new EventHandler(NewTransmitterTask_Tapped);
+                toolBar.BottomButton.Tapped -= new EventHandler(ExecuteTransmitterTask_Tapped);
                 if (_creationMode == CreationMode.New)
                 {
                     btnNewExecute.Visible = true;
