@@ -90,14 +90,14 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
         {
             _rtdProfile = new RTDTaskProfile();
 
-            // Without a saved profile file, a fresh default profile is used; a file that reads as
-            // null leaves _rtdProfile null.
+            // Without a saved profile file, or with one that reads as null, a fresh default
+            // profile is used.
             if (File.Exists(RTDTaskProfile.FILEPATH))
             {
                 using (StreamReader sr = new StreamReader(RTDTaskProfile.FILEPATH))
                 {
                     JsonSerializer serializer = new JsonSerializer();
-                    _rtdProfile = serializer.Deserialize(sr, typeof(RTDTaskProfile)) as RTDTaskProfile;
+                    _rtdProfile = serializer.Deserialize(sr, typeof(RTDTaskProfile)) as RTDTaskProfile ?? new RTDTaskProfile();
                 }
             }
 
