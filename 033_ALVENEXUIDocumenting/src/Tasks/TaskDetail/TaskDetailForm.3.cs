@@ -142,8 +142,8 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
 				{
 					var serializer = new JsonSerializer();
 					// The "as" cast yields null if the file does not hold a LiquidTaskProfile, and
-					// the field reads below would then throw.
-					_liquidProfile = serializer.Deserialize(streamReader, typeof(LiquidTaskProfile)) as LiquidTaskProfile;
+					// the defaults are then kept.
+					_liquidProfile = serializer.Deserialize(streamReader, typeof(LiquidTaskProfile)) as LiquidTaskProfile ?? new LiquidTaskProfile();
 				}
 			}
 
