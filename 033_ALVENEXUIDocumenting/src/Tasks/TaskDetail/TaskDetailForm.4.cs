@@ -226,7 +226,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
                     JsonSerializer serializer = new JsonSerializer();
                     // The profile is read with Json.NET from the same file that
                     // SaveThermisterProfile writes.
-                    _thermisterProfile = serializer.Deserialize(reader, typeof(ThermisterTaskProfile)) as ThermisterTaskProfile;
+                    _thermisterProfile = serializer.Deserialize(reader, typeof(ThermisterTaskProfile)) as ThermisterTaskProfile ?? new ThermisterTaskProfile();
                 }
             }
 
