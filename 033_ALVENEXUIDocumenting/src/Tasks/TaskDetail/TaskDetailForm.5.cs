@@ -330,7 +330,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
                 {
                     Newtonsoft.Json.JsonSerializer serializer = new Newtonsoft.Json.JsonSerializer();
                     // A saved file replaces the default profile as a whole.
-                    _temControlProfile = serializer.Deserialize(file, typeof(TemperatureControllerTaskProfile)) as TemperatureControllerTaskProfile;
+                    _temControlProfile = serializer.Deserialize(file, typeof(TemperatureControllerTaskProfile)) as TemperatureControllerTaskProfile ?? new TemperatureControllerTaskProfile();
                 }
             }
             // 构造任务配置参数
