@@ -485,8 +485,8 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
                 {
                     JsonSerializer js = new JsonSerializer();
                     // The file only supplies the defaults, and a file that cannot be read as a
-                    // profile leaves this null.
-                    _switchProfile = js.Deserialize(s, typeof(SwitchTaskProfile)) as SwitchTaskProfile;
+                    // profile leaves the defaults of a new one.
+                    _switchProfile = js.Deserialize(s, typeof(SwitchTaskProfile)) as SwitchTaskProfile ?? new SwitchTaskProfile();
                 }
             }
 
