@@ -307,9 +307,9 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
                 using (StreamReader f = new StreamReader(RTDDialGaugeTaskProfile.FILEPATH))
                 {
                     NewtonSoft.JsonSerializer jsonSerializer = new NewtonSoft.JsonSerializer();
-                    // The 'as' cast gives null if the file holds something else, and later reads
-                    // of the profile would then fail.
-                    _rtdDialGuageProfile = jsonSerializer.Deserialize(f, typeof(RTDDialGaugeTaskProfile)) as RTDDialGaugeTaskProfile;
+                    // The 'as' cast gives null if the file holds something else, and the defaults
+                    // are then kept.
+                    _rtdDialGuageProfile = jsonSerializer.Deserialize(f, typeof(RTDDialGaugeTaskProfile)) as RTDDialGaugeTaskProfile ?? new RTDDialGaugeTaskProfile();
                 }
             }
             // New and Execute start from the saved profile, while Edit and Continue start from the
