@@ -80,7 +80,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
                 using (StreamReader preStream = new StreamReader(DocumentSettingProfile.FILEPATH))
                 {
                     JsonSerializer serializer = new JsonSerializer();
-                    stabilityProfile = serializer.Deserialize(preStream, typeof(DocumentSettingProfile)) as DocumentSettingProfile;
+                    stabilityProfile = serializer.Deserialize(preStream, typeof(DocumentSettingProfile)) as DocumentSettingProfile ?? new DocumentSettingProfile();
                 }
             }
             if (mode == CreationMode.New)
