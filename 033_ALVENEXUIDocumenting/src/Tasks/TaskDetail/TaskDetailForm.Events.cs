@@ -65,7 +65,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
                 using (StreamReader reader = new StreamReader(FilledTaskProfile.FILEPATH))
                 {
                     JsonSerializer serializer = new JsonSerializer();
-                    _filledProfile = serializer.Deserialize(reader, typeof(FilledTaskProfile)) as FilledTaskProfile;
+                    _filledProfile = serializer.Deserialize(reader, typeof(FilledTaskProfile)) as FilledTaskProfile ?? new FilledTaskProfile();
                 }
             }
 
