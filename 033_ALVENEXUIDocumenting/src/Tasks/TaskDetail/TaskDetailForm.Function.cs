@@ -215,7 +215,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
 					var serializer = new JsonSerializer();
 					// A missing profile file leaves the default profile in place.
 					_doubleContactSwitchProfile =
-						serializer.Deserialize(sr, typeof (DoubleContactSwitchProfile)) as DoubleContactSwitchProfile;
+						serializer.Deserialize(sr, typeof (DoubleContactSwitchProfile)) as DoubleContactSwitchProfile ?? new DoubleContactSwitchProfile();
 				}
 			}
 			if (_creationMode == CreationMode.New || _creationMode == CreationMode.Execute)
