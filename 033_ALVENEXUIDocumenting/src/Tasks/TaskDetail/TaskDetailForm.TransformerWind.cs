@@ -160,7 +160,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
                 using (StreamReader sr = new StreamReader(TransformerWindingTaskProfile.FILEPATH))
                 {
                     JsonSerializer serializer = new JsonSerializer();
-                    _transformerProfile = serializer.Deserialize(sr, typeof(TransformerWindingTaskProfile)) as TransformerWindingTaskProfile;
+                    _transformerProfile = serializer.Deserialize(sr, typeof(TransformerWindingTaskProfile)) as TransformerWindingTaskProfile ?? new TransformerWindingTaskProfile();
                 }
             }
             if (_creationMode == CreationMode.New || _creationMode == CreationMode.Execute)
