@@ -142,8 +142,8 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
                 {
                     Newtonsoft.Json.JsonSerializer serializer = new Newtonsoft.Json.JsonSerializer();
                     // If the file holds something other than a TCTaskProfile, the "as" cast yields
-                    // null.
-                    _tcProfile = serializer.Deserialize(sw, typeof(TCTaskProfile)) as TCTaskProfile;
+                    // null and the defaults are kept.
+                    _tcProfile = serializer.Deserialize(sw, typeof(TCTaskProfile)) as TCTaskProfile ?? new TCTaskProfile();
                 }
             }
 
