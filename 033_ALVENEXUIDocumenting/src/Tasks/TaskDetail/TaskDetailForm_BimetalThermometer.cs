@@ -38,7 +38,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
                 using (StreamReader sr = new StreamReader(Profile.BimetallicTaskProfile.FILEPATH))
                 {
                     JsonSerializer serializer = new JsonSerializer();
-                    _bimetalProfile = serializer.Deserialize(sr, typeof(ALVENEX.UI.Documenting.Tasks.Profile.BimetallicTaskProfile)) as Profile.BimetallicTaskProfile;
+                    _bimetalProfile = serializer.Deserialize(sr, typeof(ALVENEX.UI.Documenting.Tasks.Profile.BimetallicTaskProfile)) as Profile.BimetallicTaskProfile ?? new Profile.BimetallicTaskProfile();
                 }
             }
             if (_creationMode == CreationMode.New || _creationMode == CreationMode.Execute)
