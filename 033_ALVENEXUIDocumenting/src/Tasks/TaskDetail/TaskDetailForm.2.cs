@@ -103,6 +103,9 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
 
             if (_creationMode == CreationMode.New || _creationMode == CreationMode.Execute)
             {
+                btnNewExecute.Tapped -= btnNewExecuteRTDTask_Tapped;
+                toolBar.BottomButton.Tapped -= NewRTDTask_Tapped;
+                toolBar.BottomButton.Tapped -= ExecuteRTDTask_Tapped;
                 if (_creationMode == CreationMode.New)
                 {
                     btnNewExecute.Visible = true;
@@ -141,6 +144,8 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             }
             else if (_creationMode == CreationMode.Edit || _creationMode == CreationMode.Continue)
             {
+                toolBar.BottomButton.Tapped -= RunRTDTask_Tapped;
+                toolBar.BottomButton.Tapped -= ContinueRTDTask_Tapped;
                 if (_creationMode == CreationMode.Edit)
                     toolBar.BottomButton.Tapped += RunRTDTask_Tapped;
                 else
