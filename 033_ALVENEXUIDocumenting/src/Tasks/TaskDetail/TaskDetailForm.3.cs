@@ -151,6 +151,9 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
 			{
 				// New mode adds a separate save-and-run button. The bottom button only saves.
 				// Execute mode's bottom button saves and runs.
+				btnNewExecute.Tapped -= new EventHandler(this.btnNewExecuteLiquidTask_Tapped);
+				toolBar.BottomButton.Tapped -= new EventHandler(this.NewLiquidTask_Tapped);
+				toolBar.BottomButton.Tapped -= new EventHandler(this.ExecuteLiquidTask_Tapped);
 				if (_creationMode == CreationMode.New)
 				{
 					btnNewExecute.Visible = true;
@@ -186,6 +189,8 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
 			}
 			else if (_creationMode == CreationMode.Edit || _creationMode == CreationMode.Continue)
 			{
+				toolBar.BottomButton.Tapped -= new EventHandler(this.RunLiquidTask_Tapped);
+				toolBar.BottomButton.Tapped -= new EventHandler(this.ContinueLiquidTask_Tapped);
 				if (_creationMode == CreationMode.Edit)
 					toolBar.BottomButton.Tapped += new EventHandler(this.RunLiquidTask_Tapped);
 				else
