@@ -236,6 +236,9 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             // stored task.
             if (_creationMode == CreationMode.New || _creationMode == CreationMode.Execute)
             {
+                btnNewExecute.Tapped -= btnNewExecuteThermisterTask_Tapped;
+                toolBar.BottomButton.Tapped -= NewThermisterTask_Tapped;
+                toolBar.BottomButton.Tapped -= ExecuteThermisterTask_Tapped;
                 if (_creationMode == CreationMode.New)
                 {
                     btnNewExecute.Visible = true;
@@ -273,6 +276,8 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             }
             else if (_creationMode == CreationMode.Edit || _creationMode == CreationMode.Continue)
             {
+                toolBar.BottomButton.Tapped -= RunThermisterTask_Tapped;
+                toolBar.BottomButton.Tapped -= ContinueThermisterTask_Tapped;
                 if (_creationMode == CreationMode.Edit)
                 {
                     toolBar.BottomButton.Tapped += RunThermisterTask_Tapped;
