@@ -337,12 +337,15 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             if (_creationMode == CreationMode.New || _creationMode == CreationMode.Execute)
             {
                 // new 需要更新工具条创建按钮
+                btnNewExecute.Tapped -= btnNewExecuteControllerTask_Tapped;
+                toolBar.BottomButton.Tapped -= NewTemControllerTask_Tapped;
+                toolBar.BottomButton.Tapped -= ExecuteTemControllerTask_Tapped;
                 if (_creationMode == CreationMode.New)
                 {
                     btnNewExecute.Visible = true;
                     btnNewExecute.Image = ImagesManager.Start;
-                    // Handlers are attached with "+=", so each call of this method adds another
-                    // subscription.
+                    // Handlers are attached with "+=" after the same ones are taken off above, so
+                    // each call of this method leaves one subscription.
                     btnNewExecute.Tapped += btnNewExecuteControllerTask_Tapped;
                     toolBar.BottomButton.Tapped += NewTemControllerTask_Tapped;
                 }
@@ -375,6 +378,8 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             // 编辑和继续时需要重新绑定创建按钮
             else if (_creationMode == CreationMode.Edit || _creationMode == CreationMode.Continue)
             {
+                toolBar.BottomButton.Tapped -= RunTemControllerTask_Tapped;
+                toolBar.BottomButton.Tapped -= ContinueTemControllerTask_Tapped;
                 if (_creationMode == CreationMode.Edit)
                     toolBar.BottomButton.Tapped += RunTemControllerTask_Tapped;
                 else
