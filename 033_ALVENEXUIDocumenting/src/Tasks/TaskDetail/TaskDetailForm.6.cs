@@ -494,6 +494,9 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             if (_creationMode == CreationMode.New || _creationMode == CreationMode.Execute)
             {
                 //Create
+                btnNewExecute.Tapped -= btnNewExecuteSwitchTask_Tapped;
+                toolBar.BottomButton.Tapped -= this.NewSwitchTask_Tapped;
+                toolBar.BottomButton.Tapped -= this.ExecuteSwitchTask_Tapped;
                 if (_creationMode == CreationMode.New)
                 {
                     btnNewExecute.Visible = true;
@@ -519,6 +522,8 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             //Continue
             if (_creationMode == CreationMode.Edit || _creationMode == CreationMode.Continue)
             {
+                toolBar.BottomButton.Tapped -= this.RunSwitchTask_Tapped;
+                toolBar.BottomButton.Tapped -= this.ContinueSwitchTask_Tapped;
                 if (_creationMode == CreationMode.Edit)
                     toolBar.BottomButton.Tapped += this.RunSwitchTask_Tapped;
                 else toolBar.BottomButton.Tapped += this.ContinueSwitchTask_Tapped;
