@@ -318,6 +318,9 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             {
                 //new or excute initializing
                 //toolbar
+                btnNewExecute.Tapped -= new EventHandler(btnNewExecuteRTDDialGaugeTask_Tapped);
+                toolBar.BottomButton.Tapped -= new EventHandler(NewRTDDialGaugeTask_Tapped);
+                toolBar.BottomButton.Tapped -= new EventHandler(ExecuteRTDDialGaugeTask_Tapped);
                 if (_creationMode == CreationMode.New)
                 {
                     btnNewExecute.Visible = true;
@@ -354,6 +357,8 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             else if (_creationMode == CreationMode.Edit || _creationMode == CreationMode.Continue)
             {
                 //edit or continue initializing        
+                toolBar.BottomButton.Tapped -= new EventHandler(RunRTDDialGaugeTask_Tapped);
+                toolBar.BottomButton.Tapped -= new EventHandler(ContinueRTDDialGaugeTask_Tapped);
                 if (_creationMode == CreationMode.Edit)
                     toolBar.BottomButton.Tapped += new EventHandler(RunRTDDialGaugeTask_Tapped);
                 else
