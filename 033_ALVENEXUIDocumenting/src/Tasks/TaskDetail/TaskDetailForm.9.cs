@@ -176,6 +176,9 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             // read everything from the existing task.
             if (_creationMode == CreationMode.New || _creationMode == CreationMode.Execute)
             {
+                btnNewExecute.Tapped -= new EventHandler(btnNewExecuteSurfaceTask_Tapped);
+                toolBar.BottomButton.Tapped -= new EventHandler(NewSurfaceTask_Tapped);
+                toolBar.BottomButton.Tapped -= new EventHandler(ExecuteSurfaceTask_Tapped);
                 if (_creationMode == CreationMode.New)
                 {
                     btnNewExecute.Visible = true;
@@ -213,6 +216,8 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             }
             else if (_creationMode == CreationMode.Edit || _creationMode == CreationMode.Continue)
             {
+                toolBar.BottomButton.Tapped -= new EventHandler(RunSurfaceTask_Tapped);
+                toolBar.BottomButton.Tapped -= new EventHandler(ContinueSurfaceTask_Tapped);
                 if (_creationMode == CreationMode.Edit)
                     toolBar.BottomButton.Tapped += new EventHandler(RunSurfaceTask_Tapped);
                 else
