@@ -46,6 +46,9 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
 
             if (_creationMode == CreationMode.New || _creationMode == CreationMode.Execute)
             {
+                btnNewExecute.Tapped -= new EventHandler(btnNewExecuteDigitalTask_Tapped);
+                toolBar.BottomButton.Tapped -= new EventHandler(NewDigitalTask_Tapped);
+                toolBar.BottomButton.Tapped -= new EventHandler(ExecuteDigitalTask_Tapped);
                 if (_creationMode == CreationMode.New)
                 {
                     btnNewExecute.Visible = true;
@@ -86,6 +89,8 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             }
             else if (_creationMode == CreationMode.Edit || _creationMode == CreationMode.Continue)
             {
+                toolBar.BottomButton.Tapped -= new EventHandler(RunDigitalTask_Tapped);
+                toolBar.BottomButton.Tapped -= new EventHandler(ContinueDigitalTask_Tapped);
                 if (_creationMode == CreationMode.Edit)
                 {
                     toolBar.BottomButton.Tapped += new EventHandler(RunDigitalTask_Tapped);
