@@ -72,6 +72,9 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
 
             if (_creationMode == CreationMode.New || _creationMode == CreationMode.Execute)
             {
+                btnNewExecute.Tapped -= btnNewExecuteFilledTask_Tapped;
+                toolBar.BottomButton.Tapped -= NewFilledTask_Tapped;
+                toolBar.BottomButton.Tapped -= ExecuteFilledTask_Tapped;
                 if (_creationMode == CreationMode.New)//_creationMode==CreationMode.New
                 {
                     btnNewExecute.Visible = true;
@@ -116,6 +119,8 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             }
             else if (_creationMode == CreationMode.Edit || _creationMode == CreationMode.Continue)
             {
+                toolBar.BottomButton.Tapped -= RunFilledTask_Tapped;
+                toolBar.BottomButton.Tapped -= ContinueFilledTask_Tapped;
                 if (_creationMode == CreationMode.Edit)//creationMode == CreationMode.Edit
                 {
                     toolBar.BottomButton.Tapped += RunFilledTask_Tapped;
