@@ -220,6 +220,9 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
 			}
 			if (_creationMode == CreationMode.New || _creationMode == CreationMode.Execute)
 			{
+				btnNewExecute.Tapped -= btnNewExecuteDoubleContactSwitchTask_Tapped;
+				toolBar.BottomButton.Tapped -= NewDoubleContactSwitchTask_Tapped;
+				toolBar.BottomButton.Tapped -= ExecuteDoubleContactSwitchTask_Tapped;
 				if (_creationMode == CreationMode.New)
 				{
 					btnNewExecute.Visible = true;
@@ -246,6 +249,8 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
 			}
 			else if (_creationMode == CreationMode.Edit || _creationMode == CreationMode.Continue)
 			{
+				toolBar.BottomButton.Tapped -= RunDoubleContactSwitchTask_Tapped;
+				toolBar.BottomButton.Tapped -= ContinueDoubleContactSwitchTask_Tapped;
 				if (_creationMode == CreationMode.Edit)
 				{
 					toolBar.BottomButton.Tapped += RunDoubleContactSwitchTask_Tapped;
