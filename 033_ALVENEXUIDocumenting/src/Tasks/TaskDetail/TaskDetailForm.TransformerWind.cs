@@ -165,6 +165,9 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             }
             if (_creationMode == CreationMode.New || _creationMode == CreationMode.Execute)
             {
+                btnNewExecute.Tapped -= btnNewExecuteTransformerWindTask_Tapped;
+                toolBar.BottomButton.Tapped -= NewTransformerWindTask_Tapped;
+                toolBar.BottomButton.Tapped -= ExecuteTransformerWindTask_Tapped;
                 if (_creationMode == CreationMode.New)
                 {
                     btnNewExecute.Visible = true;
@@ -201,6 +204,8 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             }
             else if (_creationMode == CreationMode.Edit || _creationMode == CreationMode.Continue)
             {
+                toolBar.BottomButton.Tapped -= RunTransformerWindTask_Tapped;
+                toolBar.BottomButton.Tapped -= ContinueTransformerWindTask_Tapped;
                 if (_creationMode == CreationMode.Edit)
                     toolBar.BottomButton.Tapped += RunTransformerWindTask_Tapped;
                 else
