@@ -150,6 +150,9 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             if (_creationMode == CreationMode.New ||
                 _creationMode == CreationMode.Execute)
             {
+                btnNewExecute.Tapped -= new System.EventHandler(this.btnNewExecuteTCTask_Tapped);
+                toolBar.BottomButton.Tapped -= new System.EventHandler(NewTCTask_Tapped);
+                toolBar.BottomButton.Tapped -= new System.EventHandler(ExecuteTCTask_Tapped);
                 if (_creationMode == CreationMode.New)
                 {
                     btnNewExecute.Visible = true;
@@ -194,6 +197,8 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             else if (_creationMode == CreationMode.Edit ||
                 _creationMode == CreationMode.Continue)
             {
+                toolBar.BottomButton.Tapped -= new System.EventHandler(RunTCTask_Tapped);
+                toolBar.BottomButton.Tapped -= new System.EventHandler(ContinueTCTask_Tapped);
                 if (_creationMode == CreationMode.Edit)
                 {
                     toolBar.BottomButton.Tapped += new System.EventHandler(RunTCTask_Tapped);
