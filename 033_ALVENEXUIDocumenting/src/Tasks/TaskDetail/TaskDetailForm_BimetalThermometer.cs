@@ -43,6 +43,9 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             }
             if (_creationMode == CreationMode.New || _creationMode == CreationMode.Execute)
             {
+                btnNewExecute.Tapped -= new EventHandler(btnNewExecuteBimetalTask_Tapped);
+                toolBar.BottomButton.Tapped -= new EventHandler(NewBimetalTask_Tapped);
+                toolBar.BottomButton.Tapped -= new EventHandler(ExecuteBimetalTask_Tapped);
                 if (_creationMode == CreationMode.New)
                 {
                     this.btnNewExecute.Visible = true;
@@ -77,6 +80,8 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             }
             else if (_creationMode == CreationMode.Edit || _creationMode == CreationMode.Continue)
             {
+                toolBar.BottomButton.Tapped -= new EventHandler(RunBimetalTask_Tapped);
+                toolBar.BottomButton.Tapped -= new EventHandler(ContinueBimetalTask_Tapped);
                 if (_creationMode == CreationMode.Edit)
                     toolBar.BottomButton.Tapped += new EventHandler(RunBimetalTask_Tapped);
                 else
