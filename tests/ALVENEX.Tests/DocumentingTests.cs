@@ -1,11 +1,18 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
 using ALVENEX.Core;
 using ALVENEX.Core.Module;
 using ALVENEX.Documenting.DIErrors;
 using ALVENEX.Documenting.Instruments;
+using ALVENEX.UI.Documenting.Common;
 using ALVENEX.UI.Documenting.Test;
+using ALVENEX.UI.Documenting.Tasks;
+using ALVENEX.UI.Documenting.Tasks.TaskDetail;
+using ALVENEX.Windows.Forms;
+using ALVENEX.UI.Components;
 using ALVENEX.Documenting.Runtime;
 using ALVENEX.Documenting.Results;
 using ALVENEX.Documenting.Errors;
@@ -231,6 +238,58 @@ namespace ALVENEX.Tests
             Assert.Equal(0.3, errors.SetpointError.AbsErrorValue.Value, 6);
             Assert.Equal(0.5, errors.Deadband.AbsErrorValue.Value, 6);
             Assert.True(errors.IsPassed);
+        }
+
+        [Fact]
+        public void NewTaskWhoseDevicesWereEditedIsAddedOnceByItsOkButton()
+        {
+            ToolkitTests.EnsureDisplay();
+            DIRange range = new DIRange(IOType.Temperature, 0, 100, 2, 6, 0.01, new DIUnit(TemperatureUnit.C.Id, "C", "C", "C", DIUnitType.Temperature));
+            TInstrument sw = (TInstrument)new DIInstrumentSwitch()
+            {
+                Id = Guid.NewGuid(), Name = "SW-E", SN = "E1", Category = InstrumentCategory.Switch, InputInfo = range, OutputInfo = range,
+                XferFunction = new DIXferFunction(XferFunType.Linear), SetPoint = 50, SetpointLower = 45, SetpointUpper = 55,
+                ErrorDataInfo = new DITErrorDataInfo() { Id = Guid.NewGuid(), Mode = ErrorMode.Output, SegmentErrorStrs = new[] { "± 0.5%FS C" } },
+            };
+            string dir = Path.Combine(Path.GetTempPath(), "task-detail-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            string cwd = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = dir;
+            try
+            {
+                int before = SCPIManager.GetTaskCount();
+                MethodInfo tap = typeof(ucBaseButton).GetMethod("OnClicked", BindingFlags.NonPublic | BindingFlags.Instance);
+                using (TaskDetailForm form = new TaskDetailForm(new TTask(string.Empty, string.Empty, null, new List<TInstrument>() { sw }), CreationMode.New))
+                using (Timer timer = new Timer() { Interval = 50 })
+                {
+                    // The instrument dialog that the device setting row opens is closed with its OK, as it is.
+                    timer.Tick += delegate
+                    {
+                        foreach (Form open in Application.OpenForms)
+                        {
+                            AddDUTForm devices = open as AddDUTForm;
+                            if (devices == null) continue;
+                            timer.Stop();
+                            foreach (Control c in devices.Controls)
+                                if (c is ucToolBar) tap.Invoke(((ucToolBar)c).BottomButton, new object[] { null, EventArgs.Empty });
+                            return;
+                        }
+                    };
+                    form.Shown += delegate
+                    {
+                        timer.Start();
+                        typeof(TaskDetailForm).GetMethod("lblDeviceSetting_Tapped", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { form, EventArgs.Empty });
+                        tap.Invoke(((ucToolBar)typeof(TaskDetailForm).GetField("toolBar", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form)).BottomButton, new object[] { null, EventArgs.Empty });
+                    };
+                    Assert.Equal(DialogResult.OK, form.ShowDialog());
+                }
+                Assert.Equal(before + 1, SCPIManager.GetTaskCount());
+            }
+            finally
+            {
+                Environment.CurrentDirectory = cwd;
+                Directory.Delete(dir, true);
+            }
         }
     }
 }
