@@ -291,5 +291,42 @@ namespace ALVENEX.Tests
                 Directory.Delete(dir, true);
             }
         }
+
+        [Fact]
+        public void SwitchTasksMadeOneAfterTheOtherInFahrenheitKeepTheDefaultSlewRateInCelsius()
+        {
+            ToolkitTests.EnsureDisplay();
+            DIRange range = new DIRange(IOType.Temperature, 32, 212, 2, 6, 0.01, new DIUnit(TemperatureUnit.F.Id, "F", "F", "F", DIUnitType.Temperature));
+            TInstrument sw = (TInstrument)new DIInstrumentSwitch()
+            {
+                Id = Guid.NewGuid(), Name = "SW-F", SN = "F1", Category = InstrumentCategory.Switch, InputInfo = range, OutputInfo = range,
+                XferFunction = new DIXferFunction(XferFunType.Linear), SetPoint = 122, SetpointLower = 113, SetpointUpper = 131,
+                ErrorDataInfo = new DITErrorDataInfo() { Id = Guid.NewGuid(), Mode = ErrorMode.Output, SegmentErrorStrs = new[] { "± 0.5%FS F" } },
+            };
+            string dir = Path.Combine(Path.GetTempPath(), "task-detail-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            string cwd = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = dir;
+            try
+            {
+                MethodInfo tap = typeof(ucBaseButton).GetMethod("OnClicked", BindingFlags.NonPublic | BindingFlags.Instance);
+                // Each new task starts from the slew rate the one before saved in the switch profile.
+                for (int i = 0; i < 2; i++)
+                    using (TaskDetailForm form = new TaskDetailForm(new TTask(string.Empty, string.Empty, null, new List<TInstrument>() { sw }), CreationMode.New))
+                    {
+                        form.Shown += delegate { tap.Invoke(((ucToolBar)typeof(TaskDetailForm).GetField("toolBar", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form)).BottomButton, new object[] { null, EventArgs.Empty }); };
+                        Assert.Equal(DialogResult.OK, form.ShowDialog());
+                    }
+                List<DITask> made = SCPIManager.LoadTaskSearchPage(10, 1, "{\"DeviceName\":\"SW-F\"}");
+                Assert.Equal(2, made.Count);
+                foreach (DITask task in made)
+                    Assert.Equal(new ALVENEX.UI.Documenting.Tasks.Profile.SwitchTaskProfile().ControlSpeed, SCPIManager.LoadTask(task.Id).TestInfo.ContactTestSettingList[0].SlewRate, 4);
+            }
+            finally
+            {
+                Environment.CurrentDirectory = cwd;
+                Directory.Delete(dir, true);
+            }
+        }
     }
 }
