@@ -124,9 +124,10 @@ namespace ALVENEX.UI.Documenting.Test.TestingViews
             {
                 this.TestForm.UIThread(() =>
                 {
-                    // Opens the entry pad only when this view is showing and the set point has
-                    // been reached, so the user types the reading at the right moment.
-                    if (this.Visible && this.InputTestCh != null && this.RefChannel.Controller.TargetArrived)
+                    // Opens the entry pad only when the reference is stable, this view is showing
+                    // and the set point has been reached, so the user types the reading at the
+                    // right moment.
+                    if (stabled && this.Visible && this.InputTestCh != null && this.RefChannel.Controller.TargetArrived)
                     {
                         this.textPV_Tapped(null, System.EventArgs.Empty);
                     }
