@@ -158,6 +158,8 @@ namespace ALVENEX.UI.Documenting.Test.TestingViews
                 // TestMethod is dereferenced without a null check here.
                 this.TestMethod.OnDialValueChanged -= this.RTDDialGaugeTestMethod_OnDialValueChanged;
                 this.SecondUUTChannel = null;
+                if (this.SeondElectricChannelControl != null)
+                    this.SeondElectricChannelControl.Dispose();
                 this.SeondElectricChannelControl = null;
             }
 
