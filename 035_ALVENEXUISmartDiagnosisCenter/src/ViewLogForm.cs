@@ -105,7 +105,7 @@ namespace ALVENEX.UI.SmartDiagnosisCenter
             List<string> stringList = new List<string>();
             if (File.Exists(path))
             {
-                FileStream stream_toRead = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
+                using (FileStream stream_toRead = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                 if (stream_toRead.Length > 0)
                 {
                     byte[] buffer = new byte[(int)stream_toRead.Length];
