@@ -86,6 +86,40 @@ namespace ALVENEX.Tests
             }
         }
 
+        [Fact]
+        public void LogViewDrawsALogWithABlankLineInIt()
+        {
+            ToolkitTests.EnsureDisplay();
+            string dir = Path.Combine(Path.GetTempPath(), "logview-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            string cwd = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = dir;
+            try
+            {
+                // Two entries of the log with a blank line between them, newest last.
+                File.WriteAllText(string.Format("{0}\\log.txt", SelfTestManager.LogDirectoryPath),
+                    "2026-01-05 10:00:00\u00A0101\u00A0card\r\n\r\n2026-01-05 10:01:00\u00A012\u00A0board\r\n");
+                using (ALVENEX.UI.SmartDiagnosisCenter.ViewLogForm form = new ALVENEX.UI.SmartDiagnosisCenter.ViewLogForm("Log"))
+                {
+                    System.Windows.Forms.Control list = null;
+                    foreach (System.Windows.Forms.Control c in form.Controls)
+                    {
+                        if (c is ALVENEX.Windows.Forms.ucListBox)
+                            list = c;
+                    }
+                    using (System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(list.Width, list.Height))
+                    {
+                        list.DrawToBitmap(bitmap, new System.Drawing.Rectangle(0, 0, list.Width, list.Height));
+                    }
+                }
+            }
+            finally
+            {
+                Environment.CurrentDirectory = cwd;
+                Directory.Delete(dir, true);
+            }
+        }
+
         private static bool WaitFor(Func<bool> condition)
         {
             for (int i = 0; i < 50 && !condition(); i++)
