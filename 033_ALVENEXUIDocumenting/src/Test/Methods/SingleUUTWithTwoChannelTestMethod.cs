@@ -45,7 +45,7 @@ namespace ALVENEX.UI.Documenting.Test.Methods
             RecordTestPoint(this.RefChannel != null ? this.RefChannel.IndicatingValue : TValue.Undefined, this.UUTChannels[0] != null ? this.UUTChannels[0].IndicatingValue : TValue.Undefined, this.UUTChannels[1] != null ? this.UUTChannels[1].IndicatingValue : TValue.Undefined);
             // Incremented after recording, so RecordPoint stores this reading under the index it
             // was taken at.
-            runningPoint.ReadingIndex++;
+            if (runningPoint != null) runningPoint.ReadingIndex++;
             if (runningPoint == null || (runningPoint != null && runningPoint.IsReadingCompleted)) return true;
             return false;
         }
