@@ -64,6 +64,8 @@ namespace ALVENEX.UI.Documenting.Test.Methods
             }
             else
             {
+                if (point == null)
+                    return true;
                 // With no reference channel, the input is recorded as undefined.
                 TValue input = RefChannel != null ? RefChannel.IndicatingValue : TValue.Undefined;
                 // Any type other than OnlyFirstUUT or OnlySecondUUT falls to the last branch and
