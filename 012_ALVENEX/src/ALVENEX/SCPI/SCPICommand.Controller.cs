@@ -59,8 +59,8 @@ namespace ALVENEX.SCPI
             // The target is converted from the caller's unit to Celsius, then into the
             // controller's display unit, so it can be compared with SetpointLower/Upper, which are
             // in that unit.
-            float _targetValue = TemperatureUnit.ConvertToCelsius(targetTemp, tu);
-            float targetValue = TemperatureUnit.ConvertFromCelsius(_targetValue, ALVENEX.Module.Controller.Controller.Entity.TemperatureUnit);
+            float targetCelsius = TemperatureUnit.ConvertToCelsius(targetTemp, tu);
+            float targetValue = TemperatureUnit.ConvertFromCelsius(targetCelsius, ALVENEX.Module.Controller.Controller.Entity.TemperatureUnit);
 
             if (targetValue < ALVENEX.Module.Controller.Controller.Entity.SetpointLower ||
                 targetValue > ALVENEX.Module.Controller.Controller.Entity.SetpointUpper)
@@ -85,21 +85,21 @@ namespace ALVENEX.SCPI
 
         private static bool SetManualStatus(CommandInfo commandInfo)
         {
-            // The seventh value, cte, is optional and defaults to 0. The other six are required,
+            // The seventh value, heatingPiecePwm, is optional and defaults to 0. The other six are required,
             // and a missing one throws into the catch block.
-            float que = float.NaN, ore = float.NaN, pre = float.NaN, ce = float.NaN, te = float.NaN, pe = float.NaN, cte = 0;
+            float extHeating = float.NaN, intHeating = float.NaN, propellerSpeed = float.NaN, blowerSpeed = float.NaN, fanSpeed = float.NaN, compressorFrequency = float.NaN, heatingPiecePwm = 0;
             try
             {
-                que = float.Parse(commandInfo.ParamInfo[0].Value);
-                ore = float.Parse(commandInfo.ParamInfo[1].Value);
-                pre = float.Parse(commandInfo.ParamInfo[2].Value);
-                ce = float.Parse(commandInfo.ParamInfo[3].Value);
-                te = float.Parse(commandInfo.ParamInfo[4].Value);
-                pe = float.Parse(commandInfo.ParamInfo[5].Value);
+                extHeating = float.Parse(commandInfo.ParamInfo[0].Value);
+                intHeating = float.Parse(commandInfo.ParamInfo[1].Value);
+                propellerSpeed = float.Parse(commandInfo.ParamInfo[2].Value);
+                blowerSpeed = float.Parse(commandInfo.ParamInfo[3].Value);
+                fanSpeed = float.Parse(commandInfo.ParamInfo[4].Value);
+                compressorFrequency = float.Parse(commandInfo.ParamInfo[5].Value);
 
                 if (commandInfo.ParamInfo.Length > 6 && !string.IsNullOrEmpty(commandInfo.ParamInfo[6].Value))
                 {
-                    cte = float.Parse(commandInfo.ParamInfo[6].Value);
+                    heatingPiecePwm = float.Parse(commandInfo.ParamInfo[6].Value);
                 }
             }
             catch
@@ -109,15 +109,15 @@ namespace ALVENEX.SCPI
                 return false;
             }
 
-            if (!IsFiniteParam(que) || !IsFiniteParam(ore) || !IsFiniteParam(pre) ||
-                !IsFiniteParam(ce) || !IsFiniteParam(te) || !IsFiniteParam(pe) || !IsFiniteParam(cte))
+            if (!IsFiniteParam(extHeating) || !IsFiniteParam(intHeating) || !IsFiniteParam(propellerSpeed) ||
+                !IsFiniteParam(blowerSpeed) || !IsFiniteParam(fanSpeed) || !IsFiniteParam(compressorFrequency) || !IsFiniteParam(heatingPiecePwm))
             {
                 AddMessageToErrorQueue(ExecutionError.InvalidParameterValue, commandInfo);
 
                 return false;
             }
 
-            return ALVENEX.Module.Controller.Controller.Entity.SetManualControl(que, ore, pre, ce, te, pe, cte);
+            return ALVENEX.Module.Controller.Controller.Entity.SetManualControl(extHeating, intHeating, propellerSpeed, blowerSpeed, fanSpeed, compressorFrequency, heatingPiecePwm);
         }
 
         /// <summary>
@@ -152,13 +152,13 @@ namespace ALVENEX.SCPI
 
         private static bool SetTargetValue(CommandInfo commandInfo)
         {
-            float tgv = float.NaN;
+            float targetValue = float.NaN;
             double slew = ALVENEX.Module.Controller.Controller.Entity.CtrlOptions.SlewRateCelsiusPerSeconds;
             int unitId = TemperatureUnit.C.Id;
             TemperatureUnit unit = TemperatureUnit.C;
             try
             {
-                tgv = float.Parse(commandInfo.ParamInfo[0].Value);
+                targetValue = float.Parse(commandInfo.ParamInfo[0].Value);
                 unitId = int.Parse(commandInfo.ParamInfo[1].Value);
                 unit = TemperatureUnit.Parse(unitId);
                 // The slew fields are optional. When the mode field is empty, the slew rate
@@ -167,8 +167,8 @@ namespace ALVENEX.SCPI
                 {
                     // Mode 1 means an absolute rate in the command's unit. Any other byte value
                     // means a percentage of the controller's rate range.
-                    var s = Byte.Parse(commandInfo.ParamInfo[2].Value);
-                    if (s == 1)
+                    var slewMode = Byte.Parse(commandInfo.ParamInfo[2].Value);
+                    if (slewMode == 1)
                     {
                         double tempSlew = double.Parse(commandInfo.ParamInfo[3].Value);
                         double tempCelsiusSlew = TemperatureUnit.ConvertDiffToCelsius(tempSlew, unit);
@@ -216,7 +216,7 @@ namespace ALVENEX.SCPI
             }
             // The unit is checked for null only after the try block, because TemperatureUnit.Parse
             // is called inside it for an unknown id.
-            if (!IsFiniteParam(tgv) || unit == null)
+            if (!IsFiniteParam(targetValue) || unit == null)
             {
                 AddMessageToErrorQueue(ExecutionError.InvalidParameterValue, commandInfo);
 
@@ -226,7 +226,7 @@ namespace ALVENEX.SCPI
             // The input unit and the controller's display unit may differ, so the value goes
             // through Celsius first. For example, 212 F becomes 100 C, and with a C display that
             // is 100.
-            float targetCelsius = TemperatureUnit.ConvertToCelsius(tgv, unit);
+            float targetCelsius = TemperatureUnit.ConvertToCelsius(targetValue, unit);
             float targetInUnit = TemperatureUnit.ConvertFromCelsius(targetCelsius, ALVENEX.Module.Controller.Controller.Entity.TemperatureUnit);
 
             // This range check uses LRV/URV in the controller's display unit. It is not the
@@ -705,7 +705,7 @@ namespace ALVENEX.SCPI
             float slew = float.NaN;
             int unitId = TemperatureUnit.C.Id;
 
-            double q = double.NaN;
+            double slewPerMinute = double.NaN;
             try
             {
                 slew = float.Parse(commandInfo.ParamInfo[0].Value);
@@ -714,15 +714,15 @@ namespace ALVENEX.SCPI
                 // example, 50 with Min 1 and Max 11 stores 6.
                 if (slew < 0.0f)
                 {
-                    q = 0;
+                    slewPerMinute = 0;
                 }
                 else if (slew > 100.0f)
                 {
-                    q = 100.0f;
+                    slewPerMinute = 100.0f;
                 }
                 else
                 {
-                    q = ALVENEX.Module.Controller.Controller.Entity.CtrlFeature.MinControlRate + (ALVENEX.Module.Controller.Controller.Entity.CtrlFeature.MaxControlRate - ALVENEX.Module.Controller.Controller.Entity.CtrlFeature.MinControlRate) * slew / 100;
+                    slewPerMinute = ALVENEX.Module.Controller.Controller.Entity.CtrlFeature.MinControlRate + (ALVENEX.Module.Controller.Controller.Entity.CtrlFeature.MaxControlRate - ALVENEX.Module.Controller.Controller.Entity.CtrlFeature.MinControlRate) * slew / 100;
                 }
             }
             catch
@@ -737,7 +737,7 @@ namespace ALVENEX.SCPI
                 return false;
             }
             ControlOptions options = new ControlOptions(ALVENEX.Module.Controller.Controller.Entity.CtrlOptions);
-            options.SlewRatePerMintue = q;
+            options.SlewRatePerMintue = slewPerMinute;
             return ALVENEX.Module.Controller.Controller.Entity.SetControlParams(options);
         }
 

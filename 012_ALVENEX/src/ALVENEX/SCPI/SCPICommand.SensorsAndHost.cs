@@ -438,16 +438,16 @@ namespace ALVENEX.SCPI
                 return false;
             }
 
-            Byte[] ByteArray=null;
-            if (Electricity.Commands.GetPRTInfo(out ByteArray))
+            Byte[] prtInfo=null;
+            if (Electricity.Commands.GetPRTInfo(out prtInfo))
             {
-                string temp = "";
-                if (ByteArray != null) 
+                string hex = "";
+                if (prtInfo != null) 
                 {
-                    for (int i = 0; i < ByteArray.Length; i++)
-                        temp = temp + ByteArray[i].ToString("X2");
+                    for (int i = 0; i < prtInfo.Length; i++)
+                        hex = hex + prtInfo[i].ToString("X2");
                 }
-                ScpiListener.Entity.WriteToOutBuffer(temp);
+                ScpiListener.Entity.WriteToOutBuffer(hex);
                 return true;
             }
 
@@ -463,20 +463,20 @@ namespace ALVENEX.SCPI
                 return false;
             }
 
-            string temp = TrimQuoteStr(commandInfo.ParamInfo[0].Value);
-            temp = temp.Replace(" ", "");
-            if ((temp.Length % 2) != 0)
-                temp = temp + "0";
-            Byte[] buffer = new byte[(temp.Length / 2)];
+            string hex = TrimQuoteStr(commandInfo.ParamInfo[0].Value);
+            hex = hex.Replace(" ", "");
+            if ((hex.Length % 2) != 0)
+                hex = hex + "0";
+            Byte[] buffer = new byte[(hex.Length / 2)];
             for (int i = 0; i < buffer.Length; i++)
-                buffer[i] = Convert.ToByte(temp.Substring(i * 2, 2), 16);
+                buffer[i] = Convert.ToByte(hex.Substring(i * 2, 2), 16);
             return Electricity.Commands.SetPRTInfo(buffer);
         }
 
         private static bool GetOverTempStatus(CommandInfo commandInfo)
         {
-            int s  = ((LiveData.DiagnosisData.ACHeatingErrorStatus[3] & 0x01) == 0x01)?1:0;
-            ScpiListener.Entity.WriteToOutBuffer(s.ToString());
+            int overTemp  = ((LiveData.DiagnosisData.ACHeatingErrorStatus[3] & 0x01) == 0x01)?1:0;
+            ScpiListener.Entity.WriteToOutBuffer(overTemp.ToString());
             return true;
         }
 

@@ -594,30 +594,30 @@ namespace ALVENEX.SCPI
         {
             try
             {
-                string sp = commandInfo.ParamInfo[0].Value;
-                sp = sp.Substring(1, sp.Length - 2);
-                string spi = commandInfo.ParamInfo[1].Value;
-                spi = spi.Substring(1, spi.Length - 2);
+                string setpointList = commandInfo.ParamInfo[0].Value;
+                setpointList = setpointList.Substring(1, setpointList.Length - 2);
+                string indexList = commandInfo.ParamInfo[1].Value;
+                indexList = indexList.Substring(1, indexList.Length - 2);
 
-                string[] _sps = sp.Split(',');
-                string[] _spis = spi.Split(',');
+                string[] setpointTexts = setpointList.Split(',');
+                string[] indexTexts = indexList.Split(',');
 
-                float[] sps = new float[_sps.Length];
-                int[] spis = new int[_spis.Length];
+                float[] sps = new float[setpointTexts.Length];
+                int[] spis = new int[indexTexts.Length];
 
-                for (int i = 0; i < _sps.Length; i++)
+                for (int i = 0; i < setpointTexts.Length; i++)
                 {
-                    float v = float.Parse(_sps[i]);
+                    float v = float.Parse(setpointTexts[i]);
                     if (v >= ALVENEX.Module.Controller.Controller.Entity.InnerLRV && v <= ALVENEX.Module.Controller.Controller.Entity.InnerURV)
                         sps[i] = v;
                     else
                         throw new Exception();
                 }
 
-                for (int i = 0; i < _spis.Length; i++)
+                for (int i = 0; i < indexTexts.Length; i++)
                 {
-                    int v = int.Parse(_spis[i]);
-                    if (v >= 0 && v < _sps.Length)
+                    int v = int.Parse(indexTexts[i]);
+                    if (v >= 0 && v < setpointTexts.Length)
                         spis[i] = v;
                     else
                         throw new Exception();
