@@ -17,12 +17,12 @@ namespace App.InitialRegistry
         {
             if (args != null && args.Length > 0 && !string.IsNullOrEmpty(args[0]))
             {
-                string gitValue = GetValueFrom(args[0], "InitialRegistry");
+                string initialRegistryValue = GetValueFrom(args[0], "InitialRegistry");
                 string rebootValue = GetValueFrom(args[0], "Reboot");
-                if (gitValue.Equals("TRUE", StringComparison.InvariantCultureIgnoreCase))
+                if (initialRegistryValue.Equals("TRUE", StringComparison.InvariantCultureIgnoreCase))
                     RegistryHelper.InitializeAllRegistry();
                 else
-                    if (gitValue.Equals("FALSE", StringComparison.InvariantCultureIgnoreCase))
+                    if (initialRegistryValue.Equals("FALSE", StringComparison.InvariantCultureIgnoreCase))
                         RegistryHelper.CancelLanuchExe();
                 if (rebootValue.Equals("TRUE", StringComparison.InvariantCultureIgnoreCase))
                 {

@@ -145,9 +145,9 @@ namespace App.InitialRegistry
         public static void CheckScreenOperationMode()
         {
             const string I2C1Path = @"drivers\builtin\touch\i2c1";
-            const string ROOTTPath = @"drivers\builtin\touch";
-            const string ValueName = @"PollData";
-            const string ValueName1 = @"Order";
+            const string TouchPath = @"drivers\builtin\touch";
+            const string PollDataValueName = @"PollData";
+            const string OrderValueName = @"Order";
 
             RegistryKey krTouchI2C1 = null;
             try
@@ -157,10 +157,10 @@ namespace App.InitialRegistry
                 krTouchI2C1 = Registry.LocalMachine.CreateSubKey(I2C1Path);
                 object data;
                 data = null;
-                if (krTouchI2C1 != null) data = krTouchI2C1.GetValue(ValueName);
+                if (krTouchI2C1 != null) data = krTouchI2C1.GetValue(PollDataValueName);
                 if (!(data != null && data is int && 1 == (int)data))
                 {
-                    krTouchI2C1.SetValue(ValueName, 1, RegistryValueKind.DWord);
+                    krTouchI2C1.SetValue(PollDataValueName, 1, RegistryValueKind.DWord);
                 }
             }
             catch (Exception ex) { }
@@ -182,13 +182,13 @@ namespace App.InitialRegistry
             RegistryKey krTouch = null;
             try
             {
-                krTouch = Registry.LocalMachine.CreateSubKey(ROOTTPath);
+                krTouch = Registry.LocalMachine.CreateSubKey(TouchPath);
                 object data;
                 data=null;
-                if (krTouch != null) data = krTouch.GetValue(ValueName1);
+                if (krTouch != null) data = krTouch.GetValue(OrderValueName);
                 if (!(data != null && data is int && 640 == (int)data))
                 {
-                    krTouch.SetValue(ValueName1, 640, RegistryValueKind.DWord);
+                    krTouch.SetValue(OrderValueName, 640, RegistryValueKind.DWord);
                 }
             }
             catch (Exception ex) { }

@@ -82,7 +82,7 @@ namespace App.Updater
             // A missing file returns false without touching the splash screen or Message.
             if (System.IO.File.Exists(firmwareFileName))
             {
-                bool flag = false;
+                bool success = false;
                 // Errors go into this local msg, not into the static Message. HasError therefore
                 // stays unaffected by this path.
                 ErrorMessage msg = new ErrorMessage();
@@ -96,11 +96,11 @@ namespace App.Updater
                         // The second argument is false, so the loader skips its handshake step.
                         if (v3Loader.UpgradeFirmware(firmwareFileName, false))
                         {
-                            flag = true;
+                            success = true;
                         }
                         else
                         {
-                            flag = false;
+                            success = false;
                             msg.ErrorCode = 100;
                             msg.Message = "Controller upgrade firmware error.";
                         }
@@ -123,10 +123,10 @@ namespace App.Updater
                     v3Loader.OnLoadingProgressChanged -= new CstV3Loader.OnLoadingProgressChangedEventHandler(v3Loader_OnLoadingProgressChanged);
                     v3Loader.Close();
                 }
-                if (!flag)
+                if (!success)
                     Splash.Entity.ShowMessage(msg.Message);
 
-                return flag;
+                return success;
             }
             return false;
         }
@@ -285,9 +285,9 @@ namespace App.Updater
             string strRead = System.Text.Encoding.ASCII.GetString(buffer, 0, buffer.Length);
 
             // ALVENEX-xy(MIC, Coin, ACC-Coin) V01.37.01.25(/Checksum)
-            string matchPaddern = "ALVENEX-[CTLH]C\\s+V\\d{2}\\.\\d{2}\\.\\d{2}\\.\\d{2,}";
+            string versionPattern = "ALVENEX-[CTLH]C\\s+V\\d{2}\\.\\d{2}\\.\\d{2}\\.\\d{2,}";
             
-            System.Text.RegularExpressions.Regex reg = new System.Text.RegularExpressions.Regex(matchPaddern);
+            System.Text.RegularExpressions.Regex reg = new System.Text.RegularExpressions.Regex(versionPattern);
             System.Text.RegularExpressions.Match match = reg.Match(strRead);
             if (match.Success)
             {

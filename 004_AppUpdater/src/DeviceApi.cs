@@ -193,7 +193,7 @@ namespace App.Updater
                     Log.WriteLine("IWare Exception", "File not found.");
                     throw new IWareException("File not found.");
                 }
-                System.DateTime timeStart1 = System.DateTime.Now;
+                System.DateTime waitStart = System.DateTime.Now;
                 if (isNeedHandShake)
                 {
                     while (true)
@@ -211,7 +211,7 @@ namespace App.Updater
                             Log.WriteLine("IWare", "firmware update: Handshake done.");
                             break;
                         }
-                        if ((System.DateTime.Now - timeStart1).TotalSeconds > 5)
+                        if ((System.DateTime.Now - waitStart).TotalSeconds > 5)
                         {
                             Log.WriteLine("IWare", "firmware update: Handshake timeout.");
                             throw new IWareException(1, "Handshake timeout." );
@@ -225,7 +225,7 @@ namespace App.Updater
 
                 // Each wait resets the timer, so the limit applies per stage and not to the whole
                 // load.
-                timeStart1 = System.DateTime.Now;
+                waitStart = System.DateTime.Now;
                 while (true)
                 {
                     Thread.Sleep(100);
@@ -249,7 +249,7 @@ namespace App.Updater
                             Log.WriteLine("IWare", string.Format("Bootloader Unkow:{0}", strRead));
                         }
                     }
-                    if ((System.DateTime.Now - timeStart1).TotalSeconds > 5)
+                    if ((System.DateTime.Now - waitStart).TotalSeconds > 5)
                     {
                         Log.WriteLine("IWare", "firmware update:Handshake Failed.");
                         throw new IWareException(2, "Handshake Failed.");
@@ -259,7 +259,7 @@ namespace App.Updater
                 Thread.Sleep(200);
 
                 Write("#\r\n");
-                timeStart1 = System.DateTime.Now;
+                waitStart = System.DateTime.Now;
                 while (true)
                 {
                     Thread.Sleep(100);
@@ -271,7 +271,7 @@ namespace App.Updater
                         Log.WriteLine("IWare", "firmware update: Chip erased done.");
                         break;
                     }
-                    if ((System.DateTime.Now - timeStart1).TotalSeconds > 5)
+                    if ((System.DateTime.Now - waitStart).TotalSeconds > 5)
                     {
                         Log.WriteLine("IWare", "firmware update: Chip erased timeout.");
                         throw new IWareException(3, "Erase chip failed.");
@@ -298,7 +298,7 @@ namespace App.Updater
                 Log.WriteLine("IWare", "firmware update: Write file-stream done.");
                 Thread.Sleep(1000);
 
-                timeStart1 = System.DateTime.Now;
+                waitStart = System.DateTime.Now;
                 List<byte> bufferCRC = new List<byte>();
                 while (true)
                 {
@@ -308,7 +308,7 @@ namespace App.Updater
                         bufferCRC.Add(c);
                     }
                     // Stops at 7 bytes or after 10 s. A short reply is rejected just below.
-                    if (bufferCRC.Count >= 7 || (System.DateTime.Now - timeStart1).TotalSeconds > 10)
+                    if (bufferCRC.Count >= 7 || (System.DateTime.Now - waitStart).TotalSeconds > 10)
                     {
                         Log.WriteLine("IWare", "firmware update: CRC buffer received.");
                         Log.WriteLine("IWare", "CRC buffer:" + BitConverter.ToString(bufferCRC.ToArray(), 0));
@@ -343,9 +343,9 @@ namespace App.Updater
             {
                 if (ex is IWareException)
                 {
-                    IWareException tmp = ex as IWareException;
-                    Message.ErrorCode = tmp.ExceptionCode;
-                    Message.Message = tmp.Message;
+                    IWareException wareException = ex as IWareException;
+                    Message.ErrorCode = wareException.ExceptionCode;
+                    Message.Message = wareException.Message;
                 }
                 else
                 {

@@ -44,14 +44,14 @@ namespace App.Updater
             if (!System.IO.File.Exists(firmwareFileName))
                 return false;
 
-            bool flag = false;
+            bool success = false;
             CstV2Loader loader = new CstV2Loader_Electricity();
             try
             {
                 loader.OnLoadingProgressChanged += new CstV2Loader.OnLoadingProgressChangedEventHandler(loader_OnLoadingProgressChanged);
                 Splash.Entity.ShowMessage(StringsManager.GetString("AppUpdate_Electricity"));
-                flag = loader.UpgradeFirmware(firmwareFileName, false);
-                if (!flag)
+                success = loader.UpgradeFirmware(firmwareFileName, false);
+                if (!success)
                 {
                     Message.ErrorCode = 100;
                     Message.Message = "Electricity upgrade firmware error.";
@@ -72,12 +72,12 @@ namespace App.Updater
                 loader.OnLoadingProgressChanged -= new CstV2Loader.OnLoadingProgressChangedEventHandler(loader_OnLoadingProgressChanged);
                 loader.Close();
             }
-            if (!flag)
+            if (!success)
             {
                 Log.WriteLine("Electricity", Message.Message);
                 Splash.Entity.ShowMessage(Message.Message);
             }
-            return flag;
+            return success;
         }
 
         private static void loader_OnLoadingProgressChanged(CstV2Loader loader, float percent)

@@ -21,12 +21,12 @@ namespace App.Updater
             if (!System.IO.File.Exists(firmwareFileName))
                 return false;
 
-            bool flag = false;
+            bool success = false;
             CstV2Loader_Power loader = new CstV2Loader_Power(SubAddress);
             try
             {
                 Splash.Entity.ShowMessage(StringsManager.GetString("AppUpdate_UpdateInformation"));
-                flag = loader.UpgradeFirmware(firmwareFileName, false);
+                success = loader.UpgradeFirmware(firmwareFileName, false);
             }
             catch (Exception ex)
             {
@@ -37,7 +37,7 @@ namespace App.Updater
             {
                 loader.Close();
             }
-            return flag;
+            return success;
         }
     }
 }

@@ -91,8 +91,8 @@ namespace App.Updater
                 Splash.Entity.ShowMessage(StringsManager.GetString("AppUpdater_Extracting"));
                 if (Directory.Exists("\\Temp\\Update")) Directory.Delete("\\Temp\\Update", true);
                 string targetpath = string.Format("\\Temp\\Update\\{0}", Guid.NewGuid().ToString());
-                ZipHelper ZipObj = new ZipHelper();
-                bool result = ZipObj.Extract(packageSelected, "<update-package-password>", targetpath);
+                ZipHelper zip = new ZipHelper();
+                bool result = zip.Extract(packageSelected, "<update-package-password>", targetpath);
                 Splash.Entity.ShowMessage(string.Empty);
 
                 if (result)
@@ -162,12 +162,12 @@ namespace App.Updater
                             DirectoryEx.Copy(string.Format(@"{0}\Registry", root), FilePath.Registry);
 
                             //老版Boot包释放到A盘
-                            string sysFont = @"\FlashDisk\ALDENOR\SYSTEM";
-                            string updData = @"\FlashDisk\ALDENOR\userdata";
-                            DirectoryEx.Copy(string.Format(@"{0}\IME", sysFont), ALVENEX.Core.FilePath.IME);
-                            DirectoryEx.Copy(string.Format(@"{0}\Fonts", sysFont), ALVENEX.Core.FilePath.Font);
-                            DirectoryEx.Copy(string.Format(@"{0}\Waves", sysFont), ALVENEX.Core.FilePath.Waves);
-                            DirectoryEx.Copy(updData , ALVENEX.Core.FilePath.Root);
+                            string oldSystemDir = @"\FlashDisk\ALDENOR\SYSTEM";
+                            string oldUserDataDir = @"\FlashDisk\ALDENOR\userdata";
+                            DirectoryEx.Copy(string.Format(@"{0}\IME", oldSystemDir), ALVENEX.Core.FilePath.IME);
+                            DirectoryEx.Copy(string.Format(@"{0}\Fonts", oldSystemDir), ALVENEX.Core.FilePath.Font);
+                            DirectoryEx.Copy(string.Format(@"{0}\Waves", oldSystemDir), ALVENEX.Core.FilePath.Waves);
+                            DirectoryEx.Copy(oldUserDataDir , ALVENEX.Core.FilePath.Root);
                         }
                     }
                     arg = args[0];
@@ -183,7 +183,7 @@ namespace App.Updater
                 }
             }
 
-            UpdateOptions ToolOption = new UpdateOptions();
+            UpdateOptions options = new UpdateOptions();
             try
             {
                 string rootPath = iProfile.GetValueFrom(arg, "ServicePath");
@@ -193,17 +193,17 @@ namespace App.Updater
                 }
                 if (File.Exists(string.Format(@"{0}\Update.ini", rootPath)))
                 {
-                    System.IO.FileStream fsToolOption = new FileStream(string.Format(@"{0}\Update.ini", rootPath), FileMode.Open);
-                    ToolOption = SelreFen.JSON.Converter.Deserialize<UpdateOptions>(fsToolOption, "_");
-                    fsToolOption.Close();
+                    System.IO.FileStream updateIni = new FileStream(string.Format(@"{0}\Update.ini", rootPath), FileMode.Open);
+                    options = SelreFen.JSON.Converter.Deserialize<UpdateOptions>(updateIni, "_");
+                    updateIni.Close();
                 }
             }
             catch (Exception e) { }
 
             //根据用户配置文件（Update.ini）进行升级
             if (!string.IsNullOrEmpty(iProfile.GetValueFrom(arg, "IsToolingUpdate"))) //客户端配置文件参数高于Update.ini 
-                ToolOption.IsToolingUpdate = !iProfile.GetValueFrom(arg, "IsToolingUpdate").Equals("False", StringComparison.OrdinalIgnoreCase);
-            if (ToolOption.IsToolingUpdate)//机台端升级无弹窗
+                options.IsToolingUpdate = !iProfile.GetValueFrom(arg, "IsToolingUpdate").Equals("False", StringComparison.OrdinalIgnoreCase);
+            if (options.IsToolingUpdate)//机台端升级无弹窗
             {
                 UpdateForTooling(arg);
             }

@@ -196,11 +196,11 @@ namespace App.Updater
                     Directory.CreateDirectory(string.Format(@"{0}\Application\Profiles", servicePath));
                 }
                 string hostConfigPath = string.Format(@"{0}\Profiles\ALVENEX.Host", FilePath.UserData);
-                string hostconfigPath = string.Format(@"{0}\Profiles\ALVENEX.Configuration.Host", FilePath.UserData);
+                string configurationHostPath = string.Format(@"{0}\Profiles\ALVENEX.Configuration.Host", FilePath.UserData);
                 if (File.Exists(hostConfigPath))
                     File.Copy(hostConfigPath, string.Format(@"{0}\Application\Profiles\ALVENEX.Host", servicePath), true);
-                if (File.Exists(hostconfigPath))
-                    File.Copy(hostconfigPath, string.Format(@"{0}\Application\Profiles\ALVENEX.Configuration.Host", servicePath), true);
+                if (File.Exists(configurationHostPath))
+                    File.Copy(configurationHostPath, string.Format(@"{0}\Application\Profiles\ALVENEX.Configuration.Host", servicePath), true);
 
                 string[] appPath = Directory.GetFileSystemEntries(sourceStartup);
                 foreach (string path in appPath)
@@ -317,14 +317,14 @@ namespace App.Updater
                 switch (option.Mode)
                 {
                     case FileOptionMode.CopyDirectory:
-                        string[] kv = option.Path.Split(';', ',');
-                        if (kv.Length > 1)
-                            CopyDirectory(kv[0], kv[1]);
+                        string[] directoryPaths = option.Path.Split(';', ',');
+                        if (directoryPaths.Length > 1)
+                            CopyDirectory(directoryPaths[0], directoryPaths[1]);
                         break;
                     case FileOptionMode.CopyFile:
-                        string[] kv3 = option.Path.Split(';', ',');
-                        if (kv3.Length > 1)
-                            CopyFile(kv3[0], kv3[1]);
+                        string[] filePaths = option.Path.Split(';', ',');
+                        if (filePaths.Length > 1)
+                            CopyFile(filePaths[0], filePaths[1]);
                         break;
                     case FileOptionMode.DeleteDirectory:                        
                         DeleteDirectory(option.Path);
@@ -333,14 +333,14 @@ namespace App.Updater
                         DeleteFile(option.Path);
                         break;
                     case FileOptionMode.CopyFileRelativePath:
-                        string[] kv2 = option.Path.Split(';', ',');
-                        if (kv2.Length > 1)
-                            CopyFile(string.Format(@"{0}{1}", servicePath, kv2[0]), kv2[1]);
+                        string[] relativeFilePaths = option.Path.Split(';', ',');
+                        if (relativeFilePaths.Length > 1)
+                            CopyFile(string.Format(@"{0}{1}", servicePath, relativeFilePaths[0]), relativeFilePaths[1]);
                         break;
                     case FileOptionMode.CopyDirectoryRelativePath:
-                        string[] kv4 = option.Path.Split(';', ',');
-                        if (kv4.Length > 1)
-                            CopyDirectory(string.Format(@"{0}{1}", servicePath, kv4[0]), kv4[1]);
+                        string[] relativeDirectoryPaths = option.Path.Split(';', ',');
+                        if (relativeDirectoryPaths.Length > 1)
+                            CopyDirectory(string.Format(@"{0}{1}", servicePath, relativeDirectoryPaths[0]), relativeDirectoryPaths[1]);
                         break;
                     default:
                         break;
@@ -925,14 +925,14 @@ namespace App.Updater
                 }
 
                 //保存wlanconfig文件
-                var path1 = string.Format(@"{0}\GTC\userdata", FilePathHelper.FlashDisk);
-                var path2 = string.Format(@"{0}\Profiles", path1);
-                var source = string.Format(@"{0}\Config\WLAN.Config", path2);
-                var tmpdir = string.Format(@"{0}\WLAN.Config", path1);
+                var userDataDir = string.Format(@"{0}\GTC\userdata", FilePathHelper.FlashDisk);
+                var profilesDir = string.Format(@"{0}\Profiles", userDataDir);
+                var source = string.Format(@"{0}\Config\WLAN.Config", profilesDir);
+                var savedWlanConfig = string.Format(@"{0}\WLAN.Config", userDataDir);
                 if (File.Exists(source))
                 {
-                    if (!Directory.Exists(path1)) Directory.CreateDirectory(path1);
-                    File.Copy(source, tmpdir, true);
+                    if (!Directory.Exists(userDataDir)) Directory.CreateDirectory(userDataDir);
+                    File.Copy(source, savedWlanConfig, true);
                 }
 
                 Splash.Entity.ShowMessage(StringsManager.GetString("AppUpdater_UpdatingApplicationMessage"));
@@ -942,12 +942,12 @@ namespace App.Updater
                 result = UpdateResult.Success;
                 Log.WriteLine(LogModule.Program, "Uppdate Application Commpleted.");
 
-                var proTarDir = string.Format(@"{0}\Config", path2);
-                if (!Directory.Exists(proTarDir)) Directory.CreateDirectory(proTarDir);
-                if (File.Exists(tmpdir))
+                var configDir = string.Format(@"{0}\Config", profilesDir);
+                if (!Directory.Exists(configDir)) Directory.CreateDirectory(configDir);
+                if (File.Exists(savedWlanConfig))
                 {
                     if (File.Exists(source)) File.Delete(source);
-                    File.Move(tmpdir, source);
+                    File.Move(savedWlanConfig, source);
                 }
             }
             return result;

@@ -340,17 +340,17 @@ namespace App.Updater.Ware
             //等loader稳定在运行
             System.Threading.Thread.Sleep(1000);
 
-            bool retval1 = false;
+            bool success = false;
             try
             {
-                retval1 = DownloadFirmware(fileName);
+                success = DownloadFirmware(fileName);
             }
             catch (Exception)
             {
                 throw;
             }
 
-            return retval1;
+            return success;
         }
 
 

@@ -41,16 +41,16 @@ namespace App.Updater.Ware
             // Every "V" is removed, then parts are compared as numbers, so "V1.10" ranks above
             // "V1.9". Each compared part must parse as uint. Extra parts are ignored, so "V1.2"
             // equals "V1.2.3".
-            string[] values = this.Text.Replace("V", "").Split('.');
-            string[] values1 = other.Text.Replace("V", "").Split('.');
+            string[] parts = this.Text.Replace("V", "").Split('.');
+            string[] otherParts = other.Text.Replace("V", "").Split('.');
 
-            for (int i = 0; i < values.Length && i < values1.Length; i++)
+            for (int i = 0; i < parts.Length && i < otherParts.Length; i++)
             {
-                uint value = uint.Parse(Regex.Match(values[i], @"^[0-9]+").Value);
-                uint value1 = uint.Parse(Regex.Match(values1[i], @"^[0-9]+").Value);
+                uint part = uint.Parse(Regex.Match(parts[i], @"^[0-9]+").Value);
+                uint otherPart = uint.Parse(Regex.Match(otherParts[i], @"^[0-9]+").Value);
 
-                if (value > value1) return 1;
-                else if (value < value1) return -1;
+                if (part > otherPart) return 1;
+                else if (part < otherPart) return -1;
             }
 
             return 0;
