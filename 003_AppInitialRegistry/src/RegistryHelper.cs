@@ -222,8 +222,7 @@ namespace App.InitialRegistry
         /// </summary>
         public static void CancelLanuchExe()
         {
-            RegistryKey regInit = Registry.LocalMachine;
-            RegistryKey kmInit = regInit.OpenSubKey("init", true);
+            RegistryKey kmInit = Registry.LocalMachine.OpenSubKey("init", true);
 
             kmInit.SetValue("Launch50", "explorer.exe");
             kmInit.SetValue("Launch40", "");
@@ -233,8 +232,7 @@ namespace App.InitialRegistry
 
         private static void SetBootAppByReplaceExplorer(string fullName)
         {
-            RegistryKey regInit = Registry.LocalMachine;
-            RegistryKey keyInit = regInit.OpenSubKey("init", true);
+            RegistryKey keyInit = Registry.LocalMachine.OpenSubKey("init", true);
 
             // indicate a single program to be launched as shell replacement instead of explorer.exe.
             keyInit.SetValue("Launch50", fullName);
@@ -246,14 +244,13 @@ namespace App.InitialRegistry
         /// </summary>
         private static void SetBootAppByBootloader(string bootloaderFullName)
         {
-            RegistryKey regInit = Registry.LocalMachine;
-            RegistryKey keyInit = regInit.OpenSubKey("init", true);
+            RegistryKey keyInit = Registry.LocalMachine.OpenSubKey("init", true);
             keyInit.SetValue("boot_data", String.Format(@"{0}\boot.data", PROGRAM_PATH), RegistryValueKind.String);
             keyInit.SetValue("boot_usbchecktime", 10000, RegistryValueKind.DWord);
             keyInit.SetValue("boot_usbrecovery_exe", "ALVENEX.Recovery\\recovery.exe", RegistryValueKind.String);
             keyInit.SetValue("boot_usbrecovery_bmp", String.Format(@"{0}\USBDiskRecovery.bmp", PROGRAM_PATH), RegistryValueKind.String);
             keyInit.SetValue("Launch40", bootloaderFullName);
-            keyInit.SetValue("Depend40", new byte[] { (byte)(20), (byte)(0), (byte)(30), (byte)(0) }, RegistryValueKind.Binary);
+            keyInit.SetValue("Depend40", new byte[] { 20, 0, 30, 0 }, RegistryValueKind.Binary);
             keyInit.Close();
         }
 

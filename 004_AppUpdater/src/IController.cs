@@ -71,7 +71,7 @@ namespace App.Updater
 
             // The telegram is used without a null check, so a result that is not a CppiV3Telegram
             // throws instead of returning false.
-            CppiV3Telegram telegram = Dispatcher.Execute(CppiV3Commands.ProduceTelegram((ushort)0x0240), new CppiV3Policy(250)) as CppiV3Telegram;
+            CppiV3Telegram telegram = Dispatcher.Execute(CppiV3Commands.ProduceTelegram((ushort)ALVENEX.Module.Controller.MODULA_CONTROLLER_CMDSET.E_CONTROLLER_GET_BAROMETER_SN), new CppiV3Policy(250)) as CppiV3Telegram;
 
             if (telegram.IsOK())
             {
@@ -101,7 +101,7 @@ namespace App.Updater
             // "AB123" gives 5 ASCII bytes then 15 zeros.
             Buffer.BlockCopy(bytes, 0, array, 0, bytes.Length > array.Length ? array.Length : bytes.Length);
 
-            CppiV3Telegram telegram = Dispatcher.Execute(CppiV3Commands.ProduceTelegram((ushort)0x023F, array), new CppiV3Policy(250)) as CppiV3Telegram;
+            CppiV3Telegram telegram = Dispatcher.Execute(CppiV3Commands.ProduceTelegram((ushort)ALVENEX.Module.Controller.MODULA_CONTROLLER_CMDSET.E_CONTROLLER_SET_BAROMETER_SN, array), new CppiV3Policy(250)) as CppiV3Telegram;
 
             if (telegram.IsOK())
             {

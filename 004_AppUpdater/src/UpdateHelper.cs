@@ -156,7 +156,7 @@ namespace App.Updater
                 if (_vid != 11801 || _pid != 835)
                 {
                     Log.WriteLine(LogModule.Program, "Uppdate  Vid:" + 11801 + " Pid:" + 835);
-                    USBFn.SetVIDPID((ushort)11801, (ushort)835);
+                    USBFn.SetVIDPID(11801, 835);
                 }
             }
             else
@@ -171,13 +171,12 @@ namespace App.Updater
         /// </summary>
         public static void CopyLogo(string servicePath, string targetDir)
         {
-            string targetUI = targetDir;
-            if (Directory.Exists(string.Format(@"{0}\Logo", servicePath)) && Directory.Exists(targetUI))
+            if (Directory.Exists(string.Format(@"{0}\Logo", servicePath)) && Directory.Exists(targetDir))
             {
                 Splash.Entity.ShowMessage(StringsManager.GetString("Update_CopyLogo"));
                 Log.WriteLine(LogModule.Program, "Uppdate Logo Start.");
                 Log.WriteLine(LogModule.Program, "Copy Files.");
-                DirectoryEx.Copy(string.Format(@"{0}\Logo", servicePath), targetUI);
+                DirectoryEx.Copy(string.Format(@"{0}\Logo", servicePath), targetDir);
                 Log.WriteLine(LogModule.Program, "Uppdate Logo Commpleted.");
             }
         }
@@ -188,7 +187,6 @@ namespace App.Updater
             try
             {
                 Splash.Entity.ShowMessage(StringsManager.GetString("Update_FactoryRestore"));
-                string sourceStartup = ApplicationStartup;
                 //先拷贝配置文件
                 Log.WriteLine(LogModule.Program, "Copy Config...");
                 if(!Directory.Exists(string.Format(@"{0}\Application\Profiles", servicePath)))
@@ -202,7 +200,7 @@ namespace App.Updater
                 if (File.Exists(configurationHostPath))
                     File.Copy(configurationHostPath, string.Format(@"{0}\Application\Profiles\ALVENEX.Configuration.Host", servicePath), true);
 
-                string[] appPath = Directory.GetFileSystemEntries(sourceStartup);
+                string[] appPath = Directory.GetFileSystemEntries(ApplicationStartup);
                 foreach (string path in appPath)
                 {
                     if (Directory.Exists(path))
