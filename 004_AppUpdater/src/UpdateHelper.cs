@@ -150,10 +150,10 @@ namespace App.Updater
         {
             if (vid == 0 && pid == 0)
             {
-                ushort _vid;
-                ushort _pid;
-                USBFn.GetVIDPID(out _vid, out _pid);
-                if (_vid != 11801 || _pid != 835)
+                ushort currentVid;
+                ushort currentPid;
+                USBFn.GetVIDPID(out currentVid, out currentPid);
+                if (currentVid != 11801 || currentPid != 835)
                 {
                     Log.WriteLine(LogModule.Program, "Uppdate  Vid:" + 11801 + " Pid:" + 835);
                     USBFn.SetVIDPID(11801, 835);
