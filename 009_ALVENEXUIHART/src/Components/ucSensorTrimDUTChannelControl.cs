@@ -407,9 +407,9 @@ namespace ALVENEX.UI.HART.Components
 
                                 if (isIncludeMinSpan)
                                 {
-                                    minSpan = Units.Convert((double)minSpan, this.targetDevice.TargetTrimSensorSystemUnit, this.ConformTrimUnit)
+                                    minSpan = Units.Convert(minSpan, this.targetDevice.TargetTrimSensorSystemUnit, this.ConformTrimUnit)
                                         - Units.Convert(0.0d, this.targetDevice.TargetTrimSensorSystemUnit, this.ConformTrimUnit);
-                                    minSpanValue = ((double)minSpan).ToString("F02");
+                                    minSpanValue = minSpan.ToString("F02");
                                 }
                         }
                         else
@@ -426,9 +426,9 @@ namespace ALVENEX.UI.HART.Components
 
                                 if (isIncludeMinSpan)
                                 {
-                                    minSpan = TransferSensor.ConvertToTemperature((double)minSpan);
-                                    minSpan = Units.Convert((double)minSpan, TemperatureUnit.C, this.ConformTrimUnit);
-                                    minSpanValue = ((double)minSpan).ToString("F02");
+                                    minSpan = TransferSensor.ConvertToTemperature(minSpan);
+                                    minSpan = Units.Convert(minSpan, TemperatureUnit.C, this.ConformTrimUnit);
+                                    minSpanValue = minSpan.ToString("F02");
                                 }
                             }
                             
