@@ -78,9 +78,9 @@ namespace ALVENEX.UI.HART
         /// <summary>
         /// Non-null and enabled while a connection is reading device info.
         /// </summary>
-        Timer t = null;
+        Timer connectTimer = null;
         /// <summary>
-        /// Counts the extra read attempts in t_Tick.
+        /// Counts the extra read attempts in connectTimer_Tick.
         /// </summary>
         int callBackCount = 0;
 
@@ -204,7 +204,7 @@ namespace ALVENEX.UI.HART
             {
                if (null != itemA) ConnectToDevices(itemA.Device, null);
             }
-            // Without channel A the modal dialog closes with OK at once. Otherwise t_Tick closes
+            // Without channel A the modal dialog closes with OK at once. Otherwise connectTimer_Tick closes
             // it once the connected device's info has been read.
             if (!isCHAEnable) this.DialogResult = DialogResult.OK;
         }
@@ -368,7 +368,7 @@ namespace ALVENEX.UI.HART
         {
             // A running timer means an earlier connection is still reading device info, so a
             // second request is ignored.
-            if ((null == deviceA && null == deviceB) || null != t && t.Enabled)
+            if ((null == deviceA && null == deviceB) || null != connectTimer && connectTimer.Enabled)
                 return;
 
             HartDDDevice xDeviceA = null;
@@ -408,10 +408,10 @@ namespace ALVENEX.UI.HART
             {
                 // The 100 ms tick reads Tag, range and limit values once the connection is up,
                 // then disables the timer.
-                t = new Timer();
-                t.Tick += new EventHandler(t_Tick);
-                t.Interval = 100;
-                t.Enabled = true;
+                connectTimer = new Timer();
+                connectTimer.Tick += new EventHandler(connectTimer_Tick);
+                connectTimer.Interval = 100;
+                connectTimer.Enabled = true;
 
                 // Any running scan is stopped before connecting.
                 if (_IsSearchStarted) RightButton_Click(null, EventArgs.Empty);
@@ -420,7 +420,7 @@ namespace ALVENEX.UI.HART
             }
         }
 
-        void t_Tick(object sender, EventArgs e)
+        void connectTimer_Tick(object sender, EventArgs e)
         {
             callBackCount = 0;
             XAsyncCallResult result = XAsyncCallResult.Reject;
@@ -440,7 +440,7 @@ namespace ALVENEX.UI.HART
             }
 
             ISplashingBox.CloseBox();
-            t.Enabled = false;
+            connectTimer.Enabled = false;
 
             // Accept closes the dialog with OK. A failure leaves it open, with a message shown
             // only for local operation.
@@ -565,7 +565,7 @@ namespace ALVENEX.UI.HART
             catch (HartException)
             {
                 // Only HartException is turned into Reject. Any other exception propagates to
-                // t_Tick.
+                // connectTimer_Tick.
                 result = XAsyncCallResult.Reject;
             }
 
@@ -710,10 +710,10 @@ namespace ALVENEX.UI.HART
             }
             if (disposing)
             {
-                if (null != this.t)
+                if (null != this.connectTimer)
                 {
-                    this.t.Dispose();
-                    this.t = null;
+                    this.connectTimer.Dispose();
+                    this.connectTimer = null;
                 }
             }
             base.Dispose(disposing);

@@ -54,7 +54,7 @@ namespace ALVENEX.Apps.Annealing
         /// <summary>
         /// 工作状态中
         /// </summary>
-        private Thread OnRunning = null;
+        private Thread runningThread = null;
 
         private double annealingValue = 660;
         private int totalSeconds = 4 * 60 * 60;
@@ -101,12 +101,12 @@ namespace ALVENEX.Apps.Annealing
         {
             // A previous run is asked to stop and then aborted if it has not ended after 200 ms,
             // so two workers never drive the controller at once.
-            if (OnRunning != null)
+            if (runningThread != null)
             {
                 isRunning = false;
                 Thread.Sleep(200);
-                OnRunning.Abort();
-                OnRunning = null;
+                runningThread.Abort();
+                runningThread = null;
             }
 
             //退火测试必需一口气运行完毕
@@ -119,8 +119,8 @@ namespace ALVENEX.Apps.Annealing
             isRunning = true;
             isArriveCoolT = false;
 
-            OnRunning = new Thread(Running);
-            OnRunning.Start();
+            runningThread = new Thread(Running);
+            runningThread.Start();
         }
 
         /// <summary>
@@ -297,13 +297,13 @@ namespace ALVENEX.Apps.Annealing
             // The worker gets 200 ms to exit at its next check of isRunning and is aborted
             // otherwise, then the controller is forced back to measurement here.
             isRunning = false;
-            if (OnRunning != null && OnRunning != Thread.CurrentThread)
+            if (runningThread != null && runningThread != Thread.CurrentThread)
             {
-                if (!OnRunning.Join(200))
+                if (!runningThread.Join(200))
                 {
-                    OnRunning.Abort();
+                    runningThread.Abort();
                 }
-                OnRunning = null;
+                runningThread = null;
             }
             Controller.Entity.SetMeasure();
             Status = AnnealingProcess.Ready;
@@ -311,12 +311,12 @@ namespace ALVENEX.Apps.Annealing
 
         public void Dispose()
         {
-            if (OnRunning != null)
+            if (runningThread != null)
             {
                 isRunning = false;
                 Thread.Sleep(200);
-                OnRunning.Abort();
-                OnRunning = null;
+                runningThread.Abort();
+                runningThread = null;
             }
         }
     }

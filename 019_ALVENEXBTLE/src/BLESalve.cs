@@ -19,7 +19,7 @@ namespace ALVENEX.BTLE
         /// Counts failed open attempts across calls and is never reset, so the retry budget is
         /// shared by every StartListen call on this instance.
         /// </summary>
-        private int num = 0;
+        private int openFailures = 0;
         /// <summary>
         /// 一个串口只开启一次侦听功能
         /// </summary>
@@ -60,7 +60,7 @@ namespace ALVENEX.BTLE
         /// </summary>
         public bool StartListen()
         {
-            // On failure this retries by calling itself after 500 ms; once num exceeds 20 it
+            // On failure this retries by calling itself after 500 ms; once openFailures exceeds 20 it
             // returns false. The recursive result is discarded, so the outer call returns whatever
             // startListenEnable holds at that point.
             try
@@ -86,15 +86,15 @@ namespace ALVENEX.BTLE
             }
             catch (Exception ex)
             {
-                if (num > 20)
+                if (openFailures > 20)
                 {
                     startListenEnable = false;
                     return startListenEnable;
                 }
                 else
                 {
-                    num++;
-                    LogHelper.WriteInfo(typeof(BLESalve), string.Format("StartListen faild  num = {0}", num));
+                    openFailures++;
+                    LogHelper.WriteInfo(typeof(BLESalve), string.Format("StartListen faild  num = {0}", openFailures));
                     LogHelper.WriteInfo(typeof(BLESalve), ex.Message);
                     Thread.Sleep(500);
                     StartListen();

@@ -21,7 +21,7 @@ namespace ALVENEX.Communication.Comm
         private readonly int _Port;
         private readonly IPAddress _localIP = IPAddress.Any;
         private TcpListener listener = null;
-        private Thread t = null;
+        private Thread acceptThread = null;
         private readonly List<TcpClient> connections = new List<TcpClient>();
 
         public IEthernetTcpServer(int port)
@@ -62,9 +62,9 @@ namespace ALVENEX.Communication.Comm
                 LogHelper.WriteWarn(typeof(IEthernetTcpServer), string.Format("TCP {0}: {1}", _Port, ex.Message));
                 return;
             }
-            t = new Thread(new ThreadStart(Accepting));
-            t.IsBackground = true;
-            t.Start();
+            acceptThread = new Thread(new ThreadStart(Accepting));
+            acceptThread.IsBackground = true;
+            acceptThread.Start();
         }
 
         public void Stop()

@@ -16,7 +16,7 @@ namespace ALVENEX.Communication.Comm
 
         public event OnUdpCommandReceivedEventHandler OnUdpCommandReceived;
 
-        private Thread t = null;
+        private Thread receiveThread = null;
         private int _Port = 8000;
         private IPAddress _localIP = IPAddress.Any;
         private UdpClient client = null;
@@ -53,8 +53,8 @@ namespace ALVENEX.Communication.Comm
         /// </summary>
         public void Start()
         {
-            t = new Thread(new ThreadStart(Ongoing));
-            t.Start();
+            receiveThread = new Thread(new ThreadStart(Ongoing));
+            receiveThread.Start();
         }
 
         /// <summary>
@@ -66,7 +66,7 @@ namespace ALVENEX.Communication.Comm
             {
                 if (client != null)
                     client.Close();
-                t.Abort();
+                receiveThread.Abort();
             }
             catch
             {
