@@ -30,9 +30,9 @@ namespace  ALVENEX.UI.HART.Settings
 
         private ElectricalHartChannel hartChannel = null;
         /// <summary>
-        /// This holds every menu item; ilist is the visible subset.
+        /// This holds every menu item; visibleItems is the visible subset.
         /// </summary>
-        private List<HartItemInfo> list = new List<HartItemInfo>();
+        private List<HartItemInfo> menuItems = new List<HartItemInfo>();
 
         private bool isWriting = false;
           
@@ -68,16 +68,16 @@ namespace  ALVENEX.UI.HART.Settings
         #region Getters and setters
 
         /// <summary>
-        /// This list is rebuilt from list on every read, so the visible rows always follow the
+        /// This list is rebuilt from menuItems on every read, so the visible rows always follow the
         /// current sensorClass01/02 and the device enable flags. A caller that needs the count and
         /// the rows to agree should read it once.
         /// </summary>
-        private List<object> ilist
+        private List<object> visibleItems
         {
             get
             {
                 List<object> listView = new List<object>();
-                foreach (HartItemInfo item in list)
+                foreach (HartItemInfo item in menuItems)
                 {
                     string[] tags = (item.Tag as Param).Tag.Split('|');
                     // Tags are split on '|'. An item with no tag applies to every sensor type.
@@ -263,7 +263,7 @@ namespace  ALVENEX.UI.HART.Settings
                 {
                     meunItem.IsCanEdit = false;
                 }
-                list.Add(meunItem);
+                menuItems.Add(meunItem);
 
                 // Params that are not yet good, and Info params, get a queued read. Info params
                 // pass -1 as the last XAsyncCall argument and the rest pass 1. Reads are queued
@@ -284,8 +284,8 @@ namespace  ALVENEX.UI.HART.Settings
             pageList.Size = new System.Drawing.Size(530, 419);                     
             pageList.ItemHeight = 50;
             pageList.ItemStyle = ListItemStyle.None;
-            // The count comes from the filtered view, not from list.
-            pageList.TotalItemCount = ilist.Count;
+            // The count comes from the filtered view, not from menuItems.
+            pageList.TotalItemCount = visibleItems.Count;
             pageList.GetData += new ucListBox.GetDataHandler(PageList_GetPageData);
             pageList.DrawItem += new ucListBox.DrawItemHandler(PageList_OnDrawItem);
             pageList.OnItemClicked = new ucListBox.OnItemClickedHanlder(PageList_OnItemClicked);
@@ -337,7 +337,7 @@ namespace  ALVENEX.UI.HART.Settings
             {
                 UIHelper.UIThread(this, delegate
                     {
-                        pageList.TotalItemCount = this.ilist.Count;
+                        pageList.TotalItemCount = this.visibleItems.Count;
                         pageList.Update();
                     }, delegate { });
             }
@@ -756,7 +756,7 @@ namespace  ALVENEX.UI.HART.Settings
         }
 
         /// <summary>
-        /// This works on one snapshot of ilist so the count and the range agree. Example: total 12,
+        /// This works on one snapshot of visibleItems so the count and the range agree. Example: total 12,
         /// index 10, count 5 gives actual 2. An index past the end makes GetRange throw; the
         /// exception is swallowed and null is returned.
         /// </summary>
@@ -764,7 +764,7 @@ namespace  ALVENEX.UI.HART.Settings
         {
             List<object> pages = null;
 
-            List<object> list = this.ilist;
+            List<object> list = this.visibleItems;
             int total = list.Count;
             int actual = index + count > total ? total - index : count;
             try
@@ -1112,7 +1112,7 @@ namespace  ALVENEX.UI.HART.Settings
         {
             UIHelper.UIThread(this, delegate()
             {
-                pageList.TotalItemCount = ilist.Count;
+                pageList.TotalItemCount = visibleItems.Count;
                 ISplashingBox.CloseBox();
                 if (writeSensorSettingException != null)
                 {
@@ -1157,7 +1157,7 @@ namespace  ALVENEX.UI.HART.Settings
         {
             // The splash box is closed so it does not outlive the form if a write is still
             // running.
-            pageList.TotalItemCount = ilist.Count;
+            pageList.TotalItemCount = visibleItems.Count;
             ISplashingBox.CloseBox();
             base.OnClosing(e);
         }
