@@ -111,19 +111,19 @@ namespace ALVENEX.Apps.SwitchTest
             // Stored as text to the second; fractions of a second are dropped. LoadInfo reads it
             // back with DateTime.Parse.
             KeyValues.Add("StartTime", info.StartTime.ToString("yyyy-MM-dd HH:mm:ss"));
-            var ms = new MemoryStream();
+            var configStream = new MemoryStream();
             // Both blobs are protobuf-encoded. The ProtoMember numbers on SwitchTestConfig and
             // SwitchTestData must stay stable, or stored rows no longer decode.
-            Serializer.Serialize(ms, info.TestConfig);
-            KeyValues.Add("Configration", ms.ToArray());
-            ms.Close();
-            ms.Dispose();
+            Serializer.Serialize(configStream, info.TestConfig);
+            KeyValues.Add("Configration", configStream.ToArray());
+            configStream.Close();
+            configStream.Dispose();
                       
-            var ms1 = new MemoryStream();
-            Serializer.Serialize(ms1, info.TestData);
-            KeyValues.Add("TestData", ms1.ToArray());
-            ms1.Close();
-            ms1.Dispose();
+            var dataStream = new MemoryStream();
+            Serializer.Serialize(dataStream, info.TestData);
+            KeyValues.Add("TestData", dataStream.ToArray());
+            dataStream.Close();
+            dataStream.Dispose();
             return KeyValues;
         }
 
@@ -226,30 +226,30 @@ namespace ALVENEX.Apps.SwitchTest
                 info.Name = reader["Name"].ToString();
                 info.Operator = reader["Operator"].ToString();
                 info.Note = reader["Notes"].ToString();
-                Stream ms = null;
-                Stream ms1 = null;
+                Stream configStream = null;
+                Stream dataStream = null;
                 // If decoding throws, the fields read so far are kept and the rest stay null.
                 try
                 {
-                    int index =reader.GetOrdinal("Configration");
-                    ms = GetStream(reader, index);
-                    info.TestConfig = ProtoBuf.Serializer.Deserialize<SwitchTestConfig>(ms);
-                    int index1 = reader.GetOrdinal("TestData");
-                    ms1 = GetStream(reader, index1);
-                    info.TestData = ProtoBuf.Serializer.Deserialize<SwitchTestData>(ms1);
+                    int configIndex =reader.GetOrdinal("Configration");
+                    configStream = GetStream(reader, configIndex);
+                    info.TestConfig = ProtoBuf.Serializer.Deserialize<SwitchTestConfig>(configStream);
+                    int dataIndex = reader.GetOrdinal("TestData");
+                    dataStream = GetStream(reader, dataIndex);
+                    info.TestData = ProtoBuf.Serializer.Deserialize<SwitchTestData>(dataStream);
                 }
                 catch { }
                 finally
                 {
-                    if (ms != null)
+                    if (configStream != null)
                     {
-                        ms.Close();
-                        ms.Dispose();
+                        configStream.Close();
+                        configStream.Dispose();
                     }
-                    if (ms1 != null)
+                    if (dataStream != null)
                     {
-                        ms1.Close();
-                        ms1.Dispose();
+                        dataStream.Close();
+                        dataStream.Dispose();
                     }
                 }
             }
