@@ -79,9 +79,9 @@ namespace ALVENEX.Module.Controller.Features
         public override float[] TempFieldSetpoints()
         {
             // The stored points are copied, so adding and trimming never changes them.
-            float[] dd = new float[tempCalInfo.TempFieldFacCalpoints.Length];
-            Array.Copy(tempCalInfo.TempFieldFacCalpoints, dd, tempCalInfo.TempFieldFacCalpoints.Length);
-            List<float> _dd = dd.ToList();
+            float[] storedPoints = new float[tempCalInfo.TempFieldFacCalpoints.Length];
+            Array.Copy(tempCalInfo.TempFieldFacCalpoints, storedPoints, tempCalInfo.TempFieldFacCalpoints.Length);
+            List<float> points = storedPoints.ToList();
             var un = ALVENEXHost.RangeUnit;
             var min = un.ConvertToCelsius( ALVENEXHost.RangeLow);
             if (!float.IsNaN(min) && !float.IsInfinity(min))
@@ -90,9 +90,9 @@ namespace ALVENEX.Module.Controller.Features
                 // high is added whenever it is new. Example: points -38, -30, 0, 50, 100, 155 with
                 // a range of -20 to 120 °C give -20, 0, 50, 100, 120 after trimming, if the inner
                 // limits allow.
-                if (!_dd.Contains(min) && (min > _dd.Min()) && (min < _dd.Max()))
+                if (!points.Contains(min) && (min > points.Min()) && (min < points.Max()))
                 {
-                    _dd.Add(min);
+                    points.Add(min);
                 }
             }
             else
@@ -104,25 +104,25 @@ namespace ALVENEX.Module.Controller.Features
             var max = un.ConvertToCelsius(ALVENEXHost.RangeHigh);
             if (!float.IsNaN(max) && !float.IsInfinity(max))
             {
-                if (!_dd.Contains(max))
+                if (!points.Contains(max))
                 {
-                    _dd.Add(max);
+                    points.Add(max);
                 }
             }
             else
             {
                 max = Controller.Entity.InnerURV;
             }
-            // Loops over a copy so that removing from _dd does not break the enumeration.
-            float[] dd1 = new float[_dd.Count];
-            Array.Copy(_dd.ToArray(), dd1, dd1.Length);
-            foreach (float d in dd1)
+            // Loops over a copy so that removing from points does not break the enumeration.
+            float[] pointsCopy = new float[points.Count];
+            Array.Copy(points.ToArray(), pointsCopy, pointsCopy.Length);
+            foreach (float d in pointsCopy)
             {
                 if (!float.IsNaN(min) && !float.IsInfinity(min))
                 {
                     if (d < min)
                     {
-                        _dd.Remove(d);
+                        points.Remove(d);
                         continue;
                     }
                 }
@@ -130,7 +130,7 @@ namespace ALVENEX.Module.Controller.Features
                 {
                     if (d > max)
                     {
-                        _dd.Remove(d);
+                        points.Remove(d);
                         continue;
                     }
                 }
@@ -138,11 +138,11 @@ namespace ALVENEX.Module.Controller.Features
                 // is.
                 if (d < _controller.InnerLRV || d > _controller.InnerURV)
                 {
-                    _dd.Remove(d);
+                    points.Remove(d);
                 }
             }
-            _dd.Sort();
-            return _dd.ToArray();
+            points.Sort();
+            return points.ToArray();
         }
 
         /// <summary>
