@@ -45,8 +45,8 @@ namespace ALVENEX.SDCControls.DrawBaseListItem
         {
             if (this.ddDrawData != null && !this.ddDrawData.IsDisposed)
             {
-                SDCDrawEditDisplay obj = this.ddDrawData as SDCDrawEditDisplay;
-                if (obj != null)
+                SDCDrawEditDisplay editDisplay = this.ddDrawData as SDCDrawEditDisplay;
+                if (editDisplay != null)
                 {
                     // The edit form is disposed when this block ends, whether or not the dialog
                     // was shown.

@@ -44,13 +44,13 @@ namespace ALVENEX.SDCControls.DrawBaseListItem
         {
             if (this.ddDrawData != null && !this.ddDrawData.IsDisposed)
             {
-                SDCDrawMethod obj = this.ddDrawData as SDCDrawMethod;
-                if (obj != null)
+                SDCDrawMethod method = this.ddDrawData as SDCDrawMethod;
+                if (method != null)
                 {
                     SDCMethodSupport methodSupport = SDCModule.SDCModule.SDCInstance.MethodSupport as SDCMethodSupport;
                     // Once ExecuteMethod returns, the main form's most recent form is activated
                     // and raised, so it is back on top afterwards.
-                    obj.ExecuteMethod();
+                    method.ExecuteMethod();
                     SDCBaseForm lastForm = SDCMainForm.SDCMainFormInstance.GetLastForm();
                     // When the main form reports no last form, nothing is activated.
                     if (lastForm != null)

@@ -53,13 +53,13 @@ namespace ALVENEX.SDCControls.DrawLayoutListItem
         {
             if (this.ddDrawData != null && !this.ddDrawData.IsDisposed)
             {
-                SDCDrawLayout obj = this.ddDrawData as SDCDrawLayout;
-                if (obj != null)
+                SDCDrawLayout layout = this.ddDrawData as SDCDrawLayout;
+                if (layout != null)
                 {
                     // Remove-then-add keeps at most one subscription, however often this is
                     // called.
-                    obj.SDCContainerRebuildEvent -= this.SDCRebuildHelper;
-                    obj.SDCContainerRebuildEvent += this.SDCRebuildHelper;
+                    layout.SDCContainerRebuildEvent -= this.SDCRebuildHelper;
+                    layout.SDCContainerRebuildEvent += this.SDCRebuildHelper;
                 }
             }
         }
@@ -71,10 +71,10 @@ namespace ALVENEX.SDCControls.DrawLayoutListItem
         {
             if (this.ddDrawData != null && !this.ddDrawData.IsDisposed)
             {
-                SDCDrawLayout obj = this.ddDrawData as SDCDrawLayout;
-                if (obj != null)
+                SDCDrawLayout layout = this.ddDrawData as SDCDrawLayout;
+                if (layout != null)
                 {
-                    obj.SDCContainerRebuildEvent -= this.SDCRebuildHelper;
+                    layout.SDCContainerRebuildEvent -= this.SDCRebuildHelper;
                 }
             }
         }
@@ -153,10 +153,10 @@ namespace ALVENEX.SDCControls.DrawLayoutListItem
                 // empty. The sub-list opens even if the list is still empty afterwards.
                 if (this.ddDrawData.DrawList.Count == 0)
                 {
-                    SDCDrawMenu obj = this.ddDrawData as SDCDrawMenu;
-                    if (obj != null)
+                    SDCDrawMenu menu = this.ddDrawData as SDCDrawMenu;
+                    if (menu != null)
                     {
-                        obj.FillButton();
+                        menu.FillButton();
                     }
                 }
 
