@@ -39,67 +39,67 @@ namespace ALVENEX.Module.Electric.Diagnosis
             // items anew, in the order 304 to 312.
             _diagItems.Clear();
             // +24V
-            var item = _diagItems.Find(item1 => (item1 as DiagnosisItem).FuncID == 304) as DiagnosisItem;
-            if (item == null)
+            var item24V = _diagItems.Find(existing => (existing as DiagnosisItem).FuncID == 304) as DiagnosisItem;
+            if (item24V == null)
             {
-                item = new DiagnosisItem(BoardType.ElectricBoard, 304, 10000, Vol_24VItemCallback);
-                _diagItems.Add(item);
+                item24V = new DiagnosisItem(BoardType.ElectricBoard, 304, 10000, Vol_24VItemCallback);
+                _diagItems.Add(item24V);
             }
             //+5V_2
-            var item1_1 = _diagItems.Find(item1 => (item1 as DiagnosisItem).FuncID == 305) as DiagnosisItem;
-            if (item1_1 == null)
+            var item5V = _diagItems.Find(existing => (existing as DiagnosisItem).FuncID == 305) as DiagnosisItem;
+            if (item5V == null)
             {
-                item1_1 = new DiagnosisItem(BoardType.ElectricBoard, 305, 10000, Vol_5VItemCallback);
-                _diagItems.Add(item1_1);
+                item5V = new DiagnosisItem(BoardType.ElectricBoard, 305, 10000, Vol_5VItemCallback);
+                _diagItems.Add(item5V);
             }
             //-5V_2
-            var item1_2 = _diagItems.Find(item1 => (item1 as DiagnosisItem).FuncID == 306) as DiagnosisItem;
-            if (item1_2 == null)
+            var itemNeg5V = _diagItems.Find(existing => (existing as DiagnosisItem).FuncID == 306) as DiagnosisItem;
+            if (itemNeg5V == null)
             {
-                item1_2 = new DiagnosisItem(BoardType.ElectricBoard, 306, 10000, Vol_Neg_5VItemCallback);
-                _diagItems.Add(item1_2);
+                itemNeg5V = new DiagnosisItem(BoardType.ElectricBoard, 306, 10000, Vol_Neg_5VItemCallback);
+                _diagItems.Add(itemNeg5V);
             }
             //+2.5V
-            var item1_3 = _diagItems.Find(item1 => (item1 as DiagnosisItem).FuncID == 307) as DiagnosisItem;
-            if (item1_3 == null)
+            var item2_5V = _diagItems.Find(existing => (existing as DiagnosisItem).FuncID == 307) as DiagnosisItem;
+            if (item2_5V == null)
             {
-                item1_3 = new DiagnosisItem(BoardType.ElectricBoard, 307, 10000, Vol_2_5VItemCallback);
-                _diagItems.Add(item1_3);
+                item2_5V = new DiagnosisItem(BoardType.ElectricBoard, 307, 10000, Vol_2_5VItemCallback);
+                _diagItems.Add(item2_5V);
             }
             //-2.5V
-            var item1_4 = _diagItems.Find(item1 => (item1 as DiagnosisItem).FuncID == 308) as DiagnosisItem;
-            if (item1_4 == null)
+            var itemNeg2_5V = _diagItems.Find(existing => (existing as DiagnosisItem).FuncID == 308) as DiagnosisItem;
+            if (itemNeg2_5V == null)
             {
-                item1_4 = new DiagnosisItem(BoardType.ElectricBoard, 308, 10000, Vol_Neg_2_5VItemCallback);
-                _diagItems.Add(item1_4);
+                itemNeg2_5V = new DiagnosisItem(BoardType.ElectricBoard, 308, 10000, Vol_Neg_2_5VItemCallback);
+                _diagItems.Add(itemNeg2_5V);
             }
             //CH1+24V
-            var item2 = _diagItems.Find(item1 => (item1 as DiagnosisItem).FuncID == 309) as DiagnosisItem;
-            if (item2 == null)
+            var itemCHA24V = _diagItems.Find(existing => (existing as DiagnosisItem).FuncID == 309) as DiagnosisItem;
+            if (itemCHA24V == null)
             {
-                item2 = new DiagnosisItem(BoardType.ElectricBoard, 309, 10000, Vol_CHA_24VItemCallback);
-                _diagItems.Add(item2);
+                itemCHA24V = new DiagnosisItem(BoardType.ElectricBoard, 309, 10000, Vol_CHA_24VItemCallback);
+                _diagItems.Add(itemCHA24V);
             }
             //CH2+24V
-            var item3 = _diagItems.Find(item1 => (item1 as DiagnosisItem).FuncID == 310) as DiagnosisItem;
-            if (item3 == null)
+            var itemCHB24V = _diagItems.Find(existing => (existing as DiagnosisItem).FuncID == 310) as DiagnosisItem;
+            if (itemCHB24V == null)
             {
-                item3 = new DiagnosisItem(BoardType.ElectricBoard, 310, 10000, Vol_CHB_24VItemCallback);
-                _diagItems.Add(item3);
+                itemCHB24V = new DiagnosisItem(BoardType.ElectricBoard, 310, 10000, Vol_CHB_24VItemCallback);
+                _diagItems.Add(itemCHB24V);
             }
 			//CHA--5.8V
-			var item4 = _diagItems.Find(item1 => (item1 as DiagnosisItem).FuncID == 311) as DiagnosisItem;
-			if (item4 == null)
+			var item5_8V = _diagItems.Find(existing => (existing as DiagnosisItem).FuncID == 311) as DiagnosisItem;
+			if (item5_8V == null)
 			{
-				item4 = new DiagnosisItem(BoardType.ElectricBoard, 311, 10000, Vol_5_8VItemCallback);
-				_diagItems.Add(item4);
+				item5_8V = new DiagnosisItem(BoardType.ElectricBoard, 311, 10000, Vol_5_8VItemCallback);
+				_diagItems.Add(item5_8V);
 			}
 			//CHA--AD7190温度
-			var item5 = _diagItems.Find(item1 => (item1 as DiagnosisItem).FuncID == 312) as DiagnosisItem;
-			if (item5 == null)
+			var itemAD7190 = _diagItems.Find(existing => (existing as DiagnosisItem).FuncID == 312) as DiagnosisItem;
+			if (itemAD7190 == null)
 			{
-				item5 = new DiagnosisItem(BoardType.ElectricBoard, 312, 10000, AD7190ItemCallback);
-				_diagItems.Add(item5);
+				itemAD7190 = new DiagnosisItem(BoardType.ElectricBoard, 312, 10000, AD7190ItemCallback);
+				_diagItems.Add(itemAD7190);
 			}
         }
 
