@@ -244,16 +244,16 @@ namespace ALVENEX.Module.Electric
             FVUnit = TemperatureUnit.C;
             FVDecimals = 2;
 
-            var params1 = new TCParams(isCHAGroup);
+            var tcParams = new TCParams(isCHAGroup);
             // At design time no params are loaded or assigned, so the setter does not run and Unit
             // is not set here.
             if (!Utility.IsDesignTime)
             {
                 // The group is set before Load().
-                params1.IsCHAGroup = InChannelGroup;
-                params1.Load();
+                tcParams.IsCHAGroup = InChannelGroup;
+                tcParams.Load();
                 // Runs the ChannelParams setter, which picks Unit.
-                ChannelParams = params1;
+                ChannelParams = tcParams;
             }
         }
 

@@ -118,13 +118,13 @@ namespace ALVENEX.Module.Electric
         /// </summary>
         public void RestartThread()
         {
-            int temp = 0;
+            int pendingCount = 0;
             lock (((System.Collections.ICollection)callListA).SyncRoot)
             {
-                temp = callListA.Count;
+                pendingCount = callListA.Count;
             }
             // Resumes only if work remains, so an empty queue stays blocked.
-            if (temp > 0)
+            if (pendingCount > 0)
                 listEvent.Set();
         }
 

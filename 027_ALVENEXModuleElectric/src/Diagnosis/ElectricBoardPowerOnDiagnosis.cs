@@ -205,16 +205,16 @@ namespace ALVENEX.Module.Electric.Diagnosis
             ushort[] errCodes = {313,303};
 
             ushort errCode = 11;
-            string exException = string.Empty;
+            string foundCodes = string.Empty;
             foreach(ushort itemError in errCodes)
             {
                 if (null != ExceptionManager.Find(itemError))
                 {
-                    exException += itemError + " ";
+                    foundCodes += itemError + " ";
                 }
                 // Checked inside the loop, so the first code found ends the check and only that
                 // code is formatted into the message.
-                if (!string.IsNullOrEmpty(exException))
+                if (!string.IsNullOrEmpty(foundCodes))
                 {
                     TExceptionOption option = SelfTestManager.ProptOption;
                     string exString = string.Format(StringsManager.GetString("DiagnosisALVENEX_011"),itemError);
