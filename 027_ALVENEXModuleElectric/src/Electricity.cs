@@ -244,9 +244,9 @@ namespace ALVENEX.Module.Electric
 
             try
             {
-                CJCA.TemperatureParams.Sensor = new RTD(RTD.Pt100_385, (double)r0A, "cjcA", string.Empty, string.Empty);
-                CJCB.TemperatureParams.Sensor = new RTD(RTD.Pt100_385, (double)r0B, "cjcB", string.Empty, string.Empty);
-                CJCRef.TemperatureParams.Sensor = new RTD(RTD.Pt100_385, (double)r0Ref, "cjcRef", string.Empty, string.Empty);
+                CJCA.TemperatureParams.Sensor = new RTD(RTD.Pt100_385, r0A, "cjcA", string.Empty, string.Empty);
+                CJCB.TemperatureParams.Sensor = new RTD(RTD.Pt100_385, r0B, "cjcB", string.Empty, string.Empty);
+                CJCRef.TemperatureParams.Sensor = new RTD(RTD.Pt100_385, r0Ref, "cjcRef", string.Empty, string.Empty);
             }
             catch (Exception ex)
             {
@@ -882,7 +882,7 @@ namespace ALVENEX.Module.Electric
                 // With pollingInterval 200 and StabilityAddCount 3, one sample is taken every 0.6
                 // s, giving Ceiling(60 / 0.6) = 100 samples per minute. For 100 ms the value is
                 // 200, for 300 ms it is Ceiling(66.7) = 67, and for 400 ms it is 50.
-                double seconds = ((double)pollingInterval / (double)1000) * StabilityAddCount;//如果pollingInterval为200，则seconds为3*0.2=0.6s
+                double seconds = ((double)pollingInterval / 1000) * StabilityAddCount;//如果pollingInterval为200，则seconds为3*0.2=0.6s
                 // Guards the division when pollingInterval is 0.
                 if (seconds == 0) return 60;
                 else

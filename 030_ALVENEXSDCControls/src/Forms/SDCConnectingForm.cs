@@ -360,7 +360,7 @@ namespace ALVENEX.SDCControls.Forms
                         {
                             if((progress>0)&&(progress > this.progressBar.Value))
                             {
-                                this.progressBar.Value = (float)progress;
+                                this.progressBar.Value = progress;
                             }
                         }
                     }
@@ -368,7 +368,7 @@ namespace ALVENEX.SDCControls.Forms
                     //successfully started
                     if (state == SDCModuleOperatingState.Started)
                     {
-                        this.progressBar.Value = (float)progress;
+                        this.progressBar.Value = progress;
                        
                         this.DialogResult = DialogResult.OK;
                     }
