@@ -1155,19 +1155,19 @@ namespace SelreFen.Formulae.Temperature.RTDS
             double resultTMin = -101.0D;
 
             double tResult = (resultTMax + resultTMin) / 2;
-            double temp = NI618_TtoR(tResult, R0);
+            double rResult = NI618_TtoR(tResult, R0);
 
             int iCnt = 0;
             // Bisection assumes resistance rises with t across the bracket. An r outside the
             // bracket converges toward the nearer end, -101 or 261 °C, without any signal to the
             // caller.
-            while (Math.Abs(r - temp) >= ErrorTol)
+            while (Math.Abs(r - rResult) >= ErrorTol)
             {
-                if (r > temp) resultTMin = tResult;
+                if (r > rResult) resultTMin = tResult;
                 else resultTMax = tResult;
 
                 tResult = (resultTMax + resultTMin) / 2;
-                temp = NI618_TtoR(tResult, R0);
+                rResult = NI618_TtoR(tResult, R0);
                 // The counter stops the loop after at most 102 halvings, so a tolerance too small
                 // for double precision cannot loop forever.
                 if (iCnt++ > 100) break;    //尝试不查出最优解，只获得满足精度的解
@@ -1262,13 +1262,13 @@ namespace SelreFen.Formulae.Temperature.RTDS
             {
                 const double MIN_T = -205.0;
 
-                double T_Low = Pt_TtoR(MIN_T, R0, A, B, C);
+                double rLow = Pt_TtoR(MIN_T, R0, A, B, C);
                 // Below R0 the result comes from bisection over [-205, 5] °C, not from a closed
                 // form. Any r below the resistance at -205 °C returns negative infinity. So does a
                 // coefficient set whose resistance at -205 °C is not below R0.
-                if ((R0 <= T_Low) || (r < T_Low)) return double.NegativeInfinity;
+                if ((R0 <= rLow) || (r < rLow)) return double.NegativeInfinity;
 
-                int temp = 0;
+                int iCnt = 0;
                 double resultTMax = 5.0D;
                 double resultTMin = MIN_T;
                 double tResult = (resultTMax + resultTMin) / 2;
@@ -1286,7 +1286,7 @@ namespace SelreFen.Formulae.Temperature.RTDS
                     tResult = (resultTMax + resultTMin) / 2;
                     calProcessor = R0 * (1 + A * tResult + B * tResult * tResult + C * (tResult - 100) * tResult * tResult * tResult);
 
-                    if (temp++ > 100) break;    //尝试不查出最优解，只获得满足精度的解
+                    if (iCnt++ > 100) break;    //尝试不查出最优解，只获得满足精度的解
                 }
                 return tResult;
             }
@@ -1333,16 +1333,16 @@ namespace SelreFen.Formulae.Temperature.RTDS
             double resultTMin = -101.0D;
 
             double tResult = (resultTMax + resultTMin) / 2;
-            double temp = NI617_TtoR(tResult, R0);
+            double rResult = NI617_TtoR(tResult, R0);
 
             int iCnt = 0;
-            while (Math.Abs(r - temp) >= ErrorTol)
+            while (Math.Abs(r - rResult) >= ErrorTol)
             {
-                if (r > temp) resultTMin = tResult;
+                if (r > rResult) resultTMin = tResult;
                 else resultTMax = tResult;
 
                 tResult = (resultTMax + resultTMin) / 2;
-                temp = NI617_TtoR(tResult, R0);
+                rResult = NI617_TtoR(tResult, R0);
                 if (iCnt++ > 100) break;    //尝试不查出最优解，只获得满足精度的解
             }
             return tResult;
@@ -1408,16 +1408,16 @@ namespace SelreFen.Formulae.Temperature.RTDS
             double resultTMin = -51.0D;
 
             double tResult = (resultTMax + resultTMin) / 2;
-            double temp = NI500_TtoR(tResult, R0);
+            double rResult = NI500_TtoR(tResult, R0);
 
             int iCnt = 0;
-            while (Math.Abs(r - temp) >= ErrorTol)
+            while (Math.Abs(r - rResult) >= ErrorTol)
             {
-                if (r > temp) resultTMin = tResult;
+                if (r > rResult) resultTMin = tResult;
                 else resultTMax = tResult;
 
                 tResult = (resultTMax + resultTMin) / 2;
-                temp = NI500_TtoR(tResult, R0);
+                rResult = NI500_TtoR(tResult, R0);
                 if (iCnt++ > 100) break;    //尝试不查出最优解，只获得满足精度的解
             }
             return tResult;
@@ -1572,16 +1572,16 @@ namespace SelreFen.Formulae.Temperature.RTDS
             double resultTMin = -60.0D;
 
             double tResult = (resultTMax + resultTMin) / 2;
-            double temp = Cu428_2009_TtoR(tResult, R0);
+            double rResult = Cu428_2009_TtoR(tResult, R0);
 
             int iCnt = 0;
-            while (Math.Abs(r - temp) >= ErrorTol)
+            while (Math.Abs(r - rResult) >= ErrorTol)
             {
-                if (r > temp) resultTMin = tResult;
+                if (r > rResult) resultTMin = tResult;
                 else resultTMax = tResult;
 
                 tResult = (resultTMax + resultTMin) / 2;
-                temp = Cu428_2009_TtoR(tResult, R0);
+                rResult = Cu428_2009_TtoR(tResult, R0);
 
                 if (iCnt++ > 100) break;    //尝试不查出最优解，只获得满足精度的解
             }
@@ -1791,16 +1791,16 @@ namespace SelreFen.Formulae.Temperature.RTDS
             double resultTMin = -81.0D;
 
             double tResult = (resultTMax + resultTMin) / 2;
-            double temp = NI672_TtoR(tResult, R0);
+            double rResult = NI672_TtoR(tResult, R0);
 
             int iCnt = 0;
-            while (Math.Abs(r - temp) >= ErrorTol)
+            while (Math.Abs(r - rResult) >= ErrorTol)
             {
-                if (r > temp) resultTMin = tResult;
+                if (r > rResult) resultTMin = tResult;
                 else resultTMax = tResult;
 
                 tResult = (resultTMax + resultTMin) / 2;
-                temp = NI672_TtoR(tResult, R0);
+                rResult = NI672_TtoR(tResult, R0);
                 if (iCnt++ > 100) break;    //尝试不查出最优解，只获得满足精度的解
             }
             return tResult;
@@ -1839,16 +1839,16 @@ namespace SelreFen.Formulae.Temperature.RTDS
             double resultTMin = -60.0D;
 
             double tResult = (resultTMax + resultTMin) / 2;
-            double temp = Cu428_TtoR(tResult, R0);
+            double rResult = Cu428_TtoR(tResult, R0);
 
             int iCnt = 0;
-            while (Math.Abs(r - temp) >= ErrorTol)
+            while (Math.Abs(r - rResult) >= ErrorTol)
             {
-                if (r > temp) resultTMin = tResult;
+                if (r > rResult) resultTMin = tResult;
                 else resultTMax = tResult;
 
                 tResult = (resultTMax + resultTMin) / 2;
-                temp = Cu428_TtoR(tResult, R0);
+                rResult = Cu428_TtoR(tResult, R0);
                 if (iCnt++ > 100) break;    //尝试不查出最优解，只获得满足精度的解
             }
             return tResult;
