@@ -31,7 +31,7 @@ namespace BradaTia.FieldBus.HART.Device.DD
             {
                 // The float being assigned is never sent; command 131 goes out without data, so
                 // setting any value captures the low trim point.
-                HartError err = SendCommand((byte)131, null);
+                HartError err = SendCommand(131, null);
                 if (!HartError.IsNullOrNoError(err))
                     throw new HartException(err);
             }
@@ -41,7 +41,7 @@ namespace BradaTia.FieldBus.HART.Device.DD
         {
             set
             {
-                HartError err = SendCommand((byte)130, null);
+                HartError err = SendCommand(130, null);
                 if (!HartError.IsNullOrNoError(err))
                     throw new HartException(err);
             }
@@ -56,7 +56,7 @@ namespace BradaTia.FieldBus.HART.Device.DD
             {
                 // TrimRestore ignores the assigned value; any assignment sends command 192 without
                 // data, and 192 is the same code as 0xc0 handled by Command192_Parser.
-                HartError err = SendCommand((byte)192, null);
+                HartError err = SendCommand(192, null);
                 if (!HartError.IsNullOrNoError(err))
                     throw new HartException(err);
             }

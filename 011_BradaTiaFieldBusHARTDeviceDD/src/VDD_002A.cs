@@ -9,7 +9,7 @@ namespace BradaTia.FieldBus.HART.Device.DD {
     public VDD_002A(Hart hart, ALVENEX.FieldBus.HART.Device.UniqueIdentifier uniqIdentifier)
       : base(hart, uniqIdentifier) {
       // Sensor Trim (140)
-      base.SensorTrimCommandParsers[(byte) 140] = new CommandParserHandler(Command140_Parser);
+      base.SensorTrimCommandParsers[140] = new CommandParserHandler(Command140_Parser);
     }
 
     // (140) Sensor Trim
@@ -24,11 +24,9 @@ namespace BradaTia.FieldBus.HART.Device.DD {
     /// </summary>
     public override byte TrimRestore {
       set {
-        int cmdNo = 140;
-
         HartError error;
         byte[] paramtersBuffer = new byte[] { value };
-        error = SendCommand((byte) cmdNo, paramtersBuffer);
+        error = SendCommand(140, paramtersBuffer);
         if (!HartError.IsNullOrNoError(error))
           throw new ALVENEX.FieldBus.HART.HartException(error);
       }
