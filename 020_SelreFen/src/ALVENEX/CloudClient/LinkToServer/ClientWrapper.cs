@@ -220,8 +220,8 @@ namespace ALVENEX.CloudClient.LinkToServer
                     }
                     try
                     {
-                        byte tryCount = ClientWrapper.Client.Connect();
-                        if (tryCount == 0)
+                        byte connectCode = ClientWrapper.Client.Connect();
+                        if (connectCode == 0)
                         {
                             falierCount = 0;
                             ClientWrapper._client = new LinkClient(ClientWrapper.Client);
@@ -232,7 +232,7 @@ namespace ALVENEX.CloudClient.LinkToServer
                         else
                         {
                             if (LinkProfile.LogEnable)
-                                LogHelper.WriteInfo(typeof(ClientWrapper), $"Connection  Failed!!!!Connection ReturnValue is {tryCount}!!! ServerName :{LinkProfile.ServerIP}  ServerPort:{LinkProfile.ServerPort}");
+                                LogHelper.WriteInfo(typeof(ClientWrapper), $"Connection  Failed!!!!Connection ReturnValue is {connectCode}!!! ServerName :{LinkProfile.ServerIP}  ServerPort:{LinkProfile.ServerPort}");
                         }
 
                     }
@@ -706,18 +706,18 @@ namespace ALVENEX.CloudClient.LinkToServer
                 int x = (bitmap.Width - width) / 2;
                 int y = (bitmap.Height - height) / 2;
 
-                Bitmap bitmap1 = new Bitmap(bitmap.Width, bitmap.Height, System.Drawing.Imaging.PixelFormat.Format32bppRgb);
-                using (Graphics g = Graphics.FromImage(bitmap1))
+                Bitmap withLogo = new Bitmap(bitmap.Width, bitmap.Height, System.Drawing.Imaging.PixelFormat.Format32bppRgb);
+                using (Graphics g = Graphics.FromImage(withLogo))
                 {
                     g.DrawImage(bitmap, 0, 0);
                 }
-                using (Graphics g = Graphics.FromImage(bitmap1))
+                using (Graphics g = Graphics.FromImage(withLogo))
                 {
                     g.FillRectangle(new SolidBrush(backColor), x - 1, y - 1, width + 2, height + 2);
                     g.DrawImage(logo, new Rectangle(x, y, width, height), new Rectangle(0, 0, logo.Width, logo.Height), GraphicsUnit.Pixel);
                 }
 
-                return bitmap1;
+                return withLogo;
             }
             return bitmap;
         }
