@@ -169,7 +169,7 @@ namespace ALVENEX.CloudClient.LinkToServer
                 IsRetained = true,
                 Topic = string.Format(DevTopics.PUBTopic_LW, ProductKey, DeviceSn),
                 Message = DeviceSn,
-                QosLevel = 2
+                QosLevel = uPLibrary.Networking.M2Mqtt.Messages.MqttMsgBase.QOS_LEVEL_EXACTLY_ONCE
             };
 
             MqttBorkerOptions mqttOption = new MqttBorkerOptions()
