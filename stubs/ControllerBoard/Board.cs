@@ -12,6 +12,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using SelreFen.Conversion;
+using SelreFen.Formulae.Temperature.RTDS;
 using SelreFen.Protocols.CppiV3;
 
 namespace ControllerBoard
@@ -309,8 +310,8 @@ namespace ControllerBoard
 
         static float Pt100(float t)
         {
-            double a = 3.9083e-3, bb = -5.775e-7, c = t < 0 ? -4.183e-12 : 0;
-            return (float)(100 * (1 + a * t + bb * t * t + c * (t - 100) * t * t * t));
+            double a = RTD.PT3850_A, b = RTD.PT3850_B, c = t < 0 ? RTD.PT3850_C : 0;
+            return (float)(100 * (1 + a * t + b * t * t + c * (t - 100) * t * t * t));
         }
     }
 }

@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Text;
+using SelreFen.Formulae.Temperature.RTDS;
 using SelreFen.Protocols.Cppi;
 
 namespace ElectricalBoard
@@ -56,7 +57,7 @@ namespace ElectricalBoard
         /// <summary>Pt100 resistance (IEC 60751, Callendar-Van Dusen) at t °C for the given R0.</summary>
         public static float Pt(float r0, float t)
         {
-            double a = 3.9083e-3, b = -5.775e-7, c = t < 0 ? -4.183e-12 : 0;
+            double a = RTD.PT3850_A, b = RTD.PT3850_B, c = t < 0 ? RTD.PT3850_C : 0;
             return (float)(r0 * (1 + a * t + b * t * t + c * (t - 100) * t * t * t));
         }
 
