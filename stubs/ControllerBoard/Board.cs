@@ -73,7 +73,7 @@ namespace ControllerBoard
             WriteFloat(sensorInfo, 8, -5.775e-7f);
             WriteFloat(sensorInfo, 12, -4.183e-12f);
             sensorInfo[16] = 0x07; sensorInfo[17] = 0xE8; sensorInfo[18] = 1; sensorInfo[19] = 1;
-            comparison = new byte[] { (byte)'U', 0x05, 0x01, 1 }.Concat(Le(400f)).Concat(Le(400f)).Concat(new byte[] { 0x07, 0xE8, 1, 1 }).ToArray();
+            comparison = new byte[] { CalCorrect, 0x05, 0x01, 1 }.Concat(Le(400f)).Concat(Le(400f)).Concat(new byte[] { 0x07, 0xE8, 1, 1 }).ToArray();
         }
 
         float RangeLow { get { return IBitConverter.ToSingle(fram, 1792, true); } }
