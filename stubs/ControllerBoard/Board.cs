@@ -12,6 +12,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using SelreFen.Conversion;
+using SelreFen.Formulae.Temperature.RTDS;
 using SelreFen.Protocols.CppiV3;
 
 namespace ControllerBoard
@@ -72,7 +73,7 @@ namespace ControllerBoard
             WriteFloat(sensorInfo, 8, -5.775e-7f);
             WriteFloat(sensorInfo, 12, -4.183e-12f);
             sensorInfo[16] = 0x07; sensorInfo[17] = 0xE8; sensorInfo[18] = 1; sensorInfo[19] = 1;
-            comparison = new byte[] { (byte)'U', 0x05, 0x01, 1 }.Concat(Le(400f)).Concat(Le(400f)).Concat(new byte[] { 0x07, 0xE8, 1, 1 }).ToArray();
+            comparison = new byte[] { CalCorrect, 0x05, 0x01, 1 }.Concat(Le(400f)).Concat(Le(400f)).Concat(new byte[] { 0x07, 0xE8, 1, 1 }).ToArray();
         }
 
         float RangeLow { get { return IBitConverter.ToSingle(fram, 1792, true); } }
@@ -309,8 +310,8 @@ namespace ControllerBoard
 
         static float Pt100(float t)
         {
-            double a = 3.9083e-3, bb = -5.775e-7, c = t < 0 ? -4.183e-12 : 0;
-            return (float)(100 * (1 + a * t + bb * t * t + c * (t - 100) * t * t * t));
+            double a = RTD.PT3850_A, b = RTD.PT3850_B, c = t < 0 ? RTD.PT3850_C : 0;
+            return (float)(100 * (1 + a * t + b * t * t + c * (t - 100) * t * t * t));
         }
     }
 }
