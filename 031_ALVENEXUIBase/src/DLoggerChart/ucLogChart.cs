@@ -146,9 +146,8 @@ namespace ALVENEX.UI.Base.DLoggerChart
         {
             get
             {
-                bool flag = !this.leftAxisYForeColor.HasValue;
                 Color result;
-                if (flag)
+                if (!this.leftAxisYForeColor.HasValue)
                 {
                     result = this.ForeColor;
                 }
@@ -170,9 +169,8 @@ namespace ALVENEX.UI.Base.DLoggerChart
         {
             get
             {
-                bool flag = !this.rightAxisYForeColor.HasValue;
                 Color result;
-                if (flag)
+                if (!this.rightAxisYForeColor.HasValue)
                 {
                     result = this.ForeColor;
                 }
@@ -324,8 +322,7 @@ namespace ALVENEX.UI.Base.DLoggerChart
             private set
             {
                 this.logPaintStatus = value;
-                bool flag = this.OnLogPaintStatusChanged != null;
-                if (flag)
+                if (this.OnLogPaintStatusChanged != null)
                 {
                     this.OnLogPaintStatusChanged(this.logPaintStatus);
                 }
@@ -444,8 +441,7 @@ namespace ALVENEX.UI.Base.DLoggerChart
         /// </summary>
         public void AddPoint(string lineName, DPoint point, Color lineClr, int lineWidth, bool isLeftYAxis)
         {
-            bool flag = !this.displayLines.ContainsKey(lineName);
-            if (flag)
+            if (!this.displayLines.ContainsKey(lineName))
             {
                 this.AddLine(new DLine(lineName, lineClr, (float)lineWidth, isLeftYAxis));
                 this.tempMin.Add(lineName, point);
@@ -454,26 +450,21 @@ namespace ALVENEX.UI.Base.DLoggerChart
             this.displayLines[lineName].Add(point);
             // Advances by one page per call, however far past Upper the point lies. Points should
             // arrive in ascending X.
-            bool flag2 = point.X > this.XAxis.Upper;
-            if (flag2)
+            if (point.X > this.XAxis.Upper)
             {
                 this.XAxis.Upper += (double)this.XPerPage;
-                bool flag3 = this.XAxis.Upper > (double)this.XMaxSample;
-                if (flag3)
+                if (this.XAxis.Upper > (double)this.XMaxSample)
                 {
                     this.XAxis.Lower += (double)this.XPerPage;
                 }
-                bool flag4 = this.OnXAxisChanged != null;
-                if (flag4)
+                if (this.OnXAxisChanged != null)
                 {
                     this.OnXAxisChanged(this.XAxis.Lower, this.XAxis.Upper);
                 }
             }
-            bool flag5 = this.IsAutoRange;
-            if (flag5)
+            if (this.IsAutoRange)
             {
-                bool flag6 = isLeftYAxis;
-                if (flag6)
+                if (isLeftYAxis)
                 {
                     switch (this.LogPaintStatus)
                     {
@@ -486,8 +477,7 @@ namespace ALVENEX.UI.Base.DLoggerChart
                                 // 0.012 above stable becomes 12. When it leaves the range, the
                                 // axis becomes ±3 × the current step and the index advances. The
                                 // next overflow then uses the next larger step.
-                                bool flag7 = (point.Y - this.statusStableCelsius) * 1000.0 > this.YAxisLeft.Upper;
-                                if (flag7)
+                                if ((point.Y - this.statusStableCelsius) * 1000.0 > this.YAxisLeft.Upper)
                                 {
                                     this.YAxisLeft.Lower = -(ucLogChart.CoordinateScaleArray[ucLogChart.Index_CoordinateScaleArray] * 3);
                                     this.YAxisLeft.Upper = (double)(ucLogChart.CoordinateScaleArray[ucLogChart.Index_CoordinateScaleArray] * 3);
@@ -495,8 +485,7 @@ namespace ALVENEX.UI.Base.DLoggerChart
                                 }
                                 else
                                 {
-                                    flag7 = ((point.Y - this.statusStableCelsius) * 1000.0 < this.YAxisLeft.Lower);
-                                    if (flag7)
+                                    if ((point.Y - this.statusStableCelsius) * 1000.0 < this.YAxisLeft.Lower)
                                     {
                                         this.YAxisLeft.Lower = -(ucLogChart.CoordinateScaleArray[ucLogChart.Index_CoordinateScaleArray] * 3);
                                         this.YAxisLeft.Upper = (double)(ucLogChart.CoordinateScaleArray[ucLogChart.Index_CoordinateScaleArray] * 3);
@@ -518,8 +507,7 @@ namespace ALVENEX.UI.Base.DLoggerChart
                             break;
                         case LogStatus.Stable:
                             {
-                                bool flag8 = (point.Y - this.statusStableCelsius) * 1000.0 > this.YAxisRight.Upper;
-                                if (flag8)
+                                if ((point.Y - this.statusStableCelsius) * 1000.0 > this.YAxisRight.Upper)
                                 {
                                     double num = Math.Ceiling(((point.Y - this.statusStableCelsius) * 1000.0 - this.YAxisRight.Upper) / 5.0) * 5.0;
                                     this.YAxisRight.Upper += num;
@@ -527,8 +515,7 @@ namespace ALVENEX.UI.Base.DLoggerChart
                                 }
                                 else
                                 {
-                                    flag8 = ((point.Y - this.statusStableCelsius) * 1000.0 < this.YAxisRight.Lower);
-                                    if (flag8)
+                                    if ((point.Y - this.statusStableCelsius) * 1000.0 < this.YAxisRight.Lower)
                                     {
                                         double num2 = Math.Ceiling(Math.Abs(this.YAxisRight.Lower - (point.Y - this.statusStableCelsius) * 1000.0) / 5.0) * 5.0;
                                         this.YAxisRight.Lower -= num2;
@@ -554,11 +541,9 @@ namespace ALVENEX.UI.Base.DLoggerChart
         /// </summary>
         public void AddPoints(string lineName, List<DPoint> points, Color lineClr, int lineWidth, bool isLeftYAxis)
         {
-            bool flag = points.Count == 0;
-            if (!flag)
+            if (points.Count != 0)
             {
-                bool flag2 = !this.displayLines.ContainsKey(lineName);
-                if (flag2)
+                if (!this.displayLines.ContainsKey(lineName))
                 {
                     this.AddLine(new DLine(lineName, lineClr, (float)lineWidth, isLeftYAxis));
                 }
@@ -569,15 +554,13 @@ namespace ALVENEX.UI.Base.DLoggerChart
                 // maximum.
                 for (int i = 0; i < points.Count; i++)
                 {
-                    bool flag3 = points[i].Y < dPoint.Y;
-                    if (flag3)
+                    if (points[i].Y < dPoint.Y)
                     {
                         dPoint = points[i];
                     }
                     else
                     {
-                        bool flag4 = points[i].Y > dPoint2.Y;
-                        if (flag4)
+                        if (points[i].Y > dPoint2.Y)
                         {
                             dPoint2 = points[i];
                         }
@@ -586,26 +569,21 @@ namespace ALVENEX.UI.Base.DLoggerChart
                 this.tempMin[lineName] = dPoint;
                 this.tempMax[lineName] = dPoint2;
                 // Only the last point is checked, so the batch is expected in ascending X.
-                bool flag5 = points.Last<DPoint>().X > this.XAxis.Upper;
-                if (flag5)
+                if (points.Last<DPoint>().X > this.XAxis.Upper)
                 {
                     this.XAxis.Upper += (double)this.XPerPage;
-                    bool flag6 = this.XAxis.Upper > (double)this.XMaxSample;
-                    if (flag6)
+                    if (this.XAxis.Upper > (double)this.XMaxSample)
                     {
                         this.XAxis.Lower += (double)this.XPerPage;
                     }
-                    bool flag7 = this.OnXAxisChanged != null;
-                    if (flag7)
+                    if (this.OnXAxisChanged != null)
                     {
                         this.OnXAxisChanged(this.XAxis.Lower, this.XAxis.Upper);
                     }
                 }
-                bool flag8 = this.IsAutoRange;
-                if (flag8)
+                if (this.IsAutoRange)
                 {
-                    bool flag9 = isLeftYAxis;
-                    if (flag9)
+                    if (isLeftYAxis)
                     {
                         switch (this.LogPaintStatus)
                         {
@@ -616,15 +594,13 @@ namespace ALVENEX.UI.Base.DLoggerChart
                                 {
                                     // Uses the batch extremes, so both checks can fire and advance
                                     // the scale index twice.
-                                    bool flag10 = (dPoint2.Y - this.statusStableCelsius) * 1000.0 > this.YAxisLeft.Upper;
-                                    if (flag10)
+                                    if ((dPoint2.Y - this.statusStableCelsius) * 1000.0 > this.YAxisLeft.Upper)
                                     {
                                         this.YAxisLeft.Lower = -(ucLogChart.CoordinateScaleArray[ucLogChart.Index_CoordinateScaleArray] * 3);
                                         this.YAxisLeft.Upper = (double)(ucLogChart.CoordinateScaleArray[ucLogChart.Index_CoordinateScaleArray] * 3);
                                         ucLogChart.Index_CoordinateScaleArray++;
                                     }
-                                    flag10 = ((dPoint.Y - this.statusStableCelsius) * 1000.0 < this.YAxisLeft.Lower);
-                                    if (flag10)
+                                    if ((dPoint.Y - this.statusStableCelsius) * 1000.0 < this.YAxisLeft.Lower)
                                     {
                                         this.YAxisLeft.Lower = -(ucLogChart.CoordinateScaleArray[ucLogChart.Index_CoordinateScaleArray] * 3);
                                         this.YAxisLeft.Upper = (double)(ucLogChart.CoordinateScaleArray[ucLogChart.Index_CoordinateScaleArray] * 3);
@@ -644,15 +620,13 @@ namespace ALVENEX.UI.Base.DLoggerChart
                                 break;
                             case LogStatus.Stable:
                                 {
-                                    bool flag11 = (dPoint2.Y - this.statusStableCelsius) * 1000.0 > this.YAxisRight.Upper;
-                                    if (flag11)
+                                    if ((dPoint2.Y - this.statusStableCelsius) * 1000.0 > this.YAxisRight.Upper)
                                     {
                                         double num = Math.Ceiling(((dPoint2.Y - this.statusStableCelsius) * 1000.0 - this.YAxisRight.Upper) / 5.0) * 5.0;
                                         this.YAxisRight.Upper += num;
                                         this.YAxisRight.Lower -= num;
                                     }
-                                    flag11 = ((dPoint.Y - this.statusStableCelsius) * 1000.0 < this.YAxisRight.Lower);
-                                    if (flag11)
+                                    if ((dPoint.Y - this.statusStableCelsius) * 1000.0 < this.YAxisRight.Lower)
                                     {
                                         double num2 = Math.Ceiling(Math.Abs(this.YAxisRight.Lower - (dPoint.Y - this.statusStableCelsius) * 1000.0) / 5.0) * 5.0;
                                         this.YAxisRight.Lower -= num2;
@@ -680,8 +654,7 @@ namespace ALVENEX.UI.Base.DLoggerChart
             }
             else
             {
-                bool flag = this.displayLines[lineName].Data.Count < count;
-                if (flag)
+                if (this.displayLines[lineName].Data.Count < count)
                 {
                     result = false;
                 }
@@ -704,8 +677,7 @@ namespace ALVENEX.UI.Base.DLoggerChart
         /// </summary>
         public void AddLine(DLine line)
         {
-            bool flag = !this.displayLines.ContainsKey(line.Name);
-            if (flag)
+            if (!this.displayLines.ContainsKey(line.Name))
             {
                 this.displayLines.Add(line.Name, line);
                 this.lines.Add(line.Name, new DLine(line));
@@ -724,8 +696,7 @@ namespace ALVENEX.UI.Base.DLoggerChart
 
         public void SetLineVisible(string lineName, bool visible)
         {
-            bool flag = this.displayLines.ContainsKey(lineName);
-            if (flag)
+            if (this.displayLines.ContainsKey(lineName))
             {
                 this.displayLines[lineName].Visible = visible;
             }
@@ -823,8 +794,7 @@ namespace ALVENEX.UI.Base.DLoggerChart
                     graphics2.DrawLine(this.GridPen, 0, i * this.YAxisLeft.GridPixels, this.GridArea.Width, i * this.YAxisLeft.GridPixels);
                     graphics.DrawString(this.YAxisLeft.Format(this.YAxisLeft.Upper - (double)(i * this.YAxisLeft.GridPixels) * this.YAxisLeft.Scale, false), this.Font, new SolidBrush(this.LeftAxisYForeColoer), new RectangleF(0f, (float)(i * this.YAxisLeft.GridPixels + this.Margins.Top / 2 - 5), (float)(this.Margins.Left - 5), (float)this.YAxisLeft.GridPixels), format);
                 }
-                bool yAxisRightVisiable = this.YAxisRightVisiable;
-                if (yAxisRightVisiable)
+                if (this.YAxisRightVisiable)
                 {
                     graphics.DrawString(this.YAxisRight.Title, this.Font, new SolidBrush(this.RightAxisYForeColor), new RectangleF((float)(base.Width - this.Margins.Right * 2), 0f, (float)this.Margins.Right, (float)this.Margins.Top), format);
                     for (int i = 0; i <= this.YAxisRight.GridCount; i++)
@@ -843,15 +813,13 @@ namespace ALVENEX.UI.Base.DLoggerChart
                         DLine dLine = enumerator.Current;
                         int i = 0;
                         DLine line = dLine;
-                        bool visible = line.Visible;
-                        if (visible)
+                        if (line.Visible)
                         {
                             List<Point> list = new List<Point>(line.Data.Count);
                             // Skips points left of Lower in halving steps, which requires Data
                             // sorted by X. The check that the last point is past Lower is what
                             // guarantees the loop ends.
-                            bool flag = line.Data.Count > 0 && line.Data.Last<DPoint>().X > this.XAxis.Lower;
-                            if (flag)
+                            if (line.Data.Count > 0 && line.Data.Last<DPoint>().X > this.XAxis.Lower)
                             {
                                 while (line.Data[i + (line.Data.Count - i) / 2].X < this.XAxis.Lower)
                                 {
@@ -862,11 +830,9 @@ namespace ALVENEX.UI.Base.DLoggerChart
                             {
                                 // Keeps the one point just before Lower and the first point past
                                 // Upper, so the line runs to both edges.
-                                bool flag2 = line.Data[i].X >= this.XAxis.Lower || (i < line.Data.Count - 1 && line.Data[i + 1].X >= this.XAxis.Lower);
-                                if (flag2)
+                                if (line.Data[i].X >= this.XAxis.Lower || (i < line.Data.Count - 1 && line.Data[i + 1].X >= this.XAxis.Lower))
                                 {
-                                    bool flag3 = line.Data[i].X > this.XAxis.Upper && (i < 1 || line.Data[i - 1].X <= this.XAxis.Upper);
-                                    if (!flag3)
+                                    if (!(line.Data[i].X > this.XAxis.Upper && (i < 1 || line.Data[i - 1].X <= this.XAxis.Upper)))
                                     {
                                         int x = (int)((line.Data[i].X - this.XAxis.Lower) / this.XAxis.Scale);
                                         int y = 0;
@@ -875,8 +841,7 @@ namespace ALVENEX.UI.Base.DLoggerChart
                                             case LogStatus.Measure:
                                             case LogStatus.Control:
                                                 {
-                                                    bool isYAxisLeft = line.IsYAxisLeft;
-                                                    if (isYAxisLeft)
+                                                    if (line.IsYAxisLeft)
                                                     {
                                                         // Value as a percentage of the status range, e.g. 70
                                                         // within 20..120 is 50.
@@ -890,8 +855,7 @@ namespace ALVENEX.UI.Base.DLoggerChart
                                                 }
                                             case LogStatus.Stable:
                                                 {
-                                                    bool isYAxisLeft = line.IsYAxisLeft;
-                                                    if (isYAxisLeft)
+                                                    if (line.IsYAxisLeft)
                                                     {
                                                         // Same ×1000 deviation as the auto-range checks, so
                                                         // plotted values and axis bounds agree.
@@ -908,8 +872,7 @@ namespace ALVENEX.UI.Base.DLoggerChart
                                     }
                                 }
                             }
-                            bool flag4 = list.Count > 1;
-                            if (flag4)
+                            if (list.Count > 1)
                             {
                                 graphics2.DrawLines(line.LinePen, list.ToArray());
                             }
@@ -928,8 +891,7 @@ namespace ALVENEX.UI.Base.DLoggerChart
             }
             finally
             {
-                bool flag5 = graphics2 != null;
-                if (flag5)
+                if (graphics2 != null)
                 {
                     ((IDisposable)graphics2).Dispose();
                 }
@@ -950,12 +912,10 @@ namespace ALVENEX.UI.Base.DLoggerChart
         {
             int num = (int)(height / 5.0);
             int num2 = 6;
-            bool flag = num <= num2;
             int result;
-            if (flag)
+            if (num <= num2)
             {
-                bool flag2 = num % 2 != 0;
-                if (flag2)
+                if (num % 2 != 0)
                 {
                     result = num + 1;
                 }
@@ -969,16 +929,14 @@ namespace ALVENEX.UI.Base.DLoggerChart
                 int num3 = 1;
                 while (num > num2)
                 {
-                    bool flag3 = num3 > ucLogChart.CoordinateScaleArray.Length - 1;
-                    if (flag3)
+                    if (num3 > ucLogChart.CoordinateScaleArray.Length - 1)
                     {
                         break;
                     }
                     num = (int)(height / ((double)ucLogChart.CoordinateScaleArray[num3]));
                     num3++;
                 }
-                bool flag4 = num % 2 != 0;
-                if (flag4)
+                if (num % 2 != 0)
                 {
                     result = num + 1;
                 }

@@ -12,29 +12,25 @@ namespace ALVENEX.UI.Base.DLoggerChart.Test
 		public static double EaseOutElastic(double time, double initValue, double changeValue, double runTime, double a, double p)
 		{
 			double s = 170.158;
-			bool flag = time == 0.0;
 			double result;
-			if (flag)
+			if (time == 0.0)
 			{
 				result = initValue;
 			}
 			else
 			{
 				// time is normalised to 0..1 here. The sine term multiplies it back by runTime.
-				bool flag2 = (time = time / runTime) >= 1.0;
-				if (flag2)
+				if ((time = time / runTime) >= 1.0)
 				{
 					result = initValue + changeValue;
 				}
 				else
 				{
-					bool flag3 = p == 0.0;
-					if (flag3)
+					if (p == 0.0)
 					{
 						p = runTime * 0.3;
 					}
-					bool flag4 = a == 0.0 || a < Math.Abs(changeValue);
-					if (flag4)
+					if (a == 0.0 || a < Math.Abs(changeValue))
 					{
 						a = changeValue;
 						s = p / 4.0;
