@@ -509,17 +509,17 @@ namespace ALVENEX.UI.Base.DLoggerChart
                             {
                                 if ((point.Y - this.statusStableCelsius) * 1000.0 > this.YAxisRight.Upper)
                                 {
-                                    double num = Math.Ceiling(((point.Y - this.statusStableCelsius) * 1000.0 - this.YAxisRight.Upper) / 5.0) * 5.0;
-                                    this.YAxisRight.Upper += num;
-                                    this.YAxisRight.Lower -= num;
+                                    double widening = Math.Ceiling(((point.Y - this.statusStableCelsius) * 1000.0 - this.YAxisRight.Upper) / 5.0) * 5.0;
+                                    this.YAxisRight.Upper += widening;
+                                    this.YAxisRight.Lower -= widening;
                                 }
                                 else
                                 {
                                     if ((point.Y - this.statusStableCelsius) * 1000.0 < this.YAxisRight.Lower)
                                     {
-                                        double num2 = Math.Ceiling(Math.Abs(this.YAxisRight.Lower - (point.Y - this.statusStableCelsius) * 1000.0) / 5.0) * 5.0;
-                                        this.YAxisRight.Lower -= num2;
-                                        this.YAxisRight.Upper += num2;
+                                        double widening = Math.Ceiling(Math.Abs(this.YAxisRight.Lower - (point.Y - this.statusStableCelsius) * 1000.0) / 5.0) * 5.0;
+                                        this.YAxisRight.Lower -= widening;
+                                        this.YAxisRight.Upper += widening;
                                     }
                                 }
                                 this.YAxisRight.GridCount = ucLogChart.GetGridCount(this.YAxisRight.Upper - this.YAxisRight.Lower);
@@ -548,26 +548,26 @@ namespace ALVENEX.UI.Base.DLoggerChart
                     this.AddLine(new DLine(lineName, lineClr, (float)lineWidth, isLeftYAxis));
                 }
                 this.displayLines[lineName].AddRange(points);
-                DPoint dPoint = this.tempMin.ContainsKey(lineName) ? this.tempMin[lineName] : points[0];
-                DPoint dPoint2 = this.tempMax.ContainsKey(lineName) ? this.tempMax[lineName] : points[0];
+                DPoint lowest = this.tempMin.ContainsKey(lineName) ? this.tempMin[lineName] : points[0];
+                DPoint highest = this.tempMax.ContainsKey(lineName) ? this.tempMax[lineName] : points[0];
                 // else-if is enough: a point below the current minimum cannot also exceed the
                 // maximum.
                 for (int i = 0; i < points.Count; i++)
                 {
-                    if (points[i].Y < dPoint.Y)
+                    if (points[i].Y < lowest.Y)
                     {
-                        dPoint = points[i];
+                        lowest = points[i];
                     }
                     else
                     {
-                        if (points[i].Y > dPoint2.Y)
+                        if (points[i].Y > highest.Y)
                         {
-                            dPoint2 = points[i];
+                            highest = points[i];
                         }
                     }
                 }
-                this.tempMin[lineName] = dPoint;
-                this.tempMax[lineName] = dPoint2;
+                this.tempMin[lineName] = lowest;
+                this.tempMax[lineName] = highest;
                 // Only the last point is checked, so the batch is expected in ascending X.
                 if (points.Last<DPoint>().X > this.XAxis.Upper)
                 {
@@ -594,13 +594,13 @@ namespace ALVENEX.UI.Base.DLoggerChart
                                 {
                                     // Uses the batch extremes, so both checks can fire and advance
                                     // the scale index twice.
-                                    if ((dPoint2.Y - this.statusStableCelsius) * 1000.0 > this.YAxisLeft.Upper)
+                                    if ((highest.Y - this.statusStableCelsius) * 1000.0 > this.YAxisLeft.Upper)
                                     {
                                         this.YAxisLeft.Lower = -(ucLogChart.CoordinateScaleArray[ucLogChart.Index_CoordinateScaleArray] * 3);
                                         this.YAxisLeft.Upper = (double)(ucLogChart.CoordinateScaleArray[ucLogChart.Index_CoordinateScaleArray] * 3);
                                         ucLogChart.Index_CoordinateScaleArray++;
                                     }
-                                    if ((dPoint.Y - this.statusStableCelsius) * 1000.0 < this.YAxisLeft.Lower)
+                                    if ((lowest.Y - this.statusStableCelsius) * 1000.0 < this.YAxisLeft.Lower)
                                     {
                                         this.YAxisLeft.Lower = -(ucLogChart.CoordinateScaleArray[ucLogChart.Index_CoordinateScaleArray] * 3);
                                         this.YAxisLeft.Upper = (double)(ucLogChart.CoordinateScaleArray[ucLogChart.Index_CoordinateScaleArray] * 3);
@@ -620,17 +620,17 @@ namespace ALVENEX.UI.Base.DLoggerChart
                                 break;
                             case LogStatus.Stable:
                                 {
-                                    if ((dPoint2.Y - this.statusStableCelsius) * 1000.0 > this.YAxisRight.Upper)
+                                    if ((highest.Y - this.statusStableCelsius) * 1000.0 > this.YAxisRight.Upper)
                                     {
-                                        double num = Math.Ceiling(((dPoint2.Y - this.statusStableCelsius) * 1000.0 - this.YAxisRight.Upper) / 5.0) * 5.0;
-                                        this.YAxisRight.Upper += num;
-                                        this.YAxisRight.Lower -= num;
+                                        double widening = Math.Ceiling(((highest.Y - this.statusStableCelsius) * 1000.0 - this.YAxisRight.Upper) / 5.0) * 5.0;
+                                        this.YAxisRight.Upper += widening;
+                                        this.YAxisRight.Lower -= widening;
                                     }
-                                    if ((dPoint.Y - this.statusStableCelsius) * 1000.0 < this.YAxisRight.Lower)
+                                    if ((lowest.Y - this.statusStableCelsius) * 1000.0 < this.YAxisRight.Lower)
                                     {
-                                        double num2 = Math.Ceiling(Math.Abs(this.YAxisRight.Lower - (dPoint.Y - this.statusStableCelsius) * 1000.0) / 5.0) * 5.0;
-                                        this.YAxisRight.Lower -= num2;
-                                        this.YAxisRight.Upper += num2;
+                                        double widening = Math.Ceiling(Math.Abs(this.YAxisRight.Lower - (lowest.Y - this.statusStableCelsius) * 1000.0) / 5.0) * 5.0;
+                                        this.YAxisRight.Lower -= widening;
+                                        this.YAxisRight.Upper += widening;
                                     }
                                     this.YAxisRight.GridCount = ucLogChart.GetGridCount(this.YAxisRight.Upper - this.YAxisRight.Lower);
                                     break;
@@ -660,8 +660,8 @@ namespace ALVENEX.UI.Base.DLoggerChart
                 }
                 else
                 {
-                    int count2 = this.displayLines[lineName].Data.Count;
-                    for (int i = count2 - 1; i >= count2 - count; i--)
+                    int dataCount = this.displayLines[lineName].Data.Count;
+                    for (int i = dataCount - 1; i >= dataCount - count; i--)
                     {
                         this.displayLines[lineName].Data.RemoveAt(i);
                     }
@@ -773,17 +773,17 @@ namespace ALVENEX.UI.Base.DLoggerChart
             Graphics graphics = Graphics.FromImage(bitmap);
             graphics.Clear(this.BackColor);
             Rectangle rect = new Rectangle(this.Margins.Left, this.Margins.Top, base.Width - this.Margins.Left - this.Margins.Right, base.Height - this.Margins.Top - this.Margins.Bottom);
-            Bitmap bitmap2 = new Bitmap(this.GridArea.Width, this.GridArea.Height);
-            Graphics graphics2 = Graphics.FromImage(bitmap2);
+            Bitmap gridBitmap = new Bitmap(this.GridArea.Width, this.GridArea.Height);
+            Graphics gridGraphics = Graphics.FromImage(gridBitmap);
             try
             {
-                graphics2.Clear(this.BackColor);
+                gridGraphics.Clear(this.BackColor);
                 SolidBrush brush = new SolidBrush(this.ForeColor);
                 StringFormat format = new StringFormat();
                 format.Alignment = StringAlignment.Center;
                 for (int i = 0; i <= this.XAxis.GridCount; i++)
                 {
-                    graphics2.DrawLine(this.GridPen, i * this.XAxis.GridPixels, rect.Bottom, i * this.XAxis.GridPixels, 0);
+                    gridGraphics.DrawLine(this.GridPen, i * this.XAxis.GridPixels, rect.Bottom, i * this.XAxis.GridPixels, 0);
                     // Label value is Lower plus the gridline's pixel offset times Scale; its box
                     // is one grid wide, centred on the line.
                     graphics.DrawString(this.XAxis.Format(this.XAxis.Lower + (double)(i * this.XAxis.GridPixels) * this.XAxis.Scale, true), this.Font, brush, new RectangleF((float)(i * this.XAxis.GridPixels + this.Margins.Left - this.XAxis.GridPixels / 2), (float)(base.Height - this.Margins.Bottom + 5), (float)this.XAxis.GridPixels, (float)this.Margins.Bottom), format);
@@ -791,7 +791,7 @@ namespace ALVENEX.UI.Base.DLoggerChart
                 graphics.DrawString(this.YAxisLeft.Title, this.Font, new SolidBrush(this.LeftAxisYForeColoer), new RectangleF((float)this.Margins.Left, 0f, (float)this.Margins.Left, (float)this.Margins.Top), format);
                 for (int i = 0; i <= this.YAxisLeft.GridCount; i++)
                 {
-                    graphics2.DrawLine(this.GridPen, 0, i * this.YAxisLeft.GridPixels, this.GridArea.Width, i * this.YAxisLeft.GridPixels);
+                    gridGraphics.DrawLine(this.GridPen, 0, i * this.YAxisLeft.GridPixels, this.GridArea.Width, i * this.YAxisLeft.GridPixels);
                     graphics.DrawString(this.YAxisLeft.Format(this.YAxisLeft.Upper - (double)(i * this.YAxisLeft.GridPixels) * this.YAxisLeft.Scale, false), this.Font, new SolidBrush(this.LeftAxisYForeColoer), new RectangleF(0f, (float)(i * this.YAxisLeft.GridPixels + this.Margins.Top / 2 - 5), (float)(this.Margins.Left - 5), (float)this.YAxisLeft.GridPixels), format);
                 }
                 if (this.YAxisRightVisiable)
@@ -802,20 +802,19 @@ namespace ALVENEX.UI.Base.DLoggerChart
                         graphics.DrawString(this.YAxisRight.Format(this.YAxisRight.Upper - (double)(i * this.YAxisRight.GridPixels) * this.YAxisRight.Scale, false), this.Font, new SolidBrush(this.RightAxisYForeColor), new RectangleF((float)(base.Width - this.Margins.Right), (float)(i * this.YAxisRight.GridPixels + this.Margins.Top / 2), (float)(this.Margins.Right - 5), (float)this.YAxisRight.GridPixels), format);
                     }
                 }
-                graphics2.DrawLine(this.BorderPen, 0, this.GridArea.Height, this.GridArea.Width, this.GridArea.Height);
-                graphics2.DrawLine(this.BorderPen, 0, 0, this.GridArea.Width, 0);
-                graphics2.DrawLine(this.BorderPen, this.GridArea.Width, this.GridArea.Height, this.GridArea.Width, 0);
-                graphics2.DrawLine(this.BorderPen, 0, this.GridArea.Height, 0, 0);
+                gridGraphics.DrawLine(this.BorderPen, 0, this.GridArea.Height, this.GridArea.Width, this.GridArea.Height);
+                gridGraphics.DrawLine(this.BorderPen, 0, 0, this.GridArea.Width, 0);
+                gridGraphics.DrawLine(this.BorderPen, this.GridArea.Width, this.GridArea.Height, this.GridArea.Width, 0);
+                gridGraphics.DrawLine(this.BorderPen, 0, this.GridArea.Height, 0, 0);
                 using (Dictionary<string, DLine>.ValueCollection.Enumerator enumerator = this.displayLines.Values.GetEnumerator())
                 {
                     while (enumerator.MoveNext())
                     {
-                        DLine dLine = enumerator.Current;
+                        DLine line = enumerator.Current;
                         int i = 0;
-                        DLine line = dLine;
                         if (line.Visible)
                         {
-                            List<Point> list = new List<Point>(line.Data.Count);
+                            List<Point> pixels = new List<Point>(line.Data.Count);
                             // Skips points left of Lower in halving steps, which requires Data
                             // sorted by X. The check that the last point is past Lower is what
                             // guarantees the loop ends.
@@ -868,13 +867,13 @@ namespace ALVENEX.UI.Base.DLoggerChart
                                                     break;
                                                 }
                                         }
-                                        list.Add(new Point(x, y));
+                                        pixels.Add(new Point(x, y));
                                     }
                                 }
                             }
-                            if (list.Count > 1)
+                            if (pixels.Count > 1)
                             {
-                                graphics2.DrawLines(line.LinePen, list.ToArray());
+                                gridGraphics.DrawLines(line.LinePen, pixels.ToArray());
                             }
                         }
                     }
@@ -885,19 +884,19 @@ namespace ALVENEX.UI.Base.DLoggerChart
                 {
                     Pen pen = new Pen(LogChartBorderClr);
                     pen.DashStyle = System.Drawing.Drawing2D.DashStyle.Dash;
-                    int num = (int)((this.splitLines[i].X - this.XAxis.Lower) / this.XAxis.Scale);
-                    graphics2.DrawLine(pen, num, this.GridArea.Height, num, 0);
+                    int splitX = (int)((this.splitLines[i].X - this.XAxis.Lower) / this.XAxis.Scale);
+                    gridGraphics.DrawLine(pen, splitX, this.GridArea.Height, splitX, 0);
                 }
             }
             finally
             {
-                if (graphics2 != null)
+                if (gridGraphics != null)
                 {
-                    ((IDisposable)graphics2).Dispose();
+                    ((IDisposable)gridGraphics).Dispose();
                 }
             }
-            graphics.DrawImage(bitmap2, this.Margins.Left, this.Margins.Top);
-            bitmap2.Dispose();
+            graphics.DrawImage(gridBitmap, this.Margins.Left, this.Margins.Top);
+            gridBitmap.Dispose();
             e.Graphics.DrawImage(bitmap, 0, 0);
             bitmap.Dispose();
             graphics.Dispose();
@@ -910,39 +909,39 @@ namespace ALVENEX.UI.Base.DLoggerChart
         /// </summary>
         private static int GetGridCount(double height)
         {
-            int num = (int)(height / 5.0);
-            int num2 = 6;
+            int gridCount = (int)(height / 5.0);
+            int maxGridCount = 6;
             int result;
-            if (num <= num2)
+            if (gridCount <= maxGridCount)
             {
-                if (num % 2 != 0)
+                if (gridCount % 2 != 0)
                 {
-                    result = num + 1;
+                    result = gridCount + 1;
                 }
                 else
                 {
-                    result = num;
+                    result = gridCount;
                 }
             }
             else
             {
-                int num3 = 1;
-                while (num > num2)
+                int scaleIndex = 1;
+                while (gridCount > maxGridCount)
                 {
-                    if (num3 > ucLogChart.CoordinateScaleArray.Length - 1)
+                    if (scaleIndex > ucLogChart.CoordinateScaleArray.Length - 1)
                     {
                         break;
                     }
-                    num = (int)(height / ((double)ucLogChart.CoordinateScaleArray[num3]));
-                    num3++;
+                    gridCount = (int)(height / ((double)ucLogChart.CoordinateScaleArray[scaleIndex]));
+                    scaleIndex++;
                 }
-                if (num % 2 != 0)
+                if (gridCount % 2 != 0)
                 {
-                    result = num + 1;
+                    result = gridCount + 1;
                 }
                 else
                 {
-                    result = num;
+                    result = gridCount;
                 }
             }
             return result;
