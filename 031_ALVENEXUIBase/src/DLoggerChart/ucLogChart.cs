@@ -479,16 +479,16 @@ namespace ALVENEX.UI.Base.DLoggerChart
                                 // next overflow then uses the next larger step.
                                 if ((point.Y - this.statusStableCelsius) * 1000.0 > this.YAxisLeft.Upper)
                                 {
-                                    this.YAxisLeft.Lower = -(ucLogChart.CoordinateScaleArray[ucLogChart.Index_CoordinateScaleArray] * 3);
-                                    this.YAxisLeft.Upper = (double)(ucLogChart.CoordinateScaleArray[ucLogChart.Index_CoordinateScaleArray] * 3);
+                                    this.YAxisLeft.Lower = -(ucLogChart.CoordinateScaleArray[ucLogChart.Index_CoordinateScaleArray] * UnilateralGridNumber);
+                                    this.YAxisLeft.Upper = (double)(ucLogChart.CoordinateScaleArray[ucLogChart.Index_CoordinateScaleArray] * UnilateralGridNumber);
                                     ucLogChart.Index_CoordinateScaleArray++;
                                 }
                                 else
                                 {
                                     if ((point.Y - this.statusStableCelsius) * 1000.0 < this.YAxisLeft.Lower)
                                     {
-                                        this.YAxisLeft.Lower = -(ucLogChart.CoordinateScaleArray[ucLogChart.Index_CoordinateScaleArray] * 3);
-                                        this.YAxisLeft.Upper = (double)(ucLogChart.CoordinateScaleArray[ucLogChart.Index_CoordinateScaleArray] * 3);
+                                        this.YAxisLeft.Lower = -(ucLogChart.CoordinateScaleArray[ucLogChart.Index_CoordinateScaleArray] * UnilateralGridNumber);
+                                        this.YAxisLeft.Upper = (double)(ucLogChart.CoordinateScaleArray[ucLogChart.Index_CoordinateScaleArray] * UnilateralGridNumber);
                                         ucLogChart.Index_CoordinateScaleArray++;
                                     }
                                 }
@@ -596,14 +596,14 @@ namespace ALVENEX.UI.Base.DLoggerChart
                                     // the scale index twice.
                                     if ((highest.Y - this.statusStableCelsius) * 1000.0 > this.YAxisLeft.Upper)
                                     {
-                                        this.YAxisLeft.Lower = -(ucLogChart.CoordinateScaleArray[ucLogChart.Index_CoordinateScaleArray] * 3);
-                                        this.YAxisLeft.Upper = (double)(ucLogChart.CoordinateScaleArray[ucLogChart.Index_CoordinateScaleArray] * 3);
+                                        this.YAxisLeft.Lower = -(ucLogChart.CoordinateScaleArray[ucLogChart.Index_CoordinateScaleArray] * UnilateralGridNumber);
+                                        this.YAxisLeft.Upper = (double)(ucLogChart.CoordinateScaleArray[ucLogChart.Index_CoordinateScaleArray] * UnilateralGridNumber);
                                         ucLogChart.Index_CoordinateScaleArray++;
                                     }
                                     if ((lowest.Y - this.statusStableCelsius) * 1000.0 < this.YAxisLeft.Lower)
                                     {
-                                        this.YAxisLeft.Lower = -(ucLogChart.CoordinateScaleArray[ucLogChart.Index_CoordinateScaleArray] * 3);
-                                        this.YAxisLeft.Upper = (double)(ucLogChart.CoordinateScaleArray[ucLogChart.Index_CoordinateScaleArray] * 3);
+                                        this.YAxisLeft.Lower = -(ucLogChart.CoordinateScaleArray[ucLogChart.Index_CoordinateScaleArray] * UnilateralGridNumber);
+                                        this.YAxisLeft.Upper = (double)(ucLogChart.CoordinateScaleArray[ucLogChart.Index_CoordinateScaleArray] * UnilateralGridNumber);
                                         ucLogChart.Index_CoordinateScaleArray++;
                                     }
                                     this.YAxisLeft.GridCount = ucLogChart.GetGridCount(this.YAxisLeft.Upper - this.YAxisLeft.Lower);
@@ -735,7 +735,7 @@ namespace ALVENEX.UI.Base.DLoggerChart
         {
             this.LogPaintStatus = LogStatus.Stable;
             ucLogChart.Index_CoordinateScaleArray = 1;
-            this.YAxisLeft = new DAxis(title, this.GridArea.Height, 6, (double)(-(double)(3 * ucLogChart.CoordinateScaleArray[0])), (double)(3 * ucLogChart.CoordinateScaleArray[0]), 0);
+            this.YAxisLeft = new DAxis(title, this.GridArea.Height, 6, (double)(-(double)(UnilateralGridNumber * ucLogChart.CoordinateScaleArray[0])), (double)(UnilateralGridNumber * ucLogChart.CoordinateScaleArray[0]), 0);
             this.statusStableCelsius = stableCelsius;
         }
 
