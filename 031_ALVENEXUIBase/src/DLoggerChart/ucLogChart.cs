@@ -153,7 +153,7 @@ namespace ALVENEX.UI.Base.DLoggerChart
                 }
                 else
                 {
-                    result = Color.FromArgb((int)this.leftAxisYForeColor.Value.R, (int)this.leftAxisYForeColor.Value.G, (int)this.leftAxisYForeColor.Value.B);
+                    result = Color.FromArgb(this.leftAxisYForeColor.Value.R, this.leftAxisYForeColor.Value.G, this.leftAxisYForeColor.Value.B);
                 }
                 return result;
             }
@@ -176,7 +176,7 @@ namespace ALVENEX.UI.Base.DLoggerChart
                 }
                 else
                 {
-                    result = Color.FromArgb((int)this.rightAxisYForeColor.Value.R, (int)this.rightAxisYForeColor.Value.G, (int)this.rightAxisYForeColor.Value.B);
+                    result = Color.FromArgb(this.rightAxisYForeColor.Value.R, this.rightAxisYForeColor.Value.G, this.rightAxisYForeColor.Value.B);
                 }
                 return result;
             }
@@ -443,7 +443,7 @@ namespace ALVENEX.UI.Base.DLoggerChart
         {
             if (!this.displayLines.ContainsKey(lineName))
             {
-                this.AddLine(new DLine(lineName, lineClr, (float)lineWidth, isLeftYAxis));
+                this.AddLine(new DLine(lineName, lineClr, lineWidth, isLeftYAxis));
                 this.tempMin.Add(lineName, point);
                 this.tempMax.Add(lineName, point);
             }
@@ -452,10 +452,10 @@ namespace ALVENEX.UI.Base.DLoggerChart
             // arrive in ascending X.
             if (point.X > this.XAxis.Upper)
             {
-                this.XAxis.Upper += (double)this.XPerPage;
-                if (this.XAxis.Upper > (double)this.XMaxSample)
+                this.XAxis.Upper += this.XPerPage;
+                if (this.XAxis.Upper > this.XMaxSample)
                 {
-                    this.XAxis.Lower += (double)this.XPerPage;
+                    this.XAxis.Lower += this.XPerPage;
                 }
                 if (this.OnXAxisChanged != null)
                 {
@@ -480,7 +480,7 @@ namespace ALVENEX.UI.Base.DLoggerChart
                                 if ((point.Y - this.statusStableCelsius) * 1000.0 > this.YAxisLeft.Upper)
                                 {
                                     this.YAxisLeft.Lower = -(ucLogChart.CoordinateScaleArray[ucLogChart.Index_CoordinateScaleArray] * UnilateralGridNumber);
-                                    this.YAxisLeft.Upper = (double)(ucLogChart.CoordinateScaleArray[ucLogChart.Index_CoordinateScaleArray] * UnilateralGridNumber);
+                                    this.YAxisLeft.Upper = ucLogChart.CoordinateScaleArray[ucLogChart.Index_CoordinateScaleArray] * UnilateralGridNumber;
                                     ucLogChart.Index_CoordinateScaleArray++;
                                 }
                                 else
@@ -488,7 +488,7 @@ namespace ALVENEX.UI.Base.DLoggerChart
                                     if ((point.Y - this.statusStableCelsius) * 1000.0 < this.YAxisLeft.Lower)
                                     {
                                         this.YAxisLeft.Lower = -(ucLogChart.CoordinateScaleArray[ucLogChart.Index_CoordinateScaleArray] * UnilateralGridNumber);
-                                        this.YAxisLeft.Upper = (double)(ucLogChart.CoordinateScaleArray[ucLogChart.Index_CoordinateScaleArray] * UnilateralGridNumber);
+                                        this.YAxisLeft.Upper = ucLogChart.CoordinateScaleArray[ucLogChart.Index_CoordinateScaleArray] * UnilateralGridNumber;
                                         ucLogChart.Index_CoordinateScaleArray++;
                                     }
                                 }
@@ -545,7 +545,7 @@ namespace ALVENEX.UI.Base.DLoggerChart
             {
                 if (!this.displayLines.ContainsKey(lineName))
                 {
-                    this.AddLine(new DLine(lineName, lineClr, (float)lineWidth, isLeftYAxis));
+                    this.AddLine(new DLine(lineName, lineClr, lineWidth, isLeftYAxis));
                 }
                 this.displayLines[lineName].AddRange(points);
                 DPoint lowest = this.tempMin.ContainsKey(lineName) ? this.tempMin[lineName] : points[0];
@@ -571,10 +571,10 @@ namespace ALVENEX.UI.Base.DLoggerChart
                 // Only the last point is checked, so the batch is expected in ascending X.
                 if (points.Last<DPoint>().X > this.XAxis.Upper)
                 {
-                    this.XAxis.Upper += (double)this.XPerPage;
-                    if (this.XAxis.Upper > (double)this.XMaxSample)
+                    this.XAxis.Upper += this.XPerPage;
+                    if (this.XAxis.Upper > this.XMaxSample)
                     {
-                        this.XAxis.Lower += (double)this.XPerPage;
+                        this.XAxis.Lower += this.XPerPage;
                     }
                     if (this.OnXAxisChanged != null)
                     {
@@ -597,13 +597,13 @@ namespace ALVENEX.UI.Base.DLoggerChart
                                     if ((highest.Y - this.statusStableCelsius) * 1000.0 > this.YAxisLeft.Upper)
                                     {
                                         this.YAxisLeft.Lower = -(ucLogChart.CoordinateScaleArray[ucLogChart.Index_CoordinateScaleArray] * UnilateralGridNumber);
-                                        this.YAxisLeft.Upper = (double)(ucLogChart.CoordinateScaleArray[ucLogChart.Index_CoordinateScaleArray] * UnilateralGridNumber);
+                                        this.YAxisLeft.Upper = ucLogChart.CoordinateScaleArray[ucLogChart.Index_CoordinateScaleArray] * UnilateralGridNumber;
                                         ucLogChart.Index_CoordinateScaleArray++;
                                     }
                                     if ((lowest.Y - this.statusStableCelsius) * 1000.0 < this.YAxisLeft.Lower)
                                     {
                                         this.YAxisLeft.Lower = -(ucLogChart.CoordinateScaleArray[ucLogChart.Index_CoordinateScaleArray] * UnilateralGridNumber);
-                                        this.YAxisLeft.Upper = (double)(ucLogChart.CoordinateScaleArray[ucLogChart.Index_CoordinateScaleArray] * UnilateralGridNumber);
+                                        this.YAxisLeft.Upper = ucLogChart.CoordinateScaleArray[ucLogChart.Index_CoordinateScaleArray] * UnilateralGridNumber;
                                         ucLogChart.Index_CoordinateScaleArray++;
                                     }
                                     this.YAxisLeft.GridCount = ucLogChart.GetGridCount(this.YAxisLeft.Upper - this.YAxisLeft.Lower);
@@ -735,7 +735,7 @@ namespace ALVENEX.UI.Base.DLoggerChart
         {
             this.LogPaintStatus = LogStatus.Stable;
             ucLogChart.Index_CoordinateScaleArray = 1;
-            this.YAxisLeft = new DAxis(title, this.GridArea.Height, 6, (double)(-(double)(UnilateralGridNumber * ucLogChart.CoordinateScaleArray[0])), (double)(UnilateralGridNumber * ucLogChart.CoordinateScaleArray[0]), 0);
+            this.YAxisLeft = new DAxis(title, this.GridArea.Height, 6, -(UnilateralGridNumber * ucLogChart.CoordinateScaleArray[0]), UnilateralGridNumber * ucLogChart.CoordinateScaleArray[0], 0);
             this.statusStableCelsius = stableCelsius;
         }
 
@@ -749,14 +749,14 @@ namespace ALVENEX.UI.Base.DLoggerChart
             {
                 case MovingDirection.up:
                     {
-                        this.YAxisLeft.Upper = (double)this.upperLocation + AmountOfChange;
-                        this.YAxisLeft.Lower = (double)this.lowerLocation + AmountOfChange;
+                        this.YAxisLeft.Upper = this.upperLocation + AmountOfChange;
+                        this.YAxisLeft.Lower = this.lowerLocation + AmountOfChange;
                         break;
                     }
                 case MovingDirection.Down:
                     {
-                        this.YAxisLeft.Upper = (double)this.upperLocation - AmountOfChange;
-                        this.YAxisLeft.Lower = (double)this.lowerLocation - AmountOfChange;
+                        this.YAxisLeft.Upper = this.upperLocation - AmountOfChange;
+                        this.YAxisLeft.Lower = this.lowerLocation - AmountOfChange;
                         break;
                     }
             }
@@ -786,20 +786,20 @@ namespace ALVENEX.UI.Base.DLoggerChart
                     gridGraphics.DrawLine(this.GridPen, i * this.XAxis.GridPixels, rect.Bottom, i * this.XAxis.GridPixels, 0);
                     // Label value is Lower plus the gridline's pixel offset times Scale; its box
                     // is one grid wide, centred on the line.
-                    graphics.DrawString(this.XAxis.Format(this.XAxis.Lower + (double)(i * this.XAxis.GridPixels) * this.XAxis.Scale, true), this.Font, brush, new RectangleF((float)(i * this.XAxis.GridPixels + this.Margins.Left - this.XAxis.GridPixels / 2), (float)(base.Height - this.Margins.Bottom + 5), (float)this.XAxis.GridPixels, (float)this.Margins.Bottom), format);
+                    graphics.DrawString(this.XAxis.Format(this.XAxis.Lower + i * this.XAxis.GridPixels * this.XAxis.Scale, true), this.Font, brush, new RectangleF((float)(i * this.XAxis.GridPixels + this.Margins.Left - this.XAxis.GridPixels / 2), (float)(base.Height - this.Margins.Bottom + 5), (float)this.XAxis.GridPixels, (float)this.Margins.Bottom), format);
                 }
                 graphics.DrawString(this.YAxisLeft.Title, this.Font, new SolidBrush(this.LeftAxisYForeColoer), new RectangleF((float)this.Margins.Left, 0f, (float)this.Margins.Left, (float)this.Margins.Top), format);
                 for (int i = 0; i <= this.YAxisLeft.GridCount; i++)
                 {
                     gridGraphics.DrawLine(this.GridPen, 0, i * this.YAxisLeft.GridPixels, this.GridArea.Width, i * this.YAxisLeft.GridPixels);
-                    graphics.DrawString(this.YAxisLeft.Format(this.YAxisLeft.Upper - (double)(i * this.YAxisLeft.GridPixels) * this.YAxisLeft.Scale, false), this.Font, new SolidBrush(this.LeftAxisYForeColoer), new RectangleF(0f, (float)(i * this.YAxisLeft.GridPixels + this.Margins.Top / 2 - 5), (float)(this.Margins.Left - 5), (float)this.YAxisLeft.GridPixels), format);
+                    graphics.DrawString(this.YAxisLeft.Format(this.YAxisLeft.Upper - i * this.YAxisLeft.GridPixels * this.YAxisLeft.Scale, false), this.Font, new SolidBrush(this.LeftAxisYForeColoer), new RectangleF(0f, (float)(i * this.YAxisLeft.GridPixels + this.Margins.Top / 2 - 5), (float)(this.Margins.Left - 5), (float)this.YAxisLeft.GridPixels), format);
                 }
                 if (this.YAxisRightVisiable)
                 {
                     graphics.DrawString(this.YAxisRight.Title, this.Font, new SolidBrush(this.RightAxisYForeColor), new RectangleF((float)(base.Width - this.Margins.Right * 2), 0f, (float)this.Margins.Right, (float)this.Margins.Top), format);
                     for (int i = 0; i <= this.YAxisRight.GridCount; i++)
                     {
-                        graphics.DrawString(this.YAxisRight.Format(this.YAxisRight.Upper - (double)(i * this.YAxisRight.GridPixels) * this.YAxisRight.Scale, false), this.Font, new SolidBrush(this.RightAxisYForeColor), new RectangleF((float)(base.Width - this.Margins.Right), (float)(i * this.YAxisRight.GridPixels + this.Margins.Top / 2), (float)(this.Margins.Right - 5), (float)this.YAxisRight.GridPixels), format);
+                        graphics.DrawString(this.YAxisRight.Format(this.YAxisRight.Upper - i * this.YAxisRight.GridPixels * this.YAxisRight.Scale, false), this.Font, new SolidBrush(this.RightAxisYForeColor), new RectangleF((float)(base.Width - this.Margins.Right), (float)(i * this.YAxisRight.GridPixels + this.Margins.Top / 2), (float)(this.Margins.Right - 5), (float)this.YAxisRight.GridPixels), format);
                     }
                 }
                 gridGraphics.DrawLine(this.BorderPen, 0, this.GridArea.Height, this.GridArea.Width, this.GridArea.Height);
@@ -892,7 +892,7 @@ namespace ALVENEX.UI.Base.DLoggerChart
             {
                 if (gridGraphics != null)
                 {
-                    ((IDisposable)gridGraphics).Dispose();
+                    gridGraphics.Dispose();
                 }
             }
             graphics.DrawImage(gridBitmap, this.Margins.Left, this.Margins.Top);
@@ -932,7 +932,7 @@ namespace ALVENEX.UI.Base.DLoggerChart
                     {
                         break;
                     }
-                    gridCount = (int)(height / ((double)ucLogChart.CoordinateScaleArray[scaleIndex]));
+                    gridCount = (int)(height / ucLogChart.CoordinateScaleArray[scaleIndex]);
                     scaleIndex++;
                 }
                 if (gridCount % 2 != 0)
