@@ -226,7 +226,7 @@ namespace ALVENEX.UI.Base
         {
             double value = double.NaN;
             double diff = double.NaN;
-            bool flag = false;
+            bool accepted = false;
             if (TextConverter.TryParse(textBox.Text, out value) && !double.IsNaN(value))
             {
                 if (textBoxDevi.VisibleReal)
@@ -244,7 +244,7 @@ namespace ALVENEX.UI.Base
                     Value = value;
                     if (Validating())
                     {
-                        flag = true;
+                        accepted = true;
                     }
                     else
                     {
@@ -255,12 +255,12 @@ namespace ALVENEX.UI.Base
                 {
                     if (value >= LowLimit && value <= HighLimit)
                     {
-                        flag = true;
+                        accepted = true;
                     }
                 }
             }
 
-            if (flag)
+            if (accepted)
             {
                 // Value changes only after the target is accepted, so a rejected entry leaves the
                 // previous value.

@@ -309,23 +309,23 @@ namespace ALVENEX.UI.Components
         private void numericKeyPad_OnPadEnter(object sender, EventArgs e)
         {
             var values = new double[] { double.NaN, double.NaN };
-            var t1 = double.NaN;
-            var t2 = double.NaN;
+            var low = double.NaN;
+            var high = double.NaN;
 
             // 低限
-            if (TextConverter.TryParse(textBoxLow.Text, out t1) && !double.IsNaN(t1))
+            if (TextConverter.TryParse(textBoxLow.Text, out low) && !double.IsNaN(low))
             {
-                values[0] = t1;
+                values[0] = low;
                 // The field is set rather than the property, so the box keeps the text exactly as
                 // typed.
-                _valueLower = t1;
+                _valueLower = low;
             }
 
             // 高限
-            if (TextConverter.TryParse(textBoxHigh.Text, out t2) && !double.IsNaN(t2))
+            if (TextConverter.TryParse(textBoxHigh.Text, out high) && !double.IsNaN(high))
             {
-                values[1] = t2;
-                _valueUpper = t2;
+                values[1] = high;
+                _valueUpper = high;
             }
 
             if (values.Length == 2)

@@ -190,11 +190,11 @@ namespace ALVENEX.UI.Components
         private void btn_Click(object sender, EventArgs e)
         {
             ucIndexButton btn = sender as ucIndexButton;
-            int num = (int)btn.Tag;
+            int index = (int)btn.Tag;
 
             using (NumericBox nb = new NumericBox())
             {
-                nb.Value = (float)this._originPoints[num];
+                nb.Value = (float)this._originPoints[index];
                 nb.Decimals = this._Decimals;
                 nb.LowLimit = this._Lrv;
                 nb.HighLimit = this._Urv;
@@ -202,10 +202,10 @@ namespace ALVENEX.UI.Components
 
                 if (DialogResult.OK == nb.ShowDialog())
                 {
-                    this._originPoints[num] = nb.Value;
+                    this._originPoints[index] = nb.Value;
                     // Only this button's text changes. The count stays the same, so no relayout is
                     // needed.
-                    btn.Text = Conversion.TextConverter.Format(this._originPoints[num], this._Decimals, false);
+                    btn.Text = Conversion.TextConverter.Format(this._originPoints[index], this._Decimals, false);
                 }
             }
         }
