@@ -146,15 +146,14 @@ namespace ALVENEX.UI.Base.DLoggerChart
         {
             get
             {
-                bool flag = !this.leftAxisYForeColor.HasValue;
                 Color result;
-                if (flag)
+                if (!this.leftAxisYForeColor.HasValue)
                 {
                     result = this.ForeColor;
                 }
                 else
                 {
-                    result = Color.FromArgb((int)this.leftAxisYForeColor.Value.R, (int)this.leftAxisYForeColor.Value.G, (int)this.leftAxisYForeColor.Value.B);
+                    result = Color.FromArgb(this.leftAxisYForeColor.Value.R, this.leftAxisYForeColor.Value.G, this.leftAxisYForeColor.Value.B);
                 }
                 return result;
             }
@@ -170,15 +169,14 @@ namespace ALVENEX.UI.Base.DLoggerChart
         {
             get
             {
-                bool flag = !this.rightAxisYForeColor.HasValue;
                 Color result;
-                if (flag)
+                if (!this.rightAxisYForeColor.HasValue)
                 {
                     result = this.ForeColor;
                 }
                 else
                 {
-                    result = Color.FromArgb((int)this.rightAxisYForeColor.Value.R, (int)this.rightAxisYForeColor.Value.G, (int)this.rightAxisYForeColor.Value.B);
+                    result = Color.FromArgb(this.rightAxisYForeColor.Value.R, this.rightAxisYForeColor.Value.G, this.rightAxisYForeColor.Value.B);
                 }
                 return result;
             }
@@ -324,8 +322,7 @@ namespace ALVENEX.UI.Base.DLoggerChart
             private set
             {
                 this.logPaintStatus = value;
-                bool flag = this.OnLogPaintStatusChanged != null;
-                if (flag)
+                if (this.OnLogPaintStatusChanged != null)
                 {
                     this.OnLogPaintStatusChanged(this.logPaintStatus);
                 }
@@ -444,36 +441,30 @@ namespace ALVENEX.UI.Base.DLoggerChart
         /// </summary>
         public void AddPoint(string lineName, DPoint point, Color lineClr, int lineWidth, bool isLeftYAxis)
         {
-            bool flag = !this.displayLines.ContainsKey(lineName);
-            if (flag)
+            if (!this.displayLines.ContainsKey(lineName))
             {
-                this.AddLine(new DLine(lineName, lineClr, (float)lineWidth, isLeftYAxis));
+                this.AddLine(new DLine(lineName, lineClr, lineWidth, isLeftYAxis));
                 this.tempMin.Add(lineName, point);
                 this.tempMax.Add(lineName, point);
             }
             this.displayLines[lineName].Add(point);
             // Advances by one page per call, however far past Upper the point lies. Points should
             // arrive in ascending X.
-            bool flag2 = point.X > this.XAxis.Upper;
-            if (flag2)
+            if (point.X > this.XAxis.Upper)
             {
-                this.XAxis.Upper += (double)this.XPerPage;
-                bool flag3 = this.XAxis.Upper > (double)this.XMaxSample;
-                if (flag3)
+                this.XAxis.Upper += this.XPerPage;
+                if (this.XAxis.Upper > this.XMaxSample)
                 {
-                    this.XAxis.Lower += (double)this.XPerPage;
+                    this.XAxis.Lower += this.XPerPage;
                 }
-                bool flag4 = this.OnXAxisChanged != null;
-                if (flag4)
+                if (this.OnXAxisChanged != null)
                 {
                     this.OnXAxisChanged(this.XAxis.Lower, this.XAxis.Upper);
                 }
             }
-            bool flag5 = this.IsAutoRange;
-            if (flag5)
+            if (this.IsAutoRange)
             {
-                bool flag6 = isLeftYAxis;
-                if (flag6)
+                if (isLeftYAxis)
                 {
                     switch (this.LogPaintStatus)
                     {
@@ -486,20 +477,18 @@ namespace ALVENEX.UI.Base.DLoggerChart
                                 // 0.012 above stable becomes 12. When it leaves the range, the
                                 // axis becomes ±3 × the current step and the index advances. The
                                 // next overflow then uses the next larger step.
-                                bool flag7 = (point.Y - this.statusStableCelsius) * 1000.0 > this.YAxisLeft.Upper;
-                                if (flag7)
+                                if ((point.Y - this.statusStableCelsius) * 1000.0 > this.YAxisLeft.Upper)
                                 {
-                                    this.YAxisLeft.Lower = -(ucLogChart.CoordinateScaleArray[ucLogChart.Index_CoordinateScaleArray] * 3);
-                                    this.YAxisLeft.Upper = (double)(ucLogChart.CoordinateScaleArray[ucLogChart.Index_CoordinateScaleArray] * 3);
+                                    this.YAxisLeft.Lower = -(ucLogChart.CoordinateScaleArray[ucLogChart.Index_CoordinateScaleArray] * UnilateralGridNumber);
+                                    this.YAxisLeft.Upper = ucLogChart.CoordinateScaleArray[ucLogChart.Index_CoordinateScaleArray] * UnilateralGridNumber;
                                     ucLogChart.Index_CoordinateScaleArray++;
                                 }
                                 else
                                 {
-                                    flag7 = ((point.Y - this.statusStableCelsius) * 1000.0 < this.YAxisLeft.Lower);
-                                    if (flag7)
+                                    if ((point.Y - this.statusStableCelsius) * 1000.0 < this.YAxisLeft.Lower)
                                     {
-                                        this.YAxisLeft.Lower = -(ucLogChart.CoordinateScaleArray[ucLogChart.Index_CoordinateScaleArray] * 3);
-                                        this.YAxisLeft.Upper = (double)(ucLogChart.CoordinateScaleArray[ucLogChart.Index_CoordinateScaleArray] * 3);
+                                        this.YAxisLeft.Lower = -(ucLogChart.CoordinateScaleArray[ucLogChart.Index_CoordinateScaleArray] * UnilateralGridNumber);
+                                        this.YAxisLeft.Upper = ucLogChart.CoordinateScaleArray[ucLogChart.Index_CoordinateScaleArray] * UnilateralGridNumber;
                                         ucLogChart.Index_CoordinateScaleArray++;
                                     }
                                 }
@@ -518,21 +507,19 @@ namespace ALVENEX.UI.Base.DLoggerChart
                             break;
                         case LogStatus.Stable:
                             {
-                                bool flag8 = (point.Y - this.statusStableCelsius) * 1000.0 > this.YAxisRight.Upper;
-                                if (flag8)
+                                if ((point.Y - this.statusStableCelsius) * 1000.0 > this.YAxisRight.Upper)
                                 {
-                                    double num = Math.Ceiling(((point.Y - this.statusStableCelsius) * 1000.0 - this.YAxisRight.Upper) / 5.0) * 5.0;
-                                    this.YAxisRight.Upper += num;
-                                    this.YAxisRight.Lower -= num;
+                                    double widening = Math.Ceiling(((point.Y - this.statusStableCelsius) * 1000.0 - this.YAxisRight.Upper) / 5.0) * 5.0;
+                                    this.YAxisRight.Upper += widening;
+                                    this.YAxisRight.Lower -= widening;
                                 }
                                 else
                                 {
-                                    flag8 = ((point.Y - this.statusStableCelsius) * 1000.0 < this.YAxisRight.Lower);
-                                    if (flag8)
+                                    if ((point.Y - this.statusStableCelsius) * 1000.0 < this.YAxisRight.Lower)
                                     {
-                                        double num2 = Math.Ceiling(Math.Abs(this.YAxisRight.Lower - (point.Y - this.statusStableCelsius) * 1000.0) / 5.0) * 5.0;
-                                        this.YAxisRight.Lower -= num2;
-                                        this.YAxisRight.Upper += num2;
+                                        double widening = Math.Ceiling(Math.Abs(this.YAxisRight.Lower - (point.Y - this.statusStableCelsius) * 1000.0) / 5.0) * 5.0;
+                                        this.YAxisRight.Lower -= widening;
+                                        this.YAxisRight.Upper += widening;
                                     }
                                 }
                                 this.YAxisRight.GridCount = ucLogChart.GetGridCount(this.YAxisRight.Upper - this.YAxisRight.Lower);
@@ -554,58 +541,49 @@ namespace ALVENEX.UI.Base.DLoggerChart
         /// </summary>
         public void AddPoints(string lineName, List<DPoint> points, Color lineClr, int lineWidth, bool isLeftYAxis)
         {
-            bool flag = points.Count == 0;
-            if (!flag)
+            if (points.Count != 0)
             {
-                bool flag2 = !this.displayLines.ContainsKey(lineName);
-                if (flag2)
+                if (!this.displayLines.ContainsKey(lineName))
                 {
-                    this.AddLine(new DLine(lineName, lineClr, (float)lineWidth, isLeftYAxis));
+                    this.AddLine(new DLine(lineName, lineClr, lineWidth, isLeftYAxis));
                 }
                 this.displayLines[lineName].AddRange(points);
-                DPoint dPoint = this.tempMin.ContainsKey(lineName) ? this.tempMin[lineName] : points[0];
-                DPoint dPoint2 = this.tempMax.ContainsKey(lineName) ? this.tempMax[lineName] : points[0];
+                DPoint lowest = this.tempMin.ContainsKey(lineName) ? this.tempMin[lineName] : points[0];
+                DPoint highest = this.tempMax.ContainsKey(lineName) ? this.tempMax[lineName] : points[0];
                 // else-if is enough: a point below the current minimum cannot also exceed the
                 // maximum.
                 for (int i = 0; i < points.Count; i++)
                 {
-                    bool flag3 = points[i].Y < dPoint.Y;
-                    if (flag3)
+                    if (points[i].Y < lowest.Y)
                     {
-                        dPoint = points[i];
+                        lowest = points[i];
                     }
                     else
                     {
-                        bool flag4 = points[i].Y > dPoint2.Y;
-                        if (flag4)
+                        if (points[i].Y > highest.Y)
                         {
-                            dPoint2 = points[i];
+                            highest = points[i];
                         }
                     }
                 }
-                this.tempMin[lineName] = dPoint;
-                this.tempMax[lineName] = dPoint2;
+                this.tempMin[lineName] = lowest;
+                this.tempMax[lineName] = highest;
                 // Only the last point is checked, so the batch is expected in ascending X.
-                bool flag5 = points.Last<DPoint>().X > this.XAxis.Upper;
-                if (flag5)
+                if (points.Last<DPoint>().X > this.XAxis.Upper)
                 {
-                    this.XAxis.Upper += (double)this.XPerPage;
-                    bool flag6 = this.XAxis.Upper > (double)this.XMaxSample;
-                    if (flag6)
+                    this.XAxis.Upper += this.XPerPage;
+                    if (this.XAxis.Upper > this.XMaxSample)
                     {
-                        this.XAxis.Lower += (double)this.XPerPage;
+                        this.XAxis.Lower += this.XPerPage;
                     }
-                    bool flag7 = this.OnXAxisChanged != null;
-                    if (flag7)
+                    if (this.OnXAxisChanged != null)
                     {
                         this.OnXAxisChanged(this.XAxis.Lower, this.XAxis.Upper);
                     }
                 }
-                bool flag8 = this.IsAutoRange;
-                if (flag8)
+                if (this.IsAutoRange)
                 {
-                    bool flag9 = isLeftYAxis;
-                    if (flag9)
+                    if (isLeftYAxis)
                     {
                         switch (this.LogPaintStatus)
                         {
@@ -616,18 +594,16 @@ namespace ALVENEX.UI.Base.DLoggerChart
                                 {
                                     // Uses the batch extremes, so both checks can fire and advance
                                     // the scale index twice.
-                                    bool flag10 = (dPoint2.Y - this.statusStableCelsius) * 1000.0 > this.YAxisLeft.Upper;
-                                    if (flag10)
+                                    if ((highest.Y - this.statusStableCelsius) * 1000.0 > this.YAxisLeft.Upper)
                                     {
-                                        this.YAxisLeft.Lower = -(ucLogChart.CoordinateScaleArray[ucLogChart.Index_CoordinateScaleArray] * 3);
-                                        this.YAxisLeft.Upper = (double)(ucLogChart.CoordinateScaleArray[ucLogChart.Index_CoordinateScaleArray] * 3);
+                                        this.YAxisLeft.Lower = -(ucLogChart.CoordinateScaleArray[ucLogChart.Index_CoordinateScaleArray] * UnilateralGridNumber);
+                                        this.YAxisLeft.Upper = ucLogChart.CoordinateScaleArray[ucLogChart.Index_CoordinateScaleArray] * UnilateralGridNumber;
                                         ucLogChart.Index_CoordinateScaleArray++;
                                     }
-                                    flag10 = ((dPoint.Y - this.statusStableCelsius) * 1000.0 < this.YAxisLeft.Lower);
-                                    if (flag10)
+                                    if ((lowest.Y - this.statusStableCelsius) * 1000.0 < this.YAxisLeft.Lower)
                                     {
-                                        this.YAxisLeft.Lower = -(ucLogChart.CoordinateScaleArray[ucLogChart.Index_CoordinateScaleArray] * 3);
-                                        this.YAxisLeft.Upper = (double)(ucLogChart.CoordinateScaleArray[ucLogChart.Index_CoordinateScaleArray] * 3);
+                                        this.YAxisLeft.Lower = -(ucLogChart.CoordinateScaleArray[ucLogChart.Index_CoordinateScaleArray] * UnilateralGridNumber);
+                                        this.YAxisLeft.Upper = ucLogChart.CoordinateScaleArray[ucLogChart.Index_CoordinateScaleArray] * UnilateralGridNumber;
                                         ucLogChart.Index_CoordinateScaleArray++;
                                     }
                                     this.YAxisLeft.GridCount = ucLogChart.GetGridCount(this.YAxisLeft.Upper - this.YAxisLeft.Lower);
@@ -644,19 +620,17 @@ namespace ALVENEX.UI.Base.DLoggerChart
                                 break;
                             case LogStatus.Stable:
                                 {
-                                    bool flag11 = (dPoint2.Y - this.statusStableCelsius) * 1000.0 > this.YAxisRight.Upper;
-                                    if (flag11)
+                                    if ((highest.Y - this.statusStableCelsius) * 1000.0 > this.YAxisRight.Upper)
                                     {
-                                        double num = Math.Ceiling(((dPoint2.Y - this.statusStableCelsius) * 1000.0 - this.YAxisRight.Upper) / 5.0) * 5.0;
-                                        this.YAxisRight.Upper += num;
-                                        this.YAxisRight.Lower -= num;
+                                        double widening = Math.Ceiling(((highest.Y - this.statusStableCelsius) * 1000.0 - this.YAxisRight.Upper) / 5.0) * 5.0;
+                                        this.YAxisRight.Upper += widening;
+                                        this.YAxisRight.Lower -= widening;
                                     }
-                                    flag11 = ((dPoint.Y - this.statusStableCelsius) * 1000.0 < this.YAxisRight.Lower);
-                                    if (flag11)
+                                    if ((lowest.Y - this.statusStableCelsius) * 1000.0 < this.YAxisRight.Lower)
                                     {
-                                        double num2 = Math.Ceiling(Math.Abs(this.YAxisRight.Lower - (dPoint.Y - this.statusStableCelsius) * 1000.0) / 5.0) * 5.0;
-                                        this.YAxisRight.Lower -= num2;
-                                        this.YAxisRight.Upper += num2;
+                                        double widening = Math.Ceiling(Math.Abs(this.YAxisRight.Lower - (lowest.Y - this.statusStableCelsius) * 1000.0) / 5.0) * 5.0;
+                                        this.YAxisRight.Lower -= widening;
+                                        this.YAxisRight.Upper += widening;
                                     }
                                     this.YAxisRight.GridCount = ucLogChart.GetGridCount(this.YAxisRight.Upper - this.YAxisRight.Lower);
                                     break;
@@ -680,15 +654,14 @@ namespace ALVENEX.UI.Base.DLoggerChart
             }
             else
             {
-                bool flag = this.displayLines[lineName].Data.Count < count;
-                if (flag)
+                if (this.displayLines[lineName].Data.Count < count)
                 {
                     result = false;
                 }
                 else
                 {
-                    int count2 = this.displayLines[lineName].Data.Count;
-                    for (int i = count2 - 1; i >= count2 - count; i--)
+                    int dataCount = this.displayLines[lineName].Data.Count;
+                    for (int i = dataCount - 1; i >= dataCount - count; i--)
                     {
                         this.displayLines[lineName].Data.RemoveAt(i);
                     }
@@ -704,8 +677,7 @@ namespace ALVENEX.UI.Base.DLoggerChart
         /// </summary>
         public void AddLine(DLine line)
         {
-            bool flag = !this.displayLines.ContainsKey(line.Name);
-            if (flag)
+            if (!this.displayLines.ContainsKey(line.Name))
             {
                 this.displayLines.Add(line.Name, line);
                 this.lines.Add(line.Name, new DLine(line));
@@ -724,8 +696,7 @@ namespace ALVENEX.UI.Base.DLoggerChart
 
         public void SetLineVisible(string lineName, bool visible)
         {
-            bool flag = this.displayLines.ContainsKey(lineName);
-            if (flag)
+            if (this.displayLines.ContainsKey(lineName))
             {
                 this.displayLines[lineName].Visible = visible;
             }
@@ -764,7 +735,7 @@ namespace ALVENEX.UI.Base.DLoggerChart
         {
             this.LogPaintStatus = LogStatus.Stable;
             ucLogChart.Index_CoordinateScaleArray = 1;
-            this.YAxisLeft = new DAxis(title, this.GridArea.Height, 6, (double)(-(double)(3 * ucLogChart.CoordinateScaleArray[0])), (double)(3 * ucLogChart.CoordinateScaleArray[0]), 0);
+            this.YAxisLeft = new DAxis(title, this.GridArea.Height, 6, -(UnilateralGridNumber * ucLogChart.CoordinateScaleArray[0]), UnilateralGridNumber * ucLogChart.CoordinateScaleArray[0], 0);
             this.statusStableCelsius = stableCelsius;
         }
 
@@ -778,14 +749,14 @@ namespace ALVENEX.UI.Base.DLoggerChart
             {
                 case MovingDirection.up:
                     {
-                        this.YAxisLeft.Upper = (double)this.upperLocation + AmountOfChange;
-                        this.YAxisLeft.Lower = (double)this.lowerLocation + AmountOfChange;
+                        this.YAxisLeft.Upper = this.upperLocation + AmountOfChange;
+                        this.YAxisLeft.Lower = this.lowerLocation + AmountOfChange;
                         break;
                     }
                 case MovingDirection.Down:
                     {
-                        this.YAxisLeft.Upper = (double)this.upperLocation - AmountOfChange;
-                        this.YAxisLeft.Lower = (double)this.lowerLocation - AmountOfChange;
+                        this.YAxisLeft.Upper = this.upperLocation - AmountOfChange;
+                        this.YAxisLeft.Lower = this.lowerLocation - AmountOfChange;
                         break;
                     }
             }
@@ -802,56 +773,52 @@ namespace ALVENEX.UI.Base.DLoggerChart
             Graphics graphics = Graphics.FromImage(bitmap);
             graphics.Clear(this.BackColor);
             Rectangle rect = new Rectangle(this.Margins.Left, this.Margins.Top, base.Width - this.Margins.Left - this.Margins.Right, base.Height - this.Margins.Top - this.Margins.Bottom);
-            Bitmap bitmap2 = new Bitmap(this.GridArea.Width, this.GridArea.Height);
-            Graphics graphics2 = Graphics.FromImage(bitmap2);
+            Bitmap gridBitmap = new Bitmap(this.GridArea.Width, this.GridArea.Height);
+            Graphics gridGraphics = Graphics.FromImage(gridBitmap);
             try
             {
-                graphics2.Clear(this.BackColor);
+                gridGraphics.Clear(this.BackColor);
                 SolidBrush brush = new SolidBrush(this.ForeColor);
                 StringFormat format = new StringFormat();
                 format.Alignment = StringAlignment.Center;
                 for (int i = 0; i <= this.XAxis.GridCount; i++)
                 {
-                    graphics2.DrawLine(this.GridPen, i * this.XAxis.GridPixels, rect.Bottom, i * this.XAxis.GridPixels, 0);
+                    gridGraphics.DrawLine(this.GridPen, i * this.XAxis.GridPixels, rect.Bottom, i * this.XAxis.GridPixels, 0);
                     // Label value is Lower plus the gridline's pixel offset times Scale; its box
                     // is one grid wide, centred on the line.
-                    graphics.DrawString(this.XAxis.Format(this.XAxis.Lower + (double)(i * this.XAxis.GridPixels) * this.XAxis.Scale, true), this.Font, brush, new RectangleF((float)(i * this.XAxis.GridPixels + this.Margins.Left - this.XAxis.GridPixels / 2), (float)(base.Height - this.Margins.Bottom + 5), (float)this.XAxis.GridPixels, (float)this.Margins.Bottom), format);
+                    graphics.DrawString(this.XAxis.Format(this.XAxis.Lower + i * this.XAxis.GridPixels * this.XAxis.Scale, true), this.Font, brush, new RectangleF((float)(i * this.XAxis.GridPixels + this.Margins.Left - this.XAxis.GridPixels / 2), (float)(base.Height - this.Margins.Bottom + 5), (float)this.XAxis.GridPixels, (float)this.Margins.Bottom), format);
                 }
                 graphics.DrawString(this.YAxisLeft.Title, this.Font, new SolidBrush(this.LeftAxisYForeColoer), new RectangleF((float)this.Margins.Left, 0f, (float)this.Margins.Left, (float)this.Margins.Top), format);
                 for (int i = 0; i <= this.YAxisLeft.GridCount; i++)
                 {
-                    graphics2.DrawLine(this.GridPen, 0, i * this.YAxisLeft.GridPixels, this.GridArea.Width, i * this.YAxisLeft.GridPixels);
-                    graphics.DrawString(this.YAxisLeft.Format(this.YAxisLeft.Upper - (double)(i * this.YAxisLeft.GridPixels) * this.YAxisLeft.Scale, false), this.Font, new SolidBrush(this.LeftAxisYForeColoer), new RectangleF(0f, (float)(i * this.YAxisLeft.GridPixels + this.Margins.Top / 2 - 5), (float)(this.Margins.Left - 5), (float)this.YAxisLeft.GridPixels), format);
+                    gridGraphics.DrawLine(this.GridPen, 0, i * this.YAxisLeft.GridPixels, this.GridArea.Width, i * this.YAxisLeft.GridPixels);
+                    graphics.DrawString(this.YAxisLeft.Format(this.YAxisLeft.Upper - i * this.YAxisLeft.GridPixels * this.YAxisLeft.Scale, false), this.Font, new SolidBrush(this.LeftAxisYForeColoer), new RectangleF(0f, (float)(i * this.YAxisLeft.GridPixels + this.Margins.Top / 2 - 5), (float)(this.Margins.Left - 5), (float)this.YAxisLeft.GridPixels), format);
                 }
-                bool yAxisRightVisiable = this.YAxisRightVisiable;
-                if (yAxisRightVisiable)
+                if (this.YAxisRightVisiable)
                 {
                     graphics.DrawString(this.YAxisRight.Title, this.Font, new SolidBrush(this.RightAxisYForeColor), new RectangleF((float)(base.Width - this.Margins.Right * 2), 0f, (float)this.Margins.Right, (float)this.Margins.Top), format);
                     for (int i = 0; i <= this.YAxisRight.GridCount; i++)
                     {
-                        graphics.DrawString(this.YAxisRight.Format(this.YAxisRight.Upper - (double)(i * this.YAxisRight.GridPixels) * this.YAxisRight.Scale, false), this.Font, new SolidBrush(this.RightAxisYForeColor), new RectangleF((float)(base.Width - this.Margins.Right), (float)(i * this.YAxisRight.GridPixels + this.Margins.Top / 2), (float)(this.Margins.Right - 5), (float)this.YAxisRight.GridPixels), format);
+                        graphics.DrawString(this.YAxisRight.Format(this.YAxisRight.Upper - i * this.YAxisRight.GridPixels * this.YAxisRight.Scale, false), this.Font, new SolidBrush(this.RightAxisYForeColor), new RectangleF((float)(base.Width - this.Margins.Right), (float)(i * this.YAxisRight.GridPixels + this.Margins.Top / 2), (float)(this.Margins.Right - 5), (float)this.YAxisRight.GridPixels), format);
                     }
                 }
-                graphics2.DrawLine(this.BorderPen, 0, this.GridArea.Height, this.GridArea.Width, this.GridArea.Height);
-                graphics2.DrawLine(this.BorderPen, 0, 0, this.GridArea.Width, 0);
-                graphics2.DrawLine(this.BorderPen, this.GridArea.Width, this.GridArea.Height, this.GridArea.Width, 0);
-                graphics2.DrawLine(this.BorderPen, 0, this.GridArea.Height, 0, 0);
+                gridGraphics.DrawLine(this.BorderPen, 0, this.GridArea.Height, this.GridArea.Width, this.GridArea.Height);
+                gridGraphics.DrawLine(this.BorderPen, 0, 0, this.GridArea.Width, 0);
+                gridGraphics.DrawLine(this.BorderPen, this.GridArea.Width, this.GridArea.Height, this.GridArea.Width, 0);
+                gridGraphics.DrawLine(this.BorderPen, 0, this.GridArea.Height, 0, 0);
                 using (Dictionary<string, DLine>.ValueCollection.Enumerator enumerator = this.displayLines.Values.GetEnumerator())
                 {
                     while (enumerator.MoveNext())
                     {
-                        DLine dLine = enumerator.Current;
+                        DLine line = enumerator.Current;
                         int i = 0;
-                        DLine line = dLine;
-                        bool visible = line.Visible;
-                        if (visible)
+                        if (line.Visible)
                         {
-                            List<Point> list = new List<Point>(line.Data.Count);
+                            List<Point> pixels = new List<Point>(line.Data.Count);
                             // Skips points left of Lower in halving steps, which requires Data
                             // sorted by X. The check that the last point is past Lower is what
                             // guarantees the loop ends.
-                            bool flag = line.Data.Count > 0 && line.Data.Last<DPoint>().X > this.XAxis.Lower;
-                            if (flag)
+                            if (line.Data.Count > 0 && line.Data.Last<DPoint>().X > this.XAxis.Lower)
                             {
                                 while (line.Data[i + (line.Data.Count - i) / 2].X < this.XAxis.Lower)
                                 {
@@ -862,11 +829,9 @@ namespace ALVENEX.UI.Base.DLoggerChart
                             {
                                 // Keeps the one point just before Lower and the first point past
                                 // Upper, so the line runs to both edges.
-                                bool flag2 = line.Data[i].X >= this.XAxis.Lower || (i < line.Data.Count - 1 && line.Data[i + 1].X >= this.XAxis.Lower);
-                                if (flag2)
+                                if (line.Data[i].X >= this.XAxis.Lower || (i < line.Data.Count - 1 && line.Data[i + 1].X >= this.XAxis.Lower))
                                 {
-                                    bool flag3 = line.Data[i].X > this.XAxis.Upper && (i < 1 || line.Data[i - 1].X <= this.XAxis.Upper);
-                                    if (!flag3)
+                                    if (!(line.Data[i].X > this.XAxis.Upper && (i < 1 || line.Data[i - 1].X <= this.XAxis.Upper)))
                                     {
                                         int x = (int)((line.Data[i].X - this.XAxis.Lower) / this.XAxis.Scale);
                                         int y = 0;
@@ -875,8 +840,7 @@ namespace ALVENEX.UI.Base.DLoggerChart
                                             case LogStatus.Measure:
                                             case LogStatus.Control:
                                                 {
-                                                    bool isYAxisLeft = line.IsYAxisLeft;
-                                                    if (isYAxisLeft)
+                                                    if (line.IsYAxisLeft)
                                                     {
                                                         // Value as a percentage of the status range, e.g. 70
                                                         // within 20..120 is 50.
@@ -890,8 +854,7 @@ namespace ALVENEX.UI.Base.DLoggerChart
                                                 }
                                             case LogStatus.Stable:
                                                 {
-                                                    bool isYAxisLeft = line.IsYAxisLeft;
-                                                    if (isYAxisLeft)
+                                                    if (line.IsYAxisLeft)
                                                     {
                                                         // Same ×1000 deviation as the auto-range checks, so
                                                         // plotted values and axis bounds agree.
@@ -904,14 +867,13 @@ namespace ALVENEX.UI.Base.DLoggerChart
                                                     break;
                                                 }
                                         }
-                                        list.Add(new Point(x, y));
+                                        pixels.Add(new Point(x, y));
                                     }
                                 }
                             }
-                            bool flag4 = list.Count > 1;
-                            if (flag4)
+                            if (pixels.Count > 1)
                             {
-                                graphics2.DrawLines(line.LinePen, list.ToArray());
+                                gridGraphics.DrawLines(line.LinePen, pixels.ToArray());
                             }
                         }
                     }
@@ -922,20 +884,19 @@ namespace ALVENEX.UI.Base.DLoggerChart
                 {
                     Pen pen = new Pen(LogChartBorderClr);
                     pen.DashStyle = System.Drawing.Drawing2D.DashStyle.Dash;
-                    int num = (int)((this.splitLines[i].X - this.XAxis.Lower) / this.XAxis.Scale);
-                    graphics2.DrawLine(pen, num, this.GridArea.Height, num, 0);
+                    int splitX = (int)((this.splitLines[i].X - this.XAxis.Lower) / this.XAxis.Scale);
+                    gridGraphics.DrawLine(pen, splitX, this.GridArea.Height, splitX, 0);
                 }
             }
             finally
             {
-                bool flag5 = graphics2 != null;
-                if (flag5)
+                if (gridGraphics != null)
                 {
-                    ((IDisposable)graphics2).Dispose();
+                    gridGraphics.Dispose();
                 }
             }
-            graphics.DrawImage(bitmap2, this.Margins.Left, this.Margins.Top);
-            bitmap2.Dispose();
+            graphics.DrawImage(gridBitmap, this.Margins.Left, this.Margins.Top);
+            gridBitmap.Dispose();
             e.Graphics.DrawImage(bitmap, 0, 0);
             bitmap.Dispose();
             graphics.Dispose();
@@ -948,43 +909,39 @@ namespace ALVENEX.UI.Base.DLoggerChart
         /// </summary>
         private static int GetGridCount(double height)
         {
-            int num = (int)(height / 5.0);
-            int num2 = 6;
-            bool flag = num <= num2;
+            int gridCount = (int)(height / 5.0);
+            int maxGridCount = 6;
             int result;
-            if (flag)
+            if (gridCount <= maxGridCount)
             {
-                bool flag2 = num % 2 != 0;
-                if (flag2)
+                if (gridCount % 2 != 0)
                 {
-                    result = num + 1;
+                    result = gridCount + 1;
                 }
                 else
                 {
-                    result = num;
+                    result = gridCount;
                 }
             }
             else
             {
-                int num3 = 1;
-                while (num > num2)
+                int scaleIndex = 1;
+                while (gridCount > maxGridCount)
                 {
-                    bool flag3 = num3 > ucLogChart.CoordinateScaleArray.Length - 1;
-                    if (flag3)
+                    if (scaleIndex > ucLogChart.CoordinateScaleArray.Length - 1)
                     {
                         break;
                     }
-                    num = (int)(height / ((double)ucLogChart.CoordinateScaleArray[num3]));
-                    num3++;
+                    gridCount = (int)(height / ucLogChart.CoordinateScaleArray[scaleIndex]);
+                    scaleIndex++;
                 }
-                bool flag4 = num % 2 != 0;
-                if (flag4)
+                if (gridCount % 2 != 0)
                 {
-                    result = num + 1;
+                    result = gridCount + 1;
                 }
                 else
                 {
-                    result = num;
+                    result = gridCount;
                 }
             }
             return result;
