@@ -338,7 +338,7 @@ namespace ALVENEX.Core.Platform
             int result = SelreFen.OS.Native.DeviceIoControl(GhFile, FMD_IOCTL_GETBLOCKSTATUS, p_bb, 0, output, 0, ref k, NullPtr);
 
             bbt = BitConverter.ToUInt32(output, 0);
-            IsBBT = bbt & (UInt32)0x02;
+            IsBBT = bbt & 0x02;
             if (IsBBT != 0)
                 return true;
             return false;

@@ -70,7 +70,7 @@ namespace ALVENEX.Core.Platform
                     ftpd.SetValue("IsEnabled", 1);
                     ftpd.SetValue("UseAuthentication", 1);
                     ftpd.SetValue("AllowAnonymous", 0);
-                    ftpd.SetValue("DefaultDir", (String)"\\");
+                    ftpd.SetValue("DefaultDir", "\\");
                     ftpd.SetValue("UserList", "ftpuser");
                     ftpd.Close();
                 }
