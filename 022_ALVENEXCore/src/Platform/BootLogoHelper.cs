@@ -124,7 +124,7 @@ namespace ALVENEX.Core.Platform
 
                 // No block past 17 is ever written. If too many blocks are bad, the update fails
                 // part-way.
-                if (blockIndex > 17)
+                if (blockIndex > IMG_END_BLOCK)
                 {
                     //writing too far
                     SelreFen.OS.Native.CloseHandle(GhFile);
@@ -155,7 +155,7 @@ namespace ALVENEX.Core.Platform
                 //compatiable with the broken block
                 blockIndex++;
 
-                if (blockIndex > 17)
+                if (blockIndex > IMG_END_BLOCK)
                 {
                     //writing too far, we can only write the 17 block at the last
                     SelreFen.OS.Native.CloseHandle(GhFile);
@@ -167,7 +167,7 @@ namespace ALVENEX.Core.Platform
                 {
                     ++blockIndex;
                     ++badblockCounter;
-                    if (blockIndex > 17)
+                    if (blockIndex > IMG_END_BLOCK)
                     {
                         //writing too far
                         SelreFen.OS.Native.CloseHandle(GhFile);
