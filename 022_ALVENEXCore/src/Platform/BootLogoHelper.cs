@@ -15,10 +15,10 @@ namespace ALVENEX.Core.Platform
     {
         #region Win32 API Const
         /// <summary>
-        /// EmtryPtr is -1, the value CreateFile returns on failure. Both it and zero are treated as
-        /// a failed open.
+        /// InvalidHandleValue is -1, the value CreateFile returns on failure. Both it and zero are
+        /// treated as a failed open.
         /// </summary>
-        private static IntPtr EmtryPtr = new IntPtr(-1);
+        private static IntPtr InvalidHandleValue = new IntPtr(-1);
         private static IntPtr NullPtr = new IntPtr(0);
 
         private const int FMD_IOCTL_READSECTOR = 0x00BB1000;
@@ -95,7 +95,7 @@ namespace ALVENEX.Core.Platform
             // 0xC0000000 requests read and write access. Share mode 0 opens the device
             // exclusively.
             IntPtr GhFile = SelreFen.OS.Native.CreateFile("DSK1:", 0xC0000000, 0, 0, (uint)FileMode.Open, 0, 0);
-            if (GhFile == IntPtr.Zero || GhFile == EmtryPtr)
+            if (GhFile == IntPtr.Zero || GhFile == InvalidHandleValue)
                 return false;
             FLASH_INFO flashinfo = GetFlashInfo(GhFile);
 
@@ -202,12 +202,12 @@ namespace ALVENEX.Core.Platform
         {
             //returns a whole structure with information
             int size = Marshal.SizeOf(typeof(FLASH_INFO));
-            int k = 0;
+            int bytesReturned = 0;
             byte[] input, output;
             input = new byte[size];
             output = new byte[5000];
 
-            int result = SelreFen.OS.Native.DeviceIoControl(GhFile, FMD_IOCTL_GETINFO, input, 0, output, 0, ref k, NullPtr);
+            int result = SelreFen.OS.Native.DeviceIoControl(GhFile, FMD_IOCTL_GETINFO, input, 0, output, 0, ref bytesReturned, NullPtr);
             FLASH_INFO info = (FLASH_INFO)ByteToStruct(input, typeof(FLASH_INFO));
             return info;
         }
@@ -221,7 +221,7 @@ namespace ALVENEX.Core.Platform
         {
             int sizeofsi = Marshal.SizeOf(typeof(SECTOR_INFO));
             byte[] blockdata = new byte[flashinfo.DwBytesPerBlock];
-            int k = 0;
+            int bytesReturned = 0;
             SECTOR_INFO[] si = new SECTOR_INFO[flashinfo.WSectorsPerBlock];
 
             int size = flashinfo.WDataBytesPerSector + 100;
@@ -239,7 +239,7 @@ namespace ALVENEX.Core.Platform
 
                 // Any failed sector read aborts the write before the erase, so the block is left
                 // as it was.
-                int result = SelreFen.OS.Native.DeviceIoControl(GhFile, FMD_IOCTL_READSECTOR, inputsize1, 0, outputsize, 1, ref k, NullPtr);
+                int result = SelreFen.OS.Native.DeviceIoControl(GhFile, FMD_IOCTL_READSECTOR, inputsize1, 0, outputsize, 1, ref bytesReturned, NullPtr);
                 if (result == 0)
                     return false;
                 si[i] = (SECTOR_INFO)ByteToStruct(outputsize, typeof(SECTOR_INFO));
@@ -247,8 +247,8 @@ namespace ALVENEX.Core.Platform
 
             //Erase Block
             byte[] p_bb = BitConverter.GetBytes(blockID);
-            int erarser = SelreFen.OS.Native.DeviceIoControl(GhFile, FMD_IOCTL_ERASEBLOCK, p_bb, 0, outputsize, 0, ref k, NullPtr);
-            if (erarser == 0)
+            int erased = SelreFen.OS.Native.DeviceIoControl(GhFile, FMD_IOCTL_ERASEBLOCK, p_bb, 0, outputsize, 0, ref bytesReturned, NullPtr);
+            if (erased == 0)
                 return false;
 
             //Update Block data
@@ -275,8 +275,8 @@ namespace ALVENEX.Core.Platform
                 System.Buffer.BlockCopy(tBlock, 0, outputsize, 0, tBlock.Length);
                 System.Buffer.BlockCopy(blockdata, dataCurrentPos, outputsize, sizeofsi, flashinfo.WDataBytesPerSector);
 
-                int kk = SelreFen.OS.Native.DeviceIoControl(GhFile, FMD_IOCTL_WRITESECTOR, inputsize1, 0, outputsize, 0, ref k, NullPtr);
-                if (kk == 0)
+                int written = SelreFen.OS.Native.DeviceIoControl(GhFile, FMD_IOCTL_WRITESECTOR, inputsize1, 0, outputsize, 0, ref bytesReturned, NullPtr);
+                if (written == 0)
                     return false;
 
                 dataCurrentPos = dataCurrentPos + flashinfo.WDataBytesPerSector;
@@ -329,13 +329,13 @@ namespace ALVENEX.Core.Platform
 
             byte[] p_bb = new byte[4];
             byte[] output = new byte[4];
-            int k = 0;
-            if (GhFile == System.IntPtr.Zero || GhFile == EmtryPtr)
+            int bytesReturned = 0;
+            if (GhFile == System.IntPtr.Zero || GhFile == InvalidHandleValue)
             {
                 return true;
             }
             p_bb = BitConverter.GetBytes(BlockID);
-            int result = SelreFen.OS.Native.DeviceIoControl(GhFile, FMD_IOCTL_GETBLOCKSTATUS, p_bb, 0, output, 0, ref k, NullPtr);
+            int result = SelreFen.OS.Native.DeviceIoControl(GhFile, FMD_IOCTL_GETBLOCKSTATUS, p_bb, 0, output, 0, ref bytesReturned, NullPtr);
 
             bbt = BitConverter.ToUInt32(output, 0);
             IsBBT = bbt & 0x02;
