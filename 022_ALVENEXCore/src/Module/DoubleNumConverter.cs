@@ -46,8 +46,8 @@ namespace ALVENEX.Core.Module
                         if (x == 0) return "0";
                         string strTemp = x.ToString("E");
                         string[] xstr = strTemp.Split(new char[] { 'E' });
-                        string flag = int.Parse(xstr[1]) >= 0 ? "+" + int.Parse(xstr[1]).ToString() : int.Parse(xstr[1]).ToString();
-                        return xstr[0] + "E" + flag;
+                        string exponent = int.Parse(xstr[1]) >= 0 ? "+" + int.Parse(xstr[1]).ToString() : int.Parse(xstr[1]).ToString();
+                        return xstr[0] + "E" + exponent;
                     }
                     catch (Exception ex)
                     {
@@ -168,8 +168,8 @@ namespace ALVENEX.Core.Module
                         if (x == 0) return "0";
                         string strTemp = x.ToString("E");
                         string[] xstr = strTemp.Split(new char[] { 'E' });
-                        string flag = int.Parse(xstr[1]) >= 0 ? "+" + int.Parse(xstr[1]).ToString() : int.Parse(xstr[1]).ToString();
-                        return xstr[0] + "E" + flag;
+                        string exponent = int.Parse(xstr[1]) >= 0 ? "+" + int.Parse(xstr[1]).ToString() : int.Parse(xstr[1]).ToString();
+                        return xstr[0] + "E" + exponent;
                     }
                     catch (Exception ex)
                     {
