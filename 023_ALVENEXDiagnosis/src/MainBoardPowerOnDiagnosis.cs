@@ -59,14 +59,14 @@ namespace ALVENEX.Diagnosis
 
                         if (diagnosisResult.Exceptions != null)
                         {
-                            foreach (TException item2 in diagnosisResult.Exceptions)
+                            foreach (TException exception in diagnosisResult.Exceptions)
                             {
-                                if (item2 != null)
+                                if (exception != null)
                                 {
-                                    if (item2.Active)
-                                        ExceptionManager.Add(item2);
+                                    if (exception.Active)
+                                        ExceptionManager.Add(exception);
                                     else
-                                        ExceptionManager.Remove(item2.ErrorCode);
+                                        ExceptionManager.Remove(exception.ErrorCode);
                                 }
                             }
                         }
