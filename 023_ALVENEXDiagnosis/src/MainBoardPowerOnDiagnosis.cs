@@ -82,18 +82,13 @@ namespace ALVENEX.Diagnosis
         /// </summary>
         static void InitialItems()
         {
-            DiagnosisItem item101 = new DiagnosisItem(BoardType.MainBoard, 101, 10000, SD_ExistItemCallback);
-            _diagItems.Add(item101);
-            DiagnosisItem item102 = new DiagnosisItem(BoardType.MainBoard, 102, 10000, SD_NormalItemCallback);
-            _diagItems.Add(item102);
-            DiagnosisItem item103 = new DiagnosisItem(BoardType.MainBoard, 103, 10000, Wifi_ItemCallback);
-            _diagItems.Add(item103);
-            DiagnosisItem item104 = new DiagnosisItem(BoardType.MainBoard, 104, 10000, Ble_ItemCallback);
-            _diagItems.Add(item104);
+            _diagItems.Add(new DiagnosisItem(BoardType.MainBoard, 101, 10000, SD_ExistItemCallback));
+            _diagItems.Add(new DiagnosisItem(BoardType.MainBoard, 102, 10000, SD_NormalItemCallback));
+            _diagItems.Add(new DiagnosisItem(BoardType.MainBoard, 103, 10000, Wifi_ItemCallback));
+            _diagItems.Add(new DiagnosisItem(BoardType.MainBoard, 104, 10000, Ble_ItemCallback));
             // Item 12 must stay after 101 and 102: its callback reads ExceptionManager for those
             // codes, which the loop has only just updated.
-            DiagnosisItem item12 = new DiagnosisItem(BoardType.MainBoard, 12, 10000, SystemBoardItemCallback);
-            _diagItems.Add(item12);
+            _diagItems.Add(new DiagnosisItem(BoardType.MainBoard, 12, 10000, SystemBoardItemCallback));
         }
 
         //---------------------------------------------------------------
