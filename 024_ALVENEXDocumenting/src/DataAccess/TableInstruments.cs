@@ -58,8 +58,7 @@ namespace ALVENEX.Documenting.DataAccess
 		public static int GetTotalCount()
 		{
 			string sqlCommand = string.Format("SELECT COUNT(*) FROM {0}", tableName);
-			int count = Convert.ToInt32(SQLiteHelper.ExecuteScalar(TSQLiteHelper.Connection, sqlCommand));
-			return count;
+			return Convert.ToInt32(SQLiteHelper.ExecuteScalar(TSQLiteHelper.Connection, sqlCommand));
 		}
 
         /// <summary>

@@ -728,8 +728,7 @@ namespace ALVENEX.Documenting.DataAccess
             // Newest inserted rows come first by rowid. For example, offset 20 and count 10 return
             // the 21st to 30th newest matching rows.
             strBuilder.Append(string.Format(" order by rowid desc limit {0} offset {1}", count, offset));
-            var ds = SelreFen.Data.SQLite.SQLiteHelper.ExecuteDataSet(TSQLiteHelper.Connection, strBuilder.ToString(), null);
-            return ds;
+            return SelreFen.Data.SQLite.SQLiteHelper.ExecuteDataSet(TSQLiteHelper.Connection, strBuilder.ToString(), null);
         }
 
         /// <summary>
