@@ -231,8 +231,8 @@ namespace ALVENEX.Diagnosis
 
                 string srcPath = string.Format(@"{0}\{1}.txt", @"\Temp", guid);
 
-                bool errorCopyMain = false;//复制txt到主存的操作报错
-                bool errorCopySD = false;//复制txt到SD的操作报错
+                bool copyToCardOk = false;//the copy to the card kept the hash
+                bool copyBackOk = false;//the copy back from the card kept the hash
 
                 if (!File.Exists(srcPath))
                 {
@@ -261,7 +261,7 @@ namespace ALVENEX.Diagnosis
                 }
                 catch
                 {
-                   errorCopyMain = false;
+                   copyToCardOk = false;
                    try
                    {
                        if (File.Exists(srcPath))
@@ -276,12 +276,11 @@ namespace ALVENEX.Diagnosis
 
                 string hashNewSD = GetMD5String(desPath, 1024 * 1024);
 
-                // Despite its name, this flag ends true only when the card copy hashes the same as
-                // the source.
+                // True only when the card copy hashes the same as the source.
                 if (hashOld != hashNewSD)
-                    errorCopyMain = false;
+                    copyToCardOk = false;
                 else
-                    errorCopyMain = true;
+                    copyToCardOk = true;
 
                 // The temp file is removed so the copy back from the card recreates it rather than
                 // writing into the old one.
@@ -296,7 +295,7 @@ namespace ALVENEX.Diagnosis
                 }
                 catch
                 {
-                    errorCopySD = false;
+                    copyBackOk = false;
                 }
 
                 // The returned copy is compared with the card hash, so the card read must
@@ -304,9 +303,9 @@ namespace ALVENEX.Diagnosis
                 hashOld = GetMD5String(srcPath, 1024 * 1024);
 
                 if (hashOld != hashNewSD)
-                    errorCopySD = false;
+                    copyBackOk = false;
                 else
-                    errorCopySD = true;
+                    copyBackOk = true;
 
                 // Both test files are removed whatever the outcome.
                 if (File.Exists(srcPath))
@@ -320,7 +319,7 @@ namespace ALVENEX.Diagnosis
                 }
 
                 // The card passes only if both directions of the round trip kept the hash.
-                result = (errorCopyMain && errorCopySD) ? true : false;
+                result = (copyToCardOk && copyBackOk) ? true : false;
             }
 
             return result;
