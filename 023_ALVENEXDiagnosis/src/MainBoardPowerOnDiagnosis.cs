@@ -319,7 +319,7 @@ namespace ALVENEX.Diagnosis
                 }
 
                 // The card passes only if both directions of the round trip kept the hash.
-                result = (copyToCardOk && copyBackOk) ? true : false;
+                result = copyToCardOk && copyBackOk;
             }
 
             return result;

@@ -75,7 +75,7 @@ namespace ALVENEX.Core.Utils
                         Write(hFile, register, voltage);
 
                         // Read value.
-                        if (Read(hFile, register, out v) == true && v == voltage)
+                        if (Read(hFile, register, out v) && v == voltage)
                             enableSuccess = true;
                     }
                 }
