@@ -14,13 +14,6 @@ namespace ALVENEX.Core.Platform
     public static class BootLogoHelper
     {
         #region Win32 API Const
-        /// <summary>
-        /// InvalidHandleValue is -1, the value CreateFile returns on failure. Both it and zero are
-        /// treated as a failed open.
-        /// </summary>
-        private static IntPtr InvalidHandleValue = new IntPtr(-1);
-        private static IntPtr NullPtr = new IntPtr(0);
-
         private const int FMD_IOCTL_READSECTOR = 0x00BB1000;
         private const int FMD_IOCTL_WRITESECTOR = 0x00BB1001;
         private const int FMD_IOCTL_ERASEBLOCK = 0x00BB1002;
@@ -95,7 +88,7 @@ namespace ALVENEX.Core.Platform
             // 0xC0000000 requests read and write access. Share mode 0 opens the device
             // exclusively.
             IntPtr GhFile = SelreFen.OS.Native.CreateFile("DSK1:", 0xC0000000, 0, 0, (uint)FileMode.Open, 0, 0);
-            if (GhFile == IntPtr.Zero || GhFile == InvalidHandleValue)
+            if (GhFile == IntPtr.Zero || GhFile == SelreFen.OS.Native.INVALID_HANDLE_VALUE)
                 return false;
             FLASH_INFO flashinfo = GetFlashInfo(GhFile);
 
@@ -207,7 +200,7 @@ namespace ALVENEX.Core.Platform
             input = new byte[size];
             output = new byte[5000];
 
-            int result = SelreFen.OS.Native.DeviceIoControl(GhFile, FMD_IOCTL_GETINFO, input, 0, output, 0, ref bytesReturned, NullPtr);
+            int result = SelreFen.OS.Native.DeviceIoControl(GhFile, FMD_IOCTL_GETINFO, input, 0, output, 0, ref bytesReturned, IntPtr.Zero);
             FLASH_INFO info = (FLASH_INFO)ByteToStruct(input, typeof(FLASH_INFO));
             return info;
         }
@@ -239,7 +232,7 @@ namespace ALVENEX.Core.Platform
 
                 // Any failed sector read aborts the write before the erase, so the block is left
                 // as it was.
-                int result = SelreFen.OS.Native.DeviceIoControl(GhFile, FMD_IOCTL_READSECTOR, inputsize1, 0, outputsize, 1, ref bytesReturned, NullPtr);
+                int result = SelreFen.OS.Native.DeviceIoControl(GhFile, FMD_IOCTL_READSECTOR, inputsize1, 0, outputsize, 1, ref bytesReturned, IntPtr.Zero);
                 if (result == 0)
                     return false;
                 si[i] = (SECTOR_INFO)ByteToStruct(outputsize, typeof(SECTOR_INFO));
@@ -247,7 +240,7 @@ namespace ALVENEX.Core.Platform
 
             //Erase Block
             byte[] p_bb = BitConverter.GetBytes(blockID);
-            int erased = SelreFen.OS.Native.DeviceIoControl(GhFile, FMD_IOCTL_ERASEBLOCK, p_bb, 0, outputsize, 0, ref bytesReturned, NullPtr);
+            int erased = SelreFen.OS.Native.DeviceIoControl(GhFile, FMD_IOCTL_ERASEBLOCK, p_bb, 0, outputsize, 0, ref bytesReturned, IntPtr.Zero);
             if (erased == 0)
                 return false;
 
@@ -275,7 +268,7 @@ namespace ALVENEX.Core.Platform
                 System.Buffer.BlockCopy(tBlock, 0, outputsize, 0, tBlock.Length);
                 System.Buffer.BlockCopy(blockdata, dataCurrentPos, outputsize, sizeofsi, flashinfo.WDataBytesPerSector);
 
-                int written = SelreFen.OS.Native.DeviceIoControl(GhFile, FMD_IOCTL_WRITESECTOR, inputsize1, 0, outputsize, 0, ref bytesReturned, NullPtr);
+                int written = SelreFen.OS.Native.DeviceIoControl(GhFile, FMD_IOCTL_WRITESECTOR, inputsize1, 0, outputsize, 0, ref bytesReturned, IntPtr.Zero);
                 if (written == 0)
                     return false;
 
@@ -330,12 +323,12 @@ namespace ALVENEX.Core.Platform
             byte[] p_bb = new byte[4];
             byte[] output = new byte[4];
             int bytesReturned = 0;
-            if (GhFile == System.IntPtr.Zero || GhFile == InvalidHandleValue)
+            if (GhFile == System.IntPtr.Zero || GhFile == SelreFen.OS.Native.INVALID_HANDLE_VALUE)
             {
                 return true;
             }
             p_bb = BitConverter.GetBytes(BlockID);
-            int result = SelreFen.OS.Native.DeviceIoControl(GhFile, FMD_IOCTL_GETBLOCKSTATUS, p_bb, 0, output, 0, ref bytesReturned, NullPtr);
+            int result = SelreFen.OS.Native.DeviceIoControl(GhFile, FMD_IOCTL_GETBLOCKSTATUS, p_bb, 0, output, 0, ref bytesReturned, IntPtr.Zero);
 
             bbt = BitConverter.ToUInt32(output, 0);
             IsBBT = bbt & 0x02;
