@@ -98,14 +98,14 @@ namespace ALVENEX.Core
                 values.Sort();
 
                 // 去极值
-                double gf = 0;
+                double extremesSum = 0;
                 for (int i = 0; i < Extremums; i++)
                 {
-                    gf += values[i];
-                    gf += values[Capacity - 1 - i];
+                    extremesSum += values[i];
+                    extremesSum += values[Capacity - 1 - i];
                 }
                 // 求平均值
-                return (_sum - gf) / (Capacity - Extremums * 2);
+                return (_sum - extremesSum) / (Capacity - Extremums * 2);
             }
             else
             {

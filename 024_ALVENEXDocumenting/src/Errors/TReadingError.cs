@@ -34,11 +34,11 @@ namespace ALVENEX.Documenting.Errors
 
         public override TValue GetMaxTolerance(TRange range)
         {
-            double abs1 = range.Lrv;
-            double abs2 = range.Urv;
+            double lrv = range.Lrv;
+            double urv = range.Urv;
             // Uses whichever range end lies farther from zero. Lrv -100 and Urv 50 give 100, so
             // the result is 100*Tolerance+FixValue.
-            double absValue = Math.Abs(abs1) < Math.Abs(abs2) ? Math.Abs(abs2) : Math.Abs(abs1);
+            double absValue = Math.Abs(lrv) < Math.Abs(urv) ? Math.Abs(urv) : Math.Abs(lrv);
 
             return new TValue(absValue * Tolerance + FixValue, range.Decimals);
         }
