@@ -59,14 +59,14 @@ namespace ALVENEX.Diagnosis
 
                         if (diagnosisResult.Exceptions != null)
                         {
-                            foreach (TException item2 in diagnosisResult.Exceptions)
+                            foreach (TException exception in diagnosisResult.Exceptions)
                             {
-                                if (item2 != null)
+                                if (exception != null)
                                 {
-                                    if (item2.Active)
-                                        ExceptionManager.Add(item2);
+                                    if (exception.Active)
+                                        ExceptionManager.Add(exception);
                                     else
-                                        ExceptionManager.Remove(item2.ErrorCode);
+                                        ExceptionManager.Remove(exception.ErrorCode);
                                 }
                             }
                         }
@@ -82,18 +82,13 @@ namespace ALVENEX.Diagnosis
         /// </summary>
         static void InitialItems()
         {
-            DiagnosisItem item101 = new DiagnosisItem(BoardType.MainBoard, 101, 10000, SD_ExistItemCallback);
-            _diagItems.Add(item101);
-            DiagnosisItem item102 = new DiagnosisItem(BoardType.MainBoard, 102, 10000, SD_NormalItemCallback);
-            _diagItems.Add(item102);
-            DiagnosisItem item103 = new DiagnosisItem(BoardType.MainBoard, 103, 10000, Wifi_ItemCallback);
-            _diagItems.Add(item103);
-            DiagnosisItem item104 = new DiagnosisItem(BoardType.MainBoard, 104, 10000, Ble_ItemCallback);
-            _diagItems.Add(item104);
+            _diagItems.Add(new DiagnosisItem(BoardType.MainBoard, 101, 10000, SD_ExistItemCallback));
+            _diagItems.Add(new DiagnosisItem(BoardType.MainBoard, 102, 10000, SD_NormalItemCallback));
+            _diagItems.Add(new DiagnosisItem(BoardType.MainBoard, 103, 10000, Wifi_ItemCallback));
+            _diagItems.Add(new DiagnosisItem(BoardType.MainBoard, 104, 10000, Ble_ItemCallback));
             // Item 12 must stay after 101 and 102: its callback reads ExceptionManager for those
             // codes, which the loop has only just updated.
-            DiagnosisItem item12 = new DiagnosisItem(BoardType.MainBoard, 12, 10000, SystemBoardItemCallback);
-            _diagItems.Add(item12);
+            _diagItems.Add(new DiagnosisItem(BoardType.MainBoard, 12, 10000, SystemBoardItemCallback));
         }
 
         //---------------------------------------------------------------
@@ -236,8 +231,8 @@ namespace ALVENEX.Diagnosis
 
                 string srcPath = string.Format(@"{0}\{1}.txt", @"\Temp", guid);
 
-                bool errorCopyMain = false;//复制txt到主存的操作报错
-                bool errorCopySD = false;//复制txt到SD的操作报错
+                bool copyToCardOk = false;//the copy to the card kept the hash
+                bool copyBackOk = false;//the copy back from the card kept the hash
 
                 if (!File.Exists(srcPath))
                 {
@@ -266,7 +261,7 @@ namespace ALVENEX.Diagnosis
                 }
                 catch
                 {
-                   errorCopyMain = false;
+                   copyToCardOk = false;
                    try
                    {
                        if (File.Exists(srcPath))
@@ -281,12 +276,11 @@ namespace ALVENEX.Diagnosis
 
                 string hashNewSD = GetMD5String(desPath, 1024 * 1024);
 
-                // Despite its name, this flag ends true only when the card copy hashes the same as
-                // the source.
+                // True only when the card copy hashes the same as the source.
                 if (hashOld != hashNewSD)
-                    errorCopyMain = false;
+                    copyToCardOk = false;
                 else
-                    errorCopyMain = true;
+                    copyToCardOk = true;
 
                 // The temp file is removed so the copy back from the card recreates it rather than
                 // writing into the old one.
@@ -301,7 +295,7 @@ namespace ALVENEX.Diagnosis
                 }
                 catch
                 {
-                    errorCopySD = false;
+                    copyBackOk = false;
                 }
 
                 // The returned copy is compared with the card hash, so the card read must
@@ -309,9 +303,9 @@ namespace ALVENEX.Diagnosis
                 hashOld = GetMD5String(srcPath, 1024 * 1024);
 
                 if (hashOld != hashNewSD)
-                    errorCopySD = false;
+                    copyBackOk = false;
                 else
-                    errorCopySD = true;
+                    copyBackOk = true;
 
                 // Both test files are removed whatever the outcome.
                 if (File.Exists(srcPath))
@@ -325,7 +319,7 @@ namespace ALVENEX.Diagnosis
                 }
 
                 // The card passes only if both directions of the round trip kept the hash.
-                result = (errorCopyMain && errorCopySD) ? true : false;
+                result = copyToCardOk && copyBackOk;
             }
 
             return result;

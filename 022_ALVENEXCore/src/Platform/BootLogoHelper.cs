@@ -14,13 +14,6 @@ namespace ALVENEX.Core.Platform
     public static class BootLogoHelper
     {
         #region Win32 API Const
-        /// <summary>
-        /// EmtryPtr is -1, the value CreateFile returns on failure. Both it and zero are treated as
-        /// a failed open.
-        /// </summary>
-        private static IntPtr EmtryPtr = new IntPtr(-1);
-        private static IntPtr NullPtr = new IntPtr(0);
-
         private const int FMD_IOCTL_READSECTOR = 0x00BB1000;
         private const int FMD_IOCTL_WRITESECTOR = 0x00BB1001;
         private const int FMD_IOCTL_ERASEBLOCK = 0x00BB1002;
@@ -95,7 +88,7 @@ namespace ALVENEX.Core.Platform
             // 0xC0000000 requests read and write access. Share mode 0 opens the device
             // exclusively.
             IntPtr GhFile = SelreFen.OS.Native.CreateFile("DSK1:", 0xC0000000, 0, 0, (uint)FileMode.Open, 0, 0);
-            if (GhFile == IntPtr.Zero || GhFile == EmtryPtr)
+            if (GhFile == IntPtr.Zero || GhFile == SelreFen.OS.Native.INVALID_HANDLE_VALUE)
                 return false;
             FLASH_INFO flashinfo = GetFlashInfo(GhFile);
 
@@ -124,7 +117,7 @@ namespace ALVENEX.Core.Platform
 
                 // No block past 17 is ever written. If too many blocks are bad, the update fails
                 // part-way.
-                if (blockIndex > 17)
+                if (blockIndex > IMG_END_BLOCK)
                 {
                     //writing too far
                     SelreFen.OS.Native.CloseHandle(GhFile);
@@ -155,7 +148,7 @@ namespace ALVENEX.Core.Platform
                 //compatiable with the broken block
                 blockIndex++;
 
-                if (blockIndex > 17)
+                if (blockIndex > IMG_END_BLOCK)
                 {
                     //writing too far, we can only write the 17 block at the last
                     SelreFen.OS.Native.CloseHandle(GhFile);
@@ -167,7 +160,7 @@ namespace ALVENEX.Core.Platform
                 {
                     ++blockIndex;
                     ++badblockCounter;
-                    if (blockIndex > 17)
+                    if (blockIndex > IMG_END_BLOCK)
                     {
                         //writing too far
                         SelreFen.OS.Native.CloseHandle(GhFile);
@@ -202,12 +195,12 @@ namespace ALVENEX.Core.Platform
         {
             //returns a whole structure with information
             int size = Marshal.SizeOf(typeof(FLASH_INFO));
-            int k = 0;
+            int bytesReturned = 0;
             byte[] input, output;
             input = new byte[size];
             output = new byte[5000];
 
-            int result = SelreFen.OS.Native.DeviceIoControl(GhFile, FMD_IOCTL_GETINFO, input, 0, output, 0, ref k, NullPtr);
+            int result = SelreFen.OS.Native.DeviceIoControl(GhFile, FMD_IOCTL_GETINFO, input, 0, output, 0, ref bytesReturned, IntPtr.Zero);
             FLASH_INFO info = (FLASH_INFO)ByteToStruct(input, typeof(FLASH_INFO));
             return info;
         }
@@ -221,7 +214,7 @@ namespace ALVENEX.Core.Platform
         {
             int sizeofsi = Marshal.SizeOf(typeof(SECTOR_INFO));
             byte[] blockdata = new byte[flashinfo.DwBytesPerBlock];
-            int k = 0;
+            int bytesReturned = 0;
             SECTOR_INFO[] si = new SECTOR_INFO[flashinfo.WSectorsPerBlock];
 
             int size = flashinfo.WDataBytesPerSector + 100;
@@ -239,7 +232,7 @@ namespace ALVENEX.Core.Platform
 
                 // Any failed sector read aborts the write before the erase, so the block is left
                 // as it was.
-                int result = SelreFen.OS.Native.DeviceIoControl(GhFile, FMD_IOCTL_READSECTOR, inputsize1, 0, outputsize, 1, ref k, NullPtr);
+                int result = SelreFen.OS.Native.DeviceIoControl(GhFile, FMD_IOCTL_READSECTOR, inputsize1, 0, outputsize, 1, ref bytesReturned, IntPtr.Zero);
                 if (result == 0)
                     return false;
                 si[i] = (SECTOR_INFO)ByteToStruct(outputsize, typeof(SECTOR_INFO));
@@ -247,8 +240,8 @@ namespace ALVENEX.Core.Platform
 
             //Erase Block
             byte[] p_bb = BitConverter.GetBytes(blockID);
-            int erarser = SelreFen.OS.Native.DeviceIoControl(GhFile, FMD_IOCTL_ERASEBLOCK, p_bb, 0, outputsize, 0, ref k, NullPtr);
-            if (erarser == 0)
+            int erased = SelreFen.OS.Native.DeviceIoControl(GhFile, FMD_IOCTL_ERASEBLOCK, p_bb, 0, outputsize, 0, ref bytesReturned, IntPtr.Zero);
+            if (erased == 0)
                 return false;
 
             //Update Block data
@@ -275,8 +268,8 @@ namespace ALVENEX.Core.Platform
                 System.Buffer.BlockCopy(tBlock, 0, outputsize, 0, tBlock.Length);
                 System.Buffer.BlockCopy(blockdata, dataCurrentPos, outputsize, sizeofsi, flashinfo.WDataBytesPerSector);
 
-                int kk = SelreFen.OS.Native.DeviceIoControl(GhFile, FMD_IOCTL_WRITESECTOR, inputsize1, 0, outputsize, 0, ref k, NullPtr);
-                if (kk == 0)
+                int written = SelreFen.OS.Native.DeviceIoControl(GhFile, FMD_IOCTL_WRITESECTOR, inputsize1, 0, outputsize, 0, ref bytesReturned, IntPtr.Zero);
+                if (written == 0)
                     return false;
 
                 dataCurrentPos = dataCurrentPos + flashinfo.WDataBytesPerSector;
@@ -329,16 +322,16 @@ namespace ALVENEX.Core.Platform
 
             byte[] p_bb = new byte[4];
             byte[] output = new byte[4];
-            int k = 0;
-            if (GhFile == System.IntPtr.Zero || GhFile == EmtryPtr)
+            int bytesReturned = 0;
+            if (GhFile == System.IntPtr.Zero || GhFile == SelreFen.OS.Native.INVALID_HANDLE_VALUE)
             {
                 return true;
             }
             p_bb = BitConverter.GetBytes(BlockID);
-            int result = SelreFen.OS.Native.DeviceIoControl(GhFile, FMD_IOCTL_GETBLOCKSTATUS, p_bb, 0, output, 0, ref k, NullPtr);
+            int result = SelreFen.OS.Native.DeviceIoControl(GhFile, FMD_IOCTL_GETBLOCKSTATUS, p_bb, 0, output, 0, ref bytesReturned, IntPtr.Zero);
 
             bbt = BitConverter.ToUInt32(output, 0);
-            IsBBT = bbt & (UInt32)0x02;
+            IsBBT = bbt & 0x02;
             if (IsBBT != 0)
                 return true;
             return false;
