@@ -49,9 +49,9 @@ namespace ALVENEX.UI.Documenting.Instrument
             _listBox.Visible = true;
 
             if (InstrumentManager.IsSearchState)
-                _listBox.TotalItemCount = (int)InstrumentManager.GetSearchInstrumentCount(searchCondition);
+                _listBox.TotalItemCount = InstrumentManager.GetSearchInstrumentCount(searchCondition);
             else
-                _listBox.TotalItemCount = (int)InstrumentManager.GetInstrumentCount();
+                _listBox.TotalItemCount = InstrumentManager.GetInstrumentCount();
 
             _listBox.Parent = this;
 
@@ -82,9 +82,9 @@ namespace ALVENEX.UI.Documenting.Instrument
                     // The count is re-read from the same source as before, and the scroll position
                     // goes back to 0 so it stays inside the shorter list.
                     if (InstrumentManager.IsSearchState)
-                        _listBox.TotalItemCount = (int)InstrumentManager.GetSearchInstrumentCount(searchCondition);
+                        _listBox.TotalItemCount = InstrumentManager.GetSearchInstrumentCount(searchCondition);
                     else
-                        _listBox.TotalItemCount = (int)InstrumentManager.GetInstrumentCount();
+                        _listBox.TotalItemCount = InstrumentManager.GetInstrumentCount();
                     _listBox.ScrollerPos = 0;
                     _listBox.Update();
                     selectedItems.Clear();

@@ -321,12 +321,12 @@ namespace ALVENEX.UI.Documenting.Print
       {//比较式仪表误差
         column5Width = column4Width = column3Width = column2Width = column1Width = 135 * scaleX;
         column5Width = 120 * scaleX;
-        lines.Add(new LineInfo(new TxtInfo(StringsManager.GetString("ATC_Task_Result_DetailData") + string.Format(" {0}", ((IError)ierror as TErrorInfo).ResultErrorUnitText), txtClr, column1Width + column2Width + column3Width + column4Width + column5Width)));
+        lines.Add(new LineInfo(new TxtInfo(StringsManager.GetString("ATC_Task_Result_DetailData") + string.Format(" {0}", (ierror as TErrorInfo).ResultErrorUnitText), txtClr, column1Width + column2Width + column3Width + column4Width + column5Width)));
         lines.Add(new LineInfo(new TxtInfo(string.Format("{0}\n{1}", StringsManager.GetString("ATC_Task_Setpoint"), inputUnit), txtClr, column1Width),
                                new TxtInfo(string.Format("{0}\n{1}", StringsManager.GetString("ATC_Task_Input"), inputUnit), txtClr, column2Width),
                                new TxtInfo(string.Format("{0}\n{1}", StringsManager.GetString("ATC_Task_Output_Indication"), outputUnit), txtClr, column3Width),
-                               new TxtInfo(string.Format("{0}\n{1}", StringsManager.GetString("ATC_Task_Error"), ((IError)ierror as TErrorInfo).AbsoluteErrorUnitText), txtClr, column4Width),
-                               new TxtInfo(string.Format("{0}\n{1}", StringsManager.GetString("ATC_Task_Error"), ((IError)ierror as TErrorInfo).ResultErrorUnitText), txtClr, column5Width)));
+                               new TxtInfo(string.Format("{0}\n{1}", StringsManager.GetString("ATC_Task_Error"), (ierror as TErrorInfo).AbsoluteErrorUnitText), txtClr, column4Width),
+                               new TxtInfo(string.Format("{0}\n{1}", StringsManager.GetString("ATC_Task_Error"), (ierror as TErrorInfo).ResultErrorUnitText), txtClr, column5Width)));
       }
       else
       {//非比较式仪表误差
@@ -334,20 +334,20 @@ namespace ALVENEX.UI.Documenting.Print
         {
           column5Width = column4Width = column3Width = column2Width = column1Width = 135 * scaleX;
           column5Width = 120 * scaleX;
-          lines.Add(new LineInfo(new TxtInfo(StringsManager.GetString("ATC_Task_Result_DetailData") + string.Format(" {0}", ((IError)ierror as TErrorInfo).ResultErrorUnitText), txtClr, column1Width + column2Width + column3Width + column4Width + column5Width)));
+          lines.Add(new LineInfo(new TxtInfo(StringsManager.GetString("ATC_Task_Result_DetailData") + string.Format(" {0}", (ierror as TErrorInfo).ResultErrorUnitText), txtClr, column1Width + column2Width + column3Width + column4Width + column5Width)));
           lines.Add(new LineInfo(new TxtInfo(string.Format("{0}\n{1}", StringsManager.GetString("ATC_Task_Setpoint"), inputUnit), txtClr, column1Width),
                                  new TxtInfo(string.Format("{0}\n{1}", StringsManager.GetString("ATC_Task_Input_Ref"), inputUnit), txtClr, column2Width),
                                  new TxtInfo(string.Format("{0}\n{1}", StringsManager.GetString("ATC_Task_Output_Indication"), outputUnit), txtClr, column3Width),
-                                 new TxtInfo(string.Format("{0}\n{1}", StringsManager.GetString("ATC_Task_Error"), ((IError)ierror as TErrorInfo).ResultErrorUnitText), txtClr, column4Width),
-                                 new TxtInfo(string.Format("{0}\n{1}", StringsManager.GetString("ATC_Task_Tolerance"), ((IError)ierror as TErrorInfo).ResultErrorUnitText), txtClr, column5Width)));
+                                 new TxtInfo(string.Format("{0}\n{1}", StringsManager.GetString("ATC_Task_Error"), (ierror as TErrorInfo).ResultErrorUnitText), txtClr, column4Width),
+                                 new TxtInfo(string.Format("{0}\n{1}", StringsManager.GetString("ATC_Task_Tolerance"), (ierror as TErrorInfo).ResultErrorUnitText), txtClr, column5Width)));
 
         }
         else
         {
           column5Width = column4Width = column3Width = column2Width = column1Width = 165 * scaleX;
           column5Width = 0;
-          resultErrorUnitStr = ((IError)ierror as TErrorInfo).ResultErrorUnitText;
-          lines.Add(new LineInfo(new TxtInfo(StringsManager.GetString("ATC_Task_Result_DetailData") + string.Format(" {0}", ((IError)ierror as TErrorInfo).ResultErrorUnitText), txtClr, column1Width + column2Width + column3Width + column4Width)));
+          resultErrorUnitStr = (ierror as TErrorInfo).ResultErrorUnitText;
+          lines.Add(new LineInfo(new TxtInfo(StringsManager.GetString("ATC_Task_Result_DetailData") + string.Format(" {0}", (ierror as TErrorInfo).ResultErrorUnitText), txtClr, column1Width + column2Width + column3Width + column4Width)));
           lines.Add(new LineInfo(new TxtInfo(string.Format("{0}\n{1}", StringsManager.GetString("ATC_Task_Setpoint"), inputUnit), txtClr, column1Width),
                                  new TxtInfo(string.Format("{0}\n{1}", StringsManager.GetString("ATC_Task_Input_Ref"), inputUnit), txtClr, column2Width),
                                  new TxtInfo(string.Format("{0}\n{1}", StringsManager.GetString("ATC_Task_Output_Indication"), outputUnit), txtClr, column3Width),

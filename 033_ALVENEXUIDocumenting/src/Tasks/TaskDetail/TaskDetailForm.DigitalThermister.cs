@@ -70,7 +70,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
                     // at least as many entries as there are contacts (one or two).
                     contactRunningPoints.Add(new TContactRunningPoint(
                         Guid.NewGuid(),
-                        ((TPoint)runnningPoints[i]).SetValue,
+                        runnningPoints[i].SetValue,
                        i == 0 ? ProcessDirection.UP : ProcessDirection.DOWN,
                         0,
                         false,

@@ -277,7 +277,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
 			lblDeviceSetting.Tapped += lblDeviceSetting_Tapped;
 			lblDeviceSetting.BackColor = ThemesManager.Theme.LabelBackClr;
 			lblDeviceSetting.Parent = pnl;
-			liDevice1 = new ucListItem { Size = new Size(530, 60), BindingObject = _firstInstrument as object };
+			liDevice1 = new ucListItem { Size = new Size(530, 60), BindingObject = _firstInstrument };
 			liDevice1.OnDrawItem += liDevice_OnDraw;
 			liDevice1.Tapped += liDevice_Tapped;
 			liDevice1.Parent = pnl;

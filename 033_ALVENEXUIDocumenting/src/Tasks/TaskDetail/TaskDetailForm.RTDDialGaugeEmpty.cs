@@ -174,7 +174,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             {
                 // _deviceStableTime is divided by 60 before the float cast. If it is an integer
                 // type the division truncates, e.g. 90 s gives 1, not 1.5.
-                ElectricityStabilityOptions elecStabilitOptions = new ElectricityStabilityOptions((float)_deviceStability, (float)(_deviceStableTime / 60));
+                ElectricityStabilityOptions elecStabilitOptions = new ElectricityStabilityOptions((float)_deviceStability, _deviceStableTime / 60);
                 ElectricitySettings.ChannelStabilityOptions = elecStabilitOptions;
 
                 //update

@@ -333,7 +333,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
                 // and equals an instrument LRV of 0. Pressure items never trigger a mismatch on
                 // the transfer function.
                 if (inst.InputInfo.Unit != pvUnit || (float)inst.InputInfo.Lrv != (float)Math.Round(lowerValue, inst.InputInfo.Decimals) ||
-                    (float)inst.InputInfo.Urv != (float)Math.Round(upperValue, inst.InputInfo.Decimals) || (inst.ProcesItem != HartProcessItem.Pressure && (int)inst.XferFunction.FunctionType != (int)hartCH.TransferFunction))
+                    (float)inst.InputInfo.Urv != (float)Math.Round(upperValue, inst.InputInfo.Decimals) || (inst.ProcesItem != HartProcessItem.Pressure && (int)inst.XferFunction.FunctionType != hartCH.TransferFunction))
                 {
                     DialogResult res = IMessageBox.Show(StringsManager.GetString("ATC_Task_Msg_AskToChangeHARTRange"), caption,
                         MessageBoxButtons.OKCancel, MessageBoxIcon.Question);
@@ -379,7 +379,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
                                 return false;
                             }
                         }
-                        if (inst.ProcesItem != HartProcessItem.Pressure && (int)inst.XferFunction.FunctionType != (int)hartCH.TransferFunction)
+                        if (inst.ProcesItem != HartProcessItem.Pressure && (int)inst.XferFunction.FunctionType != hartCH.TransferFunction)
                         {
                             if (!hartCH.SetTransferFunction(inst.XferFunction.FunctionType))
                             {
@@ -403,7 +403,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
                     // option gets whole minutes only. For example, 90 s gives 1 and 59 s gives 0.
                     // The tolerance passes through without the Celsius conversion used when
                     // saving.
-                    ElectricityStabilityOptions stabilityOptions = new ElectricityStabilityOptions((float)_deviceStability, (float)((ushort)_deviceStableTime / 60));
+                    ElectricityStabilityOptions stabilityOptions = new ElectricityStabilityOptions((float)_deviceStability, (ushort)_deviceStableTime / 60);
                     // Pressure items use the channel stability options. All other items use the
                     // electric stability options. Samples are then refreshed so the new options
                     // apply.

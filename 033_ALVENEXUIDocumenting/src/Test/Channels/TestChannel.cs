@@ -350,7 +350,7 @@ namespace ALVENEX.UI.Documenting.Test.Channels
                             targetValue,
                             settings.ControllerSlewRateCelsius,
                             curPoint.DwellTimeSeconds, null,
-                            (int)settings.ControllerStabilityTimeSeconds / 60, settings.ControllerStabilityTolerance, settings.ControllerTargetDeviation);
+                            settings.ControllerStabilityTimeSeconds / 60, settings.ControllerStabilityTolerance, settings.ControllerTargetDeviation);
 
                         // Logs the stability time before truncation, so the logged value can
                         // differ from the one sent.

@@ -253,7 +253,7 @@ namespace ALVENEX.UI.Documenting.Test.Methods
                             StartSetpointDwellTimer(readingIntervalSeconds);
                     }
                     LogHelper.WriteDebug(typeof(TestMethod), string.Format("AutoRunning: NextReading -> {0}, {1}, {2}",
-                        processRunningPoint != null ? (TValue)processRunningPoint.SetValue : (TValue)"null",
+                        processRunningPoint != null ? processRunningPoint.SetValue : (TValue)"null",
                         processRunningPoint != null ? processRunningPoint.ReadingIndex : -1,
                         readingIntervalSeconds));
                 }

@@ -104,7 +104,7 @@ namespace ALVENEX.UI.Documenting.Test.TestingViews
         /// Repeat indexes are zero-based but shown one-based: RepeatIndex 0 with SetValue 10 gives
         /// "&lt;repeats text&gt; 1: 10". A null point gives an empty title.
         /// </summary>
-        protected String GetModelessNumericBoxTitle(TRunningPoint runningPoint) { if (runningPoint != null) return String.Format("{0} {1}: {2}", StringsManager.GetString("ATC_Test_Repeats"), runningPoint.RepeatIndex + 1, ((ALVENEX.Documenting.Types.TPoint)runningPoint).SetValue.ToString()); else return String.Empty; }
+        protected String GetModelessNumericBoxTitle(TRunningPoint runningPoint) { if (runningPoint != null) return String.Format("{0} {1}: {2}", StringsManager.GetString("ATC_Test_Repeats"), runningPoint.RepeatIndex + 1, runningPoint.SetValue.ToString()); else return String.Empty; }
     }
 
     internal abstract class ucChannelTestingView : ucTestingView

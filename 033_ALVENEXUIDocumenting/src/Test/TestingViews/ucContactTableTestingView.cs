@@ -285,7 +285,7 @@ namespace ALVENEX.UI.Documenting.Test.TestingViews
                     // state: Off goes to the open column and On goes to the close column.
                     foreach (TRunningContactResultPoint runningResultPoint in repeatResultPoints.Values)
                     {
-                        TContactRunningPoint actPoint = runningResultPoint.RunningPoint as TContactRunningPoint;
+                        TContactRunningPoint actPoint = runningResultPoint.RunningPoint;
                         TContactResultPoint resultPoint = runningResultPoint.ContactResultPoint;
                         statusColumn = actPoint.ProcessIndex * 2 + (resultPoint.SWState == SwitchStatus.Open ? 1 : 2);
                         Table.SetCellText(startRow + repeatIndex, statusColumn, resultPoint.ActionValue.ToString());

@@ -151,7 +151,7 @@ namespace ALVENEX.UI.Documenting.Test.TestingViews
                     if (point.RecordAble && point is TProcessRunningPoint)
                     {
                         TProcessRunningPoint processPoint = point as TProcessRunningPoint;
-                        TableRow r = Table.AddRow(40, ((ALVENEX.Documenting.Types.TPoint)point).SetValue.ToString());
+                        TableRow r = Table.AddRow(40, point.SetValue.ToString());
                         // Flag holds the reading index within the point, and row and point
                         // reference each other. Only the first row is bound back from the point,
                         // so GetCorrespondingRow and the stability handler land on it.
@@ -189,7 +189,7 @@ namespace ALVENEX.UI.Documenting.Test.TestingViews
             if (ch != null)
             {
                 TableCell cell = sender as TableCell;
-                _ClickedRow = cell != null ? cell.Row as TableRow : null;
+                _ClickedRow = cell != null ? cell.Row : null;
                 if (_ClickedRow != null)
                 {
                     TRunningPoint point = _ClickedRow.BindingObject as TRunningPoint;

@@ -176,7 +176,7 @@ namespace ALVENEX.UI.Documenting.Test.TestingViews
       if (testChannel != null)
       {
         TableCell clickeCell = sender as TableCell;
-        _ClickedRow = clickeCell != null ? clickeCell.Row as TableRow : null;
+        _ClickedRow = clickeCell != null ? clickeCell.Row : null;
 
         // Only the active row accepts input. Clicks on other rows return here, so the else branch
         // further down that uses the non-advancing handler can only be reached if CurrentRow

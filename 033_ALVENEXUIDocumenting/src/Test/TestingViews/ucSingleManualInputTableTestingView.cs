@@ -208,7 +208,7 @@ namespace ALVENEX.UI.Documenting.Test.TestingViews
             if (ch != null)
             {
                 ALVENEX.Windows.Forms.TableCell cell = sender as ALVENEX.Windows.Forms.TableCell;
-                _ClickedRow = (cell != null)?cell.Row as ALVENEX.Windows.Forms.TableRow:null;
+                _ClickedRow = (cell != null)?cell.Row:null;
                 ALVENEX.Documenting.Runtime.TRunningPoint pt = (_ClickedRow != null)?_ClickedRow.BindingObject as ALVENEX.Documenting.Runtime.TRunningPoint:null;
                 ALVENEX.Documenting.Runtime.TRunningProcessResultPoint rpt = RunningInfo.FirstRunningResultPointList[pt];
 

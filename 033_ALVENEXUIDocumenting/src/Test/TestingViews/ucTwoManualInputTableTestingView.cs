@@ -214,7 +214,7 @@ namespace ALVENEX.UI.Documenting.Test.TestingViews
 					string.Format("{0} {1}", StringsManager.GetString("ATC_Test_Repeats"), i + 1)
 				});
                 this.Table.MergeCells(repeatsRow[0], 1, 6);
-                this.Table.SetRowText(repeatsRow.Number, null as string[], null as Font, Color.Empty, ThemesManager.Theme.ListDarkBackClr);
+                this.Table.SetRowText(repeatsRow.Number, null, null, Color.Empty, ThemesManager.Theme.ListDarkBackClr);
 
                 List<TRunningPoint> repeatsRunningPoints = this.RunningInfo.RunningPoints[i];
                 foreach (TRunningPoint takePoint in repeatsRunningPoints)
@@ -242,7 +242,7 @@ namespace ALVENEX.UI.Documenting.Test.TestingViews
                                 // BindingObject.
                                 for (int j = 1; j < processPoint.ReadingCount; j++)
                                 {
-                                    TableRow readRow = this.Table.AddRow(40, null as string[]);
+                                    TableRow readRow = this.Table.AddRow(40, null);
                                     readRow.Flag = j;
                                     readRow.BindingObject = takePoint;
                                 }
@@ -271,7 +271,7 @@ namespace ALVENEX.UI.Documenting.Test.TestingViews
             if (currentTestChannel != null)
             {
                 TableCell clickedCell = sender as TableCell;
-                _ClickedRow = clickedCell != null ? (clickedCell.Row as TableRow) : null;
+                _ClickedRow = clickedCell != null ? clickedCell.Row : null;
 
                 // 获取当前选中的运行点
                 TRunningPoint selectedRunningPoint = _ClickedRow != null ? (_ClickedRow.BindingObject as TRunningPoint) : null;
@@ -381,7 +381,7 @@ namespace ALVENEX.UI.Documenting.Test.TestingViews
             if (currentTestChannel != null)
             {
                 TableCell clickedCell = sender as TableCell;
-                _ClickedRow = clickedCell != null ? (clickedCell.Row as TableRow) : null;
+                _ClickedRow = clickedCell != null ? clickedCell.Row : null;
 
                 // 获取当前选中的运行点
                 TRunningPoint selectedRunningPoint = _ClickedRow != null ? (_ClickedRow.BindingObject as TRunningPoint) : null;
