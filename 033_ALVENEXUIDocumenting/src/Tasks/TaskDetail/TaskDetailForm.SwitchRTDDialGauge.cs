@@ -17,7 +17,7 @@ using ALVENEX.Windows.Forms;
 using ALVENEX.Resources;
 using ALVENEX.UI.Documenting.Tasks.Profile;
 using ALVENEX.UI.Documenting.Test;
-using NewtonSoft = Newtonsoft.Json;
+using Newtonsoft.Json;
 using ALVENEX.Documenting.DataAccess;
 using ALVENEX.Module.Electric;
 using ALVENEX.Core.Module;
@@ -306,7 +306,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             {
                 using (StreamReader f = new StreamReader(RTDDialGaugeTaskProfile.FILEPATH))
                 {
-                    NewtonSoft.JsonSerializer jsonSerializer = new NewtonSoft.JsonSerializer();
+                    JsonSerializer jsonSerializer = new JsonSerializer();
                     // The 'as' cast gives null if the file holds something else, and the defaults
                     // are then kept.
                     _rtdDialGuageProfile = jsonSerializer.Deserialize(f, typeof(RTDDialGaugeTaskProfile)) as RTDDialGaugeTaskProfile ?? new RTDDialGaugeTaskProfile();
@@ -535,7 +535,7 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             // Passing false overwrites the profile file instead of appending to it.
             using (StreamWriter f = new StreamWriter(RTDDialGaugeTaskProfile.FILEPATH, false))
             {
-                NewtonSoft.JsonSerializer jsonSerializer = new NewtonSoft.JsonSerializer();
+                JsonSerializer jsonSerializer = new JsonSerializer();
                 jsonSerializer.Serialize(f, _rtdDialGuageProfile);
             }
         }
