@@ -192,16 +192,16 @@ namespace ALVENEX.UI.SmartDiagnosisCenter
                 {
                     byte[] usrbuf = new byte[fsUser.Length];
                     fsUser.Read(usrbuf, 0, usrbuf.Length);
-                    string strT = Encoding.UTF8.GetString(usrbuf, 0, usrbuf.Length);
+                    string fileText = Encoding.UTF8.GetString(usrbuf, 0, usrbuf.Length);
                     fsUser.Close();
                     // CRLF becomes LF before the split, so it doesn't leave an empty entry between
                     // the two characters. TrimEnd drops the trailing newline so no blank last
                     // entry appears.
-                    StringBuilder strB1 = new StringBuilder(strT.Replace("\r\n", "\n"));
-                    string[] items1 = strB1.ToString().TrimEnd('\n').Split(new char[] { '\r', '\n' });
-                    for (int i = 0; i < items1.Length; ++i)
+                    StringBuilder text = new StringBuilder(fileText.Replace("\r\n", "\n"));
+                    string[] lines = text.ToString().TrimEnd('\n').Split(new char[] { '\r', '\n' });
+                    for (int i = 0; i < lines.Length; ++i)
                     {
-                        logs.Add(items1[i]);
+                        logs.Add(lines[i]);
                     }
                 }
             }

@@ -110,16 +110,16 @@ namespace ALVENEX.UI.SmartDiagnosisCenter
                 {
                     byte[] buffer = new byte[(int)stream_toRead.Length];
                     stream_toRead.Read(buffer, 0, buffer.Length);
-                    string str1 = System.Text.Encoding.UTF8.GetString(buffer, 0, buffer.Length);
+                    string fileText = System.Text.Encoding.UTF8.GetString(buffer, 0, buffer.Length);
                     stream_toRead.Close();
-                    string str = str1.Replace("\r\n", "\n");
-                    foreach (string str2 in str.TrimEnd('\n').Split(new char[2]
+                    string text = fileText.Replace("\r\n", "\n");
+                    foreach (string line in text.TrimEnd('\n').Split(new char[2]
 					{
 						'\r',
 						'\n'
 					}))
                     {
-                        stringList.Add(str2);
+                        stringList.Add(line);
                     }
                 }
                 else

@@ -40,12 +40,12 @@ namespace ALVENEX.UI.SmartDiagnosisCenter.DiagnosisFuncs
             {
                 buf = new byte[eachReadLength];
 
-                long num = 0;
+                long offset = 0;
                 // Full chunks are read while at least one whole chunk remains. For a file that is
                 // an exact multiple of the chunk size, such as 2 MB with 1 MB chunks, the loop
-                // ends with num equal to the length. The final block is then empty, which
+                // ends with offset equal to the length. The final block is then empty, which
                 // TransformFinalBlock accepts.
-                while (num <= fs.Length - eachReadLength)
+                while (offset <= fs.Length - eachReadLength)
                 {
                     var targetBuf = new byte[buf.Length];
                     bytesRead = fs.Read(buf, 0, eachReadLength);
@@ -53,11 +53,11 @@ namespace ALVENEX.UI.SmartDiagnosisCenter.DiagnosisFuncs
                     // targetBuf only receives a copy, and the digest comes from
                     // hashAlgorithm.Hash.
                     hashAlgorithm.TransformBlock(buf, 0, bytesRead, targetBuf, 0);
-                    num += bytesRead;
+                    offset += bytesRead;
                 }
                 // The remainder is always smaller than eachReadLength, so it fits in buf and in an
                 // int.
-                int length = (int) (fs.Length - num);
+                int length = (int) (fs.Length - offset);
                 bytesRead = fs.Read(buf, 0, length);
                 hashAlgorithm.TransformFinalBlock(buf, 0, bytesRead);
             }
@@ -93,10 +93,10 @@ namespace ALVENEX.UI.SmartDiagnosisCenter.DiagnosisFuncs
             {
                 var buf = new byte[eachReadLength];
 
-                long num = 0;
+                long offset = 0;
                 // Uses the same chunk arithmetic as GetMD5String. Example: 2.5 MB with 1 MB chunks
                 // gives two full writes, then a 0.5 MB tail.
-                while (num <= fromStream.Length - eachReadLength)
+                while (offset <= fromStream.Length - eachReadLength)
                 {
                     bytesRead = fromStream.Read(buf, 0, eachReadLength);
                     toStream.Write(buf, 0, eachReadLength);
@@ -104,11 +104,11 @@ namespace ALVENEX.UI.SmartDiagnosisCenter.DiagnosisFuncs
                     // Keeps the write position in step with the read position, so each chunk lands
                     // at the same offset in the target as in the source.
                     toStream.Position = fromStream.Position;
-                    num += bytesRead;
+                    offset += bytesRead;
                 }
 
                 // The tail is under one chunk and may be zero bytes long.
-                int length = (int) (fromStream.Length - num);
+                int length = (int) (fromStream.Length - offset);
                 bytesRead = fromStream.Read(buf, 0, length);
                 toStream.Write(buf, 0, length);
                 toStream.Flush();

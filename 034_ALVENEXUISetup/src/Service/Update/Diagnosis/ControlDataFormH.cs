@@ -324,11 +324,11 @@ namespace ALVENEX.UI.Setup.Service.Update.Diagnosis
                 {
                     // The value is rounded to the controller's decimals and passed through float
                     // before it is stored and sent.
-                    var tmp = (float)Math.Round(nb.Value, controller.Decimals);
-                    LogHelper.WriteInfo(typeof(ControlDataFormH), string.Format("SetTemperature:{0}{1}", tmp, controller.TemperatureUnit.Name));
+                    var setpoint = (float)Math.Round(nb.Value, controller.Decimals);
+                    LogHelper.WriteInfo(typeof(ControlDataFormH), string.Format("SetTemperature:{0}{1}", setpoint, controller.TemperatureUnit.Name));
                     // The setpoint is kept even while stopped and used when Start is pressed in
                     // Auto mode. Until it is edited, Start in Auto sends 0.
-                    targetValue = tmp;
+                    targetValue = setpoint;
                     this.lblSVSet.TailText = targetValue + controller.TemperatureUnit.Name;
 
                     if (controller.Status!= ALVENEX.Module.Controller.ControlStatus.Measure)
