@@ -152,8 +152,7 @@ namespace ALVENEX.UI.Setup.Communication
                                        new IWaitingMessageBox.BackgroundCallback(
                                            (IWaitingMessageBox msgBox) =>
                                            {
-                                               bool flag = Entity.Connect(this.ssid, 3);
-                                               if (flag == false)
+                                               if (!Entity.Connect(this.ssid, 3))
                                                {
                                                    return DialogResult.Cancel;
                                                }

@@ -171,8 +171,7 @@ namespace ALVENEX.UI.Setup.Communication {
                 // Connect runs only after the open callback reports true, and the callback result
                 // must be a bool. On false, nothing connects.
                 WLAN.AsyncOpen(delegate(object obj) {
-                    bool b = (bool)obj;
-                    if (b) {
+                    if ((bool)obj) {
                         WLAN.AsyncConnect(null);
                     }
                 });

@@ -116,8 +116,7 @@ namespace ALVENEX.UI.Setup.Communication
                         // connects only when it is true.
                         WLAN.AsyncOpen((obj) =>
                         {
-                            bool state = (bool)obj;
-                            if (state)
+                            if ((bool)obj)
                             {
                                 WLAN.AsyncConnect(null);
                             }

@@ -397,8 +397,7 @@ namespace ALVENEX.Windows.Forms
 				// copy so it alone is disposed, never the caller's Image.
 				if (!this.Enabled)
 				{
-					Bitmap tmp = ALVENEX.Windows.Drawing.ImageConverter.ConvertToGray(img);
-					img = tmp;
+					img = ALVENEX.Windows.Drawing.ImageConverter.ConvertToGray(img);
 
 					mock = true;
 				}

@@ -177,8 +177,6 @@ namespace ALVENEX.UI.Setup.Service.ElectricalCalibration
             // Records the nominal 100 Ω that GetNewR0 scales from.
             this.calData.Actuals = new float[] { 100 };
             
-            bool flag;
-
             // The success or failure shown to the user depends only on this write, to the slot for
             // the current role.
             if (!Electricity.Commands.SetCJCRTDR0(GetCjcChannelCode(this.ChCJC, this.calRole), this.calData.CalPoints[0]))
@@ -189,8 +187,7 @@ namespace ALVENEX.UI.Setup.Service.ElectricalCalibration
             {
                 // For any role other than User, the same R0 is also written to the User slot, so both
                 // slots hold one value. The result of that second write is not checked.
-                flag = this.calRole != CalibrationRole.User;
-                if (flag)
+                if (this.calRole != CalibrationRole.User)
                 {
                     Electricity.Commands.SetCJCRTDR0(GetCjcChannelCode(this.ChCJC, CalibrationRole.User), this.calData.CalPoints[0]);
                 }

@@ -319,7 +319,7 @@ namespace ALVENEX.UI.Setup.Service.Update.Diagnosis
                 nb.HighLimit = Math.Round(ALVENEX.Module.Controller.Controller.Entity.SetpointUpper, controller.Decimals);
                 nb.Message = string.Format("({0} ~ {1}) {2}", TextConverter.Format(nb.LowLimit, controller.Decimals), TextConverter.Format(nb.HighLimit, controller.Decimals), controller.UnitName);//设定点
                 nb.Title = StringsManager.GetString("ATC_SetPoint");//设定点
-                bool flag= nb.IsDeviVisible = controller.CtrlOptions.IsSemiAutoControlOpen;   //半自动控制界面
+                nb.IsDeviVisible = controller.CtrlOptions.IsSemiAutoControlOpen;   //半自动控制界面
                 if (nb.ShowDialog() == DialogResult.OK)
                 {
                     // The value is rounded to the controller's decimals and passed through float
