@@ -276,13 +276,13 @@ namespace ALVENEX.UI.Setup.Service.ElectricalCalibration
             {
                 float chAR0 = float.NaN;
                 float chBR0 = float.NaN;
-                float chAR100 = float.NaN;
-                float chR100 = float.NaN;
-                float chCAR100 = float.NaN;
-                float chCBR100 = float.NaN;
+                float chAR0User = float.NaN;
+                float chBR0User = float.NaN;
+                float refR0 = float.NaN;
+                float refR0User = float.NaN;
                 // Only chAR0 or chBR0 is used as the factory value for the selected channel. The
                 // other outputs are ignored.
-                Electricity.Commands.GetCJCRTDR0(out chAR0, out chBR0, out chAR100, out chR100, out chCAR100, out chCBR100);
+                Electricity.Commands.GetCJCRTDR0(out chAR0, out chBR0, out chAR0User, out chBR0User, out refR0, out refR0User);
                 float Act = float.NaN;
                 switch (this.ChCJC)
                 {
