@@ -54,7 +54,7 @@ namespace ALVENEX.Windows.Forms
 		/// </summary>
 		public event EventHandler Tapped;
 
-		private EventHandler bh;
+		private EventHandler textChangedHandler;
 		/// <summary>
 		///  引发 <see cref="Text"/> 更改事件。
 		/// </summary>
@@ -62,11 +62,11 @@ namespace ALVENEX.Windows.Forms
 		{
 			add
 			{
-				bh += value;
+				textChangedHandler += value;
 			}
 			remove
 			{
-				bh -= value;
+				textChangedHandler -= value;
 			}
 		}
 
@@ -168,9 +168,9 @@ namespace ALVENEX.Windows.Forms
 
 					// TextChanged fires only when the value really differs, and after the caret
 					// has been moved.
-					if (bh != null)
+					if (textChangedHandler != null)
 					{
-						bh(this, EventArgs.Empty);
+						textChangedHandler(this, EventArgs.Empty);
 					}
 				}
 			}

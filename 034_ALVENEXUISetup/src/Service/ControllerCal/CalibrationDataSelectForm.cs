@@ -164,7 +164,7 @@ namespace ALVENEX.UI.Setup.Service.ControllerCal
                 else
                     top = listItem.Height - 4;
             }
-            Rectangle rect1 = new Rectangle(rectLeft, top, rectWidth, textHeight);
+            Rectangle textRect = new Rectangle(rectLeft, top, rectWidth, textHeight);
             if (!string.IsNullOrEmpty(text))
             {
                 bool newFontCreated = false;
@@ -172,7 +172,7 @@ namespace ALVENEX.UI.Setup.Service.ControllerCal
                 // Shrinks by 1 pt until the text fits 95% of the width, stopping below 10 pt.
                 if (listItem.AutoAdjustmentFont)
                 {
-                    while (textSize.Width > rect1.Width * 0.95f || textSize.Height > textHeight)
+                    while (textSize.Width > textRect.Width * 0.95f || textSize.Height > textHeight)
                     {
                         if (font.Size < 10) break;
                         Font oldFont = font;
@@ -193,7 +193,7 @@ namespace ALVENEX.UI.Setup.Service.ControllerCal
                 }
                 StringFormat sf = new StringFormat();
                 sf.Alignment = StringAlignment.Near;
-                g.DrawString(text, font, textBrush, rect1, sf);
+                g.DrawString(text, font, textBrush, textRect, sf);
                 if (newFontCreated)
                 {
                     font.Dispose();
