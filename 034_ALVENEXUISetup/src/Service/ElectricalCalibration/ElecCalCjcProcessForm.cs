@@ -177,8 +177,6 @@ namespace ALVENEX.UI.Setup.Service.ElectricalCalibration
             // Records the nominal 100 Ω that GetNewR0 scales from.
             this.calData.Actuals = new float[] { 100 };
             
-            bool flag;
-
             // The success or failure shown to the user depends only on this write, to the slot for
             // the current role.
             if (!Electricity.Commands.SetCJCRTDR0(GetCjcChannelCode(this.ChCJC, this.calRole), this.calData.CalPoints[0]))
@@ -189,8 +187,7 @@ namespace ALVENEX.UI.Setup.Service.ElectricalCalibration
             {
                 // For any role other than User, the same R0 is also written to the User slot, so both
                 // slots hold one value. The result of that second write is not checked.
-                flag = this.calRole != CalibrationRole.User;
-                if (flag)
+                if (this.calRole != CalibrationRole.User)
                 {
                     Electricity.Commands.SetCJCRTDR0(GetCjcChannelCode(this.ChCJC, CalibrationRole.User), this.calData.CalPoints[0]);
                 }
@@ -279,13 +276,13 @@ namespace ALVENEX.UI.Setup.Service.ElectricalCalibration
             {
                 float chAR0 = float.NaN;
                 float chBR0 = float.NaN;
-                float chAR100 = float.NaN;
-                float chR100 = float.NaN;
-                float chCAR100 = float.NaN;
-                float chCBR100 = float.NaN;
+                float chAR0User = float.NaN;
+                float chBR0User = float.NaN;
+                float refR0 = float.NaN;
+                float refR0User = float.NaN;
                 // Only chAR0 or chBR0 is used as the factory value for the selected channel. The
                 // other outputs are ignored.
-                Electricity.Commands.GetCJCRTDR0(out chAR0, out chBR0, out chAR100, out chR100, out chCAR100, out chCBR100);
+                Electricity.Commands.GetCJCRTDR0(out chAR0, out chBR0, out chAR0User, out chBR0User, out refR0, out refR0User);
                 float Act = float.NaN;
                 switch (this.ChCJC)
                 {

@@ -319,16 +319,16 @@ namespace ALVENEX.UI.Setup.Service.Update.Diagnosis
                 nb.HighLimit = Math.Round(ALVENEX.Module.Controller.Controller.Entity.SetpointUpper, controller.Decimals);
                 nb.Message = string.Format("({0} ~ {1}) {2}", TextConverter.Format(nb.LowLimit, controller.Decimals), TextConverter.Format(nb.HighLimit, controller.Decimals), controller.UnitName);//设定点
                 nb.Title = StringsManager.GetString("ATC_SetPoint");//设定点
-                bool flag= nb.IsDeviVisible = controller.CtrlOptions.IsSemiAutoControlOpen;   //半自动控制界面
+                nb.IsDeviVisible = controller.CtrlOptions.IsSemiAutoControlOpen;   //半自动控制界面
                 if (nb.ShowDialog() == DialogResult.OK)
                 {
                     // The value is rounded to the controller's decimals and passed through float
                     // before it is stored and sent.
-                    var tmp = (float)Math.Round(nb.Value, controller.Decimals);
-                    LogHelper.WriteInfo(typeof(ControlDataFormH), string.Format("SetTemperature:{0}{1}", tmp, controller.TemperatureUnit.Name));
+                    var setpoint = (float)Math.Round(nb.Value, controller.Decimals);
+                    LogHelper.WriteInfo(typeof(ControlDataFormH), string.Format("SetTemperature:{0}{1}", setpoint, controller.TemperatureUnit.Name));
                     // The setpoint is kept even while stopped and used when Start is pressed in
                     // Auto mode. Until it is edited, Start in Auto sends 0.
-                    targetValue = tmp;
+                    targetValue = setpoint;
                     this.lblSVSet.TailText = targetValue + controller.TemperatureUnit.Name;
 
                     if (controller.Status!= ALVENEX.Module.Controller.ControlStatus.Measure)
