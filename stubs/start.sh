@@ -19,11 +19,11 @@ ROOT="$(cd "$(dirname "$0")/.." && pwd)"
 PROGRAM="${1:?usage: stubs/start.sh <ALVENEX|App.InitialRegistry|App.Updater|ScreenSaver|Tool.MBoardCheck> [args]}"
 shift
 case "$PROGRAM" in
-    ALVENEX) PROJ=012_ALVENEX ;;
-    App.InitialRegistry) PROJ=003_AppInitialRegistry ;;
-    App.Updater) PROJ=004_AppUpdater ;;
-    ScreenSaver) PROJ=037_ScreenSaver ;;
-    Tool.MBoardCheck) PROJ=038_Tool ;;
+    ALVENEX) PROJ=ALVENEX ;;
+    App.InitialRegistry) PROJ=App.InitialRegistry ;;
+    App.Updater) PROJ=App.Updater ;;
+    ScreenSaver) PROJ=ScreenSaver ;;
+    Tool.MBoardCheck) PROJ=Tool ;;
     *) echo "unknown program $PROGRAM" >&2; exit 2 ;;
 esac
 BIN="$ROOT/$PROJ/bin/Debug"
@@ -44,11 +44,11 @@ bash "$ROOT/stubs/build.sh"
 DATA="${ALVENEX_DATA:-$ROOT/run}"
 mkdir -p "$DATA/FlashDisk/ALVENEX" "$DATA/Hard Disk" "$DATA/Storage_Card" "$DATA/Temp" "$DATA/Windows" "$DATA/.ports"
 DATA="$(cd "$DATA" && pwd)"
-for proj in 003_AppInitialRegistry 004_AppUpdater 037_ScreenSaver 038_Tool 012_ALVENEX; do
+for proj in App.InitialRegistry App.Updater ScreenSaver Tool ALVENEX; do
     [ -d "$ROOT/$proj/bin/Debug" ] && cp -a "$ROOT/$proj/bin/Debug/." "$DATA/FlashDisk/ALVENEX/"
 done
 mkdir -p "$DATA/FlashDisk/ALVENEX/registry"
-[ -d "$ROOT/003_AppInitialRegistry/bin/Debug" ] && cp -a "$ROOT/003_AppInitialRegistry/bin/Debug/." "$DATA/FlashDisk/ALVENEX/registry/"
+[ -d "$ROOT/App.InitialRegistry/bin/Debug" ] && cp -a "$ROOT/App.InitialRegistry/bin/Debug/." "$DATA/FlashDisk/ALVENEX/registry/"
 cp "$ROOT/stubs/build/explorer.exe" "$DATA/Windows/"
 # The CE image's memory-access driver beside the program (RAW1:, loaded through the device manager): only its
 # file is here, the WindowsCE stand-in's device manager serves the device.

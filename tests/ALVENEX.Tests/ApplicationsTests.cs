@@ -20,7 +20,7 @@ namespace ALVENEX.Tests
         public void LoadsOnlyTheAppDllsApplicationsSettingMakesVisible()
         {
             // The app DLLs as the build puts them beside the program.
-            string built = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../012_ALVENEX/bin/Debug/Applications"));
+            string built = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../ALVENEX/bin/Debug/Applications"));
             Directory.CreateDirectory(Applications.APPLICATIONS_ROOTPATH);
             File.Copy(Path.Combine(built, "ALVENEX.Apps.Dehumidification.dll"), Path.Combine(Applications.APPLICATIONS_ROOTPATH, "ALVENEX.Apps.Dehumidification.dll"));
             string setting = Applications.APPLICATIONS_ROOTPATH + "\\Applications.setting";
