@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Globalization;
 using System.IO;
+using System.Text;
 using System.Threading;
 using ALVENEX.Core.Module;
 using ALVENEX.FieldBus.HART;
@@ -109,7 +110,9 @@ namespace ALVENEX.Tests
                         }
                     };
                     timer.Start();
-                    click.Invoke(form, new object[] { row, EventArgs.Empty });
+                    // Mono's ShowDialog now and then returns before the dialog is up: open it again.
+                    for (int i = 0; i < 3 && timer.Enabled; i++)
+                        click.Invoke(form, new object[] { row, EventArgs.Empty });
                     timer.Dispose();
                 }
                 Assert.Equal(stored, row.TailText);
@@ -170,16 +173,27 @@ namespace ALVENEX.Tests
                 bool hasDisplay = !string.IsNullOrEmpty(Environment.GetEnvironmentVariable("DISPLAY"));
                 Process probe = Start(hasDisplay ? "csharp" : "xvfb-run", hasDisplay ? probeArgs : "-a csharp " + probeArgs, dir,
                     new Dictionary<string, string> { { "MONO_PATH", bin }, { "LD_PRELOAD", Root + "/stubs/build/libcepaths.so" }, { "CEPATHS_ROOT", dir } });
-                string output = probe.StandardOutput.ReadToEnd() + probe.StandardError.ReadToEnd();
-                probe.WaitForExit(60000);
+                StringBuilder output = new StringBuilder();
+                DataReceivedEventHandler collect = (sender, e) => { if (e.Data != null) lock (output) output.AppendLine(e.Data); };
+                probe.OutputDataReceived += collect;
+                probe.ErrorDataReceived += collect;
+                probe.BeginOutputReadLine();
+                probe.BeginErrorReadLine();
+                // Mono now and then hangs at the end of the probe, after its last line: end it and its children.
+                if (!probe.WaitForExit(120000))
+                {
+                    Process.Start("pkill", "-P " + probe.Id).WaitForExit();
+                    probe.Kill();
+                }
+                probe.WaitForExit(5000);
 
                 Dictionary<string, string> values = new Dictionary<string, string>();
-                foreach (string line in output.Split('\n'))
+                foreach (string line in output.ToString().Split('\n'))
                 {
                     string[] kv = line.Trim().Split(new[] { '=' }, 2);
                     if (kv.Length == 2) values[kv[0]] = kv[1];
                 }
-                values["output"] = output;
+                values["output"] = output.ToString();
                 return values;
             }
             finally

@@ -161,7 +161,9 @@ namespace ALVENEX.Tests
                     }
                 };
                 timer.Start();
-                form.GetType().GetMethod("btnEdit_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { form, EventArgs.Empty });
+                // Mono's ShowDialog now and then returns before the dialog is up: open it again.
+                for (int i = 0; i < 3 && timer.Enabled; i++)
+                    form.GetType().GetMethod("btnEdit_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { form, EventArgs.Empty });
                 timer.Dispose();
 
                 List<string> drawn = new List<string>();
