@@ -306,13 +306,15 @@ namespace ALVENEX.SDC
                 && (sdcMainForm.IsRunning == true)
                 && (sdcMainForm.IsDisposed == false))
             {
+                // The string is copied from the native pointer here, on the calling thread, before the
+                // UI post is queued.
+                String errorDeviceStatusMessage = Marshal.PtrToStringUni(descriptString);
                 sdcMainForm.BeginInvoke(
                     new ALVENEX.SDCControls.Forms.MethodInvoker(
                         delegate()
                         {
                             String errorDeviceStatusTitle = SDCControlResourceManager.GetString("SDC_Error_Device_Status_Title");
 
-                            String errorDeviceStatusMessage = Marshal.PtrToStringUni(descriptString);
                             if (!string.IsNullOrEmpty(errorDeviceStatusMessage))
                             {
                                 IExceptionBox.Show(errorDeviceStatusMessage, errorDeviceStatusTitle);

@@ -1,5 +1,11 @@
+using System;
 using System.Collections.Generic;
+using System.Reflection;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
 using ALVENEX.SDC;
+using ALVENEX.SDCControls.Forms;
+using ALVENEX.UI.Components;
 using SDCModule;
 using SDCModule.SDCDrawClass;
 using Xunit;
@@ -19,6 +25,36 @@ namespace ALVENEX.Tests
             // The value shown is the one read back from the device after command 35.
             Assert.Equal("150 degC", values["urv"]);
         }
+
+        [Fact]
+        public void SDCManagerNotificationsShowTheDeviceStatusText()
+        {
+            Dictionary<string, string> values = BoardRig.Run("ALVENEX.Tests.SDCProbe.Notify();", "block=50\n");
+            Assert.True(values.ContainsKey("status") && values["status"] == "Primary variable out of limits", values["output"]);
+        }
+    }
+
+    /// <summary>A manager whose notifications reach the session's main form, as while the form is shown.</summary>
+    public class SDCNotifyProbe : SDCManager
+    {
+        public void Notify()
+        {
+            sdcMainForm = SDCMainForm.SDCMainFormInstance;
+            IntPtr handle = sdcMainForm.Handle;
+            sdcMainForm.IsRunning = true;
+            bool isIgnore = false;
+            uint ignoreCount = 0;
+            // As from the engine: the text is freed when the callback returns, before the UI thread runs.
+            IntPtr text = Marshal.StringToHGlobalUni("Primary variable out of limits");
+            NotifyUIAbnormalDeviceStatus(text, ref isIgnore, ref ignoreCount);
+            Marshal.FreeHGlobal(text);
+            Application.DoEvents();
+            FieldInfo message = typeof(IExceptionBox).GetField("Message", BindingFlags.NonPublic | BindingFlags.Instance);
+            foreach (Form open in Application.OpenForms)
+            {
+                if (open is IExceptionBox) BoardRig.Print("status", message.GetValue(open));
+            }
+        }
     }
 
     /// <summary>Starts an SDC session as its caller does (the connecting dialog closes itself once the device is read) and writes the upper range value.</summary>
@@ -37,6 +73,15 @@ namespace ALVENEX.Tests
             variable.InitialVariable();
             BoardRig.Print("write", variable.SetValue("150"));
             BoardRig.Print("urv", urv.GetDisplayValue());
+            manager.CloseSDCModule();
+        }
+
+        public static void Notify()
+        {
+            SDCManager manager = SDCManager.Entity;
+            manager.DeviceID = new DeviceIdentity(0);
+            manager.StartUpSDCModule();
+            new SDCNotifyProbe().Notify();
             manager.CloseSDCModule();
         }
     }
