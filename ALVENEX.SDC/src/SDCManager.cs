@@ -268,7 +268,7 @@ namespace ALVENEX.SDC
             String responseCodeMessage  = Marshal.PtrToStringUni(descriptionString);
             // Response-code boxes are throttled: one is shown only when more than
             // DefaultIgnoreResponseCodeErrorSecond seconds have passed since the last box was
-            // shown. For example, with a value of 10 and the last box at t=0, a message at t=8 is
+            // queued. For example, with a value of 10 and the last box at t=0, a message at t=8 is
             // dropped and one at t=11 is shown. Empty messages are never shown.
             if (!string.IsNullOrEmpty(responseCodeMessage) && (DateTime.Now - lastResponseCodeDisplayTime).TotalSeconds > SDCControlResourceManager.DefaultIgnoreResponseCodeErrorSecond)
             {
@@ -277,15 +277,15 @@ namespace ALVENEX.SDC
                     && (sdcMainForm.IsRunning == true)
                     && (sdcMainForm.IsDisposed == false))
                 {
+                    // The throttle clock is stamped here, on the calling thread, when the box is
+                    // queued, so messages that arrive while the post waits for the UI thread are
+                    // dropped.
+                    lastResponseCodeDisplayTime = DateTime.Now;
                     sdcMainForm.BeginInvoke(
                         new ALVENEX.SDCControls.Forms.MethodInvoker(
                             delegate()
                             {
                                 IExceptionBox.Show(responseCodeMessage, responseCodeTitle);
-                                // The throttle clock is stamped only after the box is shown on the
-                                // UI thread. Messages that arrive while a post is still queued all
-                                // pass the check.
-                                lastResponseCodeDisplayTime = DateTime.Now;
                                 Application.DoEvents();
                             }
                         ));// end BeginInvoke

@@ -27,10 +27,11 @@ namespace ALVENEX.Tests
         }
 
         [Fact]
-        public void SDCManagerNotificationsShowTheDeviceStatusText()
+        public void SDCManagerNotificationsShowTheDeviceStatusTextAndOneBoxForResponseCodesInQuickSuccession()
         {
             Dictionary<string, string> values = BoardRig.Run("ALVENEX.Tests.SDCProbe.Notify();", "block=50\n");
             Assert.True(values.ContainsKey("status") && values["status"] == "Primary variable out of limits", values["output"]);
+            Assert.Equal("1", values["responseBoxes"]);
         }
     }
 
@@ -42,18 +43,30 @@ namespace ALVENEX.Tests
             sdcMainForm = SDCMainForm.SDCMainFormInstance;
             IntPtr handle = sdcMainForm.Handle;
             sdcMainForm.IsRunning = true;
+            lastResponseCodeDisplayTime = DateTime.MinValue;
             bool isIgnore = false;
             uint ignoreCount = 0;
-            // As from the engine: the text is freed when the callback returns, before the UI thread runs.
+            // As from the engine: each text is freed when the callback returns, before the UI thread runs.
             IntPtr text = Marshal.StringToHGlobalUni("Primary variable out of limits");
             NotifyUIAbnormalDeviceStatus(text, ref isIgnore, ref ignoreCount);
             Marshal.FreeHGlobal(text);
+            for (int i = 0; i < 3; i++)
+            {
+                text = Marshal.StringToHGlobalUni("Invalid selection");
+                NotifyErrorResponseCode(text);
+                Marshal.FreeHGlobal(text);
+            }
             Application.DoEvents();
             FieldInfo message = typeof(IExceptionBox).GetField("Message", BindingFlags.NonPublic | BindingFlags.Instance);
+            int responseBoxes = 0;
             foreach (Form open in Application.OpenForms)
             {
-                if (open is IExceptionBox) BoardRig.Print("status", message.GetValue(open));
+                if (!(open is IExceptionBox)) continue;
+                string shown = (string)message.GetValue(open);
+                if (shown == "Invalid selection") responseBoxes++;
+                else BoardRig.Print("status", shown);
             }
+            BoardRig.Print("responseBoxes", responseBoxes);
         }
     }
 
