@@ -125,9 +125,9 @@ namespace ALVENEX.SDCControls.Forms
                     }
                     this.gridBox.AddRow(55, texts);
                 }
-                UpdateGrid(UpdateType.ALL, -1);
                 // Requires at least one row with at least one cell; an empty grid throws here.
                 this.originalColor = this.gridBox.Rows[0][0].BackColor; 
+                UpdateGrid(UpdateType.ALL, -1);
                 result = true;
             }
             return result;
