@@ -16,6 +16,7 @@ namespace ALVENEX.Tests
         /// <summary>
         /// A file goes to the instrument in two Base64 blocks, each with its 16-bit check
         /// (MMEMory:FILE), a block with a wrong check is refused, and the file reads back whole.
+        /// A WLAN connect with an encryption type that is no WEPTYPE name is refused as a parameter error.
         /// </summary>
         [Fact]
         public void FileWrittenInCheckedBlocksReadsBack()
@@ -31,8 +32,12 @@ namespace ALVENEX.Tests
             Send("SYST:ERR?", client);
             Send(string.Format("MMEM:FILE \"{0}\",IFdvcmxk,{1}", file, Crc(" World")), client);
             Send(string.Format("MMEM:DATA? \"{0}\"", file), client);
+            ALVENEX.Core.Settings.ALVENEXHost.WLANEnable = true;
+            Send("SYST:COMM:SOCK:WLAN:CONN \"Lab\",\"WPA3\",\"secret\"", client);
+            Send("SYST:ERR?", client);
             Assert.StartsWith("252,", client.Sent[0]);
             Assert.Equal("Hello World", Encoding.ASCII.GetString(System.Convert.FromBase64String(client.Sent[1])));
+            Assert.StartsWith("-220,", client.Sent[2]);
         }
 
         private static ushort Crc(string text)

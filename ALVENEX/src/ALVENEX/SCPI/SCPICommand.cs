@@ -387,9 +387,17 @@ namespace ALVENEX.SCPI
 
             //Open,None,WEP,WPA,WPA2 Convert to upper, and remove “,
             string WEPType = commandInfo.ParamInfo[1].Value.Trim('\"').ToUpper();
-            // Enum.Parse throws on a name that is not a WEPTYPE member. No error is queued for
-            // that case here.
-            WEPTYPE WEPType_SDK = (WEPTYPE)Enum.Parse(typeof(WEPTYPE), WEPType, true);
+            // A name that is not a WEPTYPE member is refused with Setting_parameter_error.
+            WEPTYPE WEPType_SDK;
+            try
+            {
+                WEPType_SDK = (WEPTYPE)Enum.Parse(typeof(WEPTYPE), WEPType, true);
+            }
+            catch
+            {
+                AddMessageToErrorQueue(CustomError.Setting_parameter_error, commandInfo);
+                return false;
+            }
 
             // 字符串输入参数去掉""限制范围
             string WiFiPwd = string.Empty;
