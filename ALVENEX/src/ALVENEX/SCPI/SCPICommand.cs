@@ -378,11 +378,11 @@ namespace ALVENEX.SCPI
             }
             // 字符串输入参数去掉""限制范围
             string APName = string.Empty;
-            // The parameter is expected with surrounding quotes, which are stripped. A value of
-            // two characters or fewer, such as "", leaves APName empty.
+            // The listener hands the parameter without its quotes; any left are stripped. A value
+            // of two characters or fewer leaves APName empty.
             if (commandInfo.ParamInfo[0].Value.Length > 2)
             {
-                APName = commandInfo.ParamInfo[0].Value.Substring(1, commandInfo.ParamInfo[0].Value.Length - 2);
+                APName = TrimQuoteStr(commandInfo.ParamInfo[0].Value);
             }
 
             //Open,None,WEP,WPA,WPA2 Convert to upper, and remove “,
@@ -405,7 +405,7 @@ namespace ALVENEX.SCPI
             // passes string.Empty to Connect.
             if ((commandInfo.ParamInfo[2].Value != string.Empty) && (commandInfo.ParamInfo[2].Value.Length > 2))
             {
-                WiFiPwd = commandInfo.ParamInfo[2].Value.Substring(1, commandInfo.ParamInfo[2].Value.Length - 2);
+                WiFiPwd = TrimQuoteStr(commandInfo.ParamInfo[2].Value);
             }
             if (!WLAN.Entity.Connect(APName, WEPType_SDK, WiFiPwd))
             {
