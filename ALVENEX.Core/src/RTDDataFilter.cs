@@ -32,8 +32,8 @@ namespace ALVENEX.Core
             try
             {
                 enable = bool.Parse(Profile.GetValue(section, "Enable", "True"));
-                span = double.Parse(Profile.GetValue(section, "Span", "0.04"));
-                factor = double.Parse(Profile.GetValue(section, "Factor", "0.1"));
+                span = double.Parse(Profile.GetValue(section, "Span", 0.04.ToString()));
+                factor = double.Parse(Profile.GetValue(section, "Factor", 0.1.ToString()));
             }
             catch
             {

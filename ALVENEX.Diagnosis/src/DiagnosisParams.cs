@@ -79,14 +79,14 @@ namespace ALVENEX.Diagnosis
                 // "MB24VHighTempHighLimit", so read and write stay on the same key.
                 _MB24VHighTempHighLimit = float.Parse(Profile.GetValue(MainBoardSection, "MB24VHighTempHighLimit", "26"));
 
-                _MB5VLowLimit = float.Parse(Profile.GetValue(MainBoardSection, "MB5VLowLimit", "4.5"));
-                _MB5VHighLimit = float.Parse(Profile.GetValue(MainBoardSection, "MB5VHighLimit", "5.5"));
+                _MB5VLowLimit = float.Parse(Profile.GetValue(MainBoardSection, "MB5VLowLimit", 4.5f.ToString()));
+                _MB5VHighLimit = float.Parse(Profile.GetValue(MainBoardSection, "MB5VHighLimit", 5.5f.ToString()));
 
-                _MB12VLowLimit = float.Parse(Profile.GetValue(MainBoardSection, "MB12VLowLimit", "10.8"));
-                _MB12VHighLimit = float.Parse(Profile.GetValue(MainBoardSection, "MB12VHighLimit", "13.2"));
+                _MB12VLowLimit = float.Parse(Profile.GetValue(MainBoardSection, "MB12VLowLimit", 10.8f.ToString()));
+                _MB12VHighLimit = float.Parse(Profile.GetValue(MainBoardSection, "MB12VHighLimit", 13.2f.ToString()));
 
-                _MB3_3VLowLimit = float.Parse(Profile.GetValue(MainBoardSection, "MB3_3VLowLimit", "2.97"));
-                _MB3_3VHighLimit = float.Parse(Profile.GetValue(MainBoardSection, "MB3_3VHighLimit", "3.63"));
+                _MB3_3VLowLimit = float.Parse(Profile.GetValue(MainBoardSection, "MB3_3VLowLimit", 2.97f.ToString()));
+                _MB3_3VHighLimit = float.Parse(Profile.GetValue(MainBoardSection, "MB3_3VHighLimit", 3.63f.ToString()));
 
                 // Controller values live under ControllerSection. Some have only a lower bound
                 // (fan rates) or a single tolerance (ZeroLimit, KCoupleDiffLimit), not a low/high
@@ -94,9 +94,9 @@ namespace ALVENEX.Diagnosis
                 _FanRateLowLimit = float.Parse(Profile.GetValue(ControllerSection, "FanRateLowLimit", "500"));
                 _BlenderTopFanRateLowLimit = float.Parse(Profile.GetValue(ControllerSection, "BlenderTopFanRateLowLimit", "5000"));
                 // A single tolerance rather than a range. Its field default is 0.2 as well.
-                _ZeroLimit = float.Parse(Profile.GetValue(ControllerSection, "ZeroLimit", "0.2"));
-                _ConstantCurrentHighLimit = float.Parse(Profile.GetValue(ControllerSection, "ConstantCurrentHighLimit", "0.8"));
-                _ConstantCurrentLowLimit = float.Parse(Profile.GetValue(ControllerSection, "ConstantCurrentLowLimit", "0.2"));
+                _ZeroLimit = float.Parse(Profile.GetValue(ControllerSection, "ZeroLimit", 0.2f.ToString()));
+                _ConstantCurrentHighLimit = float.Parse(Profile.GetValue(ControllerSection, "ConstantCurrentHighLimit", 0.8f.ToString()));
+                _ConstantCurrentLowLimit = float.Parse(Profile.GetValue(ControllerSection, "ConstantCurrentLowLimit", 0.2f.ToString()));
                 // A permitted difference between K thermocouple readings, in the same units as the
                 // temperature limits, not a bound on a temperature.
                 _KCoupleDiffLimit = float.Parse(Profile.GetValue(ControllerSection, "KCoupleDiffLimit", "15"));
@@ -108,22 +108,22 @@ namespace ALVENEX.Diagnosis
                 _HighBlockSensorLowLimit = float.Parse(Profile.GetValue(ControllerSection, "HighBlockSensorLowLimit", "-20"));
                 _NTCTempHighLimit   = float.Parse(Profile.GetValue(ControllerSection, "NTCTempHighLimit", "85"));
                 _NTCTempLowLimit    = float.Parse(Profile.GetValue(ControllerSection, "NTCTempLowLimit", "-40"));
-                _HcOverTempVoltageLowLimit = float.Parse(Profile.GetValue(ControllerSection, "HcOverTempVoltageLowLimit", "1.219"));
-                _HcOverTempVoltageHighLimit = float.Parse(Profile.GetValue(ControllerSection, "HcOverTempVoltageHighLimit", "1.419"));
-                _LcOverTempVoltageLowLimit = float.Parse(Profile.GetValue(ControllerSection, "LcOverTempVoltageLowLimit", "0.733"));
-                _LcOverTempVoltageHighLimit = float.Parse(Profile.GetValue(ControllerSection, "LcOverTempVoltageHighLimit", "0.933"));
+                _HcOverTempVoltageLowLimit = float.Parse(Profile.GetValue(ControllerSection, "HcOverTempVoltageLowLimit", 1.219f.ToString()));
+                _HcOverTempVoltageHighLimit = float.Parse(Profile.GetValue(ControllerSection, "HcOverTempVoltageHighLimit", 1.419f.ToString()));
+                _LcOverTempVoltageLowLimit = float.Parse(Profile.GetValue(ControllerSection, "LcOverTempVoltageLowLimit", 0.733f.ToString()));
+                _LcOverTempVoltageHighLimit = float.Parse(Profile.GetValue(ControllerSection, "LcOverTempVoltageHighLimit", 0.933f.ToString()));
                 // A default of "0" for both low and high gives a range of zero width. With these
                 // defaults only a value of exactly 0 lies inside it, until the profile supplies
                 // real numbers. This applies to each pair below whose two defaults are both "0".
                 _CBDCVoltageLowLimit = float.Parse(Profile.GetValue(ControllerSection, "CBDCVoltageLowLimit", "0"));
                 _CBDCVoltageHighLimit = float.Parse(Profile.GetValue(ControllerSection, "CBDCVoltageHighLimit", "0"));
-                _RatioResistaneLowLimit = float.Parse(Profile.GetValue(ControllerSection, "RatioResistaneLowLimit", "2.34"));
-                _RatioResistaneHighLimit = float.Parse(Profile.GetValue(ControllerSection, "RatioResistaneHighLimit", "2.45"));
+                _RatioResistaneLowLimit = float.Parse(Profile.GetValue(ControllerSection, "RatioResistaneLowLimit", 2.34f.ToString()));
+                _RatioResistaneHighLimit = float.Parse(Profile.GetValue(ControllerSection, "RatioResistaneHighLimit", 2.45f.ToString()));
                 _CBEnvironmentTemNormalLowLimit = float.Parse(Profile.GetValue(ControllerSection, "CBEnvironmentTemNormalLowLimit", "8"));
                 _CBEnvironmentTemNormalHighLimit = float.Parse(Profile.GetValue(ControllerSection, "CBEnvironmentTemNormalHighLimit", "38"));
                 _CBEnvironmentTemLowLimit = float.Parse(Profile.GetValue(ControllerSection, "CBEnvironmentTemLowLimit", "-10"));
-                // Written as "60.0" rather than "60". Both parse to the same float.
-                _CBEnvironmentTemHighLimit = float.Parse(Profile.GetValue(ControllerSection, "CBEnvironmentTemHighLimit", "60.0"));
+                // Written as 60.0 rather than 60. Both give the same float.
+                _CBEnvironmentTemHighLimit = float.Parse(Profile.GetValue(ControllerSection, "CBEnvironmentTemHighLimit", 60.0f.ToString()));
                 _CBPCBTemLowLimit = float.Parse(Profile.GetValue(ControllerSection, "CBPCBTemLowLimit", "0"));
                 _CBPCBTemHighLimit = float.Parse(Profile.GetValue(ControllerSection, "CBPCBTemHighLimit", "0"));
                 _CBFanOutputLowLimit = float.Parse(Profile.GetValue(ControllerSection, "CBFanOutputLowLimit", "0"));
@@ -140,21 +140,21 @@ namespace ALVENEX.Diagnosis
                 // so which one is in force depends on whether this line is reached.
                 _CBACFrequencyLowLimit = float.Parse(Profile.GetValue(ControllerSection, "CBACFrequencyLowLimit", "0"));
                 _CBACFrequencyHighLimit = float.Parse(Profile.GetValue(ControllerSection, "CBACFrequencyHighLimit", "0"));
-                _CB12VLowLimit = float.Parse(Profile.GetValue(ControllerSection, "CB12VLowLimit", "11.4"));
-                _CB12VHighLimit = float.Parse(Profile.GetValue(ControllerSection, "CB12VHighLimit", "12.6"));
+                _CB12VLowLimit = float.Parse(Profile.GetValue(ControllerSection, "CB12VLowLimit", 11.4f.ToString()));
+                _CB12VHighLimit = float.Parse(Profile.GetValue(ControllerSection, "CB12VHighLimit", 12.6f.ToString()));
                 // The string defaults 5.5575 and 6.1425 are 5.85 ± 5 % (5.85 × 0.95 and 5.85 ×
                 // 1.05). The field initializers use other numbers, and those apply only if this
                 // line is never reached.
-                _CB5_85VLowLimit = float.Parse(Profile.GetValue(ControllerSection, "CB5_85VLowLimit", "5.5575"));
-                _CB5_85VHighLimit = float.Parse(Profile.GetValue(ControllerSection, "CB5_85VHighLimit", "6.1425"));
-                _CB5VLowLimit = float.Parse(Profile.GetValue(ControllerSection, "CB5VLowLimit", "4.75"));
-                _CB5VHighLimit = float.Parse(Profile.GetValue(ControllerSection, "CB5VHighLimit", "5.25"));
+                _CB5_85VLowLimit = float.Parse(Profile.GetValue(ControllerSection, "CB5_85VLowLimit", 5.5575f.ToString()));
+                _CB5_85VHighLimit = float.Parse(Profile.GetValue(ControllerSection, "CB5_85VHighLimit", 6.1425f.ToString()));
+                _CB5VLowLimit = float.Parse(Profile.GetValue(ControllerSection, "CB5VLowLimit", 4.75f.ToString()));
+                _CB5VHighLimit = float.Parse(Profile.GetValue(ControllerSection, "CB5VHighLimit", 5.25f.ToString()));
                 // 22.8 and 25.2 are 24 ± 5 %. Likewise 11.4/12.6 for 12 V, 4.75/5.25 for 5 V and
                 // 28.5/31.5 for 30 V.
-                _CB24VLowLimit = float.Parse(Profile.GetValue(ControllerSection, "CB24VLowLimit", "22.8"));
-                _CB24VHighLimit = float.Parse(Profile.GetValue(ControllerSection, "CB24VHighLimit", "25.2"));
-                _CB30VLowLimit = float.Parse(Profile.GetValue(ControllerSection, "CB30VLowLimit", "28.5"));
-                _CB30VHighLimit = float.Parse(Profile.GetValue(ControllerSection, "CB30VHighLimit", "31.5"));
+                _CB24VLowLimit = float.Parse(Profile.GetValue(ControllerSection, "CB24VLowLimit", 22.8f.ToString()));
+                _CB24VHighLimit = float.Parse(Profile.GetValue(ControllerSection, "CB24VHighLimit", 25.2f.ToString()));
+                _CB30VLowLimit = float.Parse(Profile.GetValue(ControllerSection, "CB30VLowLimit", 28.5f.ToString()));
+                _CB30VHighLimit = float.Parse(Profile.GetValue(ControllerSection, "CB30VHighLimit", 31.5f.ToString()));
 
                 // Electric box values live under ElectricSection. The "_CH" pair is a second 24 V
                 // open-circuit range, with a lower floor (15 instead of 20) and the same ceiling
@@ -165,21 +165,21 @@ namespace ALVENEX.Diagnosis
                 _EBOpen24VHighLimit_CH  = float.Parse(Profile.GetValue(ElectricSection, "EBOpen24VHighLimit_CH", "28"));
                 // The "Close" pair expects the 24 V line to read near zero, from 0 to 0.5.
                 _EBClose24VLowLimit     = float.Parse(Profile.GetValue(ElectricSection, "EBClose24VLowLimit", "0"));
-                _EBClose24VHighLimit    = float.Parse(Profile.GetValue(ElectricSection, "EBClose24VHighLimit", "0.5"));
-                _EB5VLowLimit           = float.Parse(Profile.GetValue(ElectricSection, "EB5VLowLimit", "4.8"));
-                _EB5VHighLimit          = float.Parse(Profile.GetValue(ElectricSection, "EB5VHighLimit", "5.8"));
+                _EBClose24VHighLimit    = float.Parse(Profile.GetValue(ElectricSection, "EBClose24VHighLimit", 0.5f.ToString()));
+                _EB5VLowLimit           = float.Parse(Profile.GetValue(ElectricSection, "EB5VLowLimit", 4.8f.ToString()));
+                _EB5VHighLimit          = float.Parse(Profile.GetValue(ElectricSection, "EB5VHighLimit", 5.8f.ToString()));
                 // For negative rails the low limit is the more negative number. -5 is the low
                 // limit and -4 the high limit, so a reading of -4.5 lies inside.
                 _EBNeg5VLowLimit        = float.Parse(Profile.GetValue(ElectricSection, "EBNeg5VLowLimit", "-5"));
                 _EBNeg5VHighLimit       = float.Parse(Profile.GetValue(ElectricSection, "EBNeg5VHighLimit", "-4"));
-                _EB2_5VLowLimit         = float.Parse(Profile.GetValue(ElectricSection, "EB2_5VLowLimit", "2.25"));
-                _EB2_5VHighLimit        = float.Parse(Profile.GetValue(ElectricSection, "EB2_5VHighLimit", "2.85"));
+                _EB2_5VLowLimit         = float.Parse(Profile.GetValue(ElectricSection, "EB2_5VLowLimit", 2.25f.ToString()));
+                _EB2_5VHighLimit        = float.Parse(Profile.GetValue(ElectricSection, "EB2_5VHighLimit", 2.85f.ToString()));
                 // Same ordering as the -5 V rail. -3.05 is the lower bound and -2.05 the upper
                 // bound.
-                _EBNeg2_5VLowLimit      = float.Parse(Profile.GetValue(ElectricSection, "EBNeg2_5VLowLimit", "-3.05"));
-                _EBNeg2_5VHighLimit     = float.Parse(Profile.GetValue(ElectricSection, "EBNeg2_5VHighLimit", "-2.05"));
-                _EB5_8VLowLimit         = float.Parse(Profile.GetValue(ElectricSection, "EB5_8VLowLimit", "5.5"));
-                _EB5_8VHighLimit        = float.Parse(Profile.GetValue(ElectricSection, "EB5_8VHighLimit", "6.5"));
+                _EBNeg2_5VLowLimit      = float.Parse(Profile.GetValue(ElectricSection, "EBNeg2_5VLowLimit", (-3.05f).ToString()));
+                _EBNeg2_5VHighLimit     = float.Parse(Profile.GetValue(ElectricSection, "EBNeg2_5VHighLimit", (-2.05f).ToString()));
+                _EB5_8VLowLimit         = float.Parse(Profile.GetValue(ElectricSection, "EB5_8VLowLimit", 5.5f.ToString()));
+                _EB5_8VHighLimit        = float.Parse(Profile.GetValue(ElectricSection, "EB5_8VHighLimit", 6.5f.ToString()));
                 _EBAD7190TemLowLimit    = float.Parse(Profile.GetValue(ElectricSection, "EBAD7190TemLowLimit", "0"));
                 _EBAD7190TemHighLimit   = float.Parse(Profile.GetValue(ElectricSection, "EBAD7190TemHighLimit", "70"));
                 // A permitted temperature difference, not a range. There is no low/high pair.
@@ -187,12 +187,12 @@ namespace ALVENEX.Diagnosis
                 // A single ceiling for the cold-junction value, with no matching low limit.
                 _EBTC_ColdLimit         = float.Parse(Profile.GetValue(ElectricSection, "EBTC_ColdLimit", "105"));
                 // A narrow window, 0.24 to 0.25, only 0.01 wide.
-                _EBMALowLimit           = float.Parse(Profile.GetValue(ElectricSection, "EBMALowLimit", "0.24"));
-                _EBMAHighLimit          = float.Parse(Profile.GetValue(ElectricSection, "EBMAHighLimit", "0.25"));
+                _EBMALowLimit           = float.Parse(Profile.GetValue(ElectricSection, "EBMALowLimit", 0.24f.ToString()));
+                _EBMAHighLimit          = float.Parse(Profile.GetValue(ElectricSection, "EBMAHighLimit", 0.25f.ToString()));
                 _EBOhmLowLimit          = float.Parse(Profile.GetValue(ElectricSection, "EBOhmLowLimit", "6"));
                 _EBOhmHighLimit         = float.Parse(Profile.GetValue(ElectricSection, "EBOhmHighLimit", "7"));
-                _EBVoltageLowLimit      = float.Parse(Profile.GetValue(ElectricSection, "EBVoltageLowLimit", "2.7"));
-                _EBVoltageHighLimit     = float.Parse(Profile.GetValue(ElectricSection, "EBVoltageHighLimit", "2.8"));
+                _EBVoltageLowLimit      = float.Parse(Profile.GetValue(ElectricSection, "EBVoltageLowLimit", 2.7f.ToString()));
+                _EBVoltageHighLimit     = float.Parse(Profile.GetValue(ElectricSection, "EBVoltageHighLimit", 2.8f.ToString()));
             }
             catch { }
         }

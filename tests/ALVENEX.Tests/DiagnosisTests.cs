@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Threading;
 using ALVENEX.Diagnosis;
@@ -81,6 +82,32 @@ namespace ALVENEX.Tests
             {
                 ExceptionManager.Remove(101);
                 ExceptionManager.Remove(12);
+                Environment.CurrentDirectory = cwd;
+                Directory.Delete(dir, true);
+            }
+        }
+
+        [Fact]
+        public void LimitsWithoutAStoredValueKeepTheirDefaultsUnderACommaCulture()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "limits-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            string cwd = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = dir;
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                ALVENEX.Core.Diagnosis.DiagnosisParams.FactoryRestore(SelreFen.Application.Core.Roles.Super);
+                DiagnosisParams.FactoryRestore(SelreFen.Application.Core.Roles.Super);
+                new ALVENEX.Core.RTDDataFilter();
+                Assert.Equal(4.5f, ALVENEX.Core.Diagnosis.DiagnosisParams.MB5VLowLimit);
+                Assert.Equal(4.5f, DiagnosisParams.MB5VLowLimit);
+                Assert.Equal(0.1, ALVENEX.Core.RTDDataFilter.factor);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
                 Environment.CurrentDirectory = cwd;
                 Directory.Delete(dir, true);
             }

@@ -885,11 +885,11 @@ namespace ALVENEX.Core.Diagnosis
             _CB24VLowLimit = 22.8f;
             _CB24VHighLimit = 25.2f;
             // The controller rails default to a ±5% window around nominal. For example, 12 * 0.95
-            // = 11.4 and 12 * 1.05 = 12.6, which match the "11.4" and "12.6" strings read below.
+            // = 11.4 and 12 * 1.05 = 12.6, which match the 11.4 and 12.6 defaults read below.
             _CB12VLowLimit = 12 * 0.95f;
             _CB12VHighLimit = 12 * 1.05f;
             // 5.85 * 0.95 = 5.5575 and 5.85 * 1.05 = 6.1425, written out in full in the fallback
-            // strings below.
+            // values below.
             _CB5_85VLowLimit = 5.85f * 0.95f;
             _CB5_85VHighLimit = 5.85f * 1.05f;
             _CB5VLowLimit = 5 * 0.95f;
@@ -921,55 +921,55 @@ namespace ALVENEX.Core.Diagnosis
                     _MB24VHighTempHighLimit = float.Parse(Profile.GetValue(MainBoardSection, "MB24VHighTempHighLimit", "26"));
                     _MB30VLowLimit = float.Parse(Profile.GetValue(MainBoardSection,"MB30VLowLimit","25"));
                     _MB30VHighLimit = float.Parse(Profile.GetValue(MainBoardSection,"MB30VHighLimit","35"));
-                    _MB5VLowLimit = float.Parse(Profile.GetValue(MainBoardSection,"MB5VLowLimit","4.5"));
-                    _MB5VHighLimit = float.Parse(Profile.GetValue(MainBoardSection,"MB5VHighLimit","5.5"));
-                    _MB12VLowLimit =float.Parse(Profile.GetValue(MainBoardSection,"MB12VLowLimit","10.8"));
-                    _MB12VHighLimit = float.Parse(Profile.GetValue(MainBoardSection,"MB12VHighLimit","13.2"));
-                    _MB3_3VLowLimit = float.Parse(Profile.GetValue(MainBoardSection,"MB3_3VLowLimit","2.97"));
-                    _MB3_3VHighLimit = float.Parse(Profile.GetValue(MainBoardSection,"MB3_3VHighLimit","3.63"));
+                    _MB5VLowLimit = float.Parse(Profile.GetValue(MainBoardSection,"MB5VLowLimit",4.5f.ToString()));
+                    _MB5VHighLimit = float.Parse(Profile.GetValue(MainBoardSection,"MB5VHighLimit",5.5f.ToString()));
+                    _MB12VLowLimit =float.Parse(Profile.GetValue(MainBoardSection,"MB12VLowLimit",10.8f.ToString()));
+                    _MB12VHighLimit = float.Parse(Profile.GetValue(MainBoardSection,"MB12VHighLimit",13.2f.ToString()));
+                    _MB3_3VLowLimit = float.Parse(Profile.GetValue(MainBoardSection,"MB3_3VLowLimit",2.97f.ToString()));
+                    _MB3_3VHighLimit = float.Parse(Profile.GetValue(MainBoardSection,"MB3_3VHighLimit",3.63f.ToString()));
 
                     // Electric
                     _EBOpen24VLowLimit=float.Parse(Profile.GetValue(ElectricSection,"EBOpen24VLowLimit","20"));
                     _EBOpen24VHighLimit=float.Parse(Profile.GetValue(ElectricSection,"EBOpen24VHighLimit","28"));
                     _EBOpen24VLowLimit_CH=float.Parse(Profile.GetValue(ElectricSection,"EBOpen24VLowLimit_CH","15"));
                     _EBOpen24VHighLimit_CH=float.Parse(Profile.GetValue(ElectricSection,"EBOpen24VHighLimit_CH","28"));
-                    _EBClose24VLimit=float.Parse(Profile.GetValue(ElectricSection,"EBClose24VLimit","0.5"));
-                    _EB5VLowLimit=float.Parse(Profile.GetValue(ElectricSection,"EB5VLowLimit","4.8"));
-                    _EB5VHighLimit=float.Parse(Profile.GetValue(ElectricSection,"EB5VHighLimit","5.8"));
+                    _EBClose24VLimit=float.Parse(Profile.GetValue(ElectricSection,"EBClose24VLimit",0.5f.ToString()));
+                    _EB5VLowLimit=float.Parse(Profile.GetValue(ElectricSection,"EB5VLowLimit",4.8f.ToString()));
+                    _EB5VHighLimit=float.Parse(Profile.GetValue(ElectricSection,"EB5VHighLimit",5.8f.ToString()));
                     _EBNeg5VLowLimit=float.Parse(Profile.GetValue(ElectricSection,"EBNeg5VLowLimit","-5"));
                     _EBNeg5VHighLimit=float.Parse(Profile.GetValue(ElectricSection,"EBNeg5VHighLimit","-4"));
-                    _EB2_5VLowLimit=float.Parse(Profile.GetValue(ElectricSection,"EB2_5VLowLimit","2.25"));
-                    _EB2_5VHighLimit=float.Parse(Profile.GetValue(ElectricSection,"EB2_5VHighLimit","2.85"));
-                    _EBNeg2_5VLowLimit=float.Parse(Profile.GetValue(ElectricSection,"EBNeg2_5VLowLimit","-3.05"));
-                    _EBNeg2_5VHighLimit=float.Parse(Profile.GetValue(ElectricSection,"EBNeg2_5VHighLimit","-2.05"));
-                    _EB5_8VLowLimit=float.Parse(Profile.GetValue(ElectricSection,"EB5_8VLowLimit","5.5"));
-                    _EB5_8VHighLimit=float.Parse(Profile.GetValue(ElectricSection,"EB5_8VHighLimit","6.5"));
+                    _EB2_5VLowLimit=float.Parse(Profile.GetValue(ElectricSection,"EB2_5VLowLimit",2.25f.ToString()));
+                    _EB2_5VHighLimit=float.Parse(Profile.GetValue(ElectricSection,"EB2_5VHighLimit",2.85f.ToString()));
+                    _EBNeg2_5VLowLimit=float.Parse(Profile.GetValue(ElectricSection,"EBNeg2_5VLowLimit",(-3.05f).ToString()));
+                    _EBNeg2_5VHighLimit=float.Parse(Profile.GetValue(ElectricSection,"EBNeg2_5VHighLimit",(-2.05f).ToString()));
+                    _EB5_8VLowLimit=float.Parse(Profile.GetValue(ElectricSection,"EB5_8VLowLimit",5.5f.ToString()));
+                    _EB5_8VHighLimit=float.Parse(Profile.GetValue(ElectricSection,"EB5_8VHighLimit",6.5f.ToString()));
                     _EBTC_MVLimit=float.Parse(Profile.GetValue(ElectricSection,"EBTC_MVLimit","5"));
                     _EBTC_ColdLimit=float.Parse(Profile.GetValue(ElectricSection,"EBTC_ColdLimit","105"));
-                    _EBMALowLimit=float.Parse(Profile.GetValue(ElectricSection,"EBMALowLimit","0.24"));
-                    _EBMAHighLimit=float.Parse(Profile.GetValue(ElectricSection,"EBMAHighLimit","0.25"));
+                    _EBMALowLimit=float.Parse(Profile.GetValue(ElectricSection,"EBMALowLimit",0.24f.ToString()));
+                    _EBMAHighLimit=float.Parse(Profile.GetValue(ElectricSection,"EBMAHighLimit",0.25f.ToString()));
                     _EBOhmLowLimit=float.Parse(Profile.GetValue(ElectricSection,"EBOhmLowLimit","6"));
                     _EBOhmHighLimit=float.Parse(Profile.GetValue(ElectricSection,"EBOhmHighLimit","7"));
-                    _EBVoltageLowLimit=float.Parse(Profile.GetValue(ElectricSection,"EBVoltageLowLimit","2.7"));
-                    _EBVoltageHighLimit=float.Parse(Profile.GetValue(ElectricSection,"EBVoltageHighLimit","2.8"));
+                    _EBVoltageLowLimit=float.Parse(Profile.GetValue(ElectricSection,"EBVoltageLowLimit",2.7f.ToString()));
+                    _EBVoltageHighLimit=float.Parse(Profile.GetValue(ElectricSection,"EBVoltageHighLimit",2.8f.ToString()));
                     _EBAD7190TemLimit=float.Parse(Profile.GetValue(ElectricSection,"EBAD7190TemLimit","70"));
 
                     // Controllers
-                    _CB24VLowLimit = float.Parse(Profile.GetValue(ControllerSection,"CB24VLowLimit","22.8"));
-                    _CB24VHighLimit = float.Parse(Profile.GetValue(ControllerSection,"CB24VHighLimit","25.2"));
-                    _CB12VLowLimit = float.Parse(Profile.GetValue(ControllerSection, "CB12VLowLimit", "11.4"));
-                    _CB12VHighLimit = float.Parse(Profile.GetValue(ControllerSection, "CB12VHighLimit", "12.6"));
-                    _CB5_85VLowLimit = float.Parse(Profile.GetValue(ControllerSection, "CB5_85VLowLimit", "5.5575"));
-                    _CB5_85VHighLimit = float.Parse(Profile.GetValue(ControllerSection, "CB5_85VHighLimit", "6.1425"));
-                    _CB5VLowLimit = float.Parse(Profile.GetValue(ControllerSection,"CB5VLowLimit","4.75"));
-                    _CB5VHighLimit = float.Parse(Profile.GetValue(ControllerSection, "CB5VHighLimit", "5.25"));
+                    _CB24VLowLimit = float.Parse(Profile.GetValue(ControllerSection,"CB24VLowLimit",22.8f.ToString()));
+                    _CB24VHighLimit = float.Parse(Profile.GetValue(ControllerSection,"CB24VHighLimit",25.2f.ToString()));
+                    _CB12VLowLimit = float.Parse(Profile.GetValue(ControllerSection, "CB12VLowLimit", 11.4f.ToString()));
+                    _CB12VHighLimit = float.Parse(Profile.GetValue(ControllerSection, "CB12VHighLimit", 12.6f.ToString()));
+                    _CB5_85VLowLimit = float.Parse(Profile.GetValue(ControllerSection, "CB5_85VLowLimit", 5.5575f.ToString()));
+                    _CB5_85VHighLimit = float.Parse(Profile.GetValue(ControllerSection, "CB5_85VHighLimit", 6.1425f.ToString()));
+                    _CB5VLowLimit = float.Parse(Profile.GetValue(ControllerSection,"CB5VLowLimit",4.75f.ToString()));
+                    _CB5VHighLimit = float.Parse(Profile.GetValue(ControllerSection, "CB5VHighLimit", 5.25f.ToString()));
                     _CB110ACVoltageLowLimit = float.Parse(Profile.GetValue(ControllerSection, "CB110ACVoltageLowLimit", "77"));
                     _CB110ACVoltageHighLimit = float.Parse(Profile.GetValue(ControllerSection, "CB110ACVoltageHighLimit", "143"));
                     _CB220ACVoltageLowLimit = float.Parse(Profile.GetValue(ControllerSection, "CB220ACVoltageLowLimit", "154"));
                     _CB220ACVoltageHighLimit = float.Parse(Profile.GetValue(ControllerSection, "CB220ACVoltageHighLimit", "286"));
                     _CBACLineFrequencyLimit = float.Parse(Profile.GetValue(ControllerSection, "CBACLineFrequencyLimit", "50"));
-                    _CB30VLowLimit = float.Parse(Profile.GetValue(ControllerSection, "CB30VLowLimit", "28.5"));
-                    _CB30VHighLimit = float.Parse(Profile.GetValue(ControllerSection, "CB30VHighLimit", "31.5"));
+                    _CB30VLowLimit = float.Parse(Profile.GetValue(ControllerSection, "CB30VLowLimit", 28.5f.ToString()));
+                    _CB30VHighLimit = float.Parse(Profile.GetValue(ControllerSection, "CB30VHighLimit", 31.5f.ToString()));
                 }
                 catch
                 {

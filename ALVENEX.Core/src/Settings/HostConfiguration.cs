@@ -67,7 +67,7 @@ namespace ALVENEX.Core.Settings
             {
                 _VolumeMax = UInt16.Parse(Profile.GetValue(SystemConfiguratoinSection, "VolumeMax", VOLUME_MAX_DEFAULT.ToString()));
                 _cjc_k_l = double.Parse(Profile.GetValue(CJCSection, "Cjc_k_l", "0"));
-                _cjc_k_h = double.Parse(Profile.GetValue(CJCSection, "Cjc_k_h", "0.01"));
+                _cjc_k_h = double.Parse(Profile.GetValue(CJCSection, "Cjc_k_h", 0.01.ToString()));
             }
             catch
             {
