@@ -243,10 +243,10 @@ namespace ALVENEX.Module.Electric
         {
             try
             {
+                Stop();
                 ClearList();
                 callListA = null;
                 listEvent.Close();
-                Stop();
             }
             catch
             {

@@ -15,6 +15,7 @@ using ALVENEX.Module.Electric.Enums;
 using ALVENEX.Module.Electric.Parameters;
 using SelreFen.Application.Core;
 using SelreFen.Formulae.Temperature.RTDS;
+using SelreFen.OS.Async;
 using Xunit;
 
 namespace ALVENEX.Tests
@@ -79,6 +80,13 @@ namespace ALVENEX.Tests
             Assert.Equal("TT-101", values["tag"]);
             Assert.Equal("0~100", values["range"]);
             Assert.InRange(double.Parse(values["pv"], CultureInfo.InvariantCulture), 29.9, 30.1);
+        }
+
+        [Fact]
+        public void HartWorkerDisposedWhileItsThreadRunsLeavesTheProgramRunning()
+        {
+            Dictionary<string, string> values = BoardRig.Run("ALVENEX.Tests.ElectricityProbe.DisposeRunningWorkers();", "block=50\n");
+            Assert.True(values.ContainsKey("disposed") && values["disposed"] == "20", values["output"]);
         }
 
         [Fact]
@@ -290,6 +298,22 @@ namespace ALVENEX.Tests
             BoardRig.Print("range", lower + "~" + upper);
             BoardRig.WaitFor(() => Math.Abs(hart.PV - 30) < 0.5, 10);
             BoardRig.Print("pv", hart.PV);
+        }
+
+        /// <summary>Disposes workers whose thread is busy with a standing call; a line is printed only if the process lives on.</summary>
+        public static void DisposeRunningWorkers()
+        {
+            int disposed = 0;
+            for (; disposed < 20; disposed++)
+            {
+                XaAsyncWorker worker = new XaAsyncWorker { Interval = 0 };
+                worker.AddA(new XAsyncCall(null, delegate(XAsyncCall call, out XAsyncCallResult result) { result = XAsyncCallResult.Succeed; }, -1));
+                worker.Start();
+                Thread.Sleep(30);
+                worker.Dispose();
+            }
+            Thread.Sleep(500);
+            BoardRig.Print("disposed", disposed);
         }
     }
 }
