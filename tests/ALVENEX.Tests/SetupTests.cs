@@ -47,6 +47,17 @@ namespace ALVENEX.Tests
             }
         }
         [Fact]
+        public void SetpointListKeepsItsEditedPointsWhenTheSameCountIsEnteredAgain()
+        {
+            ToolkitTests.EnsureDisplay();
+            using (ALVENEX.UI.Setup.Service.ControllerCal.SetpointListEditForm form = new ALVENEX.UI.Setup.Service.ControllerCal.SetpointListEditForm(0f, 100f, 1, new System.Collections.Generic.List<float> { 10, 20, 35 }, 3, 7, null))
+            {
+                // The count numpad confirmed with the count the form already has.
+                form.PointsCount = 3;
+                Assert.Equal(new float[] { 10, 20, 35 }, form.Points);
+            }
+        }
+        [Fact]
         public void DiagnosisLiveDataCarriesTheControlRelatedValuesTheRunningInfoShows()
         {
             // The board's DiagnosisEx reply: header, floats and calibration block, diagnosis block, control-related block.

@@ -111,6 +111,7 @@ namespace ALVENEX.UI.Setup.Service.ControllerCal
 			// Tag holds the current count as an int; the up, down and numpad handlers read and
 			// update it.
 			btnCount.Tag = pointList.Count;
+			this._pointsCount = pointList.Count;
 
 			this._points.Clear();
 			this._points.AddRange(pointList);
@@ -264,9 +265,9 @@ namespace ALVENEX.UI.Setup.Service.ControllerCal
 
 			set 
 			{ 
-				// _pointsCount starts at 0, so the list passed to the constructor is shown
-				// unchanged. Any later count change rebuilds every point from the range and
-				// discards manual edits.
+				// _pointsCount starts at the count of the list passed to the constructor, so
+				// confirming that count again keeps the points. Any later count change rebuilds
+				// every point from the range and discards manual edits.
 				if (this._pointsCount == value) 
 					return;
 				this._pointsCount = value;
