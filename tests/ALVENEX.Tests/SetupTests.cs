@@ -57,6 +57,53 @@ namespace ALVENEX.Tests
                 Assert.Equal(new float[] { 10, 20, 35 }, form.Points);
             }
         }
+        private class FieldPointsFeature : ALVENEX.Module.Controller.Features.ControllerFeature
+        {
+            public FieldPointsFeature() : base(ControllerType.LowTemperatureDryBlock) { }
+            public override float[] TempFieldSetpoints() { return new float[] { -30, 0, 100 }; }
+            public override float[] PVSetpoints() { return new float[] { 0, 50, 100 }; }
+        }
+
+        [Fact]
+        public void SelfCalibrationStartedFromItsMeansOffersThePVSetpoints()
+        {
+            ToolkitTests.EnsureDisplay();
+            System.Reflection.PropertyInfo feature = typeof(Controller).GetProperty("CtrlFeature");
+            object before = feature.GetValue(Controller.Entity);
+            feature.SetValue(Controller.Entity, new FieldPointsFeature());
+            float[] offered = null;
+            try
+            {
+                using (ALVENEX.UI.Setup.Service.ControllerCal.TempCalMeansSelectForm form = new ALVENEX.UI.Setup.Service.ControllerCal.TempCalMeansSelectForm(ALVENEX.Core.ControllerCalibration.DataType.SelfCalibration, CalibrationRole.User, false))
+                {
+                    // The setpoints dialog opens first; its points are read and it is cancelled.
+                    Timer timer = new Timer { Interval = 100 };
+                    timer.Tick += delegate
+                    {
+                        foreach (Form open in Application.OpenForms)
+                        {
+                            ALVENEX.UI.Setup.Service.ControllerCal.TempCalSetpointsCheckForm check = open as ALVENEX.UI.Setup.Service.ControllerCal.TempCalSetpointsCheckForm;
+                            if (check == null) continue;
+                            timer.Stop();
+                            offered = check.Setpoints;
+                            check.DialogResult = DialogResult.Cancel;
+                            break;
+                        }
+                    };
+                    timer.Start();
+                    System.Reflection.MethodInfo go = form.GetType().GetMethod("GotoPVCalibration", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+                    // Mono's ShowDialog now and then returns before the dialog is up: open it again.
+                    for (int i = 0; i < 3 && timer.Enabled; i++)
+                        go.Invoke(form, new object[] { Enum.Parse(go.GetParameters()[0].ParameterType, "Manual") });
+                    timer.Dispose();
+                }
+            }
+            finally
+            {
+                feature.SetValue(Controller.Entity, before);
+            }
+            Assert.Equal(new float[] { 0, 50, 100 }, offered);
+        }
         [Fact]
         public void DiagnosisLiveDataCarriesTheControlRelatedValuesTheRunningInfoShows()
         {

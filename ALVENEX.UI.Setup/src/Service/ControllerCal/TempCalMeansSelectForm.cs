@@ -155,7 +155,7 @@ namespace ALVENEX.UI.Setup.Service.ControllerCal
         /// </summary>
         private void GotoPVCalibration(CalMeansType meanType)
         {
-            using (TempCalSetpointsCheckForm setpointsForm = new TempCalSetpointsCheckForm(_role, ALVENEX.Core.ControllerCalibration.DataType.DrywellFieldCalibration))
+            using (TempCalSetpointsCheckForm setpointsForm = new TempCalSetpointsCheckForm(_role, calItem))
             {
                 string title = this.Title;
                 setpointsForm.Title = title;

@@ -27,9 +27,9 @@ namespace ALVENEX.UI.Setup.Service.ControllerCal
         public TempCalSetpointsCheckForm(CalibrationRole role, DataType type)
         {
             InitializeComponent();
-            _setpoints = type == DataType.DrywellFieldCalibration
-                ? Controller.Entity.CtrlFeature.TempFieldSetpoints()
-                : Controller.Entity.CtrlFeature.PVSetpoints();
+            _setpoints = type == DataType.SelfCalibration
+                ? Controller.Entity.CtrlFeature.PVSetpoints()
+                : Controller.Entity.CtrlFeature.TempFieldSetpoints();
             ShowPoints();
         }
 
