@@ -161,5 +161,29 @@ namespace ALVENEX.Tests
             }
             ALVENEX.Wlan.WIFI.Lrd.WLAN.Entity.Close();
         }
+        [Fact]
+        public void AccessPointFoundByTheScanThreadJoinsTheListOnTheUIThread()
+        {
+            ToolkitTests.EnsureDisplay();
+            using (ALVENEX.UI.Setup.Communication.WLANAccessPointsForm form = new ALVENEX.UI.Setup.Communication.WLANAccessPointsForm())
+            {
+                IntPtr handle = form.Handle;
+                System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+                System.Collections.Generic.List<ALVENEX.Wlan.WIFI.Lrd.WIFIAccessPoint> list = (System.Collections.Generic.List<ALVENEX.Wlan.WIFI.Lrd.WIFIAccessPoint>)form.GetType().GetField("accessPointList", flags).GetValue(form);
+                System.Threading.Thread scan = new System.Threading.Thread(delegate()
+                {
+                    form.GetType().GetMethod("Entity_OnWLanAccesspointFound", flags).Invoke(form, new object[] { null, new ALVENEX.Wlan.WIFI.Lrd.WIFIAccessPoint() { SSID = "Lab" } });
+                });
+                scan.Start();
+                // While the UI thread pages or clears the list, the scan thread leaves it alone.
+                System.Threading.Thread.Sleep(500);
+                Assert.Empty(list);
+                while (scan.IsAlive)
+                {
+                    Application.DoEvents();
+                }
+                Assert.Single(list);
+            }
+        }
     }
 }

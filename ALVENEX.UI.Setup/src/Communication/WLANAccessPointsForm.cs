@@ -336,6 +336,13 @@ namespace ALVENEX.UI.Setup.Communication
 
         private void Entity_OnWLanAccesspointFound(object sender, WIFIAccessPoint accessPoint)
         {
+            // The scan raises this on its worker thread; the list is changed on the UI thread,
+            // where the list box pages it and a refresh clears it.
+            if (InvokeRequired)
+            {
+                UIHelper.UIThreadSafe(this, new UIThreadDelegate(delegate() { Entity_OnWLanAccesspointFound(sender, accessPoint); }));
+                return;
+            }
             // An access point already in the list, as judged by List.Contains, is skipped. This
             // means a repeated report adds no duplicate row.
             if (!accessPointList.Contains(accessPoint))
@@ -350,8 +357,8 @@ namespace ALVENEX.UI.Setup.Communication
                         accessPoint.IsEncryptionSaved = true;
                 }
 
-                // The found event may arrive off the UI thread, so the row count is updated
-                // through UIHelper.
+                // The row count is updated through UIHelper, which runs it at once on the UI
+                // thread.
                 UIHelper.UIThreadSafe(this,
                     new UIThreadDelegate(delegate()
                     {
