@@ -47,6 +47,64 @@ namespace ALVENEX.Tests
             }
         }
         [Fact]
+        public void SetpointListKeepsItsEditedPointsWhenTheSameCountIsEnteredAgain()
+        {
+            ToolkitTests.EnsureDisplay();
+            using (ALVENEX.UI.Setup.Service.ControllerCal.SetpointListEditForm form = new ALVENEX.UI.Setup.Service.ControllerCal.SetpointListEditForm(0f, 100f, 1, new System.Collections.Generic.List<float> { 10, 20, 35 }, 3, 7, null))
+            {
+                // The count numpad confirmed with the count the form already has.
+                form.PointsCount = 3;
+                Assert.Equal(new float[] { 10, 20, 35 }, form.Points);
+            }
+        }
+        private class FieldPointsFeature : ALVENEX.Module.Controller.Features.ControllerFeature
+        {
+            public FieldPointsFeature() : base(ControllerType.LowTemperatureDryBlock) { }
+            public override float[] TempFieldSetpoints() { return new float[] { -30, 0, 100 }; }
+            public override float[] PVSetpoints() { return new float[] { 0, 50, 100 }; }
+        }
+
+        [Fact]
+        public void SelfCalibrationStartedFromItsMeansOffersThePVSetpoints()
+        {
+            ToolkitTests.EnsureDisplay();
+            System.Reflection.PropertyInfo feature = typeof(Controller).GetProperty("CtrlFeature");
+            object before = feature.GetValue(Controller.Entity);
+            feature.SetValue(Controller.Entity, new FieldPointsFeature());
+            float[] offered = null;
+            try
+            {
+                using (ALVENEX.UI.Setup.Service.ControllerCal.TempCalMeansSelectForm form = new ALVENEX.UI.Setup.Service.ControllerCal.TempCalMeansSelectForm(ALVENEX.Core.ControllerCalibration.DataType.SelfCalibration, CalibrationRole.User, false))
+                {
+                    // The setpoints dialog opens first; its points are read and it is cancelled.
+                    Timer timer = new Timer { Interval = 100 };
+                    timer.Tick += delegate
+                    {
+                        foreach (Form open in Application.OpenForms)
+                        {
+                            ALVENEX.UI.Setup.Service.ControllerCal.TempCalSetpointsCheckForm check = open as ALVENEX.UI.Setup.Service.ControllerCal.TempCalSetpointsCheckForm;
+                            if (check == null) continue;
+                            timer.Stop();
+                            offered = check.Setpoints;
+                            check.DialogResult = DialogResult.Cancel;
+                            break;
+                        }
+                    };
+                    timer.Start();
+                    System.Reflection.MethodInfo go = form.GetType().GetMethod("GotoPVCalibration", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+                    // Mono's ShowDialog now and then returns before the dialog is up: open it again.
+                    for (int i = 0; i < 3 && timer.Enabled; i++)
+                        go.Invoke(form, new object[] { Enum.Parse(go.GetParameters()[0].ParameterType, "Manual") });
+                    timer.Dispose();
+                }
+            }
+            finally
+            {
+                feature.SetValue(Controller.Entity, before);
+            }
+            Assert.Equal(new float[] { 0, 50, 100 }, offered);
+        }
+        [Fact]
         public void DiagnosisLiveDataCarriesTheControlRelatedValuesTheRunningInfoShows()
         {
             // The board's DiagnosisEx reply: header, floats and calibration block, diagnosis block, control-related block.
@@ -102,6 +160,30 @@ namespace ALVENEX.Tests
                 Assert.Equal(ALVENEX.Resources.StringsManager.GetString("ATC_WLAN_Msg_OpenedWLAN"), ssid.TailText);
             }
             ALVENEX.Wlan.WIFI.Lrd.WLAN.Entity.Close();
+        }
+        [Fact]
+        public void AccessPointFoundByTheScanThreadJoinsTheListOnTheUIThread()
+        {
+            ToolkitTests.EnsureDisplay();
+            using (ALVENEX.UI.Setup.Communication.WLANAccessPointsForm form = new ALVENEX.UI.Setup.Communication.WLANAccessPointsForm())
+            {
+                IntPtr handle = form.Handle;
+                System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+                System.Collections.Generic.List<ALVENEX.Wlan.WIFI.Lrd.WIFIAccessPoint> list = (System.Collections.Generic.List<ALVENEX.Wlan.WIFI.Lrd.WIFIAccessPoint>)form.GetType().GetField("accessPointList", flags).GetValue(form);
+                System.Threading.Thread scan = new System.Threading.Thread(delegate()
+                {
+                    form.GetType().GetMethod("Entity_OnWLanAccesspointFound", flags).Invoke(form, new object[] { null, new ALVENEX.Wlan.WIFI.Lrd.WIFIAccessPoint() { SSID = "Lab" } });
+                });
+                scan.Start();
+                // While the UI thread pages or clears the list, the scan thread leaves it alone.
+                System.Threading.Thread.Sleep(500);
+                Assert.Empty(list);
+                while (scan.IsAlive)
+                {
+                    Application.DoEvents();
+                }
+                Assert.Single(list);
+            }
         }
     }
 }
