@@ -29,6 +29,7 @@ namespace ALVENEX.Apps.StepTest
             if (mTestResult.ConfigInfo.IsExternalOnline)
             {
                 liREFName.TailText = mTestResult.ConfigInfo.ExternalName;
+                this.liREFName.Visible = true;
             }
             else
             {
