@@ -272,6 +272,8 @@ namespace ALVENEX.Apps.SwitchTest
             catch { }
             finally
             {
+                if (ReferenceEquals(conn, _SqlConn))
+                    _SqlConn = null;
                 conn = null;
             }
         }

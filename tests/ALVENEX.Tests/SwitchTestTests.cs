@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using ALVENEX.Apps.SwitchTest;
 using ALVENEX.Core.Module;
 using ALVENEX.Module.Electric.Enums;
@@ -19,6 +21,23 @@ namespace ALVENEX.Tests
             data.ChaSwitchData.Add(new SwitchActionData(47, SwitchStatus.Open));
             Assert.Equal(1.5f, data.GetChaSetpointError(50, 1));
             Assert.Equal(4f, data.GetChaDeadband(1));
+        }
+
+        [Fact]
+        public void DataCallAfterTheStartupCloseOpensTheDatabaseAgain()
+        {
+            // The class's first use makes the database and closes its connection; the next call opens a new one.
+            string cwd = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "switchtest-" + Guid.NewGuid().ToString("N"))).FullName;
+            try
+            {
+                Assert.Equal(0, SwitchTestDataManager.GetCount());
+                SwitchTestDataManager.ConnectionClose();
+            }
+            finally
+            {
+                Environment.CurrentDirectory = cwd;
+            }
         }
 
         [Fact]
