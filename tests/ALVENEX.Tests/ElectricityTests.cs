@@ -120,6 +120,46 @@ namespace ALVENEX.Tests
             }
         }
 
+        [Fact]
+        public void StandardFixedCJCTypedInFahrenheitIsStoredInCelsius()
+        {
+            ToolkitTests.EnsureDisplay();
+            TemperatureUnit unit = ALVENEX.Core.Settings.SystemSettings.SystemTemperatureUnit;
+            ALVENEX.Core.Settings.SystemSettings.SystemTemperatureUnit = TemperatureUnit.F;
+            try
+            {
+                using (ALVENEX.UI.Base.Block.BlockStandardMeasureSetupForm form = new ALVENEX.UI.Base.Block.BlockStandardMeasureSetupForm())
+                {
+                    System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+                    form.GetType().GetProperty("CHType", flags).SetValue(form, ALVENEX.UI.Base.Block.ChannelType.TC, null);
+                    // 68 °F entered in the numeric box that the fixed value row opens.
+                    System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
+                    timer.Tick += delegate
+                    {
+                        foreach (System.Windows.Forms.Form open in System.Windows.Forms.Application.OpenForms)
+                        {
+                            ALVENEX.UI.Components.NumericBox box = open as ALVENEX.UI.Components.NumericBox;
+                            if (box == null) continue;
+                            timer.Stop();
+                            box.Value = 68;
+                            box.DialogResult = System.Windows.Forms.DialogResult.OK;
+                            break;
+                        }
+                    };
+                    timer.Start();
+                    // Mono's ShowDialog now and then returns before the dialog is up: open it again.
+                    for (int i = 0; i < 3 && timer.Enabled; i++)
+                        form.GetType().GetMethod("liCJCFixedValue_Click", flags).Invoke(form, new object[] { form, EventArgs.Empty });
+                    timer.Dispose();
+                    Assert.Equal(20, ((TCParams)form.CurrentParams).FixedCelsius, 3);
+                }
+            }
+            finally
+            {
+                ALVENEX.Core.Settings.SystemSettings.SystemTemperatureUnit = unit;
+            }
+        }
+
         private static System.Windows.Forms.Control[] AllControls(System.Windows.Forms.Control parent)
         {
             List<System.Windows.Forms.Control> all = new List<System.Windows.Forms.Control>();

@@ -441,7 +441,7 @@ namespace ALVENEX.UI.Base.Block
                     Parameters.TCParams p = this.CurrentParams as Parameters.TCParams;
                     // A new object is assigned so the setter refreshes the displayed value.
                     // Entering a fixed value also forces CJC_FIXED.
-                    this.CurrentParams = new Parameters.TCParams(p.IsCHAGroup, CJCType.Fixed, keyboard.ValueF, p.Sensor);
+                    this.CurrentParams = new Parameters.TCParams(p.IsCHAGroup, CJCType.Fixed, TemperatureUnit.ConvertToCelsius(keyboard.ValueF, ALVENEX.Core.Settings.SystemSettings.SystemTemperatureUnit), p.Sensor);
                 }
             }
         }
