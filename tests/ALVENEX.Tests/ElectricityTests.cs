@@ -121,7 +121,7 @@ namespace ALVENEX.Tests
         }
 
         [Fact]
-        public void StandardFixedCJCTypedInFahrenheitIsStoredInCelsius()
+        public void StandardFixedCJCTypedInFahrenheitIsStoredInCelsiusAndShownAsTyped()
         {
             ToolkitTests.EnsureDisplay();
             TemperatureUnit unit = ALVENEX.Core.Settings.SystemSettings.SystemTemperatureUnit;
@@ -132,6 +132,10 @@ namespace ALVENEX.Tests
                 {
                     System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
                     form.GetType().GetProperty("CHType", flags).SetValue(form, ALVENEX.UI.Base.Block.ChannelType.TC, null);
+                    // The channel's own CJC is Automatic; a sensor picked then gives the form new params, on which Fixed is tapped.
+                    TCParams own = (TCParams)form.CurrentParams;
+                    own.CJCType = CJCType.Auto;
+                    form.GetType().GetProperty("CurrentParams").SetValue(form, new TCParams(own.IsCHAGroup, CJCType.Fixed, own.FixedCelsius, own.Sensor), null);
                     // 68 °F entered in the numeric box that the fixed value row opens.
                     System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
                     timer.Tick += delegate
@@ -152,6 +156,8 @@ namespace ALVENEX.Tests
                         form.GetType().GetMethod("liCJCFixedValue_Click", flags).Invoke(form, new object[] { form, EventArgs.Empty });
                     timer.Dispose();
                     Assert.Equal(20, ((TCParams)form.CurrentParams).FixedCelsius, 3);
+                    Assert.Equal(1, ((ALVENEX.Windows.Forms.ucListOptionsItem)form.Controls.Find("liCJCType", true)[0]).SelectedIndex);
+                    Assert.Equal("68.00", ((ALVENEX.Windows.Forms.ucListItem)form.Controls.Find("liCJCFixedValue", true)[0]).TailText);
                 }
             }
             finally

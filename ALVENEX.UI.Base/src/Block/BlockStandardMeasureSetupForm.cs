@@ -264,7 +264,7 @@ namespace ALVENEX.UI.Base.Block
                             this.liWires.Visible = true;
                             // Wire options are "2", "3", "4", so the index is the wire count minus
                             // 2. For example, 4-wire gives index 2.
-                            this.liWires.SelectedIndex = (int)this.CurrentChannel.ChannelParams.Wire - 2;
+                            this.liWires.SelectedIndex = (int)value.Wire - 2;
                             this.liCJCType.Visible = false;
                             this.liCJCFixedValue.Visible = false;
                         }
@@ -272,13 +272,13 @@ namespace ALVENEX.UI.Base.Block
                         {
                             this.liWires.Visible = false;
                             this.liCJCType.Visible = true;
-                            this.liCJCType.SelectedIndex = (int)(this.CurrentChannel as TCChannel).TCParams.CJCType;
+                            this.liCJCType.SelectedIndex = (int)(value as Parameters.TCParams).CJCType;
                             // Index 1 is "Fixed" in the Auto/Fixed option order. The fixed value
                             // row is shown only then.
                             this.liCJCFixedValue.Visible = this.liCJCType.SelectedIndex == 1;
                             // The fixed value is stored in Celsius and shown in the system unit
                             // with 2 decimals.
-                            this.liCJCFixedValue.TailText = SelreFen.Conversion.TextConverter.Format(TemperatureUnit.ConvertFromCelsius((this.CurrentChannel as TCChannel).TCParams.FixedCelsius, ALVENEX.Core.Settings.SystemSettings.SystemTemperatureUnit), 2);
+                            this.liCJCFixedValue.TailText = SelreFen.Conversion.TextConverter.Format(TemperatureUnit.ConvertFromCelsius((value as Parameters.TCParams).FixedCelsius, ALVENEX.Core.Settings.SystemSettings.SystemTemperatureUnit), 2);
                         }
                     });
                 }
