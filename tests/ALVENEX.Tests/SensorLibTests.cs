@@ -138,6 +138,37 @@ namespace ALVENEX.Tests
         }
 
         [Fact]
+        public void SensorEditFromTheOnlyTabLeftOpensTheLibraryOfThatTabsKind()
+        {
+            ToolkitTests.EnsureDisplay();
+            SensorSQLiteHelper.InitializeSensorSQLiteHelper(Path.Combine(Path.GetTempPath(), "sensorlib-" + Guid.NewGuid().ToString("N"), "Sensors.db"));
+            // Only SPRTs are asked for, so the RTD tab is removed and the SPRT tab comes first.
+            using (ALVENEX.UI.Base.Main.ChannelChange.RTDSensorSelectForm form = new ALVENEX.UI.Base.Main.ChannelChange.RTDSensorSelectForm(true, new List<SensorType> { SensorType.SPRTSensor }, true))
+            {
+                object opened = null;
+                System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
+                timer.Tick += delegate
+                {
+                    foreach (System.Windows.Forms.Form open in System.Windows.Forms.Application.OpenForms)
+                    {
+                        if (!(open is SensorMgrForm)) continue;
+                        timer.Stop();
+                        opened = typeof(SensorMgrForm).GetField("sensorCheck", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(open);
+                        open.Close();
+                        break;
+                    }
+                };
+                timer.Start();
+                // Mono's ShowDialog now and then returns before the dialog is up: open it again.
+                for (int i = 0; i < 3 && timer.Enabled; i++)
+                    form.GetType().GetMethod("btnEdit_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { form, EventArgs.Empty });
+                timer.Dispose();
+                Assert.Equal((object)SensorsCheck.SPRTs, opened);
+            }
+            SensorSQLiteHelper.Connection.Close();
+        }
+
+        [Fact]
         public void AReferenceSensorAddedInTheLibraryShowsInTheExternalSensorListOnReturn()
         {
             ToolkitTests.EnsureDisplay();

@@ -462,7 +462,7 @@ namespace ALVENEX.UI.Base.Main.ChannelChange {
         private void btnEdit_Click(object sender, EventArgs e) {
             SensorsCheck sensorCheck = SensorsCheck.RTDs;
             string title= string.Empty;
-            switch (this.tabControl.SelectedIndex) {
+            switch ((int)this.tabControl.SelectedTab.Tag) {
                 case 0:
                     sensorCheck = SensorsCheck.RTDs;
                     title = SensorInfosMgr.RTDHead;
