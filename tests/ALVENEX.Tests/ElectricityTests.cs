@@ -128,6 +128,52 @@ namespace ALVENEX.Tests
             }
         }
 
+        [Fact]
+        public void StandardFixedCJCTypedInFahrenheitIsStoredInCelsiusAndShownAsTyped()
+        {
+            ToolkitTests.EnsureDisplay();
+            TemperatureUnit unit = ALVENEX.Core.Settings.SystemSettings.SystemTemperatureUnit;
+            ALVENEX.Core.Settings.SystemSettings.SystemTemperatureUnit = TemperatureUnit.F;
+            try
+            {
+                using (ALVENEX.UI.Base.Block.BlockStandardMeasureSetupForm form = new ALVENEX.UI.Base.Block.BlockStandardMeasureSetupForm())
+                {
+                    System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+                    form.GetType().GetProperty("CHType", flags).SetValue(form, ALVENEX.UI.Base.Block.ChannelType.TC, null);
+                    // The channel's own CJC is Automatic; a sensor picked then gives the form new params, on which Fixed is tapped.
+                    TCParams own = (TCParams)form.CurrentParams;
+                    own.CJCType = CJCType.Auto;
+                    form.GetType().GetProperty("CurrentParams").SetValue(form, new TCParams(own.IsCHAGroup, CJCType.Fixed, own.FixedCelsius, own.Sensor), null);
+                    // 68 °F entered in the numeric box that the fixed value row opens.
+                    System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
+                    timer.Tick += delegate
+                    {
+                        foreach (System.Windows.Forms.Form open in System.Windows.Forms.Application.OpenForms)
+                        {
+                            ALVENEX.UI.Components.NumericBox box = open as ALVENEX.UI.Components.NumericBox;
+                            if (box == null) continue;
+                            timer.Stop();
+                            box.Value = 68;
+                            box.DialogResult = System.Windows.Forms.DialogResult.OK;
+                            break;
+                        }
+                    };
+                    timer.Start();
+                    // Mono's ShowDialog now and then returns before the dialog is up: open it again.
+                    for (int i = 0; i < 3 && timer.Enabled; i++)
+                        form.GetType().GetMethod("liCJCFixedValue_Click", flags).Invoke(form, new object[] { form, EventArgs.Empty });
+                    timer.Dispose();
+                    Assert.Equal(20, ((TCParams)form.CurrentParams).FixedCelsius, 3);
+                    Assert.Equal(1, ((ALVENEX.Windows.Forms.ucListOptionsItem)form.Controls.Find("liCJCType", true)[0]).SelectedIndex);
+                    Assert.Equal("68.00", ((ALVENEX.Windows.Forms.ucListItem)form.Controls.Find("liCJCFixedValue", true)[0]).TailText);
+                }
+            }
+            finally
+            {
+                ALVENEX.Core.Settings.SystemSettings.SystemTemperatureUnit = unit;
+            }
+        }
+
         private static System.Windows.Forms.Control[] AllControls(System.Windows.Forms.Control parent)
         {
             List<System.Windows.Forms.Control> all = new List<System.Windows.Forms.Control>();
