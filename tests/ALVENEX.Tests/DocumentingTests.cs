@@ -293,6 +293,53 @@ namespace ALVENEX.Tests
         }
 
         [Fact]
+        public void ControllerTaskWhoseChannelsFailToLoadTwiceIsAddedOnceByItsOkButton()
+        {
+            ToolkitTests.EnsureDisplay();
+            DIRange range = new DIRange(IOType.Temperature, 0, 100, 2, 6, 0.01, new DIUnit(TemperatureUnit.C.Id, "C", "C", "C", DIUnitType.Temperature));
+            TInstrument tic = (TInstrument)new DIInstrumentTemperatureController()
+            {
+                Id = Guid.NewGuid(), Name = "TIC-L", SN = "L1", Category = InstrumentCategory.TemController, InputInfo = range, OutputInfo = range,
+                XferFunction = new DIXferFunction(XferFunType.Linear),
+                ErrorDataInfo = new DITErrorDataInfo() { Id = Guid.NewGuid(), Mode = ErrorMode.Output, SegmentErrorStrs = new[] { "± 1 C" } },
+            };
+            string dir = Path.Combine(Path.GetTempPath(), "task-detail-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            string cwd = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = dir;
+            try
+            {
+                int before = SCPIManager.GetTaskCount();
+                MethodInfo tap = typeof(ucBaseButton).GetMethod("OnClicked", BindingFlags.NonPublic | BindingFlags.Instance);
+                using (TaskDetailForm form = new TaskDetailForm(new TTask(string.Empty, string.Empty, null, new List<TInstrument>() { tic }), CreationMode.New))
+                using (Timer timer = new Timer() { Interval = 50 })
+                {
+                    // No controller board answers here, so each execute shows the load failure, closed as it is.
+                    timer.Tick += delegate
+                    {
+                        foreach (Form open in Application.OpenForms)
+                            if (open is IMessageBox) { open.DialogResult = DialogResult.OK; return; }
+                    };
+                    form.Shown += delegate
+                    {
+                        timer.Start();
+                        object execute = typeof(TaskDetailForm).GetField("btnNewExecute", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                        tap.Invoke(execute, new object[] { null, EventArgs.Empty });
+                        tap.Invoke(execute, new object[] { null, EventArgs.Empty });
+                        tap.Invoke(((ucToolBar)typeof(TaskDetailForm).GetField("toolBar", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form)).BottomButton, new object[] { null, EventArgs.Empty });
+                    };
+                    Assert.Equal(DialogResult.OK, form.ShowDialog());
+                }
+                Assert.Equal(before + 1, SCPIManager.GetTaskCount());
+            }
+            finally
+            {
+                Environment.CurrentDirectory = cwd;
+                Directory.Delete(dir, true);
+            }
+        }
+
+        [Fact]
         public void SwitchTasksMadeOneAfterTheOtherInFahrenheitKeepTheDefaultSlewRateInCelsius()
         {
             ToolkitTests.EnsureDisplay();

@@ -394,12 +394,12 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
                     _taskNote,
                     testInfo,
                     _task.Instruments);
-            TableTasks.Add(_task);
 
-            // If loading fails the form stays open, and the task added above is still in the
-            // table.
+            // If loading fails the form stays open and the task is not added yet, so pressing
+            // again adds it once.
             if (!LoadBimetalCH())
                 return;
+            TableTasks.Add(_task);
             GetBimetalRunpointList();
             TRunningInfo info = new TRunningInfo(gragh, StabilityCriteria.CalibratorOnly, _task, pointList, Controller.Entity, outputCHs, contactRunningPoints);
             TestForm test = new TypicalTestForm(_task.Name, info);
@@ -441,10 +441,10 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
                     _taskNote,
                     testInfo,
                     _task.Instruments);
-            TableTasks.Add(_task);
 
             if (!LoadBimetalCH())
                 return;
+            TableTasks.Add(_task);
             GetBimetalRunpointList();
             TRunningInfo info = new TRunningInfo(gragh, StabilityCriteria.CalibratorOnly, _task, pointList, Controller.Entity, outputCHs, contactRunningPoints);
             TestForm test = new TypicalTestForm(_task.Name, info);

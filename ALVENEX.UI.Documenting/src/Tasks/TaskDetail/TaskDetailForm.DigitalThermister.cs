@@ -135,11 +135,11 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             SaveDigitalProfile();
             GetDigitalTaskParam();
             _task = new TTask(_taskName, _taskNote, testInfo, _task.Instruments);
-            TableTasks.Add(_task);
-            // The new task is already in the table at this point. If loading the channels fails,
-            // it stays saved but no test runs, and the dialog stays open.
+            // The new task goes into the table only once the channels load. If loading fails, no
+            // test runs, nothing is stored, and the dialog stays open.
             if (LoadDigitalCH() == false)
                 return;
+            TableTasks.Add(_task);
             GetDigitalRunpointList();
             TRunningInfo TRInfo = new TRunningInfo(gragh, StabilityCriteria.None, _task, pointList, Controller.Entity, outputCHs, contactRunningPoints);
             TestForm tForm = new TypicalTestForm(_task.Name, TRInfo);
@@ -182,9 +182,9 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             SaveDigitalProfile();
             GetDigitalTaskParam();
             _task = new TTask(_taskName, _taskNote, testInfo, _task.Instruments);
-            TableTasks.Add(_task);
             if (LoadDigitalCH() == false)
                 return;
+            TableTasks.Add(_task);
             GetDigitalRunpointList();
             TRunningInfo TRInfo = new TRunningInfo(gragh, StabilityCriteria.None, _task, pointList, Controller.Entity, outputCHs, contactRunningPoints);
             TestForm tForm = new TypicalTestForm(_task.Name, TRInfo);

@@ -614,12 +614,11 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             GetFilledTaskParam();
 
             _task = new TTask(_taskName, _taskNote, testInfo, _task.Instruments);
-            // The task is stored before channels load, so it stays saved even if loading fails and
-            // the run is skipped.
-            TableTasks.Add(_task);
-
+            // The task is stored only after the channels load, so a failed load that is tried
+            // again does not store it twice.
             if (!LoadFilledCH())
                 return;
+            TableTasks.Add(_task);
 
             GetFilledRunpointList();
 

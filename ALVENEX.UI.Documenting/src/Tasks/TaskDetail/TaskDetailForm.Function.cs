@@ -119,12 +119,12 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
 			SaveTransformerWindProfile();
 			GetTransformerWindTaskParam();
 			_task = new TTask(_taskName, _taskNote, testInfo, _task.Instruments);
-			TableTasks.Add(_task);
 
-			// The task is already saved before the channels are loaded, so a loading failure still
-			// leaves the new task stored.
+			// The task is saved only after the channels are loaded, so a loading failure leaves
+			// nothing stored and a second try adds it once.
 			if (!LoadTransformerWindCH()) 
 				return;
+			TableTasks.Add(_task);
 
 			GetTransformerWindRunpointList();
 			TRunningInfo runningInfo = new TRunningInfo(gragh, StabilityCriteria.None, _task,
@@ -171,9 +171,9 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
 			SaveTransformerWindProfile();
 			GetTransformerWindTaskParam();
 			_task = new TTask(_taskName, _taskNote, testInfo, _task.Instruments);
-			TableTasks.Add(_task);
 			if (!LoadTransformerWindCH()) 
 				return;
+			TableTasks.Add(_task);
 			GetTransformerWindRunpointList();
 			TRunningInfo runningInfo = new TRunningInfo(gragh, StabilityCriteria.None, _task,
 				pointList, Controller.Entity, outputCHs, contactRunningPoints);
@@ -415,13 +415,13 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
 			SaveDoubleContactSwitchProfile();
 			GetDoubleContactSwitchTaskParam();
 			_task = new TTask(_taskName, _taskNote, testInfo, _task.Instruments);
-			TableTasks.Add(_task);
 			
 			if (!LoadDoubleContactSwitchCH()) 
 				return;
 			
 			if (!GetDoubleContactSwitchRunpointList()) 
 				return;
+			TableTasks.Add(_task);
 			
 			TRunningInfo runningInfo = new TRunningInfo(ImagesManager.DoubleContactSwitchConnection,
 				stabilityProfile.StableType, _task, pointList, Controller.Entity, outputCHs);
@@ -467,13 +467,13 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
 			SaveDoubleContactSwitchProfile();
 			GetDoubleContactSwitchTaskParam();
 			_task = new TTask(_taskName, _taskNote, testInfo, _task.Instruments);
-			TableTasks.Add(_task);
 			
 			if (!LoadDoubleContactSwitchCH()) 
 				return;
 			
 			if (!GetDoubleContactSwitchRunpointList()) 
 				return;
+			TableTasks.Add(_task);
 			
 			TRunningInfo runningInfo = new TRunningInfo(ImagesManager.DoubleContactSwitchConnection,
 				stabilityProfile.StableType, _task, pointList, Controller.Entity, outputCHs);

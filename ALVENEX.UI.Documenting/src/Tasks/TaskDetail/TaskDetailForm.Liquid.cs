@@ -71,10 +71,10 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
 			// A new TTask is created and added, and the previous _task contributes only its
 			// Instruments.
 			_task = new TTask(_taskName, _taskNote, testInfo, _task.Instruments);
-			TableTasks.Add(_task);
 
 			//制御装置測定プロセスの検証
 			if (!LoadRTDCH()) return;
+			TableTasks.Add(_task);
 			//実行ポイントリストをテストから生成する
 			GetRTDRunpointList();
 			var runningInfo = new TRunningInfo(gragh, stabilityProfile.StableType, _task, pointList
@@ -471,9 +471,9 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
 			GetLiquidTaskParam();
 			if (testInfo == null) return;
 			_task = new ALVENEX.Documenting.Tasks.TTask(_taskName, _taskNote, testInfo, _task.Instruments);
-			TableTasks.Add(_task);
 
 			if (!LoadLiquidCH()) return;
+			TableTasks.Add(_task);
 			GetLiquidRunpointList();
 			var runningInfo = new TRunningInfo(null, 0, _task, pointList, ALVENEX.Module.Controller.Controller.Entity, outputCHs);
 
@@ -517,9 +517,9 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
 			GetLiquidTaskParam();
 			if (testInfo == null) return;
 			_task = new ALVENEX.Documenting.Tasks.TTask(_taskName, _taskNote, testInfo, _task.Instruments);
-			TableTasks.Add(_task);
 
 			if (!LoadLiquidCH()) return;
+			TableTasks.Add(_task);
 			GetLiquidRunpointList();
 			var runningInfo = new TRunningInfo(null, 0, _task, pointList, ALVENEX.Module.Controller.Controller.Entity, outputCHs);
 

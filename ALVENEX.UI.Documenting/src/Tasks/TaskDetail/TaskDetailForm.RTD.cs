@@ -40,12 +40,12 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
 
             // The task is rebuilt from the edited settings but keeps the existing instrument list.
             _task = new TTask(_taskName, _taskNote, testInfo, _task.Instruments);
-            TableTasks.Add(_task);
 
             // If the controller or channels fail to load, a message has already been shown and the
-            // test does not start; the task stays added.
+            // test does not start; the task is not added.
             if (!LoadFilledCH())
                 return;
+            TableTasks.Add(_task);
 
             GetFilledRunpointList();
 
@@ -530,11 +530,11 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
                 return;
 
             _task = new TTask(_taskName, _taskNote, testInfo, _task.Instruments);
-            TableTasks.Add(_task);
-            // The task is added before the channels load, so it is kept even when loading fails
-            // and the test does not start.
+            // The task is added only after the channels load, so a failed load adds nothing and
+            // the test does not start.
             if (!LoadRTDCH())
                 return;
+            TableTasks.Add(_task);
 
             GetRTDRunpointList();
 

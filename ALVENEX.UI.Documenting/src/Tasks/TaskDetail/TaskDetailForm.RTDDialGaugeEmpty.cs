@@ -234,11 +234,10 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
 
             _task = new TTask(_taskName, _taskNote, testInfo, _task.Instruments);
 
-            // The task is stored before the channels are loaded. If loading fails the method
-            // returns, and the saved task stays in the table while the dialog stays open.
-            ALVENEX.Documenting.DataAccess.TableTasks.Add(_task);
-
+            // The task is stored after the channels are loaded. If loading fails the method
+            // returns before storing it, and the dialog stays open.
             if (LoadRTDDialGaugeCH() == false) return;
+            ALVENEX.Documenting.DataAccess.TableTasks.Add(_task);
 
             GetRTDDialGaugeRunpointList();
 
@@ -296,9 +295,9 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             if (testInfo == null) return;
 
             _task = new TTask(_taskName, _taskNote, testInfo, _task.Instruments);
-            ALVENEX.Documenting.DataAccess.TableTasks.Add(_task);
 
             if (LoadRTDDialGaugeCH() == false) return;
+            ALVENEX.Documenting.DataAccess.TableTasks.Add(_task);
 
             GetRTDDialGaugeRunpointList();
 

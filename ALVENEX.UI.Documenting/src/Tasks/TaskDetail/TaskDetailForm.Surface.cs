@@ -533,12 +533,12 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             GetSurfaceTaskParam();
             if (SurfaceUnitsDiffer())
                 return;
-            // The task is stored before the channels are loaded. If loading fails, the task stays
+            // The task is stored after the channels are loaded. If loading fails, nothing is
             // saved and the form stays open.
             _task = new TTask(_taskName, _taskNote, testInfo, _task.Instruments);
-            TableTasks.Add(_task);
             if (!LoadSurfaceCH())
                 return;
+            TableTasks.Add(_task);
             GetSurfaceRunpointList();
             TRunningInfo rt = new TRunningInfo(null, StabilityCriteria.None, _task, pointList, Controller.Entity, outputCHs);
             using (TestForm frm = new TypicalTestForm(_task.Name, rt))
@@ -578,9 +578,9 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             if (SurfaceUnitsDiffer())
                 return;
             _task = new TTask( _taskName, _taskNote, testInfo, _task.Instruments);
-            TableTasks.Add(_task);
             if (!LoadSurfaceCH())
                 return;
+            TableTasks.Add(_task);
             GetSurfaceRunpointList(); 
             TRunningInfo rt = new TRunningInfo(null, StabilityCriteria.None, _task, pointList, Controller.Entity, outputCHs);
             using (TestForm frm = new TypicalTestForm(_task.Name, rt))

@@ -164,8 +164,8 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
         }
 
         /// <summary>
-        /// Adds the task first, so it is still stored even if loading the channel or building the
-        /// points fails afterwards.
+        /// Adds the task only after the channel loads and the points are built, so a failure there
+        /// stores nothing and a second try adds it once.
         /// </summary>
         private void btnNewExecuteSwitchTask_Tapped(object sender, EventArgs e)
         {
@@ -175,12 +175,12 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             //保存
             _task = new TTask(_taskName, _taskNote,
                               testInfo, _task.Instruments);
-            TableTasks.Add(_task);
 
             if (!LoadSwitchCH())
                 return;
             if (!GetSwitchRunpointList())
                 return;
+            TableTasks.Add(_task);
 
             //执行
             TRunningInfo info = new TRunningInfo(_isFirstCH1 ? ImagesManager.Switch_CH1 : ImagesManager.Switch_CH2, stabilityProfile.StableType, _task,
@@ -244,12 +244,12 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             //保存
             _task = new TTask(_taskName, _taskNote,
                 testInfo, _task.Instruments);
-            TableTasks.Add(_task);
 
             if (!LoadSwitchCH())
                 return;
             if (!GetSwitchRunpointList())
                 return;
+            TableTasks.Add(_task);
 
             //执行
             TRunningInfo info = new TRunningInfo(_isFirstCH1 ? ImagesManager.Switch_CH1 : ImagesManager.Switch_CH2, stabilityProfile.StableType, _task,

@@ -185,12 +185,12 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             GetThermisterTaskParam();
             if (testInfo == null) return;
             _task = new TTask(_taskName, _taskNote, testInfo, _task.Instruments);
-            // The task is stored before the channels are loaded. If loading fails, the stored task
-            // stays in the table and the form stays open because DialogResult is not set.
-            TableTasks.Add(_task);
+            // The task is stored after the channels are loaded. If loading fails, nothing is
+            // stored and the form stays open because DialogResult is not set.
             // 加载通道
             if (!LoadThermisterCH())
                 return;
+            TableTasks.Add(_task);
             // 线路图片和运行点参数
             GetThermisterRunpointList();
             // 初始化执行
@@ -252,10 +252,10 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             GetThermisterTaskParam();
             if (testInfo == null) return;
             _task = new TTask(_taskName, _taskNote, testInfo, _task.Instruments);
-            TableTasks.Add(_task);
             // 加载通道
             if (!LoadThermisterCH())
                 return;
+            TableTasks.Add(_task);
             // 线路图片和运行点参数
             GetThermisterRunpointList();
             // 初始化执行

@@ -45,12 +45,11 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             // A new task is built from the current settings, keeping the instruments of the task
             // the form was opened with.
             _task = new TTask(_taskName, _taskNote, testInfo, _task.Instruments);
-            // The task is stored before the channels are loaded, so it remains stored even if
-            // loading fails.
-            TableTasks.Add(_task);
+            // The task is stored after the channels are loaded, so a failed load stores nothing.
             // On a channel or reference failure, a message has already been shown, and the dialog
             // stays open.
             if (!LoadTCCH()) return;
+            TableTasks.Add(_task);
             GetTCRunpointList();
             TRunningInfo runningInfo = new TRunningInfo(gragh, stabilityProfile.StableType, _task, pointList, Controller.Entity, outputCHs);
             TypicalTestForm testForm = new TypicalTestForm(_task.Name, runningInfo);
@@ -95,8 +94,8 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             GetTCTaskParam();
             if (testInfo == null) return;
             _task = new TTask(_taskName, _taskNote, testInfo, _task.Instruments);
-            TableTasks.Add(_task);
             if (!LoadTCCH()) return;
+            TableTasks.Add(_task);
             GetTCRunpointList();
             TRunningInfo runningInfo = new TRunningInfo(gragh, stabilityProfile.StableType, _task, pointList, Controller.Entity, outputCHs);
             TypicalTestForm testForm = new TypicalTestForm(_task.Name, runningInfo);

@@ -449,11 +449,11 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             SaveTransmitterProfile();
             GetTransmitterTaskParam();
             _task = new TTask(_taskName, _taskNote, testInfo, _task.Instruments);
-            ALVENEX.Documenting.DataAccess.TableTasks.Add(_task);
-            // The task is already stored before the channels load. If loading fails, the record
-            // stays and the form stays open.
+            // The task is stored only after the channels load. If loading fails, no record is
+            // made and the form stays open.
             if (!LoadTransmitterCH())
                 return;
+            ALVENEX.Documenting.DataAccess.TableTasks.Add(_task);
             GetTransmitterRunpointList();
             TRunningInfo info = new TRunningInfo(gragh, stabilityProfile.StableType, _task, pointList, Module.Controller.Controller.Entity, outputCHs);
             TestForm form = new TypicalTestForm(_task.Name, info);
@@ -495,9 +495,9 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             SaveTransmitterProfile();
             GetTransmitterTaskParam();
             _task = new TTask(_taskName, _taskNote, testInfo, _task.Instruments);
-            ALVENEX.Documenting.DataAccess.TableTasks.Add(_task);
             if (!LoadTransmitterCH())
                 return;
+            ALVENEX.Documenting.DataAccess.TableTasks.Add(_task);
             GetTransmitterRunpointList();
             TRunningInfo info = new TRunningInfo(gragh, stabilityProfile.StableType, _task, pointList, Module.Controller.Controller.Entity, outputCHs);
             TestForm form = new TypicalTestForm(_task.Name, info);

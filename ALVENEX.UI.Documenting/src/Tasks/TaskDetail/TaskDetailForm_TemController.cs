@@ -261,10 +261,10 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             SaveTemControllerProfile();
             GetTemControllerTaskParam();
             _task = new TTask(_taskName, _taskNote, testInfo, _task.Instruments);
-            TableTasks.Add(_task);
-            // The task is already added to the table before this point, so a channel load failure
-            // leaves it saved but not run.
+            // The task is added to the table only after the channels load, so a channel load
+            // failure leaves nothing saved and a second press adds it once.
             if (!LoadTemControllerCH()) return;
+            TableTasks.Add(_task);
             GetTemControllerRunpointList();
             var runtime = new TRunningInfo(gragh, StabilityCriteria.Reference, _task, pointList, Controller.Entity, outputCHs, contactRunningPoints);
             using (var f = new TypicalTestForm(_task.Name, runtime)) { f.ShowDialog(); }
@@ -298,8 +298,8 @@ namespace ALVENEX.UI.Documenting.Tasks.TaskDetail
             SaveTemControllerProfile();
             GetTemControllerTaskParam();
             _task = new TTask(_taskName, _taskNote, testInfo, _task.Instruments);
-            TableTasks.Add(_task);
             if (!LoadTemControllerCH()) return;
+            TableTasks.Add(_task);
             GetTemControllerRunpointList();
             var runtime = new TRunningInfo(gragh, StabilityCriteria.Reference, _task, pointList, Controller.Entity, outputCHs, contactRunningPoints);
             using (var f = new TypicalTestForm(_task.Name, runtime)) { f.ShowDialog(); }
