@@ -153,6 +153,42 @@ namespace ALVENEX.Tests
         }
 
         [Fact]
+        public void SkippedPointOfTwoInstrumentsIsRecordedUndefinedForBoth()
+        {
+            DIRange range = new DIRange(IOType.Temperature, 0, 100, 2, 6, 0.01, new DIUnit(TemperatureUnit.C.Id, "C", "C", "C", DIUnitType.Temperature));
+            List<TInstrument> rtds = new List<TInstrument>();
+            for (int i = 0; i < 2; i++)
+                rtds.Add((TInstrument)new DIInstrumentRTD()
+                {
+                    Id = Guid.NewGuid(), Name = "PT-S" + i, Category = InstrumentCategory.RTD, InputInfo = range, OutputInfo = range,
+                    XferFunction = new DIXferFunction(XferFunType.Linear), SensorInfo = new DIRTDSensorInfo() { Name = "Pt100", R0 = 100 },
+                    ErrorDataInfo = new DITErrorDataInfo() { Id = Guid.NewGuid(), Mode = ErrorMode.Output, SegmentErrorStrs = new[] { "± 0.5%FS C" } },
+                });
+            List<TPoint> setpoints = new List<TPoint>() { new TPoint(Guid.NewGuid(), new TValue(30, 2)) };
+            TRunningPointList points = new TRunningPointList(setpoints, setpoints, ProcessMode.Static, 1, 0, 1, 0, -20, 150);
+            TRunningInfo run = new TRunningInfo(null, StabilityCriteria.CalibratorOnly, new TTask("Two RTDs", "", null, rtds), points, null, null);
+            points.MoveNext();
+            Assert.Equal(RunningPointUUTType.Both, points.Current.UUTType);
+            Type twoUUT = typeof(TestForm).Assembly.GetType("ALVENEX.UI.Documenting.Test.Methods.TwoUUTTestMethod");
+            object method = Activator.CreateInstance(twoUUT, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new object[] { null, run, null, null, null }, null);
+            string dir = Path.Combine(Path.GetTempPath(), "two-uut-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            string cwd = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = dir;
+            try
+            {
+                twoUUT.GetMethod("ReadingCurrentTestPoint", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(method, new object[] { true });
+            }
+            finally
+            {
+                Environment.CurrentDirectory = cwd;
+                Directory.Delete(dir, true);
+            }
+            Assert.NotNull(run.FirstRunningResultPointList[points.Current]);
+            Assert.NotNull(run.SecondRunningResultPointList[points.Current]);
+        }
+
+        [Fact]
         public void ResultSearchOverSeveralCategoriesGivesTheNewestFirstWithinLatestCount()
         {
             string name = "R" + Guid.NewGuid().ToString("N").Substring(0, 8);

@@ -85,12 +85,13 @@ namespace ALVENEX.UI.Documenting.Test.Methods
 
         /// <summary>
         /// Records only when the current point is a recordable process point for the first
-        /// instrument alone. Results go to the event's first slot, with null for the second.
+        /// instrument, alone or with the second (as a skip does). Results go to the event's first
+        /// slot, with null for the second.
         /// </summary>
         protected void RecordFirstUUTTestPoint(TValue input, params TValue[] outputs)
         {
             TProcessRunningPoint point = RunningInfo.RunningPoints.Current as TProcessRunningPoint;
-            if (point.UUTType == RunningPointUUTType.OnlyFirstUUT && point != null && point.RecordAble)
+            if (point.UUTType != RunningPointUUTType.OnlySecondUUT && point != null && point.RecordAble)
             {
                 TProcessRunningPoint uutPoint = point;
                 if (point is TCompositionRunningPoint && (uutPoint = (point as TCompositionRunningPoint).FirstDevicePoint) == null) return;
@@ -109,7 +110,7 @@ namespace ALVENEX.UI.Documenting.Test.Methods
         protected void RecordSecondUUTTestPoint(TValue input, params TValue[] outputs)
         {
             TProcessRunningPoint point = RunningInfo.RunningPoints.Current as TProcessRunningPoint;
-            if (point.UUTType == RunningPointUUTType.OnlySecondUUT && point != null && point.RecordAble)
+            if (point.UUTType != RunningPointUUTType.OnlyFirstUUT && point != null && point.RecordAble)
             {
                 TProcessRunningPoint uutPoint = point;
                 if (point is TCompositionRunningPoint && (uutPoint = (point as TCompositionRunningPoint).SecondDevicePoint) == null) return;
