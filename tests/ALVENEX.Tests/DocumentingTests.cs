@@ -153,6 +153,42 @@ namespace ALVENEX.Tests
         }
 
         [Fact]
+        public void SkippedPointOfTwoInstrumentsIsRecordedUndefinedForBoth()
+        {
+            DIRange range = new DIRange(IOType.Temperature, 0, 100, 2, 6, 0.01, new DIUnit(TemperatureUnit.C.Id, "C", "C", "C", DIUnitType.Temperature));
+            List<TInstrument> rtds = new List<TInstrument>();
+            for (int i = 0; i < 2; i++)
+                rtds.Add((TInstrument)new DIInstrumentRTD()
+                {
+                    Id = Guid.NewGuid(), Name = "PT-S" + i, Category = InstrumentCategory.RTD, InputInfo = range, OutputInfo = range,
+                    XferFunction = new DIXferFunction(XferFunType.Linear), SensorInfo = new DIRTDSensorInfo() { Name = "Pt100", R0 = 100 },
+                    ErrorDataInfo = new DITErrorDataInfo() { Id = Guid.NewGuid(), Mode = ErrorMode.Output, SegmentErrorStrs = new[] { "± 0.5%FS C" } },
+                });
+            List<TPoint> setpoints = new List<TPoint>() { new TPoint(Guid.NewGuid(), new TValue(30, 2)) };
+            TRunningPointList points = new TRunningPointList(setpoints, setpoints, ProcessMode.Static, 1, 0, 1, 0, -20, 150);
+            TRunningInfo run = new TRunningInfo(null, StabilityCriteria.CalibratorOnly, new TTask("Two RTDs", "", null, rtds), points, null, null);
+            points.MoveNext();
+            Assert.Equal(RunningPointUUTType.Both, points.Current.UUTType);
+            Type twoUUT = typeof(TestForm).Assembly.GetType("ALVENEX.UI.Documenting.Test.Methods.TwoUUTTestMethod");
+            object method = Activator.CreateInstance(twoUUT, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new object[] { null, run, null, null, null }, null);
+            string dir = Path.Combine(Path.GetTempPath(), "two-uut-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            string cwd = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = dir;
+            try
+            {
+                twoUUT.GetMethod("ReadingCurrentTestPoint", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(method, new object[] { true });
+            }
+            finally
+            {
+                Environment.CurrentDirectory = cwd;
+                Directory.Delete(dir, true);
+            }
+            Assert.NotNull(run.FirstRunningResultPointList[points.Current]);
+            Assert.NotNull(run.SecondRunningResultPointList[points.Current]);
+        }
+
+        [Fact]
         public void ResultSearchOverSeveralCategoriesGivesTheNewestFirstWithinLatestCount()
         {
             string name = "R" + Guid.NewGuid().ToString("N").Substring(0, 8);
@@ -279,6 +315,53 @@ namespace ALVENEX.Tests
                     {
                         timer.Start();
                         typeof(TaskDetailForm).GetMethod("lblDeviceSetting_Tapped", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { form, EventArgs.Empty });
+                        tap.Invoke(((ucToolBar)typeof(TaskDetailForm).GetField("toolBar", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form)).BottomButton, new object[] { null, EventArgs.Empty });
+                    };
+                    Assert.Equal(DialogResult.OK, form.ShowDialog());
+                }
+                Assert.Equal(before + 1, SCPIManager.GetTaskCount());
+            }
+            finally
+            {
+                Environment.CurrentDirectory = cwd;
+                Directory.Delete(dir, true);
+            }
+        }
+
+        [Fact]
+        public void ControllerTaskWhoseChannelsFailToLoadTwiceIsAddedOnceByItsOkButton()
+        {
+            ToolkitTests.EnsureDisplay();
+            DIRange range = new DIRange(IOType.Temperature, 0, 100, 2, 6, 0.01, new DIUnit(TemperatureUnit.C.Id, "C", "C", "C", DIUnitType.Temperature));
+            TInstrument tic = (TInstrument)new DIInstrumentTemperatureController()
+            {
+                Id = Guid.NewGuid(), Name = "TIC-L", SN = "L1", Category = InstrumentCategory.TemController, InputInfo = range, OutputInfo = range,
+                XferFunction = new DIXferFunction(XferFunType.Linear),
+                ErrorDataInfo = new DITErrorDataInfo() { Id = Guid.NewGuid(), Mode = ErrorMode.Output, SegmentErrorStrs = new[] { "± 1 C" } },
+            };
+            string dir = Path.Combine(Path.GetTempPath(), "task-detail-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            string cwd = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = dir;
+            try
+            {
+                int before = SCPIManager.GetTaskCount();
+                MethodInfo tap = typeof(ucBaseButton).GetMethod("OnClicked", BindingFlags.NonPublic | BindingFlags.Instance);
+                using (TaskDetailForm form = new TaskDetailForm(new TTask(string.Empty, string.Empty, null, new List<TInstrument>() { tic }), CreationMode.New))
+                using (Timer timer = new Timer() { Interval = 50 })
+                {
+                    // No controller board answers here, so each execute shows the load failure, closed as it is.
+                    timer.Tick += delegate
+                    {
+                        foreach (Form open in Application.OpenForms)
+                            if (open is IMessageBox) { open.DialogResult = DialogResult.OK; return; }
+                    };
+                    form.Shown += delegate
+                    {
+                        timer.Start();
+                        object execute = typeof(TaskDetailForm).GetField("btnNewExecute", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                        tap.Invoke(execute, new object[] { null, EventArgs.Empty });
+                        tap.Invoke(execute, new object[] { null, EventArgs.Empty });
                         tap.Invoke(((ucToolBar)typeof(TaskDetailForm).GetField("toolBar", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form)).BottomButton, new object[] { null, EventArgs.Empty });
                     };
                     Assert.Equal(DialogResult.OK, form.ShowDialog());
