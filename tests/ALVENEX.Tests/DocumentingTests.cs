@@ -279,7 +279,6 @@ namespace ALVENEX.Tests
         [Fact]
         public void NewTaskWhoseDevicesWereEditedIsAddedOnceByItsOkButton()
         {
-            ToolkitTests.EnsureDisplay();
             DIRange range = new DIRange(IOType.Temperature, 0, 100, 2, 6, 0.01, new DIUnit(TemperatureUnit.C.Id, "C", "C", "C", DIUnitType.Temperature));
             TInstrument sw = (TInstrument)new DIInstrumentSwitch()
             {
@@ -287,51 +286,24 @@ namespace ALVENEX.Tests
                 XferFunction = new DIXferFunction(XferFunType.Linear), SetPoint = 50, SetpointLower = 45, SetpointUpper = 55,
                 ErrorDataInfo = new DITErrorDataInfo() { Id = Guid.NewGuid(), Mode = ErrorMode.Output, SegmentErrorStrs = new[] { "± 0.5%FS C" } },
             };
-            string dir = Path.Combine(Path.GetTempPath(), "task-detail-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            string cwd = Environment.CurrentDirectory;
-            Environment.CurrentDirectory = dir;
-            try
+            // The instrument dialog that the device setting row opens is closed with its OK, as it is.
+            AssertNewTaskAddedOnceByOk(sw, (timer, tap) =>
             {
-                int before = SCPIManager.GetTaskCount();
-                MethodInfo tap = typeof(ucBaseButton).GetMethod("OnClicked", BindingFlags.NonPublic | BindingFlags.Instance);
-                using (TaskDetailForm form = new TaskDetailForm(new TTask(string.Empty, string.Empty, null, new List<TInstrument>() { sw }), CreationMode.New))
-                using (Timer timer = new Timer() { Interval = 50 })
+                foreach (Form open in Application.OpenForms)
                 {
-                    // The instrument dialog that the device setting row opens is closed with its OK, as it is.
-                    timer.Tick += delegate
-                    {
-                        foreach (Form open in Application.OpenForms)
-                        {
-                            AddDUTForm devices = open as AddDUTForm;
-                            if (devices == null) continue;
-                            timer.Stop();
-                            foreach (Control c in devices.Controls)
-                                if (c is ucToolBar) tap.Invoke(((ucToolBar)c).BottomButton, new object[] { null, EventArgs.Empty });
-                            return;
-                        }
-                    };
-                    form.Shown += delegate
-                    {
-                        timer.Start();
-                        typeof(TaskDetailForm).GetMethod("lblDeviceSetting_Tapped", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { form, EventArgs.Empty });
-                        tap.Invoke(((ucToolBar)typeof(TaskDetailForm).GetField("toolBar", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form)).BottomButton, new object[] { null, EventArgs.Empty });
-                    };
-                    Assert.Equal(DialogResult.OK, form.ShowDialog());
+                    AddDUTForm devices = open as AddDUTForm;
+                    if (devices == null) continue;
+                    timer.Stop();
+                    foreach (Control c in devices.Controls)
+                        if (c is ucToolBar) tap.Invoke(((ucToolBar)c).BottomButton, new object[] { null, EventArgs.Empty });
+                    return;
                 }
-                Assert.Equal(before + 1, SCPIManager.GetTaskCount());
-            }
-            finally
-            {
-                Environment.CurrentDirectory = cwd;
-                Directory.Delete(dir, true);
-            }
+            }, (form, tap) => typeof(TaskDetailForm).GetMethod("lblDeviceSetting_Tapped", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { form, EventArgs.Empty }));
         }
 
         [Fact]
         public void ControllerTaskWhoseChannelsFailToLoadTwiceIsAddedOnceByItsOkButton()
         {
-            ToolkitTests.EnsureDisplay();
             DIRange range = new DIRange(IOType.Temperature, 0, 100, 2, 6, 0.01, new DIUnit(TemperatureUnit.C.Id, "C", "C", "C", DIUnitType.Temperature));
             TInstrument tic = (TInstrument)new DIInstrumentTemperatureController()
             {
@@ -339,6 +311,23 @@ namespace ALVENEX.Tests
                 XferFunction = new DIXferFunction(XferFunType.Linear),
                 ErrorDataInfo = new DITErrorDataInfo() { Id = Guid.NewGuid(), Mode = ErrorMode.Output, SegmentErrorStrs = new[] { "± 1 C" } },
             };
+            // No controller board answers here, so each execute shows the load failure, closed as it is.
+            AssertNewTaskAddedOnceByOk(tic, (timer, tap) =>
+            {
+                foreach (Form open in Application.OpenForms)
+                    if (open is IMessageBox) { open.DialogResult = DialogResult.OK; return; }
+            }, (form, tap) =>
+            {
+                object execute = typeof(TaskDetailForm).GetField("btnNewExecute", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                tap.Invoke(execute, new object[] { null, EventArgs.Empty });
+                tap.Invoke(execute, new object[] { null, EventArgs.Empty });
+            });
+        }
+
+        /// <summary>Opens a new task of the instrument, runs the steps (the timer's tick closes the dialogs they open), presses OK and checks the task table grew by one.</summary>
+        static void AssertNewTaskAddedOnceByOk(TInstrument instrument, Action<Timer, MethodInfo> tick, Action<TaskDetailForm, MethodInfo> steps)
+        {
+            ToolkitTests.EnsureDisplay();
             string dir = Path.Combine(Path.GetTempPath(), "task-detail-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
             string cwd = Environment.CurrentDirectory;
@@ -347,21 +336,14 @@ namespace ALVENEX.Tests
             {
                 int before = SCPIManager.GetTaskCount();
                 MethodInfo tap = typeof(ucBaseButton).GetMethod("OnClicked", BindingFlags.NonPublic | BindingFlags.Instance);
-                using (TaskDetailForm form = new TaskDetailForm(new TTask(string.Empty, string.Empty, null, new List<TInstrument>() { tic }), CreationMode.New))
+                using (TaskDetailForm form = new TaskDetailForm(new TTask(string.Empty, string.Empty, null, new List<TInstrument>() { instrument }), CreationMode.New))
                 using (Timer timer = new Timer() { Interval = 50 })
                 {
-                    // No controller board answers here, so each execute shows the load failure, closed as it is.
-                    timer.Tick += delegate
-                    {
-                        foreach (Form open in Application.OpenForms)
-                            if (open is IMessageBox) { open.DialogResult = DialogResult.OK; return; }
-                    };
+                    timer.Tick += delegate { tick(timer, tap); };
                     form.Shown += delegate
                     {
                         timer.Start();
-                        object execute = typeof(TaskDetailForm).GetField("btnNewExecute", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
-                        tap.Invoke(execute, new object[] { null, EventArgs.Empty });
-                        tap.Invoke(execute, new object[] { null, EventArgs.Empty });
+                        steps(form, tap);
                         tap.Invoke(((ucToolBar)typeof(TaskDetailForm).GetField("toolBar", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form)).BottomButton, new object[] { null, EventArgs.Empty });
                     };
                     Assert.Equal(DialogResult.OK, form.ShowDialog());
