@@ -104,6 +104,45 @@ namespace ALVENEX.Tests
             }
             Assert.Equal(new float[] { 0, 50, 100 }, offered);
         }
+        /// <summary>A board that takes every command and answers each with no data.</summary>
+        private class EmptyReplyBoard : SelreFen.Comm.Dispatcher.IDispatcher
+        {
+            public SelreFen.Comm.Core.IComm Client { get { return null; } }
+            public SelreFen.Comm.Dispatcher.ITelegram Execute(SelreFen.Comm.Dispatcher.ITelegram request) { return ((SelreFen.Protocols.CppiV3.CppiV3Telegram)request).CreateResponse(SelreFen.Protocols.CppiV3.CppiV3TelegramStatus.OK, new byte[0]); }
+            public SelreFen.Comm.Dispatcher.ITelegram Execute(SelreFen.Comm.Dispatcher.ITelegram request, SelreFen.Comm.Dispatcher.IPolicy policy) { return Execute(request); }
+        }
+
+        [Fact]
+        public void CustomerCalibrationSavedLocallyFailsWhenTheBoardsReadBackCannotBeParsed()
+        {
+            ToolkitTests.EnsureDisplay();
+            System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            System.Reflection.FieldInfo dispatcher = typeof(ALVENEX.Core.Module.CppiV3Commands).GetField("dispatcher", flags);
+            object before = dispatcher.GetValue(Controller.Commands);
+            dispatcher.SetValue(Controller.Commands, new EmptyReplyBoard());
+            try
+            {
+                using (ALVENEX.UI.Setup.Service.ControllerCal.ControllerPVCorrectForm form = new ALVENEX.UI.Setup.Service.ControllerCal.ControllerPVCorrectForm(CalibrationRole.User, new float[] { 50 }, false, true))
+                {
+                    // The naming dialog is confirmed as soon as it is up.
+                    Timer timer = new Timer { Interval = 100 };
+                    timer.Tick += delegate
+                    {
+                        foreach (Form open in Application.OpenForms)
+                            if (open is ALVENEX.UI.Setup.Service.ControllerCal.CalibrationDataSaveForm) { timer.Stop(); open.DialogResult = DialogResult.OK; break; }
+                    };
+                    timer.Start();
+                    object[] args = { new float[] { 50.1f }, new float[] { 50f }, new float[] { 0f }, false };
+                    Assert.False((bool)form.GetType().GetMethod("SaveAsCalibration", flags).Invoke(form, args));
+                    Assert.False((bool)args[3]);
+                    timer.Dispose();
+                }
+            }
+            finally
+            {
+                dispatcher.SetValue(Controller.Commands, before);
+            }
+        }
         [Fact]
         public void DiagnosisLiveDataCarriesTheControlRelatedValuesTheRunningInfoShows()
         {

@@ -959,7 +959,8 @@ namespace ALVENEX.UI.Setup.Service.ControllerCal
                         ControllerCalibrationData data = null;
                       // The datagram saved locally is the one read back from the device under the
                       // User role, not the one built here.
-                      Controller.Commands.GetSelfCalibrationFinally(out data, CalibrationRole.User);
+                      if (!Controller.Commands.GetSelfCalibrationFinally(out data, CalibrationRole.User) || data == null)
+                          return false;
                         calData.IndicationData = data.Datagram;
                         TempCalibrationDataMgr.AddCalDataInfo(calData);
                         //由于以前代码设计原因，导致索引号逻辑混乱，在再次修改中设计了一个简单办法解决上面问题
@@ -989,7 +990,7 @@ namespace ALVENEX.UI.Setup.Service.ControllerCal
                     if (succeeded)
                     {
                         // A customer calibration that is not kept on the instrument marks
-                        // UserCalibrated true. The locally saved path at 966 marks it false.
+                        // UserCalibrated true. The locally saved path above marks it false.
                         ControllerCalibrationSetting.UserCalibrated = true;
                         return true;
                     }

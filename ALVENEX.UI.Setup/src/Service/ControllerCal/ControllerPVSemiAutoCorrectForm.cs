@@ -511,7 +511,8 @@ namespace ALVENEX.UI.Setup.Service.ControllerCal
 						ControllerCalibrationData indicationCalData = null;
                         // The calibration is read back from the device and that datagram is
                         // stored, not the values sent.
-                        Controller.Commands.GetSelfCalibrationFinally(out indicationCalData, CalibrationRole.User);
+                        if (!Controller.Commands.GetSelfCalibrationFinally(out indicationCalData, CalibrationRole.User) || indicationCalData == null)
+                            return false;
 
 						saveInfo.IndicationData = indicationCalData.Datagram;
 						if (ExternalReferenceChannel.Entity.TemperatureParams != null && ExternalReferenceChannel.Entity.TemperatureParams.Sensor != null)
