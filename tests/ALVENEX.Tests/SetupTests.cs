@@ -144,6 +144,32 @@ namespace ALVENEX.Tests
             }
         }
         [Fact]
+        public void ReferenceReadingFetchedInSemiAutoCalibrationIsConvertedFromTheChannelsUnit()
+        {
+            ToolkitTests.EnsureDisplay();
+            System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            Unit before = Controller.Entity.Unit;
+            // The block in °F, as a step test's config leaves it; the reference channel stays in °C and reads 100.
+            Controller.Entity.Unit = TemperatureUnit.F;
+            ExternalReferenceChannel.Entity.SetTemperatureUnit(TemperatureUnit.C);
+            typeof(ALVENEX.Core.Module.BaseChannel).GetProperty("PV").SetValue(ExternalReferenceChannel.Entity, 100.0);
+            try
+            {
+                using (ALVENEX.UI.Setup.Service.ControllerCal.ControllerPVSemiAutoCorrectForm form = new ALVENEX.UI.Setup.Service.ControllerCal.ControllerPVSemiAutoCorrectForm(CalibrationRole.User, new float[] { 50, 100 }, false))
+                {
+                    form.GetType().GetMethod("ControllerPVSemiAutoCorrectForm_Load", flags).Invoke(form, new object[] { form, EventArgs.Empty });
+                    form.GetType().GetField("calIndex", flags).SetValue(form, 1);
+                    form.GetType().GetMethod("btnFetch_Tapped", flags).Invoke(form, new object[] { form, EventArgs.Empty });
+                    ControllerCalibrationData data = (ControllerCalibrationData)form.GetType().GetField("currentCalShowData", flags).GetValue(form);
+                    Assert.Equal(100f, data.CalPoints[1], 3);
+                }
+            }
+            finally
+            {
+                Controller.Entity.Unit = before;
+            }
+        }
+        [Fact]
         public void DiagnosisLiveDataCarriesTheControlRelatedValuesTheRunningInfoShows()
         {
             // The board's DiagnosisEx reply: header, floats and calibration block, diagnosis block, control-related block.

@@ -667,9 +667,9 @@ namespace ALVENEX.UI.Setup.Service.ControllerCal
 			// Fetch acts only while a row is active and writes the external PV into that row.
 			if ((this.calIndex >= 0 && this.calIndex < this.correctPointsCount))
 			{
-				// The fetched PV is treated as being in the system unit and is converted to
+				// The fetched PV is in the channel's own unit and is converted from it to
 				// Celsius for storage.
-				this.currentCalShowData.CalPoints[this.calIndex] = this.sysUnit.ConvertToCelsius((float)Math.Round(ExternalReferenceChannel.Entity.PV, this.showDecimal));
+				this.currentCalShowData.CalPoints[this.calIndex] = ExternalReferenceChannel.Entity.TemperatureUnit.ConvertToCelsius((float)Math.Round(ExternalReferenceChannel.Entity.PV, this.showDecimal));
 				this.table.SetCellText(this.extCells[this.calIndex], TextConverter.Format(this.sysUnit.ConvertFromCelsius(this.currentCalShowData.CalPoints[this.calIndex]), this.showDecimal, true), this.activeForeColor);
 			}
 		}
