@@ -486,8 +486,8 @@ namespace ALVENEX.Apps.SwitchTest
         }
 
         /// <summary>
-        /// Stays null unless the channel was enabled in the constructor or a list is assigned. The
-        /// Get* methods read Count without a null check.
+        /// Stays null unless the channel was enabled in the constructor or a list is assigned; an
+        /// empty list is not stored, so it loads back as null. The Get* methods return NaN for null.
         /// </summary>
         List<SwitchActionData> chaSwitchData = null;
         [ProtoMember(5)]
@@ -528,7 +528,7 @@ namespace ALVENEX.Apps.SwitchTest
         /// </summary>
         public float GetChaSetpointError(float setpoint, int stroke)
         {
-            if (ChaSwitchData.Count == 0)
+            if (ChaSwitchData == null || ChaSwitchData.Count == 0)
                 return float.NaN;
 
             if (stroke == 0)
@@ -570,7 +570,7 @@ namespace ALVENEX.Apps.SwitchTest
         /// </summary>
         public float GetChaDeadband(int stroke)
         {
-            if (stroke == 0 || ChaSwitchData.Count % 2 != 0 || ChaSwitchData.Count == 0)
+            if (stroke == 0 || ChaSwitchData == null || ChaSwitchData.Count % 2 != 0 || ChaSwitchData.Count == 0)
             {
                 return float.NaN;
             }
@@ -612,7 +612,7 @@ namespace ALVENEX.Apps.SwitchTest
         /// </summary>
         public float GetChbSetpointError(float setpoint, int stroke)
         {
-            if (ChbSwitchData.Count == 0)
+            if (ChbSwitchData == null || ChbSwitchData.Count == 0)
                 return float.NaN;
 
             if (stroke == 0)
@@ -648,7 +648,7 @@ namespace ALVENEX.Apps.SwitchTest
         /// </summary>
         public float GetChbDeadband(int stroke)
         {
-            if (stroke == 0 || ChbSwitchData.Count % 2 != 0 || ChbSwitchData.Count == 0)
+            if (stroke == 0 || ChbSwitchData == null || ChbSwitchData.Count % 2 != 0 || ChbSwitchData.Count == 0)
             {
                 return float.NaN;
             }

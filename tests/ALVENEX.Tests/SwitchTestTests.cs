@@ -24,6 +24,15 @@ namespace ALVENEX.Tests
         }
 
         [Fact]
+        public void EmptyChannelListLoadedBackGivesNoSetpointErrorOrDeadband()
+        {
+            // The records are stored with protobuf, which writes no empty list: an enabled channel without actions loads as null.
+            SwitchTestData data = ProtoBuf.Serializer.DeepClone(new SwitchTestData(true, true));
+            Assert.True(float.IsNaN(data.GetChaSetpointError(50, 1)) && float.IsNaN(data.GetChaDeadband(1)));
+            Assert.True(float.IsNaN(data.GetChbSetpointError(50, 1)) && float.IsNaN(data.GetChbDeadband(1)));
+        }
+
+        [Fact]
         public void DataCallAfterTheStartupCloseOpensTheDatabaseAgain()
         {
             // The class's first use makes the database and closes its connection; the next call opens a new one.
