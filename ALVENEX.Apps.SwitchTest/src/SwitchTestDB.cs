@@ -543,22 +543,25 @@ namespace ALVENEX.Apps.SwitchTest
             else
             {
                 float value = 0;
+                int count = 0;
                 for (int i = 0; i < ChaSwitchData.Count; ++i)
                 {
                     if (Type == SwitchNormalType.NO && ChaSwitchData[i].Status == ALVENEX.Core.Module.SwitchStatus.Closed)
                     {
                         value += ChaSwitchData[i].SwitchValue - setpoint;
+                        count++;
                     }
                     else if (Type == SwitchNormalType.NC && ChaSwitchData[i].Status == ALVENEX.Core.Module.SwitchStatus.Open)
                     {
                         value += ChaSwitchData[i].SwitchValue - setpoint;
+                        count++;
                     }
                 }
 
-                // The sum is divided by the number of on/off pairs using integer division. For an
-                // NO switch with setpoint 50, On at 51 and 52, and Off at 48 and 47: (1 + 2) / (4
-                // / 2) = 1.5.
-                return value / (ChaSwitchData.Count / 2);
+                // The sum is divided by the number of actuation points, one per on/off pair. For an
+                // NO switch with setpoint 50, On at 51 and 52, and Off at 48 and 47: (1 + 2) / 2 =
+                // 1.5. Without an actuation point the result is NaN.
+                return value / count;
             }
         }
 

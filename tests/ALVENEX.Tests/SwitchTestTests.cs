@@ -24,6 +24,15 @@ namespace ALVENEX.Tests
         }
 
         [Fact]
+        public void TwoStrokeSetpointErrorOfAnOddCountAveragesTheActuationPoints()
+        {
+            // Closes at 51 and 52, opens once at 48: the mean of the two closing points.
+            SwitchTestData data = new SwitchTestData(true, true);
+            data.ChaSwitchData.AddRange(new[] { new SwitchActionData(51, SwitchStatus.Closed), new SwitchActionData(48, SwitchStatus.Open), new SwitchActionData(52, SwitchStatus.Closed) });
+            Assert.Equal(1.5f, data.GetChaSetpointError(50, 1));
+        }
+
+        [Fact]
         public void EmptyChannelListLoadedBackGivesNoSetpointErrorOrDeadband()
         {
             // The records are stored with protobuf, which writes no empty list: an enabled channel without actions loads as null.
