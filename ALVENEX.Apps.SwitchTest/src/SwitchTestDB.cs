@@ -630,19 +630,22 @@ namespace ALVENEX.Apps.SwitchTest
             else
             {
                 float value = 0;
+                int count = 0;
                 for (int i = 0; i < ChbSwitchData.Count; ++i)
                 {
                     if (CH2Type == SwitchNormalType.NO && ChbSwitchData[i].Status == ALVENEX.Core.Module.SwitchStatus.Closed)
                     {
                         value += ChbSwitchData[i].SwitchValue - setpoint;
+                        count++;
                     }
                     else if (CH2Type == SwitchNormalType.NC && ChbSwitchData[i].Status == ALVENEX.Core.Module.SwitchStatus.Open)
                     {
                         value += ChbSwitchData[i].SwitchValue - setpoint;
+                        count++;
                     }
                 }
 
-                return value / (ChbSwitchData.Count / 2);
+                return value / count;
             }
         }
 

@@ -26,10 +26,12 @@ namespace ALVENEX.Tests
         [Fact]
         public void TwoStrokeSetpointErrorOfAnOddCountAveragesTheActuationPoints()
         {
-            // Closes at 51 and 52, opens once at 48: the mean of the two closing points.
+            // Closes at 51 and 52, opens once at 48, on both channels: the mean of the two closing points.
             SwitchTestData data = new SwitchTestData(true, true);
             data.ChaSwitchData.AddRange(new[] { new SwitchActionData(51, SwitchStatus.Closed), new SwitchActionData(48, SwitchStatus.Open), new SwitchActionData(52, SwitchStatus.Closed) });
+            data.ChbSwitchData.AddRange(data.ChaSwitchData);
             Assert.Equal(1.5f, data.GetChaSetpointError(50, 1));
+            Assert.Equal(1.5f, data.GetChbSetpointError(50, 1));
         }
 
         [Fact]
