@@ -459,10 +459,11 @@ namespace ALVENEX.Apps.SwitchTest
         }
 
         /// <summary>
-        /// NaN means no setpoint has been recorded.
+        /// NaN means no setpoint has been recorded. Both setpoints are always written: protobuf
+        /// would otherwise skip a 0, which then loads back as NaN.
         /// </summary>
         float chaSetpoint = float.NaN;
-        [ProtoMember(2)]
+        [ProtoMember(2, IsRequired = true)]
         public float ChaSetpoint
         {
             get { return chaSetpoint; }
@@ -470,7 +471,7 @@ namespace ALVENEX.Apps.SwitchTest
         }
 
         float chbSetpoint = float.NaN;
-        [ProtoMember(3)]
+        [ProtoMember(3, IsRequired = true)]
         public float ChbSetpoint
         {
             get { return chbSetpoint; }

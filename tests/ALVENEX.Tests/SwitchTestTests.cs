@@ -44,6 +44,15 @@ namespace ALVENEX.Tests
         }
 
         [Fact]
+        public void SetpointZeroLoadsBackAsZeroAndAnOldRecordWithoutItAsNotRecorded()
+        {
+            SwitchTestData data = ProtoBuf.Serializer.DeepClone(new SwitchTestData(true, true) { ChaSetpoint = 0, ChbSetpoint = 0 });
+            Assert.Equal(0f, data.ChaSetpoint);
+            Assert.Equal(0f, data.ChbSetpoint);
+            Assert.True(float.IsNaN(ProtoBuf.Serializer.Deserialize<SwitchTestData>(new MemoryStream()).ChaSetpoint));
+        }
+
+        [Fact]
         public void DataCallAfterTheStartupCloseOpensTheDatabaseAgain()
         {
             // The class's first use makes the database and closes its connection; the next call opens a new one.
