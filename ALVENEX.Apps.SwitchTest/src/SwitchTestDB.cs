@@ -459,10 +459,11 @@ namespace ALVENEX.Apps.SwitchTest
         }
 
         /// <summary>
-        /// NaN means no setpoint has been recorded.
+        /// NaN means no setpoint has been recorded. Both setpoints are always written: protobuf
+        /// would otherwise skip a 0, which then loads back as NaN.
         /// </summary>
         float chaSetpoint = float.NaN;
-        [ProtoMember(2)]
+        [ProtoMember(2, IsRequired = true)]
         public float ChaSetpoint
         {
             get { return chaSetpoint; }
@@ -470,7 +471,7 @@ namespace ALVENEX.Apps.SwitchTest
         }
 
         float chbSetpoint = float.NaN;
-        [ProtoMember(3)]
+        [ProtoMember(3, IsRequired = true)]
         public float ChbSetpoint
         {
             get { return chbSetpoint; }
@@ -486,8 +487,8 @@ namespace ALVENEX.Apps.SwitchTest
         }
 
         /// <summary>
-        /// Stays null unless the channel was enabled in the constructor or a list is assigned. The
-        /// Get* methods read Count without a null check.
+        /// Stays null unless the channel was enabled in the constructor or a list is assigned; an
+        /// empty list is not stored, so it loads back as null. The Get* methods return NaN for null.
         /// </summary>
         List<SwitchActionData> chaSwitchData = null;
         [ProtoMember(5)]
@@ -528,7 +529,7 @@ namespace ALVENEX.Apps.SwitchTest
         /// </summary>
         public float GetChaSetpointError(float setpoint, int stroke)
         {
-            if (ChaSwitchData.Count == 0)
+            if (ChaSwitchData == null || ChaSwitchData.Count == 0)
                 return float.NaN;
 
             if (stroke == 0)
@@ -543,22 +544,25 @@ namespace ALVENEX.Apps.SwitchTest
             else
             {
                 float value = 0;
+                int count = 0;
                 for (int i = 0; i < ChaSwitchData.Count; ++i)
                 {
                     if (Type == SwitchNormalType.NO && ChaSwitchData[i].Status == ALVENEX.Core.Module.SwitchStatus.Closed)
                     {
                         value += ChaSwitchData[i].SwitchValue - setpoint;
+                        count++;
                     }
                     else if (Type == SwitchNormalType.NC && ChaSwitchData[i].Status == ALVENEX.Core.Module.SwitchStatus.Open)
                     {
                         value += ChaSwitchData[i].SwitchValue - setpoint;
+                        count++;
                     }
                 }
 
-                // The sum is divided by the number of on/off pairs using integer division. For an
-                // NO switch with setpoint 50, On at 51 and 52, and Off at 48 and 47: (1 + 2) / (4
-                // / 2) = 1.5.
-                return value / (ChaSwitchData.Count / 2);
+                // The sum is divided by the number of actuation points, one per on/off pair. For an
+                // NO switch with setpoint 50, On at 51 and 52, and Off at 48 and 47: (1 + 2) / 2 =
+                // 1.5. Without an actuation point the result is NaN.
+                return value / count;
             }
         }
 
@@ -570,7 +574,7 @@ namespace ALVENEX.Apps.SwitchTest
         /// </summary>
         public float GetChaDeadband(int stroke)
         {
-            if (stroke == 0 || ChaSwitchData.Count % 2 != 0 || ChaSwitchData.Count == 0)
+            if (stroke == 0 || ChaSwitchData == null || ChaSwitchData.Count % 2 != 0 || ChaSwitchData.Count == 0)
             {
                 return float.NaN;
             }
@@ -612,7 +616,7 @@ namespace ALVENEX.Apps.SwitchTest
         /// </summary>
         public float GetChbSetpointError(float setpoint, int stroke)
         {
-            if (ChbSwitchData.Count == 0)
+            if (ChbSwitchData == null || ChbSwitchData.Count == 0)
                 return float.NaN;
 
             if (stroke == 0)
@@ -627,19 +631,22 @@ namespace ALVENEX.Apps.SwitchTest
             else
             {
                 float value = 0;
+                int count = 0;
                 for (int i = 0; i < ChbSwitchData.Count; ++i)
                 {
                     if (CH2Type == SwitchNormalType.NO && ChbSwitchData[i].Status == ALVENEX.Core.Module.SwitchStatus.Closed)
                     {
                         value += ChbSwitchData[i].SwitchValue - setpoint;
+                        count++;
                     }
                     else if (CH2Type == SwitchNormalType.NC && ChbSwitchData[i].Status == ALVENEX.Core.Module.SwitchStatus.Open)
                     {
                         value += ChbSwitchData[i].SwitchValue - setpoint;
+                        count++;
                     }
                 }
 
-                return value / (ChbSwitchData.Count / 2);
+                return value / count;
             }
         }
 
@@ -648,7 +655,7 @@ namespace ALVENEX.Apps.SwitchTest
         /// </summary>
         public float GetChbDeadband(int stroke)
         {
-            if (stroke == 0 || ChbSwitchData.Count % 2 != 0 || ChbSwitchData.Count == 0)
+            if (stroke == 0 || ChbSwitchData == null || ChbSwitchData.Count % 2 != 0 || ChbSwitchData.Count == 0)
             {
                 return float.NaN;
             }
