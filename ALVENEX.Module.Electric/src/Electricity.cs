@@ -1679,10 +1679,10 @@ namespace ALVENEX.Module.Electric
                 {
                     Electricity.Entity.SetChannelsEnable(true, false);//先打开端子电压
                 }
-                ElectricalChannel chRef = PRT;
+                ElectricalChannel chRef = CHRef;
                 ElectricalChannel chA = CHA;
                 ElectricalChannel chB = CHB;
-                ElectricChannelParams chRefParams = PRT.ChannelParams;
+                ElectricChannelParams chRefParams = CHRef.ChannelParams;
                 ElectricChannelParams chAParams = CHA.ChannelParams;
                 ElectricChannelParams chBParams = CHB.ChannelParams;
 

@@ -83,6 +83,14 @@ namespace ALVENEX.Tests
         }
 
         [Fact]
+        public void ChannelLoadedAloneLeavesTheReferenceChannelAsItWas()
+        {
+            Dictionary<string, string> values = BoardRig.Run("ALVENEX.Tests.ElectricityProbe.LoadOneChannel();", "block=50\nmA=12\n");
+            Assert.True(values.ContainsKey("after"), values["output"]);
+            Assert.Equal(values["before"], values["after"]);
+        }
+
+        [Fact]
         public void HartWorkerDisposedWhileItsThreadRunsLeavesTheProgramRunning()
         {
             Dictionary<string, string> values = BoardRig.Run("ALVENEX.Tests.ElectricityProbe.DisposeRunningWorkers();", "block=50\n");
@@ -344,6 +352,14 @@ namespace ALVENEX.Tests
             BoardRig.Print("range", lower + "~" + upper);
             BoardRig.WaitFor(() => Math.Abs(hart.PV - 30) < 0.5, 10);
             BoardRig.Print("pv", hart.PV);
+        }
+
+        /// <summary>CH1 is loaded alone, as a task or SCPI does, while the reference channel is off; its item is printed before and after.</summary>
+        public static void LoadOneChannel()
+        {
+            BoardRig.Print("before", Electricity.Entity.CHRef.Item);
+            Electricity.Entity.LoadChannels(ElectricalChannel.CHA_mA, new mAParams(ChannelGroup.CHA, Wires.Two));
+            BoardRig.Print("after", Electricity.Entity.CHRef.Item);
         }
 
         /// <summary>Disposes workers whose thread is busy with a standing call; a line is printed only if the process lives on.</summary>
