@@ -310,7 +310,9 @@ namespace ALVENEX.UI.Components
 
                     Native.DrawText(graphics, dTitle, useFont, this.ForeColor, mRec, flags);
 
-                    pos = mRec.X;
+                    // DrawText places the text in the whole bar by the alignment flags; its left
+                    // edge becomes the image's right edge, as below.
+                    pos = mRec.X + Math.Max(0, HoritionalAlg == HorizontalAlignment.Center ? (mRec.Width - TxtSize.Width) / 2 : HoritionalAlg == HorizontalAlignment.Right ? mRec.Width - TxtSize.Width : 0);
                 }
                 else
                 {

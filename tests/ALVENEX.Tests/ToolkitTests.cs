@@ -240,6 +240,36 @@ namespace ALVENEX.Tests
             }
         }
 
+        [Fact]
+        public void TitleBarImageShowsBesideATitleDrawnWithEllipsis()
+        {
+            EnsureDisplay();
+            using (ALVENEX.UI.Components.ucTitleBar bar = new ALVENEX.UI.Components.ucTitleBar { Size = new Size(540, 52), Title = "Settings", IsEllipsis = true })
+            using (Bitmap image = new Bitmap(40, 40))
+            using (Bitmap drawn = new Bitmap(540, 52))
+            {
+                // A white image (its top-left pixel is the key colour) with a red square.
+                using (Graphics g = Graphics.FromImage(image))
+                {
+                    g.Clear(Color.White);
+                    g.FillRectangle(Brushes.Red, 10, 10, 20, 20);
+                }
+                bar.Image = image;
+                bar.DrawToBitmap(drawn, new Rectangle(0, 0, 540, 52));
+                Assert.Equal(400, CountPixels(drawn, Color.Red));
+            }
+        }
+
+        private static int CountPixels(Bitmap bitmap, Color color)
+        {
+            int count = 0;
+            for (int x = 0; x < bitmap.Width; x++)
+                for (int y = 0; y < bitmap.Height; y++)
+                    if (bitmap.GetPixel(x, y).ToArgb() == color.ToArgb())
+                        count++;
+            return count;
+        }
+
         private static System.Collections.Generic.IEnumerable<System.Windows.Forms.Control> AllControls(System.Windows.Forms.Control parent)
         {
             foreach (System.Windows.Forms.Control c in parent.Controls)
