@@ -260,6 +260,24 @@ namespace ALVENEX.Tests
             }
         }
 
+        [Fact]
+        public void PictureBoxSetKeyColorDrawsTheChosenColourTransparent()
+        {
+            EnsureDisplay();
+            using (ucPictureBox box = new ucPictureBox { Size = new Size(20, 20), ImageDrawingMode = ImageDrawingMode.SetKeyColor, KeyColor = Color.Red })
+            using (Bitmap image = new Bitmap(20, 20))
+            using (Bitmap drawn = new Bitmap(20, 20))
+            {
+                using (Graphics g = Graphics.FromImage(image))
+                {
+                    g.Clear(Color.Red);
+                }
+                box.Image = image;
+                box.DrawToBitmap(drawn, new Rectangle(0, 0, 20, 20));
+                Assert.Equal(0, CountPixels(drawn, Color.Red));
+            }
+        }
+
         private static int CountPixels(Bitmap bitmap, Color color)
         {
             int count = 0;

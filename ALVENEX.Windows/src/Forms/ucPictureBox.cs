@@ -74,7 +74,7 @@ namespace ALVENEX.Windows.Forms
         /// <summary>
         /// Key color of image
         /// </summary>
-        private Color KeyColor {
+        public Color KeyColor {
             get { return keyColor; }
             set {
                 if (keyColor != value) {

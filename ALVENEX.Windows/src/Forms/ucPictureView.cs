@@ -80,7 +80,7 @@ namespace ALVENEX.Windows.Forms
         }
 
         private Color keyColor = Color.Empty;
-        private Color KeyColor
+        public Color KeyColor
         {
             get
             {
