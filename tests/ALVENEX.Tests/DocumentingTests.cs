@@ -155,15 +155,7 @@ namespace ALVENEX.Tests
         [Fact]
         public void SkippedPointOfTwoInstrumentsIsRecordedUndefinedForBoth()
         {
-            DIRange range = new DIRange(IOType.Temperature, 0, 100, 2, 6, 0.01, new DIUnit(TemperatureUnit.C.Id, "C", "C", "C", DIUnitType.Temperature));
-            List<TInstrument> rtds = new List<TInstrument>();
-            for (int i = 0; i < 2; i++)
-                rtds.Add((TInstrument)new DIInstrumentRTD()
-                {
-                    Id = Guid.NewGuid(), Name = "PT-S" + i, Category = InstrumentCategory.RTD, InputInfo = range, OutputInfo = range,
-                    XferFunction = new DIXferFunction(XferFunType.Linear), SensorInfo = new DIRTDSensorInfo() { Name = "Pt100", R0 = 100 },
-                    ErrorDataInfo = new DITErrorDataInfo() { Id = Guid.NewGuid(), Mode = ErrorMode.Output, SegmentErrorStrs = new[] { "± 0.5%FS C" } },
-                });
+            List<TInstrument> rtds = TwoRtds("PT-S");
             List<TPoint> setpoints = new List<TPoint>() { new TPoint(Guid.NewGuid(), new TValue(30, 2)) };
             TRunningPointList points = new TRunningPointList(setpoints, setpoints, ProcessMode.Static, 1, 0, 1, 0, -20, 150);
             TRunningInfo run = new TRunningInfo(null, StabilityCriteria.CalibratorOnly, new TTask("Two RTDs", "", null, rtds), points, null, null);
@@ -186,6 +178,38 @@ namespace ALVENEX.Tests
             }
             Assert.NotNull(run.FirstRunningResultPointList[points.Current]);
             Assert.NotNull(run.SecondRunningResultPointList[points.Current]);
+        }
+
+        [Fact]
+        public void ContactPointOfTwoInstrumentsIsReadAndSkippedWithoutAProcessResult()
+        {
+            List<TInstrument> rtds = TwoRtds("PT-C");
+            // A task of two instruments with its contact test on runs contact points through the two-instrument method.
+            TRunningPointList points = new TRunningPointList(new List<TContactRunningPoint>() { new TContactRunningPoint(Guid.NewGuid(), new TValue(50, 2), 45, 55, 10) },
+                1, ProcessMode.UpDown, SwitchType.Absolute, rtds[0].ErrorInfo, -20, 150);
+            TRunningInfo run = new TRunningInfo(null, StabilityCriteria.CalibratorOnly, new TTask("Two RTDs", "", null, rtds), points, null, null);
+            points.MoveNext();
+            Type twoUUT = typeof(TestForm).Assembly.GetType("ALVENEX.UI.Documenting.Test.Methods.TwoUUTTestMethod");
+            object method = Activator.CreateInstance(twoUUT, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new object[] { null, run, null, null, null }, null);
+            MethodInfo reading = twoUUT.GetMethod("ReadingCurrentTestPoint", BindingFlags.Instance | BindingFlags.NonPublic);
+            reading.Invoke(method, new object[] { false });
+            Assert.True((bool)reading.Invoke(method, new object[] { true }));
+            Assert.Empty(run.FirstRunningResultPointList[0]);
+            Assert.Empty(run.SecondRunningResultPointList[0]);
+        }
+
+        private static List<TInstrument> TwoRtds(string name)
+        {
+            DIRange range = new DIRange(IOType.Temperature, 0, 100, 2, 6, 0.01, new DIUnit(TemperatureUnit.C.Id, "C", "C", "C", DIUnitType.Temperature));
+            List<TInstrument> rtds = new List<TInstrument>();
+            for (int i = 0; i < 2; i++)
+                rtds.Add((TInstrument)new DIInstrumentRTD()
+                {
+                    Id = Guid.NewGuid(), Name = name + i, Category = InstrumentCategory.RTD, InputInfo = range, OutputInfo = range,
+                    XferFunction = new DIXferFunction(XferFunType.Linear), SensorInfo = new DIRTDSensorInfo() { Name = "Pt100", R0 = 100 },
+                    ErrorDataInfo = new DITErrorDataInfo() { Id = Guid.NewGuid(), Mode = ErrorMode.Output, SegmentErrorStrs = new[] { "± 0.5%FS C" } },
+                });
+            return rtds;
         }
 
         [Fact]

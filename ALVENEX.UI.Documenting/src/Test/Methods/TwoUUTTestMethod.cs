@@ -91,7 +91,7 @@ namespace ALVENEX.UI.Documenting.Test.Methods
         protected void RecordFirstUUTTestPoint(TValue input, params TValue[] outputs)
         {
             TProcessRunningPoint point = RunningInfo.RunningPoints.Current as TProcessRunningPoint;
-            if (point.UUTType != RunningPointUUTType.OnlySecondUUT && point != null && point.RecordAble)
+            if (point != null && point.UUTType != RunningPointUUTType.OnlySecondUUT && point.RecordAble)
             {
                 TProcessRunningPoint uutPoint = point;
                 if (point is TCompositionRunningPoint && (uutPoint = (point as TCompositionRunningPoint).FirstDevicePoint) == null) return;
@@ -110,7 +110,7 @@ namespace ALVENEX.UI.Documenting.Test.Methods
         protected void RecordSecondUUTTestPoint(TValue input, params TValue[] outputs)
         {
             TProcessRunningPoint point = RunningInfo.RunningPoints.Current as TProcessRunningPoint;
-            if (point.UUTType != RunningPointUUTType.OnlyFirstUUT && point != null && point.RecordAble)
+            if (point != null && point.UUTType != RunningPointUUTType.OnlyFirstUUT && point.RecordAble)
             {
                 TProcessRunningPoint uutPoint = point;
                 if (point is TCompositionRunningPoint && (uutPoint = (point as TCompositionRunningPoint).SecondDevicePoint) == null) return;
@@ -123,7 +123,7 @@ namespace ALVENEX.UI.Documenting.Test.Methods
         protected void RecordBothUUTTestPoint(TValue input, TValue[] ch1Outputs, TValue[] ch2Outputs)
         {
             TProcessRunningPoint point = RunningInfo.RunningPoints.Current as TProcessRunningPoint;
-            if (point.UUTType == RunningPointUUTType.Both && point != null && point.RecordAble)
+            if (point != null && point.UUTType == RunningPointUUTType.Both && point.RecordAble)
             {
                 TProcessRunningPoint firstUUTPoint = point;
                 // If either device point is missing, nothing is recorded for either instrument, so
