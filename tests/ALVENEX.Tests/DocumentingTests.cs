@@ -198,6 +198,39 @@ namespace ALVENEX.Tests
             Assert.Empty(run.SecondRunningResultPointList[0]);
         }
 
+        [Fact]
+        public void EachRecordedResultCacheIsReadBackOnItsOwn()
+        {
+            List<TInstrument> rtds = TwoRtds("PT-K");
+            List<TPoint> setpoints = new List<TPoint>() { new TPoint(Guid.NewGuid(), new TValue(30, 2)), new TPoint(Guid.NewGuid(), new TValue(60, 2)) };
+            TRunningPointList points = new TRunningPointList(setpoints, setpoints, ProcessMode.Static, 1, 0, 1, 0, -20, 150);
+            TRunningInfo run = new TRunningInfo(null, StabilityCriteria.CalibratorOnly, new TTask("Cached", "", null, rtds), points, null, null);
+            Type twoUUT = typeof(TestForm).Assembly.GetType("ALVENEX.UI.Documenting.Test.Methods.TwoUUTTestMethod");
+            object method = Activator.CreateInstance(twoUUT, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new object[] { null, run, null, null, null }, null);
+            string cwd = Environment.CurrentDirectory;
+            string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "result-cache-" + Guid.NewGuid().ToString("N"))).FullName;
+            Environment.CurrentDirectory = dir;
+            try
+            {
+                // Each of the two points is read once for both instruments; every reading writes the cache.
+                for (int i = 0; i < 2; i++)
+                {
+                    points.MoveNext();
+                    twoUUT.GetMethod("ReadingCurrentTestPoint", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(method, new object[] { false });
+                }
+                using (FileStream cache = File.OpenRead(Directory.GetFiles(dir, "*Result1.task", SearchOption.AllDirectories)[0]))
+                {
+                    List<DIResult> cached = new List<DIResult>(Serializer.DeserializeItems<DIResult>(cache, PrefixStyle.Base128, 1));
+                    Assert.Equal(new[] { 1, 2 }, cached.ConvertAll(r => r.ResultData.ProcessResultPointLists[0].Points.Count));
+                }
+            }
+            finally
+            {
+                Environment.CurrentDirectory = cwd;
+                Directory.Delete(dir, true);
+            }
+        }
+
         private static List<TInstrument> TwoRtds(string name)
         {
             DIRange range = new DIRange(IOType.Temperature, 0, 100, 2, 6, 0.01, new DIUnit(TemperatureUnit.C.Id, "C", "C", "C", DIUnitType.Temperature));

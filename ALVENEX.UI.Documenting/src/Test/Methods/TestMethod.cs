@@ -534,8 +534,9 @@ namespace ALVENEX.UI.Documenting.Test.Methods
 
         /// <summary>
         /// Writes one file per instrument, numbered from 1 (Result1.task, Result2.task, …). Each
-        /// call appends another serialized result. Nothing is written for an instrument when there
-        /// are no process or contact results. Failures are only logged.
+        /// call appends another serialized result, length-prefixed so each reads back on its own.
+        /// Nothing is written for an instrument when there are no process or contact results.
+        /// Failures are only logged.
         /// </summary>
         public void RecordResultCache()
         {
@@ -561,7 +562,7 @@ namespace ALVENEX.UI.Documenting.Test.Methods
                             TResult result = new TResult(TResultType.test, false, "", (DateTimeEx)DateTime.Now, Guid.Empty, rawData, RunningInfo.Task, RunningInfo.Task.Instruments[index], deviceStandrads);
                             using (MemoryStream memStream = new MemoryStream())
                             {
-                                Serializer.Serialize<DIResult>(memStream, result);
+                                Serializer.SerializeWithLengthPrefix<DIResult>(memStream, result, PrefixStyle.Base128, 1);
                                 byte[] packedData = memStream.ToArray();
                                 fs.Write(packedData, 0, packedData.Length);
                             }
