@@ -302,7 +302,7 @@ namespace ALVENEX.Tests
         }
 
         [Fact]
-        public void SwitchRunKeepsItsCloseAndOpenValuesWithSetpointErrorAndDeadband()
+        public void SwitchRunKeepsAndPrintsItsCloseAndOpenValuesWithSetpointErrorAndDeadband()
         {
             DIRange range = new DIRange(IOType.Temperature, 0, 100, 2, 6, 0.01, new DIUnit(TemperatureUnit.C.Id, "C", "C", "C", DIUnitType.Temperature));
             TInstrument sw = (TInstrument)new DIInstrumentSwitch()
@@ -331,6 +331,10 @@ namespace ALVENEX.Tests
             Assert.Equal(0.3, errors.SetpointError.AbsErrorValue.Value, 6);
             Assert.Equal(0.5, errors.Deadband.AbsErrorValue.Value, 6);
             Assert.True(errors.IsPassed);
+            // The printed contact table's first repeat: the open value under Open, the close value under Close.
+            MethodInfo print = typeof(ALVENEX.UI.Documenting.Print.PrintManager).GetMethod("GetSwtichContactLinesInfo", BindingFlags.NonPublic | BindingFlags.Static);
+            var rows = (List<ALVENEX.UI.Documenting.Print.PrintManager.LineInfo>)print.Invoke(null, new object[] { loaded, 1 });
+            Assert.Equal(new[] { "1", "49.80", "50.30" }, Array.ConvertAll(rows[3].LineStrings, cell => cell.Txt));
         }
 
         [Fact]

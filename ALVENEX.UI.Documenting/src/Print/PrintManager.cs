@@ -635,13 +635,13 @@ namespace ALVENEX.UI.Documenting.Print
           // and only the first match is used.
           foreach(Dictionary<int, TContactResultPoint> item in list.List)
           {
-            // The ON point fills the cell under the Open header, and the OFF point fills the Close
-            // cell. This order is reversed from GetContactResultDataLineInfo.
+            // The Open point fills the cell under the Open header, and the Closed point fills the
+            // Close cell, as in GetContactResultDataLineInfo.
             TContactResultPoint indicationClose1 = item.Values.ToList().Find(x => x.ProcessIndex == 0 && x.SWState == SwitchStatus.Closed);
             TContactResultPoint indicationOpen1 = item.Values.ToList().Find(x => x.ProcessIndex == 0 && x.SWState == SwitchStatus.Open);
             lines.Add(new LineInfo(new TxtInfo((repeatIndex + 1).ToString(), txtClr, column1Width),
-                                 new TxtInfo(indicationClose1 != null ? indicationClose1.ActionValue.ToString() : string.Empty, txtClr, column2Width),
-                                 new TxtInfo(indicationOpen1 != null ? indicationOpen1.ActionValue.ToString() : string.Empty, txtClr, column5Width)));
+                                 new TxtInfo(indicationOpen1 != null ? indicationOpen1.ActionValue.ToString() : string.Empty, txtClr, column2Width),
+                                 new TxtInfo(indicationClose1 != null ? indicationClose1.ActionValue.ToString() : string.Empty, txtClr, column5Width)));
             repeatIndex++;
           }
         }
@@ -678,10 +678,10 @@ namespace ALVENEX.UI.Documenting.Print
             TContactResultPoint indicationClose2 = item.Values.ToList().Find(x => x.ProcessIndex == 1 && x.SWState == SwitchStatus.Closed);
             TContactResultPoint indicationOpen2 = item.Values.ToList().Find(x => x.ProcessIndex == 1 && x.SWState == SwitchStatus.Open);
             lines.Add(new LineInfo(new TxtInfo((repeatIndex + 1).ToString(), txtClr, column1Width),
-                                 new TxtInfo(indicationClose1 != null ? indicationClose1.ActionValue.ToString() : string.Empty, txtClr, column2Width),
-                                 new TxtInfo(indicationOpen1 != null ? indicationOpen1.ActionValue.ToString() : string.Empty, txtClr, column3Width),
-                                 new TxtInfo(indicationClose2 != null ? indicationClose2.ActionValue.ToString() : string.Empty, txtClr, column4Width),
-                                 new TxtInfo(indicationOpen2 != null ? indicationOpen2.ActionValue.ToString() : string.Empty, txtClr, column5Width)));
+                                 new TxtInfo(indicationOpen1 != null ? indicationOpen1.ActionValue.ToString() : string.Empty, txtClr, column2Width),
+                                 new TxtInfo(indicationClose1 != null ? indicationClose1.ActionValue.ToString() : string.Empty, txtClr, column3Width),
+                                 new TxtInfo(indicationOpen2 != null ? indicationOpen2.ActionValue.ToString() : string.Empty, txtClr, column4Width),
+                                 new TxtInfo(indicationClose2 != null ? indicationClose2.ActionValue.ToString() : string.Empty, txtClr, column5Width)));
             repeatIndex++;
           }
         }
