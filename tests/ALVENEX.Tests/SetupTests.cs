@@ -133,7 +133,11 @@ namespace ALVENEX.Tests
                     };
                     timer.Start();
                     object[] args = { new float[] { 50.1f }, new float[] { 50f }, new float[] { 0f }, false };
-                    Assert.False((bool)form.GetType().GetMethod("SaveAsCalibration", flags).Invoke(form, args));
+                    bool saved = true;
+                    // Mono's ShowDialog now and then returns before the dialog is up: save again.
+                    for (int i = 0; i < 3 && timer.Enabled; i++)
+                        saved = (bool)form.GetType().GetMethod("SaveAsCalibration", flags).Invoke(form, args);
+                    Assert.False(saved);
                     Assert.False((bool)args[3]);
                     timer.Dispose();
                 }
