@@ -222,7 +222,12 @@ namespace ALVENEX.Module.Electric
             try
             {
                 if (asyncThread != null)
+                {
+                    // Abort only asks the thread to stop; waiting for it keeps it off the event and
+                    // list that Dispose then releases.
                     asyncThread.Abort();
+                    asyncThread.Join();
+                }
                 isStart = false;
             }
             catch
